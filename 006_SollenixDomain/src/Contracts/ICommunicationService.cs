@@ -1,0 +1,24 @@
+using System;
+using System.Collections.Generic;
+using System.ServiceModel;
+using Sollenix.Commons;
+
+namespace Sollenix.Domain.Contracts
+{
+	[NetDataContractFormat]
+	[ServiceContract]
+	public interface ICommunicationService : IDisposable
+	{
+		[OperationContract]
+		string Register();
+
+		[OperationContract(IsOneWay = true)]
+		void Unregister(string agentId, bool shoudStopFiltering);
+
+		[OperationContract]
+		IEnumerable<EventArgs> GetEvents(string agentId);
+
+		[OperationContract]
+		ServiceStatus GetServiceStatus();
+	}
+}

@@ -1,0 +1,14 @@
+using System;
+
+namespace SolleNix.Utils.Adapters.DateTimeProviders
+{
+    /// <summary>
+    /// Supplies the current local and UTC time so the clock can be substituted.
+    /// </summary>
+    public interface IDateTimeProvider
+    {
+        DateTime Now { get; }
+
+        DateTime UtcNow { get; }
+    }
+}

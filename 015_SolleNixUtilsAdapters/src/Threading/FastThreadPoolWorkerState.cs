@@ -1,0 +1,23 @@
+namespace SolleNix.Utils.Adapters.Threading
+{
+    /// <summary>
+    /// Fast thread pool worker state.
+    /// </summary>
+    internal enum FastThreadPoolWorkerState
+    {
+        /// <summary>
+        /// Worker is idle.
+        /// </summary>
+        Idle,
+
+        /// <summary>
+        /// Worker is working.
+        /// </summary>
+        Working,
+
+        /// <summary>
+        /// Worker is stopping.
+        /// </summary>
+        Stopping
+    }
+}

@@ -1,0 +1,9 @@
+using SolleNix.Sciter.Types;
+
+namespace SolleNix.Sciter
+{
+	public interface IBrowsingSecuritySettingsCallbackService
+	{
+		EmptyValue OnBrowsingSecuritySettingsUpdated(BrowsingSecuritySettings obj);
+	}
+}

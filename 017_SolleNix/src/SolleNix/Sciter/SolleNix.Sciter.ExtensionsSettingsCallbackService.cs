@@ -1,0 +1,11 @@
+using SolleNix.Sciter.Types;
+
+namespace SolleNix.Sciter
+{
+	public interface IExtensionsSettingsCallbackService
+	{
+		EmptyValue OnExtensionsSettingsUpdated(ExtensionsSettings obj);
+
+		EmptyValue OnExtensionsUpdated(Extensions obj);
+	}
+}

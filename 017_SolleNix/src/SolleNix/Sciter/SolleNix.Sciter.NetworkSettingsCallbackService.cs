@@ -1,0 +1,9 @@
+using SolleNix.Sciter.Types;
+
+namespace SolleNix.Sciter
+{
+	public interface INetworkSettingsCallbackService
+	{
+		EmptyValue OnNetworkSettingsUpdated(NetworkSettings obj);
+	}
+}

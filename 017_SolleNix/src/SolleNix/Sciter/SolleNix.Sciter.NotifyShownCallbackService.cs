@@ -1,0 +1,9 @@
+using SolleNix.Sciter.Types;
+
+namespace SolleNix.Sciter
+{
+	public interface INotifyShownCallbackService
+	{
+		EmptyValue OnNotifyShownChanged(EmptyValue obj);
+	}
+}

@@ -1,0 +1,9 @@
+using SolleNix.Sciter.Types;
+
+namespace SolleNix.Sciter
+{
+	public interface ITrackingProtectionSettingsCallbackService
+	{
+		EmptyValue OnCustomTrackingProtectionSettingsUpdated(EmptyValue obj);
+	}
+}

@@ -1,0 +1,9 @@
+namespace Sollenix.UI.Events
+{
+    /// <summary>
+    /// Carries no payload; the message type alone requests the sales screen.
+    /// </summary>
+    public class ClientSalesScreenRequiredMessage : ClientMessage
+    {
+    }
+}

@@ -1,0 +1,10 @@
+namespace Sollenix.UI.Events
+{
+    /// <summary>
+    /// Carries no payload; the message type alone signals that tracking-protection settings need
+    /// updating.
+    /// </summary>
+    public class ClientTrackingProtectionFiltersSettingsUpdateRequiredMessage : ClientMessage
+    {
+    }
+}

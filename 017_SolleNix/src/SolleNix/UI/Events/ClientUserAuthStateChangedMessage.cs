@@ -1,0 +1,9 @@
+namespace Sollenix.UI.Events
+{
+    /// <summary>
+    /// Carries no payload; subscribers must query the current auth state themselves.
+    /// </summary>
+    public class ClientUserAuthStateChangedMessage: ClientMessage
+    {
+    }
+}

@@ -1,0 +1,20 @@
+using Sollenix.Command;
+
+namespace Sollenix.AppCommands
+{
+    /// <summary>
+    /// Command for an application window showing
+    /// </summary>
+    public class OpenAppWindowCommand : DelegateCommand
+    {
+        static void OpenAppWindow()
+        {
+// Only brings up the main window; the filtering state is not touched.
+ShowMainWindow();
+}
+internal static void ShowMainWindow()
+{
+App.ShowMainWindow();
+}
+}
+}

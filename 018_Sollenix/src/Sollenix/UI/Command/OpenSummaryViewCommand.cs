@@ -1,0 +1,13 @@
+namespace Sollenix.UI.Command
+{
+    public class OpenSummaryViewCommand : DelegateCommand
+    {
+        /// <summary>
+        /// Ignores any parameter and always opens the summary view.
+        /// </summary>
+        private static void OnExecuteCommand()
+        {
+            App.ShowSummaryView();
+        }
+    }
+}

@@ -1,0 +1,26 @@
+using System.Windows.Controls;
+using Sollenix.Commons.Utils;
+using Sollenix.Core;
+using Sollenix.Core.ProductSettings;
+using Sollenix.UI.Controls;
+using Sollenix.UI.Extension;
+
+namespace Sollenix.View.Dialogs
+{
+    /// <summary>
+    /// Interaction logic for PasswordProtectionSettingsDialog.xaml
+    /// </summary>
+    public partial class PasswordProtectionSettingsDialog : BaseDialogControl
+    {
+        #region Constructor
+
+        public PasswordProtectionSettingsDialog()
+        {
+            // This builds four rows, top to bottom: old-password label, new-password panel,
+            // new-password box, confirm label.
+            InitializeComponent();
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,17 @@
+#nullable disable
+using System.Windows.Controls;
+using Sollenix.UI.Controls.Dialogs;
+
+namespace Sollenix.View.InnerDialogs;
+
+public partial class ConnectionInProgressDialog : UserControl
+{
+    /// <summary>
+    /// Code-behind for a dialog shown while a connection is in progress; its layout is defined in
+    /// XAML.
+    /// </summary>
+    public ConnectionInProgressDialog()
+    {
+        InitializeComponent();
+    }
+}

@@ -1,0 +1,16 @@
+using System.CodeDom.Compiler;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Ink;
+using System.Windows.Markup;
+using System.Windows.Media.Animation;
+
+namespace Sollenix.View.Settings.Blocks
+{
+    /// <summary>
+    /// Interaction logic for DnsSettingsBlockView.xaml
+    /// </summary>
+    public partial class DnsSettingsBlockView : UserControl
+    {
+    }
+}

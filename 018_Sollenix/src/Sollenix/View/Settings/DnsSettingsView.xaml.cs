@@ -1,0 +1,21 @@
+using System.Windows;
+using System.Windows.Controls;
+
+namespace Sollenix.View.Settings
+{
+    public partial class DnsSettingsView : UserControl
+    {
+        public DnsSettingsView()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// Forwards this view and sender to the shared binder; nothing else runs on load.
+        /// </summary>
+        private void OnLoad(object sender, RoutedEventArgs routedEventArgs)
+        {
+            EventRouting.EventBinder.ForwardEvent(this, sender);
+        }
+    }
+}

@@ -1,0 +1,21 @@
+using System.Windows;
+using System.Windows.Controls;
+using SolleNix.Utils.Logging;
+
+namespace Sollenix.View.Settings
+{
+    public partial class NetworkSettingsView : UserControl
+    {
+        public NetworkSettingsView()
+        {
+            InitializeComponent();
+        }
+
+        private void OnLoad(object sender, RoutedEventArgs routedEventArgs)
+        {
+            // Logs before forwarding, so the entry is written even if forwarding throws.
+            Logger.Info("{0} loaded.", this);
+            EventRouting.EventBinder.ForwardEvent(this, sender);
+        }
+    }
+}

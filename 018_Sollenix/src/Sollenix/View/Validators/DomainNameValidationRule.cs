@@ -1,0 +1,16 @@
+using Sollenix.Commons.Lang;
+using Sollenix.Validators;
+
+namespace Sollenix.View.Validators
+{
+    public class DomainNameValidationRule : AbstractStringValidationRule
+    {
+        /// <summary>
+        /// Accepts only what ValidationUtils.IsValidUrl accepts.
+        /// </summary>
+        protected override bool IsValid(string inputString)
+        {
+            return ValidationUtils.IsValidUrl(inputString);
+        }
+    }
+}

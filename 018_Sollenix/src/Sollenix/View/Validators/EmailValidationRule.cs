@@ -1,0 +1,16 @@
+using Sollenix.Commons.Lang;
+using Sollenix.Validators;
+
+namespace Sollenix.View.Validators
+{
+    public class EmailValidationRule : AbstractStringValidationRule
+    {
+        /// <summary>
+        /// Accepts only what ValidationUtils.IsValidEmail accepts.
+        /// </summary>
+        protected override bool IsValid(string inputString)
+        {
+            return ValidationUtils.IsValidEmail(inputString);
+        }
+    }
+}

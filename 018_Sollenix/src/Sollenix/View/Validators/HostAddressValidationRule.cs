@@ -1,0 +1,15 @@
+using Sollenix.Commons.Lang;
+using Sollenix.Validators;
+
+namespace Sollenix.View.Validators;
+
+public class HostAddressValidationRule : AbstractStringValidationRule
+{
+	/// <summary>
+	/// A host passes as either a domain name or an IP address.
+	/// </summary>
+	protected override bool IsValid(string inputString)
+	{
+		return ValidationUtils.IsValidUrl(inputString) || ValidationUtils.IsValidIp(inputString);
+	}
+}

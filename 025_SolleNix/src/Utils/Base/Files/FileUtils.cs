@@ -1,0 +1,72 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using SolleNix.Utils.Base.Logging;
+
+namespace SolleNix.Utils.Base.Files;
+
+public static class FileUtils
+{
+    /// <summary>
+    /// Clears log files in specified location.
+    /// </summary>
+    /// <param name="location">Files directory.</param>
+    /// <param name="storeDays">How many days files are stored.</param>
+    public static void ClearFiles(string location, int storeDays)
+    {
+        try
+        {
+            var files = Directory.GetFiles(location);
+            var filesToDelete = new List<string>();
+            foreach (var file in files)
+            {
+                var time = GetFileLastWriteTime(file);
+                // Compared as fractional days, so with 3 a file is deleted only when older than 72
+                // hours.
+                if (DateTime.Now.Subtract(time).TotalDays > storeDays)
+                {
+                    filesToDelete.Add(file);
+                }
+            }
+
+            foreach (var fileToDelete in filesToDelete)
+            {
+                try
+                {
+                    // Clearing read-only lets File.Delete remove such files as well.
+                    File.SetAttributes(fileToDelete, FileAttributes.Normal);
+                    File.Delete(fileToDelete);
+                }
+                catch (Exception ex)
+                {
+                    Logger.Verbose("Cannot delete {0} due to {1}", fileToDelete, ex.Message);
+                }
+            }
+        }
+        catch (Exception ex)
+        {
+            Logger.Warn("Error while clearing logs {0}", ex);
+        }
+    }
+
+    /// <summary>
+    /// Gets file last change time.
+    /// </summary>
+    /// <param name="path">Path to file.</param>
+    /// <returns>Time in format DateTime.</returns>
+    private static DateTime GetFileLastWriteTime(string path)
+    {
+        try
+        {
+            var fileInfo = new FileInfo(path);
+            return fileInfo.LastWriteTime;
+        }
+        catch (Exception ex)
+        {
+            Logger.QuietWarn(ex, "Error getting time for file {0}", path);
+        }
+
+        // On failure MaxValue gives a negative age, so the file is kept.
+        return DateTime.MaxValue;
+    }
+}

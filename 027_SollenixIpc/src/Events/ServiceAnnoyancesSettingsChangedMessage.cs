@@ -1,0 +1,11 @@
+namespace Sollenix.Ipc.Events
+{
+    using SolleNix.Utils.Ipc.Events;
+
+    public class ServiceAnnoyancesSettingsChangedMessage : ServiceMessage
+    {
+        public ServiceAnnoyancesSettingsChangedMessage()
+        {
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Sollenix.Ipc.Events
+{
+    using System.Runtime.Serialization;
+
+    [DataContract]
+    public class ServiceDatabaseCreateSuccessMessage : ServiceToUIMessage { }
+}

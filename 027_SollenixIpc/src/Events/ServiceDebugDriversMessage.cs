@@ -1,0 +1,11 @@
+namespace Sollenix.Ipc.Events
+{
+    using System.Runtime.Serialization;
+
+    [DataContract]
+    public class ServiceDebugDriversMessage : ServiceToUIMessage
+    {
+        public ServiceDebugDriversMessage()
+        { }
+    }
+}

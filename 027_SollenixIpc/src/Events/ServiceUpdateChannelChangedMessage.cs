@@ -1,0 +1,13 @@
+namespace Sollenix.Ipc.Events
+{
+    using SolleNix.Utils.Ipc.Events;
+    using System.Runtime.Serialization;
+
+    [DataContract]
+    public class ServiceUpdateChannelChangedMessage : ServiceMessage
+    {
+        public ServiceUpdateChannelChangedMessage()
+        {
+        }
+    }
+}

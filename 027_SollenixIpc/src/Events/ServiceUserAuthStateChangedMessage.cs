@@ -1,0 +1,12 @@
+namespace Sollenix.Ipc.Events
+{
+    using System.Runtime.Serialization;
+
+    [DataContract]
+    public class ServiceUserAuthStateChangedMessage : ServiceToUIMessage
+    {
+        public ServiceUserAuthStateChangedMessage()
+        {
+        }
+    }
+}

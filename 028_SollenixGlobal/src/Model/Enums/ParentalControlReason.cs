@@ -1,0 +1,33 @@
+namespace Sollenix.Global.Model.Enums
+{
+    /// <summary>
+    /// Parental control reason
+    /// </summary>
+    public enum ParentalControlReason
+    {
+        /// <summary>
+        /// Rating found and it's not dangerous
+        /// </summary>
+        GOOD_SITE = 0,
+
+        /// <summary>
+        /// Rating not found
+        /// </summary>
+        RATING_NOT_FOUND = 1,
+
+        /// <summary>
+        /// Negative category found
+        /// </summary>
+        CATEGORY_BLACKLISTED = 2,
+
+        /// <summary>
+        /// Negative rating found
+        /// </summary>
+        NEGATIVE_CATEGORY = 3,
+
+        /// <summary>
+        /// Generic parental control error
+        /// </summary>
+        GENERIC_ERROR = 4,
+    }
+}

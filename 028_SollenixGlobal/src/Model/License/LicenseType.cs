@@ -1,0 +1,25 @@
+using System;
+using System.Diagnostics.CodeAnalysis;
+using System.Runtime.Serialization;
+using System.Xml.Serialization;
+namespace Sollenix.Global.Model.License
+{
+    [Serializable, DataContract]
+    public enum LicenseType
+    {
+        /// <summary>
+        /// Starts at 1, so a default 0 matches no licence type.
+        /// </summary>
+        [XmlEnum("1"), EnumMember]
+        Standard = 1,
+
+        [XmlEnum("2"), EnumMember]
+        Premium = 2,
+
+        [EnumMember, XmlEnum("3")]
+        Bonus = 3,
+
+        [EnumMember, XmlEnum("4")]
+        Beta = 4,
+    }
+}

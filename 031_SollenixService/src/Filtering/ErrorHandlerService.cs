@@ -1,0 +1,62 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net.Sockets;
+using Sollenix.Commons.Platform;
+using Sollenix.Core.Api.Certificate;
+using Sollenix.Core.Api.Driver;
+using Sollenix.Core.Api.ProxyServer.Exceptions;
+using Sollenix.Ipc.Events;
+using SolleNix.Utils.Base.Logging;
+using SolleNix.Utils.Client;
+
+namespace Sollenix.Service.Filtering
+{
+    /// <summary>
+    /// Maps internal exceptions to error codes and sends them to the UI
+    /// </summary>
+    public class ErrorHandlerService : IErrorHandlerService
+    {
+        private readonly ICommunicationService _communicationService;
+
+        /// <summary>
+        /// Lookup is by exact type, so subclasses of these exceptions are not mapped and are
+        /// ignored.
+        /// </summary>
+        private static readonly Dictionary<Type, ErrorCode> ServiceErrorCodeMap = new Dictionary<Type, ErrorCode>
+        {
+            {typeof(SocketException), ErrorCode.ListenSocketError},
+            {typeof(IOException), ErrorCode.ListenIoError},
+            {typeof(UnauthorizedAccessException), ErrorCode.ListenAccessError},
+            {typeof(TimeoutException), ErrorCode.ListenTimeoutError},
+            {typeof(EventLoopErrorException), ErrorCode.ListenEventLoopError},
+            {typeof(StartProxyInvalidCertException), ErrorCode.ListenInvalidCertError},
+            {typeof(ListenAccessDeniedException), ErrorCode.ListenAccessDeniedError},
+            {typeof(StartDriverFailedException), ErrorCode.DriverFailedToStart}
+        };
+
+        public ErrorHandlerService(ICommunicationService communicationService)
+        {
+            _communicationService = communicationService;
+        }
+
+        /// <summary>
+        /// Publishes internal exceptions to the UI
+        /// </summary>
+        public void PublishErrorToUi(Exception exception)
+        {
+            var type = exception.GetType();
+
+            ErrorCode errorCode;
+            // Unmapped exceptions are only logged at verbose level and never reach the UI.
+            if (!ServiceErrorCodeMap.TryGetValue(type, out errorCode))
+            {
+                Logger.Verbose("Exception type {0} is not mapped to errorCode", type);
+                return;
+            }
+
+            // Scheduled rather than published, so the message is delivered asynchronously.
+            _communicationService.Schedule(new ServiceErrorMessage(errorCode));
+        }
+    }
+}

@@ -1,0 +1,13 @@
+namespace Sollenix.UI.Models
+{
+    using pbr = global::Google.Protobuf.Reflection;
+    using scg = global::System.Collections.Generic;
+    /// <summary>
+    /// Zero is the unset value; the two real methods start at one.
+    /// </summary>
+    public enum SecureDnsFilteringMethod {
+      [pbr::OriginalName("SecureDnsFilteringMethod_unknown")] Unknown = 0,
+      [pbr::OriginalName("SecureDnsFilteringMethod_filter_transparently")] FilterTransparently = 1,
+      [pbr::OriginalName("SecureDnsFilteringMethod_redirect_to_chosen_dns_server")] RedirectToChosenDnsServer = 2,
+    }
+}

@@ -1,0 +1,44 @@
+namespace Sollenix.Global.Model.Protobuf
+{
+    /// <summary>
+    /// DnsBlockingMode enum
+    /// </summary>
+    [global::System.Runtime.Serialization.DataContract]
+    public enum DnsBlockingMode
+    {
+        /// <summary>
+        /// 0 - unknown
+        /// </summary>
+        [global::Google.Protobuf.Reflection.OriginalName("DnsBlockingMode_unknown")]
+        [global::System.Runtime.Serialization.EnumMember]
+        Unknown = 0,
+
+        /// <summary>
+        /// 1 - refused
+        /// </summary>
+        [global::Google.Protobuf.Reflection.OriginalName("DnsBlockingMode_refused")]
+        [global::System.Runtime.Serialization.EnumMember]
+        Refused = 1,
+
+        /// <summary>
+        /// 2 - nxdomain
+        /// </summary>
+        [global::Google.Protobuf.Reflection.OriginalName("DnsBlockingMode_nxdomain")]
+        [global::System.Runtime.Serialization.EnumMember]
+        Nxdomain = 2,
+
+        /// <summary>
+        /// 3 - address
+        /// </summary>
+        [global::Google.Protobuf.Reflection.OriginalName("DnsBlockingMode_address")]
+        [global::System.Runtime.Serialization.EnumMember]
+        Address = 3,
+
+        /// <summary>
+        /// 4 - unspecifiedAddress
+        /// </summary>
+        [global::Google.Protobuf.Reflection.OriginalName("DnsBlockingMode_unspecifiedAddress")]
+        [global::System.Runtime.Serialization.EnumMember]
+        UnspecifiedAddress = 4,
+    }
+}

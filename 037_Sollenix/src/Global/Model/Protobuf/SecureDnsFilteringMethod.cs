@@ -1,0 +1,30 @@
+namespace Sollenix.Global.Model.Protobuf
+{
+    /// <summary>
+    /// SecureDnsFilteringMethod enum
+    /// </summary>
+    [global::System.Runtime.Serialization.DataContract]
+    public enum SecureDnsFilteringMethod
+    {
+        /// <summary>
+        /// 0 - unknown (must not be encountered)
+        /// </summary>
+        [global::Google.Protobuf.Reflection.OriginalName("SecureDnsFilteringMethod_unknown")]
+        [global::System.Runtime.Serialization.EnumMember]
+        Unknown = 0,
+
+        /// <summary>
+        /// 1 - filter transparently
+        /// </summary>
+        [global::Google.Protobuf.Reflection.OriginalName("SecureDnsFilteringMethod_filter_transparently")]
+        [global::System.Runtime.Serialization.EnumMember]
+        FilterTransparently = 1,
+
+        /// <summary>
+        /// 2 - redirect to chosen dns server
+        /// </summary>
+        [global::Google.Protobuf.Reflection.OriginalName("SecureDnsFilteringMethod_redirect_to_chosen_dns_server")]
+        [global::System.Runtime.Serialization.EnumMember]
+        RedirectToChosenDnsServer = 2,
+    }
+}

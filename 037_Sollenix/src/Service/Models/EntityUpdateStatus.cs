@@ -1,0 +1,53 @@
+namespace Sollenix.Service.Models
+{
+    using System.Runtime.Serialization;
+
+    /// <summary>
+    /// Enum for EntityUpdateStatus.
+    /// </summary>
+    [global::System.Runtime.Serialization.DataContract]
+    public enum EntityUpdateStatus
+    {
+        /// <summary>
+        /// 0 - unknown
+        /// </summary>
+        [global::Google.Protobuf.Reflection.OriginalName("EntityUpdateStatus_unknown")]
+        [global::System.Runtime.Serialization.EnumMember]
+        Unknown = 0,
+
+        /// <summary>
+        /// 1 - up to date
+        /// </summary>
+        [global::Google.Protobuf.Reflection.OriginalName("EntityUpdateStatus_up_to_date")]
+        [global::System.Runtime.Serialization.EnumMember]
+        UpToDate = 1,
+
+        /// <summary>
+        /// 2 - disabled
+        /// </summary>
+        [global::Google.Protobuf.Reflection.OriginalName("EntityUpdateStatus_disabled")]
+        [global::System.Runtime.Serialization.EnumMember]
+        Disabled = 2,
+
+        /// <summary>
+        /// 3 - successfully updated
+        /// </summary>
+        [global::Google.Protobuf.Reflection.OriginalName("EntityUpdateStatus_successfully_updated")]
+        [global::System.Runtime.Serialization.EnumMember]
+        SuccessfullyUpdated = 3,
+
+        /// <summary>
+        /// 4 - failed
+        /// </summary>
+        [global::Google.Protobuf.Reflection.OriginalName("EntityUpdateStatus_failed")]
+        [global::System.Runtime.Serialization.EnumMember]
+        Failed = 4,
+
+        /// <summary>
+        /// 5 - failed to check
+        /// </summary>
+        [global::Google.Protobuf.Reflection.OriginalName("EntityUpdateStatus_failed_to_check")]
+        [global::System.Runtime.Serialization.EnumMember]
+        FailedToCheck = 5,
+    }
+}

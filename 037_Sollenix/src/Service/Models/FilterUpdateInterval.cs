@@ -1,0 +1,74 @@
+namespace Sollenix.Service.Models
+{
+    using System.Runtime.Serialization;
+
+    /// <summary>
+    /// Enum for FilterUpdateInterval.
+    /// </summary>
+    [global::System.Runtime.Serialization.DataContract]
+    public enum FilterUpdateInterval
+    {
+        /// <summary>
+        /// 0 - unknown
+        /// </summary>
+        [global::Google.Protobuf.Reflection.OriginalName("FilterUpdateInterval_unknown")]
+        [global::System.Runtime.Serialization.EnumMember]
+        Unknown = 0,
+
+        /// <summary>
+        /// 1 - default
+        /// </summary>
+        [global::Google.Protobuf.Reflection.OriginalName("FilterUpdateInterval_default")]
+        [global::System.Runtime.Serialization.EnumMember]
+        Default = 1,
+
+        /// <summary>
+        /// 2 - hour 1
+        /// </summary>
+        [global::Google.Protobuf.Reflection.OriginalName("FilterUpdateInterval_hour_1")]
+        [global::System.Runtime.Serialization.EnumMember]
+        Hour1 = 2,
+
+        /// <summary>
+        /// 3 - hour 3
+        /// </summary>
+        [global::Google.Protobuf.Reflection.OriginalName("FilterUpdateInterval_hour_3")]
+        [global::System.Runtime.Serialization.EnumMember]
+        Hour3 = 3,
+
+        /// <summary>
+        /// 4 - hour 6
+        /// </summary>
+        [global::Google.Protobuf.Reflection.OriginalName("FilterUpdateInterval_hour_6")]
+        [global::System.Runtime.Serialization.EnumMember]
+        Hour6 = 4,
+
+        /// <summary>
+        /// 5 - hour 12
+        /// </summary>
+        [global::Google.Protobuf.Reflection.OriginalName("FilterUpdateInterval_hour_12")]
+        [global::System.Runtime.Serialization.EnumMember]
+        Hour12 = 5,
+
+        /// <summary>
+        /// 6 - hour 24
+        /// </summary>
+        [global::Google.Protobuf.Reflection.OriginalName("FilterUpdateInterval_hour_24")]
+        [global::System.Runtime.Serialization.EnumMember]
+        Hour24 = 6,
+
+        /// <summary>
+        /// 7 - hour 48
+        /// </summary>
+        [global::Google.Protobuf.Reflection.OriginalName("FilterUpdateInterval_hour_48")]
+        [global::System.Runtime.Serialization.EnumMember]
+        Hour48 = 7,
+
+        /// <summary>
+        /// 8 - disabled
+        /// </summary>
+        [global::Google.Protobuf.Reflection.OriginalName("FilterUpdateInterval_disabled")]
+        [global::System.Runtime.Serialization.EnumMember]
+        Disabled = 8,
+    }
+}

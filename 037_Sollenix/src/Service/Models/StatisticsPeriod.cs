@@ -1,0 +1,46 @@
+namespace Sollenix.Service.Models
+{
+    using System.Runtime.Serialization;
+
+    /// <summary>
+    /// Enum for StatisticsPeriod
+    /// </summary>
+    [global::System.Runtime.Serialization.DataContract]
+    public enum StatisticsPeriod
+    {
+        /// <summary>
+        /// 0 - unknown
+        /// </summary>
+        [global::Google.Protobuf.Reflection.OriginalName("StatisticsPeriod_unknown")]
+        [global::System.Runtime.Serialization.EnumMember]
+        Unknown = 0,
+
+        /// <summary>
+        /// 1 - 24 hours
+        /// </summary>
+        [global::Google.Protobuf.Reflection.OriginalName("StatisticsPeriod_24_hours")]
+        [global::System.Runtime.Serialization.EnumMember]
+        _24Hours = 1,
+
+        /// <summary>
+        /// 2 - 7 days
+        /// </summary>
+        [global::Google.Protobuf.Reflection.OriginalName("StatisticsPeriod_7_days")]
+        [global::System.Runtime.Serialization.EnumMember]
+        _7Days = 2,
+
+        /// <summary>
+        /// 3 - 14 days
+        /// </summary>
+        [global::Google.Protobuf.Reflection.OriginalName("StatisticsPeriod_14_days")]
+        [global::System.Runtime.Serialization.EnumMember]
+        _14Days = 3,
+
+        /// <summary>
+        /// 4 - all time
+        /// </summary>
+        [global::Google.Protobuf.Reflection.OriginalName("StatisticsPeriod_all_time")]
+        [global::System.Runtime.Serialization.EnumMember]
+        AllTime = 4,
+    }
+}

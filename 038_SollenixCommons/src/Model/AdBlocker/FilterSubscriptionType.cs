@@ -1,0 +1,17 @@
+using System.Runtime.Serialization;
+
+namespace Sollenix.Commons.Model.AdBlocker
+{
+    /// <summary>
+    /// Values are explicit, so reordering members never changes the stored numbers.
+    /// </summary>
+    [DataContract]
+    public enum FilterSubscriptionType
+    {
+        [EnumMember]
+        Standard = 0,
+
+        [EnumMember]
+        Dns = 1
+    }
+}

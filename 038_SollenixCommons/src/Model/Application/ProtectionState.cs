@@ -1,0 +1,30 @@
+using System.Runtime.Serialization;
+
+namespace Sollenix.Commons.Model.Application
+{
+    /// <summary>
+    /// Enabling, Disabling and Restarting are transitional states between the steady ones; all
+    /// numbers are explicit.
+    /// </summary>
+    [DataContract]
+    public enum ProtectionState
+    {
+        [EnumMember]
+        Enabled = 0,
+
+        [EnumMember]
+        Enabling = 1,
+
+        [EnumMember]
+        Disabled = 2,
+
+        [EnumMember]
+        Disabling = 3,
+
+        [EnumMember]
+        Error = 4,
+
+        [EnumMember]
+        Restarting = 5,
+    }
+}

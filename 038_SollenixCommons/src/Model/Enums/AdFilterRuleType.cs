@@ -1,0 +1,16 @@
+namespace Sollenix.Commons.Model.Enums
+{
+    /// <summary>
+    /// Values are implicit from Comment = 0, so member order sets every number.
+    /// </summary>
+    public enum AdFilterRuleType
+    {
+        Comment,
+        UrlBlock,
+        WhiteList,
+        CssElement,
+        CssInject,
+        JsElement,
+        ContentElement
+    }
+}

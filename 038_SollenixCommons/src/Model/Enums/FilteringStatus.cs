@@ -1,0 +1,15 @@
+namespace Sollenix.Commons.Model.Enums
+{
+    /// <summary>
+    /// Restarting is last, leaving the first five numbers equal to DnsStatus.
+    /// </summary>
+    public enum FilteringStatus
+    {
+        Starting,
+        Filter,
+        Stopping,
+        Stopped,
+        Error,
+        Restarting
+    }
+}

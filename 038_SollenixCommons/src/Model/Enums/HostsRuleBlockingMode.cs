@@ -1,0 +1,29 @@
+namespace Sollenix.Commons.Model.Enums
+{
+    /// <summary>
+    /// Members match AdblockRuleBlockingMode in name and order, so a cast by number lands on the
+    /// like-named member.
+    /// </summary>
+    public enum HostsRuleBlockingMode
+    {
+        /// <summary>
+        /// Refused / Null address
+        /// </summary>
+        Refused,
+
+        /// <summary>
+        /// Non existent domain
+        /// </summary>
+        NxDomain,
+
+        /// <summary>
+        /// Address
+        /// </summary>
+        Address,
+
+        /// <summary>
+        /// Unspecified address ::
+        /// </summary>
+        UnspecifiedAddress
+    }
+}

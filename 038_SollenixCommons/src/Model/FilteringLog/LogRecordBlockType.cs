@@ -1,0 +1,28 @@
+namespace Sollenix.Commons.Model.FilteringLog
+{
+    /// <summary>
+    /// Implicit values run from UrlFilter = 0 to XmlPrune = 17; adding at the end keeps existing
+    /// numbers.
+    /// </summary>
+    public enum LogRecordBlockType
+    {
+        UrlFilter,
+        ParentalControl,
+        Safebrowsing,
+        StealthMode,
+        Cosmetic,
+        Replace,
+        HtmlElement,
+        Csp,
+        Cookie,
+        Header,
+        Permissions,
+        JsonPrune,
+        Hls,
+        RemoveParam,
+        ReferrerPolicy,
+        Extension,
+        UrlTransform,
+        XmlPrune
+    }
+}

@@ -1,0 +1,17 @@
+using System;
+
+namespace Sollenix.Commons.Orm
+{
+    /// <summary>
+    /// Marks a class as mapped; without TableName the class name is used.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Class)]
+    public class TableAttribute : Attribute
+    {
+        public string TableName { get; set; }
+
+        public TableAttribute()
+        {
+        }
+    }
+}

@@ -1,0 +1,120 @@
+namespace SolleNix.Utils.Http
+{
+    /// <summary>
+    /// Numeric HTTP status codes (SC_ prefix) with reason phrases (SD_ prefix) for the codes that
+    /// need one. Codes outside the core standard, such as 444, 449, 450, 494-499, 598 and 599, sit
+    /// in the same ranges as the standard ones.
+    /// </summary>
+    public class StatusCode
+    {
+        public const int SC_100_CONTINUE = 100;
+        public const int SC_101_SWITCHING_PROTOCOLS = 101;
+        /// <summary>
+        /// Reason phrases are defined only for some codes, so look one up by the number shared with
+        /// its SC_ constant rather than expecting every code to have a phrase.
+        /// </summary>
+        public const string SD_101_SWITCHING_PROTOCOLS = "Switching Protocols";
+        public const int SC_102_PROCESSING = 102;
+
+        /// <summary>
+        /// Constants are grouped by class: 1xx, 2xx, 3xx, 4xx and 5xx.
+        /// </summary>
+        public const int SC_200_OK = 200;
+        public const string SD_200_OK = "OK";
+        /// <summary>
+        /// A second phrase for code 200, so a status line can carry either "OK" or this text with
+        /// the same number.
+        /// </summary>
+        public const string SD_200_CONNECTION_ESTABLISHED = "Connection established";
+        public const int SC_201_CREATED = 201;
+        public const int SC_202_ACCEEPTED = 202;
+        public const int SC_203_NON_AUTHORITATIVE_INFORMATION = 203;
+        public const int SC_204_NO_CONTENT = 204;
+        public const string SD_204_NO_CONTENT = "No Content";
+        public const int SC_205_RESET_CONTENT = 205;
+        public const int SC_206_PARTIAL_CONTENT = 206;
+        public const int SC_207_MULTI_STATUS = 207;
+        public const int SC_208_ALREADY_REPORTED = 208;
+        public const int SC_226_IM_USED = 226;
+
+        public const int SC_300_MULTIPLE_CHOICES = 300;
+        public const int SC_301_MOVED_PERMANENTLY = 301;
+        public const int SC_302_FOUND = 302;
+        public const string SD_302_FOUND = "Found";
+        public const int SC_303_SEE_OTHER = 303;
+        public const int SC_304_NOT_MODIFIED = 304;
+        public const string SD_304_NOT_MODIFIED = "Not Modified";
+        public const int SC_305_USE_PROXY = 305;
+        public const int SC_306_SWITCH_PROXY = 306;
+        public const int SC_307_TEMPORARY_REDIRECT = 307;
+        public const int SC_308_PERMANENT_REDIREECT = 308;
+
+        public const int SC_400_BAD_REQUEST = 400;
+        public const string SD_400_BAD_REQUEST = "Bad Request";
+        public const int SC_401_UNAUTHORIZED = 401;
+        public const int SC_402_PAYMENT_REQUIRED = 402;
+        public const int SC_403_FORBIDDEN = 403;
+        public const int SC_404_NOT_FOUND = 404;
+        public const string SD_404_NOT_FOUND = "Not Found";
+        public const int SC_405_METHOD_NOT_ALLOWED = 405;
+        public const int SC_406_NOT_ACCEPTABLE = 406;
+        public const int SC_407_PROXY_AUTHORIZATION_REQUIRED = 407;
+        public const int SC_408_REQUEST_TIMEOUT = 408;
+        public const int SC_409_CONFLICT = 409;
+        public const int SC_410_GONE = 410;
+        public const int SC_411_LENGTH_REQUIRED = 411;
+        public const int SC_412_PRECONDITION_FAILED = 412;
+        public const int SC_413_REQUEST_ENTITY_TOO_LARGE = 413;
+        public const int SC_414_REQUEST_URI_TOO_LONG = 414;
+        public const int SC_415_UNSUPPORTED_MEDIA_TYPE = 415;
+        public const int SC_416_REQUESTED_RANGE_NOT_SATISFIABLE = 416;
+        public const int SC_417_EXPECTATION_FAILED = 417;
+        public const int SC_418_I_AM_A_TEAPOT = 418;
+        public const int SC_419_AUTHENTICATION_TIMEOUT = 419;
+        public const int SC_420_ENHANCE_YOUR_CALM = 420;
+        public const int SC_422_UNPROCESSABLE_ENTITY = 422;
+        public const int SC_423_LOCKED = 423;
+        public const int SC_424_FAILED_DEPENDENCY = 424;
+        public const int SC_425_UNORDERED_COLLECTION = 425;
+        public const int SC_426_UPGRADE_REQUIRED = 426;
+        public const string SD_426_UPGRADE_REQUIRED = "Upgrade Required";
+        public const int SC_428_PRECONDITION_REQUIRED = 427;
+        public const int SC_429_TOO_MANY_REQUESTS = 429;
+        public const int SC_431_REQUEST_HEADER_FIELDS_TOO_LARGE = 431;
+        public const int SC_444_NO_RESPONSE = 444;
+        public const int SC_449_RETRY_WITH = 449;
+        public const int SC_450_BLOCKED_BY_WINDOWS_PARENTAL_CONTROLS = 450;
+        public const int SC_451_UNAVAILABLE_FOR_LEGAL_REASONS = 451;
+        public const int SC_494_REQUEST_HEADER_TOO_LARGE = 494;
+        public const int SC_495_CERT_ERROR = 495;
+        public const int SC_496_NO_CERT = 496;
+        public const int SC_497_HTTP_OR_HTTPS = 497;
+        public const int SC_499_CLIENT_CLOSED_REQUEST = 499;
+
+        public const int SC_500_INTERNAL_SERVER_ERROR = 500;
+        public const string SD_500_INTERNAL_SERVER_ERROR = "Internal Server Error";
+        public const int SC_501_NOT_IMPLEMENTED = 501;
+        public const int SC_502_BAD_GATEWAY = 502;
+        public const string SD_502_BAD_GATEWAY = "Bad Gateway";
+        public const int SC_503_SERVICE_UNAVAILABLE = 503;
+        public const int SC_504_GATEWAY_TIMEOUT = 504;
+        public const int SC_505_HTTP_VERSION_NOT_SUPPORTED = 505;
+        public const int SC_506_VARIANT_ALSO_NEGOTIATES = 506;
+        public const int SC_507_INSUFFICIENT_STORAGE = 507;
+        public const int SC_508_LOOP_DETECTED = 508;
+        public const int SC_509_BANDWIDTH_LIMIT_EXCEEDED = 509;
+        public const int SC_510_NOT_EXTENDED = 510;
+        public const int SC_511_NETWORK_AUTHENTICATION_REQUIRED = 511;
+        public const int SC_598_NETWORK_READ_TIMEOUT_ERROR = 598;
+        public const int SC_599_NETWORK_CONNECT_TIMEOUT_ERROR = 599;
+
+        /// <summary>
+        /// Returns true for every code, including 204 and 304, so callers relying on it always
+        /// treat a response as carrying a body.
+        /// </summary>
+        public static bool HasEntityBody(int statusCode)
+        {
+            return true;
+        }
+    }
+}

@@ -1,0 +1,18 @@
+namespace SolleNix.Utils.Orm
+{
+    /// <summary>
+    /// A primary key is also a column, so it shares every column mapping setting.
+    /// </summary>
+    public class PrimaryKeyAttribute : ColumnAttribute
+    {
+        public PrimaryKeyAttribute()
+        {
+        }
+        public Autoincrement Autoincrement { get; set; }
+        /// <summary>
+        /// Values that mean "not yet assigned" for the key, and where generation begins.
+        /// </summary>
+        public dynamic NullValue { get; set; }
+        public dynamic StartValue { get; set; }
+    }
+}

@@ -1,0 +1,17 @@
+namespace SolleNix.Utils.Orm
+{
+    /// <summary>
+    /// Read-only view of a primary key after mapping; setters are private, so only this class sets
+    /// the values.
+    /// </summary>
+    public class PrimaryKeyMapping : ColumnMapping
+    {
+        public Autoincrement Autoincrement { get; private set; }
+        public dynamic NullValue { get; private set; }
+        public dynamic StartValue { get; private set; }
+        public override string ToString()
+        {
+            return default(string);
+        }
+    }
+}
