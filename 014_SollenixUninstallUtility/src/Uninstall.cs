@@ -22,7 +22,7 @@ namespace Sollenix.UninstallUtility
         public const string LOG_FILE_NAME = @"Logs\Sollenix_uninstall_log.txt";
         private const string SERVICE_REMOVE_LOG_PATH = @"Logs\Jalronor_uninstall.txt";
         private const string INSTALLER_LOGS_DIRECTORY = "Installer_Logs";
-        private const string ZIP_FOLDER = @"Output\";
+        private static readonly string ZIP_FOLDER = "Output" + Path.DirectorySeparatorChar;
         private const string PACKAGE_CACHE = "Package Cache";
         private const string SYSTEM_SERVICES = @"SYSTEM\CurrentControlSet\Services";
         private const string SOLLENIX_SHORTCUT_PATTERN_IGNORE = "SolleNixVpn";
