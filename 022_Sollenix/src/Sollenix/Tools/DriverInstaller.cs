@@ -8,6 +8,7 @@ using Sollenix.Commons.Utils;
 using Sollenix.Commons.Windows;
 using Sollenix.Commons.Cryptography;
 using Sollenix.Global;
+using Settings = Sollenix.Global.Settings;
 
 namespace Sollenix.Tools
 {

@@ -90,6 +90,14 @@ namespace Sollenix.Tools
             }
         }
 
+        /// <summary>
+        ///     Gets the path to the UI executable, Sollenix.exe, which is installed beside the tools.
+        /// </summary>
+        public static string SollenixExecutablePath
+        {
+            get { return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Sollenix.exe"); }
+        }
+
         #endregion
 
         public static string CreateToolsLogFileName()

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using Sollenix.Core.AGApi.AGWinCertificateApi;
+using static Sollenix.Core.AGApi.AGWinCertificateApi;
 using Sollenix.Core.Certificate;
 using Sollenix.Global;
 using SolleNix.Utils.Common;
