@@ -21,6 +21,12 @@ namespace Sollenix.TrafInsp.Plugin
     {
         private object thisLock = new object();
 
+        public PluginConfig(TIServicePlugin plugin)
+            : base(plugin)
+        {
+            SetDefault();
+        }
+
         /// <summary>
         /// One subscription per filter id 1 to 4, with only the first enabled. Version "0.0" and
         /// TimeUpdated MinValue mark a list that has never been updated.
@@ -28,7 +34,7 @@ namespace Sollenix.TrafInsp.Plugin
         public override void SetDefault()
         {
             m_Enabled = true;
-            m_BlockBannersBySize = BannerSize.Size15x32;
+            m_BlockBannersBySize = (BannerSize)15;
             m_ShowBlockedButton = false;
             m_BlockLinkedImages = false;
             m_UseJavascriptSollenixLibrary = true;
@@ -337,6 +343,11 @@ namespace Sollenix.TrafInsp.Plugin
 
         internal event EventHandler<EventArgs> Changed;
 
+        internal void AddChangedHandler(EventHandler<EventArgs> handler)
+        {
+            Changed += handler;
+        }
+
         #endregion//events
 
         private void DoOnConfigChanged()
@@ -435,7 +446,7 @@ namespace Sollenix.TrafInsp.Plugin
 
                         value = filterNode.GetAttribute("TimeUpdated");
                         if (!string.IsNullOrEmpty(value))
-                            subscription.TimeUpdated = (DateTime.ParseExact(value, "yyyy-MM-ddT\\HH:mm:ss", null));
+                            subscription.TimeUpdated = (DateTime.ParseExact(value, "yyyy-MM-dd\\THH:mm:ss", null));
                     }
                 }
 

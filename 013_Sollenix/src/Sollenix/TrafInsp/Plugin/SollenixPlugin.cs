@@ -74,7 +74,7 @@ namespace Sollenix.TrafInsp.Plugin
             // must take them in this same order, or two threads can deadlock.
             lock (config.GetLockObject())
             {
-                lock (activationManager.SyncRoot())
+                lock (activationManager.SyncRoot)
                 {
                     pluginConfig = new Configuration
                     {

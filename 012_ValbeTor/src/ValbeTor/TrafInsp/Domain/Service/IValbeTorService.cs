@@ -6,7 +6,7 @@ namespace ValbeTor.TrafInsp.Domain.Service
     /// <summary>
     /// Main valbetor service
     /// </summary>
-    public interface IValbeTorService
+    public interface IAdBlockService
     {
         /// <summary>
         /// This event fires when adverts blocked
