@@ -139,9 +139,14 @@ namespace Sollenix.BrowserExtensionHost.Host
             while (read < count)
             {
                 var n = input.Read(buffer, read, count - read);
+                if (n <= 0 && read == 0)
+                {
+                    return null;
+                }
+
                 if (n <= 0)
                 {
-                    return read == 0 ? null : throw new EndOfStreamException();
+                    throw new EndOfStreamException();
                 }
 
                 read += n;
