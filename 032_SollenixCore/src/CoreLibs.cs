@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using SolleNix.Utils.Base;
 using SolleNix.Utils.Base.DriverInstaller;
-using SolleNix.Utils.Base.Interop;
+using SolleNix.Utils.Interop;
 using SolleNix.Utils.Base.Logging;
 using Sollenix.Core.AGApi;
 using Sollenix.Core.Api.ProxyServer;
@@ -75,7 +75,7 @@ namespace Sollenix.Core
 
 
                     IntPtr structPtr = MarshalUtils.StructureToPtr(coreConfig, marshaledAllocatedStructsQueue);
-                    int apiResult = AGCoreApi.agc_init(structPtr);
+                    int apiResult = AGCoreApi.cyvinix_corelibs_init(structPtr);
                     // Any nonzero code counts as failure, and _isInitialized stays false so Init
                     // can be tried again.
                     if (apiResult != 0)
@@ -107,7 +107,7 @@ namespace Sollenix.Core
                 {
                     return;
                 }
-                AGCoreApi.agc_deinit();
+                AGCoreApi.cyvinix_corelibs_deinit();
                 _isInitialized = false;
                 Logger.Info("CoreLibs deinitialized");
             }
@@ -123,7 +123,7 @@ namespace Sollenix.Core
 
             // The returned pointer is never freed here, so its memory stays owned by the native
             // side.
-            var ptr = AGCoreApi.agc_get_versions();
+            var ptr = AGCoreApi.cyvinix_corelibs_versions();
             var structure = MarshalUtils.PtrToStructure<AGCoreApi.AGCoreVersions>(ptr);
             var result = new CoreVersions();
 

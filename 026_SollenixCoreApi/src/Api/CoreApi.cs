@@ -7,7 +7,7 @@ using TinyMessenger;
 using Sollenix.Commons.Application;
 using Sollenix.Core;
 using Sollenix.Core.AGApi;
-using Sollenix.Core.AGApi.AGCApi;
+using static Sollenix.Core.AGApi.AGCApi;
 using Sollenix.Core.Api.Driver;
 using Sollenix.Core.Api.ProxyServer;
 using Sollenix.Core.Api.ProxyServer.EventArgs;

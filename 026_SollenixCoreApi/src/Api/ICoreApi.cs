@@ -1,5 +1,5 @@
 using SolleNix.Utils.Base;
-using Sollenix.Core.AGApi.AGCApi;
+using static Sollenix.Core.AGApi.AGCApi;
 using Sollenix.Core.Api.Certificate;
 using Sollenix.Core.Api.ProxyServer.Configs;
 using Sollenix.Core.Api.ProxyServer.EventArgs;

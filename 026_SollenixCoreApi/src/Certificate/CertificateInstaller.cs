@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.IO;
 using Sollenix.Core;
 using Sollenix.Core.AGApi;
-using Sollenix.Core.AGApi.AGWinProxyServerApi;
+using static Sollenix.Core.AGApi.AGWinProxyServerApi;
 using Sollenix.Core.Api.Certificate;
 using Sollenix.Core.Certificate;
 using Sollenix.Core.Utils;

@@ -3,7 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Threading;
-using Sollenix.Core.AGApi.AGNFApi;
+using static Sollenix.Core.AGApi.AGNFApi;
 using Sollenix.Core.Api.Driver;
 using Sollenix.CoreApi.Driver.Configuration;
 using Sollenix.CoreApi.ProcessNetwork;

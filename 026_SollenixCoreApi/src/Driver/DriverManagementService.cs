@@ -3,7 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Sollenix.Core.AGApi.AGNFApi;
+using static Sollenix.Core.AGApi.AGNFApi;
 using Sollenix.Core.Api.Driver;
 using Sollenix.Core.Driver;
 using Sollenix.CoreApi.Driver.Configuration;

@@ -1,6 +1,6 @@
 using Sollenix.CoreApi.Driver.Configuration;
 using SolleNix.Utils.Base.DriverInstaller;
-using Sollenix.Core.AGApi.AGNFApi;
+using static Sollenix.Core.AGApi.AGNFApi;
 using System;
 using Sollenix.Core.Api.Driver;
 

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Sollenix.Core.AGApi.AGNFApi;
+using static Sollenix.Core.AGApi.AGNFApi;
 using Sollenix.CoreApi.Driver.Configuration;
 
 namespace Sollenix.CoreApi.Driver

@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
-using SolleNix.Utils.Base.Interop;
-using MarshalUtils = SolleNix.Utils.Base.Interop.MarshalUtils;
+using SolleNix.Utils.Interop;
+using MarshalUtils = SolleNix.Utils.Interop.MarshalUtils;
 
 // ReSharper disable InconsistentNaming
 

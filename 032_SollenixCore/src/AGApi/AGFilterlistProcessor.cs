@@ -1,6 +1,6 @@
 using System;
 using SolleNix.Utils.Base;
-using SolleNix.Utils.Base.Interop;
+using SolleNix.Utils.Interop;
 using System.Runtime.InteropServices;
 
 namespace Sollenix.Core.AGApi

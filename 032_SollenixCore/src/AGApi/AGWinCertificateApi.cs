@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
-using SolleNix.Utils.Base.Interop;
+using SolleNix.Utils.Interop;
 
 // ReSharper disable InconsistentNaming
 

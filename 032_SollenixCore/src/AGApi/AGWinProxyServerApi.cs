@@ -1,12 +1,12 @@
 using System;
 using System.Runtime.InteropServices;
-using SolleNix.Utils.Base.Interop;
+using SolleNix.Utils.Interop;
 
 // ReSharper disable InconsistentNaming
 
 namespace Sollenix.Core.AGApi
 {
-    using MarshalUtils = SolleNix.Utils.Base.Interop.MarshalUtils;
+    using MarshalUtils = SolleNix.Utils.Interop.MarshalUtils;
             
     /// <summary>
     /// Proxy lifecycle: create, then prepare for reconfig and reconfig filtering, then start, and

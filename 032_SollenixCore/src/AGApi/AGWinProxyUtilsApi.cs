@@ -1,6 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
-using SolleNix.Utils.Base.Interop;
+using SolleNix.Utils.Interop;
 using urlfilter;
 
 // ReSharper disable InconsistentNaming

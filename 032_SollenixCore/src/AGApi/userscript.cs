@@ -4,7 +4,7 @@ namespace Sollenix.Core.AGApi
     using System.Diagnostics.CodeAnalysis;
     using System.Runtime.InteropServices;
     using SolleNix.Utils.Base;
-    using SolleNix.Utils.Base.Interop;
+    using SolleNix.Utils.Interop;
 
     /// <summary>
     /// Wrapper for userscript library

@@ -2,7 +2,7 @@ namespace Sollenix.Core.Certificate
 {
     using System;
 
-    using SolleNix.Utils.Base.Interop;
+    using SolleNix.Utils.Interop;
 
     /// <summary>
     /// Certificate properties.

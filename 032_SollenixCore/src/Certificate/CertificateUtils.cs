@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Runtime.InteropServices;
 using System.Security.Cryptography.X509Certificates;
-using SolleNix.Utils.Base.Interop;
+using SolleNix.Utils.Interop;
 using SolleNix.Utils.Base.Logging;
 using Sollenix.Core.AGApi;
 using static Sollenix.Core.AGApi.AGWinCertificateApi;

@@ -4,7 +4,7 @@ namespace Sollenix.Core.Driver
     using System.Net.Sockets;
     using SolleNix.Utils.Base.DriverInstaller;
     using SolleNix.Utils.Base.Utils;
-    using Sollenix.Core.AGApi.AGNFApi;
+    using static Sollenix.Core.AGApi.AGNFApi;
     using Sollenix.Core.Api.Driver;
 
     /// <summary>

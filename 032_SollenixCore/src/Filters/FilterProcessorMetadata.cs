@@ -1,6 +1,6 @@
 namespace Sollenix.Core.Filters
 {
-    using SolleNix.Utils.Base.Interop;
+    using SolleNix.Utils.Interop;
 
     /// <summary>
     /// Generic meta data class.

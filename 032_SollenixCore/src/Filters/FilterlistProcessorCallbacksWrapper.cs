@@ -5,7 +5,7 @@ namespace Sollenix.Core.Filters
     using System.Threading;
     using Sollenix.Core.Api.Filters;
     using static Sollenix.Core.AGApi.AGFilterlistProcessor;
-    using SolleNix.Utils.Base.Interop;
+    using SolleNix.Utils.Interop;
     using Sollenix.Core.Common.Exceptions;
     using SolleNix.Utils.Base.Logging;
 

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using SolleNix.Utils.Base.Interop;
+using SolleNix.Utils.Interop;
 using Sollenix.Core.Api.Userscripts;
 using Sollenix.Core.Common.Exceptions;
 using Sollenix.Core.AGApi;

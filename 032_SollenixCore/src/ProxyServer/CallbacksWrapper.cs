@@ -4,10 +4,10 @@ namespace Sollenix.Core.ProxyServer
 
     using Sollenix.Core.Api.ProxyServer;
     using Sollenix.Core.Api.ProxyServer.EventArgs;
-    using Sollenix.Core.AGApi.AGCApi;
+    using static Sollenix.Core.AGApi.AGCApi;
     using Sollenix.Core.Common.Helpers;
 
-    using SolleNix.Utils.Base.Interop;
+    using SolleNix.Utils.Interop;
 
     using Sollenix.Core.Common.Exceptions;
 

@@ -1,6 +1,6 @@
 namespace Sollenix.Core.ProxyServer
 {
-    using Sollenix.Core.AGApi.AGCApi;
+    using static Sollenix.Core.AGApi.AGCApi;
     using Sollenix.Core.Api.ProxyServer.EventArgs;
 
     /// <summary>

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
-using SolleNix.Utils.Base.Interop;
+using SolleNix.Utils.Interop;
 using SolleNix.Utils.Base.Logging;
 using Sollenix.Core.AGApi;
 using static Sollenix.Core.AGApi.AGCApi;

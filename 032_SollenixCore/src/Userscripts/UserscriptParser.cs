@@ -4,7 +4,7 @@ using System.IO;
 using System.Runtime.InteropServices;
 using Sollenix.Core.Api.Userscripts;
 using Sollenix.Core.Common.Userscripts;
-using SolleNix.Utils.Base.Interop;
+using SolleNix.Utils.Interop;
 using SolleNix.Utils.Base.Logging;
 
 namespace Sollenix.Core.Userscripts

@@ -1,6 +1,6 @@
 using System;
 using SolleNix.Utils.Base.DriverInstaller;
-using SolleNix.Utils.Base.Interop;
+using SolleNix.Utils.Interop;
 using SolleNix.Utils.Base;
 using System.Runtime.InteropServices;
 

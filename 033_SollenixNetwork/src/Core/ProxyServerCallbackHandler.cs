@@ -13,7 +13,7 @@ namespace Sollenix.Network.Core
     using Sollenix.Core.Api.ProxyServer;
     using Sollenix.Core.Api.ProxyServer.EventArgs;
     using Sollenix.Core.AGApi;
-    using Sollenix.Core.AGApi.AGCApi;
+    using static Sollenix.Core.AGApi.AGCApi;
     using Sollenix.Global.Model;
     using Sollenix.Global.Model.Enums;
     using Sollenix.Network.Messages;

@@ -1,5 +1,5 @@
 using System;
-using SolleNix.Utils.Base.Interop;
+using SolleNix.Utils.Interop;
 using Sollenix.Core.AGApi;
 using Sollenix.Core.Api.Common;
 

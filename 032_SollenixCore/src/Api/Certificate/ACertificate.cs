@@ -1,9 +1,9 @@
 using System;
 using System.Security.Cryptography.X509Certificates;
-using Sollenix.Core.AGApi.AGCApi;
+using static Sollenix.Core.AGApi.AGCApi;
 using Sollenix.Core.Api.Common;
 using Sollenix.Core.Common.Exceptions;
-using SolleNix.Utils.Base.Interop;
+using SolleNix.Utils.Interop;
 using SolleNix.Utils.Base.Logging;
 
 namespace Sollenix.Core.Api.Certificate

@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 using Sollenix.Core.Common.Exceptions;
-using SolleNix.Utils.Base.Interop;
+using SolleNix.Utils.Interop;
 using SolleNix.Utils.Base.Logging;
 
 namespace Sollenix.Core.Api.Common

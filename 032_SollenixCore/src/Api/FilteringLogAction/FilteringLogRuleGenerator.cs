@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using SolleNix.Utils.Base.Interop;
+using SolleNix.Utils.Interop;
 using SolleNix.Utils.Base.Logging;
 using Sollenix.Core.Api.Common;
 using Sollenix.Core.Api.ProxyServer.EventArgs;

@@ -1,6 +1,6 @@
 namespace Sollenix.Core.Api.FilteringLogAction
 {
-    using Sollenix.Core.AGApi.AGCApi;
+    using static Sollenix.Core.AGApi.AGCApi;
     using Sollenix.Core.Api.ProxyServer.EventArgs;
     using Sollenix.Core.Common;
     using System;

@@ -1,6 +1,6 @@
 using System;
 using Sollenix.Core.Api.Common;
-using SolleNix.Utils.Base.Interop;
+using SolleNix.Utils.Interop;
 
 namespace Sollenix.Core.Api.Safebrowsing
 {

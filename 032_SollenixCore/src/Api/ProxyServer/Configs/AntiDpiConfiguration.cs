@@ -1,4 +1,4 @@
-using Sollenix.Core.AGApi.AGCApi;
+using static Sollenix.Core.AGApi.AGCApi;
 
 #nullable disable warnings
 

@@ -1,6 +1,6 @@
-using SolleNix.Utils.Base.Interop;
+using SolleNix.Utils.Interop;
 using Newtonsoft.Json;
-using Sollenix.Core.AGApi.AGCoreApi;
+using static Sollenix.Core.AGApi.AGCoreApi;
 
 #nullable disable warnings
 

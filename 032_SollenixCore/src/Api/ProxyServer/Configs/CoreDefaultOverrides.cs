@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using SolleNix.Utils.Base.Interop;
+using SolleNix.Utils.Interop;
 using Newtonsoft.Json;
 
 #nullable disable warnings

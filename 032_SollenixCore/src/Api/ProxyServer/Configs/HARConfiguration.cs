@@ -1,4 +1,4 @@
-using SolleNix.Utils.Base.Interop;
+using SolleNix.Utils.Interop;
 
 namespace Sollenix.Core.Api.ProxyServer.Configs;
 

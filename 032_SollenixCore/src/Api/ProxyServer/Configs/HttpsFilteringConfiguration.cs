@@ -1,6 +1,6 @@
 using System.Collections.Generic;
-using SolleNix.Utils.Base.Interop;
-using Sollenix.Core.AGApi.AGCApi;
+using SolleNix.Utils.Interop;
+using static Sollenix.Core.AGApi.AGCApi;
 
 namespace Sollenix.Core.Api.ProxyServer.Configs
 {

@@ -1,5 +1,5 @@
-using SolleNix.Utils.Base.Interop;
-using Sollenix.Core.AGApi.AGCApi;
+using SolleNix.Utils.Interop;
+using static Sollenix.Core.AGApi.AGCApi;
 
 namespace Sollenix.Core.Api.ProxyServer.Configs
 {

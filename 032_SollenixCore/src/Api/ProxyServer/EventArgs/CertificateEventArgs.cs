@@ -1,5 +1,5 @@
 using Sollenix.Core.AGApi;
-using Sollenix.Core.AGApi.AGCApi;
+using static Sollenix.Core.AGApi.AGCApi;
 
 namespace Sollenix.Core.Api.ProxyServer.EventArgs
 {

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using SolleNix.Utils.Base.Interop;
+using SolleNix.Utils.Interop;
 using Sollenix.Core.AGApi.urlfilter;
 
 namespace Sollenix.Core.Api.ProxyServer.EventArgs

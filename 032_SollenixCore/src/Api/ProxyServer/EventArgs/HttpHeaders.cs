@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Sollenix.Core.AGApi.http_header;
+using static Sollenix.Core.AGApi.http_header;
 
 namespace Sollenix.Core.Api.ProxyServer.EventArgs
 {

@@ -1,8 +1,8 @@
 using System;
 using System.Net;
-using Sollenix.Core.AGApi.AGCApi;
+using static Sollenix.Core.AGApi.AGCApi;
 using Sollenix.Core.AGApi.urlfilter;
-using SolleNix.Utils.Base.Interop;
+using SolleNix.Utils.Interop;
 using Newtonsoft.Json;
 #nullable disable warnings
 
