@@ -55,8 +55,11 @@ int32_t cyvinix_corelibs_init(const void *config)
     return 0;
 }
 
+static void gm_clear(void);
+
 void cyvinix_corelibs_deinit(void)
 {
+    gm_clear();
     g_initialized = 0;
     log_message(3, "corelibs deinitialized (stand-in)");
 }
@@ -71,3 +74,186 @@ uint32_t agc_get_developer_mode_flags(void) { return g_developer_flags; }
 uint64_t agc_huge_callbacks_threshold_ns(void) { return 0; }
 const char *agc_get_hardcoded_root_cert_alias(int cert) { (void)cert; return NULL; }
 void agc_free(void *ptr) { free(ptr); }
+
+/* ---- Userscripts GM storage: (userscript, property) -> value, kept while the core is initialized. */
+
+typedef struct { const uint8_t *data; uint32_t size; } ag_buffer;
+typedef struct { char *userscript, *name, *value; } gm_entry;
+enum { AGBGM_OK = 0, AGBGM_NO_KEY_IN_DB = 1, AGBGM_ERROR = 2 };
+
+static gm_entry *g_gm;
+static size_t g_gm_count;
+
+static char *copy_string(const char *text, size_t length)
+{
+    char *copy = malloc(length + 1);
+    memcpy(copy, text, length);
+    copy[length] = '\0';
+    return copy;
+}
+
+static void gm_remove_at(size_t i)
+{
+    free(g_gm[i].userscript);
+    free(g_gm[i].name);
+    free(g_gm[i].value);
+    g_gm[i] = g_gm[--g_gm_count];
+}
+
+static void gm_clear(void)
+{
+    while (g_gm_count > 0) {
+        gm_remove_at(g_gm_count - 1);
+    }
+}
+
+static gm_entry *gm_find(const char *userscript, const char *name)
+{
+    for (size_t i = 0; i < g_gm_count; i++) {
+        if (strcmp(g_gm[i].userscript, userscript) == 0 && strcmp(g_gm[i].name, name) == 0) {
+            return &g_gm[i];
+        }
+    }
+    return NULL;
+}
+
+int agc_userscript_get_property(const char *userscript, const char *name, ag_buffer *out)
+{
+    if (!g_initialized || userscript == NULL || name == NULL || out == NULL) {
+        return AGBGM_ERROR;
+    }
+    gm_entry *entry = gm_find(userscript, name);
+    if (entry == NULL) {
+        return AGBGM_NO_KEY_IN_DB;
+    }
+    out->size = (uint32_t)strlen(entry->value);
+    out->data = (const uint8_t *)copy_string(entry->value, out->size);
+    return AGBGM_OK;
+}
+
+int agc_userscript_set_property(const char *userscript, const char *name, const ag_buffer *value)
+{
+    if (!g_initialized || userscript == NULL || name == NULL || value == NULL) {
+        return AGBGM_ERROR;
+    }
+    gm_entry *entry = gm_find(userscript, name);
+    if (entry == NULL) {
+        g_gm = realloc(g_gm, (g_gm_count + 1) * sizeof *g_gm);
+        entry = &g_gm[g_gm_count++];
+        entry->userscript = copy_string(userscript, strlen(userscript));
+        entry->name = copy_string(name, strlen(name));
+    } else {
+        free(entry->value);
+    }
+    entry->value = copy_string(value->data == NULL ? "" : (const char *)value->data, value->data == NULL ? 0 : value->size);
+    return AGBGM_OK;
+}
+
+int agc_userscript_delete_property(const char *userscript, const char *name)
+{
+    if (!g_initialized || userscript == NULL || name == NULL) {
+        return AGBGM_ERROR;
+    }
+    gm_entry *entry = gm_find(userscript, name);
+    if (entry != NULL) {
+        gm_remove_at((size_t)(entry - g_gm));
+    }
+    return AGBGM_OK;
+}
+
+int agc_userscript_delete_all_values(const char *userscript)
+{
+    if (!g_initialized || userscript == NULL) {
+        return AGBGM_ERROR;
+    }
+    for (size_t i = g_gm_count; i > 0; i--) {
+        if (strcmp(g_gm[i - 1].userscript, userscript) == 0) {
+            gm_remove_at(i - 1);
+        }
+    }
+    return AGBGM_OK;
+}
+
+/* The names handle is an array of pointers to the distinct userscript names. */
+int agc_userscript_get_names(ag_buffer *out)
+{
+    if (!g_initialized || out == NULL) {
+        return AGBGM_ERROR;
+    }
+    const char **names = malloc((g_gm_count + 1) * sizeof *names);
+    uint32_t count = 0;
+    for (size_t i = 0; i < g_gm_count; i++) {
+        uint32_t j = 0;
+        while (j < count && strcmp(names[j], g_gm[i].userscript) != 0) {
+            j++;
+        }
+        if (j == count) {
+            names[count++] = g_gm[i].userscript;
+        }
+    }
+    out->data = (const uint8_t *)names;
+    out->size = count;
+    return AGBGM_OK;
+}
+
+void agc_userscript_get_name(const ag_buffer *names, uint32_t index, ag_buffer *out)
+{
+    if (names != NULL && out != NULL && index < names->size) {
+        const char *name = ((const char *const *)names->data)[index];
+        out->data = (const uint8_t *)name;
+        out->size = (uint32_t)strlen(name);
+    }
+}
+
+void agc_userscript_deinit_names(ag_buffer *names)
+{
+    if (names != NULL) {
+        free((void *)names->data);
+        names->data = NULL;
+        names->size = 0;
+    }
+}
+
+/* The values handle is an array of pointers to the userscript's entries. */
+int agc_userscript_get_values(const char *userscript, ag_buffer *out)
+{
+    if (!g_initialized || userscript == NULL || out == NULL) {
+        return AGBGM_ERROR;
+    }
+    const gm_entry **values = malloc((g_gm_count + 1) * sizeof *values);
+    uint32_t count = 0;
+    for (size_t i = 0; i < g_gm_count; i++) {
+        if (strcmp(g_gm[i].userscript, userscript) == 0) {
+            values[count++] = &g_gm[i];
+        }
+    }
+    out->data = (const uint8_t *)values;
+    out->size = count;
+    return AGBGM_OK;
+}
+
+void agc_userscript_get_nth_value(const ag_buffer *values, uint32_t index, ag_buffer *name, ag_buffer *value)
+{
+    if (values != NULL && index < values->size) {
+        const gm_entry *entry = ((const gm_entry *const *)values->data)[index];
+        if (name != NULL) {
+            name->data = (const uint8_t *)entry->name;
+            name->size = (uint32_t)strlen(entry->name);
+        }
+        if (value != NULL) {
+            value->data = (const uint8_t *)entry->value;
+            value->size = (uint32_t)strlen(entry->value);
+        }
+    }
+}
+
+void agc_userscript_deinit_values(ag_buffer *values) { agc_userscript_deinit_names(values); }
+
+void agc_free_buffer(ag_buffer *buffer)
+{
+    if (buffer != NULL) {
+        free((void *)buffer->data);
+        buffer->data = NULL;
+        buffer->size = 0;
+    }
+}

@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 using SolleNix.Utils.Interop;
-using urlfilter;
+using Sollenix.Core.AGApi.urlfilter;
 
 // ReSharper disable InconsistentNaming
 

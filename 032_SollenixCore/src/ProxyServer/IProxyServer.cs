@@ -1,6 +1,6 @@
 namespace Sollenix.Core.ProxyServer
 {
-    using AGApi.AGCApi;
+    using static AGApi.AGCApi;
     using Sollenix.Core.Api.ProxyServer.Configs;
 
     /// <summary>

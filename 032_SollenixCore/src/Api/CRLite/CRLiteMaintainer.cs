@@ -51,7 +51,7 @@ namespace Sollenix.Core.Api.CRLite
         /// True if the update is successful, otherwise returns false.
         /// </returns>
         private int PerformUpdate(IntPtr resourceManagerPtr)
-            => (int)AGCRLiteApi.agcrl_do_update(this._httpGetCallback, IntPtr.Zero, resourceManagerPtr);
+            => (int)AGCRLiteApi.cyvinix_crlitedb_update(this._httpGetCallback, IntPtr.Zero, resourceManagerPtr);
             
         /// <summary>
         /// Does resource update.

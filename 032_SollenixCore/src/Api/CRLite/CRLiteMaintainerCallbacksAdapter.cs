@@ -57,7 +57,7 @@ namespace Sollenix.Core.Api.CRLite
         {
             // Forwards to the shared base handler under the name "http_get".
             // agcrl_on_http_response is how the response gets delivered back to native code.
-            this.OnRequest("http_get", requestCallbackParam, requestInfoPtr, AGCRLiteApi.agcrl_on_http_response, null);
+            this.OnRequest("http_get", requestCallbackParam, requestInfoPtr, AGCRLiteApi.cyvinix_crlitedb_process_http_response, null);
         }
     }
 }

@@ -40,7 +40,7 @@ namespace Sollenix.Core.Api.Safebrowsing
         {
             // The update is driven by native code, which issues its HTTP posts through the adapter
             // callback; no callback context is passed.
-            return AGApi.AGSafeBrowsingV2.Update(_onRequestCallback,IntPtr.Zero, err);
+            return AGApi.AGSafeBrowsingV2.cyvinix_safebrowsing_update(_onRequestCallback,IntPtr.Zero, err);
         }
     }
 }

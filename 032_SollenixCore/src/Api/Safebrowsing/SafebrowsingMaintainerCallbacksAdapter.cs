@@ -36,7 +36,7 @@ namespace Sollenix.Core.Api.Safebrowsing
             // base class can release it after handling.
             OnRequest(SafebrowsingMaintainerStrings.RequestCallback_TaskName, ctx,
                 error,
-                AGApi.AGSafeBrowsingV2.free,
+                AGApi.AGSafeBrowsingV2.cyvinix_safebrowsing_process_http_response,
                 data);
         }
     }
