@@ -1,4 +1,4 @@
-using Sollenix.Core.Helpers;
+using SolleNix.Utils.Interop;
 
 namespace Sollenix.Core.Tools.Certificate
 {

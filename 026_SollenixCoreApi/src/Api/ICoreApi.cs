@@ -6,7 +6,7 @@ using Sollenix.Core.Api.ProxyServer.EventArgs;
 using Sollenix.Core.Api.Utils;
 using Sollenix.Core.Common;
 using Sollenix.Core.Common.Exceptions;
-using Sollenix.Core.Common.Logging.AGLoggerApi;
+using static Sollenix.Core.Common.Logging.AGLoggerApi;
 using System;
 using System.Collections.Generic;
 using System.Net;
