@@ -25,7 +25,7 @@ namespace Sollenix.Core.Certificate
         public static bool StoreCertificate(string caCertificatePem, string rootCertificatePath)
         {
             Logger.InfoBeforeCall();
-            bool result = AGWinProxyUtilsApi.StoreCertificate(caCertificatePem, rootCertificatePath);
+            bool result = AGWinProxyUtilsApi.AGProxyUtils_storeCert(caCertificatePem, rootCertificatePath);
             Logger.InfoAfterCall();
             return result;
         }
