@@ -7,6 +7,10 @@
 #include <stdint.h>
 #include <stdlib.h>
 #include <string.h>
+#include <unistd.h>
+#include <arpa/inet.h>
+#include <netinet/in.h>
+#include <sys/socket.h>
 
 typedef void (*logger_callback_t)(void *attachment, int level, const char *message, size_t length);
 
@@ -255,5 +259,42 @@ void agc_free_buffer(ag_buffer *buffer)
         free((void *)buffer->data);
         buffer->data = NULL;
         buffer->size = 0;
+    }
+}
+
+/* ---- Fake DNS: the stand-in binds the UDP port on the loopback address and answers nothing. */
+
+enum { ACFD_OK = 0, ACFD_ERROR = 1 };
+typedef struct { int socket; uint32_t port; } fake_dns;
+
+int agcfd_create(uint32_t port, fake_dns **out)
+{
+    *out = NULL;
+    struct sockaddr_in address = {0};
+    address.sin_family = AF_INET;
+    address.sin_port = htons((uint16_t)port);
+    address.sin_addr.s_addr = htonl(INADDR_LOOPBACK);
+    int s = socket(AF_INET, SOCK_DGRAM, 0);
+    socklen_t length = sizeof address;
+    if (s < 0 || bind(s, (struct sockaddr *)&address, sizeof address) != 0
+        || getsockname(s, (struct sockaddr *)&address, &length) != 0) {
+        if (s >= 0) {
+            close(s);
+        }
+        return ACFD_ERROR;
+    }
+    *out = malloc(sizeof **out);
+    (*out)->socket = s;
+    (*out)->port = ntohs(address.sin_port);
+    return ACFD_OK;
+}
+
+uint32_t agcfd_get_listen_port(const fake_dns *dns) { return dns == NULL ? 0 : dns->port; }
+
+void agcfd_free(fake_dns *dns)
+{
+    if (dns != NULL) {
+        close(dns->socket);
+        free(dns);
     }
 }

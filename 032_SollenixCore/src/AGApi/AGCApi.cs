@@ -243,6 +243,21 @@ namespace Sollenix.Core.AGApi
         [DllImport(CoreDllName, CallingConvention = CallingConvention.Cdecl)]
         internal static extern void agc_free_buffer(IntPtr /* ag_buffer* */ buffer);
 
+        #region Fake DNS
+
+        /// <summary>Creates the core's fake DNS server on the UDP port (0: any free port).</summary>
+        [DllImport(CoreDllName, CallingConvention = CallingConvention.Cdecl)]
+        internal static extern AGCFakeDnsResult agcfd_create(UInt32 port, out IntPtr fakeDns);
+
+        /// <summary>The UDP port the fake DNS server listens on.</summary>
+        [DllImport(CoreDllName, CallingConvention = CallingConvention.Cdecl)]
+        internal static extern UInt32 agcfd_get_listen_port(IntPtr fakeDns);
+
+        [DllImport(CoreDllName, CallingConvention = CallingConvention.Cdecl)]
+        internal static extern void agcfd_free(IntPtr fakeDns);
+
+        #endregion
+
         #region Userscripts GM storage
 
         public enum AGBGMResult
