@@ -1,12 +1,12 @@
 using SolleNix.Utils.Base;
-using Sollenix.Core.AGApi.AGCApi;
+using static Sollenix.Core.AGApi.AGCApi;
 using Sollenix.Core.Api.Certificate;
 using Sollenix.Core.Api.ProxyServer.Configs;
 using Sollenix.Core.Api.ProxyServer.EventArgs;
 using Sollenix.Core.Api.Utils;
 using Sollenix.Core.Common;
 using Sollenix.Core.Common.Exceptions;
-using Sollenix.Core.Common.Logging.AGLoggerApi;
+using static Sollenix.Core.Common.Logging.AGLoggerApi;
 using System;
 using System.Collections.Generic;
 using System.Net;

@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
-using SolleNix.Utils.Base.Interop;
-using urlfilter;
+using SolleNix.Utils.Interop;
+using Sollenix.Core.AGApi.urlfilter;
 
 // ReSharper disable InconsistentNaming
 

@@ -1,0 +1,300 @@
+/*
+ * Stand-in for the native filtering core SollenixCore (the maker's engine, not rebuilt).
+ * It keeps the state the managed bindings set (init, developer flags, logger, exception
+ * filter) and answers the calls they make; it filters nothing.
+ * Built into libSollenixCore.so by tests/run.sh.
+ */
+#include <stdint.h>
+#include <stdlib.h>
+#include <string.h>
+#include <unistd.h>
+#include <arpa/inet.h>
+#include <netinet/in.h>
+#include <sys/socket.h>
+
+typedef void (*logger_callback_t)(void *attachment, int level, const char *message, size_t length);
+
+static logger_callback_t g_logger;
+static void *g_logger_attachment;
+static int g_log_level = 3;
+static void (*g_exception_filter)(void *);
+static uint32_t g_developer_flags;
+static int g_initialized;
+
+typedef struct {
+    const char *core, *content_script, *extended_css, *stealth_script, *userscript_wrapper,
+        *scriptlets_library, *ad_blocked_page;
+} ag_core_versions;
+
+static const char STAND_IN_VERSION[] = "0.0.0-stand-in";
+static ag_core_versions g_versions = {STAND_IN_VERSION, STAND_IN_VERSION, STAND_IN_VERSION, STAND_IN_VERSION,
+                                      STAND_IN_VERSION, STAND_IN_VERSION, STAND_IN_VERSION};
+
+static void log_message(int level, const char *message)
+{
+    if (g_logger != NULL && level <= g_log_level) {
+        g_logger(g_logger_attachment, level, message, strlen(message));
+    }
+}
+
+void logger_set_log_level(int level) { g_log_level = level; }
+
+void logger_set_callback(logger_callback_t callback, void *attachment)
+{
+    g_logger = callback;
+    g_logger_attachment = attachment;
+}
+
+void cyvinix_set_unhandled_exception_filter(void (*filter)(void *)) { g_exception_filter = filter; }
+
+/* config: AGCoreConfig*; its first field is the corelibs directory. */
+int32_t cyvinix_corelibs_init(const void *config)
+{
+    if (config == NULL || *(const char *const *)config == NULL) {
+        log_message(1, "corelibs init: no configuration");
+        return 1;
+    }
+    g_initialized = 1;
+    log_message(3, "corelibs initialized (stand-in)");
+    return 0;
+}
+
+static void gm_clear(void);
+
+void cyvinix_corelibs_deinit(void)
+{
+    gm_clear();
+    g_initialized = 0;
+    log_message(3, "corelibs deinitialized (stand-in)");
+}
+
+const ag_core_versions *cyvinix_corelibs_versions(void) { return &g_versions; }
+
+/* The settings buffer comes zero-filled; the stand-in has no defaults of its own to add. */
+void agc_get_default_filtering_settings(void *settings) { (void)settings; }
+
+void agc_set_developer_mode_flags(uint32_t flags) { g_developer_flags = flags; }
+uint32_t agc_get_developer_mode_flags(void) { return g_developer_flags; }
+uint64_t agc_huge_callbacks_threshold_ns(void) { return 0; }
+const char *agc_get_hardcoded_root_cert_alias(int cert) { (void)cert; return NULL; }
+void agc_free(void *ptr) { free(ptr); }
+
+/* ---- Userscripts GM storage: (userscript, property) -> value, kept while the core is initialized. */
+
+typedef struct { const uint8_t *data; uint32_t size; } ag_buffer;
+typedef struct { char *userscript, *name, *value; } gm_entry;
+enum { AGBGM_OK = 0, AGBGM_NO_KEY_IN_DB = 1, AGBGM_ERROR = 2 };
+
+static gm_entry *g_gm;
+static size_t g_gm_count;
+
+static char *copy_string(const char *text, size_t length)
+{
+    char *copy = malloc(length + 1);
+    memcpy(copy, text, length);
+    copy[length] = '\0';
+    return copy;
+}
+
+static void gm_remove_at(size_t i)
+{
+    free(g_gm[i].userscript);
+    free(g_gm[i].name);
+    free(g_gm[i].value);
+    g_gm[i] = g_gm[--g_gm_count];
+}
+
+static void gm_clear(void)
+{
+    while (g_gm_count > 0) {
+        gm_remove_at(g_gm_count - 1);
+    }
+}
+
+static gm_entry *gm_find(const char *userscript, const char *name)
+{
+    for (size_t i = 0; i < g_gm_count; i++) {
+        if (strcmp(g_gm[i].userscript, userscript) == 0 && strcmp(g_gm[i].name, name) == 0) {
+            return &g_gm[i];
+        }
+    }
+    return NULL;
+}
+
+int agc_userscript_get_property(const char *userscript, const char *name, ag_buffer *out)
+{
+    if (!g_initialized || userscript == NULL || name == NULL || out == NULL) {
+        return AGBGM_ERROR;
+    }
+    gm_entry *entry = gm_find(userscript, name);
+    if (entry == NULL) {
+        return AGBGM_NO_KEY_IN_DB;
+    }
+    out->size = (uint32_t)strlen(entry->value);
+    out->data = (const uint8_t *)copy_string(entry->value, out->size);
+    return AGBGM_OK;
+}
+
+int agc_userscript_set_property(const char *userscript, const char *name, const ag_buffer *value)
+{
+    if (!g_initialized || userscript == NULL || name == NULL || value == NULL) {
+        return AGBGM_ERROR;
+    }
+    gm_entry *entry = gm_find(userscript, name);
+    if (entry == NULL) {
+        g_gm = realloc(g_gm, (g_gm_count + 1) * sizeof *g_gm);
+        entry = &g_gm[g_gm_count++];
+        entry->userscript = copy_string(userscript, strlen(userscript));
+        entry->name = copy_string(name, strlen(name));
+    } else {
+        free(entry->value);
+    }
+    entry->value = copy_string(value->data == NULL ? "" : (const char *)value->data, value->data == NULL ? 0 : value->size);
+    return AGBGM_OK;
+}
+
+int agc_userscript_delete_property(const char *userscript, const char *name)
+{
+    if (!g_initialized || userscript == NULL || name == NULL) {
+        return AGBGM_ERROR;
+    }
+    gm_entry *entry = gm_find(userscript, name);
+    if (entry != NULL) {
+        gm_remove_at((size_t)(entry - g_gm));
+    }
+    return AGBGM_OK;
+}
+
+int agc_userscript_delete_all_values(const char *userscript)
+{
+    if (!g_initialized || userscript == NULL) {
+        return AGBGM_ERROR;
+    }
+    for (size_t i = g_gm_count; i > 0; i--) {
+        if (strcmp(g_gm[i - 1].userscript, userscript) == 0) {
+            gm_remove_at(i - 1);
+        }
+    }
+    return AGBGM_OK;
+}
+
+/* The names handle is an array of pointers to the distinct userscript names. */
+int agc_userscript_get_names(ag_buffer *out)
+{
+    if (!g_initialized || out == NULL) {
+        return AGBGM_ERROR;
+    }
+    const char **names = malloc((g_gm_count + 1) * sizeof *names);
+    uint32_t count = 0;
+    for (size_t i = 0; i < g_gm_count; i++) {
+        uint32_t j = 0;
+        while (j < count && strcmp(names[j], g_gm[i].userscript) != 0) {
+            j++;
+        }
+        if (j == count) {
+            names[count++] = g_gm[i].userscript;
+        }
+    }
+    out->data = (const uint8_t *)names;
+    out->size = count;
+    return AGBGM_OK;
+}
+
+void agc_userscript_get_name(const ag_buffer *names, uint32_t index, ag_buffer *out)
+{
+    if (names != NULL && out != NULL && index < names->size) {
+        const char *name = ((const char *const *)names->data)[index];
+        out->data = (const uint8_t *)name;
+        out->size = (uint32_t)strlen(name);
+    }
+}
+
+void agc_userscript_deinit_names(ag_buffer *names)
+{
+    if (names != NULL) {
+        free((void *)names->data);
+        names->data = NULL;
+        names->size = 0;
+    }
+}
+
+/* The values handle is an array of pointers to the userscript's entries. */
+int agc_userscript_get_values(const char *userscript, ag_buffer *out)
+{
+    if (!g_initialized || userscript == NULL || out == NULL) {
+        return AGBGM_ERROR;
+    }
+    const gm_entry **values = malloc((g_gm_count + 1) * sizeof *values);
+    uint32_t count = 0;
+    for (size_t i = 0; i < g_gm_count; i++) {
+        if (strcmp(g_gm[i].userscript, userscript) == 0) {
+            values[count++] = &g_gm[i];
+        }
+    }
+    out->data = (const uint8_t *)values;
+    out->size = count;
+    return AGBGM_OK;
+}
+
+void agc_userscript_get_nth_value(const ag_buffer *values, uint32_t index, ag_buffer *name, ag_buffer *value)
+{
+    if (values != NULL && index < values->size) {
+        const gm_entry *entry = ((const gm_entry *const *)values->data)[index];
+        if (name != NULL) {
+            name->data = (const uint8_t *)entry->name;
+            name->size = (uint32_t)strlen(entry->name);
+        }
+        if (value != NULL) {
+            value->data = (const uint8_t *)entry->value;
+            value->size = (uint32_t)strlen(entry->value);
+        }
+    }
+}
+
+void agc_userscript_deinit_values(ag_buffer *values) { agc_userscript_deinit_names(values); }
+
+void agc_free_buffer(ag_buffer *buffer)
+{
+    if (buffer != NULL) {
+        free((void *)buffer->data);
+        buffer->data = NULL;
+        buffer->size = 0;
+    }
+}
+
+/* ---- Fake DNS: the stand-in binds the UDP port on the loopback address and answers nothing. */
+
+enum { ACFD_OK = 0, ACFD_ERROR = 1 };
+typedef struct { int socket; uint32_t port; } fake_dns;
+
+int agcfd_create(uint32_t port, fake_dns **out)
+{
+    *out = NULL;
+    struct sockaddr_in address = {0};
+    address.sin_family = AF_INET;
+    address.sin_port = htons((uint16_t)port);
+    address.sin_addr.s_addr = htonl(INADDR_LOOPBACK);
+    int s = socket(AF_INET, SOCK_DGRAM, 0);
+    socklen_t length = sizeof address;
+    if (s < 0 || bind(s, (struct sockaddr *)&address, sizeof address) != 0
+        || getsockname(s, (struct sockaddr *)&address, &length) != 0) {
+        if (s >= 0) {
+            close(s);
+        }
+        return ACFD_ERROR;
+    }
+    *out = malloc(sizeof **out);
+    (*out)->socket = s;
+    (*out)->port = ntohs(address.sin_port);
+    return ACFD_OK;
+}
+
+uint32_t agcfd_get_listen_port(const fake_dns *dns) { return dns == NULL ? 0 : dns->port; }
+
+void agcfd_free(fake_dns *dns)
+{
+    if (dns != NULL) {
+        close(dns->socket);
+        free(dns);
+    }
+}
