@@ -1,5 +1,6 @@
 namespace Sollenix.Filter.Html
 {
+    using HtmlAttribute = Sollenix.Html.HtmlAttribute;
     using System.Collections.Generic;
     using System;
     using System.Linq;

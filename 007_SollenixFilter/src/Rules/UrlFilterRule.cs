@@ -2,6 +2,8 @@ namespace Sollenix.Filter.Rules
 {
     using System;
     using System.Collections.Generic;
+    using System.Text;
+    using System.Text.RegularExpressions;
     using System.Threading;
     using Commons.Network;
     using Commons.Utils;
@@ -462,6 +464,373 @@ namespace Sollenix.Filter.Rules
             {
                 m_ReaderWriterLock.ExitReadLock();
             }
+        }
+    }
+
+    /// <summary>
+    /// Url blocking rule (and its "@@" exception form): a pattern over the request url with
+    /// "$" options that restrict it by content type, party, domain and application.
+    /// </summary>
+    public class UrlFilterRule : FilterRule
+    {
+        private const string OPTIONS_DELIMITER = "$";
+        private const string MASK_START_URL = "||";
+        private const string MASK_PIPE = "|";
+        private const string MASK_SEPARATOR = "^";
+        private const string MASK_ANY_SYMBOL = "*";
+        private const string REGEX_SEPARATOR = "([^ a-zA-Z0-9.%_-]|$)";
+        private const string REGEX_START_URL = "^(http|https|ws|wss)://([a-z0-9-_.]+\\.)?";
+        private const string SOLLENIX_RULE_HEADER_FORMAT = "{0};{1}";
+
+        private static readonly Dictionary<string, ContentType> CONTENT_TYPE_OPTIONS = new Dictionary<string, ContentType>
+        {
+            {"script", ContentType.Script},
+            {"stylesheet", ContentType.Stylesheet},
+            {"image", ContentType.Image},
+            {"object", ContentType.Object},
+            {"object-subrequest", ContentType.Object},
+            {"xmlhttprequest", ContentType.XmlHttpRequest},
+            {"subdocument", ContentType.Subdocument},
+            {"media", ContentType.Media},
+            {"font", ContentType.Font},
+            {"websocket", ContentType.WEBSOCKET},
+            {"other", ContentType.Other}
+        };
+
+        private readonly Regex m_UrlRegex;
+        private readonly bool? m_ThirdParty;
+        private readonly ContentType m_PermittedContentType = ContentType.All;
+        private readonly ContentType m_RestrictedContentType;
+        private HashSet<string> m_PermittedApps;
+        private HashSet<string> m_RestrictedApps;
+
+        public UrlFilterRule(string ruleText, int filterId)
+            : base(ruleText, filterId)
+        {
+            var urlRuleText = ruleText;
+            if (urlRuleText.StartsWith(MASK_WHITE_LIST))
+            {
+                IsWhiteListRule = true;
+                urlRuleText = urlRuleText.Substring(MASK_WHITE_LIST.Length);
+            }
+
+            var matchCase = false;
+            var optionsIndex = urlRuleText.LastIndexOf(OPTIONS_DELIMITER, StringComparison.Ordinal);
+            if (optionsIndex >= 0 && !IsRegexPattern(urlRuleText.Substring(optionsIndex)))
+            {
+                var options = urlRuleText.Substring(optionsIndex + 1);
+                urlRuleText = urlRuleText.Substring(0, optionsIndex);
+                foreach (var option in SplitOptions(options))
+                {
+                    var name = option;
+                    string value = null;
+                    var equalIndex = option.IndexOf(EQUAL, StringComparison.Ordinal);
+                    if (equalIndex > 0)
+                    {
+                        name = option.Substring(0, equalIndex);
+                        value = option.Substring(equalIndex + 1);
+                    }
+
+                    var negated = name.StartsWith(NOT_MARK);
+                    if (negated)
+                    {
+                        name = name.Substring(1);
+                    }
+                    name = name.ToLowerInvariant();
+
+                    ContentType contentType;
+                    if (CONTENT_TYPE_OPTIONS.TryGetValue(name, out contentType))
+                    {
+                        if (negated)
+                        {
+                            m_RestrictedContentType |= contentType;
+                        }
+                        else
+                        {
+                            m_PermittedContentType = (m_PermittedContentType == ContentType.All ? 0 : m_PermittedContentType) | contentType;
+                        }
+                        continue;
+                    }
+
+                    switch (name)
+                    {
+                        case "third-party":
+                            m_ThirdParty = !negated;
+                            break;
+                        case "domain":
+                            LoadDomains(value);
+                            break;
+                        case "app":
+                            LoadApps(value);
+                            break;
+                        case "match-case":
+                            matchCase = true;
+                            break;
+                        case "important":
+                            IsImportant = true;
+                            break;
+                        case "popup":
+                            BlockPopups = true;
+                            break;
+                        case "empty":
+                            IsEmptyResponse = true;
+                            break;
+                        case "mp4":
+                            ReplaceWithMp4 = true;
+                            break;
+                        case "replace":
+                            Replace = new ReplaceOption(value);
+                            break;
+                        case "document":
+                            IsDocumentLevel = true;
+                            m_PermittedContentType = (m_PermittedContentType == ContentType.All ? 0 : m_PermittedContentType) | ContentType.Document;
+                            break;
+                        case "elemhide":
+                            Elemhide = true;
+                            break;
+                        case "generichide":
+                            GenericHide = true;
+                            break;
+                        case "genericblock":
+                            GenericBlock = true;
+                            break;
+                        case "urlblock":
+                            UrlBlock = true;
+                            break;
+                        case "content":
+                            Content = true;
+                            break;
+                        case "jsinject":
+                            JsInject = true;
+                            break;
+                        case "stealth":
+                            Stealth = true;
+                            break;
+                        default:
+                            throw new ArgumentException("Unknown option " + option + " in the rule " + ruleText, "options");
+                    }
+                }
+            }
+
+            // Exception rules with page-level options apply to the page (document) request.
+            if (IsWhiteListRule && (Elemhide || GenericHide || GenericBlock || UrlBlock || Content || JsInject))
+            {
+                IsDocumentLevel = true;
+            }
+
+            if (IsRegexPattern(urlRuleText))
+            {
+                var regex = urlRuleText.Substring(1, urlRuleText.Length - 2);
+                m_UrlRegex = new Regex(regex, matchCase ? RegexOptions.None : RegexOptions.IgnoreCase);
+            }
+            else
+            {
+                Shortcut = FindShortcut(urlRuleText);
+                m_UrlRegex = new Regex(CreateRegexFromPattern(urlRuleText), matchCase ? RegexOptions.None : RegexOptions.IgnoreCase);
+            }
+        }
+
+        /// <summary>The most informative literal part of the pattern, lower case (null for regex rules)</summary>
+        public string Shortcut { get; private set; }
+
+        /// <summary>Exception rule ("@@")</summary>
+        public bool WhiteListRule
+        {
+            get { return IsWhiteListRule; }
+        }
+
+        public bool IsImportant { get; private set; }
+        public bool IsDocumentLevel { get; private set; }
+        public bool BlockPopups { get; private set; }
+        public bool IsEmptyResponse { get; private set; }
+        public bool ReplaceWithMp4 { get; private set; }
+        public ReplaceOption Replace { get; private set; }
+        public bool Elemhide { get; private set; }
+        public bool GenericHide { get; private set; }
+        public bool GenericBlock { get; private set; }
+        public bool UrlBlock { get; private set; }
+        public bool Content { get; private set; }
+        public bool JsInject { get; private set; }
+        public bool Stealth { get; private set; }
+
+        /// <summary>Rule that changes the response instead of blocking the request</summary>
+        public bool IsContentModifyingRule
+        {
+            get { return !IsWhiteListRule && (Replace != null || IsEmptyResponse || ReplaceWithMp4); }
+        }
+
+        /// <summary>
+        /// Rules without $domain apply to requests with no referrer too.
+        /// </summary>
+        public override bool IsPermittedDomain(string domainName)
+        {
+            if (string.IsNullOrEmpty(domainName))
+            {
+                return PermittedDomains == null || PermittedDomains.Count == 0;
+            }
+            return base.IsPermittedDomain(domainName);
+        }
+
+        /// <summary>
+        /// Checks the $app option against the application name (a missing name passes)
+        /// </summary>
+        public bool IsPermittedApp(string appName)
+        {
+            if (string.IsNullOrEmpty(appName))
+            {
+                return true;
+            }
+            if (m_RestrictedApps != null && m_RestrictedApps.Contains(appName))
+            {
+                return false;
+            }
+            return m_PermittedApps == null || m_PermittedApps.Contains(appName);
+        }
+
+        /// <summary>
+        /// Checks the url, the party and the content type of a request against this rule
+        /// </summary>
+        public bool IsFiltered(string url, bool? thirdParty, ContentType contentType)
+        {
+            if (m_ThirdParty.HasValue && thirdParty.HasValue && m_ThirdParty.Value != thirdParty.Value)
+            {
+                return false;
+            }
+            if ((contentType & m_RestrictedContentType) != 0)
+            {
+                return false;
+            }
+            if (m_PermittedContentType != ContentType.All && (contentType & m_PermittedContentType) == 0)
+            {
+                return false;
+            }
+            return m_UrlRegex.IsMatch(url);
+        }
+
+        /// <summary>
+        /// Value of the header that tells which rule (and filter) blocked the request
+        /// </summary>
+        public string ToStringForSollenixRuleHeader()
+        {
+            return string.Format(SOLLENIX_RULE_HEADER_FORMAT, FilterId, RuleText);
+        }
+
+        private void LoadApps(string apps)
+        {
+            if (string.IsNullOrEmpty(apps))
+            {
+                return;
+            }
+            foreach (var app in apps.Split(LINE_DELIMITER))
+            {
+                if (app.StartsWith(NOT_MARK))
+                {
+                    (m_RestrictedApps ?? (m_RestrictedApps = new HashSet<string>(StringComparer.OrdinalIgnoreCase))).Add(app.Substring(1));
+                }
+                else
+                {
+                    (m_PermittedApps ?? (m_PermittedApps = new HashSet<string>(StringComparer.OrdinalIgnoreCase))).Add(app);
+                }
+            }
+        }
+
+        private static bool IsRegexPattern(string pattern)
+        {
+            return pattern.Length > 2 && pattern.StartsWith(MASK_REGEX_RULE) && pattern.EndsWith(MASK_REGEX_RULE);
+        }
+
+        /// <summary>
+        /// Splits "$" options by commas that the escape character does not protect (as in $replace)
+        /// </summary>
+        private static IEnumerable<string> SplitOptions(string options)
+        {
+            var result = new List<string>();
+            var current = new StringBuilder();
+            for (var i = 0; i < options.Length; i++)
+            {
+                var c = options[i];
+                if (c == ESCAPE_CHARACTER && i + 1 < options.Length && options[i + 1] == COMMA_DELIMITER)
+                {
+                    current.Append(COMMA_DELIMITER);
+                    i++;
+                }
+                else if (c == COMMA_DELIMITER)
+                {
+                    result.Add(current.ToString());
+                    current.Clear();
+                }
+                else
+                {
+                    current.Append(c);
+                }
+            }
+            result.Add(current.ToString());
+            return result;
+        }
+
+        /// <summary>
+        /// Longest part of the pattern without special characters
+        /// </summary>
+        private static string FindShortcut(string pattern)
+        {
+            var longest = string.Empty;
+            foreach (var part in pattern.Split('*', '^', '|'))
+            {
+                if (part.Length > longest.Length)
+                {
+                    longest = part;
+                }
+            }
+            return longest.Length == 0 ? null : longest.ToLowerInvariant();
+        }
+
+        /// <summary>
+        /// Turns a rule pattern into a regular expression: "||" anchors to the domain, "|" to the
+        /// start or the end, "^" is a separator and "*" any characters.
+        /// </summary>
+        private static string CreateRegexFromPattern(string pattern)
+        {
+            var result = new StringBuilder();
+            var text = pattern;
+            if (text.StartsWith(MASK_START_URL))
+            {
+                result.Append(REGEX_START_URL);
+                text = text.Substring(MASK_START_URL.Length);
+            }
+            else if (text.StartsWith(MASK_PIPE))
+            {
+                result.Append('^');
+                text = text.Substring(MASK_PIPE.Length);
+            }
+
+            var anchorEnd = text.EndsWith(MASK_PIPE);
+            if (anchorEnd)
+            {
+                text = text.Substring(0, text.Length - MASK_PIPE.Length);
+            }
+
+            foreach (var c in text)
+            {
+                var s = c.ToString();
+                if (s == MASK_ANY_SYMBOL)
+                {
+                    result.Append(".*");
+                }
+                else if (s == MASK_SEPARATOR)
+                {
+                    result.Append(REGEX_SEPARATOR);
+                }
+                else
+                {
+                    result.Append(Regex.Escape(s));
+                }
+            }
+
+            if (anchorEnd)
+            {
+                result.Append('$');
+            }
+            return result.ToString();
         }
     }
 }
