@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ServiceModel;
 using Sollenix.Commons;
+using SolleNix.Utils.Ipc;
 
 namespace Sollenix.Domain.Contracts
 {

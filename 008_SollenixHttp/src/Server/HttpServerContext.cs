@@ -6,6 +6,7 @@ using Sollenix.Commons.Network;
 using Sollenix.Http.Server.Https;
 using System.Security.Cryptography.X509Certificates;
 using System.Security.Authentication;
+using Sollenix.Http.Protocol;
 
 namespace Sollenix.Http.Server
 {

@@ -1,3 +1,5 @@
+using Sollenix.Http.Protocol;
+
 namespace Sollenix.Http.Server
 {
     public abstract class HttpServlet

@@ -10,6 +10,7 @@ using Sollenix.Commons.Lang;
 using Sollenix.Commons.Network;
 using Sollenix.Http.Client;
 using Sollenix.Http.Common;
+using Sollenix.Http.Protocol;
 
 namespace Sollenix.Http.Server.Proxy
 {

@@ -4,6 +4,7 @@ using System.Net;
 using Sollenix.Commons.IO;
 using Sollenix.Commons.Lang;
 using Sollenix.Http.Common;
+using Sollenix.Http.Protocol;
 
 namespace Sollenix.Http.Server.Proxy
 {

@@ -4,6 +4,7 @@ using System.Net;
 using System.Text;
 using System.Text.RegularExpressions;
 using Sollenix.Http.Common;
+using Sollenix.Http.Protocol;
 
 namespace Sollenix.Http.Server.Proxy
 {
