@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Sollenix.Domain;
-using Safebrowsing;
+using Sollenix.Safebrowsing;
 
 namespace Sollenix.Filter
 {

@@ -13,7 +13,7 @@ using Sollenix.Http.Server.Proxy;
 using Sollenix.Filter.Properties;
 using Sollenix.Filter.Servlets;
 using Sollenix.Html;
-using Safebrowsing;
+using Sollenix.Safebrowsing;
 
 namespace Sollenix.Filter
 {

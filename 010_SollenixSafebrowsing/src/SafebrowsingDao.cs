@@ -572,7 +572,7 @@ namespace Sollenix.Safebrowsing
                                 DateTime lastReindexTime = dr.GetDateTime(1);
                                 DateTime lastVacuumTime = dr.GetDateTime(2);
 
-                                return new DatabaseStatus(schemaVersion, lastReindexTime, lastVacuumTime);
+                                return new DatabaseStatus(schemaVersion, lastVacuumTime, lastReindexTime);
                             }
                             else
                             {
