@@ -515,8 +515,9 @@ namespace Sollenix.Filter.Rules
             }
 
             var matchCase = false;
-            var optionsIndex = urlRuleText.LastIndexOf(OPTIONS_DELIMITER, StringComparison.Ordinal);
-            if (optionsIndex >= 0 && !IsRegexPattern(urlRuleText.Substring(optionsIndex)))
+            // A whole "/regex/" has no options even when it holds a "$".
+            var optionsIndex = IsRegexPattern(urlRuleText) ? -1 : urlRuleText.LastIndexOf(OPTIONS_DELIMITER, StringComparison.Ordinal);
+            if (optionsIndex >= 0)
             {
                 var options = urlRuleText.Substring(optionsIndex + 1);
                 urlRuleText = urlRuleText.Substring(0, optionsIndex);
@@ -579,7 +580,8 @@ namespace Sollenix.Filter.Rules
                             ReplaceWithMp4 = true;
                             break;
                         case "replace":
-                            Replace = new ReplaceOption(value);
+                            // $replace=/pattern/replacement/modifiers: ReplaceOption takes it without the leading slash.
+                            Replace = new ReplaceOption(value != null && value.StartsWith(MASK_REGEX_RULE) ? value.Substring(1) : value);
                             break;
                         case "document":
                             IsDocumentLevel = true;

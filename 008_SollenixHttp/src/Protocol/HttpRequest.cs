@@ -19,7 +19,7 @@ namespace Sollenix.Http.Protocol
 
         private Uri m_RequestUri;
 
-        private UserAgent m_UserAgent;
+        private Commons.Network.UserAgent m_UserAgent;
 
         private Dictionary<String, String> m_Parameters;
 
@@ -211,12 +211,12 @@ namespace Sollenix.Http.Protocol
         /// <summary>
         /// Returns the parsed user-agent representation.
         /// </summary>
-        public UserAgent Agent
+        public Commons.Network.UserAgent Agent
         {
             get
             {
                 return m_UserAgent ??
-                    (m_UserAgent = new UserAgent(UserAgent));
+                    (m_UserAgent = new Commons.Network.UserAgent(UserAgent));
             }
         }
 
