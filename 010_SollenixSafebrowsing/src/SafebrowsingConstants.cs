@@ -34,14 +34,14 @@ namespace Sollenix.Safebrowsing
         }
 
         /// <summary>
-        /// These are static readonly and read Protocol once, when the type is initialized.
-        /// </summary>
-        /// <summary>
         /// Base url of the list service; the "SafebrowsingServiceUrl" application setting points it
         /// at another server (such as a local one).
         /// </summary>
         public static readonly string SbServiceBaseUrl = System.Configuration.ConfigurationManager.AppSettings["SafebrowsingServiceUrl"] ?? Protocol + "://sb.filterservice.example";
 
+        /// <summary>
+        /// These are static readonly and read Protocol once, when the type is initialized.
+        /// </summary>
         public static readonly string SbSollenixDataUrl = SbServiceBaseUrl + "/sfbrdata.html";
         public static readonly string SbSollenixHashUrl = SbServiceBaseUrl + "/sfbrhash.html";
 
