@@ -490,7 +490,7 @@ namespace Sollenix.Ipc.Client
                 {
                     // Leaves the loop when the service's singleton mutex is gone; the exception is
                     // handled by the general catch, which disconnects.
-                    if (!IpcUtils.IsSingletonMutexExists())
+                    if (!IpcUtils.IsSingletonMutexExists(IpcServiceConstants.MutexName))
                     {
                         throw new AbandonedMutexException("Mutex is abandoned.");
                     }
@@ -586,10 +586,10 @@ namespace Sollenix.Ipc.Client
 
             // The client mutex is created on the UI thread; Disconnect releases it on the UI
             // thread as well, because a mutex can only be released by the thread that owns it.
-            WpfUtils.RunOnUiThread(() => _clientMutex = IpcUtils.CreateClientMutex(ClientId));
+            WpfUtils.RunOnUiThread(() => _clientMutex = IpcUtils.CreateClientMutex(ClientId, IpcServiceConstants.ClientMutexNameTemplate));
             // This handle is named after the client id, so it only wakes this client; the waiting
             // loop blocks on it between polls.
-            _serviceNotificationWaitHandle = IpcUtils.CreateServiceMessageExchangeWaitHandle(ClientId);
+            _serviceNotificationWaitHandle = IpcUtils.CreateServiceMessageExchangeWaitHandle(ClientId, IpcServiceConstants.ClientMessageExchangeWaitHandleNameTemplate);
         }
 
         /// <summary>
