@@ -15,7 +15,7 @@ namespace SolleNix.Sciter.Types
     ///     Описывает домен, используемый в исключениях.
     /// </summary>
     [DebuggerDisplay("{ToString(),nq}")]
-    public sealed class Domain : IMessage<Domain>
+    public sealed class Domain : IMessage<Domain>, IBufferMessage
     {
         /// <summary>Field number for the "uid" field.</summary>
         public const int UidFieldNumber = 1;
@@ -415,7 +415,7 @@ namespace SolleNix.Sciter.Types
     ///     Описывает список доменов, используемый в исключениях.
     /// </summary>
     [DebuggerDisplay("{ToString(),nq}")]
-    public sealed class DomainsList : IMessage<DomainsList>
+    public sealed class DomainsList : IMessage<DomainsList>, IBufferMessage
     {
         /// <summary>Field number for the "uid" field.</summary>
         public const int UidFieldNumber = 1;
@@ -796,7 +796,7 @@ namespace SolleNix.Sciter.Types
     ///     Результат одного из операций над <see cref="DomainsList">списком исключений</see>.
     /// </summary>
     [DebuggerDisplay("{ToString(),nq}")]
-    public sealed class DomainsListOperationResult : IMessage<DomainsListOperationResult>
+    public sealed class DomainsListOperationResult : IMessage<DomainsListOperationResult>, IBufferMessage
     {
         /// <summary>Field number for the "operationResult" field.</summary>
         public const int OperationResultFieldNumber = 1;

@@ -67,7 +67,7 @@ namespace SolleNix.Sciter.Types
         }
 
         public const int SubscriptionStateFieldNumber = 2;
-        private global::SolleNix.Sciter.Types.SubscriptionState subscriptionState_ = global::SolleNix.Sciter.Types.SubscriptionState.NotSubscriber;
+        private global::SolleNix.Sciter.Types.SubscriptionState subscriptionState_ = global::SolleNix.Sciter.Types.SubscriptionState.Unknown;
 
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
         public SubscriptionState SubscriptionState
@@ -108,7 +108,7 @@ namespace SolleNix.Sciter.Types
             int hash = 1;
             // Default and null fields add nothing to the hash, consistent with Equals.
             if (nextBillDate_ != null) hash ^= NextBillDate.GetHashCode();
-            if (SubscriptionState != global::SolleNix.Sciter.Types.SubscriptionState.NotSubscriber) hash ^= SubscriptionState.GetHashCode();
+            if (SubscriptionState != global::SolleNix.Sciter.Types.SubscriptionState.Unknown) hash ^= SubscriptionState.GetHashCode();
             if (_unknownFields != null)
             {
                 hash ^= _unknownFields.GetHashCode();
@@ -138,7 +138,7 @@ namespace SolleNix.Sciter.Types
                 output.WriteRawTag(10);
                 output.WriteMessage(NextBillDate);
             }
-            if (SubscriptionState != global::SolleNix.Sciter.Types.SubscriptionState.NotSubscriber)
+            if (SubscriptionState != global::SolleNix.Sciter.Types.SubscriptionState.Unknown)
             {
                 output.WriteRawTag(16);
                 output.WriteEnum((int) SubscriptionState);
@@ -158,7 +158,7 @@ namespace SolleNix.Sciter.Types
                 // The size is 1 tag byte plus the timestamp's length-prefixed size.
                 size += 1 + pb::CodedOutputStream.ComputeMessageSize(NextBillDate);
             }
-            if (SubscriptionState != global::SolleNix.Sciter.Types.SubscriptionState.NotSubscriber)
+            if (SubscriptionState != global::SolleNix.Sciter.Types.SubscriptionState.Unknown)
             {
                 size += 1 + pb::CodedOutputStream.ComputeEnumSize((int) SubscriptionState);
             }
@@ -188,7 +188,7 @@ namespace SolleNix.Sciter.Types
             }
             // NotSubscriber in the source never overwrites, so merging cannot clear a state that
             // is already set.
-            if (other.SubscriptionState != global::SolleNix.Sciter.Types.SubscriptionState.NotSubscriber)
+            if (other.SubscriptionState != global::SolleNix.Sciter.Types.SubscriptionState.Unknown)
             {
                 SubscriptionState = other.SubscriptionState;
             }

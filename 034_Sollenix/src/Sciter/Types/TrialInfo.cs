@@ -51,7 +51,7 @@ namespace SolleNix.Sciter.Types
         }
 
         public const int TrialTypeFieldNumber = 1;
-        private global::SolleNix.Sciter.Types.TrialType trialType_ = global::SolleNix.Sciter.Types.TrialType.TtNone;
+        private global::SolleNix.Sciter.Types.TrialType trialType_ = global::SolleNix.Sciter.Types.TrialType.Unknown;
 
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
         public TrialType TrialType
@@ -64,7 +64,7 @@ namespace SolleNix.Sciter.Types
         }
 
         public const int TrialStatusFieldNumber = 2;
-        private global::SolleNix.Sciter.Types.TrialStatus trialStatus_ = global::SolleNix.Sciter.Types.TrialStatus.TsNone;
+        private global::SolleNix.Sciter.Types.TrialStatus trialStatus_ = global::SolleNix.Sciter.Types.TrialStatus.Unknown;
 
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
         public TrialStatus TrialStatus
@@ -117,8 +117,8 @@ namespace SolleNix.Sciter.Types
         public override int GetHashCode()
         {
             int hash = 1;
-            if (TrialType != global::SolleNix.Sciter.Types.TrialType.TtNone) hash ^= TrialType.GetHashCode();
-            if (TrialStatus != global::SolleNix.Sciter.Types.TrialStatus.TsNone) hash ^= TrialStatus.GetHashCode();
+            if (TrialType != global::SolleNix.Sciter.Types.TrialType.Unknown) hash ^= TrialType.GetHashCode();
+            if (TrialStatus != global::SolleNix.Sciter.Types.TrialStatus.Unknown) hash ^= TrialStatus.GetHashCode();
             // -0.0 compares equal to 0D here, so it is skipped like zero. Unequal values sharing a
             // hash is allowed.
             if (LongTrialEndDiscountPercent != 0D) hash ^= pbc::ProtobufEqualityComparers.BitwiseDoubleEqualityComparer.GetHashCode(LongTrialEndDiscountPercent);
@@ -144,13 +144,13 @@ namespace SolleNix.Sciter.Types
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
         void pb::IBufferMessage.InternalWriteTo(ref pb::WriteContext output)
         {
-            if (TrialType != global::SolleNix.Sciter.Types.TrialType.TtNone)
+            if (TrialType != global::SolleNix.Sciter.Types.TrialType.Unknown)
             {
                 // Tag 8 is field 1 as a varint ((1 << 3) | 0), and 16 is field 2 as a varint.
                 output.WriteRawTag(8);
                 output.WriteEnum((int) TrialType);
             }
-            if (TrialStatus != global::SolleNix.Sciter.Types.TrialStatus.TsNone)
+            if (TrialStatus != global::SolleNix.Sciter.Types.TrialStatus.Unknown)
             {
                 output.WriteRawTag(16);
                 output.WriteEnum((int) TrialStatus);
@@ -172,11 +172,11 @@ namespace SolleNix.Sciter.Types
         public int CalculateSize()
         {
             int size = 0;
-            if (TrialType != global::SolleNix.Sciter.Types.TrialType.TtNone)
+            if (TrialType != global::SolleNix.Sciter.Types.TrialType.Unknown)
             {
                 size += 1 + pb::CodedOutputStream.ComputeEnumSize((int) TrialType);
             }
-            if (TrialStatus != global::SolleNix.Sciter.Types.TrialStatus.TsNone)
+            if (TrialStatus != global::SolleNix.Sciter.Types.TrialStatus.Unknown)
             {
                 size += 1 + pb::CodedOutputStream.ComputeEnumSize((int) TrialStatus);
             }
@@ -201,11 +201,11 @@ namespace SolleNix.Sciter.Types
             }
             // Only non-default values overwrite. Merging can therefore never reset a field back to
             // TtNone, TsNone or 0.
-            if (other.TrialType != global::SolleNix.Sciter.Types.TrialType.TtNone)
+            if (other.TrialType != global::SolleNix.Sciter.Types.TrialType.Unknown)
             {
                 TrialType = other.TrialType;
             }
-            if (other.TrialStatus != global::SolleNix.Sciter.Types.TrialStatus.TsNone)
+            if (other.TrialStatus != global::SolleNix.Sciter.Types.TrialStatus.Unknown)
             {
                 TrialStatus = other.TrialStatus;
             }

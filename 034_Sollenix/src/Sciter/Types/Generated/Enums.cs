@@ -55,10 +55,23 @@ namespace SolleNix.Sciter.Types {
             "ZV9kZXZpY2VfbGltaXRfcmVhY2hlZBAREjIKLkVycm9yQ29kZV9vYmplY3Rf",
             "d2l0aF90aGlzX25hbWVfYWxyZWFkeV9leGlzdHMQEhIhCh1FcnJvckNvZGVf",
             "dW5zdXBwb3J0ZWRfZmVhdHVyZRATEhkKFUVycm9yQ29kZV9wYXJzZV9lcnJv",
-            "chAUQhiqAhVTb2xsZU5peC5TY2l0ZXIuVHlwZXNiBnByb3RvMw=="));
+            "chAUKp8BCgtMaWNlbnNlVHlwZRIXChNMaWNlbnNlVHlwZV91bmtub3duEAAS",
+            "GAoUTGljZW5zZVR5cGVfc3RhbmRhcmQQARIYChRMaWNlbnNlVHlwZV9wZXJz",
+            "b25hbBACEhUKEUxpY2Vuc2VUeXBlX2JvbnVzEAMSFAoQTGljZW5zZVR5cGVf",
+            "YmV0YRAEEhYKEkxpY2Vuc2VUeXBlX2ZhbWlseRAFKvYBCg1MaWNlbnNlU3Rh",
+            "dHVzEhkKFUxpY2Vuc2VTdGF0dXNfdW5rbm93bhAAEhgKFExpY2Vuc2VTdGF0",
+            "dXNfYWN0aXZlEAESGQoVTGljZW5zZVN0YXR1c19leHBpcmVkEAISGgoWTGlj",
+            "ZW5zZVN0YXR1c193cm9uZ0tleRAEEiIKHkxpY2Vuc2VTdGF0dXNfYWxyZWFk",
+            "eUFjdGl2YXRlZBAFEhkKFUxpY2Vuc2VTdGF0dXNfYmxvY2tlZBAGEh4KGkxp",
+            "Y2Vuc2VTdGF0dXNfYmxvY2tlZEFwcElkEAcSGgoWTGljZW5zZVN0YXR1c19u",
+            "b3RFeGlzdBAIKq0BChFTdWJzY3JpcHRpb25TdGF0ZRIdChlTdWJzY3JpcHRp",
+            "b25TdGF0ZV91bmtub3duEAASHAoYU3Vic2NyaXB0aW9uU3RhdGVfYWN0aXZl",
+            "EAESHgoaU3Vic2NyaXB0aW9uU3RhdGVfcGFzdF9kdWUQAhIcChhTdWJzY3Jp",
+            "cHRpb25TdGF0ZV9wYXVzZWQQAxIdChlTdWJzY3JpcHRpb25TdGF0ZV9kZWxl",
+            "dGVkEARCGKoCFVNvbGxlTml4LlNjaXRlci5UeXBlc2IGcHJvdG8z"));
       descriptor = pbr::FileDescriptor.FromGeneratedCode(descriptorData,
           new pbr::FileDescriptor[] { },
-          new pbr::GeneratedClrTypeInfo(new[] {typeof(global::SolleNix.Sciter.Types.DnsFallbackMode), typeof(global::SolleNix.Sciter.Types.BlockingMode), typeof(global::SolleNix.Sciter.Types.SecureDnsFilteringMethod), typeof(global::SolleNix.Sciter.Types.TrackingSettingsLevel), typeof(global::SolleNix.Sciter.Types.ErrorCode), }, null, null));
+          new pbr::GeneratedClrTypeInfo(new[] {typeof(global::SolleNix.Sciter.Types.DnsFallbackMode), typeof(global::SolleNix.Sciter.Types.BlockingMode), typeof(global::SolleNix.Sciter.Types.SecureDnsFilteringMethod), typeof(global::SolleNix.Sciter.Types.TrackingSettingsLevel), typeof(global::SolleNix.Sciter.Types.ErrorCode), typeof(global::SolleNix.Sciter.Types.LicenseType), typeof(global::SolleNix.Sciter.Types.LicenseStatus), typeof(global::SolleNix.Sciter.Types.SubscriptionState), }, null, null));
     }
     #endregion
 
