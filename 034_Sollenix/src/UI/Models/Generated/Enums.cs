@@ -54,11 +54,30 @@ namespace Sollenix.UI.Models {
             "b2RlX2xpY2Vuc2VfZXhwaXJlZBAQEioKJkVycm9yQ29kZV9saWNlbnNlX2Rl",
             "dmljZV9saW1pdF9yZWFjaGVkEBESMgouRXJyb3JDb2RlX29iamVjdF93aXRo",
             "X3RoaXNfbmFtZV9hbHJlYWR5X2V4aXN0cxASEiEKHUVycm9yQ29kZV91bnN1",
-            "cHBvcnRlZF9mZWF0dXJlEBMSGQoVRXJyb3JDb2RlX3BhcnNlX2Vycm9yEBRC",
-            "FaoCElNvbGxlbml4LlVJLk1vZGVsc2IGcHJvdG8z"));
+            "cHBvcnRlZF9mZWF0dXJlEBMSGQoVRXJyb3JDb2RlX3BhcnNlX2Vycm9yEBQq",
+            "vQEKE0FwcGxpY2F0aW9uQ2F0ZWdvcnkSHwobQXBwbGljYXRpb25DYXRlZ29y",
+            "eV91bmtub3duEAASHwobQXBwbGljYXRpb25DYXRlZ29yeV9teV9hcHBzEAES",
+            "IAocQXBwbGljYXRpb25DYXRlZ29yeV9icm93c2VycxACEh0KGUFwcGxpY2F0",
+            "aW9uQ2F0ZWdvcnlfb3RoZXIQAxIjCh9BcHBsaWNhdGlvbkNhdGVnb3J5X3N5",
+            "c3RlbV9hcHBzEAQqugEKFkFwcGxpY2F0aW9uUmVhZHlTdGF0dXMSIgoeQXBw",
+            "bGljYXRpb25SZWFkeVN0YXR1c191bmtub3duEAASIgoeQXBwbGljYXRpb25S",
+            "ZWFkeVN0YXR1c19zdGFydGVkEAESLQopQXBwbGljYXRpb25SZWFkeVN0YXR1",
+            "c191cGdyYWRlX3N1Y2Nlc3NmdWwQAhIpCiVBcHBsaWNhdGlvblJlYWR5U3Rh",
+            "dHVzX3VwZ3JhZGVfZmFpbGVkEAMqZwoKRHJpdmVyVHlwZRIWChJEcml2ZXJU",
+            "eXBlX3Vua25vd24QABISCg5Ecml2ZXJUeXBlX3RkaRABEhIKDkRyaXZlclR5",
+            "cGVfd2ZwEAISGQoVRHJpdmVyVHlwZV9zb2NrZmlsdGVyEAMqlgEKEVByb3h5",
+            "U2V0dGluZ3NUeXBlEh0KGVByb3h5U2V0dGluZ3NUeXBlX3Vua25vd24QABIe",
+            "ChpQcm94eVNldHRpbmdzVHlwZV9ub19wcm94eRABEiQKIFByb3h5U2V0dGlu",
+            "Z3NUeXBlX3N5c3RlbV9kZWZhdWx0EAISHAoYUHJveHlTZXR0aW5nc1R5cGVf",
+            "bWFudWFsEAMqSgoJUHJveHlUeXBlEhIKDlByb3h5VHlwZV9odHRwEAASEwoP",
+            "UHJveHlUeXBlX2h0dHBzEAESFAoQUHJveHlUeXBlX3NvY2tzNRACKoIBChdG",
+            "aWx0ZXJFdkNlcnRpZmljYXRlTW9kZRIgChxGaWx0ZXJFdkNlcnRpZmljYXRl",
+            "TW9kZV9ub25lEAASHwobRmlsdGVyRXZDZXJ0aWZpY2F0ZU1vZGVfYWxsEAES",
+            "JAogRmlsdGVyRXZDZXJ0aWZpY2F0ZU1vZGVfc2VsZWN0ZWQQAkIVqgISU29s",
+            "bGVuaXguVUkuTW9kZWxzYgZwcm90bzM="));
       descriptor = pbr::FileDescriptor.FromGeneratedCode(descriptorData,
           new pbr::FileDescriptor[] { },
-          new pbr::GeneratedClrTypeInfo(new[] {typeof(global::Sollenix.UI.Models.DnsFallbackMode), typeof(global::Sollenix.UI.Models.BlockingMode), typeof(global::Sollenix.UI.Models.SecureDnsFilteringMethod), typeof(global::Sollenix.UI.Models.TrackingSettingsLevel), typeof(global::Sollenix.UI.Models.ErrorCode), }, null, null));
+          new pbr::GeneratedClrTypeInfo(new[] {typeof(global::Sollenix.UI.Models.DnsFallbackMode), typeof(global::Sollenix.UI.Models.BlockingMode), typeof(global::Sollenix.UI.Models.SecureDnsFilteringMethod), typeof(global::Sollenix.UI.Models.TrackingSettingsLevel), typeof(global::Sollenix.UI.Models.ErrorCode), typeof(global::Sollenix.UI.Models.ApplicationCategory), typeof(global::Sollenix.UI.Models.ApplicationReadyStatus), typeof(global::Sollenix.UI.Models.DriverType), typeof(global::Sollenix.UI.Models.ProxySettingsType), typeof(global::Sollenix.UI.Models.ProxyType), typeof(global::Sollenix.UI.Models.FilterEvCertificateMode), }, null, null));
     }
     #endregion
 
