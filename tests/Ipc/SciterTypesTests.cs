@@ -63,5 +63,30 @@ namespace Sollenix.Tests.Ipc
             Assert.That(http.FilterEVCertificateMode, Is.EqualTo(default(FilterEvCertificateMode)));
             Assert.That(JsonParser.Default.Parse<HttpsSettings>(JsonFormatter.Default.Format(http)), Is.EqualTo(http));
         }
+
+        [Test]
+        public void TrackingProtectionKeepsAnEmptyCustomValueApartFromAMissingOne()
+        {
+            var settings = new CustomTrackingProtectionSettings
+            {
+                General = new CustomTrackingProtectionSettingsGeneral { BlockTrackers = true, OtherPrivacyFiltersCount = 3 },
+                TrackingMethods = new CustomTrackingProtectionSettingsTrackingMethods
+                {
+                    SelfDestructionOfFirstPartyCookiesSettings = new SelfDestructionOfFirstPartyCookiesSettings { BlockFirstPartyCookies = true, BlockFirstPartyCookiesPeriodMin = 4320 }
+                },
+                Miscellaneous = new CustomTrackingProtectionSettingsMiscellaneous
+                {
+                    HideRefererSettings = new HideRefererSettings { RemoveReferrerFromThirdPartyRequests = true },
+                    HideUserAgentSettings = new HideUserAgentSettings { HideUserAgent = true, CustomUserAgent = "" }
+                }
+            };
+
+            var parsed = JsonParser.Default.Parse<CustomTrackingProtectionSettings>(JsonFormatter.Default.Format(settings));
+
+            Assert.That(parsed, Is.EqualTo(settings));
+            Assert.That(parsed.Miscellaneous.HideRefererSettings.HasCustomReferrer, Is.False);
+            Assert.That(parsed.Miscellaneous.HideUserAgentSettings.HasCustomUserAgent, Is.True);
+            Assert.That(parsed.TrackingMethods.SelfDestructionOfFirstPartyCookiesSettings.BlockFirstPartyCookiesPeriodMin, Is.EqualTo(4320));
+        }
     }
 }
