@@ -501,7 +501,7 @@ namespace SolleNix.Sciter.Types
 			int hash = 1;
 			// The hash skips Type when it holds the enum value that is never written. Rules and
 			// FilePath count whenever present, matching how WriteTo treats them.
-			if (Type != global::SolleNix.Sciter.Types.UserRulesType.UserRulesCustomRulesUserRulesType) hash ^= Type.GetHashCode();
+			if (Type != global::SolleNix.Sciter.Types.UserRulesType.Unknown) hash ^= Type.GetHashCode();
 			if (HasRules) hash ^= Rules.GetHashCode();
 			if (HasFilePath) hash ^= FilePath.GetHashCode();
 			if (_unknownFields != null) {
@@ -524,7 +524,7 @@ namespace SolleNix.Sciter.Types
 		void global::Google.Protobuf.IBufferMessage.InternalWriteTo(ref global::Google.Protobuf.WriteContext output) {
 			// This enum value is treated as the default and is not written, so a parsed request
 			// with no type tag reads back as it.
-			if (Type != global::SolleNix.Sciter.Types.UserRulesType.UserRulesCustomRulesUserRulesType) {
+			if (Type != global::SolleNix.Sciter.Types.UserRulesType.Unknown) {
 				output.WriteRawTag(8);
 				output.WriteEnum((int) Type);
 			}
@@ -547,7 +547,7 @@ namespace SolleNix.Sciter.Types
 		[global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
 		public int CalculateSize() {
 			int size = 0;
-			if (Type != global::SolleNix.Sciter.Types.UserRulesType.UserRulesCustomRulesUserRulesType) {
+			if (Type != global::SolleNix.Sciter.Types.UserRulesType.Unknown) {
 				size += 1 + global::Google.Protobuf.CodedOutputStream.ComputeEnumSize((int) Type);
 			}
 			if (HasRules) {
@@ -568,7 +568,7 @@ namespace SolleNix.Sciter.Types
 				return;
 			}
 			// The default Type in other never replaces a type already set here.
-			if (other.Type != global::SolleNix.Sciter.Types.UserRulesType.UserRulesCustomRulesUserRulesType) {
+			if (other.Type != global::SolleNix.Sciter.Types.UserRulesType.Unknown) {
 				Type = other.Type;
 			}
 			// An explicitly empty Rules in other does overwrite the value here, unlike the

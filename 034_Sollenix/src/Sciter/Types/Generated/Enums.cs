@@ -55,7 +55,27 @@ namespace SolleNix.Sciter.Types {
             "ZV9kZXZpY2VfbGltaXRfcmVhY2hlZBAREjIKLkVycm9yQ29kZV9vYmplY3Rf",
             "d2l0aF90aGlzX25hbWVfYWxyZWFkeV9leGlzdHMQEhIhCh1FcnJvckNvZGVf",
             "dW5zdXBwb3J0ZWRfZmVhdHVyZRATEhkKFUVycm9yQ29kZV9wYXJzZV9lcnJv",
-            "chAUKmQKCkNvbG9yVGhlbWUSFgoSQ29sb3JUaGVtZV91bmtub3duEAASEwoP",
+            "chAUKlgKDFBsYXRmb3JtVHlwZRIYChRQbGF0Zm9ybVR5cGVfdW5rbm93bhAA",
+            "EhgKFFBsYXRmb3JtVHlwZV93aW5kb3dzEAESFAoQUGxhdGZvcm1UeXBlX21h",
+            "YxACKnYKDk9zQXJjaGl0ZWN0dXJlEhoKFk9zQXJjaGl0ZWN0dXJlX3Vua25v",
+            "d24QABIWChJPc0FyY2hpdGVjdHVyZV94ODYQARIWChJPc0FyY2hpdGVjdHVy",
+            "ZV94NjQQAhIYChRPc0FyY2hpdGVjdHVyZV9hcm02NBADKl8KDVVzZXJSdWxl",
+            "c1R5cGUSGQoVVXNlclJ1bGVzVHlwZV91bmtub3duEAASHAoYVXNlclJ1bGVz",
+            "VHlwZV9hZGJsb2NraW5nEAESFQoRVXNlclJ1bGVzVHlwZV9kbnMQAiq+AQoR",
+            "RG5zU2VydmVyUHJvdG9jb2wSHQoZRG5zU2VydmVyUHJvdG9jb2xfdW5rbm93",
+            "bhAAEhkKFURuc1NlcnZlclByb3RvY29sX2RucxABEh4KGkRuc1NlcnZlclBy",
+            "b3RvY29sX2Ruc2NyeXB0EAISGQoVRG5zU2VydmVyUHJvdG9jb2xfZG9oEAMS",
+            "GQoVRG5zU2VydmVyUHJvdG9jb2xfZG90EAQSGQoVRG5zU2VydmVyUHJvdG9j",
+            "b2xfZG9xEAUqowIKEERuc1NlcnZlckZlYXR1cmUSHAoYRG5zU2VydmVyRmVh",
+            "dHVyZV91bmtub3duEAASJAogRG5zU2VydmVyRmVhdHVyZV91bmVuY3J5cHRl",
+            "ZF9kbnMQARIgChxEbnNTZXJ2ZXJGZWF0dXJlX2FkX2Jsb2NraW5nEAISGwoX",
+            "RG5zU2VydmVyRmVhdHVyZV9zZWN1cmUQAxIcChhEbnNTZXJ2ZXJGZWF0dXJl",
+            "X25vX2xvZ3MQBBIfChtEbnNTZXJ2ZXJGZWF0dXJlX2VuY3J5cHRpb24QBRIr",
+            "CidEbnNTZXJ2ZXJGZWF0dXJlX2FkdWx0X2NvbnRlbnRfYmxvY2tpbmcQBhIg",
+            "ChxEbnNTZXJ2ZXJGZWF0dXJlX3NhZmVfc2VhcmNoEAcqaAoPRG5zUHJvdmlk",
+            "ZXJUeXBlEhsKF0Ruc1Byb3ZpZGVyVHlwZV91bmtub3duEAASHAoYRG5zUHJv",
+            "dmlkZXJUeXBlX3NvbGxlbml4EAESGgoWRG5zUHJvdmlkZXJUeXBlX3B1Ymxp",
+            "YxACKmQKCkNvbG9yVGhlbWUSFgoSQ29sb3JUaGVtZV91bmtub3duEAASEwoP",
             "Q29sb3JUaGVtZV9kYXJrEAESFAoQQ29sb3JUaGVtZV9saWdodBACEhMKD0Nv",
             "bG9yVGhlbWVfYXV0bxADKmcKEFN5c3RlbUNvbG9yVGhlbWUSHAoYU3lzdGVt",
             "Q29sb3JUaGVtZV91bmtub3duEAASGQoVU3lzdGVtQ29sb3JUaGVtZV9kYXJr",
@@ -119,7 +139,7 @@ namespace SolleNix.Sciter.Types {
             "ZXIuVHlwZXNiBnByb3RvMw=="));
       descriptor = pbr::FileDescriptor.FromGeneratedCode(descriptorData,
           new pbr::FileDescriptor[] { },
-          new pbr::GeneratedClrTypeInfo(new[] {typeof(global::SolleNix.Sciter.Types.DnsFallbackMode), typeof(global::SolleNix.Sciter.Types.BlockingMode), typeof(global::SolleNix.Sciter.Types.SecureDnsFilteringMethod), typeof(global::SolleNix.Sciter.Types.TrackingSettingsLevel), typeof(global::SolleNix.Sciter.Types.ErrorCode), typeof(global::SolleNix.Sciter.Types.ColorTheme), typeof(global::SolleNix.Sciter.Types.SystemColorTheme), typeof(global::SolleNix.Sciter.Types.UpdateChannel), typeof(global::SolleNix.Sciter.Types.FilterUpdateInterval), typeof(global::SolleNix.Sciter.Types.LogLevel), typeof(global::SolleNix.Sciter.Types.ExtensionType), typeof(global::SolleNix.Sciter.Types.ClientHelloSplitStrategy), typeof(global::SolleNix.Sciter.Types.ApplicationCategory), typeof(global::SolleNix.Sciter.Types.ApplicationReadyStatus), typeof(global::SolleNix.Sciter.Types.DriverType), typeof(global::SolleNix.Sciter.Types.ProxySettingsType), typeof(global::SolleNix.Sciter.Types.ProxyType), typeof(global::SolleNix.Sciter.Types.FilterEvCertificateMode), typeof(global::SolleNix.Sciter.Types.LicenseType), typeof(global::SolleNix.Sciter.Types.LicenseStatus), typeof(global::SolleNix.Sciter.Types.SubscriptionState), }, null, null));
+          new pbr::GeneratedClrTypeInfo(new[] {typeof(global::SolleNix.Sciter.Types.DnsFallbackMode), typeof(global::SolleNix.Sciter.Types.BlockingMode), typeof(global::SolleNix.Sciter.Types.SecureDnsFilteringMethod), typeof(global::SolleNix.Sciter.Types.TrackingSettingsLevel), typeof(global::SolleNix.Sciter.Types.ErrorCode), typeof(global::SolleNix.Sciter.Types.PlatformType), typeof(global::SolleNix.Sciter.Types.OsArchitecture), typeof(global::SolleNix.Sciter.Types.UserRulesType), typeof(global::SolleNix.Sciter.Types.DnsServerProtocol), typeof(global::SolleNix.Sciter.Types.DnsServerFeature), typeof(global::SolleNix.Sciter.Types.DnsProviderType), typeof(global::SolleNix.Sciter.Types.ColorTheme), typeof(global::SolleNix.Sciter.Types.SystemColorTheme), typeof(global::SolleNix.Sciter.Types.UpdateChannel), typeof(global::SolleNix.Sciter.Types.FilterUpdateInterval), typeof(global::SolleNix.Sciter.Types.LogLevel), typeof(global::SolleNix.Sciter.Types.ExtensionType), typeof(global::SolleNix.Sciter.Types.ClientHelloSplitStrategy), typeof(global::SolleNix.Sciter.Types.ApplicationCategory), typeof(global::SolleNix.Sciter.Types.ApplicationReadyStatus), typeof(global::SolleNix.Sciter.Types.DriverType), typeof(global::SolleNix.Sciter.Types.ProxySettingsType), typeof(global::SolleNix.Sciter.Types.ProxyType), typeof(global::SolleNix.Sciter.Types.FilterEvCertificateMode), typeof(global::SolleNix.Sciter.Types.LicenseType), typeof(global::SolleNix.Sciter.Types.LicenseStatus), typeof(global::SolleNix.Sciter.Types.SubscriptionState), }, null, null));
     }
     #endregion
 
