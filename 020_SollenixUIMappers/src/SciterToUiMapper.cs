@@ -83,7 +83,7 @@ namespace Sollenix.UI.Mappers
 
             return new UiModels.BlockingModeAdvancedSetting
             {
-                Value = source.Value,
+                Value = (Sollenix.UI.Models.BlockingMode)source.Value,
                 Enabled = source.Enabled,
             };
         }
@@ -97,7 +97,7 @@ namespace Sollenix.UI.Mappers
 
             return new UiModels.DnsFallbackModeAdvancedSetting
             {
-                Value = source.Value,
+                Value = (Sollenix.UI.Models.DnsFallbackMode)source.Value,
                 Enabled = source.Enabled,
             };
         }
@@ -197,7 +197,7 @@ namespace Sollenix.UI.Mappers
 
             return new UiModels.SecureDnsFilteringMethodAdvancedSetting
             {
-                Value = source.Value,
+                Value = (Sollenix.UI.Models.SecureDnsFilteringMethod)source.Value,
                 Enabled = source.Enabled,
             };
         }
@@ -321,7 +321,7 @@ namespace Sollenix.UI.Mappers
             return new UiModels.AppInfo
             {
                 ApplicationId = source.ApplicationId,
-                PlatformType = source.PlatformType,
+                PlatformType = (Sollenix.UI.Models.PlatformType)source.PlatformType,
                 Source = source.Source,
                 CurrentVersion = source.CurrentVersion,
                 CurrentPrettyVersion = source.CurrentPrettyVersion,
@@ -331,7 +331,7 @@ namespace Sollenix.UI.Mappers
                 OsName = source.OsName,
                 OsVersion = source.OsVersion,
                 LibrariesVersions = MapToUi(source.LibrariesVersions),
-                OsArchitecture = source.OsArchitecture,
+                OsArchitecture = (Sollenix.UI.Models.OsArchitecture)source.OsArchitecture,
             };
         }
 
@@ -344,7 +344,7 @@ namespace Sollenix.UI.Mappers
 
             return new UiModels.ApplicationReadyResult
             {
-                Status = source.Status,
+                Status = (Sollenix.UI.Models.ApplicationReadyStatus)source.Status,
             };
         }
 
@@ -361,7 +361,7 @@ namespace Sollenix.UI.Mappers
                 Name = source.Name,
                 Icon = source.Icon,
                 BrowserExtensionStoreLink = source.BrowserExtensionStoreLink,
-                ApplicationState = source.ApplicationState,
+                ApplicationState = (Sollenix.UI.Models.BrowserApplicationState)source.ApplicationState,
             };
         }
 
@@ -471,7 +471,7 @@ namespace Sollenix.UI.Mappers
             result.Name = source.Name;
             result.Address = source.Address;
             result.ProviderUid = source.ProviderUid;
-            result.Protocol = source.Protocol;
+            result.Protocol = (Sollenix.UI.Models.DnsServerProtocol)source.Protocol;
             // A null feature list leaves Features empty rather than null.
             if (source.Features != null)
             {
@@ -603,7 +603,7 @@ namespace Sollenix.UI.Mappers
                 LastUpdateTime = MapToUi(source.LastUpdateTime),
                 DownloadUrl = source.DownloadUrl,
                 UnsafeCspRequired = source.UnsafeCspRequired,
-                ExtensionType = source.ExtensionType,
+                ExtensionType = (Sollenix.UI.Models.ExtensionType)source.ExtensionType,
                 Content = source.Content,
             };
         }
@@ -657,7 +657,7 @@ namespace Sollenix.UI.Mappers
                 Expires = source.Expires,
                 LastUpdateTime = MapToUi(source.LastUpdateTime),
                 IsTrusted = source.IsTrusted,
-                FilterType = source.FilterType,
+                FilterType = (Sollenix.UI.Models.FilterType)source.FilterType,
             };
         }
 
@@ -702,7 +702,7 @@ namespace Sollenix.UI.Mappers
             return new UiModels.GeneralTrackingProtectionSettings
             {
                 Enabled = source.Enabled,
-                Level = source.Level,
+                Level = (Sollenix.UI.Models.TrackingSettingsLevel)source.Level,
             };
         }
 
@@ -719,7 +719,7 @@ namespace Sollenix.UI.Mappers
                 CaCertificatePageUrl = source.CaCertificatePageUrl,
                 IsCertificateValid = source.IsCertificateValid,
                 CertificateValidDate = MapToUi(source.CertificateValidDate),
-                FilterEVCertificateMode = source.FilterEVCertificateMode,
+                FilterEVCertificateMode = (Sollenix.UI.Models.FilterEvCertificateMode)source.FilterEVCertificateMode,
                 HttpsExclusionsEnabled = source.HttpsExclusionsEnabled,
                 HttpsExclusionsCount = source.HttpsExclusionsCount,
             };
@@ -754,7 +754,7 @@ namespace Sollenix.UI.Mappers
 
             return new UiModels.NetworkSettings
             {
-                DriverType = source.DriverType,
+                DriverType = (Sollenix.UI.Models.DriverType)source.DriverType,
                 UseAsProxy = source.UseAsProxy,
                 ProxyPort = source.ProxyPort,
                 HttpsSettings = MapToUi(source.HttpsSettings),
@@ -771,7 +771,7 @@ namespace Sollenix.UI.Mappers
 
             return new UiModels.OperationResult
             {
-                ErrorCode = source.ErrorCode,
+                ErrorCode = (Sollenix.UI.Models.ErrorCode)source.ErrorCode,
                 ErrorDescription = source.ErrorDescription,
             };
         }
@@ -945,8 +945,8 @@ namespace Sollenix.UI.Mappers
 
             return new UiModels.ProtectionStateResult
             {
-                ProtectionState = source.ProtectionState,
-                RestartReason = source.RestartReason,
+                ProtectionState = (Sollenix.UI.Models.ProtectionState)source.ProtectionState,
+                RestartReason = (Sollenix.UI.Models.RestartReason)source.RestartReason,
             };
         }
 
@@ -959,7 +959,7 @@ namespace Sollenix.UI.Mappers
 
             return new UiModels.ProxySettings
             {
-                ProxySettingsType = source.ProxySettingsType,
+                ProxySettingsType = (Sollenix.UI.Models.ProxySettingsType)source.ProxySettingsType,
                 ManualProxyConfiguration = MapToUi(source.ManualProxyConfiguration),
             };
         }
@@ -1016,7 +1016,7 @@ namespace Sollenix.UI.Mappers
 
             return new UiModels.RouteItem
             {
-                Tab = source.Tab,
+                Tab = (Sollenix.UI.Models.RouteName)source.Tab,
             };
         }
 
@@ -1098,7 +1098,7 @@ namespace Sollenix.UI.Mappers
 
             return new UiModels.TrackingSettingsLevelValue
             {
-                Level = source.Level,
+                Level = (Sollenix.UI.Models.TrackingSettingsLevel)source.Level,
             };
         }
 
@@ -1156,7 +1156,7 @@ namespace Sollenix.UI.Mappers
             // decided here.
             return new UiModels.UserRulesTypedOperationRequest
             {
-                Type = source.Type,
+                Type = (Sollenix.UI.Models.UserRulesType)source.Type,
                 Rules = source.Rules,
                 FilePath = source.FilePath,
             };
@@ -1191,7 +1191,7 @@ namespace Sollenix.UI.Mappers
 
             return new UiModels.UserRulesViewStateChangedType
             {
-                Type = source.Type,
+                Type = (Sollenix.UI.Models.UserRulesType)source.Type,
             };
         }
 
@@ -1230,17 +1230,17 @@ namespace Sollenix.UI.Mappers
         public UiModels.BlockingMode MapToUi(SolleNix.Sciter.Types.BlockingMode source)
         {
             // No null check is done here, unlike the message overloads.
-            return source;
+            return (Sollenix.UI.Models.BlockingMode)source;
         }
 
         public UiModels.DnsFallbackMode MapToUi(SolleNix.Sciter.Types.DnsFallbackMode source)
         {
-            return source;
+            return (Sollenix.UI.Models.DnsFallbackMode)source;
         }
 
         public UiModels.SecureDnsFilteringMethod MapToUi(SolleNix.Sciter.Types.SecureDnsFilteringMethod source)
         {
-            return source;
+            return (Sollenix.UI.Models.SecureDnsFilteringMethod)source;
         }
 
         public UiModels.MacOsAdvancedSettings MapToUi(SolleNix.Sciter.Types.MacOsAdvancedSettings source)
@@ -1308,12 +1308,12 @@ namespace Sollenix.UI.Mappers
         /// </summary>
         public UiModels.PlatformType MapToUi(SolleNix.Sciter.Types.PlatformType source)
         {
-            return source;
+            return (Sollenix.UI.Models.PlatformType)source;
         }
 
         public UiModels.OsArchitecture MapToUi(SolleNix.Sciter.Types.OsArchitecture source)
         {
-            return source;
+            return (Sollenix.UI.Models.OsArchitecture)source;
         }
 
         public UiModels.LibrariesVersions MapToUi(SolleNix.Sciter.Types.LibrariesVersions source)
@@ -1333,7 +1333,7 @@ namespace Sollenix.UI.Mappers
 
         public UiModels.RateUsDialogUserChoice MapToUi(SolleNix.Sciter.Types.RateUsDialogUserChoice source)
         {
-            return source;
+            return (Sollenix.UI.Models.RateUsDialogUserChoice)source;
         }
 
         public UiModels.RateUsDialogResult MapToUi(SolleNix.Sciter.Types.RateUsDialogResult source)
@@ -1345,13 +1345,13 @@ namespace Sollenix.UI.Mappers
 
             return new UiModels.RateUsDialogResult
             {
-                UserChoice = source.UserChoice,
+                UserChoice = (Sollenix.UI.Models.RateUsDialogUserChoice)source.UserChoice,
             };
         }
 
         public UiModels.ApplicationCategory MapToUi(SolleNix.Sciter.Types.ApplicationCategory source)
         {
-            return source;
+            return (Sollenix.UI.Models.ApplicationCategory)source;
         }
 
         public UiModels.MultiApplication MapToUi(SolleNix.Sciter.Types.MultiApplication source)
@@ -1367,7 +1367,7 @@ namespace Sollenix.UI.Mappers
                 Name = source.Name,
                 Description = source.Description,
                 Icon = source.Icon,
-                Category = source.Category,
+                Category = (Sollenix.UI.Models.ApplicationCategory)source.Category,
                 Removed = source.Removed,
             };
         }
@@ -1387,34 +1387,34 @@ namespace Sollenix.UI.Mappers
                 Icon = source.Icon,
                 Path = source.Path,
                 Version = source.Version,
-                Category = source.Category,
+                Category = (Sollenix.UI.Models.ApplicationCategory)source.Category,
                 Removed = source.Removed,
             };
         }
 
         public UiModels.LogLevel MapToUi(SolleNix.Sciter.Types.LogLevel source)
         {
-            return source;
+            return (Sollenix.UI.Models.LogLevel)source;
         }
 
         public UiModels.FilterUpdateInterval MapToUi(SolleNix.Sciter.Types.FilterUpdateInterval source)
         {
-            return source;
+            return (Sollenix.UI.Models.FilterUpdateInterval)source;
         }
 
         public UiModels.UpdateChannel MapToUi(SolleNix.Sciter.Types.UpdateChannel source)
         {
-            return source;
+            return (Sollenix.UI.Models.UpdateChannel)source;
         }
 
         public UiModels.ColorTheme MapToUi(SolleNix.Sciter.Types.ColorTheme source)
         {
-            return source;
+            return (Sollenix.UI.Models.ColorTheme)source;
         }
 
         public UiModels.SystemColorTheme MapToUi(SolleNix.Sciter.Types.SystemColorTheme source)
         {
-            return source;
+            return (Sollenix.UI.Models.SystemColorTheme)source;
         }
 
         public UiModels.ApplicationSettings MapToUi(SolleNix.Sciter.Types.ApplicationSettings source)
@@ -1429,12 +1429,12 @@ namespace Sollenix.UI.Mappers
                 IsRunOnStartup = source.IsRunOnStartup,
                 IsAutoUpdateEnabled = source.IsAutoUpdateEnabled,
                 LanguageCode = source.LanguageCode,
-                ColorTheme = source.ColorTheme,
-                SystemColorTheme = source.SystemColorTheme,
+                ColorTheme = (Sollenix.UI.Models.ColorTheme)source.ColorTheme,
+                SystemColorTheme = (Sollenix.UI.Models.SystemColorTheme)source.SystemColorTheme,
                 EnableSystemTheme = source.EnableSystemTheme,
-                UpdateChannel = source.UpdateChannel,
-                FilterUpdateInterval = source.FilterUpdateInterval,
-                LogLevel = source.LogLevel,
+                UpdateChannel = (Sollenix.UI.Models.UpdateChannel)source.UpdateChannel,
+                FilterUpdateInterval = (Sollenix.UI.Models.FilterUpdateInterval)source.FilterUpdateInterval,
+                LogLevel = (Sollenix.UI.Models.LogLevel)source.LogLevel,
                 IsSidePanelShown = source.IsSidePanelShown,
                 SendTelemetry = source.SendTelemetry,
             };
@@ -1442,7 +1442,7 @@ namespace Sollenix.UI.Mappers
 
         public UiModels.ApplicationReadyStatus MapToUi(SolleNix.Sciter.Types.ApplicationReadyStatus source)
         {
-            return source;
+            return (Sollenix.UI.Models.ApplicationReadyStatus)source;
         }
 
         public UiModels.GetApplicationsResponse MapToUi(SolleNix.Sciter.Types.GetApplicationsResponse source)
@@ -1590,7 +1590,7 @@ namespace Sollenix.UI.Mappers
 
         public UiModels.BrowserApplicationState MapToUi(SolleNix.Sciter.Types.BrowserApplicationState source)
         {
-            return source;
+            return (Sollenix.UI.Models.BrowserApplicationState)source;
         }
 
         public UiModels.BrowserAssistantSettings MapToUi(SolleNix.Sciter.Types.BrowserAssistantSettings source)
@@ -1658,22 +1658,22 @@ namespace Sollenix.UI.Mappers
 
         public UiModels.DnsOperationError MapToUi(SolleNix.Sciter.Types.DnsOperationError source)
         {
-            return source;
+            return (Sollenix.UI.Models.DnsOperationError)source;
         }
 
         public UiModels.DnsServerProtocol MapToUi(SolleNix.Sciter.Types.DnsServerProtocol source)
         {
-            return source;
+            return (Sollenix.UI.Models.DnsServerProtocol)source;
         }
 
         public UiModels.DnsServerFeature MapToUi(SolleNix.Sciter.Types.DnsServerFeature source)
         {
-            return source;
+            return (Sollenix.UI.Models.DnsServerFeature)source;
         }
 
         public UiModels.DnsProviderType MapToUi(SolleNix.Sciter.Types.DnsProviderType source)
         {
-            return source;
+            return (Sollenix.UI.Models.DnsProviderType)source;
         }
 
         public UiModels.DnsProvider MapToUi(SolleNix.Sciter.Types.DnsProvider source)
@@ -1695,7 +1695,7 @@ namespace Sollenix.UI.Mappers
                 result.Servers.AddRange(source.Servers.Select(i => MapToUi(i)));
             }
 
-            result.ProviderType = source.ProviderType;
+            result.ProviderType = (Sollenix.UI.Models.DnsProviderType)source.ProviderType;
             return result;
         }
 
@@ -1708,7 +1708,7 @@ namespace Sollenix.UI.Mappers
 
             return new UiModels.DnsFeatureInfo
             {
-                Type = source.Type,
+                Type = (Sollenix.UI.Models.DnsServerFeature)source.Type,
                 Name = source.Name,
                 Description = source.Description,
             };
@@ -1852,7 +1852,7 @@ namespace Sollenix.UI.Mappers
 
         public UiModels.ExtensionType MapToUi(SolleNix.Sciter.Types.ExtensionType source)
         {
-            return source;
+            return (Sollenix.UI.Models.ExtensionType)source;
         }
 
         public UiModels.Extensions MapToUi(SolleNix.Sciter.Types.Extensions source)
@@ -1903,7 +1903,7 @@ namespace Sollenix.UI.Mappers
 
         public UiModels.FilterType MapToUi(SolleNix.Sciter.Types.FilterType source)
         {
-            return source;
+            return (Sollenix.UI.Models.FilterType)source;
         }
 
         public UiModels.FilterRules MapToUi(SolleNix.Sciter.Types.FilterRules source)
@@ -1917,7 +1917,7 @@ namespace Sollenix.UI.Mappers
             // removed from Rules here.
             var result = new UiModels.FilterRules();
             result.FilterUid = source.FilterUid;
-            result.FilterType = source.FilterType;
+            result.FilterType = (Sollenix.UI.Models.FilterType)source.FilterType;
             if (source.Rules != null)
             {
                 result.Rules.AddRange(source.Rules);
@@ -1941,7 +1941,7 @@ namespace Sollenix.UI.Mappers
             return new UiModels.FilterInfo
             {
                 FilterUid = source.FilterUid,
-                FilterType = source.FilterType,
+                FilterType = (Sollenix.UI.Models.FilterType)source.FilterType,
             };
         }
 
@@ -1955,7 +1955,7 @@ namespace Sollenix.UI.Mappers
             // Only the rule text is copied. Any disabled state is not part of this message.
             var result = new UiModels.FilterRulesInfo();
             result.FilterUid = source.FilterUid;
-            result.FilterType = source.FilterType;
+            result.FilterType = (Sollenix.UI.Models.FilterType)source.FilterType;
             if (source.Rules != null)
             {
                 result.Rules.AddRange(source.Rules);
@@ -2002,32 +2002,32 @@ namespace Sollenix.UI.Mappers
 
         public UiModels.IOError MapToUi(SolleNix.Sciter.Types.IOError source)
         {
-            return source;
+            return (Sollenix.UI.Models.IOError)source;
         }
 
         public UiModels.LicenseType MapToUi(SolleNix.Sciter.Types.LicenseType source)
         {
-            return source;
+            return (Sollenix.UI.Models.LicenseType)source;
         }
 
         public UiModels.LicenseStatus MapToUi(SolleNix.Sciter.Types.LicenseStatus source)
         {
-            return source;
+            return (Sollenix.UI.Models.LicenseStatus)source;
         }
 
         public UiModels.TrialStatus MapToUi(SolleNix.Sciter.Types.TrialStatus source)
         {
-            return source;
+            return (Sollenix.UI.Models.TrialStatus)source;
         }
 
         public UiModels.TrialType MapToUi(SolleNix.Sciter.Types.TrialType source)
         {
-            return source;
+            return (Sollenix.UI.Models.TrialType)source;
         }
 
         public UiModels.SubscriptionState MapToUi(SolleNix.Sciter.Types.SubscriptionState source)
         {
-            return source;
+            return (Sollenix.UI.Models.SubscriptionState)source;
         }
 
         public UiModels.LicenseOperationalResult MapToUi(SolleNix.Sciter.Types.LicenseOperationalResult source)
@@ -2054,8 +2054,8 @@ namespace Sollenix.UI.Mappers
             // The discount percent is copied as is, with no 0–100 bound.
             return new UiModels.TrialInfo
             {
-                TrialType = source.TrialType,
-                TrialStatus = source.TrialStatus,
+                TrialType = (Sollenix.UI.Models.TrialType)source.TrialType,
+                TrialStatus = (Sollenix.UI.Models.TrialStatus)source.TrialStatus,
                 LongTrialEndDiscountPercent = source.LongTrialEndDiscountPercent,
             };
         }
@@ -2070,7 +2070,7 @@ namespace Sollenix.UI.Mappers
             return new UiModels.SubscriptionInfo
             {
                 NextBillDate = MapToUi(source.NextBillDate),
-                SubscriptionState = source.SubscriptionState,
+                SubscriptionState = (Sollenix.UI.Models.SubscriptionState)source.SubscriptionState,
             };
         }
 
@@ -2083,8 +2083,8 @@ namespace Sollenix.UI.Mappers
 
             return new UiModels.LicenseInfo
             {
-                LicenseType = source.LicenseType,
-                LicenseStatus = source.LicenseStatus,
+                LicenseType = (Sollenix.UI.Models.LicenseType)source.LicenseType,
+                LicenseStatus = (Sollenix.UI.Models.LicenseStatus)source.LicenseStatus,
                 SubscriptionInfo = MapToUi(source.SubscriptionInfo),
                 LicenseEndDiscountPercent = source.LicenseEndDiscountPercent,
             };
@@ -2092,22 +2092,22 @@ namespace Sollenix.UI.Mappers
 
         public UiModels.DriverType MapToUi(SolleNix.Sciter.Types.DriverType source)
         {
-            return source;
+            return (Sollenix.UI.Models.DriverType)source;
         }
 
         public UiModels.FilterEvCertificateMode MapToUi(SolleNix.Sciter.Types.FilterEvCertificateMode source)
         {
-            return source;
+            return (Sollenix.UI.Models.FilterEvCertificateMode)source;
         }
 
         public UiModels.ProxySettingsType MapToUi(SolleNix.Sciter.Types.ProxySettingsType source)
         {
-            return source;
+            return (Sollenix.UI.Models.ProxySettingsType)source;
         }
 
         public UiModels.ProxyType MapToUi(SolleNix.Sciter.Types.ProxyType source)
         {
-            return source;
+            return (Sollenix.UI.Models.ProxyType)source;
         }
 
         public UiModels.ManualProxyConfiguration MapToUi(SolleNix.Sciter.Types.ManualProxyConfiguration source)
@@ -2124,13 +2124,13 @@ namespace Sollenix.UI.Mappers
                 Port = source.Port,
                 Username = source.Username,
                 Password = source.Password,
-                ProxyType = source.ProxyType,
+                ProxyType = (Sollenix.UI.Models.ProxyType)source.ProxyType,
             };
         }
 
         public UiModels.NotifyShownType MapToUi(SolleNix.Sciter.Types.NotifyShownType source)
         {
-            return source;
+            return (Sollenix.UI.Models.NotifyShownType)source;
         }
 
         public UiModels.NotifyShown MapToUi(SolleNix.Sciter.Types.NotifyShown source)
@@ -2157,18 +2157,18 @@ namespace Sollenix.UI.Mappers
 
             return new UiModels.SetNotifyShownRequest
             {
-                Type = source.Type,
+                Type = (Sollenix.UI.Models.NotifyShownType)source.Type,
             };
         }
 
         public UiModels.ErrorCode MapToUi(SolleNix.Sciter.Types.ErrorCode source)
         {
-            return source;
+            return (Sollenix.UI.Models.ErrorCode)source;
         }
 
         public UiModels.OperationError MapToUi(SolleNix.Sciter.Types.OperationError source)
         {
-            return source;
+            return (Sollenix.UI.Models.OperationError)source;
         }
 
         public UiModels.PlatformError MapToUi(SolleNix.Sciter.Types.PlatformError source)
@@ -2187,22 +2187,22 @@ namespace Sollenix.UI.Mappers
 
         public UiModels.ProtectionState MapToUi(SolleNix.Sciter.Types.ProtectionState source)
         {
-            return source;
+            return (Sollenix.UI.Models.ProtectionState)source;
         }
 
         public UiModels.RestartReason MapToUi(SolleNix.Sciter.Types.RestartReason source)
         {
-            return source;
+            return (Sollenix.UI.Models.RestartReason)source;
         }
 
         public UiModels.RouteName MapToUi(SolleNix.Sciter.Types.RouteName source)
         {
-            return source;
+            return (Sollenix.UI.Models.RouteName)source;
         }
 
         public UiModels.StatisticsPeriod MapToUi(SolleNix.Sciter.Types.StatisticsPeriod source)
         {
-            return source;
+            return (Sollenix.UI.Models.StatisticsPeriod)source;
         }
 
         public UiModels.GeneralStatisticsRequest MapToUi(SolleNix.Sciter.Types.GeneralStatisticsRequest source)
@@ -2214,7 +2214,7 @@ namespace Sollenix.UI.Mappers
 
             return new UiModels.GeneralStatisticsRequest
             {
-                Period = source.Period,
+                Period = (Sollenix.UI.Models.StatisticsPeriod)source.Period,
             };
         }
 
@@ -2287,7 +2287,7 @@ namespace Sollenix.UI.Mappers
             {
                 MultiApplicationUid = source.MultiApplicationUid,
                 ApplicationUid = source.ApplicationUid,
-                Period = source.Period,
+                Period = (Sollenix.UI.Models.StatisticsPeriod)source.Period,
             };
         }
 
@@ -2341,7 +2341,7 @@ namespace Sollenix.UI.Mappers
 
             return new UiModels.DnsStatisticsRequest
             {
-                Period = source.Period,
+                Period = (Sollenix.UI.Models.StatisticsPeriod)source.Period,
             };
         }
 
@@ -2375,7 +2375,7 @@ namespace Sollenix.UI.Mappers
                 CompanyUid = source.CompanyUid,
                 Domain = source.Domain,
                 Subdomain = source.Subdomain,
-                Period = source.Period,
+                Period = (Sollenix.UI.Models.StatisticsPeriod)source.Period,
             };
         }
 
@@ -2474,7 +2474,7 @@ namespace Sollenix.UI.Mappers
 
         public UiModels.FeedbackType MapToUi(SolleNix.Sciter.Types.FeedbackType source)
         {
-            return source;
+            return (Sollenix.UI.Models.FeedbackType)source;
         }
 
         public UiModels.Feedback MapToUi(SolleNix.Sciter.Types.Feedback source)
@@ -2489,7 +2489,7 @@ namespace Sollenix.UI.Mappers
                 Email = source.Email,
                 Message = source.Message,
                 AllowAttachLogs = source.AllowAttachLogs,
-                FeedbackType = source.FeedbackType,
+                FeedbackType = (Sollenix.UI.Models.FeedbackType)source.FeedbackType,
             };
         }
 
@@ -2514,12 +2514,12 @@ namespace Sollenix.UI.Mappers
 
         public UiModels.ClientHelloSplitStrategy MapToUi(SolleNix.Sciter.Types.ClientHelloSplitStrategy source)
         {
-            return source;
+            return (Sollenix.UI.Models.ClientHelloSplitStrategy)source;
         }
 
         public UiModels.TrackingSettingsLevel MapToUi(SolleNix.Sciter.Types.TrackingSettingsLevel source)
         {
-            return source;
+            return (Sollenix.UI.Models.TrackingSettingsLevel)source;
         }
 
         public UiModels.CustomTrackingProtectionSettingsGeneral MapToUi(SolleNix.Sciter.Types.CustomTrackingProtectionSettingsGeneral source)
@@ -2598,7 +2598,7 @@ namespace Sollenix.UI.Mappers
             {
                 Enabled = source.Enabled,
                 FragmentSize = source.FragmentSize,
-                Strategy = source.Strategy,
+                Strategy = (Sollenix.UI.Models.ClientHelloSplitStrategy)source.Strategy,
             };
         }
 
@@ -2690,17 +2690,17 @@ namespace Sollenix.UI.Mappers
 
         public UiModels.ApplicationUpdateStatus MapToUi(SolleNix.Sciter.Types.ApplicationUpdateStatus source)
         {
-            return source;
+            return (Sollenix.UI.Models.ApplicationUpdateStatus)source;
         }
 
         public UiModels.EntityType MapToUi(SolleNix.Sciter.Types.EntityType source)
         {
-            return source;
+            return (Sollenix.UI.Models.EntityType)source;
         }
 
         public UiModels.EntityUpdateStatus MapToUi(SolleNix.Sciter.Types.EntityUpdateStatus source)
         {
-            return source;
+            return (Sollenix.UI.Models.EntityUpdateStatus)source;
         }
 
         public UiModels.ApplicationUpdateResult MapToUi(SolleNix.Sciter.Types.ApplicationUpdateResult source)
@@ -2712,7 +2712,7 @@ namespace Sollenix.UI.Mappers
 
             return new UiModels.ApplicationUpdateResult
             {
-                UpdateStatus = source.UpdateStatus,
+                UpdateStatus = (Sollenix.UI.Models.ApplicationUpdateStatus)source.UpdateStatus,
                 AvailableVersion = source.AvailableVersion,
                 AvailablePrettyVersion = source.AvailablePrettyVersion,
             };
@@ -2728,8 +2728,8 @@ namespace Sollenix.UI.Mappers
             // Type and UpdateStatus describe the whole batch. Per-entity statuses come through the
             // Result list.
             var result = new UiModels.EntitiesUpdateResult();
-            result.Type = source.Type;
-            result.UpdateStatus = source.UpdateStatus;
+            result.Type = (Sollenix.UI.Models.EntityType)source.Type;
+            result.UpdateStatus = (Sollenix.UI.Models.EntityUpdateStatus)source.UpdateStatus;
             if (source.Result != null)
             {
                 result.Result.AddRange(source.Result.Select(MapToUi));
@@ -2749,7 +2749,7 @@ namespace Sollenix.UI.Mappers
             {
                 Name = source.Name,
                 Version = source.Version,
-                UpdateStatus = source.UpdateStatus,
+                UpdateStatus = (Sollenix.UI.Models.EntityUpdateStatus)source.UpdateStatus,
             };
         }
 
@@ -2762,13 +2762,13 @@ namespace Sollenix.UI.Mappers
 
             return new UiModels.EntityUpdateRequest
             {
-                Type = source.Type,
+                Type = (Sollenix.UI.Models.EntityType)source.Type,
             };
         }
 
         public UiModels.UserRulesType MapToUi(SolleNix.Sciter.Types.UserRulesType source)
         {
-            return source;
+            return (Sollenix.UI.Models.UserRulesType)source;
         }
 
         public UiModels.GetUserRulesViewStateRequest MapToUi(SolleNix.Sciter.Types.GetUserRulesViewStateRequest source)
@@ -2782,7 +2782,7 @@ namespace Sollenix.UI.Mappers
             {
                 Page = source.Page,
                 SearchQuery = source.SearchQuery,
-                UserRulesType = source.UserRulesType,
+                UserRulesType = (Sollenix.UI.Models.UserRulesType)source.UserRulesType,
             };
         }
 
@@ -2797,7 +2797,7 @@ namespace Sollenix.UI.Mappers
             {
                 Rule = MapToUi(source.Rule),
                 SearchQuery = source.SearchQuery,
-                UserRulesType = source.UserRulesType,
+                UserRulesType = (Sollenix.UI.Models.UserRulesType)source.UserRulesType,
             };
         }
 
@@ -2812,7 +2812,7 @@ namespace Sollenix.UI.Mappers
             {
                 RuleId = source.RuleId,
                 SearchQuery = source.SearchQuery,
-                UserRulesType = source.UserRulesType,
+                UserRulesType = (Sollenix.UI.Models.UserRulesType)source.UserRulesType,
             };
         }
 
@@ -2832,7 +2832,7 @@ namespace Sollenix.UI.Mappers
 
         public UiModels.WizardRouteName MapToUi(SolleNix.Sciter.Types.WizardRouteName source)
         {
-            return source;
+            return (Sollenix.UI.Models.WizardRouteName)source;
         }
 
         public UiModels.WizardSettings MapToUi(SolleNix.Sciter.Types.WizardSettings source)

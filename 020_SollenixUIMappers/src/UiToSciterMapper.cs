@@ -107,7 +107,7 @@ namespace Sollenix.UI.Mappers
 
 			return new SolleNix.Sciter.Types.BlockingModeAdvancedSetting
 			{
-					Value = source.Value,
+					Value = (SolleNix.Sciter.Types.BlockingMode)source.Value,
 					Enabled = source.Enabled
 			};
 		}
@@ -124,7 +124,7 @@ namespace Sollenix.UI.Mappers
 
 			return new SolleNix.Sciter.Types.DnsFallbackModeAdvancedSetting
 			{
-					Value = source.Value,
+					Value = (SolleNix.Sciter.Types.DnsFallbackMode)source.Value,
 					Enabled = source.Enabled
 			};
 		}
@@ -245,7 +245,7 @@ namespace Sollenix.UI.Mappers
 
 			return new SolleNix.Sciter.Types.SecureDnsFilteringMethodAdvancedSetting
 			{
-					Value = source.Value,
+					Value = (SolleNix.Sciter.Types.SecureDnsFilteringMethod)source.Value,
 					Enabled = source.Enabled
 			};
 		}
@@ -388,12 +388,11 @@ namespace Sollenix.UI.Mappers
 			}
 
 			// PlatformType and OsArchitecture are assigned directly here, not through their
-			// overloads. This relies on the two enum types being assignable without a conversion
-			// step.
+			// overloads, by a cast that keeps the number (the two enum types share their values).
 			return new SolleNix.Sciter.Types.AppInfo
 			{
 					ApplicationId = source.ApplicationId,
-					PlatformType = source.PlatformType,
+					PlatformType = (SolleNix.Sciter.Types.PlatformType)source.PlatformType,
 					Source = source.Source,
 					CurrentVersion = source.CurrentVersion,
 					CurrentPrettyVersion = source.CurrentPrettyVersion,
@@ -403,7 +402,7 @@ namespace Sollenix.UI.Mappers
 					OsName = source.OsName,
 					OsVersion = source.OsVersion,
 					LibrariesVersions = MapToSciter(source.LibrariesVersions),
-					OsArchitecture = source.OsArchitecture
+					OsArchitecture = (SolleNix.Sciter.Types.OsArchitecture)source.OsArchitecture
 			};
 		}
 
@@ -419,7 +418,7 @@ namespace Sollenix.UI.Mappers
 
 			return new SolleNix.Sciter.Types.ApplicationReadyResult
 			{
-					Status = source.Status
+					Status = (SolleNix.Sciter.Types.ApplicationReadyStatus)source.Status
 			};
 		}
 
@@ -439,7 +438,7 @@ namespace Sollenix.UI.Mappers
 					Name = source.Name,
 					Icon = source.Icon,
 					BrowserExtensionStoreLink = source.BrowserExtensionStoreLink,
-					ApplicationState = source.ApplicationState
+					ApplicationState = (SolleNix.Sciter.Types.BrowserApplicationState)source.ApplicationState
 			};
 		}
 
@@ -576,13 +575,13 @@ namespace Sollenix.UI.Mappers
 			i.Name = source.Name;
 			i.Address = source.Address;
 			i.ProviderUid = source.ProviderUid;
-			i.Protocol = source.Protocol;
+			i.Protocol = (SolleNix.Sciter.Types.DnsServerProtocol)source.Protocol;
 			if (source.Features != null)
 			{
 				// The explicit type arguments make each feature go through the conversion from the
 				// model enum to the Sciter enum. Without them, AddRange would get a sequence of
 				// the wrong element type.
-				i.Features.AddRange(source.Features.Select<Sollenix.UI.Models.DnsServerFeature, SolleNix.Sciter.Types.DnsServerFeature>(feature => feature));
+				i.Features.AddRange(source.Features.Select<Sollenix.UI.Models.DnsServerFeature, SolleNix.Sciter.Types.DnsServerFeature>(feature => (SolleNix.Sciter.Types.DnsServerFeature)feature));
 			}
 
 			return i;
@@ -731,7 +730,7 @@ namespace Sollenix.UI.Mappers
 					LastUpdateTime = MapToSciter(source.LastUpdateTime),
 					DownloadUrl = source.DownloadUrl,
 					UnsafeCspRequired = source.UnsafeCspRequired,
-					ExtensionType = source.ExtensionType,
+					ExtensionType = (SolleNix.Sciter.Types.ExtensionType)source.ExtensionType,
 					Content = source.Content
 			};
 		}
@@ -783,8 +782,8 @@ namespace Sollenix.UI.Mappers
 				return null;
 			}
 
-			// FilterType is assigned directly, which relies on the two enum types being assignable
-			// without conversion.
+			// FilterType is assigned directly by a cast that keeps the number (the two enum types
+			// share their values).
 			return new SolleNix.Sciter.Types.Filter
 			{
 					Uid = source.Uid,
@@ -798,7 +797,7 @@ namespace Sollenix.UI.Mappers
 					Expires = source.Expires,
 					LastUpdateTime = MapToSciter(source.LastUpdateTime),
 					IsTrusted = source.IsTrusted,
-					FilterType = source.FilterType
+					FilterType = (SolleNix.Sciter.Types.FilterType)source.FilterType
 			};
 		}
 
@@ -857,7 +856,7 @@ namespace Sollenix.UI.Mappers
 			return new SolleNix.Sciter.Types.GeneralTrackingProtectionSettings
 			{
 					Enabled = source.Enabled,
-					Level = source.Level
+					Level = (SolleNix.Sciter.Types.TrackingSettingsLevel)source.Level
 			};
 		}
 
@@ -879,7 +878,7 @@ namespace Sollenix.UI.Mappers
 					CaCertificatePageUrl = source.CaCertificatePageUrl,
 					IsCertificateValid = source.IsCertificateValid,
 					CertificateValidDate = MapToSciter(source.CertificateValidDate),
-					FilterEVCertificateMode = source.FilterEVCertificateMode,
+					FilterEVCertificateMode = (SolleNix.Sciter.Types.FilterEvCertificateMode)source.FilterEVCertificateMode,
 					HttpsExclusionsEnabled = source.HttpsExclusionsEnabled,
 					HttpsExclusionsCount = source.HttpsExclusionsCount
 			};
@@ -921,7 +920,7 @@ namespace Sollenix.UI.Mappers
 			// ProxyPort is copied as is; no range check happens here.
 			return new SolleNix.Sciter.Types.NetworkSettings
 			{
-					DriverType = source.DriverType,
+					DriverType = (SolleNix.Sciter.Types.DriverType)source.DriverType,
 					UseAsProxy = source.UseAsProxy,
 					ProxyPort = source.ProxyPort,
 					HttpsSettings = MapToSciter(source.HttpsSettings),
@@ -943,7 +942,7 @@ namespace Sollenix.UI.Mappers
 			// either one here.
 			return new SolleNix.Sciter.Types.OperationResult
 			{
-					ErrorCode = source.ErrorCode,
+					ErrorCode = (SolleNix.Sciter.Types.ErrorCode)source.ErrorCode,
 					ErrorDescription = source.ErrorDescription
 			};
 		}
@@ -1161,8 +1160,8 @@ namespace Sollenix.UI.Mappers
 			// ProtectionState.
 			return new SolleNix.Sciter.Types.ProtectionStateResult
 			{
-					ProtectionState = source.ProtectionState,
-					RestartReason = source.RestartReason
+					ProtectionState = (SolleNix.Sciter.Types.ProtectionState)source.ProtectionState,
+					RestartReason = (SolleNix.Sciter.Types.RestartReason)source.RestartReason
 			};
 		}
 
@@ -1180,7 +1179,7 @@ namespace Sollenix.UI.Mappers
 			// set.
 			return new SolleNix.Sciter.Types.ProxySettings
 			{
-					ProxySettingsType = source.ProxySettingsType,
+					ProxySettingsType = (SolleNix.Sciter.Types.ProxySettingsType)source.ProxySettingsType,
 					ManualProxyConfiguration = MapToSciter(source.ManualProxyConfiguration)
 			};
 		}
@@ -1249,7 +1248,7 @@ namespace Sollenix.UI.Mappers
 
 			return new SolleNix.Sciter.Types.RouteItem
 			{
-					Tab = source.Tab
+					Tab = (SolleNix.Sciter.Types.RouteName)source.Tab
 			};
 		}
 
@@ -1350,7 +1349,7 @@ namespace Sollenix.UI.Mappers
 
 			return new SolleNix.Sciter.Types.TrackingSettingsLevelValue
 			{
-					Level = source.Level
+					Level = (SolleNix.Sciter.Types.TrackingSettingsLevel)source.Level
 			};
 		}
 
@@ -1419,7 +1418,7 @@ namespace Sollenix.UI.Mappers
 			// source refer to the same value.
 			return new SolleNix.Sciter.Types.UserRulesTypedOperationRequest
 			{
-					Type = source.Type,
+					Type = (SolleNix.Sciter.Types.UserRulesType)source.Type,
 					Rules = source.Rules,
 					FilePath = source.FilePath
 			};
@@ -1463,7 +1462,7 @@ namespace Sollenix.UI.Mappers
 
 			return new SolleNix.Sciter.Types.UserRulesViewStateChangedType
 			{
-					Type = source.Type
+					Type = (SolleNix.Sciter.Types.UserRulesType)source.Type
 			};
 		}
 
@@ -1507,10 +1506,9 @@ namespace Sollenix.UI.Mappers
 		/// </summary>
 		public SolleNix.Sciter.Types.BlockingMode MapToSciter(Sollenix.UI.Models.BlockingMode source)
 		{
-			// No value translation happens. This only compiles because the source enum is
-			// assignable to the target type, so any source value, even one without a name, is
-			// passed through.
-			return source;
+			// No value translation happens. The cast keeps the number, so any source value, even
+			// one without a name, is passed through.
+			return (SolleNix.Sciter.Types.BlockingMode)source;
 		}
 
 		/// <summary>
@@ -1518,7 +1516,7 @@ namespace Sollenix.UI.Mappers
 		/// </summary>
 		public SolleNix.Sciter.Types.DnsFallbackMode MapToSciter(Sollenix.UI.Models.DnsFallbackMode source)
 		{
-			return source;
+			return (SolleNix.Sciter.Types.DnsFallbackMode)source;
 		}
 
 		/// <summary>
@@ -1526,7 +1524,7 @@ namespace Sollenix.UI.Mappers
 		/// </summary>
 		public SolleNix.Sciter.Types.SecureDnsFilteringMethod MapToSciter(Sollenix.UI.Models.SecureDnsFilteringMethod source)
 		{
-			return source;
+			return (SolleNix.Sciter.Types.SecureDnsFilteringMethod)source;
 		}
 
 		/// <summary>
@@ -1610,7 +1608,7 @@ namespace Sollenix.UI.Mappers
 		/// </summary>
 		public SolleNix.Sciter.Types.PlatformType MapToSciter(Sollenix.UI.Models.PlatformType source)
 		{
-			return source;
+			return (SolleNix.Sciter.Types.PlatformType)source;
 		}
 
 		/// <summary>
@@ -1618,7 +1616,7 @@ namespace Sollenix.UI.Mappers
 		/// </summary>
 		public SolleNix.Sciter.Types.OsArchitecture MapToSciter(Sollenix.UI.Models.OsArchitecture source)
 		{
-			return source;
+			return (SolleNix.Sciter.Types.OsArchitecture)source;
 		}
 
 		/// <summary>
@@ -1646,7 +1644,7 @@ namespace Sollenix.UI.Mappers
 		/// </summary>
 		public SolleNix.Sciter.Types.RateUsDialogUserChoice MapToSciter(Sollenix.UI.Models.RateUsDialogUserChoice source)
 		{
-			return source;
+			return (SolleNix.Sciter.Types.RateUsDialogUserChoice)source;
 		}
 
 		/// <summary>
@@ -1663,7 +1661,7 @@ namespace Sollenix.UI.Mappers
 			// translation.
 			return new SolleNix.Sciter.Types.RateUsDialogResult
 			{
-					UserChoice = source.UserChoice
+					UserChoice = (SolleNix.Sciter.Types.RateUsDialogUserChoice)source.UserChoice
 			};
 		}
 
@@ -1672,7 +1670,7 @@ namespace Sollenix.UI.Mappers
 		/// </summary>
 		public SolleNix.Sciter.Types.ApplicationCategory MapToSciter(Sollenix.UI.Models.ApplicationCategory source)
 		{
-			return source;
+			return (SolleNix.Sciter.Types.ApplicationCategory)source;
 		}
 
 		/// <summary>
@@ -1691,7 +1689,7 @@ namespace Sollenix.UI.Mappers
 					Name = source.Name,
 					Description = source.Description,
 					Icon = source.Icon,
-					Category = source.Category,
+					Category = (SolleNix.Sciter.Types.ApplicationCategory)source.Category,
 					Removed = source.Removed
 			};
 		}
@@ -1706,8 +1704,7 @@ namespace Sollenix.UI.Mappers
 				return null;
 			}
 
-			// Category is assigned directly, which relies on the two ApplicationCategory types
-			// being assignable.
+			// Category is assigned directly by a cast that keeps the number.
 			return new SolleNix.Sciter.Types.Application
 			{
 					Uid = source.Uid,
@@ -1716,7 +1713,7 @@ namespace Sollenix.UI.Mappers
 					Icon = source.Icon,
 					Path = source.Path,
 					Version = source.Version,
-					Category = source.Category,
+					Category = (SolleNix.Sciter.Types.ApplicationCategory)source.Category,
 					Removed = source.Removed
 			};
 		}
@@ -1726,7 +1723,7 @@ namespace Sollenix.UI.Mappers
 		/// </summary>
 		public SolleNix.Sciter.Types.LogLevel MapToSciter(Sollenix.UI.Models.LogLevel source)
 		{
-			return source;
+			return (SolleNix.Sciter.Types.LogLevel)source;
 		}
 
 		/// <summary>
@@ -1734,7 +1731,7 @@ namespace Sollenix.UI.Mappers
 		/// </summary>
 		public SolleNix.Sciter.Types.FilterUpdateInterval MapToSciter(Sollenix.UI.Models.FilterUpdateInterval source)
 		{
-			return source;
+			return (SolleNix.Sciter.Types.FilterUpdateInterval)source;
 		}
 
 		/// <summary>
@@ -1742,7 +1739,7 @@ namespace Sollenix.UI.Mappers
 		/// </summary>
 		public SolleNix.Sciter.Types.UpdateChannel MapToSciter(Sollenix.UI.Models.UpdateChannel source)
 		{
-			return source;
+			return (SolleNix.Sciter.Types.UpdateChannel)source;
 		}
 
 		/// <summary>
@@ -1750,7 +1747,7 @@ namespace Sollenix.UI.Mappers
 		/// </summary>
 		public SolleNix.Sciter.Types.ColorTheme MapToSciter(Sollenix.UI.Models.ColorTheme source)
 		{
-			return source;
+			return (SolleNix.Sciter.Types.ColorTheme)source;
 		}
 
 		/// <summary>
@@ -1758,7 +1755,7 @@ namespace Sollenix.UI.Mappers
 		/// </summary>
 		public SolleNix.Sciter.Types.SystemColorTheme MapToSciter(Sollenix.UI.Models.SystemColorTheme source)
 		{
-			return source;
+			return (SolleNix.Sciter.Types.SystemColorTheme)source;
 		}
 
 		/// <summary>
@@ -1778,12 +1775,12 @@ namespace Sollenix.UI.Mappers
 					IsRunOnStartup = source.IsRunOnStartup,
 					IsAutoUpdateEnabled = source.IsAutoUpdateEnabled,
 					LanguageCode = source.LanguageCode,
-					ColorTheme = source.ColorTheme,
-					SystemColorTheme = source.SystemColorTheme,
+					ColorTheme = (SolleNix.Sciter.Types.ColorTheme)source.ColorTheme,
+					SystemColorTheme = (SolleNix.Sciter.Types.SystemColorTheme)source.SystemColorTheme,
 					EnableSystemTheme = source.EnableSystemTheme,
-					UpdateChannel = source.UpdateChannel,
-					FilterUpdateInterval = source.FilterUpdateInterval,
-					LogLevel = source.LogLevel,
+					UpdateChannel = (SolleNix.Sciter.Types.UpdateChannel)source.UpdateChannel,
+					FilterUpdateInterval = (SolleNix.Sciter.Types.FilterUpdateInterval)source.FilterUpdateInterval,
+					LogLevel = (SolleNix.Sciter.Types.LogLevel)source.LogLevel,
 					IsSidePanelShown = source.IsSidePanelShown,
 					SendTelemetry = source.SendTelemetry
 			};
@@ -1794,7 +1791,7 @@ namespace Sollenix.UI.Mappers
 		/// </summary>
 		public SolleNix.Sciter.Types.ApplicationReadyStatus MapToSciter(Sollenix.UI.Models.ApplicationReadyStatus source)
 		{
-			return source;
+			return (SolleNix.Sciter.Types.ApplicationReadyStatus)source;
 		}
 
 		/// <summary>
@@ -1983,7 +1980,7 @@ namespace Sollenix.UI.Mappers
 		/// </summary>
 		public SolleNix.Sciter.Types.BrowserApplicationState MapToSciter(Sollenix.UI.Models.BrowserApplicationState source)
 		{
-			return source;
+			return (SolleNix.Sciter.Types.BrowserApplicationState)source;
 		}
 
 		/// <summary>
@@ -2069,7 +2066,7 @@ namespace Sollenix.UI.Mappers
 		/// </summary>
 		public SolleNix.Sciter.Types.DnsOperationError MapToSciter(Sollenix.UI.Models.DnsOperationError source)
 		{
-			return source;
+			return (SolleNix.Sciter.Types.DnsOperationError)source;
 		}
 
 		/// <summary>
@@ -2077,7 +2074,7 @@ namespace Sollenix.UI.Mappers
 		/// </summary>
 		public SolleNix.Sciter.Types.DnsServerProtocol MapToSciter(Sollenix.UI.Models.DnsServerProtocol source)
 		{
-			return source;
+			return (SolleNix.Sciter.Types.DnsServerProtocol)source;
 		}
 
 		/// <summary>
@@ -2085,7 +2082,7 @@ namespace Sollenix.UI.Mappers
 		/// </summary>
 		public SolleNix.Sciter.Types.DnsServerFeature MapToSciter(Sollenix.UI.Models.DnsServerFeature source)
 		{
-			return source;
+			return (SolleNix.Sciter.Types.DnsServerFeature)source;
 		}
 
 		/// <summary>
@@ -2093,7 +2090,7 @@ namespace Sollenix.UI.Mappers
 		/// </summary>
 		public SolleNix.Sciter.Types.DnsProviderType MapToSciter(Sollenix.UI.Models.DnsProviderType source)
 		{
-			return source;
+			return (SolleNix.Sciter.Types.DnsProviderType)source;
 		}
 
 		/// <summary>
@@ -2120,7 +2117,7 @@ namespace Sollenix.UI.Mappers
 
 			// ProviderType is set after the list; the order makes no difference, because the
 			// members do not depend on each other.
-			i.ProviderType = source.ProviderType;
+			i.ProviderType = (SolleNix.Sciter.Types.DnsProviderType)source.ProviderType;
 
 			return i;
 		}
@@ -2137,7 +2134,7 @@ namespace Sollenix.UI.Mappers
 
 			return new SolleNix.Sciter.Types.DnsFeatureInfo
 			{
-					Type = source.Type,
+					Type = (SolleNix.Sciter.Types.DnsServerFeature)source.Type,
 					Name = source.Name,
 					Description = source.Description
 			};
@@ -2312,7 +2309,7 @@ namespace Sollenix.UI.Mappers
 		/// </summary>
 		public SolleNix.Sciter.Types.ExtensionType MapToSciter(Sollenix.UI.Models.ExtensionType source)
 		{
-			return source;
+			return (SolleNix.Sciter.Types.ExtensionType)source;
 		}
 
 		/// <summary>
@@ -2380,7 +2377,7 @@ namespace Sollenix.UI.Mappers
 		/// </summary>
 		public SolleNix.Sciter.Types.FilterType MapToSciter(Sollenix.UI.Models.FilterType source)
 		{
-			return source;
+			return (SolleNix.Sciter.Types.FilterType)source;
 		}
 
 		/// <summary>
@@ -2397,7 +2394,7 @@ namespace Sollenix.UI.Mappers
 			// that every disabled rule also appears in Rules.
 			var i = new SolleNix.Sciter.Types.FilterRules();
 			i.FilterUid = source.FilterUid;
-			i.FilterType = source.FilterType;
+			i.FilterType = (SolleNix.Sciter.Types.FilterType)source.FilterType;
 			if (source.Rules != null)
 			{
 				i.Rules.AddRange(source.Rules);
@@ -2424,7 +2421,7 @@ namespace Sollenix.UI.Mappers
 			return new SolleNix.Sciter.Types.FilterInfo
 			{
 					FilterUid = source.FilterUid,
-					FilterType = source.FilterType
+					FilterType = (SolleNix.Sciter.Types.FilterType)source.FilterType
 			};
 		}
 
@@ -2441,7 +2438,7 @@ namespace Sollenix.UI.Mappers
 			// Only Rules is copied here; unlike FilterRules, this type has no disabled list.
 			var i = new SolleNix.Sciter.Types.FilterRulesInfo();
 			i.FilterUid = source.FilterUid;
-			i.FilterType = source.FilterType;
+			i.FilterType = (SolleNix.Sciter.Types.FilterType)source.FilterType;
 			if (source.Rules != null)
 			{
 				i.Rules.AddRange(source.Rules);
@@ -2498,7 +2495,7 @@ namespace Sollenix.UI.Mappers
 		/// </summary>
 		public SolleNix.Sciter.Types.IOError MapToSciter(Sollenix.UI.Models.IOError source)
 		{
-			return source;
+			return (SolleNix.Sciter.Types.IOError)source;
 		}
 
 		/// <summary>
@@ -2506,7 +2503,7 @@ namespace Sollenix.UI.Mappers
 		/// </summary>
 		public SolleNix.Sciter.Types.LicenseType MapToSciter(Sollenix.UI.Models.LicenseType source)
 		{
-			return source;
+			return (SolleNix.Sciter.Types.LicenseType)source;
 		}
 
 		/// <summary>
@@ -2514,7 +2511,7 @@ namespace Sollenix.UI.Mappers
 		/// </summary>
 		public SolleNix.Sciter.Types.LicenseStatus MapToSciter(Sollenix.UI.Models.LicenseStatus source)
 		{
-			return source;
+			return (SolleNix.Sciter.Types.LicenseStatus)source;
 		}
 
 		/// <summary>
@@ -2522,7 +2519,7 @@ namespace Sollenix.UI.Mappers
 		/// </summary>
 		public SolleNix.Sciter.Types.TrialStatus MapToSciter(Sollenix.UI.Models.TrialStatus source)
 		{
-			return source;
+			return (SolleNix.Sciter.Types.TrialStatus)source;
 		}
 
 		/// <summary>
@@ -2530,7 +2527,7 @@ namespace Sollenix.UI.Mappers
 		/// </summary>
 		public SolleNix.Sciter.Types.TrialType MapToSciter(Sollenix.UI.Models.TrialType source)
 		{
-			return source;
+			return (SolleNix.Sciter.Types.TrialType)source;
 		}
 
 		/// <summary>
@@ -2538,7 +2535,7 @@ namespace Sollenix.UI.Mappers
 		/// </summary>
 		public SolleNix.Sciter.Types.SubscriptionState MapToSciter(Sollenix.UI.Models.SubscriptionState source)
 		{
-			return source;
+			return (SolleNix.Sciter.Types.SubscriptionState)source;
 		}
 
 		/// <summary>
@@ -2573,8 +2570,8 @@ namespace Sollenix.UI.Mappers
 			// The discount percent is copied as is; no range check happens here.
 			return new SolleNix.Sciter.Types.TrialInfo
 			{
-					TrialType = source.TrialType,
-					TrialStatus = source.TrialStatus,
+					TrialType = (SolleNix.Sciter.Types.TrialType)source.TrialType,
+					TrialStatus = (SolleNix.Sciter.Types.TrialStatus)source.TrialStatus,
 					LongTrialEndDiscountPercent = source.LongTrialEndDiscountPercent
 			};
 		}
@@ -2592,7 +2589,7 @@ namespace Sollenix.UI.Mappers
 			return new SolleNix.Sciter.Types.SubscriptionInfo
 			{
 					NextBillDate = MapToSciter(source.NextBillDate),
-					SubscriptionState = source.SubscriptionState
+					SubscriptionState = (SolleNix.Sciter.Types.SubscriptionState)source.SubscriptionState
 			};
 		}
 
@@ -2610,8 +2607,8 @@ namespace Sollenix.UI.Mappers
 			// subscription data.
 			return new SolleNix.Sciter.Types.LicenseInfo
 			{
-					LicenseType = source.LicenseType,
-					LicenseStatus = source.LicenseStatus,
+					LicenseType = (SolleNix.Sciter.Types.LicenseType)source.LicenseType,
+					LicenseStatus = (SolleNix.Sciter.Types.LicenseStatus)source.LicenseStatus,
 					SubscriptionInfo = MapToSciter(source.SubscriptionInfo),
 					LicenseEndDiscountPercent = source.LicenseEndDiscountPercent
 			};
@@ -2622,7 +2619,7 @@ namespace Sollenix.UI.Mappers
 		/// </summary>
 		public SolleNix.Sciter.Types.DriverType MapToSciter(Sollenix.UI.Models.DriverType source)
 		{
-			return source;
+			return (SolleNix.Sciter.Types.DriverType)source;
 		}
 
 		/// <summary>
@@ -2630,7 +2627,7 @@ namespace Sollenix.UI.Mappers
 		/// </summary>
 		public SolleNix.Sciter.Types.FilterEvCertificateMode MapToSciter(Sollenix.UI.Models.FilterEvCertificateMode source)
 		{
-			return source;
+			return (SolleNix.Sciter.Types.FilterEvCertificateMode)source;
 		}
 
 		/// <summary>
@@ -2638,7 +2635,7 @@ namespace Sollenix.UI.Mappers
 		/// </summary>
 		public SolleNix.Sciter.Types.ProxySettingsType MapToSciter(Sollenix.UI.Models.ProxySettingsType source)
 		{
-			return source;
+			return (SolleNix.Sciter.Types.ProxySettingsType)source;
 		}
 
 		/// <summary>
@@ -2646,7 +2643,7 @@ namespace Sollenix.UI.Mappers
 		/// </summary>
 		public SolleNix.Sciter.Types.ProxyType MapToSciter(Sollenix.UI.Models.ProxyType source)
 		{
-			return source;
+			return (SolleNix.Sciter.Types.ProxyType)source;
 		}
 
 		/// <summary>
@@ -2667,7 +2664,7 @@ namespace Sollenix.UI.Mappers
 					Port = source.Port,
 					Username = source.Username,
 					Password = source.Password,
-					ProxyType = source.ProxyType
+					ProxyType = (SolleNix.Sciter.Types.ProxyType)source.ProxyType
 			};
 		}
 
@@ -2676,7 +2673,7 @@ namespace Sollenix.UI.Mappers
 		/// </summary>
 		public SolleNix.Sciter.Types.NotifyShownType MapToSciter(Sollenix.UI.Models.NotifyShownType source)
 		{
-			return source;
+			return (SolleNix.Sciter.Types.NotifyShownType)source;
 		}
 
 		/// <summary>
@@ -2710,7 +2707,7 @@ namespace Sollenix.UI.Mappers
 
 			return new SolleNix.Sciter.Types.SetNotifyShownRequest
 			{
-					Type = source.Type
+					Type = (SolleNix.Sciter.Types.NotifyShownType)source.Type
 			};
 		}
 
@@ -2719,7 +2716,7 @@ namespace Sollenix.UI.Mappers
 		/// </summary>
 		public SolleNix.Sciter.Types.ErrorCode MapToSciter(Sollenix.UI.Models.ErrorCode source)
 		{
-			return source;
+			return (SolleNix.Sciter.Types.ErrorCode)source;
 		}
 
 		/// <summary>
@@ -2727,7 +2724,7 @@ namespace Sollenix.UI.Mappers
 		/// </summary>
 		public SolleNix.Sciter.Types.OperationError MapToSciter(Sollenix.UI.Models.OperationError source)
 		{
-			return source;
+			return (SolleNix.Sciter.Types.OperationError)source;
 		}
 
 		/// <summary>
@@ -2752,7 +2749,7 @@ namespace Sollenix.UI.Mappers
 		/// </summary>
 		public SolleNix.Sciter.Types.ProtectionState MapToSciter(Sollenix.UI.Models.ProtectionState source)
 		{
-			return source;
+			return (SolleNix.Sciter.Types.ProtectionState)source;
 		}
 
 		/// <summary>
@@ -2760,7 +2757,7 @@ namespace Sollenix.UI.Mappers
 		/// </summary>
 		public SolleNix.Sciter.Types.RestartReason MapToSciter(Sollenix.UI.Models.RestartReason source)
 		{
-			return source;
+			return (SolleNix.Sciter.Types.RestartReason)source;
 		}
 
 		/// <summary>
@@ -2768,7 +2765,7 @@ namespace Sollenix.UI.Mappers
 		/// </summary>
 		public SolleNix.Sciter.Types.RouteName MapToSciter(Sollenix.UI.Models.RouteName source)
 		{
-			return source;
+			return (SolleNix.Sciter.Types.RouteName)source;
 		}
 
 		/// <summary>
@@ -2776,7 +2773,7 @@ namespace Sollenix.UI.Mappers
 		/// </summary>
 		public SolleNix.Sciter.Types.StatisticsPeriod MapToSciter(Sollenix.UI.Models.StatisticsPeriod source)
 		{
-			return source;
+			return (SolleNix.Sciter.Types.StatisticsPeriod)source;
 		}
 
 		/// <summary>
@@ -2791,7 +2788,7 @@ namespace Sollenix.UI.Mappers
 
 			return new SolleNix.Sciter.Types.GeneralStatisticsRequest
 			{
-					Period = source.Period
+					Period = (SolleNix.Sciter.Types.StatisticsPeriod)source.Period
 			};
 		}
 
@@ -2878,7 +2875,7 @@ namespace Sollenix.UI.Mappers
 			{
 					MultiApplicationUid = source.MultiApplicationUid,
 					ApplicationUid = source.ApplicationUid,
-					Period = source.Period
+					Period = (SolleNix.Sciter.Types.StatisticsPeriod)source.Period
 			};
 		}
 
@@ -2944,7 +2941,7 @@ namespace Sollenix.UI.Mappers
 
 			return new SolleNix.Sciter.Types.DnsStatisticsRequest
 			{
-					Period = source.Period
+					Period = (SolleNix.Sciter.Types.StatisticsPeriod)source.Period
 			};
 		}
 
@@ -2985,7 +2982,7 @@ namespace Sollenix.UI.Mappers
 					CompanyUid = source.CompanyUid,
 					Domain = source.Domain,
 					Subdomain = source.Subdomain,
-					Period = source.Period
+					Period = (SolleNix.Sciter.Types.StatisticsPeriod)source.Period
 			};
 		}
 
@@ -3107,7 +3104,7 @@ namespace Sollenix.UI.Mappers
 		/// </summary>
 		public SolleNix.Sciter.Types.FeedbackType MapToSciter(Sollenix.UI.Models.FeedbackType source)
 		{
-			return source;
+			return (SolleNix.Sciter.Types.FeedbackType)source;
 		}
 
 		/// <summary>
@@ -3126,7 +3123,7 @@ namespace Sollenix.UI.Mappers
 					Email = source.Email,
 					Message = source.Message,
 					AllowAttachLogs = source.AllowAttachLogs,
-					FeedbackType = source.FeedbackType
+					FeedbackType = (SolleNix.Sciter.Types.FeedbackType)source.FeedbackType
 			};
 		}
 
@@ -3154,7 +3151,7 @@ namespace Sollenix.UI.Mappers
 		/// </summary>
 		public SolleNix.Sciter.Types.ClientHelloSplitStrategy MapToSciter(Sollenix.UI.Models.ClientHelloSplitStrategy source)
 		{
-			return source;
+			return (SolleNix.Sciter.Types.ClientHelloSplitStrategy)source;
 		}
 
 		/// <summary>
@@ -3162,7 +3159,7 @@ namespace Sollenix.UI.Mappers
 		/// </summary>
 		public SolleNix.Sciter.Types.TrackingSettingsLevel MapToSciter(Sollenix.UI.Models.TrackingSettingsLevel source)
 		{
-			return source;
+			return (SolleNix.Sciter.Types.TrackingSettingsLevel)source;
 		}
 
 		/// <summary>
@@ -3259,7 +3256,7 @@ namespace Sollenix.UI.Mappers
 			{
 					Enabled = source.Enabled,
 					FragmentSize = source.FragmentSize,
-					Strategy = source.Strategy
+					Strategy = (SolleNix.Sciter.Types.ClientHelloSplitStrategy)source.Strategy
 			};
 		}
 
@@ -3377,7 +3374,7 @@ namespace Sollenix.UI.Mappers
 		/// </summary>
 		public SolleNix.Sciter.Types.ApplicationUpdateStatus MapToSciter(Sollenix.UI.Models.ApplicationUpdateStatus source)
 		{
-			return source;
+			return (SolleNix.Sciter.Types.ApplicationUpdateStatus)source;
 		}
 
 		/// <summary>
@@ -3385,7 +3382,7 @@ namespace Sollenix.UI.Mappers
 		/// </summary>
 		public SolleNix.Sciter.Types.EntityType MapToSciter(Sollenix.UI.Models.EntityType source)
 		{
-			return source;
+			return (SolleNix.Sciter.Types.EntityType)source;
 		}
 
 		/// <summary>
@@ -3393,7 +3390,7 @@ namespace Sollenix.UI.Mappers
 		/// </summary>
 		public SolleNix.Sciter.Types.EntityUpdateStatus MapToSciter(Sollenix.UI.Models.EntityUpdateStatus source)
 		{
-			return source;
+			return (SolleNix.Sciter.Types.EntityUpdateStatus)source;
 		}
 
 		/// <summary>
@@ -3410,7 +3407,7 @@ namespace Sollenix.UI.Mappers
 			// not check that they describe the same version.
 			return new SolleNix.Sciter.Types.ApplicationUpdateResult
 			{
-					UpdateStatus = source.UpdateStatus,
+					UpdateStatus = (SolleNix.Sciter.Types.ApplicationUpdateStatus)source.UpdateStatus,
 					AvailableVersion = source.AvailableVersion,
 					AvailablePrettyVersion = source.AvailablePrettyVersion
 			};
@@ -3429,8 +3426,8 @@ namespace Sollenix.UI.Mappers
 			// Type and UpdateStatus describe the whole batch; Result holds one entry per entity,
 			// mapped one by one.
 			var i = new SolleNix.Sciter.Types.EntitiesUpdateResult();
-			i.Type = source.Type;
-			i.UpdateStatus = source.UpdateStatus;
+			i.Type = (SolleNix.Sciter.Types.EntityType)source.Type;
+			i.UpdateStatus = (SolleNix.Sciter.Types.EntityUpdateStatus)source.UpdateStatus;
 			if (source.Result != null)
 			{
 				// A null Result list gives an empty list, so "no entities" and "no list" look the
@@ -3455,7 +3452,7 @@ namespace Sollenix.UI.Mappers
 			{
 					Name = source.Name,
 					Version = source.Version,
-					UpdateStatus = source.UpdateStatus
+					UpdateStatus = (SolleNix.Sciter.Types.EntityUpdateStatus)source.UpdateStatus
 			};
 		}
 
@@ -3471,7 +3468,7 @@ namespace Sollenix.UI.Mappers
 
 			return new SolleNix.Sciter.Types.EntityUpdateRequest
 			{
-					Type = source.Type
+					Type = (SolleNix.Sciter.Types.EntityType)source.Type
 			};
 		}
 
@@ -3480,7 +3477,7 @@ namespace Sollenix.UI.Mappers
 		/// </summary>
 		public SolleNix.Sciter.Types.UserRulesType MapToSciter(Sollenix.UI.Models.UserRulesType source)
 		{
-			return source;
+			return (SolleNix.Sciter.Types.UserRulesType)source;
 		}
 
 		/// <summary>
@@ -3498,7 +3495,7 @@ namespace Sollenix.UI.Mappers
 			{
 					Page = source.Page,
 					SearchQuery = source.SearchQuery,
-					UserRulesType = source.UserRulesType
+					UserRulesType = (SolleNix.Sciter.Types.UserRulesType)source.UserRulesType
 			};
 		}
 
@@ -3518,7 +3515,7 @@ namespace Sollenix.UI.Mappers
 			{
 					Rule = MapToSciter(source.Rule),
 					SearchQuery = source.SearchQuery,
-					UserRulesType = source.UserRulesType
+					UserRulesType = (SolleNix.Sciter.Types.UserRulesType)source.UserRulesType
 			};
 		}
 
@@ -3536,7 +3533,7 @@ namespace Sollenix.UI.Mappers
 			{
 					RuleId = source.RuleId,
 					SearchQuery = source.SearchQuery,
-					UserRulesType = source.UserRulesType
+					UserRulesType = (SolleNix.Sciter.Types.UserRulesType)source.UserRulesType
 			};
 		}
 
@@ -3562,7 +3559,7 @@ namespace Sollenix.UI.Mappers
 		/// </summary>
 		public SolleNix.Sciter.Types.WizardRouteName MapToSciter(Sollenix.UI.Models.WizardRouteName source)
 		{
-			return source;
+			return (SolleNix.Sciter.Types.WizardRouteName)source;
 		}
 
 		/// <summary>

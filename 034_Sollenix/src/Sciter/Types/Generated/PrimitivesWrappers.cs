@@ -32,7 +32,7 @@ namespace SolleNix.Sciter.Types {
             "dmFsdWUYASABKAMiHAoLU3RyaW5nVmFsdWUSDQoFdmFsdWUYASABKAkiHAoL",
             "VUludDMyVmFsdWUSDQoFdmFsdWUYASABKA0iHAoLVUludDY0VmFsdWUSDQoF",
             "dmFsdWUYASABKAQiSgoaVHJhY2tpbmdTZXR0aW5nc0xldmVsVmFsdWUSLAoF",
-            "dmFsdWUYASABKA4yHS5zY2l0ZXIuVHJhY2tpbmdTZXR0aW5nc0xldmVsQhiq",
+            "bGV2ZWwYASABKA4yHS5zY2l0ZXIuVHJhY2tpbmdTZXR0aW5nc0xldmVsQhiq",
             "AhVTb2xsZU5peC5TY2l0ZXIuVHlwZXNiBnByb3RvMw=="));
       descriptor = pbr::FileDescriptor.FromGeneratedCode(descriptorData,
           new pbr::FileDescriptor[] { global::SolleNix.Sciter.Types.EnumsReflection.Descriptor, },
@@ -47,7 +47,7 @@ namespace SolleNix.Sciter.Types {
             new pbr::GeneratedClrTypeInfo(typeof(global::SolleNix.Sciter.Types.StringValue), global::SolleNix.Sciter.Types.StringValue.Parser, new[]{ "Value" }, null, null, null, null),
             new pbr::GeneratedClrTypeInfo(typeof(global::SolleNix.Sciter.Types.UInt32Value), global::SolleNix.Sciter.Types.UInt32Value.Parser, new[]{ "Value" }, null, null, null, null),
             new pbr::GeneratedClrTypeInfo(typeof(global::SolleNix.Sciter.Types.UInt64Value), global::SolleNix.Sciter.Types.UInt64Value.Parser, new[]{ "Value" }, null, null, null, null),
-            new pbr::GeneratedClrTypeInfo(typeof(global::SolleNix.Sciter.Types.TrackingSettingsLevelValue), global::SolleNix.Sciter.Types.TrackingSettingsLevelValue.Parser, new[]{ "Value" }, null, null, null, null)
+            new pbr::GeneratedClrTypeInfo(typeof(global::SolleNix.Sciter.Types.TrackingSettingsLevelValue), global::SolleNix.Sciter.Types.TrackingSettingsLevelValue.Parser, new[]{ "Level" }, null, null, null, null)
           }));
     }
     #endregion
@@ -1789,7 +1789,7 @@ namespace SolleNix.Sciter.Types {
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     public TrackingSettingsLevelValue(TrackingSettingsLevelValue other) : this() {
-      value_ = other.value_;
+      level_ = other.level_;
       _unknownFields = pb::UnknownFieldSet.Clone(other._unknownFields);
     }
 
@@ -1799,15 +1799,15 @@ namespace SolleNix.Sciter.Types {
       return new TrackingSettingsLevelValue(this);
     }
 
-    /// <summary>Field number for the "value" field.</summary>
-    public const int ValueFieldNumber = 1;
-    private global::SolleNix.Sciter.Types.TrackingSettingsLevel value_ = global::SolleNix.Sciter.Types.TrackingSettingsLevel.Unknown;
+    /// <summary>Field number for the "level" field.</summary>
+    public const int LevelFieldNumber = 1;
+    private global::SolleNix.Sciter.Types.TrackingSettingsLevel level_ = global::SolleNix.Sciter.Types.TrackingSettingsLevel.Unknown;
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    public global::SolleNix.Sciter.Types.TrackingSettingsLevel Value {
-      get { return value_; }
+    public global::SolleNix.Sciter.Types.TrackingSettingsLevel Level {
+      get { return level_; }
       set {
-        value_ = value;
+        level_ = value;
       }
     }
 
@@ -1826,7 +1826,7 @@ namespace SolleNix.Sciter.Types {
       if (ReferenceEquals(other, this)) {
         return true;
       }
-      if (Value != other.Value) return false;
+      if (Level != other.Level) return false;
       return Equals(_unknownFields, other._unknownFields);
     }
 
@@ -1834,7 +1834,7 @@ namespace SolleNix.Sciter.Types {
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     public override int GetHashCode() {
       int hash = 1;
-      if (Value != global::SolleNix.Sciter.Types.TrackingSettingsLevel.Unknown) hash ^= Value.GetHashCode();
+      if (Level != global::SolleNix.Sciter.Types.TrackingSettingsLevel.Unknown) hash ^= Level.GetHashCode();
       if (_unknownFields != null) {
         hash ^= _unknownFields.GetHashCode();
       }
@@ -1853,9 +1853,9 @@ namespace SolleNix.Sciter.Types {
     #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
       output.WriteRawMessage(this);
     #else
-      if (Value != global::SolleNix.Sciter.Types.TrackingSettingsLevel.Unknown) {
+      if (Level != global::SolleNix.Sciter.Types.TrackingSettingsLevel.Unknown) {
         output.WriteRawTag(8);
-        output.WriteEnum((int) Value);
+        output.WriteEnum((int) Level);
       }
       if (_unknownFields != null) {
         _unknownFields.WriteTo(output);
@@ -1867,9 +1867,9 @@ namespace SolleNix.Sciter.Types {
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     void pb::IBufferMessage.InternalWriteTo(ref pb::WriteContext output) {
-      if (Value != global::SolleNix.Sciter.Types.TrackingSettingsLevel.Unknown) {
+      if (Level != global::SolleNix.Sciter.Types.TrackingSettingsLevel.Unknown) {
         output.WriteRawTag(8);
-        output.WriteEnum((int) Value);
+        output.WriteEnum((int) Level);
       }
       if (_unknownFields != null) {
         _unknownFields.WriteTo(ref output);
@@ -1881,8 +1881,8 @@ namespace SolleNix.Sciter.Types {
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     public int CalculateSize() {
       int size = 0;
-      if (Value != global::SolleNix.Sciter.Types.TrackingSettingsLevel.Unknown) {
-        size += 1 + pb::CodedOutputStream.ComputeEnumSize((int) Value);
+      if (Level != global::SolleNix.Sciter.Types.TrackingSettingsLevel.Unknown) {
+        size += 1 + pb::CodedOutputStream.ComputeEnumSize((int) Level);
       }
       if (_unknownFields != null) {
         size += _unknownFields.CalculateSize();
@@ -1896,8 +1896,8 @@ namespace SolleNix.Sciter.Types {
       if (other == null) {
         return;
       }
-      if (other.Value != global::SolleNix.Sciter.Types.TrackingSettingsLevel.Unknown) {
-        Value = other.Value;
+      if (other.Level != global::SolleNix.Sciter.Types.TrackingSettingsLevel.Unknown) {
+        Level = other.Level;
       }
       _unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);
     }
@@ -1915,7 +1915,7 @@ namespace SolleNix.Sciter.Types {
             _unknownFields = pb::UnknownFieldSet.MergeFieldFrom(_unknownFields, input);
             break;
           case 8: {
-            Value = (global::SolleNix.Sciter.Types.TrackingSettingsLevel) input.ReadEnum();
+            Level = (global::SolleNix.Sciter.Types.TrackingSettingsLevel) input.ReadEnum();
             break;
           }
         }
@@ -1934,7 +1934,7 @@ namespace SolleNix.Sciter.Types {
             _unknownFields = pb::UnknownFieldSet.MergeFieldFrom(_unknownFields, ref input);
             break;
           case 8: {
-            Value = (global::SolleNix.Sciter.Types.TrackingSettingsLevel) input.ReadEnum();
+            Level = (global::SolleNix.Sciter.Types.TrackingSettingsLevel) input.ReadEnum();
             break;
           }
         }

@@ -31,8 +31,8 @@ namespace Sollenix.UI.Models {
             "dDMyVmFsdWUSDQoFdmFsdWUYASABKAUiGwoKSW50NjRWYWx1ZRINCgV2YWx1",
             "ZRgBIAEoAyIcCgtTdHJpbmdWYWx1ZRINCgV2YWx1ZRgBIAEoCSIcCgtVSW50",
             "MzJWYWx1ZRINCgV2YWx1ZRgBIAEoDSIcCgtVSW50NjRWYWx1ZRINCgV2YWx1",
-            "ZRgBIAEoBCJGChpUcmFja2luZ1NldHRpbmdzTGV2ZWxWYWx1ZRIoCgV2YWx1",
-            "ZRgBIAEoDjIZLnVpLlRyYWNraW5nU2V0dGluZ3NMZXZlbEIVqgISU29sbGVu",
+            "ZRgBIAEoBCJGChpUcmFja2luZ1NldHRpbmdzTGV2ZWxWYWx1ZRIoCgVsZXZl",
+            "bBgBIAEoDjIZLnVpLlRyYWNraW5nU2V0dGluZ3NMZXZlbEIVqgISU29sbGVu",
             "aXguVUkuTW9kZWxzYgZwcm90bzM="));
       descriptor = pbr::FileDescriptor.FromGeneratedCode(descriptorData,
           new pbr::FileDescriptor[] { global::Sollenix.UI.Models.EnumsReflection.Descriptor, },
@@ -47,7 +47,7 @@ namespace Sollenix.UI.Models {
             new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.UI.Models.StringValue), global::Sollenix.UI.Models.StringValue.Parser, new[]{ "Value" }, null, null, null, null),
             new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.UI.Models.UInt32Value), global::Sollenix.UI.Models.UInt32Value.Parser, new[]{ "Value" }, null, null, null, null),
             new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.UI.Models.UInt64Value), global::Sollenix.UI.Models.UInt64Value.Parser, new[]{ "Value" }, null, null, null, null),
-            new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.UI.Models.TrackingSettingsLevelValue), global::Sollenix.UI.Models.TrackingSettingsLevelValue.Parser, new[]{ "Value" }, null, null, null, null)
+            new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.UI.Models.TrackingSettingsLevelValue), global::Sollenix.UI.Models.TrackingSettingsLevelValue.Parser, new[]{ "Level" }, null, null, null, null)
           }));
     }
     #endregion
@@ -1941,7 +1941,7 @@ namespace Sollenix.UI.Models {
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     public TrackingSettingsLevelValue(TrackingSettingsLevelValue other) : this() {
-      value_ = other.value_;
+      level_ = other.level_;
       _unknownFields = pb::UnknownFieldSet.Clone(other._unknownFields);
     }
 
@@ -1951,15 +1951,15 @@ namespace Sollenix.UI.Models {
       return new TrackingSettingsLevelValue(this);
     }
 
-    /// <summary>Field number for the "value" field.</summary>
-    public const int ValueFieldNumber = 1;
-    private global::Sollenix.UI.Models.TrackingSettingsLevel value_ = global::Sollenix.UI.Models.TrackingSettingsLevel.Unknown;
+    /// <summary>Field number for the "level" field.</summary>
+    public const int LevelFieldNumber = 1;
+    private global::Sollenix.UI.Models.TrackingSettingsLevel level_ = global::Sollenix.UI.Models.TrackingSettingsLevel.Unknown;
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    public global::Sollenix.UI.Models.TrackingSettingsLevel Value {
-      get { return value_; }
+    public global::Sollenix.UI.Models.TrackingSettingsLevel Level {
+      get { return level_; }
       set {
-        value_ = value;
+        level_ = value;
       }
     }
 
@@ -1978,7 +1978,7 @@ namespace Sollenix.UI.Models {
       if (ReferenceEquals(other, this)) {
         return true;
       }
-      if (Value != other.Value) return false;
+      if (Level != other.Level) return false;
       return Equals(_unknownFields, other._unknownFields);
     }
 
@@ -1986,7 +1986,7 @@ namespace Sollenix.UI.Models {
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     public override int GetHashCode() {
       int hash = 1;
-      if (Value != global::Sollenix.UI.Models.TrackingSettingsLevel.Unknown) hash ^= Value.GetHashCode();
+      if (Level != global::Sollenix.UI.Models.TrackingSettingsLevel.Unknown) hash ^= Level.GetHashCode();
       if (_unknownFields != null) {
         hash ^= _unknownFields.GetHashCode();
       }
@@ -2005,9 +2005,9 @@ namespace Sollenix.UI.Models {
     #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
       output.WriteRawMessage(this);
     #else
-      if (Value != global::Sollenix.UI.Models.TrackingSettingsLevel.Unknown) {
+      if (Level != global::Sollenix.UI.Models.TrackingSettingsLevel.Unknown) {
         output.WriteRawTag(8);
-        output.WriteEnum((int) Value);
+        output.WriteEnum((int) Level);
       }
       if (_unknownFields != null) {
         _unknownFields.WriteTo(output);
@@ -2019,9 +2019,9 @@ namespace Sollenix.UI.Models {
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     void pb::IBufferMessage.InternalWriteTo(ref pb::WriteContext output) {
-      if (Value != global::Sollenix.UI.Models.TrackingSettingsLevel.Unknown) {
+      if (Level != global::Sollenix.UI.Models.TrackingSettingsLevel.Unknown) {
         output.WriteRawTag(8);
-        output.WriteEnum((int) Value);
+        output.WriteEnum((int) Level);
       }
       if (_unknownFields != null) {
         _unknownFields.WriteTo(ref output);
@@ -2033,8 +2033,8 @@ namespace Sollenix.UI.Models {
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     public int CalculateSize() {
       int size = 0;
-      if (Value != global::Sollenix.UI.Models.TrackingSettingsLevel.Unknown) {
-        size += 1 + pb::CodedOutputStream.ComputeEnumSize((int) Value);
+      if (Level != global::Sollenix.UI.Models.TrackingSettingsLevel.Unknown) {
+        size += 1 + pb::CodedOutputStream.ComputeEnumSize((int) Level);
       }
       if (_unknownFields != null) {
         size += _unknownFields.CalculateSize();
@@ -2048,8 +2048,8 @@ namespace Sollenix.UI.Models {
       if (other == null) {
         return;
       }
-      if (other.Value != global::Sollenix.UI.Models.TrackingSettingsLevel.Unknown) {
-        Value = other.Value;
+      if (other.Level != global::Sollenix.UI.Models.TrackingSettingsLevel.Unknown) {
+        Level = other.Level;
       }
       _unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);
     }
@@ -2067,7 +2067,7 @@ namespace Sollenix.UI.Models {
             _unknownFields = pb::UnknownFieldSet.MergeFieldFrom(_unknownFields, input);
             break;
           case 8: {
-            Value = (global::Sollenix.UI.Models.TrackingSettingsLevel) input.ReadEnum();
+            Level = (global::Sollenix.UI.Models.TrackingSettingsLevel) input.ReadEnum();
             break;
           }
         }
@@ -2086,7 +2086,7 @@ namespace Sollenix.UI.Models {
             _unknownFields = pb::UnknownFieldSet.MergeFieldFrom(_unknownFields, ref input);
             break;
           case 8: {
-            Value = (global::Sollenix.UI.Models.TrackingSettingsLevel) input.ReadEnum();
+            Level = (global::Sollenix.UI.Models.TrackingSettingsLevel) input.ReadEnum();
             break;
           }
         }
