@@ -6,8 +6,6 @@ namespace Sollenix.Ipc.Faults
     using SolleNix.Utils.Base.Logging;
     using System.ServiceModel;
 
-    using Exceptions;
-
     public static class ExceptionToFaultConverter
     {
         private static readonly Dictionary<string, Func<Exception, ExceptionDetail>> exceptionDictionary = new Dictionary<string, Func<Exception, ExceptionDetail>>()
