@@ -40,7 +40,7 @@ namespace SolleNix.Sciter.Types {
             "GAEgASgOMhkuc2NpdGVyLlByb3h5U2V0dGluZ3NUeXBlEkQKGm1hbnVhbF9w",
             "cm94eV9jb25maWd1cmF0aW9uGAIgASgLMiAuc2NpdGVyLk1hbnVhbFByb3h5",
             "Q29uZmlndXJhdGlvbiKDAQoYTWFudWFsUHJveHlDb25maWd1cmF0aW9uEg4K",
-            "BnNlcnZlchgBIAEoCRIMCgRwb3J0GAIgASgFEhAKCHVzZXJuYW1lGAMgASgJ",
+            "BnNlcnZlchgBIAEoCRIMCgRwb3J0GAIgASgJEhAKCHVzZXJuYW1lGAMgASgJ",
             "EhAKCHBhc3N3b3JkGAQgASgJEiUKCnByb3h5X3R5cGUYBSABKA4yES5zY2l0",
             "ZXIuUHJveHlUeXBlQhiqAhVTb2xsZU5peC5TY2l0ZXIuVHlwZXNiBnByb3Rv",
             "Mw=="));
@@ -709,13 +709,13 @@ namespace SolleNix.Sciter.Types {
 
     /// <summary>Field number for the "port" field.</summary>
     public const int PortFieldNumber = 2;
-    private int port_;
+    private string port_ = "";
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    public int Port {
+    public string Port {
       get { return port_; }
       set {
-        port_ = value;
+        port_ = pb::ProtoPreconditions.CheckNotNull(value, "value");
       }
     }
 
@@ -783,7 +783,7 @@ namespace SolleNix.Sciter.Types {
     public override int GetHashCode() {
       int hash = 1;
       if (Server.Length != 0) hash ^= Server.GetHashCode();
-      if (Port != 0) hash ^= Port.GetHashCode();
+      if (Port.Length != 0) hash ^= Port.GetHashCode();
       if (Username.Length != 0) hash ^= Username.GetHashCode();
       if (Password.Length != 0) hash ^= Password.GetHashCode();
       if (ProxyType != global::SolleNix.Sciter.Types.ProxyType.Http) hash ^= ProxyType.GetHashCode();
@@ -809,9 +809,9 @@ namespace SolleNix.Sciter.Types {
         output.WriteRawTag(10);
         output.WriteString(Server);
       }
-      if (Port != 0) {
-        output.WriteRawTag(16);
-        output.WriteInt32(Port);
+      if (Port.Length != 0) {
+        output.WriteRawTag(18);
+        output.WriteString(Port);
       }
       if (Username.Length != 0) {
         output.WriteRawTag(26);
@@ -839,9 +839,9 @@ namespace SolleNix.Sciter.Types {
         output.WriteRawTag(10);
         output.WriteString(Server);
       }
-      if (Port != 0) {
-        output.WriteRawTag(16);
-        output.WriteInt32(Port);
+      if (Port.Length != 0) {
+        output.WriteRawTag(18);
+        output.WriteString(Port);
       }
       if (Username.Length != 0) {
         output.WriteRawTag(26);
@@ -868,8 +868,8 @@ namespace SolleNix.Sciter.Types {
       if (Server.Length != 0) {
         size += 1 + pb::CodedOutputStream.ComputeStringSize(Server);
       }
-      if (Port != 0) {
-        size += 1 + pb::CodedOutputStream.ComputeInt32Size(Port);
+      if (Port.Length != 0) {
+        size += 1 + pb::CodedOutputStream.ComputeStringSize(Port);
       }
       if (Username.Length != 0) {
         size += 1 + pb::CodedOutputStream.ComputeStringSize(Username);
@@ -895,7 +895,7 @@ namespace SolleNix.Sciter.Types {
       if (other.Server.Length != 0) {
         Server = other.Server;
       }
-      if (other.Port != 0) {
+      if (other.Port.Length != 0) {
         Port = other.Port;
       }
       if (other.Username.Length != 0) {
@@ -926,8 +926,8 @@ namespace SolleNix.Sciter.Types {
             Server = input.ReadString();
             break;
           }
-          case 16: {
-            Port = input.ReadInt32();
+          case 18: {
+            Port = input.ReadString();
             break;
           }
           case 26: {
@@ -961,8 +961,8 @@ namespace SolleNix.Sciter.Types {
             Server = input.ReadString();
             break;
           }
-          case 16: {
-            Port = input.ReadInt32();
+          case 18: {
+            Port = input.ReadString();
             break;
           }
           case 26: {

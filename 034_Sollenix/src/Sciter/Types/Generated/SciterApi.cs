@@ -95,7 +95,7 @@ namespace SolleNix.Sciter.Types {
             "A3VpZBgBIAEoCRIRCglmaWx0ZXJfaWQYAiABKAUSDwoHZW5hYmxlZBgDIAEo",
             "CBIMCgRuYW1lGAQgASgJEhMKC2Rlc2NyaXB0aW9uGAUgASgJEhAKCGhvbWVw",
             "YWdlGAYgASgJEhgKEHN1YnNjcmlwdGlvbl91cmwYByABKAkSDwoHdmVyc2lv",
-            "bhgIIAEoCRIPCgdleHBpcmVzGAkgASgFEisKEGxhc3RfdXBkYXRlX3RpbWUY",
+            "bhgIIAEoCRIPCgdleHBpcmVzGAkgASgDEisKEGxhc3RfdXBkYXRlX3RpbWUY",
             "CiABKAsyES5zY2l0ZXIuVGltZXN0YW1wEhIKCmlzX3RydXN0ZWQYCyABKAgS",
             "JwoLZmlsdGVyX3R5cGUYDCABKA4yEi5zY2l0ZXIuRmlsdGVyVHlwZSJJCgpG",
             "aWx0ZXJJbmZvEhIKCmZpbHRlcl91aWQYASABKAkSJwoLZmlsdGVyX3R5cGUY",
@@ -148,8 +148,8 @@ namespace SolleNix.Sciter.Types {
             "aXB0c19uYW1lcxgHIAMoCRISCgppbXBvcnRfdXJsGAggASgJIjkKE1NvbGxl",
             "bml4VnBuU2V0dGluZ3MSEQoJaW5zdGFsbGVkGAEgASgIEg8KB2VuYWJsZWQY",
             "AiABKAgiXAoTU3RhdGlzdGljc0RhdGFVc2FnZRITCgtzYXZlZF9ieXRlcxgB",
-            "IAEoAxIYChBkb3dubG9hZGVkX2J5dGVzGAIgASgDEhYKDnVwbG9hZGVkX2J5",
-            "dGVzGAMgASgDImsKGFN0YXRpc3RpY3NGb3JBcHBsaWNhdGlvbhIjCgZlbnRp",
+            "IAEoBBIYChBkb3dubG9hZGVkX2J5dGVzGAIgASgEEhYKDnVwbG9hZGVkX2J5",
+            "dGVzGAMgASgEImsKGFN0YXRpc3RpY3NGb3JBcHBsaWNhdGlvbhIjCgZlbnRp",
             "dHkYASABKAsyEy5zY2l0ZXIuQXBwbGljYXRpb24SKgoHdHJhZmZpYxgCIAEo",
             "CzIZLnNjaXRlci5TdGF0aXN0aWNzVHJhZmZpYyJyChRTdGF0aXN0aWNzRm9y",
             "Q29tcGFueRIfCgZlbnRpdHkYASABKAsyDy5zY2l0ZXIuQ29tcGFueRIqCgd0",
@@ -6297,10 +6297,10 @@ namespace SolleNix.Sciter.Types {
 
     /// <summary>Field number for the "expires" field.</summary>
     public const int ExpiresFieldNumber = 9;
-    private int expires_;
+    private long expires_;
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    public int Expires {
+    public long Expires {
       get { return expires_; }
       set {
         expires_ = value;
@@ -6385,7 +6385,7 @@ namespace SolleNix.Sciter.Types {
       if (Homepage.Length != 0) hash ^= Homepage.GetHashCode();
       if (SubscriptionUrl.Length != 0) hash ^= SubscriptionUrl.GetHashCode();
       if (Version.Length != 0) hash ^= Version.GetHashCode();
-      if (Expires != 0) hash ^= Expires.GetHashCode();
+      if (Expires != 0L) hash ^= Expires.GetHashCode();
       if (lastUpdateTime_ != null) hash ^= LastUpdateTime.GetHashCode();
       if (IsTrusted != false) hash ^= IsTrusted.GetHashCode();
       if (FilterType != global::SolleNix.Sciter.Types.FilterType.Unknown) hash ^= FilterType.GetHashCode();
@@ -6439,9 +6439,9 @@ namespace SolleNix.Sciter.Types {
         output.WriteRawTag(66);
         output.WriteString(Version);
       }
-      if (Expires != 0) {
+      if (Expires != 0L) {
         output.WriteRawTag(72);
-        output.WriteInt32(Expires);
+        output.WriteInt64(Expires);
       }
       if (lastUpdateTime_ != null) {
         output.WriteRawTag(82);
@@ -6497,9 +6497,9 @@ namespace SolleNix.Sciter.Types {
         output.WriteRawTag(66);
         output.WriteString(Version);
       }
-      if (Expires != 0) {
+      if (Expires != 0L) {
         output.WriteRawTag(72);
-        output.WriteInt32(Expires);
+        output.WriteInt64(Expires);
       }
       if (lastUpdateTime_ != null) {
         output.WriteRawTag(82);
@@ -6547,8 +6547,8 @@ namespace SolleNix.Sciter.Types {
       if (Version.Length != 0) {
         size += 1 + pb::CodedOutputStream.ComputeStringSize(Version);
       }
-      if (Expires != 0) {
-        size += 1 + pb::CodedOutputStream.ComputeInt32Size(Expires);
+      if (Expires != 0L) {
+        size += 1 + pb::CodedOutputStream.ComputeInt64Size(Expires);
       }
       if (lastUpdateTime_ != null) {
         size += 1 + pb::CodedOutputStream.ComputeMessageSize(LastUpdateTime);
@@ -6595,7 +6595,7 @@ namespace SolleNix.Sciter.Types {
       if (other.Version.Length != 0) {
         Version = other.Version;
       }
-      if (other.Expires != 0) {
+      if (other.Expires != 0L) {
         Expires = other.Expires;
       }
       if (other.lastUpdateTime_ != null) {
@@ -6658,7 +6658,7 @@ namespace SolleNix.Sciter.Types {
             break;
           }
           case 72: {
-            Expires = input.ReadInt32();
+            Expires = input.ReadInt64();
             break;
           }
           case 82: {
@@ -6724,7 +6724,7 @@ namespace SolleNix.Sciter.Types {
             break;
           }
           case 72: {
-            Expires = input.ReadInt32();
+            Expires = input.ReadInt64();
             break;
           }
           case 82: {
@@ -11567,10 +11567,10 @@ namespace SolleNix.Sciter.Types {
 
     /// <summary>Field number for the "saved_bytes" field.</summary>
     public const int SavedBytesFieldNumber = 1;
-    private long savedBytes_;
+    private ulong savedBytes_;
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    public long SavedBytes {
+    public ulong SavedBytes {
       get { return savedBytes_; }
       set {
         savedBytes_ = value;
@@ -11579,10 +11579,10 @@ namespace SolleNix.Sciter.Types {
 
     /// <summary>Field number for the "downloaded_bytes" field.</summary>
     public const int DownloadedBytesFieldNumber = 2;
-    private long downloadedBytes_;
+    private ulong downloadedBytes_;
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    public long DownloadedBytes {
+    public ulong DownloadedBytes {
       get { return downloadedBytes_; }
       set {
         downloadedBytes_ = value;
@@ -11591,10 +11591,10 @@ namespace SolleNix.Sciter.Types {
 
     /// <summary>Field number for the "uploaded_bytes" field.</summary>
     public const int UploadedBytesFieldNumber = 3;
-    private long uploadedBytes_;
+    private ulong uploadedBytes_;
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    public long UploadedBytes {
+    public ulong UploadedBytes {
       get { return uploadedBytes_; }
       set {
         uploadedBytes_ = value;
@@ -11626,9 +11626,9 @@ namespace SolleNix.Sciter.Types {
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     public override int GetHashCode() {
       int hash = 1;
-      if (SavedBytes != 0L) hash ^= SavedBytes.GetHashCode();
-      if (DownloadedBytes != 0L) hash ^= DownloadedBytes.GetHashCode();
-      if (UploadedBytes != 0L) hash ^= UploadedBytes.GetHashCode();
+      if (SavedBytes != 0UL) hash ^= SavedBytes.GetHashCode();
+      if (DownloadedBytes != 0UL) hash ^= DownloadedBytes.GetHashCode();
+      if (UploadedBytes != 0UL) hash ^= UploadedBytes.GetHashCode();
       if (_unknownFields != null) {
         hash ^= _unknownFields.GetHashCode();
       }
@@ -11647,17 +11647,17 @@ namespace SolleNix.Sciter.Types {
     #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
       output.WriteRawMessage(this);
     #else
-      if (SavedBytes != 0L) {
+      if (SavedBytes != 0UL) {
         output.WriteRawTag(8);
-        output.WriteInt64(SavedBytes);
+        output.WriteUInt64(SavedBytes);
       }
-      if (DownloadedBytes != 0L) {
+      if (DownloadedBytes != 0UL) {
         output.WriteRawTag(16);
-        output.WriteInt64(DownloadedBytes);
+        output.WriteUInt64(DownloadedBytes);
       }
-      if (UploadedBytes != 0L) {
+      if (UploadedBytes != 0UL) {
         output.WriteRawTag(24);
-        output.WriteInt64(UploadedBytes);
+        output.WriteUInt64(UploadedBytes);
       }
       if (_unknownFields != null) {
         _unknownFields.WriteTo(output);
@@ -11669,17 +11669,17 @@ namespace SolleNix.Sciter.Types {
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     void pb::IBufferMessage.InternalWriteTo(ref pb::WriteContext output) {
-      if (SavedBytes != 0L) {
+      if (SavedBytes != 0UL) {
         output.WriteRawTag(8);
-        output.WriteInt64(SavedBytes);
+        output.WriteUInt64(SavedBytes);
       }
-      if (DownloadedBytes != 0L) {
+      if (DownloadedBytes != 0UL) {
         output.WriteRawTag(16);
-        output.WriteInt64(DownloadedBytes);
+        output.WriteUInt64(DownloadedBytes);
       }
-      if (UploadedBytes != 0L) {
+      if (UploadedBytes != 0UL) {
         output.WriteRawTag(24);
-        output.WriteInt64(UploadedBytes);
+        output.WriteUInt64(UploadedBytes);
       }
       if (_unknownFields != null) {
         _unknownFields.WriteTo(ref output);
@@ -11691,14 +11691,14 @@ namespace SolleNix.Sciter.Types {
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     public int CalculateSize() {
       int size = 0;
-      if (SavedBytes != 0L) {
-        size += 1 + pb::CodedOutputStream.ComputeInt64Size(SavedBytes);
+      if (SavedBytes != 0UL) {
+        size += 1 + pb::CodedOutputStream.ComputeUInt64Size(SavedBytes);
       }
-      if (DownloadedBytes != 0L) {
-        size += 1 + pb::CodedOutputStream.ComputeInt64Size(DownloadedBytes);
+      if (DownloadedBytes != 0UL) {
+        size += 1 + pb::CodedOutputStream.ComputeUInt64Size(DownloadedBytes);
       }
-      if (UploadedBytes != 0L) {
-        size += 1 + pb::CodedOutputStream.ComputeInt64Size(UploadedBytes);
+      if (UploadedBytes != 0UL) {
+        size += 1 + pb::CodedOutputStream.ComputeUInt64Size(UploadedBytes);
       }
       if (_unknownFields != null) {
         size += _unknownFields.CalculateSize();
@@ -11712,13 +11712,13 @@ namespace SolleNix.Sciter.Types {
       if (other == null) {
         return;
       }
-      if (other.SavedBytes != 0L) {
+      if (other.SavedBytes != 0UL) {
         SavedBytes = other.SavedBytes;
       }
-      if (other.DownloadedBytes != 0L) {
+      if (other.DownloadedBytes != 0UL) {
         DownloadedBytes = other.DownloadedBytes;
       }
-      if (other.UploadedBytes != 0L) {
+      if (other.UploadedBytes != 0UL) {
         UploadedBytes = other.UploadedBytes;
       }
       _unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);
@@ -11737,15 +11737,15 @@ namespace SolleNix.Sciter.Types {
             _unknownFields = pb::UnknownFieldSet.MergeFieldFrom(_unknownFields, input);
             break;
           case 8: {
-            SavedBytes = input.ReadInt64();
+            SavedBytes = input.ReadUInt64();
             break;
           }
           case 16: {
-            DownloadedBytes = input.ReadInt64();
+            DownloadedBytes = input.ReadUInt64();
             break;
           }
           case 24: {
-            UploadedBytes = input.ReadInt64();
+            UploadedBytes = input.ReadUInt64();
             break;
           }
         }
@@ -11764,15 +11764,15 @@ namespace SolleNix.Sciter.Types {
             _unknownFields = pb::UnknownFieldSet.MergeFieldFrom(_unknownFields, ref input);
             break;
           case 8: {
-            SavedBytes = input.ReadInt64();
+            SavedBytes = input.ReadUInt64();
             break;
           }
           case 16: {
-            DownloadedBytes = input.ReadInt64();
+            DownloadedBytes = input.ReadUInt64();
             break;
           }
           case 24: {
-            UploadedBytes = input.ReadInt64();
+            UploadedBytes = input.ReadUInt64();
             break;
           }
         }

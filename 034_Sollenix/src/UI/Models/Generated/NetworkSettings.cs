@@ -39,7 +39,7 @@ namespace Sollenix.UI.Models {
             "ChNwcm94eV9zZXR0aW5nc190eXBlGAEgASgOMhUudWkuUHJveHlTZXR0aW5n",
             "c1R5cGUSQAoabWFudWFsX3Byb3h5X2NvbmZpZ3VyYXRpb24YAiABKAsyHC51",
             "aS5NYW51YWxQcm94eUNvbmZpZ3VyYXRpb24ifwoYTWFudWFsUHJveHlDb25m",
-            "aWd1cmF0aW9uEg4KBnNlcnZlchgBIAEoCRIMCgRwb3J0GAIgASgFEhAKCHVz",
+            "aWd1cmF0aW9uEg4KBnNlcnZlchgBIAEoCRIMCgRwb3J0GAIgASgJEhAKCHVz",
             "ZXJuYW1lGAMgASgJEhAKCHBhc3N3b3JkGAQgASgJEiEKCnByb3h5X3R5cGUY",
             "BSABKA4yDS51aS5Qcm94eVR5cGVCFaoCElNvbGxlbml4LlVJLk1vZGVsc2IG",
             "cHJvdG8z"));
@@ -1128,13 +1128,13 @@ namespace Sollenix.UI.Models {
 
     /// <summary>Field number for the "port" field.</summary>
     public const int PortFieldNumber = 2;
-    private int port_;
+    private string port_ = "";
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    public int Port {
+    public string Port {
       get { return port_; }
       set {
-        port_ = value;
+        port_ = pb::ProtoPreconditions.CheckNotNull(value, "value");
       }
     }
 
@@ -1202,7 +1202,7 @@ namespace Sollenix.UI.Models {
     public override int GetHashCode() {
       int hash = 1;
       if (Server.Length != 0) hash ^= Server.GetHashCode();
-      if (Port != 0) hash ^= Port.GetHashCode();
+      if (Port.Length != 0) hash ^= Port.GetHashCode();
       if (Username.Length != 0) hash ^= Username.GetHashCode();
       if (Password.Length != 0) hash ^= Password.GetHashCode();
       if (ProxyType != global::Sollenix.UI.Models.ProxyType.Http) hash ^= ProxyType.GetHashCode();
@@ -1228,9 +1228,9 @@ namespace Sollenix.UI.Models {
         output.WriteRawTag(10);
         output.WriteString(Server);
       }
-      if (Port != 0) {
-        output.WriteRawTag(16);
-        output.WriteInt32(Port);
+      if (Port.Length != 0) {
+        output.WriteRawTag(18);
+        output.WriteString(Port);
       }
       if (Username.Length != 0) {
         output.WriteRawTag(26);
@@ -1258,9 +1258,9 @@ namespace Sollenix.UI.Models {
         output.WriteRawTag(10);
         output.WriteString(Server);
       }
-      if (Port != 0) {
-        output.WriteRawTag(16);
-        output.WriteInt32(Port);
+      if (Port.Length != 0) {
+        output.WriteRawTag(18);
+        output.WriteString(Port);
       }
       if (Username.Length != 0) {
         output.WriteRawTag(26);
@@ -1287,8 +1287,8 @@ namespace Sollenix.UI.Models {
       if (Server.Length != 0) {
         size += 1 + pb::CodedOutputStream.ComputeStringSize(Server);
       }
-      if (Port != 0) {
-        size += 1 + pb::CodedOutputStream.ComputeInt32Size(Port);
+      if (Port.Length != 0) {
+        size += 1 + pb::CodedOutputStream.ComputeStringSize(Port);
       }
       if (Username.Length != 0) {
         size += 1 + pb::CodedOutputStream.ComputeStringSize(Username);
@@ -1314,7 +1314,7 @@ namespace Sollenix.UI.Models {
       if (other.Server.Length != 0) {
         Server = other.Server;
       }
-      if (other.Port != 0) {
+      if (other.Port.Length != 0) {
         Port = other.Port;
       }
       if (other.Username.Length != 0) {
@@ -1345,8 +1345,8 @@ namespace Sollenix.UI.Models {
             Server = input.ReadString();
             break;
           }
-          case 16: {
-            Port = input.ReadInt32();
+          case 18: {
+            Port = input.ReadString();
             break;
           }
           case 26: {
@@ -1380,8 +1380,8 @@ namespace Sollenix.UI.Models {
             Server = input.ReadString();
             break;
           }
-          case 16: {
-            Port = input.ReadInt32();
+          case 18: {
+            Port = input.ReadString();
             break;
           }
           case 26: {

@@ -92,7 +92,7 @@ namespace Sollenix.UI.Models {
             "CRIRCglmaWx0ZXJfaWQYAiABKAUSDwoHZW5hYmxlZBgDIAEoCBIMCgRuYW1l",
             "GAQgASgJEhMKC2Rlc2NyaXB0aW9uGAUgASgJEhAKCGhvbWVwYWdlGAYgASgJ",
             "EhgKEHN1YnNjcmlwdGlvbl91cmwYByABKAkSDwoHdmVyc2lvbhgIIAEoCRIP",
-            "CgdleHBpcmVzGAkgASgFEicKEGxhc3RfdXBkYXRlX3RpbWUYCiABKAsyDS51",
+            "CgdleHBpcmVzGAkgASgDEicKEGxhc3RfdXBkYXRlX3RpbWUYCiABKAsyDS51",
             "aS5UaW1lc3RhbXASEgoKaXNfdHJ1c3RlZBgLIAEoCBIjCgtmaWx0ZXJfdHlw",
             "ZRgMIAEoDjIOLnVpLkZpbHRlclR5cGUiRQoKRmlsdGVySW5mbxISCgpmaWx0",
             "ZXJfdWlkGAEgASgJEiMKC2ZpbHRlcl90eXBlGAIgASgOMg4udWkuRmlsdGVy",
@@ -142,8 +142,8 @@ namespace Sollenix.UI.Models {
             "dHRpbmdzEhoKEnVzZXJfc2NyaXB0c19uYW1lcxgHIAMoCRISCgppbXBvcnRf",
             "dXJsGAggASgJIjkKE1NvbGxlbml4VnBuU2V0dGluZ3MSEQoJaW5zdGFsbGVk",
             "GAEgASgIEg8KB2VuYWJsZWQYAiABKAgiXAoTU3RhdGlzdGljc0RhdGFVc2Fn",
-            "ZRITCgtzYXZlZF9ieXRlcxgBIAEoAxIYChBkb3dubG9hZGVkX2J5dGVzGAIg",
-            "ASgDEhYKDnVwbG9hZGVkX2J5dGVzGAMgASgDImMKGFN0YXRpc3RpY3NGb3JB",
+            "ZRITCgtzYXZlZF9ieXRlcxgBIAEoBBIYChBkb3dubG9hZGVkX2J5dGVzGAIg",
+            "ASgEEhYKDnVwbG9hZGVkX2J5dGVzGAMgASgEImMKGFN0YXRpc3RpY3NGb3JB",
             "cHBsaWNhdGlvbhIfCgZlbnRpdHkYASABKAsyDy51aS5BcHBsaWNhdGlvbhIm",
             "Cgd0cmFmZmljGAIgASgLMhUudWkuU3RhdGlzdGljc1RyYWZmaWMiagoUU3Rh",
             "dGlzdGljc0ZvckNvbXBhbnkSGwoGZW50aXR5GAEgASgLMgsudWkuQ29tcGFu",
@@ -6290,10 +6290,10 @@ namespace Sollenix.UI.Models {
 
     /// <summary>Field number for the "expires" field.</summary>
     public const int ExpiresFieldNumber = 9;
-    private int expires_;
+    private long expires_;
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    public int Expires {
+    public long Expires {
       get { return expires_; }
       set {
         expires_ = value;
@@ -6378,7 +6378,7 @@ namespace Sollenix.UI.Models {
       if (Homepage.Length != 0) hash ^= Homepage.GetHashCode();
       if (SubscriptionUrl.Length != 0) hash ^= SubscriptionUrl.GetHashCode();
       if (Version.Length != 0) hash ^= Version.GetHashCode();
-      if (Expires != 0) hash ^= Expires.GetHashCode();
+      if (Expires != 0L) hash ^= Expires.GetHashCode();
       if (lastUpdateTime_ != null) hash ^= LastUpdateTime.GetHashCode();
       if (IsTrusted != false) hash ^= IsTrusted.GetHashCode();
       if (FilterType != global::Sollenix.UI.Models.FilterType.Unknown) hash ^= FilterType.GetHashCode();
@@ -6432,9 +6432,9 @@ namespace Sollenix.UI.Models {
         output.WriteRawTag(66);
         output.WriteString(Version);
       }
-      if (Expires != 0) {
+      if (Expires != 0L) {
         output.WriteRawTag(72);
-        output.WriteInt32(Expires);
+        output.WriteInt64(Expires);
       }
       if (lastUpdateTime_ != null) {
         output.WriteRawTag(82);
@@ -6490,9 +6490,9 @@ namespace Sollenix.UI.Models {
         output.WriteRawTag(66);
         output.WriteString(Version);
       }
-      if (Expires != 0) {
+      if (Expires != 0L) {
         output.WriteRawTag(72);
-        output.WriteInt32(Expires);
+        output.WriteInt64(Expires);
       }
       if (lastUpdateTime_ != null) {
         output.WriteRawTag(82);
@@ -6540,8 +6540,8 @@ namespace Sollenix.UI.Models {
       if (Version.Length != 0) {
         size += 1 + pb::CodedOutputStream.ComputeStringSize(Version);
       }
-      if (Expires != 0) {
-        size += 1 + pb::CodedOutputStream.ComputeInt32Size(Expires);
+      if (Expires != 0L) {
+        size += 1 + pb::CodedOutputStream.ComputeInt64Size(Expires);
       }
       if (lastUpdateTime_ != null) {
         size += 1 + pb::CodedOutputStream.ComputeMessageSize(LastUpdateTime);
@@ -6588,7 +6588,7 @@ namespace Sollenix.UI.Models {
       if (other.Version.Length != 0) {
         Version = other.Version;
       }
-      if (other.Expires != 0) {
+      if (other.Expires != 0L) {
         Expires = other.Expires;
       }
       if (other.lastUpdateTime_ != null) {
@@ -6651,7 +6651,7 @@ namespace Sollenix.UI.Models {
             break;
           }
           case 72: {
-            Expires = input.ReadInt32();
+            Expires = input.ReadInt64();
             break;
           }
           case 82: {
@@ -6717,7 +6717,7 @@ namespace Sollenix.UI.Models {
             break;
           }
           case 72: {
-            Expires = input.ReadInt32();
+            Expires = input.ReadInt64();
             break;
           }
           case 82: {
@@ -11560,10 +11560,10 @@ namespace Sollenix.UI.Models {
 
     /// <summary>Field number for the "saved_bytes" field.</summary>
     public const int SavedBytesFieldNumber = 1;
-    private long savedBytes_;
+    private ulong savedBytes_;
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    public long SavedBytes {
+    public ulong SavedBytes {
       get { return savedBytes_; }
       set {
         savedBytes_ = value;
@@ -11572,10 +11572,10 @@ namespace Sollenix.UI.Models {
 
     /// <summary>Field number for the "downloaded_bytes" field.</summary>
     public const int DownloadedBytesFieldNumber = 2;
-    private long downloadedBytes_;
+    private ulong downloadedBytes_;
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    public long DownloadedBytes {
+    public ulong DownloadedBytes {
       get { return downloadedBytes_; }
       set {
         downloadedBytes_ = value;
@@ -11584,10 +11584,10 @@ namespace Sollenix.UI.Models {
 
     /// <summary>Field number for the "uploaded_bytes" field.</summary>
     public const int UploadedBytesFieldNumber = 3;
-    private long uploadedBytes_;
+    private ulong uploadedBytes_;
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    public long UploadedBytes {
+    public ulong UploadedBytes {
       get { return uploadedBytes_; }
       set {
         uploadedBytes_ = value;
@@ -11619,9 +11619,9 @@ namespace Sollenix.UI.Models {
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     public override int GetHashCode() {
       int hash = 1;
-      if (SavedBytes != 0L) hash ^= SavedBytes.GetHashCode();
-      if (DownloadedBytes != 0L) hash ^= DownloadedBytes.GetHashCode();
-      if (UploadedBytes != 0L) hash ^= UploadedBytes.GetHashCode();
+      if (SavedBytes != 0UL) hash ^= SavedBytes.GetHashCode();
+      if (DownloadedBytes != 0UL) hash ^= DownloadedBytes.GetHashCode();
+      if (UploadedBytes != 0UL) hash ^= UploadedBytes.GetHashCode();
       if (_unknownFields != null) {
         hash ^= _unknownFields.GetHashCode();
       }
@@ -11640,17 +11640,17 @@ namespace Sollenix.UI.Models {
     #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
       output.WriteRawMessage(this);
     #else
-      if (SavedBytes != 0L) {
+      if (SavedBytes != 0UL) {
         output.WriteRawTag(8);
-        output.WriteInt64(SavedBytes);
+        output.WriteUInt64(SavedBytes);
       }
-      if (DownloadedBytes != 0L) {
+      if (DownloadedBytes != 0UL) {
         output.WriteRawTag(16);
-        output.WriteInt64(DownloadedBytes);
+        output.WriteUInt64(DownloadedBytes);
       }
-      if (UploadedBytes != 0L) {
+      if (UploadedBytes != 0UL) {
         output.WriteRawTag(24);
-        output.WriteInt64(UploadedBytes);
+        output.WriteUInt64(UploadedBytes);
       }
       if (_unknownFields != null) {
         _unknownFields.WriteTo(output);
@@ -11662,17 +11662,17 @@ namespace Sollenix.UI.Models {
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     void pb::IBufferMessage.InternalWriteTo(ref pb::WriteContext output) {
-      if (SavedBytes != 0L) {
+      if (SavedBytes != 0UL) {
         output.WriteRawTag(8);
-        output.WriteInt64(SavedBytes);
+        output.WriteUInt64(SavedBytes);
       }
-      if (DownloadedBytes != 0L) {
+      if (DownloadedBytes != 0UL) {
         output.WriteRawTag(16);
-        output.WriteInt64(DownloadedBytes);
+        output.WriteUInt64(DownloadedBytes);
       }
-      if (UploadedBytes != 0L) {
+      if (UploadedBytes != 0UL) {
         output.WriteRawTag(24);
-        output.WriteInt64(UploadedBytes);
+        output.WriteUInt64(UploadedBytes);
       }
       if (_unknownFields != null) {
         _unknownFields.WriteTo(ref output);
@@ -11684,14 +11684,14 @@ namespace Sollenix.UI.Models {
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     public int CalculateSize() {
       int size = 0;
-      if (SavedBytes != 0L) {
-        size += 1 + pb::CodedOutputStream.ComputeInt64Size(SavedBytes);
+      if (SavedBytes != 0UL) {
+        size += 1 + pb::CodedOutputStream.ComputeUInt64Size(SavedBytes);
       }
-      if (DownloadedBytes != 0L) {
-        size += 1 + pb::CodedOutputStream.ComputeInt64Size(DownloadedBytes);
+      if (DownloadedBytes != 0UL) {
+        size += 1 + pb::CodedOutputStream.ComputeUInt64Size(DownloadedBytes);
       }
-      if (UploadedBytes != 0L) {
-        size += 1 + pb::CodedOutputStream.ComputeInt64Size(UploadedBytes);
+      if (UploadedBytes != 0UL) {
+        size += 1 + pb::CodedOutputStream.ComputeUInt64Size(UploadedBytes);
       }
       if (_unknownFields != null) {
         size += _unknownFields.CalculateSize();
@@ -11705,13 +11705,13 @@ namespace Sollenix.UI.Models {
       if (other == null) {
         return;
       }
-      if (other.SavedBytes != 0L) {
+      if (other.SavedBytes != 0UL) {
         SavedBytes = other.SavedBytes;
       }
-      if (other.DownloadedBytes != 0L) {
+      if (other.DownloadedBytes != 0UL) {
         DownloadedBytes = other.DownloadedBytes;
       }
-      if (other.UploadedBytes != 0L) {
+      if (other.UploadedBytes != 0UL) {
         UploadedBytes = other.UploadedBytes;
       }
       _unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);
@@ -11730,15 +11730,15 @@ namespace Sollenix.UI.Models {
             _unknownFields = pb::UnknownFieldSet.MergeFieldFrom(_unknownFields, input);
             break;
           case 8: {
-            SavedBytes = input.ReadInt64();
+            SavedBytes = input.ReadUInt64();
             break;
           }
           case 16: {
-            DownloadedBytes = input.ReadInt64();
+            DownloadedBytes = input.ReadUInt64();
             break;
           }
           case 24: {
-            UploadedBytes = input.ReadInt64();
+            UploadedBytes = input.ReadUInt64();
             break;
           }
         }
@@ -11757,15 +11757,15 @@ namespace Sollenix.UI.Models {
             _unknownFields = pb::UnknownFieldSet.MergeFieldFrom(_unknownFields, ref input);
             break;
           case 8: {
-            SavedBytes = input.ReadInt64();
+            SavedBytes = input.ReadUInt64();
             break;
           }
           case 16: {
-            DownloadedBytes = input.ReadInt64();
+            DownloadedBytes = input.ReadUInt64();
             break;
           }
           case 24: {
-            UploadedBytes = input.ReadInt64();
+            UploadedBytes = input.ReadUInt64();
             break;
           }
         }
