@@ -41,7 +41,7 @@ namespace Sollenix.Tests.Ipc
                 OperationResult = new OperationResult { ErrorCode = ErrorCode.LicenseKeyWrong, ErrorDescription = "bad" },
                 DomainsList = new DomainsList { Uid = "list", Enabled = true }
             };
-            result.DomainsList.Domains.Add(new Domain { Uid = "1", Name = "example.org", Enabled = true });
+            result.DomainsList.Domains.Add(new SolleNix.Sciter.Types.Domain { Uid = "1", Name = "example.org", Enabled = true });
 
             var json = JsonFormatter.Default.Format(result);
             var parsed = JsonParser.Default.Parse<DomainsListOperationResult>(json);
