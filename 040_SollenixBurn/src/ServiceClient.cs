@@ -25,7 +25,9 @@ namespace Sollenix.Burn
 
         public ServiceClient()
         {
-            m_RegisterUrl = string.Format("{0}/api/1.0/register.html", SERVICE_URL);
+            // The environment variable, when set, points registration at another service.
+            var serviceUrl = System.Environment.GetEnvironmentVariable("SOLLENIX_REGISTRATION_URL") ?? SERVICE_URL;
+            m_RegisterUrl = string.Format("{0}/api/1.0/register.html", serviceUrl);
         }
 
         #endregion

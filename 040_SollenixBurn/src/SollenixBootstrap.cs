@@ -8,7 +8,6 @@ namespace Sollenix.Burn
     using System.Windows.Threading;
     using Sollenix.Burn.Commons;
     using Sollenix.Burn.Crash;
-    using Sollenix.Burn.Misc;
     using Sollenix.Burn.Models;
     using Sollenix.Burn.Promo;
     using Sollenix.Burn.ViewModels;
@@ -25,7 +24,9 @@ namespace Sollenix.Burn
         private const    string             INSTALL_LOCATION        = @"InstallLocation";
         private readonly TimeSpan           m_BurnUIMutexTimeout    = TimeSpan.FromSeconds(30); // 30 seconds
         private static   SollenixBootstrap   m_Instance;
-        private static   MainWindow         m_InstallerMainWindow;
+        // Held as object, so the type loads where the window library is absent (the tests run without WPF).
+        private static   object             s_InstallerMainWindow;
+        private static   MainWindow         m_InstallerMainWindow { get { return (MainWindow)s_InstallerMainWindow; } set { s_InstallerMainWindow = value; } }
 
         private string                      m_InstallLocation;
         private Navigator                   m_Navigator;

@@ -133,7 +133,7 @@ namespace Sollenix.Burn.Actions
         /// Writes an absolute path to Sollenix.exe under the current user's Run key as value
         /// "Sollenix", overwriting any existing value.
         /// </summary>
-        private static void AddToAutostart()
+        internal static void AddToAutostart()
         {
             try
             {
@@ -379,7 +379,7 @@ namespace Sollenix.Burn.Actions
             if (Directory.Exists(Locations.AppDataLogDirectory))
             {
                 SollenixBootstrap.Instance.Logger.Message("Logs directory found in app data, remove it.");
-                FileUtils.DeleteQuetly(Locations.AppDataLogDirectory);
+                FileUtils.DeleteQuietly(Locations.AppDataLogDirectory);
             }
 
             if (!Directory.Exists(Locations.SollenixProgramDataDirectory))

@@ -15,7 +15,6 @@ using SolleNix.Utils.IO;
 using Sollenix.Burn.Command;
 using Sollenix.Burn.Commons;
 using Sollenix.Burn.Crash;
-using Sollenix.Burn.Misc;
 using Sollenix.Burn.Models;
 using Sollenix.Burn.Properties;
 using DelegateCommand = Sollenix.Burn.Command.DelegateCommand;

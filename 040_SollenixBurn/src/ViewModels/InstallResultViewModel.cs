@@ -9,7 +9,6 @@ namespace Sollenix.Burn.ViewModels
     using Command;
     using Commons;
     using Crash;
-    using Misc;
     using Models;
     using Properties;
     using Promo;

@@ -2,7 +2,6 @@ namespace Sollenix.Burn.ViewModels
 {
     using System.Windows.Input;
     using Command;
-    using Misc;
     using Models;
     using Promo;
 

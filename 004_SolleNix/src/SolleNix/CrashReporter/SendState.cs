@@ -1,12 +1,13 @@
 namespace SolleNix.CrashReporter
 {
   /// <summary>
-  /// Outcome of a crash report send: sent, not sent, or failed.
+  /// Outcome of a crash report send: sent, not needed, cancelled by the user, or failed.
   /// </summary>
   public enum SendState
   {
-    Sent,
-    WontSend,
+    Sended,
+    NotNeeded,
+    Cancel,
     Failed
   }
 }
