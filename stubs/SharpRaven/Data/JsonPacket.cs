@@ -105,7 +105,7 @@ namespace SharpRaven.Data
         [JsonIgnore] public string Id { get; set; }
         [JsonProperty("message")] public string Message { get; set; }
         [JsonProperty("timestamp")] public DateTime TimeStamp { get; set; }
-        [JsonProperty("level")] [JsonConverter(typeof(Newtonsoft.Json.Converters.StringEnumConverter))] public ErrorLevel Level { get; set; }
+        [JsonProperty("level")] [JsonConverter(typeof(Newtonsoft.Json.Converters.StringEnumConverter), typeof(Newtonsoft.Json.Serialization.CamelCaseNamingStrategy))] public ErrorLevel Level { get; set; }
         [JsonProperty("logger")] public string Logger { get; set; }
         [JsonProperty("platform")] public string Platform { get; set; }
         [JsonProperty("release")] public string Release { get; set; }
