@@ -1,7 +1,8 @@
 // Stand-in for the web services the product posts to and that are not rebuilt: the crash-report (Sentry)
 // server, the user-registration service and the telemetry service. It listens on 127.0.0.1, stores every
 // request it receives (method, path, headers, body) in order, and answers 200 with a JSON id, as those
-// services acknowledge a stored event.
+// services acknowledge a stored event; a path given in Responses is answered with that document instead
+// (as the configuration server serves its JSON file).
 namespace StandInServers
 {
     using System;
@@ -43,6 +44,8 @@ namespace StandInServers
         public int Port { get; }
 
         public string BaseUrl { get; }
+
+        public IDictionary<string, string> Responses { get; } = new Dictionary<string, string>();
 
         public IList<StoredRequest> Requests
         {
@@ -88,7 +91,13 @@ namespace StandInServers
                     });
                 }
 
-                var answer = Encoding.UTF8.GetBytes("{\"id\":\"" + id + "\"}");
+                string document;
+                lock (m_Requests)
+                {
+                    Responses.TryGetValue(context.Request.Url.AbsolutePath, out document);
+                }
+
+                var answer = Encoding.UTF8.GetBytes(document ?? "{\"id\":\"" + id + "\"}");
                 context.Response.StatusCode = 200;
                 context.Response.ContentType = "application/json";
                 context.Response.OutputStream.Write(answer, 0, answer.Length);

@@ -17,6 +17,17 @@ namespace Sollenix.Tests.Installer
     {
         internal const string INSTANCE_MUTEX = "SollenixInstaller_F23CB6CB-327E-4BB5-B9DF-7062501506B8";
 
+        /// <summary>Serves the installer configuration the bootstrapper downloads at start.</summary>
+        internal static readonly StandInServers.HttpPostServer ConfigurationServer = StartConfigurationServer();
+
+        private static StandInServers.HttpPostServer StartConfigurationServer()
+        {
+            var server = new StandInServers.HttpPostServer();
+            server.Responses["/installer.v1.0.json"] = "{\"reg\":\"1001,1002\",\"ydx\":\"2001\"}";
+            Environment.SetEnvironmentVariable("SOLLENIX_INSTALLER_CONFIGURATION_URL", server.BaseUrl + "/installer.v1.0.json");
+            return server;
+        }
+
         internal static int Start(Engine engine, LaunchAction action)
         {
             var bootstrap = new SollenixBootstrap();

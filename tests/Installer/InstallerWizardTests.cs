@@ -23,6 +23,9 @@ namespace Sollenix.Tests.Installer
             Assert.That(engine.LogLines, Has.Some.Contains("Detect complete"));
             Assert.That(engine.LogLines, Has.Some.Contains("Found an other instance running"));
             Assert.IsFalse(SollenixBootstrap.Instance.OperationTracker.AlreadyInstalled);
+            var configuration = SollenixBootstrap.Instance.InstallationConfigurationLoader.InstallerConfiguration;
+            Assert.AreEqual("1001,1002", configuration.RegistrationAids);
+            Assert.AreEqual("2001", configuration.YandexAids);
         }
 
         [TestCase(0, 0, OperationResult.Success, PackageState.Present)]

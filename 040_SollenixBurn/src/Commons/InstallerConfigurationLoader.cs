@@ -71,7 +71,9 @@ namespace Sollenix.Burn.Commons
                 SollenixBootstrap.Instance.Logger.Message("Download installer configuration.");
                 using (var webClient = new WebDownload(CONFIGURATION_DOWNLOAD_TIMEOUT))
                 {
-                    return webClient.DownloadString(INSTALLER_CONFIGURATION_URL);
+                    // The environment variable, when set, points the download at another server.
+                    var url = Environment.GetEnvironmentVariable("SOLLENIX_INSTALLER_CONFIGURATION_URL") ?? INSTALLER_CONFIGURATION_URL;
+                    return webClient.DownloadString(url);
                 }
             }
             catch (Exception ex)
