@@ -12,6 +12,8 @@ namespace SolleNix.CrashReporter
 
     string GetCommonSettings();
 
+    string UiProcessName { get; }
+
     string CrashesDirectoryLocation { get; }
 
     /// <summary>
@@ -22,6 +24,8 @@ namespace SolleNix.CrashReporter
     string ShownVersion { get; }
 
     string GetMiniDumpFilePath();
+
+    string GetSettingsDumpFilePath();
 
     string GetCrashInfoFilePath();
 
