@@ -2,7 +2,7 @@ using System;
 
 using Microsoft.Win32;
 
-namespace SolleNix.Utils.Adapters.Clr
+namespace SolleNix.Utils.Base.Clr
 {
     /// <summary>
     /// Checks installed .NET Framework versions by reading setup values under HKEY_LOCAL_MACHINE.

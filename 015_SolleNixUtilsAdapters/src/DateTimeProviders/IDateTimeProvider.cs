@@ -1,6 +1,6 @@
 using System;
 
-namespace SolleNix.Utils.Adapters.DateTimeProviders
+namespace SolleNix.Utils.Base.DateTimeProviders
 {
     /// <summary>
     /// Supplies the current local and UTC time so the clock can be substituted.

@@ -1,6 +1,6 @@
 using System;
 
-namespace SolleNix.Utils.Adapters.DriverInstaller
+namespace SolleNix.Utils.Base.DriverInstaller
 {
     /// <summary>
     /// Installs or removes a network filtering driver; callers must dispose it after use.

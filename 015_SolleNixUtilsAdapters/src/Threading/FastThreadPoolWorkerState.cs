@@ -1,4 +1,4 @@
-namespace SolleNix.Utils.Adapters.Threading
+namespace SolleNix.Utils.Base.Threading
 {
     /// <summary>
     /// Fast thread pool worker state.

@@ -2,9 +2,9 @@ using System;
 using System.Net;
 using System.Net.Sockets;
 
-using SolleNix.Utils.Adapters.Logging;
+using SolleNix.Utils.Base.Logging;
 
-namespace SolleNix.Utils.Adapters.Utils
+namespace SolleNix.Utils.Base.Utils
 {
     /// <summary>
     /// Pairs an address with its network mask; two instances are equal when both parts are equal.

@@ -1,6 +1,6 @@
 using System.Security;
 
-namespace SolleNix.Utils.Adapters.Utils
+namespace SolleNix.Utils.Base.Utils
 {
     /// <summary>
     /// Mirrors the Windows TOKEN_ELEVATION structure; nonzero TokenIsElevated means an elevated

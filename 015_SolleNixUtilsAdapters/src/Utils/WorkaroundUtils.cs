@@ -1,4 +1,4 @@
-namespace SolleNix.Utils.Adapters.Utils
+namespace SolleNix.Utils.Base.Utils
 {
     using System;
     using System.Windows;
@@ -8,9 +8,9 @@ namespace SolleNix.Utils.Adapters.Utils
     using System.Reflection;
     using System.Threading;
 
-    using SolleNix.Utils.Adapters.DateTimeProviders;
-    using SolleNix.Utils.Adapters.Logging;
-    using SolleNix.Utils.Adapters.Threading;
+    using SolleNix.Utils.Base.DateTimeProviders;
+    using SolleNix.Utils.Base.Logging;
+    using SolleNix.Utils.Base.Threading;
 
     using Microsoft.Win32;
 

@@ -1,10 +1,10 @@
-namespace SolleNix.Utils.Adapters.Utils
+namespace SolleNix.Utils.Base.Utils
 {
     using System;
     using System.Collections.Generic;
     using System.IO;
 
-    using SolleNix.Utils.Adapters.Logging;
+    using SolleNix.Utils.Base.Logging;
 
     /// <summary>
     /// Utils for works with zip files

@@ -1,0 +1,81 @@
+namespace SolleNix.Utils.Base.Utils
+{
+    using System;
+    using System.Diagnostics;
+    using System.Runtime.InteropServices;
+    using System.Security.Principal;
+
+    /// <summary>
+    /// Facts about the running Windows system, as 015's WorkaroundUtils reads them.
+    /// </summary>
+    public static class WindowsTools
+    {
+        private const int TOKEN_QUERY = 0x0008;
+        private const int TOKEN_ELEVATION_CLASS = 20;
+
+        /// <summary>
+        /// The CLR version this process runs on.
+        /// </summary>
+        public static string DotNetVersion => Environment.Version.ToString();
+
+        /// <summary>
+        /// True when the operating system is 32-bit.
+        /// </summary>
+        public static bool IsX86System => !Environment.Is64BitOperatingSystem;
+
+        /// <summary>
+        /// True when the process token is elevated (UAC); off Windows, when the user is the administrator role.
+        /// </summary>
+        public static bool IsElevated
+        {
+            get
+            {
+                if (Environment.OSVersion.Platform != PlatformID.Win32NT)
+                {
+                    return new WindowsPrincipal(WindowsIdentity.GetCurrent()).IsInRole(WindowsBuiltInRole.Administrator);
+                }
+
+                IntPtr token = IntPtr.Zero;
+                IntPtr buffer = IntPtr.Zero;
+                try
+                {
+                    if (!OpenProcessToken(Process.GetCurrentProcess().Handle, TOKEN_QUERY, out token))
+                    {
+                        return false;
+                    }
+
+                    int size = Marshal.SizeOf(typeof(TOKEN_ELEVATION));
+                    buffer = Marshal.AllocHGlobal(size);
+                    if (!GetTokenInformation(token, TOKEN_ELEVATION_CLASS, buffer, size, out _))
+                    {
+                        return false;
+                    }
+
+                    var elevation = (TOKEN_ELEVATION)Marshal.PtrToStructure(buffer, typeof(TOKEN_ELEVATION));
+                    return elevation.TokenIsElevated != 0;
+                }
+                finally
+                {
+                    if (buffer != IntPtr.Zero)
+                    {
+                        Marshal.FreeHGlobal(buffer);
+                    }
+
+                    if (token != IntPtr.Zero)
+                    {
+                        CloseHandle(token);
+                    }
+                }
+            }
+        }
+
+        [DllImport("advapi32.dll", SetLastError = true)]
+        private static extern bool OpenProcessToken(IntPtr processHandle, int desiredAccess, out IntPtr tokenHandle);
+
+        [DllImport("advapi32.dll", SetLastError = true)]
+        private static extern bool GetTokenInformation(IntPtr tokenHandle, int tokenInformationClass, IntPtr tokenInformation, int tokenInformationLength, out int returnLength);
+
+        [DllImport("kernel32.dll", SetLastError = true)]
+        private static extern bool CloseHandle(IntPtr handle);
+    }
+}
