@@ -399,7 +399,7 @@ namespace SolleNix.Utils.Common
             if (input == null)
                 throw new ArgumentNullException("input");
 
-            using (MD5 md5Hash = MD5.Create())
+            using (System.Security.Cryptography.MD5 md5Hash = System.Security.Cryptography.MD5.Create())
             {
                 // The input is hashed as UTF-8 bytes and written as lowercase hex, 32 chars long.
                 var data = md5Hash.ComputeHash(Encoding.UTF8.GetBytes(input));

@@ -15,6 +15,8 @@ namespace SolleNix.Utils.Http
         /// </summary>
         private static int DefaultBufferSize = 5000;
 
+        public const string ProtocolHttp = "http://";
+
         /// <summary>
         ///     whether proxy is enabled
         /// </summary>

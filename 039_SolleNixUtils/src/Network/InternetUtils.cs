@@ -6,6 +6,7 @@ using System.Net.NetworkInformation;
 using System.Net.Sockets; // GetSystemDnsIpAddresses()
 using System.Runtime.InteropServices; // CloseSocketsByPid(int pid)
 using System.Threading;
+using SolleNix.Utils.Http;
 using SolleNix.Utils.External;
 
 namespace SolleNix.Utils.Network

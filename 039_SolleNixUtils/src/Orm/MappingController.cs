@@ -93,7 +93,7 @@ namespace SolleNix.Utils.Orm
 				{
 					// The preferences mapper is built once per controller and shared by all
 					// callers.
-					this.preferencesMapper = new PreferencesMapper(this.dbProviderFactory, this.connectionString);
+					this.preferencesMapper = new PreferencesMapper(this);
 					// The handler shows a modal error box, so this mapper must be used on a thread
 					// that can show Windows Forms dialogs.
 					this.preferencesMapper.Exception += (sender, e) => { MessageBox.Show(e.ExceptionObject.ToString(), "Error", MessageBoxButtons.OK, MessageBoxIcon.Error); };

@@ -15,6 +15,8 @@ namespace SolleNix.Utils.Orm
         private readonly MappingController mappingController;
         private readonly DataMapper<PreferenceEntry> preferenceDataMapper;
 
+        public EventHandler<UnhandledExceptionEventArgs> Exception;
+
         internal PreferencesMapper(MappingController mappingController)
         {
         }

@@ -6,6 +6,14 @@ namespace SolleNix.Utils.Orm
     /// </summary>
     public class PrimaryKeyMapping : ColumnMapping
     {
+        public PrimaryKeyMapping(PrimaryKeyAttribute primaryKeyAttribute, System.Reflection.PropertyInfo propertyInfo)
+            : base(primaryKeyAttribute, propertyInfo)
+        {
+            Autoincrement = primaryKeyAttribute.Autoincrement;
+            NullValue = primaryKeyAttribute.NullValue;
+            StartValue = primaryKeyAttribute.StartValue;
+        }
+
         public Autoincrement Autoincrement { get; private set; }
         public dynamic NullValue { get; private set; }
         public dynamic StartValue { get; private set; }

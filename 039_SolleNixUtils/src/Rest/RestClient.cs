@@ -264,7 +264,7 @@ namespace SolleNix.Utils.Rest
 
             foreach (var field in fields)
             {
-                if (field.Type == MultipartFieldType.Formdata)
+                if (field.Type == MultipartFieldType.Text)
                 {
                     // A null value is sent as an empty part, not left out.
                     formData.Add(new StringContent(field.Value ?? ""), field.Name);

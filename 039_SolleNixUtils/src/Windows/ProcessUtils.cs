@@ -15,6 +15,7 @@ namespace SolleNix.Utils.Windows
     using System.Security.Principal;
 
     using Files;
+    using SolleNix.Utils.Extensions;
 
     /// <summary>
     /// Utils for processes

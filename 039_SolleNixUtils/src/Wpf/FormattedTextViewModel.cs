@@ -12,6 +12,8 @@ namespace SolleNix.Utils.Wpf
 
         private List<TextActionMap> _actionMaps;
 
+        public string FormatString { get; private set; }
+
         public List<TextActionMap> ActionMaps
         {
             get { return _actionMaps; }

@@ -1,0 +1,111 @@
+namespace SolleNix.Utils.Orm
+{
+    using System;
+    using System.Collections.Concurrent;
+    using System.Collections.Generic;
+    using System.Data;
+    using System.Linq;
+
+    /// <summary>
+    /// How a class maps to a table: the name from its TableAttribute, a column for each property
+    /// with a ColumnAttribute, and the one property with a PrimaryKeyAttribute as the key.
+    /// </summary>
+    public class TableMapping
+    {
+        private static readonly ConcurrentDictionary<Type, TableMapping> Mappings = new ConcurrentDictionary<Type, TableMapping>();
+
+        private TableMapping(Type type)
+        {
+            var tableAttribute = (TableAttribute)Attribute.GetCustomAttribute(type, typeof(TableAttribute), false);
+            if (tableAttribute == null)
+            {
+                throw new MappingException("No TableAttribute on class " + type.FullName);
+            }
+
+            TableName = tableAttribute.TableName ?? type.Name;
+            var columns = new List<ColumnMapping>();
+            foreach (var property in type.GetProperties())
+            {
+                var columnAttribute = (ColumnAttribute)Attribute.GetCustomAttribute(property, typeof(ColumnAttribute), true);
+                if (columnAttribute is PrimaryKeyAttribute primaryKeyAttribute)
+                {
+                    if (PrimaryKey != null)
+                    {
+                        throw new MappingException("More than one primary key on class " + type.FullName);
+                    }
+
+                    PrimaryKey = new PrimaryKeyMapping(primaryKeyAttribute, property);
+                    columns.Add(PrimaryKey);
+                }
+                else if (columnAttribute != null)
+                {
+                    columns.Add(new ColumnMapping(columnAttribute, property));
+                }
+            }
+
+            if (PrimaryKey == null)
+            {
+                throw new MappingException("No primary key on class " + type.FullName);
+            }
+
+            Columns = columns;
+        }
+
+        public string TableName { get; }
+
+        /// <summary>
+        /// Every column, the primary key included, in the order of the class's properties.
+        /// </summary>
+        public IList<ColumnMapping> Columns { get; }
+
+        public PrimaryKeyMapping PrimaryKey { get; }
+
+        /// <summary>
+        /// The mapping of the type, built once per type.
+        /// </summary>
+        public static TableMapping GetTableMappingFrom(Type type)
+        {
+            return Mappings.GetOrAdd(type, t => new TableMapping(t));
+        }
+
+        /// <summary>
+        /// CREATE TABLE IF NOT EXISTS for SQLite. An Int64 key is the row id, so an insert
+        /// without a key value gets the next one.
+        /// </summary>
+        public string BuildCreateTableStatement()
+        {
+            var columns = Columns.Select(c => string.Format("\"{0}\" {1}{2}", c.ColumnName, GetSqlType(c.ColumnType),
+                c == PrimaryKey ? " PRIMARY KEY" : string.Empty));
+            return string.Format("CREATE TABLE IF NOT EXISTS \"{0}\" ({1});", TableName, string.Join(", ", columns));
+        }
+
+        private static string GetSqlType(DbType dbType)
+        {
+            switch (dbType)
+            {
+                case DbType.Int16:
+                case DbType.Int32:
+                case DbType.Int64:
+                case DbType.UInt16:
+                case DbType.UInt32:
+                case DbType.UInt64:
+                case DbType.Boolean:
+                case DbType.Byte:
+                case DbType.SByte:
+                    return "INTEGER";
+                case DbType.Double:
+                case DbType.Single:
+                case DbType.Decimal:
+                    return "REAL";
+                case DbType.DateTime:
+                case DbType.DateTime2:
+                case DbType.Date:
+                    return "DATETIME";
+                case DbType.Binary:
+                    return "BLOB";
+                default:
+                    return "TEXT";
+            }
+        }
+    }
+}
