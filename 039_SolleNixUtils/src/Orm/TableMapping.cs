@@ -79,32 +79,27 @@ namespace SolleNix.Utils.Orm
             return string.Format("CREATE TABLE IF NOT EXISTS \"{0}\" ({1});", TableName, string.Join(", ", columns));
         }
 
+        /// <summary>
+        /// SQLite type names that the provider reads back as the property's own type.
+        /// </summary>
         private static string GetSqlType(DbType dbType)
         {
             switch (dbType)
             {
-                case DbType.Int16:
-                case DbType.Int32:
-                case DbType.Int64:
-                case DbType.UInt16:
-                case DbType.UInt32:
-                case DbType.UInt64:
-                case DbType.Boolean:
-                case DbType.Byte:
-                case DbType.SByte:
-                    return "INTEGER";
-                case DbType.Double:
-                case DbType.Single:
-                case DbType.Decimal:
-                    return "REAL";
-                case DbType.DateTime:
-                case DbType.DateTime2:
-                case DbType.Date:
-                    return "DATETIME";
-                case DbType.Binary:
-                    return "BLOB";
-                default:
-                    return "TEXT";
+                case DbType.Boolean: return "BOOLEAN";
+                case DbType.Byte: return "TINYINT";
+                case DbType.Int16: return "SMALLINT";
+                case DbType.Int32: return "INT";
+                case DbType.Int64: return "INTEGER";
+                case DbType.UInt16: return "UNSIGNEDSMALLINT";
+                case DbType.UInt32: return "UNSIGNEDINT";
+                case DbType.UInt64: return "UNSIGNEDBIGINT";
+                case DbType.Double: return "DOUBLE";
+                case DbType.Single: return "REAL";
+                case DbType.Decimal: return "DECIMAL";
+                case DbType.DateTime: return "DATETIME";
+                case DbType.Binary: return "BLOB";
+                default: return "TEXT";
             }
         }
     }
