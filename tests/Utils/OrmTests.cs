@@ -68,6 +68,41 @@ namespace Sollenix.Tests.Utils
             Assert.AreEqual(1, mapper.SelectAll().Count);
         }
 
+        public class Filter
+        {
+            public int Id { get; set; }
+
+            public bool Enabled { get; set; }
+        }
+
+        [Test]
+        public void PreferencesKeepTypedValuesApartByType()
+        {
+            var preferences = controller.GetPreferencesMapper();
+            int changes = 0;
+            preferences.Changed += (s, e) => changes++;
+
+            preferences.SetValue("2", new Filter { Id = 2, Enabled = true });
+            preferences.SetValue("2", "text for the same key");
+            preferences.SetValue("3", new Filter { Id = 3 }, true);
+            preferences.SetValue("2", new Filter { Id = 2, Enabled = false });
+
+            Assert.IsFalse(preferences.GetValue<Filter>("2").Enabled, "a second set replaces the value");
+            Assert.AreEqual("text for the same key", preferences.GetValue<string>("2"));
+            CollectionAssert.AreEquivalent(new[] { "2", "3" }, preferences.GetKeys<Filter>());
+            Assert.AreEqual(2, preferences.GetValues<Filter>().Count);
+            Assert.AreEqual(3L, preferences.GetProperties<Filter>("3")["Id"]);
+            Assert.AreEqual(3, changes, "a silent set raises no change");
+
+            Assert.IsTrue(preferences.Remove<Filter>("2"));
+            Assert.IsFalse(preferences.Remove<Filter>("2"));
+            Assert.IsFalse(preferences.ContainsKey<Filter>("2"));
+            Assert.AreEqual(7, preferences.GetValue("missing", 7));
+            preferences.RemoveAll<Filter>();
+            Assert.IsEmpty(preferences.GetValues<Filter>());
+            Assert.IsTrue(preferences.ContainsKey<string>("2"));
+        }
+
         [Test]
         public void ClassWithoutKeyOrTableCannotBeMapped()
         {

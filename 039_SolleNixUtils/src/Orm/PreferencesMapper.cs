@@ -2,6 +2,7 @@ namespace SolleNix.Utils.Orm
 {
     using System;
     using System.Collections.Generic;
+    using System.Linq;
 
     using Newtonsoft.Json;
     using Newtonsoft.Json.Linq;
@@ -17,8 +18,15 @@ namespace SolleNix.Utils.Orm
 
         public EventHandler<UnhandledExceptionEventArgs> Exception;
 
+        /// <summary>
+        /// Raised after a value is stored (unless silently) or removed.
+        /// </summary>
+        public event EventHandler Changed;
+
         internal PreferencesMapper(MappingController mappingController)
         {
+            this.mappingController = mappingController;
+            this.preferenceDataMapper = mappingController.GetMapper<PreferenceEntry>();
         }
 
         /// <summary>
@@ -26,11 +34,27 @@ namespace SolleNix.Utils.Orm
         /// </summary>
         public void SetValue(dynamic key, dynamic value, bool isSilent = false)
         {
+            // The value's own type scopes the key, so GetValue<T> must ask with that type.
+            Type type = ((object)value).GetType();
+            var entry = new PreferenceEntry
+            {
+                Key = GetTypedKey(type, Convert.ToString(key)),
+                Type = GetTypeName(type),
+                Value = JsonConvert.SerializeObject((object)value)
+            };
+
+            if (this.preferenceDataMapper.Select(entry.Key) == null)
+                this.preferenceDataMapper.Insert(entry);
+            else
+                this.preferenceDataMapper.Update(entry);
+
+            if (!isSilent)
+                NotifyChanged();
         }
 
         public T GetValue<T>(dynamic key)
         {
-            return default(T);
+            return GetValue<T>((object)key, default(T));
         }
 
         /// <summary>
@@ -38,22 +62,27 @@ namespace SolleNix.Utils.Orm
         /// </summary>
         public T GetValue<T>(dynamic key, T defaultValue)
         {
-            return default(T);
+            PreferenceEntry entry = this.preferenceDataMapper.Select(GetTypedKey<T>(Convert.ToString(key)));
+            return entry == null ? defaultValue : JsonConvert.DeserializeObject<T>(entry.Value);
         }
 
         public List<T> GetValues<T>()
         {
-            return default(List<T>);
+            return GetEntries<T>().Select(e => JsonConvert.DeserializeObject<T>(e.Value)).ToList();
         }
 
         public Dictionary<string, object> GetProperties<T>(dynamic key)
         {
-            return default(Dictionary<string, object>);
+            PreferenceEntry entry = this.preferenceDataMapper.Select(GetTypedKey<T>(Convert.ToString(key)));
+            if (entry == null)
+                return null;
+            return JObject.Parse(entry.Value).Properties().ToDictionary(p => p.Name, p => p.Value.ToObject<object>());
         }
 
         public List<string> GetKeys<T>()
         {
-            return default(List<string>);
+            string prefix = GetTypedKey<T>(string.Empty);
+            return GetEntries<T>().Select(e => e.Key.Substring(prefix.Length)).ToList();
         }
 
         /// <summary>
@@ -61,16 +90,24 @@ namespace SolleNix.Utils.Orm
         /// </summary>
         public bool Remove<T>(dynamic key)
         {
+            PreferenceEntry entry = this.preferenceDataMapper.Select(GetTypedKey<T>(Convert.ToString(key)));
+            if (entry == null)
+                return false;
+            this.preferenceDataMapper.Delete(entry);
+            NotifyChanged();
             return true;
         }
 
         public void RemoveAll<T>()
         {
+            foreach (var entry in GetEntries<T>())
+                this.preferenceDataMapper.Delete(entry);
+            NotifyChanged();
         }
 
         public bool ContainsKey<T>(string key)
         {
-            return true;
+            return this.preferenceDataMapper.Select(GetTypedKey<T>(key)) != null;
         }
 
         /// <summary>
@@ -78,16 +115,27 @@ namespace SolleNix.Utils.Orm
         /// </summary>
         private string GetTypedKey<T>(string key)
         {
-            return default(string);
+            return GetTypedKey(typeof(T), key);
         }
 
         private void NotifyChanged()
         {
+            this.Changed?.Invoke(this, EventArgs.Empty);
+        }
+
+        private static string GetTypedKey(Type type, string key)
+        {
+            return GetTypeName(type) + ":" + key;
+        }
+
+        private List<PreferenceEntry> GetEntries<T>()
+        {
+            return this.preferenceDataMapper.SelectWhere("\"type\"=?", GetTypeName(typeof(T)));
         }
 
         private static string GetTypeName(Type type)
         {
-            return default(string);
+            return type.FullName;
         }
     }
 }

@@ -8,7 +8,7 @@ namespace SolleNix.Utils.Orm
 
     /// <summary>
     /// How a class maps to a table: the name from its TableAttribute, a column for each property
-    /// with a ColumnAttribute, and the one property with a PrimaryKeyAttribute as the key.
+    /// with a ColumnAttribute, and the properties with a PrimaryKeyAttribute as the key.
     /// </summary>
     public class TableMapping
     {
@@ -24,18 +24,15 @@ namespace SolleNix.Utils.Orm
 
             TableName = tableAttribute.TableName ?? type.Name;
             var columns = new List<ColumnMapping>();
+            var keys = new List<PrimaryKeyMapping>();
             foreach (var property in type.GetProperties())
             {
                 var columnAttribute = (ColumnAttribute)Attribute.GetCustomAttribute(property, typeof(ColumnAttribute), true);
                 if (columnAttribute is PrimaryKeyAttribute primaryKeyAttribute)
                 {
-                    if (PrimaryKey != null)
-                    {
-                        throw new MappingException("More than one primary key on class " + type.FullName);
-                    }
-
-                    PrimaryKey = new PrimaryKeyMapping(primaryKeyAttribute, property);
-                    columns.Add(PrimaryKey);
+                    var key = new PrimaryKeyMapping(primaryKeyAttribute, property);
+                    keys.Add(key);
+                    columns.Add(key);
                 }
                 else if (columnAttribute != null)
                 {
@@ -43,11 +40,14 @@ namespace SolleNix.Utils.Orm
                 }
             }
 
-            if (PrimaryKey == null)
+            if (keys.Count == 0)
             {
                 throw new MappingException("No primary key on class " + type.FullName);
             }
 
+            // The mapper finds rows by the first key; further keys only widen the table's key.
+            PrimaryKey = keys[0];
+            PrimaryKeys = keys;
             Columns = columns;
         }
 
@@ -59,6 +59,8 @@ namespace SolleNix.Utils.Orm
         public IList<ColumnMapping> Columns { get; }
 
         public PrimaryKeyMapping PrimaryKey { get; }
+
+        public IList<PrimaryKeyMapping> PrimaryKeys { get; }
 
         /// <summary>
         /// The mapping of the type, built once per type.
@@ -74,8 +76,14 @@ namespace SolleNix.Utils.Orm
         /// </summary>
         public string BuildCreateTableStatement()
         {
+            bool singleKey = PrimaryKeys.Count == 1;
             var columns = Columns.Select(c => string.Format("\"{0}\" {1}{2}", c.ColumnName, GetSqlType(c.ColumnType),
-                c == PrimaryKey ? " PRIMARY KEY" : string.Empty));
+                singleKey && c == PrimaryKey ? " PRIMARY KEY" : string.Empty)).ToList();
+            if (!singleKey)
+            {
+                columns.Add("PRIMARY KEY (\"" + string.Join("\", \"", PrimaryKeys.Select(k => k.ColumnName)) + "\")");
+            }
+
             return string.Format("CREATE TABLE IF NOT EXISTS \"{0}\" ({1});", TableName, string.Join(", ", columns));
         }
 
