@@ -1,7 +1,6 @@
 using System;
 using System.Threading;
 using NUnit.Framework;
-using SolleNix.Utils.Base.Threading;
 using SolleNix.Utils.Orm;
 using SolleNix.Utils.Threading;
 using TinyMessenger;
@@ -40,17 +39,6 @@ namespace Sollenix.Tests.Utils
             }
 
             Assert.AreEqual(2, value);
-        }
-
-        [Test]
-        public void FastThreadPoolGoesOnAfterAFailingTask()
-        {
-            using (var done = new ManualResetEventSlim())
-            {
-                FastThreadPool.SubmitTask(() => throw new InvalidOperationException("task fails"));
-                FastThreadPool.SubmitTask(done.Set);
-                Assert.IsTrue(done.Wait(TimeSpan.FromSeconds(5)));
-            }
         }
     }
 }

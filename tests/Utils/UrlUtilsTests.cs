@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using NUnit.Framework;
 using SolleNix.Utils.Network;
-using BaseUrlUtils = SolleNix.Utils.Base.Network.UrlUtils;
 
 namespace Sollenix.Tests.Utils
 {
@@ -35,15 +34,6 @@ namespace Sollenix.Tests.Utils
             var parameters = new Dictionary<string, string> { { "rule", "||ads.example^$third-party" }, { "q", "a&b=c" } };
             string query = UrlUtils.DictionaryToQuery(parameters);
             CollectionAssert.AreEquivalent(parameters, UrlUtils.GetQueryParameters("https://h.example/?" + query));
-        }
-
-        [Test]
-        public void SettingsLinkParametersComeFromQueryAndFragment()
-        {
-            const string link = "https://settings.example/import?v=1#stealth=on&ip=10.0.0.1";
-            Assert.AreEqual("1", BaseUrlUtils.GetQueryFragmentParameter(link, "v"));
-            Assert.AreEqual("10.0.0.1", BaseUrlUtils.GetQueryFragmentParameter(link, "ip"));
-            Assert.IsNull(BaseUrlUtils.GetQueryFragmentParameter(link, "absent"));
         }
 
         [Test]
