@@ -59,14 +59,3 @@ namespace SolleNix.Utils.Base.DllProvider
         }
     }
 }
-
-namespace SolleNix.Utils.Base.DriverInstaller
-{
-    public enum ArchitectureLocal
-    {
-        ArchitectureX86,
-        ArchitectureX64,
-        ArchitectureArm,
-        ArchitectureArm64
-    }
-}

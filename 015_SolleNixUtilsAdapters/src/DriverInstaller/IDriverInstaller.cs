@@ -12,7 +12,9 @@ namespace SolleNix.Utils.Base.DriverInstaller
         bool ShouldReinstall(DriverType driverType);
     }
 
-    public enum ArchitectureLocal { X86, X64, Arm, Arm64, Unknown };
+    public enum ArchitectureLocal { X86, X64, Arm, Arm64, Unknown,
+        // The names the core's library providers (032) use.
+        ArchitectureX86 = X86, ArchitectureX64 = X64, ArchitectureArm = Arm, ArchitectureArm64 = Arm64 };
     
     public enum DriverType
     {
