@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Sollenix.Commons.Lang;
+using SolleNix.Utils.Common;
 using Microsoft.Win32;
 
 namespace Sollenix.Commons.RegistryMapping

@@ -2,6 +2,7 @@ namespace Sollenix.Commons.Backend.Dto
 {
     using System;
     using System.Xml.Serialization;
+    using Sollenix.Global.Backend.Dto;
 
     /// <summary>
     /// The status of an application license.
