@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Sollenix.Commons.Backend.Dto;
 using Sollenix.Commons.Model.Application;
+using UpdateInfoDto = Sollenix.Global.Backend.Dto.UpdateInfoDto;
 
 namespace Sollenix.Commons.Backend
 {

@@ -82,5 +82,17 @@ namespace Sollenix.Commons.Files
                 // Quiet by contract.
             }
         }
+
+        /// <summary>
+        /// Base64 of the file's MD5 digest, the form of the HTTP Content-MD5 header the downloader checks against.
+        /// </summary>
+        public static string GetFileChecksum(string path)
+        {
+            using (var md5 = System.Security.Cryptography.MD5.Create())
+            using (var stream = File.OpenRead(path))
+            {
+                return Convert.ToBase64String(md5.ComputeHash(stream));
+            }
+        }
     }
 }

@@ -5,6 +5,7 @@ using System.Net;
 using System.Threading;
 using Sollenix.Commons.IO;
 using Sollenix.Commons.Lang;
+using SolleNix.Utils.Network;
 
 namespace Sollenix.Commons.Network
 {

@@ -5,7 +5,7 @@ using System.Net;
 using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using Sollenix.Commons.IO;
-using Sollenix.Commons.IO.ZLib;
+using Ionic.Zlib;
 using Sollenix.Commons.Utils;
 using Microsoft.Win32;
 

@@ -1,4 +1,5 @@
 using Newtonsoft.Json;
+using Sollenix.Commons.Backend.Dto;
 
 namespace Sollenix.Global.Backend.Dto
 {
