@@ -4,6 +4,7 @@ namespace Sollenix.Global.Model.FilteringLog
     using System.Runtime.Serialization;
 
     using Sollenix.Commons.Network;
+    using SolleNix.Utils.Network;
 
     /// <summary>
     /// Entry info for requests stored in persistent storage
