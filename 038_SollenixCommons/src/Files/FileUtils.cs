@@ -94,5 +94,132 @@ namespace Sollenix.Commons.Files
                 return Convert.ToBase64String(md5.ComputeHash(stream));
             }
         }
+
+        public static void DeleteQuietly(string path)
+        {
+            DeleteQuetly(path);
+        }
+
+        public static void WriteQuietly(string path, string content)
+        {
+            WriteQuetly(path, content);
+        }
+
+        /// <summary>
+        /// Whole content of the file, or null when it is missing or can't be read.
+        /// </summary>
+        public static byte[] ReadBytesQuietly(string path)
+        {
+            try
+            {
+                return File.Exists(path) ? File.ReadAllBytes(path) : null;
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// Creates the file when it is missing, else sets its last write time to now.
+        /// </summary>
+        public static void Touch(string path)
+        {
+            if (File.Exists(path))
+            {
+                File.SetLastWriteTime(path, DateTime.Now);
+                return;
+            }
+
+            File.WriteAllBytes(path, new byte[0]);
+        }
+
+        /// <summary>
+        /// False when the file is missing or another process holds it open against readers.
+        /// </summary>
+        public static bool IsFileCanBeRead(string path)
+        {
+            try
+            {
+                using (File.Open(path, FileMode.Open, FileAccess.Read, FileShare.Read))
+                {
+                    return true;
+                }
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+
+        public static bool IsFileOlderThan(string path, DateTime date)
+        {
+            return GetFileLastWriteTime(path) < date;
+        }
+
+        /// <summary>
+        /// Whether the file's content holds <paramref name="bytes"/> as a run; false when it can't be read.
+        /// </summary>
+        public static bool Contains(string path, byte[] bytes)
+        {
+            byte[] content = ReadBytesQuietly(path);
+            if (content == null || bytes.Length == 0)
+            {
+                return content != null;
+            }
+
+            for (int start = 0; start <= content.Length - bytes.Length; start++)
+            {
+                int i = 0;
+                while (i < bytes.Length && content[start + i] == bytes[i])
+                {
+                    i++;
+                }
+
+                if (i == bytes.Length)
+                {
+                    return true;
+                }
+            }
+
+            return false;
+        }
+
+        /// <summary>
+        /// SHA-256 of the rest of the stream as lower-case hex.
+        /// </summary>
+        public static string GetSha256Hash(Stream stream)
+        {
+            using (var sha = System.Security.Cryptography.SHA256.Create())
+            {
+                return BitConverter.ToString(sha.ComputeHash(stream)).Replace("-", string.Empty).ToLowerInvariant();
+            }
+        }
+
+        /// <summary>
+        /// The last <paramref name="count"/> bytes of the file (all of a shorter file) as UTF-8 text; the file may be open for writing elsewhere.
+        /// </summary>
+        public static string ReadLastBytesFromFile(string path, int count)
+        {
+            using (var stream = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite | FileShare.Delete))
+            {
+                long start = Math.Max(0, stream.Length - count);
+                stream.Seek(start, SeekOrigin.Begin);
+                var buffer = new byte[stream.Length - start];
+                int read = 0;
+                while (read < buffer.Length)
+                {
+                    int n = stream.Read(buffer, read, buffer.Length - read);
+                    if (n <= 0)
+                    {
+                        break;
+                    }
+
+                    read += n;
+                }
+
+                return Encoding.UTF8.GetString(buffer, 0, read);
+            }
+        }
     }
 }
