@@ -8,6 +8,7 @@ using System.Threading;
 using Sollenix.Commons.IO;
 using Sollenix.Commons.Lang;
 using Sollenix.Commons.Windows;
+using SolleNix.Utils.Windows;
 
 namespace Sollenix.Commons.App
 {
