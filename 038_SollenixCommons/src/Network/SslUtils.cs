@@ -14,6 +14,27 @@ namespace Sollenix.Commons.Network
         #region Public methods
 
         /// <summary>
+        /// Drops the process's cached TLS sessions (Schannel), so the next request negotiates anew.
+        /// Without Schannel (not Windows) there is no such cache and nothing is done.
+        /// </summary>
+        public static void ClearSslCache()
+        {
+            try
+            {
+                SslEmptyCache(IntPtr.Zero, 0);
+            }
+            catch (DllNotFoundException)
+            {
+            }
+            catch (EntryPointNotFoundException)
+            {
+            }
+        }
+
+        [System.Runtime.InteropServices.DllImport("schannel.dll")]
+        private static extern bool SslEmptyCache(IntPtr targetName, uint flags);
+
+        /// <summary>
         /// Looks in the cache first. A failed or timed-out lookup returns the IP itself, which is
         /// cached too, so it is never retried while it stays in the cache.
         /// </summary>
