@@ -1,3 +1,5 @@
+using SolleNix.Utils.Orm;
+
 namespace Sollenix.Commons.Orm
 {
     /// <summary>
