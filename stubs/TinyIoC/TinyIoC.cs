@@ -188,13 +188,34 @@ namespace TinyIoC
 
         public IEnumerable<TResolve> ResolveAll<TResolve>() where TResolve : class
         {
+            return (IEnumerable<TResolve>)ResolveAllOf(typeof(TResolve));
+        }
+
+        /// <summary>
+        /// One object of each registration of the type, named or not, as a typed array.
+        /// </summary>
+        private Array ResolveAllOf(Type type)
+        {
             List<Registration> all;
             lock (sync)
             {
-                all = registrations.Where(r => r.Key.Item1 == typeof(TResolve)).Select(r => r.Value).ToList();
+                all = registrations.Where(r => r.Key.Item1 == type).Select(r => r.Value).ToList();
             }
 
-            return all.Select(r => (TResolve)r.Get(this, NamedParameterOverloads.Default)).ToList();
+            var result = Array.CreateInstance(type, all.Count);
+            for (int i = 0; i < all.Count; i++)
+            {
+                result.SetValue(all[i].Get(this, NamedParameterOverloads.Default), i);
+            }
+
+            return result;
+        }
+
+        private static bool IsEnumerableRequest(Type type, out Type itemType)
+        {
+            bool isEnumerable = type.IsGenericType && type.GetGenericTypeDefinition() == typeof(IEnumerable<>);
+            itemType = isEnumerable ? type.GetGenericArguments()[0] : null;
+            return isEnumerable;
         }
 
         public bool CanResolve<TResolve>() where TResolve : class
@@ -250,6 +271,11 @@ namespace TinyIoC
                 return registration.Get(this, parameters ?? NamedParameterOverloads.Default);
             }
 
+            if (string.IsNullOrEmpty(name) && IsEnumerableRequest(type, out var itemType))
+            {
+                return ResolveAllOf(itemType);
+            }
+
             if (!string.IsNullOrEmpty(name) || !options.AttemptUnregistered || !IsConstructible(type))
             {
                 throw new TinyIoCResolutionException(type);
@@ -260,7 +286,7 @@ namespace TinyIoC
 
         private bool CanResolve(Type type, HashSet<Type> visiting)
         {
-            if (Find(type, string.Empty) != null)
+            if (Find(type, string.Empty) != null || IsEnumerableRequest(type, out _))
             {
                 return true;
             }
