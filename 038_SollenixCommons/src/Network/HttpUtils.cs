@@ -8,6 +8,8 @@ using Sollenix.Commons.IO;
 using Ionic.Zlib;
 using Sollenix.Commons.Utils;
 using Microsoft.Win32;
+using SolleNix.Utils.Extensions;
+using SolleNix.Utils.Network;
 
 namespace Sollenix.Commons.Network
 {
@@ -122,6 +124,46 @@ namespace Sollenix.Commons.Network
             {
                 return null;
             }
+        }
+
+        /// <summary>
+        /// True when the encoding writes the ASCII characters of HTML markup as single bytes of
+        /// the same value, so the byte-wise HTML filter can work on the page.
+        /// </summary>
+        public static bool IsSingleByteSupported(Encoding encoding)
+        {
+            const string markup = "<>/=\"' abcdefghijklmnopqrstuvwxyz";
+            var bytes = encoding.GetBytes(markup);
+            if (bytes.Length != markup.Length)
+            {
+                return false;
+            }
+
+            for (var i = 0; i < bytes.Length; i++)
+            {
+                if (bytes[i] != markup[i])
+                {
+                    return false;
+                }
+            }
+
+            return true;
+        }
+
+        /// <summary>
+        /// Requests send their body at once instead of waiting for "100 Continue".
+        /// </summary>
+        public static void DisableExpect100Continue()
+        {
+            ServicePointManager.Expect100Continue = false;
+        }
+
+        /// <summary>
+        /// Idle keep-alive connections are closed after this many milliseconds.
+        /// </summary>
+        public static void SetKeepAliveTimeout(int timeoutMs)
+        {
+            ServicePointManager.MaxServicePointIdleTime = timeoutMs;
         }
 
         /// <summary>

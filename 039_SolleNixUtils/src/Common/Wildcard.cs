@@ -8,6 +8,15 @@ namespace SolleNix.Utils.Common
     {
         private string _shortcut;
 
+        public Wildcard(string pattern) : this(pattern, RegexOptions.None)
+        {
+        }
+
+        public Wildcard(string pattern, RegexOptions options) : base(WildcardToRegex(pattern), options)
+        {
+            _shortcut = WildcardToRegex(pattern);
+        }
+
         public string Shortcut
         {
             [MethodImpl(MethodImplOptions.NoInlining)]

@@ -40,7 +40,31 @@ namespace SolleNix.Utils.Network
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static IPAddress[] ResolveHostManaged(string hostNameOrAddress)
         {
-            return null;
+            var rwLock = RwNameLocker.GetLock(hostNameOrAddress);
+            rwLock.EnterUpgradeableReadLock();
+            try
+            {
+                var addresses = DnsCache.TryGetValue(hostNameOrAddress);
+                if (addresses == null)
+                {
+                    addresses = Dns.GetHostAddresses(hostNameOrAddress);
+                    rwLock.EnterWriteLock();
+                    try
+                    {
+                        DnsCache.AddToCacheIfNeeded(hostNameOrAddress, addresses);
+                    }
+                    finally
+                    {
+                        rwLock.ExitWriteLock();
+                    }
+                }
+
+                return addresses;
+            }
+            finally
+            {
+                rwLock.ExitUpgradeableReadLock();
+            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

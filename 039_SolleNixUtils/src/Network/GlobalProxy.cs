@@ -33,7 +33,7 @@ namespace SolleNix.Utils.Network
         }
        
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private GlobalProxy()
+        protected GlobalProxy()
         {
         }
 

@@ -1,4 +1,4 @@
-namespace SolleNix.Utils.Orm
+namespace Sollenix.Commons.Orm
 {
     /// <summary>
     /// This enumeration describes field auto-increment types.
@@ -20,6 +20,14 @@ namespace SolleNix.Utils.Orm
         /// <summary>
         /// Field value is generated automatically (mssql computation.
         /// </summary>
-        Identity = 2
+        Identity = 2,
+
+        /// <summary>
+        /// The names the entities of the domain part give to an auto-generated key.
+        /// </summary>
+        On = SelectMax,
+        Enable = SelectMax,
+        Enabled = SelectMax,
+        MinValue = SelectMax
     }
 }

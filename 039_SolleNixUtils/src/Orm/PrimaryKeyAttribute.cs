@@ -1,3 +1,5 @@
+using Sollenix.Commons.Orm;
+
 namespace SolleNix.Utils.Orm
 {
     /// <summary>

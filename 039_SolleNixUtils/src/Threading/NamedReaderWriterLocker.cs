@@ -14,5 +14,10 @@ namespace SolleNix.Utils.Threading
         {
             return locks.GetOrAdd(name, _ => new ReaderWriterLockSlim());
         }
+
+        public void RemoveLock(string name)
+        {
+            locks.TryRemove(name, out _);
+        }
     }
 }

@@ -2,6 +2,7 @@ namespace SolleNix.Utils.Base.Utils
 {
     using System;
     using System.Diagnostics;
+    using System.Management;
     using System.Runtime.InteropServices;
     using System.Security.Principal;
 
@@ -67,6 +68,33 @@ namespace SolleNix.Utils.Base.Utils
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// The account (DOMAIN\user) that owns the process, or null when it can't be read.
+        /// </summary>
+        public static string GetUserNameByPid(int processId)
+        {
+            try
+            {
+                using (var searcher = new ManagementObjectSearcher("SELECT * FROM Win32_Process WHERE ProcessId = " + processId))
+                {
+                    foreach (ManagementObject process in searcher.Get())
+                    {
+                        var owner = new object[2];
+                        if (Convert.ToInt32(process.InvokeMethod("GetOwner", owner)) == 0)
+                        {
+                            return owner[1] + "\\" + owner[0];
+                        }
+                    }
+                }
+            }
+            catch (Exception)
+            {
+                // WMI is unavailable or the process has ended.
+            }
+
+            return null;
         }
 
         [DllImport("advapi32.dll", SetLastError = true)]
