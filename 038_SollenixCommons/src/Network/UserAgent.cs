@@ -1,4 +1,5 @@
 using System;
+using Sollenix.Filter.Http;
 
 namespace Sollenix.Commons.Network
 {
