@@ -20,25 +20,14 @@ namespace Sollenix.Commons.Orm
     /// Serialize such properties and then save as Blob.
     /// </summary>
     [AttributeUsage(AttributeTargets.Property)]
-    public class ColumnAttribute : Attribute
+    public class ColumnAttribute : SolleNix.Utils.Orm.ColumnAttribute
     {
         /// <summary>
-        /// Class ColumnAttribute ctor.
+        /// Class ColumnAttribute ctor. ColumnName and ColumnType come from SolleNix.Utils.Orm, whose mapper reads them.
         /// </summary>
         public ColumnAttribute()
         {
         }
-
-        /// <summary>
-        /// DB Column name. Class property name will be used if attribute has been omitted
-        /// </summary>
-        public string ColumnName { get; set; }
-
-        /// <summary>
-        /// DB Property type ColumnAttribute.
-        /// DbType.Object will let machinery guess column type from the class property type.
-        /// </summary>
-        public DbType ColumnType { get; set; }
     }
 
 }

@@ -4,6 +4,7 @@ using System.Data.SQLite;
 using System.IO;
 using System.Text;
 using Sollenix.Commons.Utils;
+using SolleNix.Utils.Orm;
 
 namespace Sollenix.Commons.Orm
 {

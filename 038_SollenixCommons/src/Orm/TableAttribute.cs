@@ -6,10 +6,8 @@ namespace Sollenix.Commons.Orm
     /// Marks a class as mapped; without TableName the class name is used.
     /// </summary>
     [AttributeUsage(AttributeTargets.Class)]
-    public class TableAttribute : Attribute
+    public class TableAttribute : SolleNix.Utils.Orm.TableAttribute
     {
-        public string TableName { get; set; }
-
         public TableAttribute()
         {
         }
