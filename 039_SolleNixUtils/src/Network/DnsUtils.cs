@@ -1,4 +1,4 @@
-namespace SolleNix.Utils.Network
+namespace Sollenix.Commons.Network
 {
     using System;
     using System.Collections.Generic;
@@ -6,7 +6,9 @@ namespace SolleNix.Utils.Network
     using System.Runtime.CompilerServices;
     using System.Runtime.InteropServices;
 
+    using SolleNix.Utils.Base.Logging;
     using SolleNix.Utils.Collections;
+    using SolleNix.Utils.Network;
     using SolleNix.Utils.Threading;
 
     /// <summary>
@@ -65,6 +67,37 @@ namespace SolleNix.Utils.Network
             {
                 rwLock.ExitUpgradeableReadLock();
             }
+        }
+
+        public static IPAddress[] ResolveHost(string host)
+        {
+            return ResolveHostManaged(host);
+        }
+
+        public static IPAddress[] Resolve(string host)
+        {
+            return ResolveHostManaged(host);
+        }
+
+        /// <summary>
+        /// Resolves the host; null when it can't be resolved.
+        /// </summary>
+        public static IPAddress[] ResolveHostQuietly(string host)
+        {
+            try
+            {
+                return ResolveHostManaged(host);
+            }
+            catch (Exception ex)
+            {
+                Logger.Verbose("Cannot resolve {0}: {1}", host, ex.Message);
+                return null;
+            }
+        }
+
+        public static IPAddress[] ResolveQuietly(string host)
+        {
+            return ResolveHostQuietly(host);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -1,4 +1,4 @@
-namespace SolleNix.Utils.Network
+namespace Sollenix.Commons.Network
 {
     using System;
     using System.Diagnostics.CodeAnalysis;
@@ -33,7 +33,7 @@ namespace SolleNix.Utils.Network
         }
        
         [MethodImpl(MethodImplOptions.NoInlining)]
-        protected GlobalProxy()
+        private GlobalProxy()
         {
         }
 
