@@ -110,7 +110,7 @@ namespace Sollenix.Service.Models
         /// <summary>Field number for the "applicationState" field.</summary>
         public const int ApplicationStateFieldNumber = 4;
 
-        private BrowserApplicationState applicationState_ = BrowserApplicationState.Uninitialized;
+        private BrowserApplicationState applicationState_ = BrowserApplicationState.Unknown;
 
         [DebuggerNonUserCode]
         [GeneratedCode("protoc", null)]
@@ -185,7 +185,7 @@ namespace Sollenix.Service.Models
                 hash ^= Icon.GetHashCode();
             }
 
-            if (ApplicationState != BrowserApplicationState.Uninitialized)
+            if (ApplicationState != BrowserApplicationState.Unknown)
             {
                 hash ^= ApplicationState.GetHashCode();
             }
@@ -234,7 +234,7 @@ namespace Sollenix.Service.Models
                 output.WriteString(Icon);
             }
 
-            if (ApplicationState != BrowserApplicationState.Uninitialized)
+            if (ApplicationState != BrowserApplicationState.Unknown)
             {
                 output.WriteRawTag(32);
                 output.WriteEnum((int)ApplicationState);
@@ -266,7 +266,7 @@ namespace Sollenix.Service.Models
                 size += 1 + pb::CodedOutputStream.ComputeStringSize(Icon);
             }
 
-            if (ApplicationState != BrowserApplicationState.Uninitialized)
+            if (ApplicationState != BrowserApplicationState.Unknown)
             {
                 size += 1 + pb::CodedOutputStream.ComputeEnumSize((int)ApplicationState);
             }
@@ -303,7 +303,7 @@ namespace Sollenix.Service.Models
                 Icon = other.Icon;
             }
 
-            if (other.ApplicationState != BrowserApplicationState.Uninitialized)
+            if (other.ApplicationState != BrowserApplicationState.Unknown)
             {
                 ApplicationState = other.ApplicationState;
             }

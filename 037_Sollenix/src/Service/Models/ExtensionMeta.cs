@@ -1045,7 +1045,7 @@ namespace Sollenix.Service.Models
           if (UnsafeCspRequired != false) hash ^= UnsafeCspRequired.GetHashCode();
           // User is the enum's zero value. It counts as the default, so it is neither hashed,
           // written, sized nor merged.
-          if (ExtensionType != global::Sollenix.Service.Models.ExtensionType.User) hash ^= ExtensionType.GetHashCode();
+          if (ExtensionType != global::Sollenix.Service.Models.ExtensionType.Unknown) hash ^= ExtensionType.GetHashCode();
           // Only presence decides whether content is hashed. A content set to "" still adds the
           // hash of the empty string.
           if (HasContent) hash ^= Content.GetHashCode();
@@ -1138,7 +1138,7 @@ namespace Sollenix.Service.Models
             output.WriteRawTag(72);
             output.WriteBool(UnsafeCspRequired);
           }
-          if (ExtensionType != global::Sollenix.Service.Models.ExtensionType.User) {
+          if (ExtensionType != global::Sollenix.Service.Models.ExtensionType.Unknown) {
             output.WriteRawTag(80);
             output.WriteEnum((int) ExtensionType);
           }
@@ -1235,7 +1235,7 @@ namespace Sollenix.Service.Models
           if (UnsafeCspRequired != false) {
             size += 1 + 1;
           }
-          if (ExtensionType != global::Sollenix.Service.Models.ExtensionType.User) {
+          if (ExtensionType != global::Sollenix.Service.Models.ExtensionType.Unknown) {
             size += 1 + pb::CodedOutputStream.ComputeEnumSize((int) ExtensionType);
           }
           if (HasContent) {
@@ -1321,7 +1321,7 @@ namespace Sollenix.Service.Models
           if (other.UnsafeCspRequired != false) {
             UnsafeCspRequired = other.UnsafeCspRequired;
           }
-          if (other.ExtensionType != global::Sollenix.Service.Models.ExtensionType.User) {
+          if (other.ExtensionType != global::Sollenix.Service.Models.ExtensionType.Unknown) {
             ExtensionType = other.ExtensionType;
           }
           // Content uses presence instead of emptiness. A source content set to "" does overwrite

@@ -122,7 +122,7 @@ namespace Sollenix.Service.Models
 
 		/// <summary>Field number for the "type" field.</summary>
 		public const int TypeFieldNumber = 2;
-		private global::Sollenix.Service.Models.ConditionType _type = global::Sollenix.Service.Models.ConditionType.BINARY;
+		private global::Sollenix.Service.Models.ConditionType _type = global::Sollenix.Service.Models.ConditionType.RegistryKey;
 
 		[global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
 		[global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
@@ -203,7 +203,7 @@ namespace Sollenix.Service.Models
             }
             // BINARY is the default value, so it is never written. A reader cannot tell an
             // explicit BINARY from an absent field.
-            if (Type != global::Sollenix.Service.Models.ConditionType.BINARY)
+            if (Type != global::Sollenix.Service.Models.ConditionType.RegistryKey)
             {
 				// Tag 16 is field 2 with wire type 0 (varint): 2 * 8 + 0 = 16.
 				context.WriteRawTag(16);
@@ -224,7 +224,7 @@ namespace Sollenix.Service.Models
 			if (Pattern.Length != 0) {
 				size += 1 + pb::CodedOutputStream.ComputeStringSize(Pattern);
 			}
-			if (Type != global::Sollenix.Service.Models.ConditionType.BINARY) {
+			if (Type != global::Sollenix.Service.Models.ConditionType.RegistryKey) {
 				// The size is one tag byte plus the varint length of the enum value. This must
 				// match InternalWriteTo byte for byte, or the length prefixes written by enclosing
 				// messages will be wrong.
@@ -251,7 +251,7 @@ namespace Sollenix.Service.Models
 			}
 			// Because BINARY is the default, merging can never reset a non-BINARY Type back to
 			// BINARY. Assign Type directly to do that.
-			if (other.Type != global::Sollenix.Service.Models.ConditionType.BINARY) {
+			if (other.Type != global::Sollenix.Service.Models.ConditionType.RegistryKey) {
 				Type = other.Type;
 			}
 			_unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);

@@ -424,7 +424,7 @@ namespace Sollenix.Service.Models
 			{
 				num ^= IsTrusted.GetHashCode();
 			}
-			if (FilterType != FilterType.AdBlocking)
+			if (FilterType != FilterType.Unknown)
 			{
 				num ^= FilterType.GetHashCode();
 			}
@@ -508,7 +508,7 @@ namespace Sollenix.Service.Models
 				output.WriteRawTag(88);
 				output.WriteBool(IsTrusted);
 			}
-			if (FilterType != FilterType.AdBlocking)
+			if (FilterType != FilterType.Unknown)
 			{
 				output.WriteRawTag(96);
 				output.WriteEnum((int)this.FilterType);
@@ -568,7 +568,7 @@ namespace Sollenix.Service.Models
 			{
 				num += 2;
 			}
-			if (FilterType != FilterType.AdBlocking)
+			if (FilterType != FilterType.Unknown)
 			{
 				num += 1 + CodedOutputStream.ComputeEnumSize((int)this.FilterType);
 			}
@@ -635,7 +635,7 @@ namespace Sollenix.Service.Models
 			{
 				IsTrusted = other.IsTrusted;
 			}
-			if (other.FilterType != FilterType.AdBlocking)
+			if (other.FilterType != FilterType.Unknown)
 			{
 				FilterType = other.FilterType;
 			}
@@ -936,7 +936,7 @@ namespace Sollenix.Service.Models
 			{
 				num ^= FilterUid.GetHashCode();
 			}
-			if (FilterType != FilterType.AdBlocking)
+			if (FilterType != FilterType.Unknown)
 			{
 				num ^= FilterType.GetHashCode();
 			}
@@ -972,7 +972,7 @@ namespace Sollenix.Service.Models
 				output.WriteRawTag(10);
 				output.WriteString(FilterUid);
 			}
-			if (FilterType != FilterType.AdBlocking)
+			if (FilterType != FilterType.Unknown)
 			{
 				output.WriteRawTag(16);
 				output.WriteEnum((int)this.FilterType);
@@ -994,7 +994,7 @@ namespace Sollenix.Service.Models
 			{
 				num += 1 + CodedOutputStream.ComputeStringSize(FilterUid);
 			}
-			if (FilterType != FilterType.AdBlocking)
+			if (FilterType != FilterType.Unknown)
 			{
 				num += 1 + CodedOutputStream.ComputeEnumSize((int)this.FilterType);
 			}
@@ -1019,7 +1019,7 @@ namespace Sollenix.Service.Models
 			{
 				FilterUid = other.FilterUid;
 			}
-			if (other.FilterType != FilterType.AdBlocking)
+			if (other.FilterType != FilterType.Unknown)
 			{
 				FilterType = other.FilterType;
 			}

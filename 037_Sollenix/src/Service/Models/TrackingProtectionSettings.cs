@@ -67,7 +67,7 @@ namespace Sollenix.Service.Models {
 
     /// <summary>Field number for the "level" field.</summary>
     public const int LevelFieldNumber = 2;
-    private global::Sollenix.Service.Models.TrackingSettingsLevel level_ = global::Sollenix.Service.Models.TrackingSettingsLevel.Default;
+    private global::Sollenix.Service.Models.TrackingSettingsLevel level_ = global::Sollenix.Service.Models.TrackingSettingsLevel.Unknown;
     [DebuggerNonUserCode]
     [GeneratedCode("protoc", null)]
     [DataMember]
@@ -103,7 +103,7 @@ namespace Sollenix.Service.Models {
     public override int GetHashCode() {
       int hash = 1;
       if (Enabled != false) hash ^= Enabled.GetHashCode();
-      if (Level != global::Sollenix.Service.Models.TrackingSettingsLevel.Default) hash ^= Level.GetHashCode();
+      if (Level != global::Sollenix.Service.Models.TrackingSettingsLevel.Unknown) hash ^= Level.GetHashCode();
       if (_unknownFields != null) {
         hash ^= _unknownFields.GetHashCode();
       }
@@ -129,7 +129,7 @@ namespace Sollenix.Service.Models {
         output.WriteRawTag(8);
         output.WriteBool(Enabled);
       }
-      if (Level != global::Sollenix.Service.Models.TrackingSettingsLevel.Default) {
+      if (Level != global::Sollenix.Service.Models.TrackingSettingsLevel.Unknown) {
         output.WriteRawTag(16);
         output.WriteEnum((int) Level);
       }
@@ -145,7 +145,7 @@ namespace Sollenix.Service.Models {
       if (Enabled != false) {
         size += 1 + 1;
       }
-      if (Level != global::Sollenix.Service.Models.TrackingSettingsLevel.Default) {
+      if (Level != global::Sollenix.Service.Models.TrackingSettingsLevel.Unknown) {
         size += 1 + pb::CodedOutputStream.ComputeEnumSize((int) Level);
       }
       if (_unknownFields != null) {
@@ -163,7 +163,7 @@ namespace Sollenix.Service.Models {
       if (other.Enabled != false) {
         Enabled = other.Enabled;
       }
-      if (other.Level != global::Sollenix.Service.Models.TrackingSettingsLevel.Default) {
+      if (other.Level != global::Sollenix.Service.Models.TrackingSettingsLevel.Unknown) {
         Level = other.Level;
       }
       _unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);

@@ -66,7 +66,7 @@ namespace Sollenix.Service.Models
         /// <summary>
         /// Undefined is the starting value. It is never written, and a merge never copies it.
         /// </summary>
-        private TrackingSettingsLevel level_ = TrackingSettingsLevel.Undefined;
+        private TrackingSettingsLevel level_ = TrackingSettingsLevel.Unknown;
 
         [DebuggerNonUserCode]
         [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
@@ -101,7 +101,7 @@ namespace Sollenix.Service.Models
             var hash = 1;
             // Level contributes to the hash only when it is not Undefined, matching when it is
             // written.
-            if (Level != TrackingSettingsLevel.Undefined) hash ^= Level.GetHashCode();
+            if (Level != TrackingSettingsLevel.Unknown) hash ^= Level.GetHashCode();
             if (_unknownFields != null)
             {
                 hash ^= _unknownFields.GetHashCode();
@@ -130,7 +130,7 @@ namespace Sollenix.Service.Models
         {
             // Skipping Undefined means a message holding only the default level serialises to zero
             // bytes.
-            if (Level != TrackingSettingsLevel.Undefined)
+            if (Level != TrackingSettingsLevel.Unknown)
             {
                 output.WriteRawTag(8);
                 // The enum's integer value is written as a varint after tag 8 (field 1, wire type
@@ -149,7 +149,7 @@ namespace Sollenix.Service.Models
         public int CalculateSize()
         {
             var size = 0;
-            if (Level != TrackingSettingsLevel.Undefined)
+            if (Level != TrackingSettingsLevel.Unknown)
             {
                 // One tag byte plus the varint length. Small non-negative values take one byte, so
                 // level 2 gives 1 + 1 = 2, while any negative value takes 10.
@@ -174,7 +174,7 @@ namespace Sollenix.Service.Models
             }
 
             // Undefined in other cannot overwrite a level that is already set here.
-            if (other.Level != TrackingSettingsLevel.Undefined)
+            if (other.Level != TrackingSettingsLevel.Unknown)
             {
                 Level = other.Level;
             }
