@@ -97,5 +97,27 @@ namespace Sollenix.Tests.Models
             Assert.AreNotEqual(user, new WindowsUser { Name = "user2", DisplayName = "User One", IsProtected = true });
             StringAssert.Contains("\"Name\": \"user1\"", back.ToString());
         }
+
+        [Test]
+        public void ProxySettingsRoundTripThroughJsonAndKeepThePasswordOutOfTheirText()
+        {
+            var settings = new Sollenix.Global.Model.Settings.ProxySettings
+            {
+                ProxySettingsType = Sollenix.Global.Model.Enums.ProxySettingsType.Manual,
+                ProxyHost = "proxy.local",
+                ProxyPort = 3128,
+                ProxyUser = "u",
+                ProxyPassword = "secret",
+                ProxyType = ProxyType.Socks5
+            };
+
+            var back = JsonConvert.DeserializeObject<Sollenix.Global.Model.Settings.ProxySettings>(JsonConvert.SerializeObject(settings));
+
+            Assert.AreEqual("secret", back.ProxyPassword);
+            Assert.AreEqual(3128, back.ProxyPort);
+            Assert.AreEqual(ProxyType.Socks5, back.ProxyType);
+            StringAssert.Contains("proxy.local", back.ToString());
+            StringAssert.DoesNotContain("secret", back.ToString());
+        }
     }
 }
