@@ -6,6 +6,7 @@ dotnet build Sollenix.sln -nologo -v:q -clp:NoSummary || exit 1
 # Native stand-ins (stubs/) for the core libraries the bindings load.
 for lib in SollenixCore SollenixCoreTools; do gcc -shared -fPIC -o tests/bin/Debug/net48/lib$lib.so stubs/$lib/$lib.c || exit 1; done
 ln -sf libSollenixCoreTools.so tests/bin/Debug/net48/libSollenixCoreTools64.so
+gcc -shared -fPIC -o tests/bin/Debug/net48/libsqlite3key.so stubs/SqliteKey/sqlite3key.c -Wl,--no-as-needed -l:libsqlite3.so.0 || exit 1
 runner=$(ls "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/nunit.consolerunner/3.16.3/tools/nunit3-console.exe)
 export MONO_IOMAP=all
 out=$(mono "$runner" tests/bin/Debug/net48/Sollenix.Tests.dll --noheader --work=tests/bin 2>&1); rc=$?

@@ -8,6 +8,7 @@ using Sollenix.Filter.Parser;
 using Sollenix.Filter.Rules;
 using Sollenix.Global.Model.Enums;
 using Sollenix.Safebrowsing;
+using Sollenix.Http.Protocol;
 
 namespace Sollenix.Filter
 {

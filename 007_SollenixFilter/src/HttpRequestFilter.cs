@@ -13,6 +13,7 @@ namespace Sollenix.Filter
     using Sollenix.Filter.Safebrowsing;
     using Sollenix.Filter.StealthMode;
     using Sollenix.Filter.WebSocket;
+    using Sollenix.Http.Protocol;
 
     /// <summary>
     /// Http requests filter

@@ -13,6 +13,7 @@ namespace Sollenix.Filter
     using Sollenix.Filter.Parser;
     using Sollenix.Filter.Rules;
     using Sollenix.Filter.StealthMode;
+    using Sollenix.Http.Protocol;
 
     /// <summary>
     /// HTTP response filtering (content blocking)

@@ -15,6 +15,7 @@ using Sollenix.Filter.Userscripts;
 using Sollenix.Html;
 using Sollenix.Http;
 using Sollenix.Http.Protocol;
+using DocumentLocation = Sollenix.Filter.Rules.DocumentLocation;
 
 namespace Sollenix.Filter
 {

@@ -6,6 +6,7 @@ namespace Sollenix.Filter
 	using Sollenix.Commons.Collections;
 	using Sollenix.Commons.Utils;
 	using Sollenix.Filter.Http;
+	using Sollenix.Http.Protocol;
 
 	/// <summary>
 	/// Responsible for work with whitelist cookies

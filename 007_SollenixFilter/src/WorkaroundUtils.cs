@@ -6,6 +6,7 @@ namespace Sollenix.Filter
 
 	using Sollenix.Commons.Network;
 	using Sollenix.Filter.Http;
+	using Sollenix.Http.Protocol;
 
 	/// <summary>
 	/// Workarounds

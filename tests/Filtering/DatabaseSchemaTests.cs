@@ -75,6 +75,31 @@ namespace Sollenix.Tests.Filtering
         }
 
         [Test]
+        public void DatabaseManagerCreatesThenMigratesAnOlderFile()
+        {
+            // Job: the manager creates a missing database, and runs the update chain on an older one.
+            // An empty key: stubs/SqliteKey applies no key, and refuses a real one (see README).
+            var manager = new DatabaseManager(m_Path, null, DatabaseType.MainDatabase);
+            var last = DbSchemaInformation.GetLastVersion(DatabaseType.MainDatabase);
+            using (var connection = new SQLiteConnection(manager.ConnectionString))
+            {
+                connection.Open();
+                Assert.AreEqual(last, Scalar(connection, "SELECT schema_version FROM version"));
+                Execute(connection, "DROP TABLE userscripts; UPDATE version SET schema_version = '0.95';" +
+                                    "INSERT INTO filters (filter_id, name) VALUES (2, 'English')");
+            }
+            SQLiteConnection.ClearAllPools();
+            new DatabaseManager(m_Path, null, DatabaseType.MainDatabase);
+            using (var connection = new SQLiteConnection("Data Source=" + m_Path))
+            {
+                connection.Open();
+                Assert.AreEqual(last, Scalar(connection, "SELECT schema_version FROM version"));
+                Assert.AreEqual("English", Scalar(connection, "SELECT name FROM filters WHERE filter_id = 2"));
+                Assert.AreEqual(0L, Scalar(connection, "SELECT count(*) FROM userscripts"));
+            }
+        }
+
+        [Test]
         public void UpdateStepsAreChosenByVersion()
         {
             // A single step is taken as it is; an unknown start version has no chain.

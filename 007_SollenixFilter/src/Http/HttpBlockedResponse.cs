@@ -5,6 +5,7 @@ using System.Text;
 using Sollenix.Commons.IO;
 using Sollenix.Commons.Network;
 using Sollenix.Commons.Utils;
+using Sollenix.Http.Protocol;
 
 namespace Sollenix.Filter.Http
 {

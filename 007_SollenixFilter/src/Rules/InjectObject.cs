@@ -6,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using Sollenix.Http.Protocol;
 
 namespace Sollenix.Filter.Rules
 {

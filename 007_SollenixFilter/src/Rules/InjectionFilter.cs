@@ -6,6 +6,7 @@ using Newtonsoft.Json.Serialization;
 using System;
 using System.Collections.Generic;
 using System.Threading;
+using Sollenix.Http.Protocol;
 
 namespace Sollenix.Filter.Rules
 {

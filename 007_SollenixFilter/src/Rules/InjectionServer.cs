@@ -11,6 +11,7 @@ namespace Sollenix.Filter.Rules
     using Sollenix.Commons.Utils;
     using Sollenix.Filter.Http.Csp;
     using Sollenix.Filter.Proxy;
+    using Sollenix.Http.Protocol;
 
     /// <summary>
     /// Class represents the injection server, which used for temporary local injections.

@@ -17,6 +17,8 @@ namespace Sollenix.Filter.Rules
     using Sollenix.Commons.Network;
     using Sollenix.Filter.Parser;
     using Sollenix.Filter.Userscripts;
+    using Sollenix.Http.Protocol;
+    using HttpMethod = Sollenix.Http.Protocol.HttpMethod;
 
     #endregion
 

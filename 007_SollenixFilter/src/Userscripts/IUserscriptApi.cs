@@ -2,6 +2,7 @@ namespace Sollenix.Filter.Userscripts
 {
 	using Sollenix.Commons;
 	using Sollenix.Filter.Http;
+	using Sollenix.Http.Protocol;
 
 	/// <summary>
 	/// Global API for userscripts

@@ -7,6 +7,7 @@ using Sollenix.Commons.IO;
 using Sollenix.Commons.Network;
 using Sollenix.Commons.Utils;
 using Sollenix.Filter.Http;
+using Sollenix.Http.Protocol;
 
 namespace Sollenix.Filter.Userscripts
 {

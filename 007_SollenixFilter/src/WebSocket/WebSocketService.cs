@@ -8,6 +8,7 @@ namespace Sollenix.Filter.WebSocket
 	using Sollenix.Commons.IO;
 	using Sollenix.Commons.Utils;
 	using Sollenix.Filter.Http;
+	using Sollenix.Http.Protocol;
 
 	public class WebSocketService
 	{
