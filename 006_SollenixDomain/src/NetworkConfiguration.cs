@@ -1,7 +1,8 @@
 using System;
 using System.Runtime.Serialization;
 using System.Text;
-using Sollenix.Domain.Configurations;
+using FiltrationMode = Sollenix.Domain.Settings.FiltrationMode;
+using ProxySettings = Sollenix.Domain.Settings.ProxySettings;
 using Sollenix.Domain.State;
 
 namespace Sollenix.Domain

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Runtime.Serialization;
 using System.Text;
-using Sollenix.Commons.Concurrency;
 using Sollenix.Commons.Utils;
 
 namespace Sollenix.Domain.Settings

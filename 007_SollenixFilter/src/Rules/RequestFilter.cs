@@ -9,7 +9,7 @@ namespace Sollenix.Filter.Rules
     using Sollenix.Filter.Html;
     using Sollenix.Safebrowsing;
     using Logger = Commons.Utils.Logger;
-    using UserAgent = Http.UserAgent;
+    using UserAgent = Commons.Network.UserAgent;
     using DateTime = System.DateTime;
     using Newtonsoft.Json;
     using Sollenix.Commons.Utils;
