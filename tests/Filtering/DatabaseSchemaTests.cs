@@ -78,7 +78,7 @@ namespace Sollenix.Tests.Filtering
         public void DatabaseManagerCreatesThenMigratesAnOlderFile()
         {
             // Job: the manager creates a missing database, and runs the update chain on an older one.
-            // An empty key: stubs/SqliteKey applies no key, and refuses a real one (see README).
+            // An empty key: stubs/SqliteRekey applies no key, and refuses a real one (see README).
             var manager = new DatabaseManager(m_Path, null, DatabaseType.MainDatabase);
             var last = DbSchemaInformation.GetLastVersion(DatabaseType.MainDatabase);
             using (var connection = new SQLiteConnection(manager.ConnectionString))
