@@ -6,3 +6,11 @@ int sqlite3_rekey(void *db, const void *key, int length)
     (void)key;
     return length == 0 ? 0 /* SQLITE_OK */ : 1 /* SQLITE_ERROR */;
 }
+
+/* sqlite3_key, called for a Password= in a connection string (005 DatabaseManager): the same rule. */
+int sqlite3_key(void *db, const void *key, int length)
+{
+    (void)db;
+    (void)key;
+    return length == 0 ? 0 /* SQLITE_OK */ : 1 /* SQLITE_ERROR */;
+}

@@ -9,7 +9,7 @@ namespace Sollenix.Filter.Rules
     using Sollenix.Filter.Html;
     using Sollenix.Safebrowsing;
     using Logger = Commons.Utils.Logger;
-    using UserAgent = Http.UserAgent;
+    using UserAgent = Commons.Network.UserAgent;
     using DateTime = System.DateTime;
     using Newtonsoft.Json;
     using Sollenix.Commons.Utils;
@@ -17,6 +17,8 @@ namespace Sollenix.Filter.Rules
     using Sollenix.Commons.Network;
     using Sollenix.Filter.Parser;
     using Sollenix.Filter.Userscripts;
+    using Sollenix.Http.Protocol;
+    using HttpMethod = Sollenix.Http.Protocol.HttpMethod;
 
     #endregion
 
