@@ -4,6 +4,7 @@ using System.Threading;
 using SolleNix.Utils.Base.Logging;
 using SolleNix.Utils.Ipc;
 using SolleNix.Utils.Ipc.Events;
+using Sollenix.Ipc.Contract;
 
 namespace Sollenix.Service.Communication
 {
@@ -28,9 +29,9 @@ namespace Sollenix.Service.Communication
             this.clientId = clientId;
             this.clientIdentity = clientIdentity;
             // Opens named objects that the client created. This constructor does not create them.
-            clientMutex = IpcUtils.OpenExistingClientMutex(clientId, Resources.SERVICE_API_CLIENT_MUTEX_NAME_STRING);
+            clientMutex = IpcUtils.OpenExistingClientMutex(clientId, IpcServiceConstants.ClientMutexNameTemplate);
 
-            clientMessageExchangeWaitHandle = IpcUtils.OpenExistingServiceMessageExchangeWaitHandle(clientId, Resources.SERVICE_API_CLIENT_MESSAGE_EXCHANGE_WAIT_HANDLE_NAME_STRING);
+            clientMessageExchangeWaitHandle = IpcUtils.OpenExistingServiceMessageExchangeWaitHandle(clientId, IpcServiceConstants.ClientMessageExchangeWaitHandleNameTemplate);
 
             messages = new List<ServiceMessage>();
         }

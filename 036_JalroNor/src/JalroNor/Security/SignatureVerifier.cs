@@ -9,26 +9,26 @@ namespace JalroNor.Security
 		private static readonly IntPtr NoUiWindow;
 
 		[DllImport("wintrust.dll", EntryPoint = "WinVerifyTrust", CharSet = CharSet.Unicode, ExactSpelling = true)]
-		private static extern FctG0M3p9r6X7wwuVE.whyPq44fv8ZTu9YdmQ WinVerifyTrust(
+		private static extern WinTrustInterop.TrustResult WinVerifyTrust(
 			[In] IntPtr hwnd,
 			[MarshalAs(UnmanagedType.LPStruct), In]
 			Guid actionId,
-			[In] llkha76TSN1Xt4DKl2.lKr0Yb77JibLZ7pc4l trustData);
+			[In] WinTrustInterop.WinTrustData trustData);
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static bool IsSigned(string filePath)
 		{
-			WJa4CDBU0cgEsDUcFu.ItG2xnPOFN5ssBCPi3 fileInfo = null;
-			llkha76TSN1Xt4DKl2.lKr0Yb77JibLZ7pc4l trustData = null;
+			WinTrustInterop.SafeTrustFile fileInfo = null;
+			WinTrustInterop.WinTrustData trustData = null;
 			var result = false;
 			try
 			{
-				fileInfo = new WJa4CDBU0cgEsDUcFu.ItG2xnPOFN5ssBCPi3(filePath);
-				trustData = new llkha76TSN1Xt4DKl2.lKr0Yb77JibLZ7pc4l(fileInfo);
+				fileInfo = new WinTrustInterop.SafeTrustFile(filePath);
+				trustData = new WinTrustInterop.WinTrustData(fileInfo);
 				var guid = new Guid("{00AAC56B-CD44-11d0-8CC2-00C04FC295EE}");
 				// Only a Success result counts as signed; any other trust result returns false.
 				result = WinVerifyTrust(NoUiWindow, guid, trustData) ==
-				         FctG0M3p9r6X7wwuVE.whyPq44fv8ZTu9YdmQ.Success;
+				         WinTrustInterop.TrustResult.Success;
 			}
 			finally
 			{
@@ -36,12 +36,12 @@ namespace JalroNor.Security
 				// throws.
 				if (fileInfo != null)
 				{
-					fileInfo.Xcf4FDxoS();
+					fileInfo.Dispose();
 				}
 
 				if (trustData != null)
 				{
-					trustData.MiZwZpkr2();
+					trustData.ReleaseNative();
 				}
 			}
 
