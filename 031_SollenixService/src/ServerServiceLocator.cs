@@ -901,7 +901,7 @@ namespace Sollenix.Service
             LaunchAgentAndSchedule();
 
             Logger.Info("Starting backend application service.");
-            ApiServer.Start("service-endpoint");
+            ApiServer.Start(Constants.SERVICE_ENDPOINT);
             Logger.Info("Backend application service started.");
             // Access to the pipe is granted only after the endpoint has started.
             ServiceSecurityUtils.MakeServiceAccessible(Locations.NpipeLocalPath);

@@ -178,6 +178,11 @@ namespace SolleNix.Utils.Ipc
         /// </summary>
         public static System.ServiceModel.Channels.Binding CreateBinding()
         {
+            if (!NamedPipesAvailable)
+            {
+                return new NetTcpBinding(SecurityMode.None) { OpenTimeout = TimeSpan.FromSeconds(5), CloseTimeout = TimeSpan.FromSeconds(5), SendTimeout = TimeSpan.FromSeconds(10) };
+            }
+
             var binding = new NetNamedPipeBinding(NetNamedPipeSecurityMode.Transport);
             binding.TransactionFlow = false;
             binding.Security.Transport.ProtectionLevel = System.Net.Security.ProtectionLevel.EncryptAndSign;
@@ -187,6 +192,22 @@ namespace SolleNix.Utils.Ipc
             binding.SendTimeout = TimeSpan.FromSeconds(10);
 
             return binding;
+        }
+
+        /// <summary>
+        /// Named pipes carry the calls on Windows; where they are not available (Mono's named-pipe client
+        /// channel fails off Windows) the same endpoint is served over TCP on the loopback, at this port.
+        /// </summary>
+        private static readonly bool NamedPipesAvailable = Environment.OSVersion.Platform == PlatformID.Win32NT;
+
+        private const int LoopbackPort = 47390;
+
+        /// <summary>
+        /// Address of the endpoint for the transport <see cref="CreateBinding"/> uses
+        /// </summary>
+        public static string GetEndpointAddress(string endPoint)
+        {
+            return NamedPipesAvailable ? endPoint : new UriBuilder(endPoint) { Scheme = "net.tcp", Port = LoopbackPort }.Uri.ToString();
         }
 
         /// <summary>
@@ -204,7 +225,7 @@ namespace SolleNix.Utils.Ipc
 
             var binding = CreateBinding();
 
-            serviceHost.AddServiceEndpoint(contract, binding, endPoint);
+            serviceHost.AddServiceEndpoint(contract, binding, GetEndpointAddress(endPoint));
 
             serviceHost.Open();
 

@@ -68,8 +68,7 @@ namespace Sollenix.Service.Applications.ApplicationsMonitoring
 		/// <param name="mask">Mask of changes. Is a mask which work like a filter</param>
 		private void InitializeMonitoring(string directory, string mask)
 		{
-			// Parameter names must match the IFileWatcher constructor; the mask is passed under
-			// "includeSubdirectories".
+			// Parameter names must match the PollingFileWatcher constructor.
 			var overloads =
 				TinyIoC.NamedParameterOverloads.FromIDictionary(
 					new Dictionary<string, object>
@@ -77,7 +76,7 @@ namespace Sollenix.Service.Applications.ApplicationsMonitoring
 						{ "path", directory },
 						{ "intervals", TimeSpan.FromSeconds(25) },
 						// Is a mask which work like a filter
-						{ "includeSubdirectories", mask }
+						{ "filter", mask }
 					});
 
 			_watcher = ServerServiceLocator.IoC.Resolve<IFileWatcher>(overloads);
