@@ -31,7 +31,7 @@ namespace SolleNix.Sciter
         /// callback under one throttle slot.
         /// </summary>
         private static readonly string ON_PARENTAL_CONTROL_SETTINGS_UPDATED_THROTTLE_KEY =
-            SciterCallbackMethodsNames.OnParentalControlSettingsUpdated;
+            MethodsNames.OnParentalControlSettingsUpdated;
 
         /// <summary>
         /// Reload events arriving within 200 ms of each other are coalesced, so the interface gets

@@ -18,7 +18,7 @@ namespace SolleNix.Sciter
         /// either source yields a single interface refresh.
         /// </summary>
         private static readonly string ON_REGIONAL_FILTERS_SETTINGS_UPDATED_THROTTLE_KEY =
-            SciterCallbackMethodsNames.OnRegionalFiltersSettingsUpdated;
+            MethodsNames.OnRegionalFiltersSettingsUpdated;
 
         private static readonly TimeSpan THROTTLE_DELAY = TimeSpan.FromMilliseconds(200);
 

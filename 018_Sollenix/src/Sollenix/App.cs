@@ -1,0 +1,290 @@
+using System;
+using System.Diagnostics;
+using System.IO.MemoryMappedFiles;
+using System.Linq;
+using System.Runtime.InteropServices;
+using System.Text;
+using System.Threading;
+using System.Windows;
+using System.Windows.Interop;
+using SolleNix.Sciter.Types;
+using SolleNix.Utils.Base.Logging;
+using SolleNix.Utils.Base.Logging.TraceListeners;
+using SolleNix.Utils.Ipc;
+using SolleNix.Utils.Windows;
+using Sollenix.Commons.Settings;
+using Sollenix.UI.Events;
+using Sollenix.UI.Service;
+using Sollenix.UI.Services;
+using TinyIoC;
+using TinyMessenger;
+
+namespace Sollenix
+{
+    /// <summary>
+    /// The client UI program (Sollenix.exe, started by the launcher): owns the single-instance mutex,
+    /// answers the launcher's window messages, registers the UI services and hosts the main window.
+    /// </summary>
+    public class App : Application
+    {
+        /// <summary>
+        /// Messages the launcher sends over WM_COPYDATA (ANSI text)
+        /// </summary>
+        internal const string SHOW_SOLLENIX_WINDOW = nameof(SHOW_SOLLENIX_WINDOW);
+        internal const string CUSTOM_PROTOCOL_MESSAGE = nameof(CUSTOM_PROTOCOL_MESSAGE);
+
+        /// <summary>
+        /// Memory-mapped file through which the launcher finds the main window handle (8 bytes)
+        /// </summary>
+        private const string MAIN_WINDOW_HANDLE_MMF_NAME = @"Local\SolleNix_MainWindow_Handle_MMF";
+        private const string LOG_FILE_BASE_NAME = "sollenix_{0}";
+        private const int MAX_LOG_FILES_COUNT = 3;
+        private const int WM_COPYDATA = 0x004A;
+
+        private static Mutex s_SingletonMutex;
+        private MemoryMappedFile m_WindowHandleFile;
+
+        [StructLayout(LayoutKind.Sequential)]
+        private struct COPYDATASTRUCT
+        {
+            public IntPtr dwData;
+            public int cbData;
+            public IntPtr lpData;
+        }
+
+        public static new App Current => (App)Application.Current;
+
+        private static TinyIoCContainer IoC => TinyIoCContainer.Current;
+
+        [STAThread]
+        public static int Main(string[] args)
+        {
+            InitializeLogging();
+            Logger.Info("Starting the client UI");
+
+            // One copy per session: the launcher checks this mutex and messages the running copy.
+            if (IpcUtils.IsSingletonMutexExists(Sollenix.Commons.Constants.CLIENT_LOCAL_MUTEX_ID))
+            {
+                Logger.Info("Another instance is running, exiting");
+                return 0;
+            }
+
+            s_SingletonMutex = IpcUtils.CreateSingletonMutex(Sollenix.Commons.Constants.CLIENT_LOCAL_MUTEX_ID);
+            try
+            {
+                var app = new App { ShutdownMode = ShutdownMode.OnExplicitShutdown };
+                return app.Run();
+            }
+            finally
+            {
+                s_SingletonMutex.Dispose();
+                Logger.Flush();
+            }
+        }
+
+        private static void InitializeLogging()
+        {
+            Logger.SetCustomListener(new SimpleFileTraceListener(LOG_FILE_BASE_NAME, Locations.AgentLogDirectory, MAX_LOG_FILES_COUNT));
+            Logger.Level = LogLevel.Info;
+        }
+
+        protected override void OnStartup(StartupEventArgs e)
+        {
+            base.OnStartup(e);
+            DispatcherUnhandledException += (sender, args) => Logger.Error("Unhandled UI exception: {0}", args.Exception);
+
+            // The UI services go into the container before the client services, whose constructors
+            // resolve them.
+            RegisterUiServices();
+
+            MainWindow = new Window { Title = "SolleNix", Width = 1024, Height = 700, WindowStartupLocation = WindowStartupLocation.CenterScreen };
+            MainWindow.SourceInitialized += OnMainWindowSourceInitialized;
+            MainWindow.Closing += (sender, args) =>
+            {
+                // Closing the main window hides it; the tray keeps the program running.
+                if (!IsExiting)
+                {
+                    args.Cancel = true;
+                    MainWindow.Hide();
+                }
+            };
+            new WindowInteropHelper(MainWindow).EnsureHandle();
+        }
+
+        /// <summary>
+        /// Registers the services 018 implements for the interfaces of 017.
+        /// </summary>
+        private void RegisterUiServices()
+        {
+            IoC.Register<IApplicationStateService, ApplicationStateService>();
+            IoC.Register<IClientAppStateControlService>(new ClientAppStateControlService(this));
+        }
+
+        /// <summary>
+        /// Gets true while the program closes
+        /// </summary>
+        public static bool IsExiting { get; private set; }
+
+        #region Launcher messages
+
+        private void OnMainWindowSourceInitialized(object sender, EventArgs e)
+        {
+            var source = (HwndSource)PresentationSource.FromVisual(MainWindow);
+            source.AddHook(WndProc);
+            PublishMainWindowHandle(source.Handle);
+        }
+
+        private void PublishMainWindowHandle(IntPtr handle)
+        {
+            try
+            {
+                m_WindowHandleFile = MemoryMappedFile.CreateOrOpen(MAIN_WINDOW_HANDLE_MMF_NAME, 8);
+                using (var accessor = m_WindowHandleFile.CreateViewAccessor(0, 8))
+                {
+                    accessor.Write(0, handle.ToInt64());
+                }
+            }
+            catch (Exception ex)
+            {
+                Logger.Error("Cannot share the main window handle: {0}", ex);
+            }
+        }
+
+        private IntPtr WndProc(IntPtr hwnd, int msg, IntPtr wParam, IntPtr lParam, ref bool handled)
+        {
+            if (msg != WM_COPYDATA)
+            {
+                return IntPtr.Zero;
+            }
+
+            var data = (COPYDATASTRUCT)Marshal.PtrToStructure(lParam, typeof(COPYDATASTRUCT));
+            var bytes = new byte[data.cbData];
+            Marshal.Copy(data.lpData, bytes, 0, data.cbData);
+            HandleLauncherMessage(Encoding.Default.GetString(bytes));
+            handled = true;
+            return IntPtr.Zero;
+        }
+
+        /// <summary>
+        /// Shows the window on SHOW_SOLLENIX_WINDOW, hands a custom-protocol command on to its service
+        /// </summary>
+        internal static void HandleLauncherMessage(string message)
+        {
+            Logger.Info("Launcher message: {0}", message);
+            if (message == SHOW_SOLLENIX_WINDOW)
+            {
+                RestoreMainWindow();
+                return;
+            }
+
+            if (message.StartsWith(CUSTOM_PROTOCOL_MESSAGE + " ", StringComparison.Ordinal) &&
+                IoC.CanResolve<IClientCustomProtocolCommandService>())
+            {
+                IoC.Resolve<IClientCustomProtocolCommandService>().HandleCustomProtocolCommand(message.Substring(CUSTOM_PROTOCOL_MESSAGE.Length + 1));
+            }
+        }
+
+        #endregion
+
+        #region Windows
+
+        /// <summary>
+        /// Shows or hides the main window
+        /// </summary>
+        public static void ShowMainWindow(bool show = true)
+        {
+            var window = Current?.MainWindow;
+            if (window == null)
+            {
+                return;
+            }
+
+            if (!show)
+            {
+                window.Hide();
+                return;
+            }
+
+            window.Show();
+        }
+
+        /// <summary>
+        /// Shows the main window, restores it from the minimized state and brings it to the front
+        /// </summary>
+        public static void RestoreMainWindow()
+        {
+            var window = Current?.MainWindow;
+            if (window == null)
+            {
+                return;
+            }
+
+            window.Show();
+            if (window.WindowState == WindowState.Minimized)
+            {
+                window.WindowState = WindowState.Normal;
+            }
+
+            window.Activate();
+        }
+
+        /// <summary>
+        /// Opens a tab of the main window: the router callback service takes the message to the UI
+        /// </summary>
+        public static void OpenTab(RouteName tab)
+        {
+            IoC.Resolve<ITinyMessengerHub>().Publish(new ClientTabChangedMessage(tab));
+            RestoreMainWindow();
+        }
+
+        /// <summary>
+        /// Finds an open window of the given type
+        /// </summary>
+        public static Window GetExistingWindow(Type windowType)
+        {
+            return Current?.Windows.OfType<Window>().FirstOrDefault(window => window.GetType() == windowType);
+        }
+
+        /// <summary>
+        /// Opens the url in the browser
+        /// </summary>
+        public static void OpenBrowser(string url, string browserFileExecutable = null)
+        {
+            BrowserUtils.OpenBrowser(url, browserFileExecutable);
+        }
+
+        #endregion
+
+        #region Close and restart
+
+        /// <summary>
+        /// Closes the program
+        /// </summary>
+        public static void CloseApp(bool isWantStopFiltering = true, bool leaveServiceRunning = true)
+        {
+            Logger.Info("Closing the application, stop filtering: {0}, leave the service running: {1}", isWantStopFiltering, leaveServiceRunning);
+            IsExiting = true;
+            Current.Dispatcher.Invoke(() => Current.Shutdown());
+        }
+
+        /// <summary>
+        /// Starts the program anew and closes this copy
+        /// </summary>
+        public void RestartApp()
+        {
+            Logger.Info("Restarting the application");
+            s_SingletonMutex?.Dispose();
+            s_SingletonMutex = null;
+            Process.Start(Locations.SollenixExecutablePath);
+            CloseApp(false);
+        }
+
+        protected override void OnExit(ExitEventArgs e)
+        {
+            m_WindowHandleFile?.Dispose();
+            base.OnExit(e);
+        }
+
+        #endregion
+    }
+}
