@@ -9,10 +9,8 @@ using System.Windows;
 using System.Windows.Interop;
 using SolleNix.Sciter.Types;
 using SolleNix.Utils.Base.Logging;
-using SolleNix.Utils.Base.Logging.TraceListeners;
 using SolleNix.Utils.Ipc;
 using SolleNix.Utils.Windows;
-using Sollenix.Commons.Settings;
 using Sollenix.UI.Events;
 using Sollenix.UI.Service;
 using Sollenix.UI.Services;
@@ -25,7 +23,7 @@ namespace Sollenix
     /// The client UI program (Sollenix.exe, started by the launcher): owns the single-instance mutex,
     /// answers the launcher's window messages, registers the UI services and hosts the main window.
     /// </summary>
-    public class App : Application
+    public partial class App : System.Windows.Application
     {
         /// <summary>
         /// Messages the launcher sends over WM_COPYDATA (ANSI text)
@@ -37,8 +35,6 @@ namespace Sollenix
         /// Memory-mapped file through which the launcher finds the main window handle (8 bytes)
         /// </summary>
         private const string MAIN_WINDOW_HANDLE_MMF_NAME = @"Local\SolleNix_MainWindow_Handle_MMF";
-        private const string LOG_FILE_BASE_NAME = "sollenix_{0}";
-        private const int MAX_LOG_FILES_COUNT = 3;
         private const int WM_COPYDATA = 0x004A;
 
         private static Mutex s_SingletonMutex;
@@ -52,7 +48,7 @@ namespace Sollenix
             public IntPtr lpData;
         }
 
-        public static new App Current => (App)Application.Current;
+        public static new App Current => (App)System.Windows.Application.Current;
 
         private static TinyIoCContainer IoC => TinyIoCContainer.Current;
 
@@ -63,13 +59,13 @@ namespace Sollenix
             Logger.Info("Starting the client UI");
 
             // One copy per session: the launcher checks this mutex and messages the running copy.
-            if (IpcUtils.IsSingletonMutexExists(Sollenix.Commons.Constants.CLIENT_LOCAL_MUTEX_ID))
+            if (IpcUtils.IsSingletonMutexExists(Sollenix.Global.Constants.CLIENT_LOCAL_MUTEX_ID))
             {
                 Logger.Info("Another instance is running, exiting");
                 return 0;
             }
 
-            s_SingletonMutex = IpcUtils.CreateSingletonMutex(Sollenix.Commons.Constants.CLIENT_LOCAL_MUTEX_ID);
+            s_SingletonMutex = IpcUtils.CreateSingletonMutex(Sollenix.Global.Constants.CLIENT_LOCAL_MUTEX_ID);
             try
             {
                 var app = new App { ShutdownMode = ShutdownMode.OnExplicitShutdown };
@@ -82,11 +78,10 @@ namespace Sollenix
             }
         }
 
-        private static void InitializeLogging()
-        {
-            Logger.SetCustomListener(new SimpleFileTraceListener(LOG_FILE_BASE_NAME, Locations.AgentLogDirectory, MAX_LOG_FILES_COUNT));
-            Logger.Level = LogLevel.Info;
-        }
+        /// <summary>
+        /// Sends the log to the agent log folder (App.Locations.cs, built once Locations compiles)
+        /// </summary>
+        static partial void InitializeLogging();
 
         protected override void OnStartup(StartupEventArgs e)
         {
@@ -116,9 +111,14 @@ namespace Sollenix
         /// </summary>
         private void RegisterUiServices()
         {
-            IoC.Register<IApplicationStateService, ApplicationStateService>();
             IoC.Register<IClientAppStateControlService>(new ClientAppStateControlService(this));
+            RegisterLocationServices();
         }
+
+        /// <summary>
+        /// Registers the services that use Locations (App.Locations.cs)
+        /// </summary>
+        partial void RegisterLocationServices();
 
         /// <summary>
         /// Gets true while the program closes
@@ -144,7 +144,7 @@ namespace Sollenix
                     accessor.Write(0, handle.ToInt64());
                 }
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 Logger.Error("Cannot share the main window handle: {0}", ex);
             }
@@ -275,7 +275,7 @@ namespace Sollenix
             Logger.Info("Restarting the application");
             s_SingletonMutex?.Dispose();
             s_SingletonMutex = null;
-            Process.Start(Locations.SollenixExecutablePath);
+            Process.Start(Process.GetCurrentProcess().MainModule.FileName);
             CloseApp(false);
         }
 
