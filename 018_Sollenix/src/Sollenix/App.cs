@@ -11,6 +11,7 @@ using SolleNix.Sciter.Types;
 using SolleNix.Utils.Base.Logging;
 using SolleNix.Utils.Ipc;
 using SolleNix.Utils.Windows;
+using Sollenix.UI.Controllers.Interfaces;
 using Sollenix.UI.Events;
 using Sollenix.UI.Service;
 using Sollenix.UI.Services;
@@ -111,6 +112,7 @@ namespace Sollenix
         /// </summary>
         private void RegisterUiServices()
         {
+            IoC.Register<IUiThreadDispatcher, WpfThreadDispatcher>().AsSingleton();
             IoC.Register<IClientAppStateControlService>(new ClientAppStateControlService(this));
             RegisterLocationServices();
         }

@@ -1,7 +1,7 @@
 using SolleNix.Sciter.Helpers;
 using SolleNix.Sciter.Types;
 using Sollenix.Commons.Model.AdBlocker;
-using Sollenix.UI.ClientServiceLocator;
+using static Sollenix.UI.ClientServiceLocator;
 using Sollenix.UI.SciterMapping;
 using Sollenix.UI.SciterMapping.SciterModelMappingServices;
 using Sollenix.UI.Service;

@@ -2,7 +2,7 @@ using SolleNix.Sciter.Helpers;
 using SolleNix.Sciter.Types;
 using Sollenix.Commons.Mapping;
 using Sollenix.Ipc.Client;
-using Sollenix.UI.ClientServiceLocator;
+using static Sollenix.UI.ClientServiceLocator;
 using Sollenix.UI.Sciter;
 using Sollenix.UI.SciterMapping;
 using Sollenix.UI.SciterMapping.SourceModelStorage;

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using SolleNix.Sciter.Types;
 using SolleNix.Utils.Base.Logging;
-using Sollenix.UI.ClientServiceLocator;
+using static Sollenix.UI.ClientServiceLocator;
 using Sollenix.UI.Helpers;
 using Sollenix.UI.SciterMapping.SciterModelMappingServices;
 using Sollenix.Global.Model.AdBlocker;

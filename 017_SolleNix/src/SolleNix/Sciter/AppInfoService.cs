@@ -1,5 +1,5 @@
 using SolleNix.Sciter.Types;
-using Sollenix.UI.ClientServiceLocator;
+using static Sollenix.UI.ClientServiceLocator;
 using Sollenix.UI.Service;
 using Sollenix.UI.Sciter;
 using Sollenix.Ipc.Client;

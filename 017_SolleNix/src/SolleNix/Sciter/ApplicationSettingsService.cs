@@ -1,5 +1,5 @@
 using SolleNix.Sciter.Types;
-using Sollenix.UI.ClientServiceLocator;
+using static Sollenix.UI.ClientServiceLocator;
 using Sollenix.UI.SciterMapping.SciterModelMappingServices;
 using Sollenix.UI.SciterMapping;
 

@@ -1,6 +1,6 @@
 using Sollenix.Global.Model.Protobuf;
 using SolleNix.Sciter.Types;
-using Sollenix.UI.ClientServiceLocator;
+using static Sollenix.UI.ClientServiceLocator;
 using Sollenix.UI.Service;
 using AppsManagementSettings = SolleNix.Sciter.Types.GetApplicationsResponse;
 using ApplicationFilteringStatus = Sollenix.Global.Model.Protobuf.ApplicationFilteringStatus;

@@ -6,7 +6,7 @@ using SolleNix.Sciter.Types;
 using SolleNix.Utils.Base.Logging;
 using SolleNix.Utils.Threading;
 using Sollenix.Global.Model.Domains;
-using Sollenix.UI.ClientServiceLocator;
+using static Sollenix.UI.ClientServiceLocator;
 using Sollenix.UI.Sciter;
 using Sollenix.UI.SciterMapping.Helpers.DomainsListObserver;
 using Sollenix.UI.SciterMapping.SciterModelMappingServices;

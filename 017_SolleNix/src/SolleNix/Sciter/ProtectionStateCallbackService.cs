@@ -2,7 +2,7 @@ using System;
 using SolleNix.Sciter.BaseApi.Helpers;
 using SolleNix.Sciter.Types;
 using SolleNix.Utils.Base.Logging;
-using Sollenix.UI.ClientServiceLocator;
+using static Sollenix.UI.ClientServiceLocator;
 using Sollenix.UI.SciterMapping.SourceModelStorage;
 
 namespace SolleNix.Sciter

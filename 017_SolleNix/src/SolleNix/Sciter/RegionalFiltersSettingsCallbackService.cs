@@ -3,7 +3,7 @@ using SolleNix.Sciter.BaseApi.Helpers;
 using SolleNix.Sciter.Helpers;
 using SolleNix.Sciter.Types;
 using SolleNix.Utils.Threading;
-using Sollenix.UI.ClientServiceLocator;
+using static Sollenix.UI.ClientServiceLocator;
 using Sollenix.UI.Events;
 using Sollenix.UI.SciterMapping.SciterModelMappingServices;
 using TinyMessenger;

@@ -1,7 +1,7 @@
 using System;
 using SolleNix.Sciter.BaseApi.Helpers;
 using SolleNix.Sciter.Types;
-using Sollenix.UI.ClientServiceLocator;
+using static Sollenix.UI.ClientServiceLocator;
 using Sollenix.UI.Events;
 using TinyMessenger;
 

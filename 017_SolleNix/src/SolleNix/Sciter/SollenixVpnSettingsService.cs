@@ -1,7 +1,7 @@
 using SolleNix.Sciter.Helpers;
 using SolleNix.Sciter.Types;
 using Sollenix.Commons;
-using Sollenix.UI.ClientServiceLocator;
+using static Sollenix.UI.ClientServiceLocator;
 using Sollenix.UI.Service;
 
 namespace SolleNix.Sciter

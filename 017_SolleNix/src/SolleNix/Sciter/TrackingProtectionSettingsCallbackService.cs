@@ -4,7 +4,7 @@ using SolleNix.Sciter.BaseApi.Helpers;
 using SolleNix.Sciter.Helpers;
 using SolleNix.Sciter.Types;
 using SolleNix.Utils.Base.Threading;
-using Sollenix.UI.ClientServiceLocator;
+using static Sollenix.UI.ClientServiceLocator;
 using Sollenix.UI.Service;
 
 namespace SolleNix.Sciter

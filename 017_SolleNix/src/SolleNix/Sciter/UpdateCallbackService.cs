@@ -2,7 +2,7 @@ using System;
 using SolleNix.Sciter.BaseApi.Helpers;
 using SolleNix.Sciter.Types;
 using Sollenix.Commons.Mapping;
-using Sollenix.UI.ClientServiceLocator;
+using static Sollenix.UI.ClientServiceLocator;
 using Sollenix.UI.Events;
 using SolleNix.Updater;
 using TinyMessenger;

@@ -3,7 +3,7 @@ using SolleNix.Sciter.BaseApi.Helpers;
 using SolleNix.Sciter.Types;
 using Sollenix.Commons.Model.AdBlocker;
 using Sollenix.Ipc.Events;
-using Sollenix.UI.ClientServiceLocator;
+using static Sollenix.UI.ClientServiceLocator;
 using Sollenix.UI.Events;
 using TinyMessenger;
 
