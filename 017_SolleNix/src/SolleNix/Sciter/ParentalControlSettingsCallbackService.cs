@@ -6,7 +6,7 @@ using SolleNix.Sciter.Types;
 using SolleNix.Utils.Base.Logging;
 using SolleNix.Utils.Threading;
 using Sollenix.Global.Model.Domains;
-using Sollenix.UI.ClientServiceLocator;
+using static Sollenix.UI.ClientServiceLocator;
 using Sollenix.UI.Sciter;
 using Sollenix.UI.SciterMapping.Helpers.DomainsListObserver;
 using Sollenix.UI.SciterMapping.SciterModelMappingServices;
@@ -31,7 +31,7 @@ namespace SolleNix.Sciter
         /// callback under one throttle slot.
         /// </summary>
         private static readonly string ON_PARENTAL_CONTROL_SETTINGS_UPDATED_THROTTLE_KEY =
-            SciterCallbackMethodsNames.OnParentalControlSettingsUpdated;
+            MethodsNames.OnParentalControlSettingsUpdated;
 
         /// <summary>
         /// Reload events arriving within 200 ms of each other are coalesced, so the interface gets

@@ -3,7 +3,7 @@ using SolleNix.Sciter.BaseApi.Helpers;
 using SolleNix.Sciter.Helpers;
 using SolleNix.Sciter.Types;
 using SolleNix.Utils.Threading;
-using Sollenix.UI.ClientServiceLocator;
+using static Sollenix.UI.ClientServiceLocator;
 using Sollenix.UI.Events;
 using Sollenix.UI.SciterMapping.SciterModelMappingServices;
 using TinyMessenger;
@@ -18,7 +18,7 @@ namespace SolleNix.Sciter
         /// either source yields a single interface refresh.
         /// </summary>
         private static readonly string ON_REGIONAL_FILTERS_SETTINGS_UPDATED_THROTTLE_KEY =
-            SciterCallbackMethodsNames.OnRegionalFiltersSettingsUpdated;
+            MethodsNames.OnRegionalFiltersSettingsUpdated;
 
         private static readonly TimeSpan THROTTLE_DELAY = TimeSpan.FromMilliseconds(200);
 
