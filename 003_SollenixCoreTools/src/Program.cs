@@ -5,13 +5,13 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Reflection;
 using SolleNix.Utils.Common;
-using SolleNix.Utils.DriverInstaller;
 using SolleNix.Utils.Logging;
 using SolleNix.Utils.Logging.TraceListeners;
 using Sollenix.Core.Common.Exceptions;
 using Sollenix.Core.Common.Helpers;
 using Sollenix.Core.Common.Logging;
 using Sollenix.Core.Tools.Certificate;
+using Sollenix.Core.Tools.Driver;
 using SolleNix.Utils.Interop;
 using static Sollenix.Core.Tools.Certificate.AGWinCertificateApi;
 
@@ -63,11 +63,6 @@ namespace Sollenix.Core.Tools
         {
             try
             {
-                // The installer is created for every command, including the certificate ones that
-                // never use it.
-                var driverInstaller = new DriverInstaller(
-                    CYVINIX_WFP_DRV_FILE_NAME, CYVINIX_TDI_DRV_FILE_NAME);
-
                 var arguments = StringUtils.Join(" ", args);
 
                 //Get product version of the tools installer
@@ -100,12 +95,12 @@ namespace Sollenix.Core.Tools
                         }
                         // The path returned by the installer is the command's output. Uninstall
                         // writes no output line.
-                        var filePath = driverInstaller.Install(driverType.Value);
+                        var filePath = DriverInstaller.Install(driverType.Value);
                         WriteOutput(filePath);
                         break;
 
                     case "/drv_uninstall":
-                        driverInstaller.Uninstall();
+                        DriverInstaller.Uninstall();
                         break;
 
                     case "/cert_install":

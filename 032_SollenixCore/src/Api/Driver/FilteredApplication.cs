@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using SolleNix.Utils.Base.Utils;
+using SolleNix.Utils.Common;
 
 namespace Sollenix.Core.Api.Driver
 {
