@@ -10,6 +10,7 @@ using static Sollenix.Core.AGApi.AGWinProxyServerApi;
 using static Sollenix.Core.AGApi.AGWinProxyUtilsApi;
 using Sollenix.Core.Common.Exceptions;
 using Sollenix.Core.Common.Logging;
+using Sollenix.Core.Dto;
 using Sollenix.Core.Helpers;
 
 namespace Sollenix.Core.Api
