@@ -1,5 +1,6 @@
 using System;
 
+using SolleNix.Utils.Base.DriverInstaller;
 using SolleNix.Utils.Windows;
 
 using Sollenix.Core.Api.Driver;
