@@ -50,6 +50,16 @@ namespace Sollenix.Tests.Core
         }
 
         [Test]
+        public void TheStoreGivenReachesTheLibraryAndTheSystemStoreIsTheDefault()
+        {
+            Assert.AreEqual(AGPC_RESULT.AGPCR_SUCCESS, CertificateUtils.Install(properties, CYVINIX_PROXY_CERT_STORE.FIREFOX));
+            Assert.AreEqual(AGCIC_RESULT.AGCICR_INSTALLED, CertificateUtils.IsInstalled(properties, CYVINIX_PROXY_CERT_STORE.FIREFOX));
+            Assert.AreEqual(AGCIC_RESULT.AGCICR_NOT_INSTALLED, CertificateUtils.IsInstalled(properties));
+            Assert.AreEqual(AGPC_RESULT.AGPCR_SUCCESS, CertificateUtils.Uninstall(properties, CYVINIX_PROXY_CERT_STORE.FIREFOX));
+            Assert.AreEqual(AGCIC_RESULT.AGCICR_NOT_INSTALLED, CertificateUtils.IsInstalled(properties, CYVINIX_PROXY_CERT_STORE.FIREFOX));
+        }
+
+        [Test]
         public void FailuresComeBackAsResultCodesOrArgumentErrors()
         {
             Assert.AreEqual(AGPC_RESULT.AGPCR_SYS_NO_CERT, CertificateUtils.Uninstall(properties));

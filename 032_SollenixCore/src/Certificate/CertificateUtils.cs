@@ -71,7 +71,7 @@ namespace Sollenix.Core.Certificate
         /// <param name="certificateProperties">Certificate to be installed.</param>
         /// <returns></returns>
         /// <exception cref="ArgumentNullException"><c>certificateProperties</c> is a null reference.</exception>
-        public static AGPC_RESULT Install(CertificateProperties certificateProperties)
+        public static AGPC_RESULT Install(CertificateProperties certificateProperties, CYVINIX_PROXY_CERT_STORE store = CYVINIX_PROXY_CERT_STORE.SYSTEM)
         {
             if (certificateProperties == null)
             {
@@ -82,7 +82,7 @@ namespace Sollenix.Core.Certificate
 
             //first we need to check if certificate is already installed
             //if it is, we do nothing, and return SUCCESS
-            if (IsInstalled(certificateProperties) == AGCIC_RESULT.AGCICR_INSTALLED)
+            if (IsInstalled(certificateProperties, store) == AGCIC_RESULT.AGCICR_INSTALLED)
             {
                 Logger.Info("Certificate with name {0} is already installed, return SUCCESS", certificateProperties.Name);
                 return AGPC_RESULT.AGPCR_SUCCESS;
@@ -93,8 +93,8 @@ namespace Sollenix.Core.Certificate
             // This removes any system-store certificate matching this Subject and Name before the
             // new one is added, so stale copies are not left behind. Uninstall throws
             // ArgumentException if Subject or Name is empty, and its result is ignored here.
-            Uninstall(certificateProperties);
-            var result = InstallInternal(certificateProperties);
+            Uninstall(certificateProperties, store);
+            var result = InstallInternal(certificateProperties, store);
 
             Logger.Info("Done installing certificate {0}, result {1}",
                 certificateProperties.Name, result);
@@ -108,7 +108,7 @@ namespace Sollenix.Core.Certificate
         /// <param name="certificateProperties">Certificate props. Should have filled fields Subject and Name</param>
         /// <returns></returns>
         /// <exception cref="ArgumentNullException">certificateProperties</exception>
-        public static AGPC_RESULT Uninstall(CertificateProperties certificateProperties)
+        public static AGPC_RESULT Uninstall(CertificateProperties certificateProperties, CYVINIX_PROXY_CERT_STORE store = CYVINIX_PROXY_CERT_STORE.SYSTEM)
         {
             if (certificateProperties == null)
             {
@@ -124,7 +124,7 @@ namespace Sollenix.Core.Certificate
                 throw new ArgumentException("Either props' Subject is not specified or props' Name is not specified.", nameof(certificateProperties));
             }
 
-            var result = UninstallInternal(certificateProperties);
+            var result = UninstallInternal(certificateProperties, store);
 
             Logger.Info("Done uninstalling certificate {0}, result {1}",
                 certificateProperties.Name, result);
@@ -137,7 +137,7 @@ namespace Sollenix.Core.Certificate
         /// </summary>
         /// <param name="props">Props to be installed. Should have its Subject field filled.</param>
         /// <returns></returns>
-        private static AGPC_RESULT InstallInternal(CertificateProperties props)
+        private static AGPC_RESULT InstallInternal(CertificateProperties props, CYVINIX_PROXY_CERT_STORE store)
         {
             // Every unmanaged block allocated for the call is queued here so the finally block can
             // release it all, whether the native call returns or throws.
@@ -157,7 +157,7 @@ namespace Sollenix.Core.Certificate
 
                 // The native layer reads the certificate bytes and the string fields through ptr,
                 // so everything queued in pointers must stay allocated until this call returns.
-                var result = (AGPC_RESULT)cyvinix_proxy_cert_install(ptr, CYVINIX_PROXY_CERT_STORE.SYSTEM);
+                var result = (AGPC_RESULT)cyvinix_proxy_cert_install(ptr, store);
 
                 return result;
             }
@@ -173,7 +173,7 @@ namespace Sollenix.Core.Certificate
         /// </summary>
         /// <param name="props">Server cert props. Should have specified Subject and Name fields.</param>
         /// <returns></returns>
-        private static AGPC_RESULT UninstallInternal(CertificateProperties props)
+        private static AGPC_RESULT UninstallInternal(CertificateProperties props, CYVINIX_PROXY_CERT_STORE store)
         {
             Queue<IntPtr> pointers = new Queue<IntPtr>();
             try
@@ -186,7 +186,7 @@ namespace Sollenix.Core.Certificate
 
                 var ptr = MarshalUtils.StructureToPtr(p, pointers);
 
-                var result = (AGPC_RESULT)cyvinix_proxy_cert_remove(ptr, CYVINIX_PROXY_CERT_STORE.SYSTEM);
+                var result = (AGPC_RESULT)cyvinix_proxy_cert_remove(ptr, store);
 
                 return result;
             }
@@ -201,7 +201,7 @@ namespace Sollenix.Core.Certificate
         /// </summary>
         /// <param name="certificateProperties">Certificate props. Should have specified Subject and Name fields.</param>
         /// <returns></returns>
-        public static AGCIC_RESULT IsInstalled(CertificateProperties certificateProperties)
+        public static AGCIC_RESULT IsInstalled(CertificateProperties certificateProperties, CYVINIX_PROXY_CERT_STORE store = CYVINIX_PROXY_CERT_STORE.SYSTEM)
         {
             Queue<IntPtr> pointers = new Queue<IntPtr>();
             try
@@ -225,7 +225,7 @@ namespace Sollenix.Core.Certificate
                 var uiptr = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(uint)));
                 pointers.Enqueue(uiptr);
 
-                var result = (AGCIC_RESULT)cyvinix_proxy_cert_is_installed(ptr, CYVINIX_PROXY_CERT_STORE.SYSTEM, uiptr);
+                var result = (AGCIC_RESULT)cyvinix_proxy_cert_is_installed(ptr, store, uiptr);
 
                 //if result is error
                 if (result == AGCIC_RESULT.AGCICR_ERROR)
