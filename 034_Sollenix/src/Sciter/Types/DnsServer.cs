@@ -19,6 +19,8 @@ namespace SolleNix.Sciter.Types
         /// <summary>
         /// Splitting on ',' and trimming also accepts the ", " written by the join.
         /// </summary>
+        private const string DEFAULT_SYSTEM_DNS_SERVER_UID = Sollenix.Commons.Constants.SYSTEM_DNS_SERVER_UID;
+
         private const char UPSTREAMS_SPLIT_SEPARATOR = ',';
         private const string UPSTREAMS_JOIN_SEPARATOR = ", ";
 

@@ -24,30 +24,29 @@ namespace SolleNix.Sciter.Types {
     static DnsReflection() {
       byte[] descriptorData = global::System.Convert.FromBase64String(
           string.Concat(
-            "CglkbnMucHJvdG8SBnNjaXRlchoLZW51bXMucHJvdG8iuQEKCURuc1NlcnZl",
-            "chIRCgl1cHN0cmVhbXMYASADKAkSCwoDdWlkGAIgASgJEgwKBG5hbWUYAyAB",
-            "KAkSDwoHYWRkcmVzcxgEIAEoCRIUCgxwcm92aWRlcl91aWQYBSABKAkSKwoI",
-            "cHJvdG9jb2wYBiABKA4yGS5zY2l0ZXIuRG5zU2VydmVyUHJvdG9jb2wSKgoI",
-            "ZmVhdHVyZXMYByADKA4yGC5zY2l0ZXIuRG5zU2VydmVyRmVhdHVyZSI4ChdE",
-            "bnNTZXJ2ZXJEZXRlY3RlZFJlc3VsdBIMCgRuYW1lGAEgASgJEg8KB2FkZHJl",
-            "c3MYAiABKAkiowEKC0Ruc1Byb3ZpZGVyEgsKA3VpZBgBIAEoCRIMCgRuYW1l",
-            "GAIgASgJEhMKC2Rlc2NyaXB0aW9uGAMgASgJEhAKCGhvbWVwYWdlGAQgASgJ",
-            "EiIKB3NlcnZlcnMYBSADKAsyES5zY2l0ZXIuRG5zU2VydmVyEi4KDXByb3Zp",
-            "ZGVyX3R5cGUYBiABKA4yFy5zY2l0ZXIuRG5zUHJvdmlkZXJUeXBlIlsKDkRu",
-            "c0ZlYXR1cmVJbmZvEiYKBHR5cGUYASABKA4yGC5zY2l0ZXIuRG5zU2VydmVy",
-            "RmVhdHVyZRIMCgRuYW1lGAIgASgJEhMKC2Rlc2NyaXB0aW9uGAMgASgJImQK",
-            "EERuc1Byb3ZpZGVyc0xpc3QSJgoJcHJvdmlkZXJzGAEgAygLMhMuc2NpdGVy",
-            "LkRuc1Byb3ZpZGVyEigKCGZlYXR1cmVzGAIgAygLMhYuc2NpdGVyLkRuc0Zl",
-            "YXR1cmVJbmZvIsABChVEbnNQcm90ZWN0aW9uU2V0dGluZ3MSDwoHZW5hYmxl",
-            "ZBgBIAEoCBIuChNzZWxlY3RlZF9kbnNfc2VydmVyGAIgASgLMhEuc2NpdGVy",
-            "LkRuc1NlcnZlchItChJjdXN0b21fZG5zX3NlcnZlcnMYAyADKAsyES5zY2l0",
-            "ZXIuRG5zU2VydmVyEhsKE2Ruc19maWx0ZXJzX2VuYWJsZWQYBCABKAgSGgoS",
-            "dXNlcl9ydWxlc19lbmFibGVkGAUgASgIQhiqAhVTb2xsZU5peC5TY2l0ZXIu",
-            "VHlwZXNiBnByb3RvMw=="));
+            "CglkbnMucHJvdG8SBnNjaXRlchoLZW51bXMucHJvdG8ipgEKCURuc1NlcnZl",
+            "chILCgN1aWQYAiABKAkSDAoEbmFtZRgDIAEoCRIPCgdhZGRyZXNzGAQgASgJ",
+            "EhQKDHByb3ZpZGVyX3VpZBgFIAEoCRIrCghwcm90b2NvbBgGIAEoDjIZLnNj",
+            "aXRlci5EbnNTZXJ2ZXJQcm90b2NvbBIqCghmZWF0dXJlcxgHIAMoDjIYLnNj",
+            "aXRlci5EbnNTZXJ2ZXJGZWF0dXJlIjgKF0Ruc1NlcnZlckRldGVjdGVkUmVz",
+            "dWx0EgwKBG5hbWUYASABKAkSDwoHYWRkcmVzcxgCIAEoCSKjAQoLRG5zUHJv",
+            "dmlkZXISCwoDdWlkGAEgASgJEgwKBG5hbWUYAiABKAkSEwoLZGVzY3JpcHRp",
+            "b24YAyABKAkSEAoIaG9tZXBhZ2UYBCABKAkSIgoHc2VydmVycxgFIAMoCzIR",
+            "LnNjaXRlci5EbnNTZXJ2ZXISLgoNcHJvdmlkZXJfdHlwZRgGIAEoDjIXLnNj",
+            "aXRlci5EbnNQcm92aWRlclR5cGUiWwoORG5zRmVhdHVyZUluZm8SJgoEdHlw",
+            "ZRgBIAEoDjIYLnNjaXRlci5EbnNTZXJ2ZXJGZWF0dXJlEgwKBG5hbWUYAiAB",
+            "KAkSEwoLZGVzY3JpcHRpb24YAyABKAkiZAoQRG5zUHJvdmlkZXJzTGlzdBIm",
+            "Cglwcm92aWRlcnMYASADKAsyEy5zY2l0ZXIuRG5zUHJvdmlkZXISKAoIZmVh",
+            "dHVyZXMYAiADKAsyFi5zY2l0ZXIuRG5zRmVhdHVyZUluZm8iwAEKFURuc1By",
+            "b3RlY3Rpb25TZXR0aW5ncxIPCgdlbmFibGVkGAEgASgIEi4KE3NlbGVjdGVk",
+            "X2Ruc19zZXJ2ZXIYAiABKAsyES5zY2l0ZXIuRG5zU2VydmVyEi0KEmN1c3Rv",
+            "bV9kbnNfc2VydmVycxgDIAMoCzIRLnNjaXRlci5EbnNTZXJ2ZXISGwoTZG5z",
+            "X2ZpbHRlcnNfZW5hYmxlZBgEIAEoCBIaChJ1c2VyX3J1bGVzX2VuYWJsZWQY",
+            "BSABKAhCGKoCFVNvbGxlTml4LlNjaXRlci5UeXBlc2IGcHJvdG8z"));
       descriptor = pbr::FileDescriptor.FromGeneratedCode(descriptorData,
           new pbr::FileDescriptor[] { global::SolleNix.Sciter.Types.EnumsReflection.Descriptor, },
           new pbr::GeneratedClrTypeInfo(null, null, new pbr::GeneratedClrTypeInfo[] {
-            new pbr::GeneratedClrTypeInfo(typeof(global::SolleNix.Sciter.Types.DnsServer), global::SolleNix.Sciter.Types.DnsServer.Parser, new[]{ "Upstreams", "Uid", "Name", "Address", "ProviderUid", "Protocol", "Features" }, null, null, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::SolleNix.Sciter.Types.DnsServer), global::SolleNix.Sciter.Types.DnsServer.Parser, new[]{ "Uid", "Name", "Address", "ProviderUid", "Protocol", "Features" }, null, null, null, null),
             new pbr::GeneratedClrTypeInfo(typeof(global::SolleNix.Sciter.Types.DnsServerDetectedResult), global::SolleNix.Sciter.Types.DnsServerDetectedResult.Parser, new[]{ "Name", "Address" }, null, null, null, null),
             new pbr::GeneratedClrTypeInfo(typeof(global::SolleNix.Sciter.Types.DnsProvider), global::SolleNix.Sciter.Types.DnsProvider.Parser, new[]{ "Uid", "Name", "Description", "Homepage", "Servers", "ProviderType" }, null, null, null, null),
             new pbr::GeneratedClrTypeInfo(typeof(global::SolleNix.Sciter.Types.DnsFeatureInfo), global::SolleNix.Sciter.Types.DnsFeatureInfo.Parser, new[]{ "Type", "Name", "Description" }, null, null, null, null),
@@ -93,7 +92,6 @@ namespace SolleNix.Sciter.Types {
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     public DnsServer(DnsServer other) : this() {
-      upstreams_ = other.upstreams_.Clone();
       uid_ = other.uid_;
       name_ = other.name_;
       address_ = other.address_;
@@ -107,17 +105,6 @@ namespace SolleNix.Sciter.Types {
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     public DnsServer Clone() {
       return new DnsServer(this);
-    }
-
-    /// <summary>Field number for the "upstreams" field.</summary>
-    public const int UpstreamsFieldNumber = 1;
-    private static readonly pb::FieldCodec<string> _repeated_upstreams_codec
-        = pb::FieldCodec.ForString(10);
-    private readonly pbc::RepeatedField<string> upstreams_ = new pbc::RepeatedField<string>();
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    public pbc::RepeatedField<string> Upstreams {
-      get { return upstreams_; }
     }
 
     /// <summary>Field number for the "uid" field.</summary>
@@ -206,7 +193,6 @@ namespace SolleNix.Sciter.Types {
       if (ReferenceEquals(other, this)) {
         return true;
       }
-      if(!upstreams_.Equals(other.upstreams_)) return false;
       if (Uid != other.Uid) return false;
       if (Name != other.Name) return false;
       if (Address != other.Address) return false;
@@ -220,7 +206,6 @@ namespace SolleNix.Sciter.Types {
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     public override int GetHashCode() {
       int hash = 1;
-      hash ^= upstreams_.GetHashCode();
       if (Uid.Length != 0) hash ^= Uid.GetHashCode();
       if (Name.Length != 0) hash ^= Name.GetHashCode();
       if (Address.Length != 0) hash ^= Address.GetHashCode();
@@ -245,7 +230,6 @@ namespace SolleNix.Sciter.Types {
     #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
       output.WriteRawMessage(this);
     #else
-      upstreams_.WriteTo(output, _repeated_upstreams_codec);
       if (Uid.Length != 0) {
         output.WriteRawTag(18);
         output.WriteString(Uid);
@@ -277,7 +261,6 @@ namespace SolleNix.Sciter.Types {
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     void pb::IBufferMessage.InternalWriteTo(ref pb::WriteContext output) {
-      upstreams_.WriteTo(ref output, _repeated_upstreams_codec);
       if (Uid.Length != 0) {
         output.WriteRawTag(18);
         output.WriteString(Uid);
@@ -309,7 +292,6 @@ namespace SolleNix.Sciter.Types {
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     public int CalculateSize() {
       int size = 0;
-      size += upstreams_.CalculateSize(_repeated_upstreams_codec);
       if (Uid.Length != 0) {
         size += 1 + pb::CodedOutputStream.ComputeStringSize(Uid);
       }
@@ -338,7 +320,6 @@ namespace SolleNix.Sciter.Types {
       if (other == null) {
         return;
       }
-      upstreams_.Add(other.upstreams_);
       if (other.Uid.Length != 0) {
         Uid = other.Uid;
       }
@@ -370,10 +351,6 @@ namespace SolleNix.Sciter.Types {
           default:
             _unknownFields = pb::UnknownFieldSet.MergeFieldFrom(_unknownFields, input);
             break;
-          case 10: {
-            upstreams_.AddEntriesFrom(input, _repeated_upstreams_codec);
-            break;
-          }
           case 18: {
             Uid = input.ReadString();
             break;
@@ -414,10 +391,6 @@ namespace SolleNix.Sciter.Types {
           default:
             _unknownFields = pb::UnknownFieldSet.MergeFieldFrom(_unknownFields, ref input);
             break;
-          case 10: {
-            upstreams_.AddEntriesFrom(ref input, _repeated_upstreams_codec);
-            break;
-          }
           case 18: {
             Uid = input.ReadString();
             break;
