@@ -25,5 +25,30 @@ namespace SolleNix.CrashReporter
     /// Exception types listed here are meant to be left out of reporting.
     /// </summary>
     List<Type> IgnorableExceptionTypes { get; }
+
+    /// <summary>
+    /// The user the report is sent for, and the crash attributes and report window settings.
+    /// </summary>
+    string UserId { get; }
+
+    string User { get; }
+
+    string UserEmail { get; }
+
+    double CrashReportControlWidth { get; }
+
+    string AttributeDateFormat { get; }
+
+    string Logger { get; }
+
+    string CrashAttributeLevel { get; }
+
+    string MachineName { get; }
+
+    string OsName { get; }
+
+    string CurrentCulture { get; }
+
+    string CrashReportFolder { get; }
   }
 }
