@@ -7,6 +7,7 @@ namespace Sollenix.Burn
     using System.Windows;
     using System.Windows.Threading;
     using Sollenix.Burn.Commons;
+    using Sollenix.Commons.App;
     using Sollenix.Burn.Crash;
     using Sollenix.Burn.Models;
     using Sollenix.Burn.Promo;
