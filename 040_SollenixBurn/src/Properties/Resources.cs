@@ -19,6 +19,8 @@ namespace Sollenix.Burn.Properties
 
         public static string App => ResourceManager.GetString("App", Culture);
 
+        public static string App7UsageDataDisableText => ResourceManager.GetString("App7UsageDataDisableText", Culture);
+
         public static string AppUsageDataDisableText => ResourceManager.GetString("AppUsageDataDisableText", Culture);
 
         public static string AppUsageDataPrivacyNote => ResourceManager.GetString("AppUsageDataPrivacyNote", Culture);

@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Input;
+using Sollenix.Burn.Command;
 using Sollenix.Burn.Models;
 using SolleNix.Utils.Base.Logging;
 using SolleNix.Utils.Commands;
