@@ -14,7 +14,9 @@ namespace SolleNix.Utils.Base.DriverInstaller
 
     public enum ArchitectureLocal { X86, X64, Arm, Arm64, Unknown,
         // The names the core's library providers (032) use.
-        ArchitectureX86 = X86, ArchitectureX64 = X64, ArchitectureArm = Arm, ArchitectureArm64 = Arm64 };
+        ArchitectureX86 = X86, ArchitectureX64 = X64, ArchitectureArm = Arm, ArchitectureArm64 = Arm64,
+        // The names of the service and the settings' locations.
+        X64Bit = X64, ARM64 = Arm64 };
     
     public enum DriverType
     {

@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.CompilerServices;
 
-namespace SolleNix.Utils.Collections
+namespace SolleNix.Utils.Collections.ExpiringCache
 {
     /// <summary>
     /// Pairs a payload with the UTC instant after which it counts as stale.

@@ -5,6 +5,7 @@ namespace SolleNix.Utils.Base.Utils
     using System.Management;
     using System.Runtime.InteropServices;
     using System.Security.Principal;
+    using SolleNix.Utils.Base.DriverInstaller;
 
     /// <summary>
     /// Facts about the running Windows system, as 015's WorkaroundUtils reads them.
@@ -67,6 +68,21 @@ namespace SolleNix.Utils.Base.Utils
                         CloseHandle(token);
                     }
                 }
+            }
+        }
+
+        /// <summary>
+        /// The architecture of the operating system (not of this process).
+        /// </summary>
+        public static ArchitectureLocal GetOsArchitecture()
+        {
+            switch (RuntimeInformation.OSArchitecture)
+            {
+                case Architecture.X86: return ArchitectureLocal.X86;
+                case Architecture.X64: return ArchitectureLocal.X64;
+                case Architecture.Arm: return ArchitectureLocal.Arm;
+                case Architecture.Arm64: return ArchitectureLocal.Arm64;
+                default: return ArchitectureLocal.Unknown;
             }
         }
 
