@@ -81,6 +81,50 @@ namespace SolleNix.Utils.Interop
         /// <summary>
         /// Creates memory stream for the specified data object. Used to serialize data.
         /// </summary>
+        /// <summary>
+        /// The child's side of WriteToStdin: reads this process's standard input to its end and
+        /// deserializes the payload between the markers; null when no whole payload came.
+        /// </summary>
+        public static T ReadFromStdin<T>() where T : class
+        {
+            var input = new MemoryStream();
+            using (var stdin = Console.OpenStandardInput())
+            {
+                stdin.CopyTo(input);
+            }
+
+            var bytes = input.ToArray();
+            var start = IndexOf(bytes, PayloadStartMarker, 0);
+            var end = start < 0 ? -1 : IndexOf(bytes, PayloadEndMarker, start + PayloadStartMarker.Length);
+            if (end < 0)
+            {
+                return null;
+            }
+
+            var payloadStart = start + PayloadStartMarker.Length;
+            var serializer = new DataContractSerializer(typeof(T));
+            return serializer.ReadObject(new MemoryStream(bytes, payloadStart, end - payloadStart)) as T;
+        }
+
+        private static int IndexOf(byte[] data, byte[] marker, int from)
+        {
+            for (var i = from; i <= data.Length - marker.Length; i++)
+            {
+                var found = true;
+                for (var j = 0; j < marker.Length && found; j++)
+                {
+                    found = data[i + j] == marker[j];
+                }
+
+                if (found)
+                {
+                    return i;
+                }
+            }
+
+            return -1;
+        }
+
         public static Stream CreateStream(object payloadObj)
         {
             var ms = new MemoryStream();
