@@ -65,6 +65,20 @@ namespace Sollenix.Tests.Models
         }
 
         [Test]
+        public void EntitiesUpdateResultKeepsEveryStatusOnTheWire()
+        {
+            var result = new EntitiesUpdateResult { Type = EntityType.Filter, UpdateStatus = EntityUpdateStatus.UpToDate };
+            result.Result.Add(new EntityUpdateResult { Name = "a", UpdateStatus = EntityUpdateStatus.UpToDate });
+            result.Result.Add(new EntityUpdateResult { Name = "b", UpdateStatus = EntityUpdateStatus.Unknown });
+
+            var back = EntitiesUpdateResult.Parser.ParseFrom(result.ToByteArray());
+
+            Assert.AreEqual(EntityUpdateStatus.UpToDate, back.UpdateStatus);
+            Assert.AreEqual(EntityUpdateStatus.UpToDate, back.Result[0].UpdateStatus);
+            Assert.AreEqual(EntityUpdateStatus.Unknown, back.Result[1].UpdateStatus);
+        }
+
+        [Test]
         public void FirstCommitMessagesSitAtTheIndicesTheirGeneratedDescriptorsGive()
         {
             var pairs = new Tuple<Type, MessageDescriptor>[]
