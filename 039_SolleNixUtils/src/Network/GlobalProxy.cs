@@ -1,4 +1,4 @@
-namespace SolleNix.Utils.Network
+namespace Sollenix.Commons.Network
 {
     using System;
     using System.Diagnostics.CodeAnalysis;
