@@ -3,7 +3,6 @@ using System.Runtime.InteropServices;
 using Sollenix.Commons.Utils;
 using Sollenix.Filter;
 using Sollenix.Network.NetFilter;
-using Sollenix.Commons.Log;
 using System.Runtime;
 
 namespace Sollenix.Network.ProtocolFilter {
