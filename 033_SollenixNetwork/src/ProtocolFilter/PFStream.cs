@@ -15,6 +15,12 @@ namespace Sollenix.Network.ProtocolFilter
         [DllImport("SollenixNetApi", EntryPoint = "PFStream_write", CallingConvention = CallingConvention.Cdecl)]
         private static extern uint PFStream_write(IntPtr nativeStream, IntPtr buffer, uint length);
 
+        [DllImport("SollenixNetApi", EntryPoint = "PFStream_read", CallingConvention = CallingConvention.Cdecl)]
+        private static extern uint PFStream_read(IntPtr nativeStream, IntPtr buffer, uint length);
+
+        [DllImport("SollenixNetApi", EntryPoint = "PFStream_seek", CallingConvention = CallingConvention.Cdecl)]
+        private static extern ulong PFStream_seek(IntPtr nativeStream, long offset, int origin);
+
         private readonly IntPtr m_nativeStream;
 
         public PFStream(IntPtr nativeStream)
@@ -30,6 +36,16 @@ namespace Sollenix.Network.ProtocolFilter
         public uint write(IntPtr buffer, uint length)
         {
             return PFStream_write(m_nativeStream, buffer, length);
+        }
+
+        public uint read(IntPtr buffer, uint length)
+        {
+            return PFStream_read(m_nativeStream, buffer, length);
+        }
+
+        public ulong seek(long offset, System.IO.SeekOrigin origin)
+        {
+            return PFStream_seek(m_nativeStream, offset, (int)origin);
         }
     }
 }
