@@ -65,6 +65,20 @@ namespace Sollenix.Tests.Models
         }
 
         [Test]
+        public void EntitiesUpdateResultKeepsEveryStatusOnTheWire()
+        {
+            var result = new EntitiesUpdateResult { Type = EntityType.Filter, UpdateStatus = EntityUpdateStatus.UpToDate };
+            result.Result.Add(new EntityUpdateResult { Name = "a", UpdateStatus = EntityUpdateStatus.UpToDate });
+            result.Result.Add(new EntityUpdateResult { Name = "b", UpdateStatus = EntityUpdateStatus.Unknown });
+
+            var back = EntitiesUpdateResult.Parser.ParseFrom(result.ToByteArray());
+
+            Assert.AreEqual(EntityUpdateStatus.UpToDate, back.UpdateStatus);
+            Assert.AreEqual(EntityUpdateStatus.UpToDate, back.Result[0].UpdateStatus);
+            Assert.AreEqual(EntityUpdateStatus.Unknown, back.Result[1].UpdateStatus);
+        }
+
+        [Test]
         public void FirstCommitMessagesSitAtTheIndicesTheirGeneratedDescriptorsGive()
         {
             var pairs = new Tuple<Type, MessageDescriptor>[]
@@ -96,6 +110,28 @@ namespace Sollenix.Tests.Models
             Assert.AreEqual(user, new WindowsUser { Name = "user1" });
             Assert.AreNotEqual(user, new WindowsUser { Name = "user2", DisplayName = "User One", IsProtected = true });
             StringAssert.Contains("\"Name\": \"user1\"", back.ToString());
+        }
+
+        [Test]
+        public void ProxySettingsRoundTripThroughJsonAndKeepThePasswordOutOfTheirText()
+        {
+            var settings = new Sollenix.Global.Model.Settings.ProxySettings
+            {
+                ProxySettingsType = Sollenix.Global.Model.Enums.ProxySettingsType.Manual,
+                ProxyHost = "proxy.local",
+                ProxyPort = 3128,
+                ProxyUser = "u",
+                ProxyPassword = "secret",
+                ProxyType = ProxyType.Socks5
+            };
+
+            var back = JsonConvert.DeserializeObject<Sollenix.Global.Model.Settings.ProxySettings>(JsonConvert.SerializeObject(settings));
+
+            Assert.AreEqual("secret", back.ProxyPassword);
+            Assert.AreEqual(3128, back.ProxyPort);
+            Assert.AreEqual(ProxyType.Socks5, back.ProxyType);
+            StringAssert.Contains("proxy.local", back.ToString());
+            StringAssert.DoesNotContain("secret", back.ToString());
         }
     }
 }
