@@ -290,7 +290,7 @@ namespace SolleNix.Utils.Common
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static string Join(string separator, IEnumerable strings)
         {
-            return string.Join(separator, strings);
+            return string.Join(separator, strings.Cast<object>());
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
