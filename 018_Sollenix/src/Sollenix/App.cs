@@ -7,6 +7,7 @@ using System.Text;
 using System.Threading;
 using System.Windows;
 using System.Windows.Interop;
+using SolleNix.Sciter.BaseApi.Helpers;
 using SolleNix.Sciter.Types;
 using SolleNix.Utils.Base.Logging;
 using SolleNix.Utils.Ipc;
@@ -113,9 +114,17 @@ namespace Sollenix
         private void RegisterUiServices()
         {
             IoC.Register<IUiThreadDispatcher, WpfThreadDispatcher>().AsSingleton();
+            IoC.Register<ICallbackServiceMediator>(CallbackServiceMediator);
+            IoC.Register<IClientUserPreferencesFilterSubscriptionService, ClientUserPreferencesFilterSubscriptionService>().AsSingleton();
+            IoC.Register<IClientUserPreferencesFilteringLogService, ClientUserPreferencesFilteringLogService>().AsSingleton();
             IoC.Register<IClientAppStateControlService>(new ClientAppStateControlService(this));
             RegisterLocationServices();
         }
+
+        /// <summary>
+        /// Takes the callback services' calls to the Sciter host once the main window's UI is loaded
+        /// </summary>
+        internal static CallbackServiceMediator CallbackServiceMediator { get; } = new CallbackServiceMediator();
 
         /// <summary>
         /// Registers the services that use Locations (App.Locations.cs)
@@ -253,6 +262,35 @@ namespace Sollenix
         public static void OpenBrowser(string url, string browserFileExecutable = null)
         {
             BrowserUtils.OpenBrowser(url, browserFileExecutable);
+        }
+
+        #endregion
+
+        #region Protection
+
+        /// <summary>
+        /// How long "temporarily disable protection" keeps it off
+        /// </summary>
+        private static readonly TimeSpan TEMPORARILY_DISABLE_PROTECTION_TIMEOUT = TimeSpan.FromSeconds(30);
+
+        public static void EnableProtection()
+        {
+            IoC.Resolve<IClientProtectionService>().StartProtection();
+        }
+
+        public static void DisableProtection()
+        {
+            IoC.Resolve<IClientProtectionService>().StopProtection();
+        }
+
+        /// <summary>
+        /// Stops protection and starts it again after a while
+        /// </summary>
+        public static void TemporarilyDisableProtection()
+        {
+            var protectionService = IoC.Resolve<IClientProtectionService>();
+            protectionService.StopProtection();
+            protectionService.DelayedStart(TEMPORARILY_DISABLE_PROTECTION_TIMEOUT);
         }
 
         #endregion
