@@ -10,4 +10,12 @@ namespace Sollenix.Service.Upgrade.ObsoleteMigrations
         /// </summary>
         void Migrate();
     }
+
+    /// <summary>
+    /// Moves the stored <typeparamref name="TOldJsonModel"/> into <typeparamref name="TNewProtobufModel"/>
+    /// (written for the build: the container registers each migration under it)
+    /// </summary>
+    public interface IMigrateFrom<TOldJsonModel, TNewProtobufModel> : IMigrateFrom
+    {
+    }
 }
