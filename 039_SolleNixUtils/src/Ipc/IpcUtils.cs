@@ -227,7 +227,27 @@ namespace SolleNix.Utils.Ipc
 
             serviceHost.AddServiceEndpoint(contract, binding, GetEndpointAddress(endPoint));
 
-            serviceHost.Open();
+            if (NamedPipesAvailable)
+            {
+                serviceHost.Open();
+            }
+            else
+            {
+                // Mono's Open leaves a completed TransactionScope as the opening thread's ambient transaction,
+                // which fails every later SQLite connection there: the host is opened on a thread of its own.
+                Exception openError = null;
+                var opener = new Thread(() =>
+                {
+                    try { serviceHost.Open(); }
+                    catch (Exception ex) { openError = ex; }
+                });
+                opener.Start();
+                opener.Join();
+                if (openError != null)
+                {
+                    System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(openError).Throw();
+                }
+            }
 
             return serviceHost;
         }
