@@ -10,7 +10,7 @@ ln -sf libSollenixCoreTools.so tests/bin/Debug/net48/libSollenixCoreTools64.so
 gcc -shared -fPIC -o tests/bin/Debug/net48/libSqliteRekey.so stubs/SqliteRekey/SqliteRekey.c -Wl,--no-as-needed -l:libsqlite3.so.0 || exit 1
 runner=$(ls "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/nunit.consolerunner/3.16.3/tools/nunit3-console.exe)
 export MONO_IOMAP=all
-out=$(mono "$runner" tests/bin/Debug/net48/Sollenix.Tests.dll --noheader --work=tests/bin 2>&1); rc=$?
+out=$(mono "$runner" tests/bin/Debug/net48/Sollenix.Tests.dll --noheader --inprocess --work=tests/bin 2>&1); rc=$?
 echo "$out" | grep -vE '^\s*$' | tail -40
 line=$(echo "$out" | grep -E 'Test Count:' | tail -1)
 passed=$(echo "$line" | sed -nE 's/.*Passed: ([0-9]+).*/\1/p'); failed=$(echo "$line" | sed -nE 's/.*Failed: ([0-9]+).*/\1/p')
