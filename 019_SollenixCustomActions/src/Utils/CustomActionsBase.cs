@@ -158,11 +158,12 @@ namespace SolleNix.Utils.CustomActions
         }
 
         /// <summary>
-        /// Writes the Run value unless <paramref name="noRun"/> is set ("1" or "true").
+        /// Writes the Run value unless the NORUN property <paramref name="noRun"/> is set (any value, as
+        /// Windows Installer reads a set property).
         /// </summary>
         protected static void AddToAutostart(string noRun, string valueName, string autostartPath, string executableName)
         {
-            if (noRun == "1" || string.Equals(noRun, "true", StringComparison.OrdinalIgnoreCase))
+            if (!string.IsNullOrEmpty(noRun))
             {
                 Logger.Info("Autostart of {0} is not requested.", executableName);
                 return;
