@@ -1,4 +1,5 @@
 using Sollenix.Global.Localization;
+using Sollenix.Commons;
 namespace Sollenix.Filter.Properties
 {
 

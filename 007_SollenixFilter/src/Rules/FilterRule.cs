@@ -126,7 +126,7 @@ namespace Sollenix.Filter.Rules
             {
                 // Markers are tried in list order and the first match wins, so a longer marker
                 // must come before any of its own prefixes.
-                if (ruleText.StartsAtIndexWith(markerIndex, ruleMarker))
+                if (StringUtils.StartsAtIndexWith(ruleText, markerIndex, ruleMarker))
                 {
                     return ruleMarker;
                 }

@@ -7,7 +7,7 @@ namespace Sollenix.Commons.Utils
     /// </summary>
     public static class CollectionUtils
     {
-        public static bool IsNullOrEmpty<T>(ICollection<T> collection)
+        public static bool IsNullOrEmpty<T>(this ICollection<T> collection)
         {
             return collection == null || collection.Count == 0;
         }

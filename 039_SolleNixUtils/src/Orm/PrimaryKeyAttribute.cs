@@ -14,7 +14,7 @@ namespace SolleNix.Utils.Orm
         /// <summary>
         /// Values that mean "not yet assigned" for the key, and where generation begins.
         /// </summary>
-        public dynamic NullValue { get; set; }
-        public dynamic StartValue { get; set; }
+        public object NullValue { get; set; }
+        public object StartValue { get; set; }
     }
 }

@@ -29,5 +29,21 @@ namespace Sollenix.Global.Model.Enums
         /// Generic parental control error
         /// </summary>
         GENERIC_ERROR = 4,
+
+        /// <summary>
+        /// Names the filter's parental-control cache uses for the same verdicts
+        /// </summary>
+        NoRating = RATING_NOT_FOUND,
+        Error = GENERIC_ERROR,
+
+        /// <summary>
+        /// Domain is on the user's parental control whitelist
+        /// </summary>
+        ParentalControlWhitelistedDomain = 5,
+
+        /// <summary>
+        /// Domain is on the user's parental control blacklist
+        /// </summary>
+        ParentalControlBlacklistedDomain = 6,
     }
 }
