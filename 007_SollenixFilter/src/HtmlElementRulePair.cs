@@ -1,4 +1,6 @@
 using Sollenix.Html;
+using Sollenix.Filter.Html;
+using Sollenix.Filter.Rules;
 
 namespace Sollenix.Filter
 {

@@ -1,5 +1,6 @@
 using Sollenix.Filter.Html;
 using DocumentLocation = Sollenix.Filter.Rules.DocumentLocation;
+using RequestFilter = Sollenix.Filter.Rules.RequestFilter;
 
 namespace Sollenix.Filter.Parser
 {

@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using Sollenix.Http.Protocol;
+using HtmlAttribute = Sollenix.Html.HtmlAttribute;
 
 namespace Sollenix.Filter.Rules
 {
