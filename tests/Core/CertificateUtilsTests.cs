@@ -14,7 +14,7 @@ namespace Sollenix.Tests.Core
     public class CertificateUtilsTests
     {
         // A self-signed test CA ("CN=Sollenix Test CA"), DER.
-        private const string TestCaDer = "MIIBjDCCATGgAwIBAgIUE3SVodzIoXLxvm3j82nPAVjwZG0wCgYIKoZIzj0EAwIwGzEZMBcGA1UEAwwQU29sbGVuaXggVGVzdCBDQTAeFw0yNjEyMTMxNjMzMDNaFw0zNjEyMTAxNjMzMDNaMBsxGTAXBgNVBAMMEFNvbGxlbml4IFRlc3QgQ0EwWTATBgcqhkjOPQIBBggqhkjOPQMBBwNCAAT5sJrkCnm6Cd3mpXNsuQqGZq23CuZToU7pdYoIIZvaKhvLmh38Ll2QobF83A6svoHm10GLStdZDrxNxlWje21Fo1MwUTAdBgNVHQ4EFgQUG2ymhcT+wd0MLtqRT6nUPRw9w50wHwYDVR0jBBgwFoAUG2ymhcT+wd0MLtqRT6nUPRw9w50wDwYDVR0TAQH/BAUwAwEB/zAKBggqhkjOPQQDAgNJADBGAiEA/xCm4Q55O/JU4+zdB0ntmD+FBgOXmM32v5DylG06PjECIQD6VNAVcgWPh5Sfq+SCzwZpsA79fYHY9IZDFcFHFt/e8Q==";
+        internal const string TestCaDer = "MIIBjDCCATGgAwIBAgIUE3SVodzIoXLxvm3j82nPAVjwZG0wCgYIKoZIzj0EAwIwGzEZMBcGA1UEAwwQU29sbGVuaXggVGVzdCBDQTAeFw0yNjEyMTMxNjMzMDNaFw0zNjEyMTAxNjMzMDNaMBsxGTAXBgNVBAMMEFNvbGxlbml4IFRlc3QgQ0EwWTATBgcqhkjOPQIBBggqhkjOPQMBBwNCAAT5sJrkCnm6Cd3mpXNsuQqGZq23CuZToU7pdYoIIZvaKhvLmh38Ll2QobF83A6svoHm10GLStdZDrxNxlWje21Fo1MwUTAdBgNVHQ4EFgQUG2ymhcT+wd0MLtqRT6nUPRw9w50wHwYDVR0jBBgwFoAUG2ymhcT+wd0MLtqRT6nUPRw9w50wDwYDVR0TAQH/BAUwAwEB/zAKBggqhkjOPQQDAgNJADBGAiEA/xCm4Q55O/JU4+zdB0ntmD+FBgOXmM32v5DylG06PjECIQD6VNAVcgWPh5Sfq+SCzwZpsA79fYHY9IZDFcFHFt/e8Q==";
 
         private string directory;
         private CertificateProperties properties;

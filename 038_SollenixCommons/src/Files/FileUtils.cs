@@ -30,21 +30,7 @@ namespace Sollenix.Commons.Files
         /// </summary>
         public static void DeleteQuetly(string path)
         {
-            try
-            {
-                if (Directory.Exists(path))
-                {
-                    Directory.Delete(path, true);
-                }
-                else if (File.Exists(path))
-                {
-                    File.Delete(path);
-                }
-            }
-            catch (Exception)
-            {
-                // Quiet by contract.
-            }
+            SolleNix.Utils.Files.FileUtils.DeleteQuietly(path);
         }
 
         /// <summary>

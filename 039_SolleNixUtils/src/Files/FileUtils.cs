@@ -1,0 +1,30 @@
+using System;
+using System.IO;
+
+namespace SolleNix.Utils.Files
+{
+    public static class FileUtils
+    {
+        /// <summary>
+        /// Deletes a file, or a directory with its content; errors are ignored.
+        /// </summary>
+        public static void DeleteQuietly(string path)
+        {
+            try
+            {
+                if (Directory.Exists(path))
+                {
+                    Directory.Delete(path, true);
+                }
+                else if (File.Exists(path))
+                {
+                    File.Delete(path);
+                }
+            }
+            catch (Exception)
+            {
+                // Quiet by contract.
+            }
+        }
+    }
+}

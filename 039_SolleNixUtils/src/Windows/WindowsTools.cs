@@ -1,0 +1,49 @@
+using System;
+using SolleNix.Utils.Windows.Helpers;
+
+namespace SolleNix.Utils.Windows
+{
+    /// <summary>
+    /// Command runner and Windows version checks that the tools programs (003, 022) call.
+    /// </summary>
+    public static class WindowsTools
+    {
+        /// <summary>
+        /// The real Windows version (read from the registry); 0.0 on other systems.
+        /// </summary>
+        private static Version OsVersion
+        {
+            get
+            {
+                if (Environment.OSVersion.Platform != PlatformID.Win32NT)
+                {
+                    return new Version(0, 0);
+                }
+
+                var version = PlatformUtils.GetOSVersion();
+                return new Version(version.Item1, version.Item2);
+            }
+        }
+
+        public static bool IsWindows8 => OsVersion.Major == 6 && (OsVersion.Minor == 2 || OsVersion.Minor == 3);
+
+        public static bool IsWindows10 => OsVersion.Major >= 10;
+
+        /// <summary>
+        /// Runs a program with a hidden window; when waitForExit is set, returns its output (see
+        /// Sollenix.Shared.WindowsTools.ExecuteCommand), otherwise an empty string.
+        /// </summary>
+        public static string ExecuteCommand(string fileName, string arguments, bool waitForExit, int timeoutMs = 0)
+        {
+            return Sollenix.Shared.WindowsTools.ExecuteCommand(fileName, arguments, waitForExit, timeoutMs, true);
+        }
+
+        /// <summary>
+        /// Runs a command line through cmd.exe (/c).
+        /// </summary>
+        public static string ExecuteCommandWithinCmd(string command, bool waitForExit, int timeoutMs = 0)
+        {
+            return ExecuteCommand("cmd.exe", "/c " + command, waitForExit, timeoutMs);
+        }
+    }
+}
