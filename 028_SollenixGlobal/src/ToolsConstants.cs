@@ -16,6 +16,8 @@ namespace Sollenix.Global
         /// </summary>
         public const string TOOLS_EXECUTABLE_NAME = @"Sollenix.Tools.exe";
 
+        public static readonly string TOOLS_EXECUTABLE_PATH = System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, TOOLS_EXECUTABLE_NAME);
+
         /// <summary>
         /// Tools run service argument.
         /// </summary>

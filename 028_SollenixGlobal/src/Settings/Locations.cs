@@ -5,7 +5,6 @@ namespace Sollenix.Global.Settings
     using System.Reflection;
     using System.Runtime.CompilerServices;
 
-    using SolleNix.Utils.Base.Environment;
 
     /// <summary>
     /// Static path catalogue; every property is recomputed on each read, so nothing is cached and a
@@ -87,7 +86,7 @@ namespace Sollenix.Global.Settings
         /// rather than the current user's.
         /// </summary>
         public static string ExtensionHostManifestDirectory => Path.Combine(
-            EnvironmentInfo.Current.GetWindowsDirectory(), "System32", "config", "systemprofile", "AppData", "Local", "Google", "Chrome", "User Data");
+            Environment.GetFolderPath(Environment.SpecialFolder.Windows), "System32", "config", "systemprofile", "AppData", "Local", "Google", "Chrome", "User Data");
 
         public static string ToolsExecutablePath => Path.Combine(BackupDirectory, "tools", "sollenix.tools.exe");
 

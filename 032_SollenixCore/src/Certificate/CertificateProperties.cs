@@ -32,5 +32,8 @@ namespace Sollenix.Core.Certificate
         /// </summary>
         [ManualMarshalStringToPtr]
         public string Subject { get; set; }
+
+        [ManualMarshalStringToPtr]
+        public string NssCertutilPath { get; set; }
     }
 }

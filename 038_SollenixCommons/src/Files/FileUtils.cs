@@ -125,17 +125,7 @@ namespace Sollenix.Commons.Files
         /// </summary>
         public static bool IsFileCanBeRead(string path)
         {
-            try
-            {
-                using (File.Open(path, FileMode.Open, FileAccess.Read, FileShare.Read))
-                {
-                    return true;
-                }
-            }
-            catch (Exception)
-            {
-                return false;
-            }
+            return SolleNix.Utils.Files.FileUtils.IsFileCanBeRead(path);
         }
 
         public static bool IsFileOlderThan(string path, DateTime date)

@@ -36,6 +36,22 @@ namespace Sollenix.Commons.Windows
 
         public static bool IsX86System => SolleNix.Utils.Base.Utils.WindowsTools.IsX86System;
 
+        /// <summary>
+        /// Runs a program; when waitForExit is set, returns its output (see Sollenix.Shared.WindowsTools.ExecuteCommand).
+        /// </summary>
+        public static string ExecuteCommand(string fileName, string arguments, bool waitForExit, int timeoutMs, bool isWindowHidden)
+        {
+            return Sollenix.Shared.WindowsTools.ExecuteCommand(fileName, arguments, waitForExit, timeoutMs, isWindowHidden);
+        }
+
+        /// <summary>
+        /// Runs a program built for any CPU (the tools executable) as ExecuteCommand does.
+        /// </summary>
+        public static string ExecuteCommandAnyCpu(string fileName, string arguments, bool waitForExit, int timeoutMs, bool isWindowHidden)
+        {
+            return ExecuteCommand(fileName, arguments, waitForExit, timeoutMs, isWindowHidden);
+        }
+
         public static string GetTempPath()
         {
             return Path.GetTempPath();

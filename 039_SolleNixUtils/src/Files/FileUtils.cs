@@ -26,5 +26,20 @@ namespace SolleNix.Utils.Files
                 // Quiet by contract.
             }
         }
+
+        public static bool IsFileCanBeRead(string path)
+        {
+            try
+            {
+                using (File.Open(path, FileMode.Open, FileAccess.Read, FileShare.Read))
+                {
+                    return true;
+                }
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
     }
 }

@@ -23,6 +23,11 @@ namespace SolleNix.Utils.Logging
             BaseLogger.SetCustomListener(new ListenerAdapter(listener));
         }
 
+        public static void SetCustomListener(SolleNix.Utils.Base.Logging.TraceListeners.ITraceListener listener)
+        {
+            BaseLogger.SetCustomListener(listener);
+        }
+
         public static void Trace(string message, params object[] args) => BaseLogger.Trace(message, args);
 
         public static void Debug(string message, params object[] args) => BaseLogger.Verbose(message, args);

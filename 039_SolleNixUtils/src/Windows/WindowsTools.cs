@@ -33,7 +33,7 @@ namespace SolleNix.Utils.Windows
         /// Runs a program with a hidden window; when waitForExit is set, returns its output (see
         /// Sollenix.Shared.WindowsTools.ExecuteCommand), otherwise an empty string.
         /// </summary>
-        public static string ExecuteCommand(string fileName, string arguments, bool waitForExit, int timeoutMs = 0)
+        public static string ExecuteCommand(string fileName, string arguments = null, bool waitForExit = false, int timeoutMs = 0)
         {
             return Sollenix.Shared.WindowsTools.ExecuteCommand(fileName, arguments, waitForExit, timeoutMs, true);
         }

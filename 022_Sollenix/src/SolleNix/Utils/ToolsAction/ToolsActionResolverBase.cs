@@ -9,6 +9,7 @@ using Sollenix.Tools.Helpers;
 using SolleNix.Utils.Interop;
 using SolleNix.Utils.Logging;
 using SolleNix.Utils.Windows;
+using CertificateUtils = Sollenix.Core.Certificate.CertificateUtils;
 using static Sollenix.Core.AGApi.AGWinCertificateApi;
 
 namespace SolleNix.Utils.ToolsAction
