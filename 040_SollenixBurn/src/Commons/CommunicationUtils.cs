@@ -19,18 +19,7 @@ namespace Sollenix.Burn.Commons
         /// <returns>Server pipe.</returns>
         public static NamedPipeServerStream OpenPipeServer(string address, AsyncCallback callback, int maxNumberOfServiceInstance = 100)
         {
-            // Need to let every account connect to and use the pipe, otherwise NT Service can't create it.
-            PipeSecurity pipeSecurity;
-            using (var seedPipe = new NamedPipeServerStream("seedPipe", PipeDirection.In, maxNumberOfServiceInstance, PipeTransmissionMode.Byte, PipeOptions.None, 256, 256))
-            {
-                pipeSecurity = seedPipe.GetAccessControl();
-            }
-            pipeSecurity.AddAccessRule(new PipeAccessRule(new SecurityIdentifier(WellKnownSidType.WorldSid, null), PipeAccessRights.ReadWrite | PipeAccessRights.Synchronize, AccessControlType.Allow));
-
-            NamedPipeServerStream serverPipe = new NamedPipeServerStream(address, PipeDirection.In, maxNumberOfServiceInstance, PipeTransmissionMode.Byte, PipeOptions.Asynchronous, 256, 256, pipeSecurity);
-            serverPipe.BeginWaitForConnection(callback, serverPipe);
-
-            return serverPipe;
+            return SolleNix.Utils.Windows.CommunicationUtils.OpenPipeServer(address, callback, maxNumberOfServiceInstance);
         }
 
         /// <summary>
@@ -41,11 +30,7 @@ namespace Sollenix.Burn.Commons
         /// <param name="timeout">Timeout.</param>
         public static void SendMessage(string address, string message, int timeout = 1000)
         {
-            using (var pipeClient = new NamedPipeClientStream(".", address, PipeDirection.Out))
-            {
-                pipeClient.Connect(timeout);
-                pipeClient.Write(message, Encoding.UTF8);
-            }
+            SolleNix.Utils.Windows.CommunicationUtils.SendMessage(address, message, timeout);
         }
 
         /// <summary>
@@ -55,15 +40,7 @@ namespace Sollenix.Burn.Commons
         /// <returns>Mutex.</returns>
         public static Mutex CreateMutex(string mutexId)
         {
-            var mutex = new Mutex(false, mutexId);
-
-            // Need to set maximum possible permission on the mutex, otherwise NT Service can't create it.
-            var accessRule = new MutexAccessRule(new SecurityIdentifier(WellKnownSidType.WorldSid, null), MutexRights.FullControl, AccessControlType.Allow);
-            var securitySettings = new MutexSecurity();
-            securitySettings.AddAccessRule(accessRule);
-            mutex.SetAccessControl(securitySettings);
-
-            return mutex;
+            return SolleNix.Utils.Windows.CommunicationUtils.CreateMutex(mutexId);
         }
     }
 }
