@@ -11,7 +11,7 @@ namespace CrashReporterUi
     /// View model for the crash-report window; the send and cancel commands record the user's
     /// choice and then close the window.
     /// </summary>
-    internal class CrashReportViewModel : ChromeWindowViewModel
+    internal partial class CrashReportViewModel : ChromeWindowViewModel
     {
         private FormattedTextViewModel privacyPolicyViewModel;
 

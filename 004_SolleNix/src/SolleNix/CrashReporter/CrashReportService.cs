@@ -14,6 +14,7 @@ namespace SolleNix.CrashReporter
 
     using CrashReporterUi;
 
+    using SharpRaven;
     using SharpRaven.Data;
 
     /// <summary>
