@@ -23,11 +23,6 @@ namespace SolleNix.CrashReporter
     public abstract class CrashReportService : BaseThemeWrapper, ICrashReportService
     {
         /// <summary>
-        /// Window for show error to user
-        /// </summary>
-        private static ReportWindow reportWindow;
-
-        /// <summary>
         /// The sync object
         /// </summary>
         private readonly object syncObject = new object();
@@ -85,9 +80,8 @@ namespace SolleNix.CrashReporter
         public virtual void ShowCrashReportDialog(string email)
         {
             CrashReportViewModel viewModel = new CrashReportViewModel(AbortOnDemandMessage.UserMessagePlaceholder, email);
-            // Stored in a static field, so only the most recently shown window is reachable from
-            // here.
-            reportWindow = new ReportWindow
+            // Window for show error to user; a local, so the class loads where WPF is absent.
+            ReportWindow reportWindow = new ReportWindow
                                {
                                    DataContext = viewModel,
                                    Width = this.crashConfigurationService.CrashReportControlWidth,
