@@ -113,6 +113,27 @@ namespace SolleNix.Utils.Base.Utils
             return null;
         }
 
+        /// <summary>
+        /// Runs a program and returns its output, as SolleNix.Utils.Windows.WindowsTools does.
+        /// </summary>
+        public static string ExecuteCommand(string fileName, string arguments) => SolleNix.Utils.Windows.WindowsTools.ExecuteCommand(fileName, arguments);
+
+        /// <summary>
+        /// Restarts the computer at once, as the installer's (040) WindowsTools does.
+        /// </summary>
+        public static void Reboot()
+        {
+            SolleNix.Utils.Base.Logging.Logger.Info("Reboot the computer.");
+            Process.Start(new ProcessStartInfo("shutdown", "/r /t 0") { UseShellExecute = false, CreateNoWindow = true });
+        }
+
+        /// <summary>
+        /// An HRESULT such as 0x80070643 keeps its low word, the Win32 error code (1603).
+        /// </summary>
+        public static int ConvertErrorCodeToShort(int errorCode) => errorCode & 0xFFFF;
+
+        public static string GetSystemMessage(int errorCode) => new System.ComponentModel.Win32Exception(ConvertErrorCodeToShort(errorCode)).Message;
+
         [DllImport("advapi32.dll", SetLastError = true)]
         private static extern bool OpenProcessToken(IntPtr processHandle, int desiredAccess, out IntPtr tokenHandle);
 

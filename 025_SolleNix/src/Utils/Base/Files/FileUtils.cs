@@ -50,6 +50,26 @@ public static class FileUtils
     }
 
     /// <summary>
+    /// Reads the file as byte array, also while another process holds it open; null on failure.
+    /// </summary>
+    /// <param name="pathToFile">The file path.</param>
+    /// <returns>File bytes.</returns>
+    public static byte[]? ReadFileAllBytesInUse(string pathToFile)
+    {
+        try
+        {
+            using var stream = new FileStream(pathToFile, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
+            using var reader = new BinaryReader(stream);
+            return reader.ReadBytes((int)stream.Length);
+        }
+        catch (Exception ex)
+        {
+            Logger.QuietWarn(ex, "Error on read bytes from file: {0}", pathToFile);
+            return null;
+        }
+    }
+
+    /// <summary>
     /// Gets file last change time.
     /// </summary>
     /// <param name="path">Path to file.</param>
