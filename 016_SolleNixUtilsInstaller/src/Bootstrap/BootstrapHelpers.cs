@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Threading;
+using SolleNix.Utils.Application;
 using Sollenix.Commons.App;
 using SolleNix.Utils.Base.Logging;
 using SolleNix.Utils.Base.Utils;

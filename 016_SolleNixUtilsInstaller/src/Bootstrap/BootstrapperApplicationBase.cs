@@ -7,6 +7,7 @@ using System.Runtime.ExceptionServices;
 using System.Security;
 using System.Threading;
 using System.Windows.Threading;
+using SolleNix.Utils.Application;
 using Sollenix.Commons.App;
 using SolleNix.Utils.Base.Files;
 using SolleNix.Utils.Base.Logging;

@@ -50,6 +50,32 @@ public static class FileUtils
     }
 
     /// <summary>
+    /// Deletes a file, or a directory with its content; errors are ignored.
+    /// </summary>
+    public static void DeleteQuietly(string path) => SolleNix.Utils.Files.FileUtils.DeleteQuietly(path);
+
+    /// <summary>
+    /// Deletes the files matching the pattern in the directory that are older than the given days; errors are ignored.
+    /// </summary>
+    public static void RemoveOldFilesQuietly(string searchPattern, string directory, int storeDays)
+    {
+        try
+        {
+            foreach (var file in Directory.GetFiles(directory, searchPattern))
+            {
+                if (DateTime.Now.Subtract(GetFileLastWriteTime(file)).TotalDays > storeDays)
+                {
+                    DeleteQuietly(file);
+                }
+            }
+        }
+        catch (Exception ex)
+        {
+            Logger.QuietWarn(ex, "Error while removing old files {0} in {1}", searchPattern, directory);
+        }
+    }
+
+    /// <summary>
     /// Reads the file as byte array, also while another process holds it open; null on failure.
     /// </summary>
     /// <param name="pathToFile">The file path.</param>
