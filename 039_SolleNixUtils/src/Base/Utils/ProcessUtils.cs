@@ -1,9 +1,47 @@
 namespace SolleNix.Utils.Base.Utils
 {
+    using System;
+    using System.Diagnostics;
+
     /// <summary>
-    /// The process helpers under the name the installer base (016) uses; they stand in SolleNix.Utils.Windows.ProcessUtils.
+    /// The process helpers under the name the installer base (016) and the custom actions (019) use; they stand in
+    /// SolleNix.Utils.Windows.ProcessUtils.
     /// </summary>
     public abstract class ProcessUtils : SolleNix.Utils.Windows.ProcessUtils
     {
+        public static int GetCurrentProcessId()
+        {
+            using (var process = Process.GetCurrentProcess())
+            {
+                return process.Id;
+            }
+        }
+
+        public static string GetCurrentProcessName()
+        {
+            using (var process = Process.GetCurrentProcess())
+            {
+                return process.ProcessName;
+            }
+        }
+
+        /// <summary>
+        /// Hands a snapshot of all processes to the action and disposes them after it.
+        /// </summary>
+        public static T WithAllProcesses<T>(Func<Process[], T> action)
+        {
+            Process[] processes = Process.GetProcesses();
+            try
+            {
+                return action(processes);
+            }
+            finally
+            {
+                foreach (Process process in processes)
+                {
+                    process.Dispose();
+                }
+            }
+        }
     }
 }

@@ -9,5 +9,15 @@ namespace SolleNix.Utils.Base.Utils
         /// Under HKLM; the installer appends \Uninstall to it, beside the WOW6432Node uninstall key.
         /// </summary>
         public const string CURRENT_VERSION_RUN_KEY = @"SOFTWARE\Microsoft\Windows\CurrentVersion";
+
+        /// <summary>
+        /// Under HKLM: the custom actions (019) open it with Registry.LocalMachine and add reboot-time commands to it.
+        /// </summary>
+        public const string CURRENT_VERSION_RUN_ONCE_KEY = CURRENT_VERSION_RUN_KEY + @"\RunOnce";
+
+        /// <summary>
+        /// With the hive name: the custom actions (019) read it with RegistryUtils.GetValue and strip "HKEY_LOCAL_MACHINE\".
+        /// </summary>
+        public const string HKLM_SOFTWARE_KEY = @"HKEY_LOCAL_MACHINE\SOFTWARE";
     }
 }

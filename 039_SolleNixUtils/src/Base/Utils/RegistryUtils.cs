@@ -8,6 +8,11 @@ namespace SolleNix.Utils.Base.Utils
     /// </summary>
     public class RegistryUtils : SolleNix.Utils.Windows.RegistryUtils
     {
+        /// <summary>
+        /// Reads the key's default (unnamed) value.
+        /// </summary>
+        public static T GetValue<T>(string keyName, T defaultValue) => GetValue(keyName, null, defaultValue);
+
         public static T GetValueExt<T>(RegistryHive hive, string keyName, string propertyName, T defaultValue)
         {
             using (var baseKey = RegistryKey.OpenBaseKey(hive, RegistryView.Registry64))

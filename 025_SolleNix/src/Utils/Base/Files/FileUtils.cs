@@ -55,6 +55,21 @@ public static class FileUtils
     public static void DeleteQuietly(string path) => SolleNix.Utils.Files.FileUtils.DeleteQuietly(path);
 
     /// <summary>
+    /// Copies a file over the destination; errors are logged and ignored.
+    /// </summary>
+    public static void CopyQuietly(string sourcePath, string destinationPath)
+    {
+        try
+        {
+            File.Copy(sourcePath, destinationPath, true);
+        }
+        catch (Exception ex)
+        {
+            Logger.QuietWarn(ex, "Cannot copy {0} to {1}", sourcePath, destinationPath);
+        }
+    }
+
+    /// <summary>
     /// Deletes the files matching the pattern in the directory that are older than the given days; errors are ignored.
     /// </summary>
     public static void RemoveOldFilesQuietly(string searchPattern, string directory, int storeDays)
