@@ -50,6 +50,67 @@ public static class FileUtils
     }
 
     /// <summary>
+    /// Deletes a file, or a directory with its content; errors are ignored.
+    /// </summary>
+    public static void DeleteQuietly(string path) => SolleNix.Utils.Files.FileUtils.DeleteQuietly(path);
+
+    /// <summary>
+    /// Copies a file over the destination; errors are logged and ignored.
+    /// </summary>
+    public static void CopyQuietly(string sourcePath, string destinationPath)
+    {
+        try
+        {
+            File.Copy(sourcePath, destinationPath, true);
+        }
+        catch (Exception ex)
+        {
+            Logger.QuietWarn(ex, "Cannot copy {0} to {1}", sourcePath, destinationPath);
+        }
+    }
+
+    /// <summary>
+    /// Deletes the files matching the pattern in the directory that are older than the given days; errors are ignored.
+    /// </summary>
+    public static void RemoveOldFilesQuietly(string searchPattern, string directory, int storeDays)
+    {
+        try
+        {
+            foreach (var file in Directory.GetFiles(directory, searchPattern))
+            {
+                if (DateTime.Now.Subtract(GetFileLastWriteTime(file)).TotalDays > storeDays)
+                {
+                    DeleteQuietly(file);
+                }
+            }
+        }
+        catch (Exception ex)
+        {
+            Logger.QuietWarn(ex, "Error while removing old files {0} in {1}", searchPattern, directory);
+        }
+    }
+
+    /// <summary>
+    /// Reads the file as byte array, also while another process holds it open; null on failure.
+    /// </summary>
+    /// <param name="pathToFile">The file path.</param>
+    /// <returns>File bytes.</returns>
+    public static byte[]? ReadFileAllBytesInUse(string pathToFile)
+    {
+        try
+        {
+            using var stream = new FileStream(pathToFile, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
+            using var reader = new BinaryReader(stream);
+            return reader.ReadBytes((int)stream.Length);
+        }
+        catch (Exception ex)
+        {
+            Logger.QuietWarn(ex, "Error on read bytes from file: {0}", pathToFile);
+            return null;
+        }
+    }
+
+    /// <summary>
     /// Gets file last change time.
     /// </summary>
     /// <param name="path">Path to file.</param>
