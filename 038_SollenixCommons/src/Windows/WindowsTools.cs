@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using SolleNix.Utils.Windows.Helpers;
 
 namespace Sollenix.Commons.Windows
 {
@@ -9,30 +8,15 @@ namespace Sollenix.Commons.Windows
     /// </summary>
     public static class WindowsTools
     {
-        /// <summary>
-        /// The real Windows version (read from the registry); 0.0 on other systems.
-        /// </summary>
-        private static Version OsVersion
-        {
-            get
-            {
-                if (Environment.OSVersion.Platform != PlatformID.Win32NT)
-                {
-                    return new Version(0, 0);
-                }
-
-                var version = PlatformUtils.GetOSVersion();
-                return new Version(version.Item1, version.Item2);
-            }
-        }
+        private static Version OsVersion => SolleNix.Utils.Windows.WindowsTools.OsVersion;
 
         public static bool IsWindows7 => OsVersion.Major == 6 && OsVersion.Minor == 1;
 
         public static bool IsWindows7OrNewer => OsVersion >= new Version(6, 1);
 
-        public static bool IsWindows8 => OsVersion.Major == 6 && (OsVersion.Minor == 2 || OsVersion.Minor == 3);
+        public static bool IsWindows8 => SolleNix.Utils.Windows.WindowsTools.IsWindows8;
 
-        public static bool IsWindows10 => OsVersion.Major >= 10;
+        public static bool IsWindows10 => SolleNix.Utils.Windows.WindowsTools.IsWindows10;
 
         public static bool IsX86System => SolleNix.Utils.Base.Utils.WindowsTools.IsX86System;
 

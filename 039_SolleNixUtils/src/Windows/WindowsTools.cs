@@ -11,7 +11,7 @@ namespace SolleNix.Utils.Windows
         /// <summary>
         /// The real Windows version (read from the registry); 0.0 on other systems.
         /// </summary>
-        private static Version OsVersion
+        public static Version OsVersion
         {
             get
             {
