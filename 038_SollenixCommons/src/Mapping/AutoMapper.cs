@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
-using Sollenix.Commons.Contract;
+using Sollenix.Commons.Contracts;
 using SolleNix.Utils.Common;
 using SolleNix.Utils.Logging;
 using Newtonsoft.Json;
