@@ -758,5 +758,28 @@ namespace Sollenix.Commons
         public static readonly int[] DEFAULT_ANNOYANCES_FILTER_IDS = { 18, 19, 20, 22, 21 };
 
         public static readonly FilterSubscriptionType[] FilterSubscriptionTypes = (FilterSubscriptionType[])Enum.GetValues(typeof(FilterSubscriptionType));
+
+        // File names Settings.Locations reads; each is the value other parts of the code already give.
+        public static class Common
+        {
+            public const string SolleNixLogoPngName = SOLLENIX_LOGO_PATH;
+
+            public const string SolleNixShortcut = "SolleNix.lnk";
+        }
+
+        public static class Processes
+        {
+            public const string SollenixExeName = "Sollenix.exe";
+        }
+
+        public static class SollenixTools
+        {
+            public const string SolleNixToolsExeName = Sollenix.Global.ToolsConstants.TOOLS_EXECUTABLE_NAME;
+        }
+
+        public static class ExtensionHost
+        {
+            public const string SolleNixExtensionHostExeName = Sollenix.Global.ToolsConstants.BROWSER_EXTENSION_HOST_EXECUTABLE_NAME;
+        }
     }
 }

@@ -3,7 +3,7 @@ using System.IO;
 using Sollenix.Commons.Application;
 using SolleNix.Utils.Base.DateTimeProviders;
 using SolleNix.Utils.Base.DriverInstaller;
-using SolleNix.Utils.Base.NUnitTest;
+using SolleNix.Utils.Workaround;
 using SolleNix.Utils.Base.Utils;
 using SolleNix.Utils.Files;
 using SolleNix.Utils.Common;
@@ -156,7 +156,7 @@ namespace Sollenix.Commons.Settings
 			get
 			{
                 // Under unit tests the working directory is used and nothing is created.
-                if(NUnitTestDetector.IS_DETECTED)
+                if(UnitTestDetector.IS_DETECTED)
                 {
                     return Directory.GetCurrentDirectory();
                 }
@@ -643,7 +643,7 @@ namespace Sollenix.Commons.Settings
                 // Falls back to the program data folder if the temp path cannot be obtained.
                 try
                 {
-                    return Path.Combine(WindowsTools.GetTempPath(), InstallationFileName);
+                    return Path.Combine(Sollenix.Commons.Windows.WindowsTools.GetTempPath(), InstallationFileName);
                 }
                 catch (Exception ex)
                 {

@@ -17,6 +17,11 @@ namespace SolleNix.Utils.Base.DateTimeProviders
         public static DateTime UtcNow => dateTimeProvider.UtcNow;
 
         /// <summary>
+        /// The local time as one run of digits (year to second), for file names such as crash dumps and backups.
+        /// </summary>
+        public static string CurrentDateTimeStraightString => Now.ToString("yyyyMMddHHmmss");
+
+        /// <summary>
         /// Replaces the clock; null brings back the system time.
         /// </summary>
         public static void SetDateTimeProvider(IDateTimeProvider provider)

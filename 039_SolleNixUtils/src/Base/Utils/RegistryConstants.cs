@@ -1,4 +1,4 @@
-namespace SolleNix.Utils.Base.Utils
+namespace SolleNix.Utils.Common
 {
     /// <summary>
     /// Registry paths the installer base (016) shares; each value as its callers use it.
@@ -19,5 +19,10 @@ namespace SolleNix.Utils.Base.Utils
         /// With the hive name: the custom actions (019) read it with RegistryUtils.GetValue and strip "HKEY_LOCAL_MACHINE\".
         /// </summary>
         public const string HKLM_SOFTWARE_KEY = @"HKEY_LOCAL_MACHINE\SOFTWARE";
+
+        /// <summary>
+        /// With the hive name, as 028's Sollenix.Global.Constants.SOLLENIX_REG_KEY: Sollenix.Commons.Constants.SOLLENIX_REGISTRY_KEY.
+        /// </summary>
+        public const string SOLLENIX_REG_KEY = @"HKEY_LOCAL_MACHINE\Software\Sollenix";
     }
 }

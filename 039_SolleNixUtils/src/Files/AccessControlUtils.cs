@@ -1,0 +1,31 @@
+namespace SolleNix.Utils.Files
+{
+    using System.IO;
+    using System.Security.AccessControl;
+    using System.Security.Principal;
+
+    /// <summary>
+    /// Access rights of the program's own folders (Settings.Locations protects the temp and core directories when it creates them).
+    /// </summary>
+    public static class AccessControlUtils
+    {
+        /// <summary>
+        /// Drops inherited rights: SYSTEM and administrators get full control, users may read and run.
+        /// </summary>
+        public static void ProtectDirectory(string path)
+        {
+            var security = new DirectorySecurity();
+            security.SetAccessRuleProtection(true, false);
+            AddRule(security, WellKnownSidType.LocalSystemSid, FileSystemRights.FullControl);
+            AddRule(security, WellKnownSidType.BuiltinAdministratorsSid, FileSystemRights.FullControl);
+            AddRule(security, WellKnownSidType.BuiltinUsersSid, FileSystemRights.ReadAndExecute);
+            Directory.SetAccessControl(path, security);
+        }
+
+        private static void AddRule(DirectorySecurity security, WellKnownSidType sid, FileSystemRights rights)
+        {
+            security.AddAccessRule(new FileSystemAccessRule(new SecurityIdentifier(sid, null), rights,
+                InheritanceFlags.ContainerInherit | InheritanceFlags.ObjectInherit, PropagationFlags.None, AccessControlType.Allow));
+        }
+    }
+}
