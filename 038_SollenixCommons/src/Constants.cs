@@ -777,6 +777,12 @@ namespace Sollenix.Commons
             public const string SolleNixToolsExeName = Sollenix.Global.ToolsConstants.TOOLS_EXECUTABLE_NAME;
         }
 
+        // Developer-config key read by Settings.Domains and Settings.ForwardLinks, in the snake_case form of DeveloperConfigUtils' keys.
+        public static class DeveloperConfig
+        {
+            public const string UseSimplifiedLink = "use_simplified_link";
+        }
+
         public static class ExtensionHost
         {
             public const string SolleNixExtensionHostExeName = Sollenix.Global.ToolsConstants.BROWSER_EXTENSION_HOST_EXECUTABLE_NAME;

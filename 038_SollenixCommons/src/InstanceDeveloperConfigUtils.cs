@@ -4,6 +4,7 @@ namespace Sollenix.Commons
     using System.Collections.Generic;
 
     using SolleNix.CrashReporter;
+    using SolleNix.Utils.Base.Localization;
     using SolleNix.Utils.Dev;
     using SolleNix.Utils.Json;
     using SolleNix.Utils.Threading;

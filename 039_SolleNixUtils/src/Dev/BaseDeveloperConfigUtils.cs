@@ -1,6 +1,7 @@
 namespace SolleNix.Utils.Dev
 {
     using System;
+    using System.Collections.Generic;
     using System.IO;
     using Newtonsoft.Json.Linq;
     using SolleNix.Utils.Base.Logging;
@@ -57,6 +58,14 @@ namespace SolleNix.Utils.Dev
             }
 
             return token == null || token.Type == JTokenType.Null ? defaultValue : token.ToObject<TProperty>();
+        }
+
+        /// <summary>
+        /// A list value, as DeveloperConfigUtils reads one.
+        /// </summary>
+        public List<TProperty> GetConfigPropertyValue<TProperty>(string propertyName, List<TProperty> defaultValue)
+        {
+            return GetConfigPropertyValue<List<TProperty>>(propertyName, defaultValue);
         }
     }
 }

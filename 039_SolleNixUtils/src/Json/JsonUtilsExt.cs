@@ -17,7 +17,7 @@ namespace SolleNix.Utils.Json
             return JsonConvert.SerializeObject(value, formatting, settings ?? new JsonSerializerSettings());
         }
 
-        public static T Deserialize<T>(string json)
+        public static T Deserialize<T>(this string json)
         {
             return JsonConvert.DeserializeObject<T>(json);
         }
@@ -25,7 +25,7 @@ namespace SolleNix.Utils.Json
         /// <summary>
         /// One line of JSON, as a script would write it.
         /// </summary>
-        public static string JsonStringify(object value)
+        public static string JsonStringify(this object value)
         {
             return JsonConvert.SerializeObject(value, Formatting.None);
         }
