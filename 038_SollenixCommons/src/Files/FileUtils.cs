@@ -109,16 +109,7 @@ namespace Sollenix.Commons.Files
         /// <summary>
         /// Creates the file when it is missing, else sets its last write time to now.
         /// </summary>
-        public static void Touch(string path)
-        {
-            if (File.Exists(path))
-            {
-                File.SetLastWriteTime(path, DateTime.Now);
-                return;
-            }
-
-            File.WriteAllBytes(path, new byte[0]);
-        }
+        public static void Touch(string path) => SolleNix.Utils.Base.Files.FileUtils.Touch(path);
 
         /// <summary>
         /// False when the file is missing or another process holds it open against readers.

@@ -55,6 +55,20 @@ public static class FileUtils
     public static void DeleteQuietly(string path) => SolleNix.Utils.Files.FileUtils.DeleteQuietly(path);
 
     /// <summary>
+    /// Creates the file when it is missing, else sets its last write time to now.
+    /// </summary>
+    public static void Touch(string path)
+    {
+        if (File.Exists(path))
+        {
+            File.SetLastWriteTime(path, DateTime.Now);
+            return;
+        }
+
+        File.WriteAllBytes(path, new byte[0]);
+    }
+
+    /// <summary>
     /// Copies a file over the destination; errors are logged and ignored.
     /// </summary>
     public static void CopyQuietly(string sourcePath, string destinationPath)
