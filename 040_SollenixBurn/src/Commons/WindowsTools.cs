@@ -1,6 +1,5 @@
 namespace Sollenix.Burn.Commons
 {
-    using System.ComponentModel;
     using System.Diagnostics;
     using Sollenix.Burn.Actions;
 
@@ -15,18 +14,9 @@ namespace Sollenix.Burn.Commons
             Process.Start(new ProcessStartInfo("shutdown", "/r /t 0") { UseShellExecute = false, CreateNoWindow = true });
         }
 
-        /// <summary>
-        /// An HRESULT such as 0x80070643 keeps its low word, the Win32 error code (1603).
-        /// </summary>
-        public static int ConvertErrorCodeToShort(int errorCode)
-        {
-            return errorCode & 0xFFFF;
-        }
+        public static int ConvertErrorCodeToShort(int errorCode) => SolleNix.Utils.Base.Utils.WindowsTools.ConvertErrorCodeToShort(errorCode);
 
-        public static string GetSystemMessage(int errorCode)
-        {
-            return new Win32Exception(ConvertErrorCodeToShort(errorCode)).Message;
-        }
+        public static string GetSystemMessage(int errorCode) => SolleNix.Utils.Base.Utils.WindowsTools.GetSystemMessage(errorCode);
 
         public static void OpenBrowser(string url)
         {
