@@ -26,6 +26,11 @@ namespace SolleNix.Utils.Common
         private static readonly Regex WildcardRegex = new Regex(@"^([^\*^\?]*)(\*|\?)(.*)$", RegexOptions.IgnoreCase);
 
         /// <summary>
+        /// The colon that separates a type name from its serialized text in the models' ToString.
+        /// </summary>
+        public const string TrueDoubleDots = ":";
+
+        /// <summary>
         /// Splits string by delimiter char with escape characters support
         /// </summary>
         /// <param name="delimiter">Delimiter char</param>
