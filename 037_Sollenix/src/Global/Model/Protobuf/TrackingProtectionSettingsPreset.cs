@@ -53,7 +53,7 @@ namespace Sollenix.Global.Model.Protobuf
         /// <summary>
         /// Default value of the Client Hello split strategy.
         /// </summary>
-        public static ClientHelloSplitStrategy DefaultClientHelloSplitStrategy { get; set; } = ClientHelloSplitStrategy.Head;
+        public static ClientHelloSplitStrategy DefaultClientHelloSplitStrategy { get; set; } = ClientHelloSplitStrategy.SplitPacketAtSpecifiedOffset;
 
         /// <summary>
         /// Returns tracking protection settings for specific protection level.

@@ -7,6 +7,7 @@ using System.Text;
 using SolleNix.Utils.Base.Collections;
 using Sollenix.Commons.Utils;
 using Sollenix.Global.Model.Dns;
+using CollectionUtils = SolleNix.Utils.Base.Collections.CollectionUtils;
 
 namespace Sollenix.Global.Model.Settings
 {

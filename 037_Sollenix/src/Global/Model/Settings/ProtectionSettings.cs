@@ -110,13 +110,13 @@ namespace Sollenix.Global.Model.Settings
     #endregion
 
     /// <summary>
-    /// Readable JSON for logs. The site list of the parental control settings is dropped from the
+    /// Readable JSON for logs. The site lists of the parental control settings are dropped from the
     /// output.
     /// </summary>
     public override string ToString()
     {
       var resolver = new IgnorableSerializerContractResolver();
-      resolver.Ignore(typeof (ParentalControlSettings), nameof(ParentalControlSettings.Sites));
+      resolver.Ignore(typeof (ParentalControlSettings), nameof(ParentalControlSettings.Whitelist), nameof(ParentalControlSettings.Blacklist));
 
       // ReferenceLoopHandling.Ignore keeps a self-referencing nested object from stopping the
       // serializer.

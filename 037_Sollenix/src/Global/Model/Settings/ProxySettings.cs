@@ -30,6 +30,13 @@ namespace Sollenix.Global.Model.Settings
     public Sollenix.Service.Models.ProxyType ProxyType { get; set; }
 
     /// <summary>
+    /// Plain-text proxy settings per platform; NetworkSettings leaves them out of its printed forms.
+    /// </summary>
+    public string PlainSettingsWindows { get; set; }
+
+    public string PlainSettingsOsx { get; set; }
+
+    /// <summary>
     /// Log text is the type name followed by indented JSON. The password and the proxy type are
     /// left out of the output.
     /// </summary>

@@ -13,7 +13,7 @@ namespace Sollenix.Service.Models.Model.Statistics
     public class ApplicationStatistic
     {
         [DataMember]
-        public Application Application { get; set; }
+        public Sollenix.Global.Model.Protobuf.Application Application { get; set; }
 
         [DataMember]
         public Traffic Traffic { get; set; }
@@ -137,7 +137,7 @@ namespace Sollenix.Service.Models.Model.Statistics
         public Traffic Traffic { get; set; }
 
         [DataMember]
-        public Application ApplicationData { get; set; }
+        public Sollenix.Global.Model.Protobuf.Application ApplicationData { get; set; }
 
         [DataMember]
         public MultiApplication MultiApplicationData { get; set; }
