@@ -46,40 +46,41 @@ namespace Sollenix.Service.Models {
             "bmdzGAkgASgLMhsuc2VydmljZS5FeHRlbnNpb25zU2V0dGluZ3MihQEKHUVu",
             "dGlyZVNldHRpbmdzT3BlcmF0aW9uUmVzdWx0EjIKEG9wZXJhdGlvbl9yZXN1",
             "bHQYASABKAsyGC5zZXJ2aWNlLk9wZXJhdGlvblJlc3VsdBIwCg9lbnRpcmVf",
-            "c2V0dGluZ3MYAiABKAsyFy5zZXJ2aWNlLkVudGlyZVNldHRpbmdzIssBChJB",
+            "c2V0dGluZ3MYAiABKAsyFy5zZXJ2aWNlLkVudGlyZVNldHRpbmdzIpACChJB",
             "ZGJsb2NraW5nU2V0dGluZ3MSDwoHZW5hYmxlZBgBIAEoCBIrCiNibG9ja19z",
             "ZWFyY2hfYWRzX2FuZF9zZWxmX3Byb21vdGlvbhgCIAEoCBIXCg9kaXNhYmxl",
             "ZF9vc19hZHMYAyABKAgSGgoSdXNlcl9ydWxlc19lbmFibGVkGAQgASgIEiAK",
             "GGJhc2ljX3Byb3RlY3Rpb25fZW5hYmxlZBgFIAEoCBIgChhhZGJsb2NraW5n",
-            "X2ZpbHRlcnNfY291bnQYBiABKAUirwMKE0FwcGxpY2F0aW9uU2V0dGluZ3MS",
-            "GQoRaXNfcnVuX29uX3N0YXJ0dXAYASABKAgSHgoWaXNfYXV0b191cGRhdGVf",
-            "ZW5hYmxlZBgCIAEoCBIVCg1sYW5ndWFnZV9jb2RlGAMgASgJEigKC2NvbG9y",
-            "X3RoZW1lGAQgASgOMhMuc2VydmljZS5Db2xvclRoZW1lEjUKEnN5c3RlbV9j",
-            "b2xvcl90aGVtZRgFIAEoDjIZLnNlcnZpY2UuU3lzdGVtQ29sb3JUaGVtZRIb",
-            "ChNlbmFibGVfc3lzdGVtX3RoZW1lGAYgASgIEi4KDnVwZGF0ZV9jaGFubmVs",
-            "GAcgASgOMhYuc2VydmljZS5VcGRhdGVDaGFubmVsEj0KFmZpbHRlcl91cGRh",
-            "dGVfaW50ZXJ2YWwYCCABKA4yHS5zZXJ2aWNlLkZpbHRlclVwZGF0ZUludGVy",
-            "dmFsEiQKCWxvZ19sZXZlbBgJIAEoDjIRLnNlcnZpY2UuTG9nTGV2ZWwSGwoT",
-            "aXNfc2lkZV9wYW5lbF9zaG93bhgKIAEoCBIWCg5zZW5kX3RlbGVtZXRyeRgL",
-            "IAEoCCLQAgoXUGFyZW50YWxDb250cm9sU2V0dGluZ3MSDwoHZW5hYmxlZBgB",
-            "IAEoCBIcChRibG9ja19hZHVsdF93ZWJzaXRlcxgCIAEoCBIeChZpc19zYWZl",
-            "X3NlYXJjaF9lbmFibGVkGAMgASgIEi0KJWlzX2Jsb2NrX2V4ZWN1dGFibGVz",
-            "X2Rvd25sb2FkX2VuYWJsZWQYBCABKAgSJQodcHJvdGVjdF9zZXR0aW5nX3dp",
-            "dGhfcGFzc3dvcmQYBSABKAgSEAoIcGFzc3dvcmQYBiABKAkSLwoRZG9tYWlu",
-            "c19hbGxvd2xpc3QYByABKAsyFC5zZXJ2aWNlLkRvbWFpbnNMaXN0Ei8KEWRv",
-            "bWFpbnNfYmxvY2tsaXN0GAggASgLMhQuc2VydmljZS5Eb21haW5zTGlzdBIc",
-            "CgV1c2VycxgJIAMoCzINLnNlcnZpY2UuVXNlciIqCgRVc2VyEhEKCXVzZXJf",
-            "bmFtZRgBIAEoCRIPCgdlbmFibGVkGAIgASgIIoMBChdSZWdpb25hbEZpbHRl",
-            "cnNTZXR0aW5ncxIPCgdlbmFibGVkGAEgASgIEiEKGWF1dG9fZGV0ZWN0X3Jl",
-            "Z2lvbmFsX2xpc3QYAiABKAgSNAoOcmVnaW9uYWxfbGlzdHMYAyABKAsyHC5z",
-            "ZXJ2aWNlLlJlZ2lvbmFsRmlsdGVyc0xpc3RCGqoCF1NvbGxlbml4LlNlcnZp",
-            "Y2UuTW9kZWxzYgZwcm90bzM="));
+            "X2ZpbHRlcnNfY291bnQYBiABKAUSQwoZcmVnaW9uYWxfZmlsdGVyc19zZXR0",
+            "aW5ncxgHIAEoCzIgLnNlcnZpY2UuUmVnaW9uYWxGaWx0ZXJzU2V0dGluZ3Mi",
+            "rwMKE0FwcGxpY2F0aW9uU2V0dGluZ3MSGQoRaXNfcnVuX29uX3N0YXJ0dXAY",
+            "ASABKAgSHgoWaXNfYXV0b191cGRhdGVfZW5hYmxlZBgCIAEoCBIVCg1sYW5n",
+            "dWFnZV9jb2RlGAMgASgJEigKC2NvbG9yX3RoZW1lGAQgASgOMhMuc2Vydmlj",
+            "ZS5Db2xvclRoZW1lEjUKEnN5c3RlbV9jb2xvcl90aGVtZRgFIAEoDjIZLnNl",
+            "cnZpY2UuU3lzdGVtQ29sb3JUaGVtZRIbChNlbmFibGVfc3lzdGVtX3RoZW1l",
+            "GAYgASgIEi4KDnVwZGF0ZV9jaGFubmVsGAcgASgOMhYuc2VydmljZS5VcGRh",
+            "dGVDaGFubmVsEj0KFmZpbHRlcl91cGRhdGVfaW50ZXJ2YWwYCCABKA4yHS5z",
+            "ZXJ2aWNlLkZpbHRlclVwZGF0ZUludGVydmFsEiQKCWxvZ19sZXZlbBgJIAEo",
+            "DjIRLnNlcnZpY2UuTG9nTGV2ZWwSGwoTaXNfc2lkZV9wYW5lbF9zaG93bhgK",
+            "IAEoCBIWCg5zZW5kX3RlbGVtZXRyeRgLIAEoCCLQAgoXUGFyZW50YWxDb250",
+            "cm9sU2V0dGluZ3MSDwoHZW5hYmxlZBgBIAEoCBIcChRibG9ja19hZHVsdF93",
+            "ZWJzaXRlcxgCIAEoCBIeChZpc19zYWZlX3NlYXJjaF9lbmFibGVkGAMgASgI",
+            "Ei0KJWlzX2Jsb2NrX2V4ZWN1dGFibGVzX2Rvd25sb2FkX2VuYWJsZWQYBCAB",
+            "KAgSJQodcHJvdGVjdF9zZXR0aW5nX3dpdGhfcGFzc3dvcmQYBSABKAgSEAoI",
+            "cGFzc3dvcmQYBiABKAkSLwoRZG9tYWluc19hbGxvd2xpc3QYByABKAsyFC5z",
+            "ZXJ2aWNlLkRvbWFpbnNMaXN0Ei8KEWRvbWFpbnNfYmxvY2tsaXN0GAggASgL",
+            "MhQuc2VydmljZS5Eb21haW5zTGlzdBIcCgV1c2VycxgJIAMoCzINLnNlcnZp",
+            "Y2UuVXNlciIqCgRVc2VyEhEKCXVzZXJfbmFtZRgBIAEoCRIPCgdlbmFibGVk",
+            "GAIgASgIIoMBChdSZWdpb25hbEZpbHRlcnNTZXR0aW5ncxIPCgdlbmFibGVk",
+            "GAEgASgIEiEKGWF1dG9fZGV0ZWN0X3JlZ2lvbmFsX2xpc3QYAiABKAgSNAoO",
+            "cmVnaW9uYWxfbGlzdHMYAyABKAsyHC5zZXJ2aWNlLlJlZ2lvbmFsRmlsdGVy",
+            "c0xpc3RCGqoCF1NvbGxlbml4LlNlcnZpY2UuTW9kZWxzYgZwcm90bzM="));
       descriptor = pbr::FileDescriptor.FromGeneratedCode(descriptorData,
           new pbr::FileDescriptor[] { global::Sollenix.Service.Models.EnumsReflection.Descriptor, global::Sollenix.Service.Models.OperationResultReflection.Descriptor, global::Sollenix.Service.Models.DomainReflection.Descriptor, global::Sollenix.Service.Models.NetworkSettingsReflection.Descriptor, global::Sollenix.Service.Models.TrackingProtectionSettingsReflection.Descriptor, global::Sollenix.Service.Models.AnnoyancesBlockingSettingsReflection.Descriptor, global::Sollenix.Service.Models.BrowsingSecuritySettingsReflection.Descriptor, global::Sollenix.Service.Models.ExtensionsSettingsReflection.Descriptor, global::Sollenix.Service.Models.FilterReflection.Descriptor, },
           new pbr::GeneratedClrTypeInfo(null, null, new pbr::GeneratedClrTypeInfo[] {
             new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.Service.Models.EntireSettings), global::Sollenix.Service.Models.EntireSettings.Parser, new[]{ "AdblockingSettings", "AnnoyancesBlockingSettings", "ApplicationSettings", "BrowserSecuritySettings", "NetworkSettings", "ParentalControlSettings", "CustomTrackingProtectionSettings", "GeneralTrackingProtectionSettings", "ExtensionsSettings" }, null, null, null, null),
             new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.Service.Models.EntireSettingsOperationResult), global::Sollenix.Service.Models.EntireSettingsOperationResult.Parser, new[]{ "OperationResult", "EntireSettings" }, null, null, null, null),
-            new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.Service.Models.AdblockingSettings), global::Sollenix.Service.Models.AdblockingSettings.Parser, new[]{ "Enabled", "BlockSearchAdsAndSelfPromotion", "DisabledOsAds", "UserRulesEnabled", "BasicProtectionEnabled", "AdblockingFiltersCount" }, null, null, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.Service.Models.AdblockingSettings), global::Sollenix.Service.Models.AdblockingSettings.Parser, new[]{ "Enabled", "BlockSearchAdsAndSelfPromotion", "DisabledOsAds", "UserRulesEnabled", "BasicProtectionEnabled", "AdblockingFiltersCount", "RegionalFiltersSettings" }, null, null, null, null),
             new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.Service.Models.ApplicationSettings), global::Sollenix.Service.Models.ApplicationSettings.Parser, new[]{ "IsRunOnStartup", "IsAutoUpdateEnabled", "LanguageCode", "ColorTheme", "SystemColorTheme", "EnableSystemTheme", "UpdateChannel", "FilterUpdateInterval", "LogLevel", "IsSidePanelShown", "SendTelemetry" }, null, null, null, null),
             new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.Service.Models.ParentalControlSettings), global::Sollenix.Service.Models.ParentalControlSettings.Parser, new[]{ "Enabled", "BlockAdultWebsites", "IsSafeSearchEnabled", "IsBlockExecutablesDownloadEnabled", "ProtectSettingWithPassword", "Password", "DomainsAllowlist", "DomainsBlocklist", "Users" }, null, null, null, null),
             new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.Service.Models.User), global::Sollenix.Service.Models.User.Parser, new[]{ "UserName", "Enabled" }, null, null, null, null),
@@ -375,6 +376,7 @@ namespace Sollenix.Service.Models {
       userRulesEnabled_ = other.userRulesEnabled_;
       basicProtectionEnabled_ = other.basicProtectionEnabled_;
       adblockingFiltersCount_ = other.adblockingFiltersCount_;
+      regionalFiltersSettings_ = other.regionalFiltersSettings_ != null ? other.regionalFiltersSettings_.Clone() : null;
       _unknownFields = pb::UnknownFieldSet.Clone(other._unknownFields);
     }
 
@@ -456,6 +458,18 @@ namespace Sollenix.Service.Models {
       }
     }
 
+    /// <summary>Field number for the "regional_filters_settings" field.</summary>
+    public const int RegionalFiltersSettingsFieldNumber = 7;
+    private global::Sollenix.Service.Models.RegionalFiltersSettings regionalFiltersSettings_;
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public global::Sollenix.Service.Models.RegionalFiltersSettings RegionalFiltersSettings {
+      get { return regionalFiltersSettings_; }
+      set {
+        regionalFiltersSettings_ = value;
+      }
+    }
+
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     public override bool Equals(object other) {
@@ -477,6 +491,7 @@ namespace Sollenix.Service.Models {
       if (UserRulesEnabled != other.UserRulesEnabled) return false;
       if (BasicProtectionEnabled != other.BasicProtectionEnabled) return false;
       if (AdblockingFiltersCount != other.AdblockingFiltersCount) return false;
+      if (!object.Equals(RegionalFiltersSettings, other.RegionalFiltersSettings)) return false;
       return Equals(_unknownFields, other._unknownFields);
     }
 
@@ -490,6 +505,7 @@ namespace Sollenix.Service.Models {
       if (UserRulesEnabled != false) hash ^= UserRulesEnabled.GetHashCode();
       if (BasicProtectionEnabled != false) hash ^= BasicProtectionEnabled.GetHashCode();
       if (AdblockingFiltersCount != 0) hash ^= AdblockingFiltersCount.GetHashCode();
+      if (regionalFiltersSettings_ != null) hash ^= RegionalFiltersSettings.GetHashCode();
       if (_unknownFields != null) {
         hash ^= _unknownFields.GetHashCode();
       }
@@ -532,6 +548,10 @@ namespace Sollenix.Service.Models {
         output.WriteRawTag(48);
         output.WriteInt32(AdblockingFiltersCount);
       }
+      if (regionalFiltersSettings_ != null) {
+        output.WriteRawTag(58);
+        output.WriteMessage(RegionalFiltersSettings);
+      }
       if (_unknownFields != null) {
         _unknownFields.WriteTo(output);
       }
@@ -566,6 +586,10 @@ namespace Sollenix.Service.Models {
         output.WriteRawTag(48);
         output.WriteInt32(AdblockingFiltersCount);
       }
+      if (regionalFiltersSettings_ != null) {
+        output.WriteRawTag(58);
+        output.WriteMessage(RegionalFiltersSettings);
+      }
       if (_unknownFields != null) {
         _unknownFields.WriteTo(ref output);
       }
@@ -593,6 +617,9 @@ namespace Sollenix.Service.Models {
       }
       if (AdblockingFiltersCount != 0) {
         size += 1 + pb::CodedOutputStream.ComputeInt32Size(AdblockingFiltersCount);
+      }
+      if (regionalFiltersSettings_ != null) {
+        size += 1 + pb::CodedOutputStream.ComputeMessageSize(RegionalFiltersSettings);
       }
       if (_unknownFields != null) {
         size += _unknownFields.CalculateSize();
@@ -623,6 +650,12 @@ namespace Sollenix.Service.Models {
       }
       if (other.AdblockingFiltersCount != 0) {
         AdblockingFiltersCount = other.AdblockingFiltersCount;
+      }
+      if (other.regionalFiltersSettings_ != null) {
+        if (regionalFiltersSettings_ == null) {
+          RegionalFiltersSettings = new global::Sollenix.Service.Models.RegionalFiltersSettings();
+        }
+        RegionalFiltersSettings.MergeFrom(other.RegionalFiltersSettings);
       }
       _unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);
     }
@@ -663,6 +696,13 @@ namespace Sollenix.Service.Models {
             AdblockingFiltersCount = input.ReadInt32();
             break;
           }
+          case 58: {
+            if (regionalFiltersSettings_ == null) {
+              RegionalFiltersSettings = new global::Sollenix.Service.Models.RegionalFiltersSettings();
+            }
+            input.ReadMessage(RegionalFiltersSettings);
+            break;
+          }
         }
       }
     #endif
@@ -700,6 +740,13 @@ namespace Sollenix.Service.Models {
           }
           case 48: {
             AdblockingFiltersCount = input.ReadInt32();
+            break;
+          }
+          case 58: {
+            if (regionalFiltersSettings_ == null) {
+              RegionalFiltersSettings = new global::Sollenix.Service.Models.RegionalFiltersSettings();
+            }
+            input.ReadMessage(RegionalFiltersSettings);
             break;
           }
         }

@@ -29,26 +29,25 @@ namespace Sollenix.Service.Models {
             "dmVyX3R5cGUYASABKA4yEy5zZXJ2aWNlLkRyaXZlclR5cGUSFAoMdXNlX2Fz",
             "X3Byb3h5GAIgASgIEhIKCnByb3h5X3BvcnQYAyABKAUSLgoOaHR0cHNfc2V0",
             "dGluZ3MYBCABKAsyFi5zZXJ2aWNlLkh0dHBzU2V0dGluZ3MSLgoOcHJveHlf",
-            "c2V0dGluZ3MYBSABKAsyFi5zZXJ2aWNlLlByb3h5U2V0dGluZ3MinAIKDUh0",
+            "c2V0dGluZ3MYBSABKAsyFi5zZXJ2aWNlLlByb3h5U2V0dGluZ3Mi9QEKDUh0",
             "dHBzU2V0dGluZ3MSDwoHZW5hYmxlZBgBIAEoCBIfChdjYV9jZXJ0aWZpY2F0",
             "ZV9wYWdlX3VybBgCIAEoCRIcChRpc19jZXJ0aWZpY2F0ZV92YWxpZBgDIAEo",
             "CBIyChZjZXJ0aWZpY2F0ZV92YWxpZF9kYXRlGAQgASgLMhIuc2VydmljZS5U",
-            "aW1lc3RhbXASRQobZmlsdGVyX2Vfdl9jZXJ0aWZpY2F0ZV9tb2RlGAUgASgO",
-            "MiAuc2VydmljZS5GaWx0ZXJFdkNlcnRpZmljYXRlTW9kZRIgChhodHRwc19l",
-            "eGNsdXNpb25zX2VuYWJsZWQYBiABKAgSHgoWaHR0cHNfZXhjbHVzaW9uc19j",
-            "b3VudBgHIAEoBSKPAQoNUHJveHlTZXR0aW5ncxI3ChNwcm94eV9zZXR0aW5n",
-            "c190eXBlGAEgASgOMhouc2VydmljZS5Qcm94eVNldHRpbmdzVHlwZRJFChpt",
-            "YW51YWxfcHJveHlfY29uZmlndXJhdGlvbhgCIAEoCzIhLnNlcnZpY2UuTWFu",
-            "dWFsUHJveHlDb25maWd1cmF0aW9uIoQBChhNYW51YWxQcm94eUNvbmZpZ3Vy",
-            "YXRpb24SDgoGc2VydmVyGAEgASgJEgwKBHBvcnQYAiABKAkSEAoIdXNlcm5h",
-            "bWUYAyABKAkSEAoIcGFzc3dvcmQYBCABKAkSJgoKcHJveHlfdHlwZRgFIAEo",
-            "DjISLnNlcnZpY2UuUHJveHlUeXBlQhqqAhdTb2xsZW5peC5TZXJ2aWNlLk1v",
-            "ZGVsc2IGcHJvdG8z"));
+            "aW1lc3RhbXASHgoWZmlsdGVyX2Vfdl9jZXJ0aWZpY2F0ZRgFIAEoCBIgChho",
+            "dHRwc19leGNsdXNpb25zX2VuYWJsZWQYBiABKAgSHgoWaHR0cHNfZXhjbHVz",
+            "aW9uc19jb3VudBgHIAEoBSKPAQoNUHJveHlTZXR0aW5ncxI3ChNwcm94eV9z",
+            "ZXR0aW5nc190eXBlGAEgASgOMhouc2VydmljZS5Qcm94eVNldHRpbmdzVHlw",
+            "ZRJFChptYW51YWxfcHJveHlfY29uZmlndXJhdGlvbhgCIAEoCzIhLnNlcnZp",
+            "Y2UuTWFudWFsUHJveHlDb25maWd1cmF0aW9uIoQBChhNYW51YWxQcm94eUNv",
+            "bmZpZ3VyYXRpb24SDgoGc2VydmVyGAEgASgJEgwKBHBvcnQYAiABKAkSEAoI",
+            "dXNlcm5hbWUYAyABKAkSEAoIcGFzc3dvcmQYBCABKAkSJgoKcHJveHlfdHlw",
+            "ZRgFIAEoDjISLnNlcnZpY2UuUHJveHlUeXBlQhqqAhdTb2xsZW5peC5TZXJ2",
+            "aWNlLk1vZGVsc2IGcHJvdG8z"));
       descriptor = pbr::FileDescriptor.FromGeneratedCode(descriptorData,
           new pbr::FileDescriptor[] { global::Sollenix.Service.Models.EnumsReflection.Descriptor, global::Sollenix.Service.Models.TimestampReflection.Descriptor, },
           new pbr::GeneratedClrTypeInfo(null, null, new pbr::GeneratedClrTypeInfo[] {
             new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.Service.Models.NetworkSettings), global::Sollenix.Service.Models.NetworkSettings.Parser, new[]{ "DriverType", "UseAsProxy", "ProxyPort", "HttpsSettings", "ProxySettings" }, null, null, null, null),
-            new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.Service.Models.HttpsSettings), global::Sollenix.Service.Models.HttpsSettings.Parser, new[]{ "Enabled", "CaCertificatePageUrl", "IsCertificateValid", "CertificateValidDate", "FilterEVCertificateMode", "HttpsExclusionsEnabled", "HttpsExclusionsCount" }, null, null, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.Service.Models.HttpsSettings), global::Sollenix.Service.Models.HttpsSettings.Parser, new[]{ "Enabled", "CaCertificatePageUrl", "IsCertificateValid", "CertificateValidDate", "FilterEVCertificate", "HttpsExclusionsEnabled", "HttpsExclusionsCount" }, null, null, null, null),
             new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.Service.Models.ProxySettings), global::Sollenix.Service.Models.ProxySettings.Parser, new[]{ "ProxySettingsType", "ManualProxyConfiguration" }, null, null, null, null),
             new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.Service.Models.ManualProxyConfiguration), global::Sollenix.Service.Models.ManualProxyConfiguration.Parser, new[]{ "Server", "Port", "Username", "Password", "ProxyType" }, null, null, null, null)
           }));
@@ -450,7 +449,7 @@ namespace Sollenix.Service.Models {
       caCertificatePageUrl_ = other.caCertificatePageUrl_;
       isCertificateValid_ = other.isCertificateValid_;
       certificateValidDate_ = other.certificateValidDate_ != null ? other.certificateValidDate_.Clone() : null;
-      filterEVCertificateMode_ = other.filterEVCertificateMode_;
+      filterEVCertificate_ = other.filterEVCertificate_;
       httpsExclusionsEnabled_ = other.httpsExclusionsEnabled_;
       httpsExclusionsCount_ = other.httpsExclusionsCount_;
       _unknownFields = pb::UnknownFieldSet.Clone(other._unknownFields);
@@ -510,15 +509,15 @@ namespace Sollenix.Service.Models {
       }
     }
 
-    /// <summary>Field number for the "filter_e_v_certificate_mode" field.</summary>
-    public const int FilterEVCertificateModeFieldNumber = 5;
-    private global::Sollenix.Service.Models.FilterEvCertificateMode filterEVCertificateMode_ = global::Sollenix.Service.Models.FilterEvCertificateMode.None;
+    /// <summary>Field number for the "filter_e_v_certificate" field.</summary>
+    public const int FilterEVCertificateFieldNumber = 5;
+    private bool filterEVCertificate_;
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    public global::Sollenix.Service.Models.FilterEvCertificateMode FilterEVCertificateMode {
-      get { return filterEVCertificateMode_; }
+    public bool FilterEVCertificate {
+      get { return filterEVCertificate_; }
       set {
-        filterEVCertificateMode_ = value;
+        filterEVCertificate_ = value;
       }
     }
 
@@ -565,7 +564,7 @@ namespace Sollenix.Service.Models {
       if (CaCertificatePageUrl != other.CaCertificatePageUrl) return false;
       if (IsCertificateValid != other.IsCertificateValid) return false;
       if (!object.Equals(CertificateValidDate, other.CertificateValidDate)) return false;
-      if (FilterEVCertificateMode != other.FilterEVCertificateMode) return false;
+      if (FilterEVCertificate != other.FilterEVCertificate) return false;
       if (HttpsExclusionsEnabled != other.HttpsExclusionsEnabled) return false;
       if (HttpsExclusionsCount != other.HttpsExclusionsCount) return false;
       return Equals(_unknownFields, other._unknownFields);
@@ -579,7 +578,7 @@ namespace Sollenix.Service.Models {
       if (CaCertificatePageUrl.Length != 0) hash ^= CaCertificatePageUrl.GetHashCode();
       if (IsCertificateValid != false) hash ^= IsCertificateValid.GetHashCode();
       if (certificateValidDate_ != null) hash ^= CertificateValidDate.GetHashCode();
-      if (FilterEVCertificateMode != global::Sollenix.Service.Models.FilterEvCertificateMode.None) hash ^= FilterEVCertificateMode.GetHashCode();
+      if (FilterEVCertificate != false) hash ^= FilterEVCertificate.GetHashCode();
       if (HttpsExclusionsEnabled != false) hash ^= HttpsExclusionsEnabled.GetHashCode();
       if (HttpsExclusionsCount != 0) hash ^= HttpsExclusionsCount.GetHashCode();
       if (_unknownFields != null) {
@@ -616,9 +615,9 @@ namespace Sollenix.Service.Models {
         output.WriteRawTag(34);
         output.WriteMessage(CertificateValidDate);
       }
-      if (FilterEVCertificateMode != global::Sollenix.Service.Models.FilterEvCertificateMode.None) {
+      if (FilterEVCertificate != false) {
         output.WriteRawTag(40);
-        output.WriteEnum((int) FilterEVCertificateMode);
+        output.WriteBool(FilterEVCertificate);
       }
       if (HttpsExclusionsEnabled != false) {
         output.WriteRawTag(48);
@@ -654,9 +653,9 @@ namespace Sollenix.Service.Models {
         output.WriteRawTag(34);
         output.WriteMessage(CertificateValidDate);
       }
-      if (FilterEVCertificateMode != global::Sollenix.Service.Models.FilterEvCertificateMode.None) {
+      if (FilterEVCertificate != false) {
         output.WriteRawTag(40);
-        output.WriteEnum((int) FilterEVCertificateMode);
+        output.WriteBool(FilterEVCertificate);
       }
       if (HttpsExclusionsEnabled != false) {
         output.WriteRawTag(48);
@@ -688,8 +687,8 @@ namespace Sollenix.Service.Models {
       if (certificateValidDate_ != null) {
         size += 1 + pb::CodedOutputStream.ComputeMessageSize(CertificateValidDate);
       }
-      if (FilterEVCertificateMode != global::Sollenix.Service.Models.FilterEvCertificateMode.None) {
-        size += 1 + pb::CodedOutputStream.ComputeEnumSize((int) FilterEVCertificateMode);
+      if (FilterEVCertificate != false) {
+        size += 1 + 1;
       }
       if (HttpsExclusionsEnabled != false) {
         size += 1 + 1;
@@ -724,8 +723,8 @@ namespace Sollenix.Service.Models {
         }
         CertificateValidDate.MergeFrom(other.CertificateValidDate);
       }
-      if (other.FilterEVCertificateMode != global::Sollenix.Service.Models.FilterEvCertificateMode.None) {
-        FilterEVCertificateMode = other.FilterEVCertificateMode;
+      if (other.FilterEVCertificate != false) {
+        FilterEVCertificate = other.FilterEVCertificate;
       }
       if (other.HttpsExclusionsEnabled != false) {
         HttpsExclusionsEnabled = other.HttpsExclusionsEnabled;
@@ -768,7 +767,7 @@ namespace Sollenix.Service.Models {
             break;
           }
           case 40: {
-            FilterEVCertificateMode = (global::Sollenix.Service.Models.FilterEvCertificateMode) input.ReadEnum();
+            FilterEVCertificate = input.ReadBool();
             break;
           }
           case 48: {
@@ -814,7 +813,7 @@ namespace Sollenix.Service.Models {
             break;
           }
           case 40: {
-            FilterEVCertificateMode = (global::Sollenix.Service.Models.FilterEvCertificateMode) input.ReadEnum();
+            FilterEVCertificate = input.ReadBool();
             break;
           }
           case 48: {
