@@ -16,7 +16,9 @@ namespace SolleNix.Utils.Base.DriverInstaller
         // The names the core's library providers (032) use.
         ArchitectureX86 = X86, ArchitectureX64 = X64, ArchitectureArm = Arm, ArchitectureArm64 = Arm64,
         // The names of the service and the settings' locations.
-        X64Bit = X64, ARM64 = Arm64 };
+        X64Bit = X64, ARM64 = Arm64,
+        // The names ApplicationUtils.IsTdiAllowed uses.
+        x86 = X86, amd64 = X64 };
     
     public enum DriverType
     {

@@ -46,7 +46,8 @@ namespace SolleNix.Utils.Dev
         }
 
         /// <summary>
-        /// The named value converted to the type, or the default when the file has no such value.
+        /// The named value converted to the type, or the default when the file has no such value
+        /// (a null name, as the hidden-string tables give, names none).
         /// </summary>
         public TProperty GetConfigPropertyValue<TProperty>(string propertyName, TProperty defaultValue = default(TProperty))
         {
@@ -54,7 +55,7 @@ namespace SolleNix.Utils.Dev
             JToken token;
             lock (sync)
             {
-                token = config[propertyName];
+                token = propertyName == null ? null : config[propertyName];
             }
 
             return token == null || token.Type == JTokenType.Null ? defaultValue : token.ToObject<TProperty>();

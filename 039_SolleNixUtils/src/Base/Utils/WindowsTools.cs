@@ -72,6 +72,33 @@ namespace SolleNix.Utils.Base.Utils
         }
 
         /// <summary>
+        /// The system's name and version, e.g. "Microsoft Windows 10 Pro 10.0.19045"; off Windows,
+        /// or when WMI can't be read, the runtime's OS version text.
+        /// </summary>
+        public static string GetWindowsVersionWithOsName()
+        {
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+            {
+                try
+                {
+                    using (var searcher = new ManagementObjectSearcher("SELECT Caption, Version FROM Win32_OperatingSystem"))
+                    {
+                        foreach (ManagementObject os in searcher.Get())
+                        {
+                            return string.Format("{0} {1}", os["Caption"], os["Version"]);
+                        }
+                    }
+                }
+                catch (Exception)
+                {
+                    // falls back to the runtime's text
+                }
+            }
+
+            return Environment.OSVersion.VersionString;
+        }
+
+        /// <summary>
         /// The architecture of the operating system (not of this process).
         /// </summary>
         public static ArchitectureLocal GetOsArchitecture()
