@@ -57,5 +57,16 @@ namespace Sollenix.Burn
                 return path;
             }
         }
+
+        /// <summary>
+        /// The flag file that tells the program the user agreed to usage data, holding the install's
+        /// telemetry id (the program reads it from the same place).
+        /// </summary>
+        public static string TelemetryEnabledFlagFile => Sollenix.Commons.Settings.Locations.TelemetryEnabledFlagFile;
+
+        /// <summary>
+        /// The flag file in which the program keeps its telemetry id.
+        /// </summary>
+        public static string TelemetryAppIdFlagFile => Sollenix.Commons.Settings.Locations.TelemetryAppIdFlagFile;
     }
 }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Text;
+using System.Threading.Tasks;
 
 // ReSharper disable SpecifyItemsOfCheckedCollections
 
@@ -79,6 +80,19 @@ namespace SolleNix.Utils.Http
         private static bool HTTPStatusIsGood(HttpStatusCode httpStatusCode)
         {
             return true;
+        }
+
+        /// <summary>
+        /// Posts the text with the content type to the url and returns the response text.
+        /// </summary>
+        public static async Task<string> SendPostMessageAsync(string content, string contentType, string url)
+        {
+            using (var client = new WebClient())
+            {
+                client.Encoding = Encoding.UTF8;
+                client.Headers[HttpRequestHeader.ContentType] = contentType;
+                return await client.UploadStringTaskAsync(url, "POST", content);
+            }
         }
 
         /// <summary>

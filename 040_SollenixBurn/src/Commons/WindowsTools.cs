@@ -14,6 +14,8 @@ namespace Sollenix.Burn.Commons
             Process.Start(new ProcessStartInfo("shutdown", "/r /t 0") { UseShellExecute = false, CreateNoWindow = true });
         }
 
+        public static SolleNix.Utils.Base.DriverInstaller.ArchitectureLocal GetOsArchitecture() => SolleNix.Utils.Base.Utils.WindowsTools.GetOsArchitecture();
+
         public static int ConvertErrorCodeToShort(int errorCode) => SolleNix.Utils.Base.Utils.WindowsTools.ConvertErrorCodeToShort(errorCode);
 
         public static string GetSystemMessage(int errorCode) => SolleNix.Utils.Base.Utils.WindowsTools.GetSystemMessage(errorCode);

@@ -72,6 +72,27 @@ namespace SolleNix.Utils.Base.Utils
         }
 
         /// <summary>
+        /// True when Windows draws applications in the light theme (the user's personalization
+        /// setting; light when it is not set, as before Windows 10 1809).
+        /// </summary>
+        public static bool IsLightTheme
+        {
+            get
+            {
+                try
+                {
+                    object value = Microsoft.Win32.Registry.GetValue(
+                        @"HKEY_CURRENT_USER\Software\Microsoft\Windows\CurrentVersion\Themes\Personalize", "AppsUseLightTheme", null);
+                    return !(value is int useLight) || useLight != 0;
+                }
+                catch (Exception)
+                {
+                    return true;
+                }
+            }
+        }
+
+        /// <summary>
         /// The system's name and version, e.g. "Microsoft Windows 10 Pro 10.0.19045"; off Windows,
         /// or when WMI can't be read, the runtime's OS version text.
         /// </summary>

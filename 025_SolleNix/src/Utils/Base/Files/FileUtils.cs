@@ -55,6 +55,37 @@ public static class FileUtils
     public static void DeleteQuietly(string path) => SolleNix.Utils.Files.FileUtils.DeleteQuietly(path);
 
     /// <summary>
+    /// Writes the text to the file, replacing it; errors are logged and ignored.
+    /// </summary>
+    public static void WriteQuietly(string path, string text)
+    {
+        try
+        {
+            File.WriteAllText(path, text);
+        }
+        catch (Exception e)
+        {
+            Logger.Warn("Cannot write {0}: {1}", path, e.Message);
+        }
+    }
+
+    /// <summary>
+    /// The file's text, or null when it can't be read; errors are logged and ignored.
+    /// </summary>
+    public static string? ReadQuietly(string path)
+    {
+        try
+        {
+            return File.ReadAllText(path);
+        }
+        catch (Exception e)
+        {
+            Logger.Warn("Cannot read {0}: {1}", path, e.Message);
+            return null;
+        }
+    }
+
+    /// <summary>
     /// Creates the file when it is missing, else sets its last write time to now.
     /// </summary>
     public static void Touch(string path)
