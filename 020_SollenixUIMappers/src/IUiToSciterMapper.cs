@@ -2,6 +2,9 @@ using Sollenix.UI.Models;
 
 namespace Sollenix.UI.Mappers
 {
+    // Sollenix.Filter (the filter engine's namespace) would otherwise hide the model for names inside Sollenix.*.
+    using Filter = Sollenix.UI.Models.Filter;
+
     /// <summary>
     /// Every member is an overload named MapToSciter, picked at compile time by the static type of
     /// the argument. A caller holding a value typed as object or a base type gets no dynamic
