@@ -21,5 +21,9 @@ namespace Sollenix.Global.Model.License
 
         [EnumMember, XmlEnum("4")]
         Beta = 4,
+
+        // The server's type string that LicenseInfo's type map reads as Premium.
+        [EnumMember, XmlEnum("5")]
+        UnknownEnterprise = 5,
     }
 }

@@ -5,6 +5,7 @@ using System.Runtime.Serialization;
 using System.Text;
 using System.Xml.Serialization;
 using Sollenix.Commons.Backend.Dto;
+using SubscriptionStatusDto = Sollenix.Global.Backend.Dto.SubscriptionStatusDto;
 using Sollenix.Commons.Model.License;
 using Sollenix.Global.Model.Protobuf;
 using SolleNix.Utils.Base.Logging;
@@ -407,7 +408,7 @@ namespace Sollenix.Global.Model.License
         private void SetExtTrialInfo(ExtTrialInfoDto dto)
         {
             // Available is known to be non-null here, since the caller checks it first.
-            var availability = dto.Available.Value ? TrialExtensionAvailability.Yes : TrialExtensionAvailability.No;
+            var availability = dto.Available.Value ? TrialExtensionAvailability.Available : TrialExtensionAvailability.Unavailable;
             TrialExtensionAvailability = availability;
             TrialExtensionDurationDays = dto.DurationDays;
             Logger.Info("License info: Trial extensions available from server - {0}, duration - {1} days", dto.Available.Value, dto.DurationDays);
