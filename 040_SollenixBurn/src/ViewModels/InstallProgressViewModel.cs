@@ -6,6 +6,7 @@ namespace Sollenix.Burn.ViewModels
     using Command;
     using Microsoft.Tools.WindowsInstallerXml.Bootstrapper;
     using Properties;
+    using Sollenix.Burn.Telemetry;
 
     /// <summary>
     /// Install step. It starts the Burn install when shown and polls progress twice a second; when
@@ -16,6 +17,9 @@ namespace Sollenix.Burn.ViewModels
         private readonly INavigatorCallbacks m_NavigatorCallbacks;
         private readonly DispatcherTimer m_UpdatePropertyTimer;
         private int m_Progress;
+
+        // Made with the step, so the install's telemetry id exists before the install runs.
+        private readonly IInstallerTelemetryService m_TelemetryService = new InstallerTelemetryService(true);
 
         public InstallProgressViewModel(INavigatorCallbacks navigatorCallbacks)
         {
@@ -66,7 +70,19 @@ namespace Sollenix.Burn.ViewModels
             SollenixBootstrap.Instance.Logger.Message("Install complete.");
             this.m_UpdatePropertyTimer.Stop();
             this.Progress = SollenixBootstrap.Instance.OperationTracker.Progress;
+            if (IsDone(SollenixBootstrap.Instance.OperationTracker.OperationResult))
+            {
+                // The flag hands the telemetry id and the user's consent on to the program.
+                this.m_TelemetryService.CreateTelemetryEnabledFlagIfNeeded();
+                this.m_TelemetryService.SendTelemetryPageViewEvent(InstallerTelemetryConstants.PAGE_VIEW_INSTALL_DONE);
+            }
+
             this.m_NavigatorCallbacks.Next();
+        }
+
+        internal static bool IsDone(OperationResult result)
+        {
+            return result == OperationResult.Success || result == OperationResult.Reboot;
         }
     }
 }

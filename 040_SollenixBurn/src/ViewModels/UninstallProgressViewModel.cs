@@ -10,6 +10,7 @@ namespace Sollenix.Burn.ViewModels
     using Microsoft.Tools.WindowsInstallerXml.Bootstrapper;
     using Models;
     using Properties;
+    using Telemetry;
 
     /// <summary>
     /// Uninstall step. It starts the Burn uninstall when shown and polls progress twice a second.
@@ -31,6 +32,7 @@ namespace Sollenix.Burn.ViewModels
         private readonly INavigatorCallbacks m_NavigatorCallbacks;
         private readonly DispatcherTimer m_UpdatePropertyTimer;
         private int m_Progress;
+        private readonly IInstallerTelemetryService m_TelemetryService;
 
         #endregion
 
@@ -43,6 +45,8 @@ namespace Sollenix.Burn.ViewModels
             // Progress setter run there. It fires every 500 ms at Background priority, starting
             // only in OnShowView.
             this.m_UpdatePropertyTimer = new DispatcherTimer(new TimeSpan(0, 0, 0, 0, 500), DispatcherPriority.Background, this.UpdateInstallationProgress, Dispatcher.CurrentDispatcher);
+            // The stored telemetry id is read now, before the uninstall removes it.
+            this.m_TelemetryService = new InstallerTelemetryService(false);
             // Completion comes from this tracker event, not from the polled progress value.
             SollenixBootstrap.Instance.OperationTracker.OperationComplete += this.CompleteUninstall;
         }
@@ -104,6 +108,11 @@ namespace Sollenix.Burn.ViewModels
             // Polling stops before the reboot prompt, so no tick updates Progress while the dialog
             // is open.
             this.m_UpdatePropertyTimer.Stop();
+            if (InstallProgressViewModel.IsDone(SollenixBootstrap.Instance.OperationTracker.OperationResult))
+            {
+                this.m_TelemetryService.SendTelemetryPageViewEvent(InstallerTelemetryConstants.PAGE_VIEW_UNINSTALL_DONE);
+            }
+
             SollenixBootstrap.Instance.Logger.Message("Check for reboot.");
 
             // The prompt appears only when the tracker requires a restart. A "No" or a dialog
