@@ -770,6 +770,8 @@ namespace Sollenix.Commons
         public static class Processes
         {
             public const string SollenixExeName = "Sollenix.exe";
+
+            public const string JalroNorExeName = "JalroNor.exe";
         }
 
         public static class SollenixTools

@@ -1,6 +1,7 @@
 using System;
 using Newtonsoft.Json;
 using SharpRaven.Data;
+using SolleNix.CrashReporter;
 
 namespace Sollenix.Commons.Crash
 {

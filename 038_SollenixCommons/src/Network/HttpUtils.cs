@@ -172,7 +172,7 @@ namespace Sollenix.Commons.Network
         /// </summary>
         /// <param name="bytes">Byte array</param>
         /// <returns>Decompressed byte array</returns>
-        public static byte[] DecompressGzip(byte[] bytes)
+        public static byte[] DecompressGzip(this byte[] bytes)
         {
             try
             {

@@ -68,7 +68,7 @@ namespace Sollenix.Commons.Utils
         /// <summary>
         /// Deserialize XML-derived stream to object
         /// </summary>
-        public static T Deserialize<T>(Stream stream) where T : class
+        public static T Deserialize<T>(this Stream stream) where T : class
         {
             return Deserialize<T>(stream, null);
         }

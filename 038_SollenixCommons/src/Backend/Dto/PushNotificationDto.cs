@@ -3,6 +3,7 @@ namespace Sollenix.Commons.Backend.Dto
     using System;
 
     using SolleNix.Utils.Json;
+    using Sollenix.Commons.Json;
 
     using Sollenix.Commons.Model.License;
 

@@ -5,7 +5,6 @@ namespace Sollenix.Commons.Model.Browsers
     using SolleNix.Utils.Json;
 
     using Sollenix.Commons.Resources;
-    using Sollenix.Commons.Serialization;
 
     using Newtonsoft.Json;
 
