@@ -28,7 +28,7 @@ namespace SolleNix.Sciter.Types
 
             osVersion_ = WindowsTools.GetWindowsVersionWithOsName();
             applicationId_ = ApplicationUtils.ApplicationId;
-            applicationName_ = ApplicationUtils.ApplicationName;
+            applicationName_ = ApplicationUtils.ProductName;
             currentVersion_ = ApplicationUtils.ProductVersion;
             currentPrettyVersion_ = ApplicationUtils.ShownVersion;
             osName_ = Environment
