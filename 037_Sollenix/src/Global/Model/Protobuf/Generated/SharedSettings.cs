@@ -46,20 +46,34 @@ namespace Sollenix.Global.Model.Protobuf {
             "GAEgASgJEgwKBG5hbWUYAiABKAkSEwoLZGVzY3JpcHRpb24YAyABKAkSDAoE",
             "aWNvbhgEIAEoCRIMCgRwYXRoGAUgASgJEg8KB3ZlcnNpb24YBiABKAkSMwoI",
             "Y2F0ZWdvcnkYByABKA4yIS5nbG9iYWxfbW9kZWwuQXBwbGljYXRpb25DYXRl",
-            "Z29yeRIPCgdyZW1vdmVkGAggASgIKsMBChVUcmFja2luZ1NldHRpbmdzTGV2",
-            "ZWwSIQodVHJhY2tpbmdTZXR0aW5nc0xldmVsX3Vua25vd24QABIiCh5UcmFj",
-            "a2luZ1NldHRpbmdzTGV2ZWxfc3RhbmRhcmQQARIeChpUcmFja2luZ1NldHRp",
-            "bmdzTGV2ZWxfaGlnaBACEiAKHFRyYWNraW5nU2V0dGluZ3NMZXZlbF9jdXN0",
-            "b20QAxIhCh1UcmFja2luZ1NldHRpbmdzTGV2ZWxfZXh0cmVtZRAEKr0BChNB",
-            "cHBsaWNhdGlvbkNhdGVnb3J5Eh8KG0FwcGxpY2F0aW9uQ2F0ZWdvcnlfdW5r",
-            "bm93bhAAEh8KG0FwcGxpY2F0aW9uQ2F0ZWdvcnlfbXlfYXBwcxABEiAKHEFw",
-            "cGxpY2F0aW9uQ2F0ZWdvcnlfYnJvd3NlcnMQAhIdChlBcHBsaWNhdGlvbkNh",
-            "dGVnb3J5X290aGVyEAMSIwofQXBwbGljYXRpb25DYXRlZ29yeV9zeXN0ZW1f",
-            "YXBwcxAEQiGqAh5Tb2xsZW5peC5HbG9iYWwuTW9kZWwuUHJvdG9idWZiBnBy",
-            "b3RvMw=="));
+            "Z29yeRIPCgdyZW1vdmVkGAggASgIIh4KDVVzZXJBdXRoU3RhdGUSDQoFZW1h",
+            "aWwYASABKAkiYQoaQXBwbGljYXRpb25GaWx0ZXJpbmdTdGF0dXMSFQoNcm91",
+            "dGVfdHJhZmZpYxgBIAEoCBIWCg5maWx0ZXJfdHJhZmZpYxgCIAEoCBIUCgxm",
+            "aWx0ZXJfaHR0cHMYAyABKAgimgEKB0Jyb3dzZXISCwoDdWlkGAEgASgJEgwK",
+            "BG5hbWUYAiABKAkSDAoEaWNvbhgDIAEoCRIkChxicm93c2VyX2V4dGVuc2lv",
+            "bl9zdG9yZV9saW5rGAQgASgJEkAKEWFwcGxpY2F0aW9uX3N0YXRlGAUgASgO",
+            "MiUuZ2xvYmFsX21vZGVsLkJyb3dzZXJBcHBsaWNhdGlvblN0YXRlIjcKDEJy",
+            "b3dzZXJzTGlzdBInCghicm93c2VycxgBIAMoCzIVLmdsb2JhbF9tb2RlbC5C",
+            "cm93c2VyImEKEUxpYnJhcmllc1ZlcnNpb25zEhgKEGNvcmVsaWJzX3ZlcnNp",
+            "b24YASABKAkSFwoPZG5zbGlic192ZXJzaW9uGAIgASgJEhkKEXNjcmlwbGV0",
+            "c192ZXJzaW9uGAMgASgJKsMBChVUcmFja2luZ1NldHRpbmdzTGV2ZWwSIQod",
+            "VHJhY2tpbmdTZXR0aW5nc0xldmVsX3Vua25vd24QABIiCh5UcmFja2luZ1Nl",
+            "dHRpbmdzTGV2ZWxfc3RhbmRhcmQQARIeChpUcmFja2luZ1NldHRpbmdzTGV2",
+            "ZWxfaGlnaBACEiAKHFRyYWNraW5nU2V0dGluZ3NMZXZlbF9jdXN0b20QAxIh",
+            "Ch1UcmFja2luZ1NldHRpbmdzTGV2ZWxfZXh0cmVtZRAEKr0BChNBcHBsaWNh",
+            "dGlvbkNhdGVnb3J5Eh8KG0FwcGxpY2F0aW9uQ2F0ZWdvcnlfdW5rbm93bhAA",
+            "Eh8KG0FwcGxpY2F0aW9uQ2F0ZWdvcnlfbXlfYXBwcxABEiAKHEFwcGxpY2F0",
+            "aW9uQ2F0ZWdvcnlfYnJvd3NlcnMQAhIdChlBcHBsaWNhdGlvbkNhdGVnb3J5",
+            "X290aGVyEAMSIwofQXBwbGljYXRpb25DYXRlZ29yeV9zeXN0ZW1fYXBwcxAE",
+            "KuABChdCcm93c2VyQXBwbGljYXRpb25TdGF0ZRIjCh9Ccm93c2VyQXBwbGlj",
+            "YXRpb25TdGF0ZV91bmtub3duEAASKQolQnJvd3NlckFwcGxpY2F0aW9uU3Rh",
+            "dGVfbm90X2luc3RhbGxlZBABEiUKIUJyb3dzZXJBcHBsaWNhdGlvblN0YXRl",
+            "X2luc3RhbGxlZBACEikKJUJyb3dzZXJBcHBsaWNhdGlvblN0YXRlX25vdF9z",
+            "dXBwb3J0ZWQQAxIjCh9Ccm93c2VyQXBwbGljYXRpb25TdGF0ZV9lbmFibGVk",
+            "EARCIaoCHlNvbGxlbml4Lkdsb2JhbC5Nb2RlbC5Qcm90b2J1ZmIGcHJvdG8z"));
       descriptor = pbr::FileDescriptor.FromGeneratedCode(descriptorData,
           new pbr::FileDescriptor[] { },
-          new pbr::GeneratedClrTypeInfo(new[] {typeof(global::Sollenix.Global.Model.Protobuf.TrackingSettingsLevel), typeof(global::Sollenix.Global.Model.Protobuf.ApplicationCategory), }, null, new pbr::GeneratedClrTypeInfo[] {
+          new pbr::GeneratedClrTypeInfo(new[] {typeof(global::Sollenix.Global.Model.Protobuf.TrackingSettingsLevel), typeof(global::Sollenix.Global.Model.Protobuf.ApplicationCategory), typeof(global::Sollenix.Global.Model.Protobuf.BrowserApplicationState), }, null, new pbr::GeneratedClrTypeInfo[] {
             new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.Global.Model.Protobuf.GeneralTrackingProtectionSettings), global::Sollenix.Global.Model.Protobuf.GeneralTrackingProtectionSettings.Parser, new[]{ "Enabled", "Level" }, null, null, null, null),
             new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.Global.Model.Protobuf.SelfDestructionOfThirdPartyCookiesSettings), global::Sollenix.Global.Model.Protobuf.SelfDestructionOfThirdPartyCookiesSettings.Parser, new[]{ "BlockThirdPartyCookies", "BlockThirdPartyCookiesPeriodMin" }, null, null, null, null),
             new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.Global.Model.Protobuf.SelfDestructionOfFirstPartyCookiesSettings), global::Sollenix.Global.Model.Protobuf.SelfDestructionOfFirstPartyCookiesSettings.Parser, new[]{ "BlockFirstPartyCookies", "BlockFirstPartyCookiesPeriodMin" }, null, null, null, null),
@@ -69,13 +83,19 @@ namespace Sollenix.Global.Model.Protobuf {
             new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.Global.Model.Protobuf.DnsServerExt), global::Sollenix.Global.Model.Protobuf.DnsServerExt.Parser, new[]{ "Uid", "Name", "Address" }, null, null, null, null),
             new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.Global.Model.Protobuf.Domain), global::Sollenix.Global.Model.Protobuf.Domain.Parser, new[]{ "Uid", "Name", "Enabled" }, null, null, null, null),
             new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.Global.Model.Protobuf.DomainsList), global::Sollenix.Global.Model.Protobuf.DomainsList.Parser, new[]{ "Uid", "Enabled", "Domains" }, null, null, null, null),
-            new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.Global.Model.Protobuf.Application), global::Sollenix.Global.Model.Protobuf.Application.Parser, new[]{ "Uid", "Name", "Description", "Icon", "Path", "Version", "Category", "Removed" }, null, null, null, null)
+            new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.Global.Model.Protobuf.Application), global::Sollenix.Global.Model.Protobuf.Application.Parser, new[]{ "Uid", "Name", "Description", "Icon", "Path", "Version", "Category", "Removed" }, null, null, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.Global.Model.Protobuf.UserAuthState), global::Sollenix.Global.Model.Protobuf.UserAuthState.Parser, new[]{ "Email" }, null, null, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.Global.Model.Protobuf.ApplicationFilteringStatus), global::Sollenix.Global.Model.Protobuf.ApplicationFilteringStatus.Parser, new[]{ "RouteTraffic", "FilterTraffic", "FilterHttps" }, null, null, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.Global.Model.Protobuf.Browser), global::Sollenix.Global.Model.Protobuf.Browser.Parser, new[]{ "Uid", "Name", "Icon", "BrowserExtensionStoreLink", "ApplicationState" }, null, null, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.Global.Model.Protobuf.BrowsersList), global::Sollenix.Global.Model.Protobuf.BrowsersList.Parser, new[]{ "Browsers" }, null, null, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.Global.Model.Protobuf.LibrariesVersions), global::Sollenix.Global.Model.Protobuf.LibrariesVersions.Parser, new[]{ "CorelibsVersion", "DnslibsVersion", "ScripletsVersion" }, null, null, null, null)
           }));
     }
     #endregion
 
   }
   #region Enums
+
 
 
   #endregion
@@ -2392,6 +2412,1239 @@ namespace Sollenix.Global.Model.Protobuf {
           }
           case 64: {
             Removed = input.ReadBool();
+            break;
+          }
+        }
+      }
+    }
+    #endif
+
+  }
+
+  /// <summary>
+  /// Messages of the UI contract (027 IUiApplicationApiFacade) in this namespace, with the fields of the UI models.
+  /// </summary>
+  public sealed partial class UserAuthState : pb::IMessage<UserAuthState>
+  #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+      , pb::IBufferMessage
+  #endif
+  {
+    private static readonly pb::MessageParser<UserAuthState> _parser = new pb::MessageParser<UserAuthState>(() => new UserAuthState());
+    private pb::UnknownFieldSet _unknownFields;
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public static pb::MessageParser<UserAuthState> Parser { get { return _parser; } }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public static pbr::MessageDescriptor Descriptor {
+      get { return global::Sollenix.Global.Model.Protobuf.SharedSettingsReflection.Descriptor.MessageTypes[10]; }
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    pbr::MessageDescriptor pb::IMessage.Descriptor {
+      get { return Descriptor; }
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public UserAuthState() {
+      OnConstruction();
+    }
+
+    partial void OnConstruction();
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public UserAuthState(UserAuthState other) : this() {
+      email_ = other.email_;
+      _unknownFields = pb::UnknownFieldSet.Clone(other._unknownFields);
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public UserAuthState Clone() {
+      return new UserAuthState(this);
+    }
+
+    /// <summary>Field number for the "email" field.</summary>
+    public const int EmailFieldNumber = 1;
+    private string email_ = "";
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public string Email {
+      get { return email_; }
+      set {
+        email_ = pb::ProtoPreconditions.CheckNotNull(value, "value");
+      }
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public override bool Equals(object other) {
+      return Equals(other as UserAuthState);
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public bool Equals(UserAuthState other) {
+      if (ReferenceEquals(other, null)) {
+        return false;
+      }
+      if (ReferenceEquals(other, this)) {
+        return true;
+      }
+      if (Email != other.Email) return false;
+      return Equals(_unknownFields, other._unknownFields);
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public override int GetHashCode() {
+      int hash = 1;
+      if (Email.Length != 0) hash ^= Email.GetHashCode();
+      if (_unknownFields != null) {
+        hash ^= _unknownFields.GetHashCode();
+      }
+      return hash;
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public override string ToString() {
+      return pb::JsonFormatter.ToDiagnosticString(this);
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public void WriteTo(pb::CodedOutputStream output) {
+    #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+      output.WriteRawMessage(this);
+    #else
+      if (Email.Length != 0) {
+        output.WriteRawTag(10);
+        output.WriteString(Email);
+      }
+      if (_unknownFields != null) {
+        _unknownFields.WriteTo(output);
+      }
+    #endif
+    }
+
+    #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    void pb::IBufferMessage.InternalWriteTo(ref pb::WriteContext output) {
+      if (Email.Length != 0) {
+        output.WriteRawTag(10);
+        output.WriteString(Email);
+      }
+      if (_unknownFields != null) {
+        _unknownFields.WriteTo(ref output);
+      }
+    }
+    #endif
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public int CalculateSize() {
+      int size = 0;
+      if (Email.Length != 0) {
+        size += 1 + pb::CodedOutputStream.ComputeStringSize(Email);
+      }
+      if (_unknownFields != null) {
+        size += _unknownFields.CalculateSize();
+      }
+      return size;
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public void MergeFrom(UserAuthState other) {
+      if (other == null) {
+        return;
+      }
+      if (other.Email.Length != 0) {
+        Email = other.Email;
+      }
+      _unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public void MergeFrom(pb::CodedInputStream input) {
+    #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+      input.ReadRawMessage(this);
+    #else
+      uint tag;
+      while ((tag = input.ReadTag()) != 0) {
+        switch(tag) {
+          default:
+            _unknownFields = pb::UnknownFieldSet.MergeFieldFrom(_unknownFields, input);
+            break;
+          case 10: {
+            Email = input.ReadString();
+            break;
+          }
+        }
+      }
+    #endif
+    }
+
+    #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    void pb::IBufferMessage.InternalMergeFrom(ref pb::ParseContext input) {
+      uint tag;
+      while ((tag = input.ReadTag()) != 0) {
+        switch(tag) {
+          default:
+            _unknownFields = pb::UnknownFieldSet.MergeFieldFrom(_unknownFields, ref input);
+            break;
+          case 10: {
+            Email = input.ReadString();
+            break;
+          }
+        }
+      }
+    }
+    #endif
+
+  }
+
+  public sealed partial class ApplicationFilteringStatus : pb::IMessage<ApplicationFilteringStatus>
+  #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+      , pb::IBufferMessage
+  #endif
+  {
+    private static readonly pb::MessageParser<ApplicationFilteringStatus> _parser = new pb::MessageParser<ApplicationFilteringStatus>(() => new ApplicationFilteringStatus());
+    private pb::UnknownFieldSet _unknownFields;
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public static pb::MessageParser<ApplicationFilteringStatus> Parser { get { return _parser; } }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public static pbr::MessageDescriptor Descriptor {
+      get { return global::Sollenix.Global.Model.Protobuf.SharedSettingsReflection.Descriptor.MessageTypes[11]; }
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    pbr::MessageDescriptor pb::IMessage.Descriptor {
+      get { return Descriptor; }
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public ApplicationFilteringStatus() {
+      OnConstruction();
+    }
+
+    partial void OnConstruction();
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public ApplicationFilteringStatus(ApplicationFilteringStatus other) : this() {
+      routeTraffic_ = other.routeTraffic_;
+      filterTraffic_ = other.filterTraffic_;
+      filterHttps_ = other.filterHttps_;
+      _unknownFields = pb::UnknownFieldSet.Clone(other._unknownFields);
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public ApplicationFilteringStatus Clone() {
+      return new ApplicationFilteringStatus(this);
+    }
+
+    /// <summary>Field number for the "route_traffic" field.</summary>
+    public const int RouteTrafficFieldNumber = 1;
+    private bool routeTraffic_;
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public bool RouteTraffic {
+      get { return routeTraffic_; }
+      set {
+        routeTraffic_ = value;
+      }
+    }
+
+    /// <summary>Field number for the "filter_traffic" field.</summary>
+    public const int FilterTrafficFieldNumber = 2;
+    private bool filterTraffic_;
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public bool FilterTraffic {
+      get { return filterTraffic_; }
+      set {
+        filterTraffic_ = value;
+      }
+    }
+
+    /// <summary>Field number for the "filter_https" field.</summary>
+    public const int FilterHttpsFieldNumber = 3;
+    private bool filterHttps_;
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public bool FilterHttps {
+      get { return filterHttps_; }
+      set {
+        filterHttps_ = value;
+      }
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public override bool Equals(object other) {
+      return Equals(other as ApplicationFilteringStatus);
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public bool Equals(ApplicationFilteringStatus other) {
+      if (ReferenceEquals(other, null)) {
+        return false;
+      }
+      if (ReferenceEquals(other, this)) {
+        return true;
+      }
+      if (RouteTraffic != other.RouteTraffic) return false;
+      if (FilterTraffic != other.FilterTraffic) return false;
+      if (FilterHttps != other.FilterHttps) return false;
+      return Equals(_unknownFields, other._unknownFields);
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public override int GetHashCode() {
+      int hash = 1;
+      if (RouteTraffic != false) hash ^= RouteTraffic.GetHashCode();
+      if (FilterTraffic != false) hash ^= FilterTraffic.GetHashCode();
+      if (FilterHttps != false) hash ^= FilterHttps.GetHashCode();
+      if (_unknownFields != null) {
+        hash ^= _unknownFields.GetHashCode();
+      }
+      return hash;
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public override string ToString() {
+      return pb::JsonFormatter.ToDiagnosticString(this);
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public void WriteTo(pb::CodedOutputStream output) {
+    #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+      output.WriteRawMessage(this);
+    #else
+      if (RouteTraffic != false) {
+        output.WriteRawTag(8);
+        output.WriteBool(RouteTraffic);
+      }
+      if (FilterTraffic != false) {
+        output.WriteRawTag(16);
+        output.WriteBool(FilterTraffic);
+      }
+      if (FilterHttps != false) {
+        output.WriteRawTag(24);
+        output.WriteBool(FilterHttps);
+      }
+      if (_unknownFields != null) {
+        _unknownFields.WriteTo(output);
+      }
+    #endif
+    }
+
+    #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    void pb::IBufferMessage.InternalWriteTo(ref pb::WriteContext output) {
+      if (RouteTraffic != false) {
+        output.WriteRawTag(8);
+        output.WriteBool(RouteTraffic);
+      }
+      if (FilterTraffic != false) {
+        output.WriteRawTag(16);
+        output.WriteBool(FilterTraffic);
+      }
+      if (FilterHttps != false) {
+        output.WriteRawTag(24);
+        output.WriteBool(FilterHttps);
+      }
+      if (_unknownFields != null) {
+        _unknownFields.WriteTo(ref output);
+      }
+    }
+    #endif
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public int CalculateSize() {
+      int size = 0;
+      if (RouteTraffic != false) {
+        size += 1 + 1;
+      }
+      if (FilterTraffic != false) {
+        size += 1 + 1;
+      }
+      if (FilterHttps != false) {
+        size += 1 + 1;
+      }
+      if (_unknownFields != null) {
+        size += _unknownFields.CalculateSize();
+      }
+      return size;
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public void MergeFrom(ApplicationFilteringStatus other) {
+      if (other == null) {
+        return;
+      }
+      if (other.RouteTraffic != false) {
+        RouteTraffic = other.RouteTraffic;
+      }
+      if (other.FilterTraffic != false) {
+        FilterTraffic = other.FilterTraffic;
+      }
+      if (other.FilterHttps != false) {
+        FilterHttps = other.FilterHttps;
+      }
+      _unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public void MergeFrom(pb::CodedInputStream input) {
+    #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+      input.ReadRawMessage(this);
+    #else
+      uint tag;
+      while ((tag = input.ReadTag()) != 0) {
+        switch(tag) {
+          default:
+            _unknownFields = pb::UnknownFieldSet.MergeFieldFrom(_unknownFields, input);
+            break;
+          case 8: {
+            RouteTraffic = input.ReadBool();
+            break;
+          }
+          case 16: {
+            FilterTraffic = input.ReadBool();
+            break;
+          }
+          case 24: {
+            FilterHttps = input.ReadBool();
+            break;
+          }
+        }
+      }
+    #endif
+    }
+
+    #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    void pb::IBufferMessage.InternalMergeFrom(ref pb::ParseContext input) {
+      uint tag;
+      while ((tag = input.ReadTag()) != 0) {
+        switch(tag) {
+          default:
+            _unknownFields = pb::UnknownFieldSet.MergeFieldFrom(_unknownFields, ref input);
+            break;
+          case 8: {
+            RouteTraffic = input.ReadBool();
+            break;
+          }
+          case 16: {
+            FilterTraffic = input.ReadBool();
+            break;
+          }
+          case 24: {
+            FilterHttps = input.ReadBool();
+            break;
+          }
+        }
+      }
+    }
+    #endif
+
+  }
+
+  public sealed partial class Browser : pb::IMessage<Browser>
+  #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+      , pb::IBufferMessage
+  #endif
+  {
+    private static readonly pb::MessageParser<Browser> _parser = new pb::MessageParser<Browser>(() => new Browser());
+    private pb::UnknownFieldSet _unknownFields;
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public static pb::MessageParser<Browser> Parser { get { return _parser; } }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public static pbr::MessageDescriptor Descriptor {
+      get { return global::Sollenix.Global.Model.Protobuf.SharedSettingsReflection.Descriptor.MessageTypes[12]; }
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    pbr::MessageDescriptor pb::IMessage.Descriptor {
+      get { return Descriptor; }
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public Browser() {
+      OnConstruction();
+    }
+
+    partial void OnConstruction();
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public Browser(Browser other) : this() {
+      uid_ = other.uid_;
+      name_ = other.name_;
+      icon_ = other.icon_;
+      browserExtensionStoreLink_ = other.browserExtensionStoreLink_;
+      applicationState_ = other.applicationState_;
+      _unknownFields = pb::UnknownFieldSet.Clone(other._unknownFields);
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public Browser Clone() {
+      return new Browser(this);
+    }
+
+    /// <summary>Field number for the "uid" field.</summary>
+    public const int UidFieldNumber = 1;
+    private string uid_ = "";
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public string Uid {
+      get { return uid_; }
+      set {
+        uid_ = pb::ProtoPreconditions.CheckNotNull(value, "value");
+      }
+    }
+
+    /// <summary>Field number for the "name" field.</summary>
+    public const int NameFieldNumber = 2;
+    private string name_ = "";
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public string Name {
+      get { return name_; }
+      set {
+        name_ = pb::ProtoPreconditions.CheckNotNull(value, "value");
+      }
+    }
+
+    /// <summary>Field number for the "icon" field.</summary>
+    public const int IconFieldNumber = 3;
+    private string icon_ = "";
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public string Icon {
+      get { return icon_; }
+      set {
+        icon_ = pb::ProtoPreconditions.CheckNotNull(value, "value");
+      }
+    }
+
+    /// <summary>Field number for the "browser_extension_store_link" field.</summary>
+    public const int BrowserExtensionStoreLinkFieldNumber = 4;
+    private string browserExtensionStoreLink_ = "";
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public string BrowserExtensionStoreLink {
+      get { return browserExtensionStoreLink_; }
+      set {
+        browserExtensionStoreLink_ = pb::ProtoPreconditions.CheckNotNull(value, "value");
+      }
+    }
+
+    /// <summary>Field number for the "application_state" field.</summary>
+    public const int ApplicationStateFieldNumber = 5;
+    private global::Sollenix.Global.Model.Protobuf.BrowserApplicationState applicationState_ = global::Sollenix.Global.Model.Protobuf.BrowserApplicationState.Unknown;
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public global::Sollenix.Global.Model.Protobuf.BrowserApplicationState ApplicationState {
+      get { return applicationState_; }
+      set {
+        applicationState_ = value;
+      }
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public override bool Equals(object other) {
+      return Equals(other as Browser);
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public bool Equals(Browser other) {
+      if (ReferenceEquals(other, null)) {
+        return false;
+      }
+      if (ReferenceEquals(other, this)) {
+        return true;
+      }
+      if (Uid != other.Uid) return false;
+      if (Name != other.Name) return false;
+      if (Icon != other.Icon) return false;
+      if (BrowserExtensionStoreLink != other.BrowserExtensionStoreLink) return false;
+      if (ApplicationState != other.ApplicationState) return false;
+      return Equals(_unknownFields, other._unknownFields);
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public override int GetHashCode() {
+      int hash = 1;
+      if (Uid.Length != 0) hash ^= Uid.GetHashCode();
+      if (Name.Length != 0) hash ^= Name.GetHashCode();
+      if (Icon.Length != 0) hash ^= Icon.GetHashCode();
+      if (BrowserExtensionStoreLink.Length != 0) hash ^= BrowserExtensionStoreLink.GetHashCode();
+      if (ApplicationState != global::Sollenix.Global.Model.Protobuf.BrowserApplicationState.Unknown) hash ^= ApplicationState.GetHashCode();
+      if (_unknownFields != null) {
+        hash ^= _unknownFields.GetHashCode();
+      }
+      return hash;
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public override string ToString() {
+      return pb::JsonFormatter.ToDiagnosticString(this);
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public void WriteTo(pb::CodedOutputStream output) {
+    #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+      output.WriteRawMessage(this);
+    #else
+      if (Uid.Length != 0) {
+        output.WriteRawTag(10);
+        output.WriteString(Uid);
+      }
+      if (Name.Length != 0) {
+        output.WriteRawTag(18);
+        output.WriteString(Name);
+      }
+      if (Icon.Length != 0) {
+        output.WriteRawTag(26);
+        output.WriteString(Icon);
+      }
+      if (BrowserExtensionStoreLink.Length != 0) {
+        output.WriteRawTag(34);
+        output.WriteString(BrowserExtensionStoreLink);
+      }
+      if (ApplicationState != global::Sollenix.Global.Model.Protobuf.BrowserApplicationState.Unknown) {
+        output.WriteRawTag(40);
+        output.WriteEnum((int) ApplicationState);
+      }
+      if (_unknownFields != null) {
+        _unknownFields.WriteTo(output);
+      }
+    #endif
+    }
+
+    #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    void pb::IBufferMessage.InternalWriteTo(ref pb::WriteContext output) {
+      if (Uid.Length != 0) {
+        output.WriteRawTag(10);
+        output.WriteString(Uid);
+      }
+      if (Name.Length != 0) {
+        output.WriteRawTag(18);
+        output.WriteString(Name);
+      }
+      if (Icon.Length != 0) {
+        output.WriteRawTag(26);
+        output.WriteString(Icon);
+      }
+      if (BrowserExtensionStoreLink.Length != 0) {
+        output.WriteRawTag(34);
+        output.WriteString(BrowserExtensionStoreLink);
+      }
+      if (ApplicationState != global::Sollenix.Global.Model.Protobuf.BrowserApplicationState.Unknown) {
+        output.WriteRawTag(40);
+        output.WriteEnum((int) ApplicationState);
+      }
+      if (_unknownFields != null) {
+        _unknownFields.WriteTo(ref output);
+      }
+    }
+    #endif
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public int CalculateSize() {
+      int size = 0;
+      if (Uid.Length != 0) {
+        size += 1 + pb::CodedOutputStream.ComputeStringSize(Uid);
+      }
+      if (Name.Length != 0) {
+        size += 1 + pb::CodedOutputStream.ComputeStringSize(Name);
+      }
+      if (Icon.Length != 0) {
+        size += 1 + pb::CodedOutputStream.ComputeStringSize(Icon);
+      }
+      if (BrowserExtensionStoreLink.Length != 0) {
+        size += 1 + pb::CodedOutputStream.ComputeStringSize(BrowserExtensionStoreLink);
+      }
+      if (ApplicationState != global::Sollenix.Global.Model.Protobuf.BrowserApplicationState.Unknown) {
+        size += 1 + pb::CodedOutputStream.ComputeEnumSize((int) ApplicationState);
+      }
+      if (_unknownFields != null) {
+        size += _unknownFields.CalculateSize();
+      }
+      return size;
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public void MergeFrom(Browser other) {
+      if (other == null) {
+        return;
+      }
+      if (other.Uid.Length != 0) {
+        Uid = other.Uid;
+      }
+      if (other.Name.Length != 0) {
+        Name = other.Name;
+      }
+      if (other.Icon.Length != 0) {
+        Icon = other.Icon;
+      }
+      if (other.BrowserExtensionStoreLink.Length != 0) {
+        BrowserExtensionStoreLink = other.BrowserExtensionStoreLink;
+      }
+      if (other.ApplicationState != global::Sollenix.Global.Model.Protobuf.BrowserApplicationState.Unknown) {
+        ApplicationState = other.ApplicationState;
+      }
+      _unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public void MergeFrom(pb::CodedInputStream input) {
+    #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+      input.ReadRawMessage(this);
+    #else
+      uint tag;
+      while ((tag = input.ReadTag()) != 0) {
+        switch(tag) {
+          default:
+            _unknownFields = pb::UnknownFieldSet.MergeFieldFrom(_unknownFields, input);
+            break;
+          case 10: {
+            Uid = input.ReadString();
+            break;
+          }
+          case 18: {
+            Name = input.ReadString();
+            break;
+          }
+          case 26: {
+            Icon = input.ReadString();
+            break;
+          }
+          case 34: {
+            BrowserExtensionStoreLink = input.ReadString();
+            break;
+          }
+          case 40: {
+            ApplicationState = (global::Sollenix.Global.Model.Protobuf.BrowserApplicationState) input.ReadEnum();
+            break;
+          }
+        }
+      }
+    #endif
+    }
+
+    #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    void pb::IBufferMessage.InternalMergeFrom(ref pb::ParseContext input) {
+      uint tag;
+      while ((tag = input.ReadTag()) != 0) {
+        switch(tag) {
+          default:
+            _unknownFields = pb::UnknownFieldSet.MergeFieldFrom(_unknownFields, ref input);
+            break;
+          case 10: {
+            Uid = input.ReadString();
+            break;
+          }
+          case 18: {
+            Name = input.ReadString();
+            break;
+          }
+          case 26: {
+            Icon = input.ReadString();
+            break;
+          }
+          case 34: {
+            BrowserExtensionStoreLink = input.ReadString();
+            break;
+          }
+          case 40: {
+            ApplicationState = (global::Sollenix.Global.Model.Protobuf.BrowserApplicationState) input.ReadEnum();
+            break;
+          }
+        }
+      }
+    }
+    #endif
+
+  }
+
+  public sealed partial class BrowsersList : pb::IMessage<BrowsersList>
+  #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+      , pb::IBufferMessage
+  #endif
+  {
+    private static readonly pb::MessageParser<BrowsersList> _parser = new pb::MessageParser<BrowsersList>(() => new BrowsersList());
+    private pb::UnknownFieldSet _unknownFields;
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public static pb::MessageParser<BrowsersList> Parser { get { return _parser; } }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public static pbr::MessageDescriptor Descriptor {
+      get { return global::Sollenix.Global.Model.Protobuf.SharedSettingsReflection.Descriptor.MessageTypes[13]; }
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    pbr::MessageDescriptor pb::IMessage.Descriptor {
+      get { return Descriptor; }
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public BrowsersList() {
+      OnConstruction();
+    }
+
+    partial void OnConstruction();
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public BrowsersList(BrowsersList other) : this() {
+      browsers_ = other.browsers_.Clone();
+      _unknownFields = pb::UnknownFieldSet.Clone(other._unknownFields);
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public BrowsersList Clone() {
+      return new BrowsersList(this);
+    }
+
+    /// <summary>Field number for the "browsers" field.</summary>
+    public const int BrowsersFieldNumber = 1;
+    private static readonly pb::FieldCodec<global::Sollenix.Global.Model.Protobuf.Browser> _repeated_browsers_codec
+        = pb::FieldCodec.ForMessage(10, global::Sollenix.Global.Model.Protobuf.Browser.Parser);
+    private readonly pbc::RepeatedField<global::Sollenix.Global.Model.Protobuf.Browser> browsers_ = new pbc::RepeatedField<global::Sollenix.Global.Model.Protobuf.Browser>();
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public pbc::RepeatedField<global::Sollenix.Global.Model.Protobuf.Browser> Browsers {
+      get { return browsers_; }
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public override bool Equals(object other) {
+      return Equals(other as BrowsersList);
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public bool Equals(BrowsersList other) {
+      if (ReferenceEquals(other, null)) {
+        return false;
+      }
+      if (ReferenceEquals(other, this)) {
+        return true;
+      }
+      if(!browsers_.Equals(other.browsers_)) return false;
+      return Equals(_unknownFields, other._unknownFields);
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public override int GetHashCode() {
+      int hash = 1;
+      hash ^= browsers_.GetHashCode();
+      if (_unknownFields != null) {
+        hash ^= _unknownFields.GetHashCode();
+      }
+      return hash;
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public override string ToString() {
+      return pb::JsonFormatter.ToDiagnosticString(this);
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public void WriteTo(pb::CodedOutputStream output) {
+    #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+      output.WriteRawMessage(this);
+    #else
+      browsers_.WriteTo(output, _repeated_browsers_codec);
+      if (_unknownFields != null) {
+        _unknownFields.WriteTo(output);
+      }
+    #endif
+    }
+
+    #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    void pb::IBufferMessage.InternalWriteTo(ref pb::WriteContext output) {
+      browsers_.WriteTo(ref output, _repeated_browsers_codec);
+      if (_unknownFields != null) {
+        _unknownFields.WriteTo(ref output);
+      }
+    }
+    #endif
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public int CalculateSize() {
+      int size = 0;
+      size += browsers_.CalculateSize(_repeated_browsers_codec);
+      if (_unknownFields != null) {
+        size += _unknownFields.CalculateSize();
+      }
+      return size;
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public void MergeFrom(BrowsersList other) {
+      if (other == null) {
+        return;
+      }
+      browsers_.Add(other.browsers_);
+      _unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public void MergeFrom(pb::CodedInputStream input) {
+    #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+      input.ReadRawMessage(this);
+    #else
+      uint tag;
+      while ((tag = input.ReadTag()) != 0) {
+        switch(tag) {
+          default:
+            _unknownFields = pb::UnknownFieldSet.MergeFieldFrom(_unknownFields, input);
+            break;
+          case 10: {
+            browsers_.AddEntriesFrom(input, _repeated_browsers_codec);
+            break;
+          }
+        }
+      }
+    #endif
+    }
+
+    #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    void pb::IBufferMessage.InternalMergeFrom(ref pb::ParseContext input) {
+      uint tag;
+      while ((tag = input.ReadTag()) != 0) {
+        switch(tag) {
+          default:
+            _unknownFields = pb::UnknownFieldSet.MergeFieldFrom(_unknownFields, ref input);
+            break;
+          case 10: {
+            browsers_.AddEntriesFrom(ref input, _repeated_browsers_codec);
+            break;
+          }
+        }
+      }
+    }
+    #endif
+
+  }
+
+  public sealed partial class LibrariesVersions : pb::IMessage<LibrariesVersions>
+  #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+      , pb::IBufferMessage
+  #endif
+  {
+    private static readonly pb::MessageParser<LibrariesVersions> _parser = new pb::MessageParser<LibrariesVersions>(() => new LibrariesVersions());
+    private pb::UnknownFieldSet _unknownFields;
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public static pb::MessageParser<LibrariesVersions> Parser { get { return _parser; } }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public static pbr::MessageDescriptor Descriptor {
+      get { return global::Sollenix.Global.Model.Protobuf.SharedSettingsReflection.Descriptor.MessageTypes[14]; }
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    pbr::MessageDescriptor pb::IMessage.Descriptor {
+      get { return Descriptor; }
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public LibrariesVersions() {
+      OnConstruction();
+    }
+
+    partial void OnConstruction();
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public LibrariesVersions(LibrariesVersions other) : this() {
+      corelibsVersion_ = other.corelibsVersion_;
+      dnslibsVersion_ = other.dnslibsVersion_;
+      scripletsVersion_ = other.scripletsVersion_;
+      _unknownFields = pb::UnknownFieldSet.Clone(other._unknownFields);
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public LibrariesVersions Clone() {
+      return new LibrariesVersions(this);
+    }
+
+    /// <summary>Field number for the "corelibs_version" field.</summary>
+    public const int CorelibsVersionFieldNumber = 1;
+    private string corelibsVersion_ = "";
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public string CorelibsVersion {
+      get { return corelibsVersion_; }
+      set {
+        corelibsVersion_ = pb::ProtoPreconditions.CheckNotNull(value, "value");
+      }
+    }
+
+    /// <summary>Field number for the "dnslibs_version" field.</summary>
+    public const int DnslibsVersionFieldNumber = 2;
+    private string dnslibsVersion_ = "";
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public string DnslibsVersion {
+      get { return dnslibsVersion_; }
+      set {
+        dnslibsVersion_ = pb::ProtoPreconditions.CheckNotNull(value, "value");
+      }
+    }
+
+    /// <summary>Field number for the "scriplets_version" field.</summary>
+    public const int ScripletsVersionFieldNumber = 3;
+    private string scripletsVersion_ = "";
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public string ScripletsVersion {
+      get { return scripletsVersion_; }
+      set {
+        scripletsVersion_ = pb::ProtoPreconditions.CheckNotNull(value, "value");
+      }
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public override bool Equals(object other) {
+      return Equals(other as LibrariesVersions);
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public bool Equals(LibrariesVersions other) {
+      if (ReferenceEquals(other, null)) {
+        return false;
+      }
+      if (ReferenceEquals(other, this)) {
+        return true;
+      }
+      if (CorelibsVersion != other.CorelibsVersion) return false;
+      if (DnslibsVersion != other.DnslibsVersion) return false;
+      if (ScripletsVersion != other.ScripletsVersion) return false;
+      return Equals(_unknownFields, other._unknownFields);
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public override int GetHashCode() {
+      int hash = 1;
+      if (CorelibsVersion.Length != 0) hash ^= CorelibsVersion.GetHashCode();
+      if (DnslibsVersion.Length != 0) hash ^= DnslibsVersion.GetHashCode();
+      if (ScripletsVersion.Length != 0) hash ^= ScripletsVersion.GetHashCode();
+      if (_unknownFields != null) {
+        hash ^= _unknownFields.GetHashCode();
+      }
+      return hash;
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public override string ToString() {
+      return pb::JsonFormatter.ToDiagnosticString(this);
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public void WriteTo(pb::CodedOutputStream output) {
+    #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+      output.WriteRawMessage(this);
+    #else
+      if (CorelibsVersion.Length != 0) {
+        output.WriteRawTag(10);
+        output.WriteString(CorelibsVersion);
+      }
+      if (DnslibsVersion.Length != 0) {
+        output.WriteRawTag(18);
+        output.WriteString(DnslibsVersion);
+      }
+      if (ScripletsVersion.Length != 0) {
+        output.WriteRawTag(26);
+        output.WriteString(ScripletsVersion);
+      }
+      if (_unknownFields != null) {
+        _unknownFields.WriteTo(output);
+      }
+    #endif
+    }
+
+    #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    void pb::IBufferMessage.InternalWriteTo(ref pb::WriteContext output) {
+      if (CorelibsVersion.Length != 0) {
+        output.WriteRawTag(10);
+        output.WriteString(CorelibsVersion);
+      }
+      if (DnslibsVersion.Length != 0) {
+        output.WriteRawTag(18);
+        output.WriteString(DnslibsVersion);
+      }
+      if (ScripletsVersion.Length != 0) {
+        output.WriteRawTag(26);
+        output.WriteString(ScripletsVersion);
+      }
+      if (_unknownFields != null) {
+        _unknownFields.WriteTo(ref output);
+      }
+    }
+    #endif
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public int CalculateSize() {
+      int size = 0;
+      if (CorelibsVersion.Length != 0) {
+        size += 1 + pb::CodedOutputStream.ComputeStringSize(CorelibsVersion);
+      }
+      if (DnslibsVersion.Length != 0) {
+        size += 1 + pb::CodedOutputStream.ComputeStringSize(DnslibsVersion);
+      }
+      if (ScripletsVersion.Length != 0) {
+        size += 1 + pb::CodedOutputStream.ComputeStringSize(ScripletsVersion);
+      }
+      if (_unknownFields != null) {
+        size += _unknownFields.CalculateSize();
+      }
+      return size;
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public void MergeFrom(LibrariesVersions other) {
+      if (other == null) {
+        return;
+      }
+      if (other.CorelibsVersion.Length != 0) {
+        CorelibsVersion = other.CorelibsVersion;
+      }
+      if (other.DnslibsVersion.Length != 0) {
+        DnslibsVersion = other.DnslibsVersion;
+      }
+      if (other.ScripletsVersion.Length != 0) {
+        ScripletsVersion = other.ScripletsVersion;
+      }
+      _unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public void MergeFrom(pb::CodedInputStream input) {
+    #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+      input.ReadRawMessage(this);
+    #else
+      uint tag;
+      while ((tag = input.ReadTag()) != 0) {
+        switch(tag) {
+          default:
+            _unknownFields = pb::UnknownFieldSet.MergeFieldFrom(_unknownFields, input);
+            break;
+          case 10: {
+            CorelibsVersion = input.ReadString();
+            break;
+          }
+          case 18: {
+            DnslibsVersion = input.ReadString();
+            break;
+          }
+          case 26: {
+            ScripletsVersion = input.ReadString();
+            break;
+          }
+        }
+      }
+    #endif
+    }
+
+    #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    void pb::IBufferMessage.InternalMergeFrom(ref pb::ParseContext input) {
+      uint tag;
+      while ((tag = input.ReadTag()) != 0) {
+        switch(tag) {
+          default:
+            _unknownFields = pb::UnknownFieldSet.MergeFieldFrom(_unknownFields, ref input);
+            break;
+          case 10: {
+            CorelibsVersion = input.ReadString();
+            break;
+          }
+          case 18: {
+            DnslibsVersion = input.ReadString();
+            break;
+          }
+          case 26: {
+            ScripletsVersion = input.ReadString();
             break;
           }
         }
