@@ -12,6 +12,8 @@ namespace Sollenix.Commons.Network
     using SolleNix.Utils.Common;
     using SolleNix.Utils.Network;
 
+    using StringUtils = SolleNix.Utils.Common.StringUtils;
+
     /// <summary>
     /// Keeps a cached list of network interfaces and decides whether the internet is reachable,
     /// refusing to check until SetInit has been called with the expected value.

@@ -79,6 +79,66 @@ namespace SolleNix.Utils.Network
         }
 
         /// <summary>
+        /// Checks the connection by a request to the internet check URL: any HTTP answer, error
+        /// statuses included, means the internet is reachable.
+        /// </summary>
+        public static bool CheckInternetAvailabilityExt()
+        {
+            try
+            {
+                var request = (HttpWebRequest)WebRequest.Create(internetCheckUrl);
+                request.Method = "HEAD";
+                request.Timeout = 10000;
+                using (request.GetResponse())
+                {
+                    return true;
+                }
+            }
+            catch (WebException e)
+            {
+                if (e.Response != null)
+                {
+                    e.Response.Dispose();
+                    return true;
+                }
+
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// The host's addresses, or null when it can't be resolved.
+        /// </summary>
+        public static IPAddress[] ResolveQuietly(string host)
+        {
+            try
+            {
+                return Dns.GetHostAddresses(host);
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// The machine's network interfaces; empty when they can't be read within the timeout
+        /// (milliseconds, -1 waits without limit).
+        /// </summary>
+        public static NetworkInterface[] GetAllNetworkInterfacesQuietly(int timeoutMs)
+        {
+            try
+            {
+                var read = System.Threading.Tasks.Task.Run(() => NetworkInterface.GetAllNetworkInterfaces());
+                return read.Wait(timeoutMs) ? read.Result : new NetworkInterface[0];
+            }
+            catch (Exception)
+            {
+                return new NetworkInterface[0];
+            }
+        }
+
+        /// <summary>
         /// Checks two IP addresses arrays to look if they have same IP addresses inside
         /// </summary>
         /// <param name="a1">First array</param>

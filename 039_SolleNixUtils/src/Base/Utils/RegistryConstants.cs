@@ -18,6 +18,11 @@ namespace SolleNix.Utils.Common
         /// <summary>
         /// With the hive name: the custom actions (019) read it with RegistryUtils.GetValue and strip "HKEY_LOCAL_MACHINE\".
         /// </summary>
+        /// <summary>
+        /// The user's personalization settings, where Windows keeps whether apps and the system use the light theme.
+        /// </summary>
+        public const string PERSONALIZE_WINDOWS_THEMES_KEY = @"HKEY_CURRENT_USER\Software\Microsoft\Windows\CurrentVersion\Themes\Personalize";
+
         public const string HKLM_SOFTWARE_KEY = @"HKEY_LOCAL_MACHINE\SOFTWARE";
 
         /// <summary>

@@ -81,8 +81,7 @@ namespace SolleNix.Utils.Base.Utils
             {
                 try
                 {
-                    object value = Microsoft.Win32.Registry.GetValue(
-                        @"HKEY_CURRENT_USER\Software\Microsoft\Windows\CurrentVersion\Themes\Personalize", "AppsUseLightTheme", null);
+                    object value = Microsoft.Win32.Registry.GetValue(SolleNix.Utils.Common.RegistryConstants.PERSONALIZE_WINDOWS_THEMES_KEY, "AppsUseLightTheme", null);
                     return !(value is int useLight) || useLight != 0;
                 }
                 catch (Exception)
