@@ -273,7 +273,7 @@ namespace Sollenix.Commons
         /// <summary>
         /// Gets OS identifiers: OS name and OS version as strings
         /// </summary>
-        public static void GetOsIdentities(out string osVersion, out string osName)
+        public static void GetOsIdentities(ref string osVersion, ref string osName)
         {
             osVersion = WindowsTools.GetWindowsVersionWithOsName();
             // We have to remove -bit suffix from the version string
