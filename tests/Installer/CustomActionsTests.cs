@@ -29,6 +29,7 @@ namespace Sollenix.Tests.Installer
         public void OnRollbackCleanup_RemovesOnlyOrphanedExtractionsOfThisPackage()
         {
             string cache = Constants.WindowsInstallerCachePath;
+            bool cacheExisted = Directory.Exists(cache);
             string ours = Path.Combine(cache, "MSI1A2B.tmp-orphan");
             string otherProduct = Path.Combine(cache, "MSI3C4D.tmp-other");
             string unrelated = Path.Combine(cache, "Unrelated");
@@ -53,6 +54,11 @@ namespace Sollenix.Tests.Installer
                     {
                         Directory.Delete(directory, true);
                     }
+                }
+
+                if (!cacheExisted)
+                {
+                    Directory.Delete(cache);
                 }
             }
         }
