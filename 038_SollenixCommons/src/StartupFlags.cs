@@ -3,6 +3,8 @@ namespace Sollenix.Commons
     using System.Collections.Generic;
     using System.Linq;
 
+    using Sollenix.Commons.Resources;
+
     /// <summary>
     /// A util flags class that allows to easily use certain special flags in the startup logic.
     /// </summary>

@@ -19,6 +19,11 @@ namespace Sollenix.Commons.Resources
         public const string EnabledState = "enabled";
 
         /// <summary>
+        /// The developer-config key that turns trace logging on.
+        /// </summary>
+        public const string DevEnableTraceConfigKey = DeveloperConfigUtils.USE_TRACE_LEVEL;
+
+        /// <summary>
         /// Query parts and values of the links Settings.Urls builds (written from their names and
         /// the order Urls joins them in).
         /// </summary>
