@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Sollenix.Commons.Lang;
 using SolleNix.Utils.Common;
+using StringUtils = SolleNix.Utils.Common.StringUtils;
 using Microsoft.Win32;
 
 namespace Sollenix.Commons.RegistryMapping
