@@ -17,5 +17,9 @@ namespace SolleNix.Utils.Base.Utils
         public static bool StartsWithIgnoreCase(this string source, string prefix) => SolleNix.Utils.Common.StringUtils.StartsWithIgnoreCase(source, prefix);
 
         public static bool ContainsIgnoreCase(this string source, string toCheck) => SolleNix.Utils.Common.StringUtils.ContainsIgnoreCase(source, toCheck);
+
+        public static bool EndsWithIgnoreCase(this string source, string suffix) => SolleNix.Utils.Common.StringUtils.EndsWithIgnoreCase(source, suffix);
+
+        public static string ReplaceFirst(this string text, string search, string replace) => SolleNix.Utils.Common.StringUtils.ReplaceFirst(text, search, replace);
     }
 }

@@ -9,6 +9,19 @@ namespace SolleNix.Utils.Windows.Models
 
         string Name { get; }
 
-        string Path { get; }
+        /// <summary>
+        /// The executable; browser workarounds point it at another file of the same folder.
+        /// </summary>
+        string Path { get; set; }
+
+        /// <summary>
+        /// The id the program knows the application by, derived from its path.
+        /// </summary>
+        string Id { get; set; }
+
+        /// <summary>
+        /// All executables of the application, when it has more than one.
+        /// </summary>
+        string[] ProgramFileNames { get; set; }
     }
 }
