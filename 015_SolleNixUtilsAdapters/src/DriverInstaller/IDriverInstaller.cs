@@ -21,6 +21,12 @@ namespace SolleNix.Utils.Base.DriverInstaller
     public enum DriverType
     {
         Wfp,
-        Tdi
+        Tdi,
+        // The types of the core API's driver configuration (026).
+        Standard,
+        Sock,
+        VPN,
+        Kaspersky,
+        WsSecure
     }
 }

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace Sollenix.CoreApi.AdapterClassComparison
+namespace SolleNix.Utils.ClassComparison
 {
     /// <summary>
     /// Handles nulls, identity and exact runtime type before calling EqualsInner, so subclasses get

@@ -1,7 +1,9 @@
 using System.Collections.Generic;
 using Sollenix.CoreApi.Api;
+using Sollenix.CoreApi.Driver.Configuration;
 using Sollenix.Core.Api.Driver;
 using Sollenix.Core.Api.ProxyServer.Configs;
+using SolleNix.Utils.ClassComparison;
 using SolleNix.Utils.HashUtils;
 
 namespace Sollenix.CoreApi.AdapterClassComparison

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Sollenix.Core.Api.ProxyServer.Configs;
+using SolleNix.Utils.ClassComparison;
 using SolleNix.Utils.HashUtils;
 
 namespace Sollenix.CoreApi.AdapterClassComparison

@@ -1,4 +1,5 @@
 using Sollenix.Core.Api.ProxyServer.Configs;
+using SolleNix.Utils.ClassComparison;
 using SolleNix.Utils.HashUtils;
 
 namespace Sollenix.CoreApi.AdapterClassComparison

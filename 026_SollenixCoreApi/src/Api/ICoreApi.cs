@@ -3,7 +3,6 @@ using static Sollenix.Core.AGApi.AGCApi;
 using Sollenix.Core.Api.Certificate;
 using Sollenix.Core.Api.ProxyServer.Configs;
 using Sollenix.Core.Api.ProxyServer.EventArgs;
-using Sollenix.Core.Api.Utils;
 using Sollenix.Core.Common;
 using Sollenix.Core.Common.Exceptions;
 using static Sollenix.Core.Common.Logging.AGLoggerApi;

@@ -1,4 +1,5 @@
 using System;
+using SolleNix.Utils.Base.DriverInstaller;
 using SolleNix.Utils.DriverInstaller;
 
 namespace Sollenix.CoreApi.Driver

@@ -16,7 +16,7 @@ namespace SolleNix.Utils.Base.Collections
         /// <summary>
         /// True when both are null, or both hold equal items in the same order.
         /// </summary>
-        public static bool CollectionsEquals<T>(IEnumerable<T> first, IEnumerable<T> second, IEqualityComparer<T> comparer = null)
+        public static bool CollectionsEquals<T>(this IEnumerable<T> first, IEnumerable<T> second, IEqualityComparer<T> comparer = null)
         {
             if (first == null || second == null)
             {
