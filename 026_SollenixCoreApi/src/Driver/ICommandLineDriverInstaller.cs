@@ -1,5 +1,4 @@
 using System;
-using SolleNix.Utils.Base.DriverInstaller;
 using SolleNix.Utils.DriverInstaller;
 
 namespace Sollenix.CoreApi.Driver
