@@ -3,7 +3,6 @@ using System.Linq;
 using System.Security.Cryptography;
 using SolleNix.Utils.Base.Collections;
 using SolleNix.Utils.Base.Utils;
-using StringUtils = SolleNix.Utils.Common.StringUtils;
 using SolleNix.Utils.ClassComparison;
 using SolleNix.Utils.HashUtils;
 using Sollenix.Core.Api.ProxyServer.Configs;
