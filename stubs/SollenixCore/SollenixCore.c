@@ -11,6 +11,8 @@
 #include <arpa/inet.h>
 #include <netinet/in.h>
 #include <sys/socket.h>
+#include <errno.h>
+#include <netdb.h>
 
 typedef void (*logger_callback_t)(void *attachment, int level, const char *message, size_t length);
 
@@ -296,5 +298,129 @@ void agcfd_free(fake_dns *dns)
     if (dns != NULL) {
         close(dns->socket);
         free(dns);
+    }
+}
+
+/* Proxy server (cyvinix_proxy_*): a TCP listener on the configured address and port (0 = a free port);
+ * it accepts nothing and filters nothing. Start results follow AGProxyServerStartStatus. */
+typedef struct {
+    const char *listen_address;
+    int32_t listen_port, num_threads, local_api_server_port, manual_proxy_port, local_dns_proxy_tcp_port;
+    uint8_t filter_dns_transparently;
+} cyvinix_proxy_settings;
+
+typedef struct { struct sockaddr_in address; int fd; } cyvinix_proxy;
+
+enum { AG_PSS_OK, AG_PSS_ERROR, AG_PSS_PORT_ALREADY_IN_USE, AG_PSS_LISTEN_ACCESS_DENIED };
+
+cyvinix_proxy *cyvinix_proxy_create(const cyvinix_proxy_settings *settings, const void *callbacks)
+{
+    (void)callbacks;
+    if (settings == NULL || settings->listen_port < 0 || settings->listen_port > 65535) {
+        return NULL;
+    }
+    cyvinix_proxy *proxy = calloc(1, sizeof(cyvinix_proxy));
+    proxy->fd = -1;
+    proxy->address.sin_family = AF_INET;
+    proxy->address.sin_port = htons((uint16_t)settings->listen_port);
+    const char *address = settings->listen_address != NULL && *settings->listen_address ? settings->listen_address : "127.0.0.1";
+    if (inet_pton(AF_INET, address, &proxy->address.sin_addr) != 1) {
+        free(proxy);
+        return NULL;
+    }
+    return proxy;
+}
+
+int cyvinix_proxy_start(cyvinix_proxy *proxy)
+{
+    if (proxy == NULL) {
+        return AG_PSS_ERROR;
+    }
+    proxy->fd = socket(AF_INET, SOCK_STREAM, 0);
+    if (proxy->fd < 0) {
+        return AG_PSS_ERROR;
+    }
+    if (bind(proxy->fd, (struct sockaddr *)&proxy->address, sizeof(proxy->address)) != 0 || listen(proxy->fd, 16) != 0) {
+        int result = errno == EADDRINUSE ? AG_PSS_PORT_ALREADY_IN_USE : errno == EACCES ? AG_PSS_LISTEN_ACCESS_DENIED : AG_PSS_ERROR;
+        close(proxy->fd);
+        proxy->fd = -1;
+        return result;
+    }
+    log_message(3, "proxy started (stand-in)");
+    return AG_PSS_OK;
+}
+
+/* values: AGProxyServerProperties (the port the proxy listens on). */
+void cyvinix_proxy_properties(cyvinix_proxy *proxy, uint16_t *values)
+{
+    struct sockaddr_in bound;
+    socklen_t length = sizeof(bound);
+    if (proxy == NULL || values == NULL || proxy->fd < 0 || getsockname(proxy->fd, (struct sockaddr *)&bound, &length) != 0) {
+        return;
+    }
+    *values = ntohs(bound.sin_port);
+}
+
+int32_t cyvinix_proxy_prepare_for_reconfig(cyvinix_proxy *proxy) { return proxy == NULL ? 1 : 0; }
+
+void cyvinix_proxy_close(cyvinix_proxy *proxy)
+{
+    if (proxy == NULL) {
+        return;
+    }
+    if (proxy->fd >= 0) {
+        close(proxy->fd);
+    }
+    free(proxy);
+}
+
+/* System DNS change notices: counted, nothing is cached here to flush. */
+static int g_dns_changed_notices;
+void agc_notify_sys_dns_changed(void) { g_dns_changed_notices++; }
+void agpu_notify_sys_dns_changed(void) { g_dns_changed_notices++; }
+
+/* Resolves through the system resolver into 128-byte sockaddr records with the Windows family numbers
+ * (2, 23) that the managed converter reads; 0 on success. */
+int32_t agpu_resolve_host(const char *host, ag_buffer *out)
+{
+    struct addrinfo hints = {0}, *list = NULL, *item;
+    if (host == NULL || out == NULL) {
+        return 1;
+    }
+    hints.ai_socktype = SOCK_STREAM;
+    if (getaddrinfo(host, NULL, &hints, &list) != 0) {
+        return 1;
+    }
+    uint32_t count = 0;
+    for (item = list; item != NULL; item = item->ai_next) {
+        count++;
+    }
+    uint8_t *records = calloc(count == 0 ? 1 : count, 128);
+    count = 0;
+    for (item = list; item != NULL; item = item->ai_next) {
+        uint8_t *record = records + count * 128;
+        if (item->ai_family == AF_INET) {
+            *(int16_t *)record = 2;
+            memcpy(record + 4, &((struct sockaddr_in *)item->ai_addr)->sin_addr, 4);
+        } else if (item->ai_family == AF_INET6) {
+            *(int16_t *)record = 23;
+            memcpy(record + 8, &((struct sockaddr_in6 *)item->ai_addr)->sin6_addr, 16);
+        } else {
+            continue;
+        }
+        count++;
+    }
+    freeaddrinfo(list);
+    out->data = records;
+    out->size = count;
+    return 0;
+}
+
+void agpu_free_ips(ag_buffer *ips)
+{
+    if (ips != NULL) {
+        free((void *)ips->data);
+        ips->data = NULL;
+        ips->size = 0;
     }
 }

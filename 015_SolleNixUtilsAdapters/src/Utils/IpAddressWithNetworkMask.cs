@@ -25,6 +25,14 @@ namespace SolleNix.Utils.Base.Utils
         /// <summary>
         /// Gets the Address
         /// </summary>
+        /// <summary>
+        /// A single host: the mask has every bit of the address family set.
+        /// </summary>
+        public IpAddressWithNetworkMask(IPAddress address)
+            : this(address, new IPAddress(System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Repeat((byte)0xFF, address.GetAddressBytes().Length))))
+        {
+        }
+
         public IPAddress Address { get; }
 
         /// <summary>

@@ -7,6 +7,7 @@ namespace Sollenix.CoreApi.Api
 
     using Sollenix.CoreApi.ProcessNetwork;
 
+    using Sollenix.Core;
     using Sollenix.Core.AGApi;
     using Sollenix.Core.Api.ProxyServer.Configs;
     using Sollenix.Core.Helpers;

@@ -114,7 +114,7 @@ namespace Sollenix.CoreApi.Driver
             {
                 Logger.InfoBeforeCall();
 
-                NamedPipeServer.TraceProcessIds(pidList);
+                NetworkAddressChangedNotifier.TraceProcessIds(pidList);
                 nfRulesApi.AddRulesToCloseUdpConnections(pidList);
 
                 // Each call cancels the pending reset and schedules a fresh one, so the closing

@@ -19,12 +19,16 @@ namespace Sollenix.CoreApi.ProcessNetwork
     using System.IO;
     using System.Linq;
     using System.Net.NetworkInformation;
+    using Logger = SolleNix.Utils.Base.Logging.Logger;
+    using ProcessUtils = SolleNix.Utils.Base.Utils.ProcessUtils;
+    using StringUtils = SolleNix.Utils.Base.Utils.StringUtils;
+    using static SolleNix.Utils.Windows.RegistryUtils;
 
     /// <summary>
     /// Finds processes with open connections, selects the ones to cut, closes their TCP
     /// connections, and watches adapter NameServer registry values.
     /// </summary>
-    internal static class ConnectionKiller
+    internal static class NetworkAddressChangedNotifier
     {
         /// <summary>
         /// How deep to go in the process chain
@@ -108,6 +112,16 @@ namespace Sollenix.CoreApi.ProcessNetwork
         /// </summary>
         public static event EventHandler NotifyNameServerChanged;
 
+        public static void AddDnsChangedHandler(EventHandler handler)
+        {
+            NotifyNameServerChanged += handler;
+        }
+
+        public static void RemoveDnsChangedHandler(EventHandler handler)
+        {
+            NotifyNameServerChanged -= handler;
+        }
+
         /// <summary>
         /// Gets parent processes element pids for current proc, up to "MAX_PROCESS_CHAIN_FROM_CURRENT" elements
         /// </summary>
@@ -119,7 +133,7 @@ namespace Sollenix.CoreApi.ProcessNetwork
                 .Select(p => (uint)p.Id);
             var processPids = new List<UInt32>(
                 _browsersExecutables
-                    .SelectMany(ProcessUtils.GetProcessesByPath).Select(p => (uint)p.Id)
+                    .SelectMany(path => ProcessUtils.GetProcessesByPath(path) ?? new List<Process>()).Select(p => (uint)p.Id)
                     .Concat(parentChain)
             );
 
@@ -325,7 +339,7 @@ namespace Sollenix.CoreApi.ProcessNetwork
                 string nameWithoutExtension = Path.GetFileNameWithoutExtension(appExecutableName);
                 // Matches with or without extension, so "app" and "app.exe" both match a process
                 // running "app.exe".
-                if (appExecutableName.EqualsIgnoreCase(processMeta.Executable) || nameWithoutExtension.EqualsIgnoreCase(processMetaExecutable))
+                if (StringUtilsExtensions.EqualsIgnoreCase(appExecutableName, processMeta.Executable) || StringUtilsExtensions.EqualsIgnoreCase(nameWithoutExtension, processMetaExecutable))
                 {
                     return true;
                 }
@@ -358,14 +372,14 @@ namespace Sollenix.CoreApi.ProcessNetwork
                     // One key per protocol and adapter, for example Tcpip and Tcpip6 for each of
                     // two Up adapters gives up to four monitors.
                     string networkInterfaceKeyName = string.Format(NAME_SERVER_KEY_FORMAT, key, adapter.Id);
-                    if (!networkInterfaceKeyName.IsRegistryKeyExists())
+                    if (!IsRegistryKeyExists(networkInterfaceKeyName))
                     {
                         continue;
                     }
 
                     // NameServer value at hook time; later events are compared against it to spot
                     // real changes.
-                    var oldValue = networkInterfaceKeyName.GetValue<string>(NAME_SERVER, null);
+                    var oldValue = GetValue<string>(networkInterfaceKeyName, NAME_SERVER, null);
 
                     var regMon = new RegistryMonitor(networkInterfaceKeyName);
                     // Appends the format string itself rather than a value name; this string is
@@ -400,7 +414,7 @@ namespace Sollenix.CoreApi.ProcessNetwork
                     return;
                 }
 
-                var newValue = ourNetworkInterfaces.NameServerKey.GetValue<string>(NAME_SERVER, null);
+                var newValue = GetValue<string>(ourNetworkInterfaces.NameServerKey, NAME_SERVER, null);
                 // Null and empty count as equal, so moving between them is not reported.
                 if (string.IsNullOrEmpty(newValue) && string.IsNullOrEmpty(ourNetworkInterfaces.NameServerValue) ||
                     StringUtils.Equals(newValue, ourNetworkInterfaces.NameServerValue))
@@ -425,7 +439,7 @@ namespace Sollenix.CoreApi.ProcessNetwork
         /// <param name="e"></param>
         private static void OnNetworkAddressChanged(object sender, EventArgs e)
         {
-            Logger.Verbose();
+            Logger.Verbose(nameof(OnNetworkAddressChanged));
             RehookDnsDriver();
         }
 
@@ -441,7 +455,7 @@ namespace Sollenix.CoreApi.ProcessNetwork
                 AntiDpiComparer();
             }
 
-            Logger.Info();
+            Logger.Info(nameof(RehookDnsDriver));
         }
 
         /// <summary>

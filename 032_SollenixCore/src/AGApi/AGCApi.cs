@@ -240,6 +240,12 @@ namespace Sollenix.Core.AGApi
         [DllImport(CoreDllName, CallingConvention = CallingConvention.Cdecl)]
         internal static extern void agc_free(IntPtr ptr);
 
+        /// <summary>
+        /// Tells the core that the system DNS servers changed (ProxyUtils.DnsChangedNotify).
+        /// </summary>
+        [DllImport(CoreDllName, CallingConvention = CallingConvention.Cdecl)]
+        internal static extern void agc_notify_sys_dns_changed();
+
         [DllImport(CoreDllName, CallingConvention = CallingConvention.Cdecl)]
         internal static extern void agc_free_buffer(IntPtr /* ag_buffer* */ buffer);
 

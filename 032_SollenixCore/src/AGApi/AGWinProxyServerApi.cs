@@ -41,6 +41,21 @@ namespace Sollenix.Core.AGApi
             SYSTEM, FIREFOX
         }
 
+        /// <summary>
+        /// Settings handed to cyvinix_proxy_create, from the scalar members of ProxyServerConfiguration.
+        /// </summary>
+        [StructLayout(LayoutKind.Sequential)]
+        internal struct cyvinix_proxy_settings
+        {
+            [MarshalAs(UnmanagedType.LPStr)] internal string listen_address;
+            internal Int32 listen_port;
+            internal Int32 num_threads;
+            internal Int32 local_api_server_port;
+            internal Int32 manual_proxy_port;
+            internal Int32 local_dns_proxy_tcp_port;
+            [MarshalAs(UnmanagedType.I1)] internal bool filter_dns_transparently;
+        }
+
         #region External AGApi
         /// <summary>
         /// Both settings and callbacks are native pointers; any callback delegates must outlive the

@@ -138,6 +138,34 @@ namespace Sollenix.Core.AGApi
 
         [DllImport("SollenixCore", CallingConvention = CallingConvention.Cdecl)]
         internal static extern void AGProxyUtils_flushReachabilityCache();
+        // The calls below are named as ProxyUtils calls them (no other binding in the tree does their work).
+        [DllImport("SollenixCore", CallingConvention = CallingConvention.Cdecl)]
+        internal static extern void agpu_notify_sys_dns_changed();
+
+        /// <summary>
+        /// Fills the ag_buffer with sockaddr_storage records; 0 on success. The records are freed with agpu_free_ips.
+        /// </summary>
+        [DllImport("SollenixCore", CallingConvention = CallingConvention.Cdecl)]
+        internal static extern Int32 agpu_resolve_host(
+            [MarshalAs(UnmanagedType.CustomMarshaler, MarshalTypeRef = typeof(ManualStringToPtrMarshaler))] string hostname, IntPtr /* ag_buffer* */ result);
+
+        [DllImport("SollenixCore", CallingConvention = CallingConvention.Cdecl)]
+        internal static extern void agpu_free_ips(IntPtr /* ag_buffer* */ ips);
+
+        [DllImport("SollenixCore", CallingConvention = CallingConvention.Cdecl)]
+        [return: MarshalAs(UnmanagedType.I1)]
+        internal static extern Boolean agpu_generate_cert(
+            [MarshalAs(UnmanagedType.CustomMarshaler, MarshalTypeRef = typeof(ManualStringToPtrMarshaler))] string commonName,
+            IntPtr /* ag_buffer* */ cert, IntPtr /* ag_buffer* */ key);
+
+        [DllImport("SollenixCore", CallingConvention = CallingConvention.Cdecl)]
+        internal static extern IntPtr /* char* */ agpu_ptr_to_pem(IntPtr /* ag_buffer* */ cert, IntPtr /* ag_buffer* */ key, IntPtr /* char** */ error);
+
+        [DllImport("SollenixCore", CallingConvention = CallingConvention.Cdecl)]
+        [return: MarshalAs(UnmanagedType.I1)]
+        internal static extern Boolean agpu_read_ca_cert(
+            [MarshalAs(UnmanagedType.CustomMarshaler, MarshalTypeRef = typeof(ManualStringToPtrMarshaler))] string pem,
+            IntPtr /* ag_buffer* */ cert, IntPtr /* ag_buffer* */ key);
 #endregion
     }
 }

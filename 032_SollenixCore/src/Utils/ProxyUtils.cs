@@ -130,7 +130,7 @@ namespace Sollenix.Core.Utils
 
                 // The native buffers point into memory held by the queue, so they are only valid
                 // until the finally block.
-                var result = AGWinProxyUtilsApi.validate_ca_cert_and_key(certBufferPtr, keyBufferPtr);
+                var result = AGWinProxyUtilsApi.AGProxyUtils_validateCACertAndKey(certBufferPtr, keyBufferPtr);
                 return result;
             }
             catch (Exception e)
@@ -161,7 +161,7 @@ namespace Sollenix.Core.Utils
         /// </summary>
         public static void SetWarpDnsWorkaround(bool enabled)
         {
-            AGNFApi.ag_nf_enable_warp_dns_workaround(enabled);
+            AGNFApi.AGNFHandlerSetWarpDnsWorkaround(enabled);
         }
 
         /// <summary>
@@ -175,7 +175,7 @@ namespace Sollenix.Core.Utils
                 return false;
             }
 
-            bool result = AGWinProxyUtilsApi.agpu_is_rule_valid(ruleText);
+            bool result = AGWinProxyUtilsApi.AGProxyUtils_isRuleValid(ruleText);
             return result;
         }
 
@@ -202,7 +202,7 @@ namespace Sollenix.Core.Utils
                 // The host is copied to unmanaged memory that the finally block frees; the result
                 // pointer from the native call is not freed here.
                 ptr = MarshalUtils.StringToPtr(host);
-                var ptrToResultDomain = AGWinProxyUtilsApi.agpu_get_tld_1_domain(ptr);
+                var ptrToResultDomain = AGWinProxyUtilsApi.AGProxyUtils_getTld1Domain(ptr);
                 var result = MarshalUtils.PtrToString(ptrToResultDomain);
                 return result;
             }
@@ -219,7 +219,7 @@ namespace Sollenix.Core.Utils
         /// <returns>string representation</returns>
         public static string GetTlsVersionCodeAsString(int tlsVersion)
         {
-            var resultPtr = AGWinProxyUtilsApi.agpu_get_tls_version_code_as_string(tlsVersion);
+            var resultPtr = AGWinProxyUtilsApi.AGProxyUtils_tlsVersionCodeToString(tlsVersion);
             var result = MarshalUtils.PtrToString(resultPtr);
             return result;
         }
@@ -236,7 +236,7 @@ namespace Sollenix.Core.Utils
             {
                 // The returned string is allocated natively and released with agc_free after it
                 // has been copied.
-                ptr = AGWinProxyUtilsApi.agpu_generate_allowlist_rule(domain);
+                ptr = AGWinProxyUtilsApi.AGProxyUtils_basicWhitelistRuleWithDomain(domain);
                 var result = MarshalUtils.PtrToString(ptr);
                 return result;
             }
@@ -257,7 +257,7 @@ namespace Sollenix.Core.Utils
             var ptr = IntPtr.Zero;
             try
             {
-                ptr = AGWinProxyUtilsApi.agpu_get_allowlist_rule_domain(ruleText);
+                ptr = AGWinProxyUtilsApi.AGProxyUtils_getWhitelistRuleDomain(ruleText);
                 var result = MarshalUtils.PtrToString(ptr);
                 return result;
             }
@@ -309,8 +309,8 @@ namespace Sollenix.Core.Utils
         /// </summary>
         public static void InvokeNativeCrash()
         {
-            Logger.InfoBeforeCall(null, nameof(AGWinProxyServerApi.agp_crash), nameof(InvokeNativeCrash));
-            AGWinProxyServerApi.agp_crash();
+            Logger.InfoBeforeCall(null, nameof(AGWinProxyServerApi.cyvinix_invoke_crash), nameof(InvokeNativeCrash));
+            AGWinProxyServerApi.cyvinix_invoke_crash();
         }
 
 
@@ -463,10 +463,10 @@ namespace Sollenix.Core.Utils
             var ptrToSubject = IntPtr.Zero;
             try
             {
-                ptrToSubject = AGWinProxyUtilsApi.agpu_read_subject_from_pem(pem);
+                ptrToSubject = AGWinProxyUtilsApi.AGProxyUtils_certSubjectFromPem(pem);
                 if (ptrToSubject == IntPtr.Zero)
                 {
-                    throw new InvalidOperationException(nameof(AGWinProxyUtilsApi.agpu_read_subject_from_pem) + " invocation failed");
+                    throw new InvalidOperationException(nameof(AGWinProxyUtilsApi.AGProxyUtils_certSubjectFromPem) + " invocation failed");
                 }
 
                 var result = MarshalUtils.PtrToString(ptrToSubject);

@@ -28,6 +28,25 @@ namespace SolleNix.Utils.Threading
             delayTimer.Start();
         }
 
+        /// <summary>
+        /// Runs the action once after the delay unless the token is cancelled first.
+        /// </summary>
+        public static void Delay(Action action, TimeSpan delay, CancellationToken token)
+        {
+            System.Threading.Tasks.Task.Delay(delay, token).ContinueWith(t => action(), token,
+                System.Threading.Tasks.TaskContinuationOptions.OnlyOnRanToCompletion, System.Threading.Tasks.TaskScheduler.Default);
+        }
+
+        /// <summary>
+        /// Runs the functions on the thread pool and waits for all of them at most the given milliseconds;
+        /// true when all finished in time.
+        /// </summary>
+        public static bool WaitAll(int millisecondsTimeout, params Func<bool>[] functions)
+        {
+            var tasks = Array.ConvertAll(functions, f => System.Threading.Tasks.Task.Run(f));
+            return System.Threading.Tasks.Task.WaitAll(tasks, millisecondsTimeout);
+        }
+
         private static readonly Dictionary<string, Timer> Defers = new Dictionary<string, Timer>();
 
         public static void Defer(Action action, string key, TimeSpan delay)

@@ -45,5 +45,19 @@ namespace SolleNix.Utils.Windows
         {
             return ExecuteCommand("cmd.exe", "/c " + command, waitForExit, timeoutMs);
         }
+
+        /// <summary>
+        /// The OS architecture under the core API's names; x64 and others are UnknownLocal.
+        /// </summary>
+        public static Models.ArchitectureLocal GetOsArchitecture()
+        {
+            switch (System.Runtime.InteropServices.RuntimeInformation.OSArchitecture)
+            {
+                case System.Runtime.InteropServices.Architecture.X86: return Models.ArchitectureLocal.X86_local;
+                case System.Runtime.InteropServices.Architecture.Arm: return Models.ArchitectureLocal.Arm_local;
+                case System.Runtime.InteropServices.Architecture.Arm64: return Models.ArchitectureLocal.Arm_64_local;
+                default: return Models.ArchitectureLocal.UnknownLocal;
+            }
+        }
     }
 }

@@ -14,5 +14,15 @@ namespace Sollenix.Core.Api.Driver
         /// On-the-fly mode
         /// </summary>
         OnTheFly = 1,
+
+        /// <summary>
+        /// The driver redirects connections to the proxy (NfRulesApi: connect requests indicated)
+        /// </summary>
+        ProxyMode = 2,
+
+        /// <summary>
+        /// The driver filters the traffic itself (NfRulesApi: intercept rules added)
+        /// </summary>
+        FullFilteringMode = 3,
     }
 }

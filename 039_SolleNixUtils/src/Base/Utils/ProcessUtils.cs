@@ -43,5 +43,21 @@ namespace SolleNix.Utils.Base.Utils
                 }
             }
         }
+
+        /// <summary>
+        /// Hands the process with the id to the function and disposes it after; throws when no such process runs.
+        /// </summary>
+        public static T WithProcessById<T>(int processId, Func<Process, T> function)
+        {
+            using (var process = Process.GetProcessById(processId))
+            {
+                return function(process);
+            }
+        }
+
+        /// <summary>
+        /// Full path of the process's main module image.
+        /// </summary>
+        public static string GetImagePath(Process process) => process.MainModule?.FileName;
     }
 }

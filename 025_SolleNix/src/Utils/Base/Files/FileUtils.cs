@@ -175,4 +175,9 @@ public static class FileUtils
         // On failure MaxValue gives a negative age, so the file is kept.
         return DateTime.MaxValue;
     }
+
+    /// <summary>
+    /// Meta (executable name, description, product) of the file at the path; a missing file gives its names only.
+    /// </summary>
+    public static SolleNix.Utils.Windows.ProcessMeta GetFileMeta(string path) => new SolleNix.Utils.Windows.ProcessMeta(path);
 }
