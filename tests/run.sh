@@ -4,7 +4,7 @@ set -uo pipefail
 cd "$(dirname "$0")/.."
 dotnet build Sollenix.sln -nologo -v:q -clp:NoSummary || exit 1
 # Native stand-ins (stubs/) for the core libraries the bindings load.
-for lib in SollenixCore SollenixCoreTools SollenixNetApi; do gcc -shared -fPIC -o tests/bin/Debug/net48/lib$lib.so stubs/$lib/$lib.c || exit 1; done
+for lib in SollenixCore SollenixCoreTools SollenixNetApi iphlpapi; do gcc -shared -fPIC -o tests/bin/Debug/net48/lib$lib.so stubs/$lib/$lib.c || exit 1; done
 ln -sf libSollenixCoreTools.so tests/bin/Debug/net48/libSollenixCoreTools64.so
 # SQLite with the sqlite3_rekey of the encryption extension (System.Data.SQLite.dll.config maps e_sqlite3 to it).
 gcc -shared -fPIC -o tests/bin/Debug/net48/libSqliteRekey.so stubs/SqliteRekey/SqliteRekey.c -Wl,--no-as-needed -l:libsqlite3.so.0 || exit 1
