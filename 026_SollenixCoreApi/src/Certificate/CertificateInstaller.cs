@@ -153,7 +153,7 @@ namespace Sollenix.CoreApi.Certificate
 
 			// CertificateUtils.Install returns the certificate API's own result type. Invoke
 			// converts it to the AGPC_RESULT type that this method returns.
-			var result = Invoke<AGPC_RESULT>(CertificateUtils.Install, caCertificate, certificateConfiguration);
+			var result = Invoke<AGPC_RESULT>(properties => CertificateUtils.Install(properties), caCertificate, certificateConfiguration);
 
 			Logger.Info("Install CA certificate {0} result = {1}", caCertificate, result);
 			return result;
@@ -184,7 +184,7 @@ namespace Sollenix.CoreApi.Certificate
 				throw new ArgumentNullException("certificateConfiguration", "Certificate configuration is null!");
 			}
 
-			var result = Invoke<AGPC_RESULT>(CertificateUtils.Uninstall, caCertificate, certificateConfiguration);
+			var result = Invoke<AGPC_RESULT>(properties => CertificateUtils.Uninstall(properties), caCertificate, certificateConfiguration);
 
 			Logger.Info("Uninstall CA certificate {0} result = {1}", caCertificate, result);
 			return result;
@@ -206,9 +206,9 @@ namespace Sollenix.CoreApi.Certificate
 				throw new ArgumentNullException("certificateConfiguration", "Certificate configuration is null!");
 			}
 
-			// This call is not passed through Invoke, because it already returns AGCIC_RESULT and
-			// needs no mapping.
-			var result = CertificateUtils.IsInstalled(GetProperties(caCertificate, certificateConfiguration));
+			// This call is not passed through Invoke: the certificate API's AGCIC_RESULT has the
+			// same members and values, so a cast maps it.
+			var result = (AGCIC_RESULT)CertificateUtils.IsInstalled(GetProperties(caCertificate, certificateConfiguration));
 			Logger.Trace("CA certificate {0} is installed = {1}", caCertificate, result);
 			return result;
 		}

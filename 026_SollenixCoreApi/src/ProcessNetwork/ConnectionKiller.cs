@@ -19,6 +19,7 @@ namespace Sollenix.CoreApi.ProcessNetwork
     using System.IO;
     using System.Linq;
     using System.Net.NetworkInformation;
+    using InternetUtils = Sollenix.Commons.Network.InternetUtils;
     using Logger = SolleNix.Utils.Base.Logging.Logger;
     using ProcessUtils = SolleNix.Utils.Base.Utils.ProcessUtils;
     using StringUtils = SolleNix.Utils.Base.Utils.StringUtils;

@@ -362,18 +362,5 @@ namespace SolleNix.Utils.Network
 
             return port;
         }
-
-        /// <summary>
-        /// The machine's network interfaces.
-        /// </summary>
-        public static NetworkInterface[] NetworkInterfaces => NetworkInterface.GetAllNetworkInterfaces();
-
-        /// <summary>
-        /// Internet check that first asks whether any network is up.
-        /// </summary>
-        public static bool CheckInternetAvailabilityExt()
-        {
-            return NetworkInterface.GetIsNetworkAvailable() && CheckInternetAvailability();
-        }
     }
 }
