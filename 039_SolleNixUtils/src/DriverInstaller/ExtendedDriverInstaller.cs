@@ -39,8 +39,13 @@ namespace SolleNix.Utils.Base.DriverInstaller
         private static readonly Regex COMMAND_OUTPUT_REGEX = new Regex("command output is %(.*)%");
 
         // Driver names of the product's driver types; a type without a name has no driver here.
+        // Wfp/Tdi are the core's own installer's types (032 DriverInstaller: wfp, tdi). Standard is the TDI driver and
+        // WsSecure the WFP one: the core API (026 CoreApi.InitDriver) falls back from Standard to WsSecure where TDI
+        // is not allowed, as the service's settings migration moves a non-TDI driver to WFP.
         private static readonly Dictionary<DriverType, string> DRIVER_NAMES = new Dictionary<DriverType, string>
         {
+            { DriverType.Wfp, DriverUtils.SOLLENIX_WFP_DRIVER_NAME },
+            { DriverType.Tdi, DriverUtils.SOLLENIX_TDI_DRIVER_NAME },
             { DriverType.Standard, DriverUtils.SOLLENIX_TDI_DRIVER_NAME },
             { DriverType.WsSecure, DriverUtils.SOLLENIX_WFP_DRIVER_NAME },
         };
@@ -48,6 +53,8 @@ namespace SolleNix.Utils.Base.DriverInstaller
         // The tools program's argument for each driver type it installs.
         private static readonly Dictionary<DriverType, string> TOOLS_DRIVER_ARGS = new Dictionary<DriverType, string>
         {
+            { DriverType.Wfp, "wfp" },
+            { DriverType.Tdi, "tdi" },
             { DriverType.Standard, "tdi" },
             { DriverType.WsSecure, "wfp" },
         };
@@ -142,9 +149,11 @@ namespace SolleNix.Utils.Base.DriverInstaller
         public void DeleteUnusedDriverFileIfNeeded()
         {
             var driversDirectory = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.System), "drivers");
+            // Several types share a driver: the installed type's driver file is kept under any of them.
+            var installedDriverName = installedDriverType.HasValue ? DRIVER_NAMES[installedDriverType.Value] : null;
             foreach (var pair in DRIVER_NAMES)
             {
-                if (pair.Key == installedDriverType || RegistryUtils.IsDriverRegistered(pair.Value))
+                if (pair.Value == installedDriverName || RegistryUtils.IsDriverRegistered(pair.Value))
                 {
                     continue;
                 }
