@@ -147,6 +147,19 @@ namespace Sollenix.Tests.Core
         }
 
         [Test]
+        public void StartFailingAtTheDriverClosesTheStartedProxy()
+        {
+            var coreApi = CreateCoreApi(new DriverServices(), new TinyMessengerHub());
+            var port = FreePort();
+            var configuration = Configuration(port);
+            configuration.DriverConfiguration.IsEnabled = true;
+
+            // The driver install goes to the tools program, which has no driver to install here.
+            Assert.Throws<StartDriverFailedException>(() => coreApi.StartNetworkFiltering(configuration));
+            Assert.IsFalse(IsListening(port), "a failed start tears the proxy down again");
+        }
+
+        [Test]
         public void StartOnABusyPortFailsAndLeavesNothingRunning()
         {
             var busy = new TcpListener(IPAddress.Loopback, 0);
