@@ -424,3 +424,10 @@ void agpu_free_ips(ag_buffer *ips)
         ips->size = 0;
     }
 }
+
+/* A DNS response for a proxy session: the stand-in proxy carries no sessions, so it is dropped. */
+void cyvinix_proxy_handle_dns_message(cyvinix_proxy *proxy, uint64_t id, uint16_t request_id, ag_buffer reply)
+{
+    (void)proxy; (void)id; (void)request_id; (void)reply;
+    log_message(4, "dns message for a session the stand-in proxy does not have");
+}

@@ -8,13 +8,15 @@ namespace Sollenix.Core.ProxyServer
     using Sollenix.Core.Api.ProxyServer.Configs;
     using Sollenix.Core.Api.ProxyServer.EventArgs;
     using Sollenix.Core.Api.ProxyServer.Exceptions;
+    using SolleNix.Utils.Interop;
     using static Sollenix.Core.AGApi.AGCApi;
 
     /// <summary>
     /// The native proxy server (cyvinix_proxy_* in SollenixCore) as the core API (026) creates, starts, reloads and
     /// closes it. No callbacks table is handed to the core: the one CallbacksWrapper builds is not in the tree
     /// (CallbacksWrapper stays out of the build), so the callback configuration is kept but not registered.
-    /// The browser-API and helper members have no native binding in the tree and throw NotSupportedException.
+    /// The browser-API and helper members and the filtering reconfiguration (whose filters-parameters struct is not
+    /// in the tree) have no native binding and throw NotSupportedException.
     /// </summary>
     public class ProxyServer : IProxyServer, INativeBrowserApi, IProxyServerHelpers
     {
@@ -127,9 +129,26 @@ namespace Sollenix.Core.ProxyServer
             throw new NotSupportedException("The filters parameters of cyvinix_proxy_reconfig_filtering are not in the tree");
         }
 
+        /// <summary>
+        /// Hands a DNS response back to the proxy session it came from (the binding's 16-bit second argument
+        /// carries the request id).
+        /// </summary>
         public void HandleDnsMessage(ulong sessionId, ushort dnsRequestId, byte[] data)
         {
-            throw new NotSupportedException("cyvinix_proxy_handle_dns_message takes no request id; no binding for this call is in the tree");
+            if (proxy == IntPtr.Zero)
+            {
+                return;
+            }
+
+            var queue = new System.Collections.Generic.Queue<IntPtr>();
+            try
+            {
+                AGWinProxyServerApi.cyvinix_proxy_handle_dns_message(proxy, sessionId, dnsRequestId, MarshalUtils.BytesToAgBuffer(data, queue));
+            }
+            finally
+            {
+                MarshalUtils.SafeFreeHGlobal(queue);
+            }
         }
 
         public void AddRule(string ruleText) => throw NoBinding();
