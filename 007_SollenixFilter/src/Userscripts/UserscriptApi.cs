@@ -8,6 +8,7 @@ using Sollenix.Commons.Network;
 using Sollenix.Commons.Utils;
 using Sollenix.Filter.Http;
 using Sollenix.Http.Protocol;
+using HttpHeader = Sollenix.Http.Protocol.HttpHeader;
 
 namespace Sollenix.Filter.Userscripts
 {

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Text;
 using System.Threading;
 using Sollenix.Commons.Network;
-using Sollenix.Commons.Serialization;
 using Sollenix.Commons.Utils;
 using Sollenix.Filter.Api;
 using Sollenix.Filter.Properties;

@@ -19,6 +19,79 @@ namespace Sollenix.Http.Protocol
         {
         }
 
+        /// <summary>
+        /// A response that a server writes to its client: "200 OK" until set otherwise; the
+        /// status line and headers go out before the first body byte or on <see cref="Flush"/>.
+        /// </summary>
+        public HttpResponse(Stream output, String version)
+        {
+            HttpStatusLine = new HttpResponseLine(200, "OK", version);
+            m_Output = output;
+        }
+
+        private readonly Stream m_Output;
+        private Stream m_ResponseStream;
+        private Boolean m_HeadersWritten;
+
+        /// <summary>
+        /// Body stream of a server response; writing to it sends the headers first.
+        /// </summary>
+        public Stream ResponseStream
+        {
+            get
+            {
+                return m_ResponseStream ?? (m_ResponseStream = new ResponseBodyStream(this));
+            }
+        }
+
+        /// <summary>
+        /// Sends the headers if not sent yet and flushes the client stream.
+        /// </summary>
+        public void Flush()
+        {
+            WriteHeadersOnce();
+            m_Output.Flush();
+        }
+
+        private void WriteHeadersOnce()
+        {
+            if (!m_HeadersWritten)
+            {
+                m_HeadersWritten = true;
+                WriteTo(m_Output);
+            }
+        }
+
+        private class ResponseBodyStream : Stream
+        {
+            private readonly HttpResponse m_Response;
+
+            public ResponseBodyStream(HttpResponse response)
+            {
+                m_Response = response;
+            }
+
+            public override void Write(byte[] buffer, int offset, int count)
+            {
+                m_Response.WriteHeadersOnce();
+                m_Response.m_Output.Write(buffer, offset, count);
+            }
+
+            public override void Flush()
+            {
+                m_Response.Flush();
+            }
+
+            public override bool CanRead { get { return false; } }
+            public override bool CanSeek { get { return false; } }
+            public override bool CanWrite { get { return true; } }
+            public override long Length { get { throw new NotSupportedException(); } }
+            public override long Position { get { throw new NotSupportedException(); } set { throw new NotSupportedException(); } }
+            public override int Read(byte[] buffer, int offset, int count) { throw new NotSupportedException(); }
+            public override long Seek(long offset, SeekOrigin origin) { throw new NotSupportedException(); }
+            public override void SetLength(long value) { throw new NotSupportedException(); }
+        }
+
         private HttpResponseLine ResponseLine
         {
             get
@@ -36,6 +109,10 @@ namespace Sollenix.Http.Protocol
             {
                 return ResponseLine.StatusCode;
             }
+            set
+            {
+                ResponseLine.StatusCode = value;
+            }
         }
 
         /// <summary>
@@ -46,6 +123,10 @@ namespace Sollenix.Http.Protocol
             get
             {
                 return ResponseLine.StatusDescription;
+            }
+            set
+            {
+                ResponseLine.StatusDescription = value;
             }
         }
 
