@@ -104,7 +104,7 @@ namespace Sollenix.Filter
             }
 
             ElementsToDelete = new Dictionary<HtmlElement, ContentFilterRule>();
-            Statistics = new FilteringPageStatistics();
+            Statistics = new Parser.FilteringPageStatistics();
 
             // Process-wide counter, separate from the caller's Id; Interlocked keeps it unique
             // across threads.
@@ -402,7 +402,7 @@ namespace Sollenix.Filter
         /// <summary>
         /// Information about removed element's id and selectors.
         /// </summary>
-        public FilteringPageStatistics Statistics { get; private set; }
+        public Parser.FilteringPageStatistics Statistics { get; private set; }
 
         /// <summary>
         /// Is request blocked by parental control?
@@ -432,6 +432,11 @@ namespace Sollenix.Filter
         /// Stealth mode options
         /// </summary>
         public StealthModeOption AppliedStealthModeOptions { get; set; }
+
+        /// <summary>
+        /// The response was a VAST document that the VPAID filter emptied
+        /// </summary>
+        public bool IsBlockedByVpaidFilter { get; set; }
 
         #endregion
 

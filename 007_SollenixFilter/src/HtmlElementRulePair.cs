@@ -19,6 +19,17 @@ namespace Sollenix.Filter
 			m_FilterRule = filterRule;
 		}
 
+		internal HtmlElementRulePair(HtmlElement htmlElement, FilterRule filterRule, string elementUrl)
+			: this(htmlElement, filterRule)
+		{
+			ElementUrl = elementUrl;
+		}
+
+		/// <summary>
+		/// Url of a collapsed element (null for removed elements)
+		/// </summary>
+		public string ElementUrl { get; private set; }
+
 		public string HtmlElement
 		{
 			get { return m_HtmlElement; }

@@ -118,7 +118,7 @@ namespace Sollenix.Http
         /// <param name="request"></param>
         /// <param name="response"></param>
         /// <returns></returns>
-        public static bool IsXml(HttpRequest request, HttpResponse response)
+        public static bool IsXml(this HttpRequest request, HttpResponse response)
         {
             var path = request.RequestUri.LocalPath;
             return IsXml(response) || XML_EXTENSIONS.Any(path.EndsWith);

@@ -162,7 +162,7 @@ namespace Sollenix.Filter.Api
         /// <summary>
         /// Parental control filter
         /// </summary>
-        private readonly ParentalControl.ParentalControlFilter m_ParentalControlFilter;
+        private readonly ParentalControlFilter m_ParentalControlFilter;
 
         /// <summary>
         /// Gets the filter, that contains GENERAL and SPECIAL rules. Used in temp. white-list
@@ -189,7 +189,7 @@ namespace Sollenix.Filter.Api
         /// <summary>
         /// Class constructor
         /// </summary>
-        public BrowserApi(RequestFilter requestFilter, ParentalControl.ParentalControlFilter parentalControlFilter, Userscripts.IUserscriptApi userscriptApi, Dictionary<string, string> authorizedApiTokens)
+        public BrowserApi(RequestFilter requestFilter, ParentalControlFilter parentalControlFilter, Userscripts.IUserscriptApi userscriptApi, Dictionary<string, string> authorizedApiTokens)
         {
             m_RequestFilter = requestFilter;
             m_ParentalControlFilter = parentalControlFilter;

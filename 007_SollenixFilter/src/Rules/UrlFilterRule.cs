@@ -608,6 +608,9 @@ namespace Sollenix.Filter.Rules
                         case "stealth":
                             Stealth = true;
                             break;
+                        case "extension":
+                            ExtensionsInject = true;
+                            break;
                         default:
                             throw new ArgumentException("Unknown option " + option + " in the rule " + ruleText, "options");
                     }
@@ -615,7 +618,7 @@ namespace Sollenix.Filter.Rules
             }
 
             // Exception rules with page-level options apply to the page (document) request.
-            if (IsWhiteListRule && (Elemhide || GenericHide || GenericBlock || UrlBlock || Content || JsInject))
+            if (IsWhiteListRule && (Elemhide || GenericHide || GenericBlock || UrlBlock || Content || JsInject || ExtensionsInject))
             {
                 IsDocumentLevel = true;
             }
@@ -654,6 +657,8 @@ namespace Sollenix.Filter.Rules
         public bool Content { get; private set; }
         public bool JsInject { get; private set; }
         public bool Stealth { get; private set; }
+        /// <summary>Exception option "extension": no userscripts on the page</summary>
+        public bool ExtensionsInject { get; private set; }
 
         /// <summary>Rule that changes the response instead of blocking the request</summary>
         public bool IsContentModifyingRule

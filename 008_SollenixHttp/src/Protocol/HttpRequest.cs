@@ -74,6 +74,30 @@ namespace Sollenix.Http.Protocol
         }
 
         /// <summary>
+        /// The request's URL without its scheme: host and path for a relative request line
+        /// (<b>www.example.com/test?a=b</b>), else the URI as it was in the request (an absolute
+        /// URL, or <b>host:port</b> of a CONNECT).
+        /// </summary>
+        public String RawUrl
+        {
+            get
+            {
+                return RawUri.StartsWith("/") ? Host + RawUri : RawUri;
+            }
+        }
+
+        /// <summary>
+        /// "Origin" header value.
+        /// </summary>
+        public String Origin
+        {
+            get
+            {
+                return Headers.GetHeader("Origin");
+            }
+        }
+
+        /// <summary>
         /// The relative URI is <b>/test?a=b</b> from <b>http://www.example.com/test?a=b</b>
         /// </summary>
         public String RelativeUri
