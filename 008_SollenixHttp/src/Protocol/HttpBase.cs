@@ -154,6 +154,15 @@ namespace Sollenix.Http.Protocol
         }
 
         /// <summary>
+        /// HTTP protocol version of the status line ("HTTP/1.1"), settable by whoever copies a message.
+        /// </summary>
+        public string HttpVersion
+        {
+            get { return Version; }
+            set { Version = value; }
+        }
+
+        /// <summary>
         /// Undecoded http data stream
         /// </summary>
         public Stream ConnectionStream

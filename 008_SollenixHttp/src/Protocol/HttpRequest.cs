@@ -29,7 +29,7 @@ namespace Sollenix.Http.Protocol
         /// </summary>
         public HttpRequest(String method, Uri requestUri)
         {
-            HttpStatusLine = new HttpRequestLine(method, requestUri.PathAndQuery, HttpVersion.HTTP_VERSION_1_1);
+            HttpStatusLine = new HttpRequestLine(method, requestUri.PathAndQuery, Protocol.HttpVersion.HTTP_VERSION_1_1);
             Host = requestUri.DnsSafeHost;
         }
 
@@ -288,10 +288,10 @@ namespace Sollenix.Http.Protocol
             {
                 throw new ProtocolViolationException(String.Format("Http request method is invalid {0}", Method));
             }
-            if (!HttpVersion.IsSupportedVersion(Version))
+            if (!Protocol.HttpVersion.IsSupportedVersion(Version))
             {
                 Logger.Verbose("Http version is not supported for {0}", StatusLine);
-                Version = HttpVersion.HTTP_VERSION_1_1;
+                Version = Protocol.HttpVersion.HTTP_VERSION_1_1;
                 Logger.Verbose("Http version has been downgraded for {0}", StatusLine);
             }
         }

@@ -141,7 +141,7 @@ namespace Sollenix.Http.Protocol
         /// </summary>
         protected override void ValidateHttpProtocol()
         {
-            if (!HttpVersion.IsSupportedVersion(Version))
+            if (!Protocol.HttpVersion.IsSupportedVersion(Version))
             {
                 Logger.Warn("Http version is not supported: {0}", StatusLine);
             }
