@@ -14,6 +14,7 @@ namespace Sollenix.Filter
     using Sollenix.Filter.Rules;
     using Sollenix.Filter.StealthMode;
     using Sollenix.Http.Protocol;
+    using HttpHeader = Sollenix.Http.Protocol.HttpHeader;
 
     /// <summary>
     /// HTTP response filtering (content blocking)

@@ -39,6 +39,12 @@ namespace Sollenix.Tests.Filtering
             Assert.AreEqual("http://news.example.org/", request.Referer);
             Assert.AreSame(Browser.FIREFOX, request.Agent.Browser);
             Assert.IsFalse(request.HasEntityBody);
+            Assert.AreEqual("http://www.example.org/ads/banner.gif?size=1", request.RawUrl);
+
+            // The url without scheme that the filtering context prefixes: host and path of a relative
+            // request line, host and port of a CONNECT.
+            Assert.AreEqual("www.example.org/a?b=1", new HttpRequest(Wire("GET /a?b=1 HTTP/1.1\r\nHost: www.example.org\r\n\r\n")).RawUrl);
+            Assert.AreEqual("www.example.org:443", new HttpRequest(Wire("CONNECT www.example.org:443 HTTP/1.1\r\nHost: www.example.org:443\r\n\r\n")).RawUrl);
         }
 
         [TestCase("GET http://www.example.org/ HTTP/1.1\r\n\r\n")]

@@ -115,6 +115,8 @@ namespace Sollenix.Tests.Filtering
 
             Assert.IsTrue(((UrlFilterRule)FilterRule.CreateRule("||example.org^$important", 1)).IsImportant);
             Assert.IsNull(FilterRule.CreateRule("||example.org^$no-such-option", 1));
+            var noUserscripts = (UrlFilterRule)FilterRule.CreateRule("@@||example.org^$extension", 1);
+            Assert.IsTrue(noUserscripts.ExtensionsInject && noUserscripts.IsDocumentLevel);
         }
     }
 }

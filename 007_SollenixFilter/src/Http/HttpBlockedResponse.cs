@@ -67,7 +67,7 @@ namespace Sollenix.Filter.Http
         private void SetDefaultHeaders(int statusCode, string contentType)
         {
             // Content-Length is set only for statuses that carry a body.
-            if (StatusCode.HasEntityBody(statusCode))
+            if (Sollenix.Http.Protocol.StatusCode.HasEntityBody(statusCode))
             {
                 ContentLength = Content == null ? 0 : Content.Length;
             }

@@ -19,6 +19,7 @@ namespace Sollenix.Filter.Rules
     using Sollenix.Filter.Userscripts;
     using Sollenix.Http.Protocol;
     using HttpMethod = Sollenix.Http.Protocol.HttpMethod;
+    using Localization = Sollenix.Commons.Culture.Localization;
 
     #endregion
 
@@ -850,7 +851,7 @@ namespace Sollenix.Filter.Rules
 				parameter |= ContentScriptParameter.InjectStealth;			
 			}
 
-			if ((context.AppliedStealthModeOptions & Filter.StealthMode.StealthModeOptions.RemoveRefererHeader) != 0)
+			if ((context.AppliedStealthModeOptions & Global.Model.Enums.StealthModeOption.HidingReferrer) != 0)
 			{
 				parameter |= ContentScriptParameter.IsReferrerHidden;
 			}

@@ -7,6 +7,7 @@ using Sollenix.Filter.Http;
 using Sollenix.Global.Localization;
 using Sollenix.Safebrowsing;
 using Newtonsoft.Json;
+using Localization = Sollenix.Commons.Culture.Localization;
 
 namespace Sollenix.Filter.Safebrowsing
 {

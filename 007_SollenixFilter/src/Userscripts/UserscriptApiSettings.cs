@@ -5,6 +5,7 @@ using Sollenix.Commons.Utils;
 using Sollenix.Global.Localization;
 using Sollenix.Global.Model.Userscripts;
 using Newtonsoft.Json;
+using Localization = Sollenix.Commons.Culture.Localization;
 
 namespace Sollenix.Filter.Userscripts
 {
