@@ -8,6 +8,7 @@ namespace Sollenix.Domain
 	using System.Text;
 
 	using Sollenix.Commons.Lang;
+	using Localization = Sollenix.Commons.Culture.Localization;
 
 	/// <summary>
 	/// Все ресурсы находятся в 1 папке и не нуждаются в подпапках (под язык)
