@@ -2,6 +2,8 @@ using System.IO;
 using System.Net.Sockets;
 using System.Text;
 using NUnit.Framework;
+using Sollenix.Filter.Assistant;
+using Sollenix.Filter.Servlets;
 using Sollenix.Http.Server;
 
 namespace Sollenix.Tests.Filtering
@@ -56,6 +58,36 @@ namespace Sollenix.Tests.Filtering
 
                 server.DeleteServletWithMapping("/servlet/*");
                 StringAssert.StartsWith("HTTP/1.1 404 Not Found\r\n", Send(port, "/servlet/page"));
+            }
+            finally
+            {
+                server.Stop();
+            }
+        }
+
+        [Test]
+        public void StaticContentServletServesAssistantResources()
+        {
+            const string mapping = "/sollenix-ajax-crossdomain-hack/assistant*";
+            var resources = new StaticResourceManager("/sollenix-ajax-crossdomain-hack/assistant");
+            resources.AddResource("/main.js", "var assistant = 1;");
+
+            var connector = new Connector(0);
+            var server = new ServletServer(connector);
+            server.AddServletWithMapping(mapping, new StaticContentServlet(resources));
+            server.Start();
+            try
+            {
+                var port = connector.LocalEndPoint.Port;
+
+                var found = Send(port, "/sollenix-ajax-crossdomain-hack/assistant/main.js?v=2");
+                StringAssert.StartsWith("HTTP/1.1 200 OK\r\n", found);
+                StringAssert.Contains("Content-Length: 18\r\n", found);
+                StringAssert.EndsWith("\r\n\r\nvar assistant = 1;", found);
+
+                var missing = Send(port, "/sollenix-ajax-crossdomain-hack/assistant/none.css");
+                StringAssert.StartsWith("HTTP/1.1 404 Not Found\r\n", missing);
+                StringAssert.EndsWith("<html><h1>Not Found</h1></html>", missing);
             }
             finally
             {
