@@ -4,6 +4,7 @@ using System.Text;
 using Sollenix.Commons.Network;
 using Sollenix.Commons.Utils;
 using Sollenix.Global;
+using SystemUtils = Sollenix.Commons.SystemUtils;
 
 namespace Sollenix.Filter
 {

@@ -19,5 +19,13 @@ namespace Sollenix.Commons.Lang
             }
             return GetSourceException(ex.InnerException);
         }
+
+        /// <summary>
+        /// The exception chain as text, in the extension form the filter's files call.
+        /// </summary>
+        public static string FormatException(this Exception ex)
+        {
+            return StringUtils.FormatException(ex);
+        }
     }
 }

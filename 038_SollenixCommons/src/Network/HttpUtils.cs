@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
+using System.Reflection;
 using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using Sollenix.Commons.IO;
@@ -156,6 +157,40 @@ namespace Sollenix.Commons.Network
         public static void DisableExpect100Continue()
         {
             ServicePointManager.Expect100Continue = false;
+        }
+
+        /// <summary>
+        /// Keeps http and https paths as sent: clears the CanonicalizeAsFilePath flag of their URI
+        /// parsers, so that dots and escaped slashes in a path are not rewritten as in a file path.
+        /// Runtimes whose parsers lack these members keep their own behaviour.
+        /// </summary>
+        public static void DisableUriCanonicalizeAsFilePath()
+        {
+            const int CANONICALIZE_AS_FILE_PATH = 0x1000000;
+            var getSyntax = typeof(UriParser).GetMethod("GetSyntax", BindingFlags.Static | BindingFlags.NonPublic);
+            var flagsField = typeof(UriParser).GetField("m_Flags", BindingFlags.Instance | BindingFlags.NonPublic);
+            if (getSyntax == null || flagsField == null)
+            {
+                return;
+            }
+
+            foreach (var scheme in new[] { "http", "https" })
+            {
+                var parser = getSyntax.Invoke(null, new object[] { scheme }) as UriParser;
+                if (parser != null)
+                {
+                    var flags = (int)flagsField.GetValue(parser);
+                    flagsField.SetValue(parser, flags & ~CANONICALIZE_AS_FILE_PATH);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The URI with a query parameter set, in the extension form the filter's files call.
+        /// </summary>
+        public static Uri AddGetParameter(this Uri uri, string key, string value, string delimiter = "&amp;")
+        {
+            return SolleNix.Utils.Network.UrlUtils.AddGetParameter(uri, key, value, delimiter);
         }
 
         /// <summary>

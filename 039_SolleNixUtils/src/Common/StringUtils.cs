@@ -98,7 +98,7 @@ namespace SolleNix.Utils.Common
             if (str == null)
                 throw new ArgumentNullException(nameof(str));
 
-            return str.Substring(startIndex, length);
+            return str.Substring(startIndex, Math.Min(length, str.Length - startIndex));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -179,7 +179,7 @@ namespace SolleNix.Utils.Common
         public static bool Contains(string str, string value)
         {
             if (str == null)
-                throw new ArgumentNullException(nameof(str));
+                return false;
 
             return str.Contains(value);
         }
