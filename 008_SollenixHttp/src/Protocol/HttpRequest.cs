@@ -29,7 +29,7 @@ namespace Sollenix.Http.Protocol
         /// </summary>
         public HttpRequest(String method, Uri requestUri)
         {
-            HttpStatusLine = new HttpRequestLine(method, requestUri.PathAndQuery, HttpVersion.HTTP_VERSION_1_1);
+            HttpStatusLine = new HttpRequestLine(method, requestUri.PathAndQuery, Protocol.HttpVersion.HTTP_VERSION_1_1);
             Host = requestUri.DnsSafeHost;
         }
 
@@ -70,6 +70,30 @@ namespace Sollenix.Http.Protocol
             set
             {
                 RequestLine.RawUri = value;
+            }
+        }
+
+        /// <summary>
+        /// The request's URL without its scheme: host and path for a relative request line
+        /// (<b>www.example.com/test?a=b</b>), else the URI as it was in the request (an absolute
+        /// URL, or <b>host:port</b> of a CONNECT).
+        /// </summary>
+        public String RawUrl
+        {
+            get
+            {
+                return RawUri.StartsWith("/") ? Host + RawUri : RawUri;
+            }
+        }
+
+        /// <summary>
+        /// "Origin" header value.
+        /// </summary>
+        public String Origin
+        {
+            get
+            {
+                return Headers.GetHeader("Origin");
             }
         }
 
@@ -264,10 +288,10 @@ namespace Sollenix.Http.Protocol
             {
                 throw new ProtocolViolationException(String.Format("Http request method is invalid {0}", Method));
             }
-            if (!HttpVersion.IsSupportedVersion(Version))
+            if (!Protocol.HttpVersion.IsSupportedVersion(Version))
             {
                 Logger.Verbose("Http version is not supported for {0}", StatusLine);
-                Version = HttpVersion.HTTP_VERSION_1_1;
+                Version = Protocol.HttpVersion.HTTP_VERSION_1_1;
                 Logger.Verbose("Http version has been downgraded for {0}", StatusLine);
             }
         }
