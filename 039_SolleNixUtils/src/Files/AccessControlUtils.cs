@@ -22,6 +22,24 @@ namespace SolleNix.Utils.Files
             Directory.SetAccessControl(path, security);
         }
 
+        /// <summary>
+        /// The same rights for one file (the service's databases): SYSTEM and administrators full control, users read.
+        /// </summary>
+        public static void ProtectFile(string path)
+        {
+            var security = new FileSecurity();
+            security.SetAccessRuleProtection(true, false);
+            AddFileRule(security, WellKnownSidType.LocalSystemSid, FileSystemRights.FullControl);
+            AddFileRule(security, WellKnownSidType.BuiltinAdministratorsSid, FileSystemRights.FullControl);
+            AddFileRule(security, WellKnownSidType.BuiltinUsersSid, FileSystemRights.Read);
+            File.SetAccessControl(path, security);
+        }
+
+        private static void AddFileRule(FileSecurity security, WellKnownSidType sid, FileSystemRights rights)
+        {
+            security.AddAccessRule(new FileSystemAccessRule(new SecurityIdentifier(sid, null), rights, AccessControlType.Allow));
+        }
+
         private static void AddRule(DirectorySecurity security, WellKnownSidType sid, FileSystemRights rights)
         {
             security.AddAccessRule(new FileSystemAccessRule(new SecurityIdentifier(sid, null), rights,
