@@ -14,6 +14,7 @@ using Sollenix.Service.Statistic;
 
 namespace Sollenix.Service.Applications
 {
+    using Application = Sollenix.Global.Model.Protobuf.Application;
     /// <summary>
     /// Builds Application objects from a path, either reusing a stored app or creating a new one
     /// from the installed-app data.

@@ -9,6 +9,7 @@ using SolleNix.Utils.Windows.Models;
 
 namespace Sollenix.Service.Applications
 {
+    using Application = Sollenix.Global.Model.Protobuf.Application;
     public class ApplicationMetaService : IApplicationMetaService
     {
         private readonly IWindowsManagementService _windowsManagementService;

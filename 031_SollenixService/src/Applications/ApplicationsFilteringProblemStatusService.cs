@@ -4,6 +4,7 @@ using Sollenix.Service.Database;
 
 namespace Sollenix.Service.Applications
 {
+    using Application = Sollenix.Global.Model.Protobuf.Application;
     /// <summary>
     /// Reports, for one application, which routing and filtering problem links apply, using the
     /// known application lists.

@@ -12,6 +12,7 @@ using Sollenix.Service.Settings;
 
 namespace Sollenix.Service.Applications
 {
+    using Application = Sollenix.Global.Model.Protobuf.Application;
     /// <summary>
     /// Decides the filtering status of an app: a leftover per-app setting is used once and then
     /// dropped, otherwise the default comes from known-app lists, the unknown-app preference and

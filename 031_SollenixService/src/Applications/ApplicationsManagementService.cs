@@ -14,6 +14,7 @@ using Sollenix.Service.Statistic;
 
 namespace Sollenix.Service.Applications
 {
+    using Application = Sollenix.Global.Model.Protobuf.Application;
     /// <summary>
     /// Holds the cached app list, keyed by path, and every change to the apps' filtering flags.
     /// Each save drops the cache and notifies the client.

@@ -5,6 +5,7 @@ using SolleNix.Utils.Base.Logging;
 using SolleNix.Utils.Ipc;
 using SolleNix.Utils.Ipc.Events;
 using Sollenix.Ipc.Contract;
+using ClientIdentity = SolleNix.Utils.Ipc.ClientIdentity;
 
 namespace Sollenix.Service.Communication
 {

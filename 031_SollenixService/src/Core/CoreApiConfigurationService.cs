@@ -61,6 +61,7 @@ using AntiDpiConfiguration = Sollenix.Core.Api.ProxyServer.Configs.AntiDpiConfig
 
 namespace Sollenix.Service.Core
 {
+    using Application = Sollenix.Global.Model.Protobuf.Application;
     /// <summary>
     /// CoreApiConfigurationService class
     /// </summary>

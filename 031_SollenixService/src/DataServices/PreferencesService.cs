@@ -22,6 +22,7 @@ using SolleNix.Utils.Orm;
 
 namespace Sollenix.Service.DataServices
 {
+    using Application = Sollenix.Global.Model.Protobuf.Application;
     /// <summary>
     /// Stores and reads preferences through IPreferencesMapper. Many setting types share
     /// DEF_DATA_KEY, so the type argument of each call decides which stored value is read or

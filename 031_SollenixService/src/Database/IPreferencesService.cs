@@ -18,6 +18,7 @@ using SolleNix.Utils.Annotations;
 
 namespace Sollenix.Service.Database
 {
+    using Application = Sollenix.Global.Model.Protobuf.Application;
     /// <summary>
     /// Also exposes the old filter subscription, group and settings reads and deletes from
     /// IOldFiltersPreferencesService, so implementers must serve that data as well.

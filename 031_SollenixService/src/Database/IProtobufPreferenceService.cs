@@ -3,6 +3,9 @@ using Sollenix.Service.Models;
 
 namespace Sollenix.Service.Database
 {
+    using Application = Sollenix.Service.Models.Application;
+    using Domain = Sollenix.Service.Models.Domain;
+    using Filter = Sollenix.Service.Models.Filter;
     /// <summary>
     /// These settings and entity types come from Sollenix.Service.Models. Several of them, such as
     /// NetworkSettings, StatisticsSettings and WizardSettings, share names with types used by

@@ -14,6 +14,7 @@ using Sollenix.Ipc.Events;
 
 namespace Sollenix.Service.DomainModels
 {
+    using Domain = Sollenix.Global.Model.Protobuf.Domain;
     /// <summary>
     /// Class used to manipulate user lists of domains or filters.
     /// </summary>

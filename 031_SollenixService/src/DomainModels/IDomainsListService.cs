@@ -5,6 +5,7 @@ using Sollenix.Global.Model.Protobuf;
 
 namespace Sollenix.Service.DomainModels
 {
+    using Domain = Sollenix.Global.Model.Protobuf.Domain;
     /// <summary>
     /// Domains list service
     /// </summary>

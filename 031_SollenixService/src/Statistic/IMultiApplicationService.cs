@@ -3,6 +3,7 @@ using Sollenix.Service.Models.Model.Statistics;
 
 namespace Sollenix.Service.Statistic
 {
+    using Application = Sollenix.Global.Model.Protobuf.Application;
     /// <summary>
     /// MultiApplicationService interface.
     /// </summary>

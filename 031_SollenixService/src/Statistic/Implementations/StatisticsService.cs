@@ -12,12 +12,12 @@ using Sollenix.Service.Models.Model.Statistics;
 using Sollenix.Service.Statistic.Entities;
 using Sollenix.Service.Statistic.StatisticsCollectors;
 using Sollenix.Service.Utils;
-using Application = Sollenix.Global.Model.Protobuf.Application;
 using Strings = Sollenix.Service.Resources.Strings;
 using Company = Sollenix.Service.Models.Model.Statistics.Company;
 
 namespace Sollenix.Service.Statistic.Implementations
 {
+    using Application = Sollenix.Global.Model.Protobuf.Application;
 	public class StatisticsService : IStatisticsService
 	{
 		/// <summary>

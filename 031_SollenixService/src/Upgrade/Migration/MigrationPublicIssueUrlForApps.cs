@@ -7,6 +7,7 @@ using Sollenix.Global.Settings;
 
 namespace Sollenix.Service.Upgrade.Migration
 {
+    using Application = Sollenix.Global.Model.Protobuf.Application;
     /// <summary>
     /// Migration that fills missing PublicIssueUrl values for apps with filtering problems
     /// based on known applications list. This fixes cases where app problems were created

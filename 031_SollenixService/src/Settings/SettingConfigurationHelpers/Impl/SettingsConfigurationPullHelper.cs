@@ -18,6 +18,7 @@ using Sollenix.Service.Helper;
 
 namespace Sollenix.Service.Settings.SettingConfigurationHelpers.Impl
 {
+    using Application = Sollenix.Global.Model.Protobuf.Application;
     /// <inheritdoc />
     public class SettingsConfigurationPullHelper : OldFiltersSettingsConfigurationPullHelper, ISettingsConfigurationPullHelper
     {

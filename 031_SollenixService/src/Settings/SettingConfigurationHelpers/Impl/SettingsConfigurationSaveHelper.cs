@@ -7,6 +7,7 @@ using SolleNix.Utils.Json;
 
 namespace Sollenix.Service.Settings.SettingConfigurationHelpers.Impl
 {
+    using Domain = Sollenix.Global.Model.Protobuf.Domain;
     public class SettingsConfigurationSaveHelper : ISettingsConfigurationSaveHelper
     {
         private readonly SolleNix.Utils.Client.ICommunicationService communicationService;

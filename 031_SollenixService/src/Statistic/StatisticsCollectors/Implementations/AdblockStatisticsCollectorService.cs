@@ -19,6 +19,7 @@ using Logger = SolleNix.Utils.Base.Logging.Logger;
 
 namespace Sollenix.Service.Statistic.StatisticsCollectors.Implementations
 {
+    using Application = Sollenix.Global.Model.Protobuf.Application;
     /// <summary>
     /// The statistic collector service.
     /// </summary>

@@ -16,6 +16,7 @@ using ApplicationCategory = Sollenix.Global.Model.Protobuf.ApplicationCategory;
 
 namespace Sollenix.Service.Upgrade.Migration.V8Migrations
 {
+    using Application = Sollenix.Global.Model.Protobuf.Application;
     /// <summary>
     /// Runs at order 23.3, after the domains-list steps at 23.1 and 23.2, and reads the old
     /// filtered application list from the current configuration.
