@@ -24,7 +24,7 @@ namespace Sollenix.Service.Safebrowsing
         /// </summary>
         /// <param name="callback">Callback for safebrowsing implementing.</param>
         /// <returns>Maintainer</returns>
-        protected override Core.Api.Common.IBaseMaintainer CreateMaintainer(ISafebrowsingRequestCallback callback)
+        protected override Sollenix.Core.Api.Common.IBaseMaintainer CreateMaintainer(ISafebrowsingRequestCallback callback)
         {
             // The base service decides when this is called; this override only supplies the
             // concrete maintainer type for the callback.

@@ -1,5 +1,6 @@
 #region
 
+using Sollenix.Global.Settings;
 using Sollenix.Service.Database;
 
 #endregion

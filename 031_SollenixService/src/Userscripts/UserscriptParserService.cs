@@ -56,7 +56,7 @@ namespace Sollenix.Service.Userscripts
         /// <summary>
         /// Parses an userscript meta from file content
         /// </summary>
-        public Core.Api.Userscripts.UserscriptMeta ParseUserscriptMeta(string userscriptPath, string userscriptSource, bool downloadResources)
+        public Sollenix.Core.Api.Userscripts.UserscriptMeta ParseUserscriptMeta(string userscriptPath, string userscriptSource, bool downloadResources)
         {
             lock (_lockObject)
             {
@@ -78,7 +78,7 @@ namespace Sollenix.Service.Userscripts
             }
         }
 
-        public void SaveUserscript(string directory, Core.Api.Userscripts.UserscriptMeta userscriptMeta, string userscriptSource)
+        public void SaveUserscript(string directory, Sollenix.Core.Api.Userscripts.UserscriptMeta userscriptMeta, string userscriptSource)
         {
             lock (_lockObject)
             {

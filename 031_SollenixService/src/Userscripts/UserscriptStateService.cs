@@ -97,7 +97,7 @@ namespace Sollenix.Service.Userscripts
         /// Parses again from the stored content and URL without downloading resources, then copies
         /// requires and resources from the stored meta so no network fetch is needed.
         /// </summary>
-        public Core.Api.Userscripts.UserscriptMeta GetCoreUserscriptMeta(UserscriptMeta userscriptMeta)
+        public Sollenix.Core.Api.Userscripts.UserscriptMeta GetCoreUserscriptMeta(UserscriptMeta userscriptMeta)
         {
             var coreUserscriptMeta = this.userscriptParserService.ParseUserscriptMeta(userscriptMeta.DownloadUrl, userscriptMeta.Content, false);
 
@@ -225,7 +225,7 @@ namespace Sollenix.Service.Userscripts
         /// enumerate it without null checks, even when the parsed meta has no translations,
         /// requires or resources.
         /// </summary>
-        private UserscriptMeta CreateUserscriptMeta(Core.Api.Userscripts.UserscriptMeta coreUserscriptMeta, string userscriptSource)
+        private UserscriptMeta CreateUserscriptMeta(Sollenix.Core.Api.Userscripts.UserscriptMeta coreUserscriptMeta, string userscriptSource)
         {
             var userscriptMeta = new UserscriptMeta
             {

@@ -3,6 +3,7 @@ using Sollenix.Commons.Settings;
 using Sollenix.Global.Model.Settings;
 using Sollenix.Service.Database;
 using Sollenix.Service.Models;
+using ParentalControlSettings = Sollenix.Service.Models.ParentalControlSettings;
 
 namespace Sollenix.Service.Upgrade.ObsoleteMigrations
 {

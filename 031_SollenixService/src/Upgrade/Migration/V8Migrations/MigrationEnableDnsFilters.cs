@@ -1,5 +1,6 @@
 using SolleNix.Utils.Base.Logging;
 using SolleNix.Utils.SettingsUpgrade.Migration;
+using SolleNix.Utils.Workaround;
 using Sollenix.Global.Settings;
 
 namespace Sollenix.Service.Upgrade.Migration.V8Migrations

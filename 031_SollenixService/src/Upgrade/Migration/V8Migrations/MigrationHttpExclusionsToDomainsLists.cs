@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using SolleNix.Utils.Base.Logging;
 using SolleNix.Utils.SettingsUpgrade.Migration;
+using SolleNix.Utils.Workaround;
 using Sollenix.Global.Model.Domains;
 using Sollenix.Global.Model.Protobuf;
 using Sollenix.Global.Model.Settings;

@@ -3,6 +3,7 @@ using SolleNix.Utils.Base.Logging;
 using SolleNix.Utils.Common;
 using SolleNix.Utils.Json;
 using SolleNix.Utils.SettingsUpgrade.Migration;
+using SolleNix.Utils.Workaround;
 using Sollenix.Global.Model.Protobuf;
 using Sollenix.Global.Settings;
 using Sollenix.Service.Dns;

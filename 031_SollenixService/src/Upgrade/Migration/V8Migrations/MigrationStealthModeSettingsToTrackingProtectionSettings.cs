@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using SolleNix.Utils.Base.Logging;
 using SolleNix.Utils.SettingsUpgrade.Migration;
+using SolleNix.Utils.Workaround;
 using Sollenix.Commons.Mapping;
 using Sollenix.Commons.Model.AdBlocker;
 using Sollenix.Global.Model.Protobuf;

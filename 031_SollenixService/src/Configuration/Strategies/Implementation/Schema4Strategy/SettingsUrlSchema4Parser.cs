@@ -19,7 +19,7 @@ namespace Sollenix.Service.Configuration.Strategies.Implementation.Schema4Strate
     using Configuration.Strategies.Interfaces;
 
     using Core;
-    using Core.Api.ProxyServer.Configs;
+    using Sollenix.Core.Api.ProxyServer.Configs;
 
     using Global.Model.Protobuf;
     using Global.Model.Userscripts;
