@@ -11,6 +11,7 @@ using IFilterListManager = SolleNix.FilterListManager.IFilterListManager;
 
 namespace Sollenix.Service.FilterListManager
 {
+    using Configuration = global::FilterListManager.Configuration;
     /// <summary>
     /// Service for getting URLs to download filters and filter localizations
     /// </summary>

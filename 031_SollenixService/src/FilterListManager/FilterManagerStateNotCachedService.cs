@@ -23,6 +23,7 @@ using TinyMessenger;
 
 namespace Sollenix.Service.FilterListManager
 {
+    using Configuration = global::FilterListManager.Configuration;
     /// <summary>
     /// Filter manager state not cached service
     /// </summary>

@@ -3,6 +3,7 @@ using FilterListManager;
 
 namespace Sollenix.Service.FilterListManager
 {
+    using Configuration = global::FilterListManager.Configuration;
     /// <summary>
     /// Filter manager configuration service
     /// </summary>
