@@ -4,9 +4,9 @@ using System.Security.Cryptography.X509Certificates;
 using Sollenix.Core;
 using Sollenix.Core.Api.Certificate;
 using Sollenix.Core.Api.ProxyServer;
-using Sollenix.Core.AGApi.AGCApi;
-using Sollenix.Core.AGApi.AGWinProxyServerApi;
-using Sollenix.Core.AGApi.AGWinProxyUtilsApi;
+using static Sollenix.Core.AGApi.AGCApi;
+using static Sollenix.Core.AGApi.AGWinProxyServerApi;
+using static Sollenix.Core.AGApi.AGWinProxyUtilsApi;
 using Sollenix.Core.Api.ProxyServer.Configs;
 using Sollenix.Core.Utils;
 

@@ -2,8 +2,8 @@ using System;
 using Sollenix.Core.Api.Certificate;
 using Sollenix.Core.Api.Driver;
 using Sollenix.Core.Api.ProxyServer.Configs;
-using Sollenix.Core.AGApi.AGWinProxyServerApi;
-using Sollenix.Core.AGApi.AGWinProxyUtilsApi;
+using static Sollenix.Core.AGApi.AGWinProxyServerApi;
+using static Sollenix.Core.AGApi.AGWinProxyUtilsApi;
 using Sollenix.CoreApi.Api;
 using Sollenix.CoreApi.Certificate;
 

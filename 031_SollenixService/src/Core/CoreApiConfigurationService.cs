@@ -40,7 +40,7 @@ using SolleNix.Utils.Base.Utils;
 using SolleNix.Utils.Ipc.Events;
 using SolleNix.Utils.Json;
 using SolleNix.Utils.Network;
-using Sollenix.Core.AGApi.AGCApi;
+using static Sollenix.Core.AGApi.AGCApi;
 using Sollenix.Core.Api.ProxyServer;
 using Sollenix.Core.Api.ProxyServer.Configs;
 using Sollenix.Global.Model.Protobuf;

@@ -10,7 +10,7 @@ using SolleNix.Utils.Base.Threading;
 using SolleNix.Utils.Base.Utils;
 using Sollenix.CoreApi.Driver;
 using TinyMessenger;
-using Sollenix.Core.AGApi.AGCApi;
+using static Sollenix.Core.AGApi.AGCApi;
 using Sollenix.Core.Api.Driver;
 using Sollenix.Core.Api.ProxyServer;
 using Sollenix.Core.Api.ProxyServer.EventArgs;

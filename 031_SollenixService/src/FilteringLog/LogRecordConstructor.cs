@@ -14,7 +14,7 @@ using SolleNix.Utils.Http;
 using SolleNix.Utils.Network;
 using SolleNix.Utils.Workaround;
 using Sollenix.Core.AGApi;
-using Sollenix.Core.AGApi.AGCApi;
+using static Sollenix.Core.AGApi.AGCApi;
 using Sollenix.Core.AGApi.urlfilter;
 using Sollenix.Core.Api.ProxyServer.Configs;
 using Sollenix.Core.Api.ProxyServer.EventArgs;

@@ -1,6 +1,6 @@
 using System.Globalization;
 using Sollenix.Commons.Localization;
-using Sollenix.Core.AGApi.AGCApi;
+using static Sollenix.Core.AGApi.AGCApi;
 using Sollenix.CoreApi.Api;
 using Sollenix.Global.Model.Protobuf.Shared;
 using Sollenix.Global.Model.Settings;

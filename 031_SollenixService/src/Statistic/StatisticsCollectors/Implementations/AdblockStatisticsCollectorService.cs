@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Sollenix.Commons.Model.AdBlocker;
-using Sollenix.Core.AGApi.AGCApi;
+using static Sollenix.Core.AGApi.AGCApi;
 using Sollenix.Core.Api.ProxyServer.EventArgs;
 using Sollenix.Global.Model.Protobuf;
 using Sollenix.Network.Messages;

@@ -1,6 +1,6 @@
 using System.Linq;
 using Sollenix.Commons.Model.AdBlocker;
-using Sollenix.Core.AGApi.AGCApi;
+using static Sollenix.Core.AGApi.AGCApi;
 using Sollenix.Core.Api.ProxyServer.EventArgs;
 using Sollenix.Dns.Api.DnsProxyServer.EventArgs;
 using Sollenix.Network.Messages;
