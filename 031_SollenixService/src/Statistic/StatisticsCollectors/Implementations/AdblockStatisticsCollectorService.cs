@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Sollenix.Commons.Model.AdBlocker;
-using Sollenix.Core.AGApi.AGCApi;
+using static Sollenix.Core.AGApi.AGCApi;
 using Sollenix.Core.Api.ProxyServer.EventArgs;
 using Sollenix.Global.Model.Protobuf;
 using Sollenix.Network.Messages;
@@ -19,6 +19,7 @@ using Logger = SolleNix.Utils.Base.Logging.Logger;
 
 namespace Sollenix.Service.Statistic.StatisticsCollectors.Implementations
 {
+    using Application = Sollenix.Global.Model.Protobuf.Application;
     /// <summary>
     /// The statistic collector service.
     /// </summary>
