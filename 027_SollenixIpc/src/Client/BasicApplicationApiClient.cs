@@ -11,7 +11,6 @@ using Sollenix.Ipc.Events.SciterMappingReferredEvents;
 using SolleNix.Utils.Base.Logging;
 using SolleNix.Utils.Ipc;
 using SolleNix.Utils.Ipc.Events;
-using SolleNix.Utils.Ipc.Exceptions;
 using SolleNix.Utils.UI.Wpf;
 using TinyMessenger;
 using WindowsMutex = System.Threading.Mutex;
@@ -370,7 +369,7 @@ namespace Sollenix.Ipc.Client
         private void InitializeServiceConnection()
         {
             var binding = IpcUtils.CreateBinding();
-            var endpointAddress = new EndpointAddress(_serviceEndPoint);
+            var endpointAddress = new EndpointAddress(IpcUtils.GetEndpointAddress(_serviceEndPoint));
             _channelFactory = new ChannelFactory<TIApplicationApi>(binding, endpointAddress);
             var clientTypeName = GetType().FullName;
             var clientIdentity = ClientIdentity.Create(clientTypeName);

@@ -8,6 +8,7 @@ using ValbeTor.TrafInsp.Domain.Service;
 using Sollenix.Commons.Lang;
 using Sollenix.Commons.Network;
 using Sollenix.Commons.Orm;
+using SolleNix.Utils.Orm;
 using Sollenix.Filter;
 using Sollenix.Filter.Parser;
 using Sollenix.Filter.Rules;

@@ -12,6 +12,7 @@ namespace ValbeTor.TrafInsp.Domain.Service
 
     using Sollenix.Commons.Lang;
     using Sollenix.Commons.Orm;
+    using SolleNix.Utils.Orm;
 
     using ValbeTor.TrafInsp.Database;
     using ValbeTor.TrafInsp.Domain.Client;
