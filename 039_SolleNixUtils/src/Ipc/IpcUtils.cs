@@ -18,6 +18,11 @@ namespace SolleNix.Utils.Ipc
         /// <returns>Mutex object</returns>
         public static Mutex CreateSingletonMutex(string singletonMutexId)
         {
+            if (!WindowsAccountsAvailable)
+            {
+                return new Mutex(false, singletonMutexId);
+            }
+
             var securityAttrs = new MutexSecurity();
             securityAttrs.AddAccessRule(new MutexAccessRule("Users", MutexRights.FullControl, AccessControlType.Allow));
             securityAttrs.AddAccessRule(new MutexAccessRule("CREATOR OWNER", MutexRights.FullControl, AccessControlType.Allow));
@@ -78,6 +83,10 @@ namespace SolleNix.Utils.Ipc
                 throw new ArgumentException(@"Client mutex ID template must be non-empty string");
 
             var mutexId = string.Format(clientMutexIdTemplate, clientId);
+            if (!WindowsAccountsAvailable)
+            {
+                return new Mutex(false, mutexId);
+            }
 
             var securityAttrs = new MutexSecurity();
             securityAttrs.AddAccessRule(new MutexAccessRule("Users", MutexRights.FullControl, AccessControlType.Allow));
@@ -130,6 +139,10 @@ namespace SolleNix.Utils.Ipc
                 throw new ArgumentException(@"Service message exchange mutex ID template must be non-empty string");
 
             var mutexId = string.Format(serviceMessageExchangeMutexIdTemplate, clientId);
+            if (!WindowsAccountsAvailable)
+            {
+                return new EventWaitHandle(false, EventResetMode.AutoReset, mutexId);
+            }
 
             var securityAttrs = new EventWaitHandleSecurity();
             securityAttrs.AddAccessRule(new EventWaitHandleAccessRule("Users", EventWaitHandleRights.FullControl, AccessControlType.Allow));
@@ -201,6 +214,12 @@ namespace SolleNix.Utils.Ipc
         private static readonly bool NamedPipesAvailable = Environment.OSVersion.Platform == PlatformID.Win32NT;
 
         private const int LoopbackPort = 47390;
+
+        /// <summary>
+        /// The access rules name Windows accounts ("Users", "CREATOR OWNER", "SYSTEM"), which other platforms
+        /// cannot map: there the kernel objects are created with the default access.
+        /// </summary>
+        private static readonly bool WindowsAccountsAvailable = Environment.OSVersion.Platform == PlatformID.Win32NT;
 
         /// <summary>
         /// Address of the endpoint for the transport <see cref="CreateBinding"/> uses
