@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Sollenix.Commons.Lang;
+using Sollenix.Filter;
 using Sollenix.Filter.Parser;
 using Sollenix.Filter.Rules;
 
