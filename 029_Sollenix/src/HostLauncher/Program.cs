@@ -15,6 +15,7 @@ namespace HostLauncher
     using SolleNix.Utils.Base.Logging.TraceListeners;
     using SolleNix.Utils.Base.Threading;
     using App.Text;
+    using Settings = Sollenix.Commons.Settings;
 
     static class HostProgram
     {

@@ -14,6 +14,7 @@ namespace Sollenix.BrowserExtensionHost
 	using SolleNix.Utils.Ipc;
 	using SolleNix.Utils.Network;
 	using App.Text;
+	using Settings = Sollenix.Commons.Settings;
 	using System;
 	using TinyMessenger;
 
