@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.ServiceModel;
+using SolleNix.Utils.Ipc;
 using SolleNix.Utils.Ipc.Events;
 
 namespace Sollenix.Ipc.Contract

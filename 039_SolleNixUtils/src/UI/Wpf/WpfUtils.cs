@@ -30,13 +30,19 @@ namespace SolleNix.Utils.UI.Wpf
         /// </summary>
         public static void RunOnUiThread(Action action, bool isAsync = false, bool alwaysQueue = false, DispatcherPriority priority = DispatcherPriority.Normal)
         {
-            var ui = dispatcher ?? Application.Current?.Dispatcher;
+            var ui = dispatcher ?? ApplicationDispatcher();
             if (ui == null || ui.HasShutdownStarted || (ui.CheckAccess() && !alwaysQueue))
             {
                 action();
                 return;
             }
 
+            Queue(ui, action, isAsync, priority);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private static void Queue(Dispatcher ui, Action action, bool isAsync, DispatcherPriority priority)
+        {
             if (isAsync || ui.CheckAccess())
             {
                 ui.BeginInvoke(action, priority);
@@ -45,6 +51,16 @@ namespace SolleNix.Utils.UI.Wpf
             {
                 ui.Invoke(action, priority);
             }
+        }
+
+        /// <summary>
+        /// The running WPF application's dispatcher, if any. This and Queue are methods of their own so that
+        /// RunOnUiThread loads where the WPF framework is absent or partial (Mono) when a dispatcher was set.
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private static Dispatcher ApplicationDispatcher()
+        {
+            return Application.Current?.Dispatcher;
         }
 
         /// <summary>
