@@ -192,6 +192,21 @@ namespace TinyIoC
         }
 
         /// <summary>
+        /// One object of each registration, whatever it is registered under, whose type or instance
+        /// implements TResolve (a factory's type is not known before it runs, so factories are left out).
+        /// </summary>
+        public IEnumerable<object> ResolveAllByInterface<TResolve>() where TResolve : class
+        {
+            List<Registration> all;
+            lock (sync)
+            {
+                all = registrations.Values.ToList();
+            }
+
+            return all.Where(r => r.Implements(typeof(TResolve))).Select(r => r.Get(this, NamedParameterOverloads.Default)).ToList();
+        }
+
+        /// <summary>
         /// One object of each registration of the type, named or not, as a typed array.
         /// </summary>
         private Array ResolveAllOf(Type type)
@@ -375,6 +390,11 @@ namespace TinyIoC
             }
 
             public ConstructorInfo Constructor { get; set; }
+
+            public bool Implements(Type type)
+            {
+                return implementation != null ? type.IsAssignableFrom(implementation) : type.IsInstanceOfType(instance);
+            }
 
             public void SetLifetime(bool asSingleton)
             {

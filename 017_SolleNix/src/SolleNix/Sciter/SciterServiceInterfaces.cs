@@ -1,5 +1,4 @@
 using SolleNix.Sciter.Types;
-using SolleNix.Sciter.Types.Converters;
 
 namespace SolleNix.Sciter
 {

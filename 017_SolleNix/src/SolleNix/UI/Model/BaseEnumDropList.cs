@@ -1,7 +1,7 @@
 namespace Sollenix.UI.Model
 {
     using System;
-    using SolleNix.Utils.PropertyChanged;
+    using SolleNix.Utils.Wpf;
 
     public abstract class BaseEnumDropList : AbstractNotifyPropertyChanged
     {

@@ -2,7 +2,7 @@ using Sollenix.Commons.Localization;
 using Sollenix.Commons.Mapping;
 using Sollenix.Global.Model.Userscripts;
 using SolleNix.Utils.Base.Utils;
-using SolleNix.Utils.PropertyChanged;
+using SolleNix.Utils.Wpf;
 using Sollenix.UI.Properties;
 using System;
 using System.Collections.Generic;

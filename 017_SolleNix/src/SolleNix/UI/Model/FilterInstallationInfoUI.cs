@@ -3,7 +3,7 @@ namespace Sollenix.UI.Model
     #region
 
     using System;
-    using SolleNix.Utils.PropertyChanged;
+    using SolleNix.Utils.Wpf;
     using Commons.Model.AdBlocker;
 
     #endregion

@@ -2,7 +2,7 @@ namespace Sollenix.UI.Model
 {
     using System;
 
-    using SolleNix.Utils.PropertyChanged;
+    using SolleNix.Utils.Wpf;
 
     using Sollenix.Commons.Model.Enums;
 

@@ -5,7 +5,7 @@ namespace Sollenix.UI.Model
     using SolleNix.Sciter.Types;
     using SolleNix.Utils.Consts;
     using SolleNix.Utils.Lang;
-    using SolleNix.Utils.PropertyChanged;
+    using SolleNix.Utils.Wpf;
     using Sollenix.Commons.Localization;
     using Sollenix.Commons.Model.AdBlocker;
     using Sollenix.UI.Properties;

@@ -2,7 +2,7 @@ namespace Sollenix.UI.Model
 {
     using System.Collections.Generic;
     using System.Diagnostics.CodeAnalysis;
-    using SolleNix.Utils.PropertyChanged;
+    using SolleNix.Utils.Wpf;
     using Commons.Model.Enums;
     using Sollenix.UI.Annotations;
     using Properties;

@@ -6,7 +6,7 @@ using Sollenix.Ipc.Client;
 using Sollenix.Ipc.Contract;
 using Sollenix.UI.Events;
 using Sollenix.UI.Utils;
-using SolleNix.Utils.PropertyChanged;
+using SolleNix.Utils.Wpf;
 using TinyMessenger;
 
 namespace Sollenix.UI.Service.Impl

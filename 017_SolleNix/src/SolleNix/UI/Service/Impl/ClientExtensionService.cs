@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using SolleNix.Utils.PropertyChanged;
+using SolleNix.Utils.Wpf;
 using SolleNix.Utils.Collections;
 using SolleNix.Utils.Collections.ExpiringCache;
 using SolleNix.Utils.Base.Logging;

@@ -23,7 +23,7 @@ using SolleNix.Utils.Base.Logging;
 using SolleNix.Utils.Base.Threading;
 using SolleNix.Utils.Collections;
 using SolleNix.Utils.Ipc.Events;
-using SolleNix.Utils.PropertyChanged;
+using SolleNix.Utils.Wpf;
 using SolleNix.Utils.Threading;
 using SolleNix.Utils.UI.Wpf;
 using SolleNix.Utils.Workaround;

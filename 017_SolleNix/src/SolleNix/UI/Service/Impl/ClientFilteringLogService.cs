@@ -10,7 +10,7 @@ using SolleNix.Utils.Base.Network;
 using SolleNix.Utils.Json;
 using SolleNix.Utils.Model;
 using SolleNix.Utils.Network;
-using SolleNix.Utils.PropertyChanged;
+using SolleNix.Utils.Wpf;
 using SolleNix.Utils.Threading;
 using SolleNix.Utils.UI.Wpf;
 using Sollenix.Commons.Localization;

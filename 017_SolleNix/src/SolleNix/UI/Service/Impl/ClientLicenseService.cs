@@ -8,7 +8,7 @@ using SolleNix.Utils.Annotations;
 using SolleNix.Utils.Base;
 using SolleNix.Utils.Base.Logging;
 using SolleNix.Utils.Base.Utils;
-using SolleNix.Utils.PropertyChanged;
+using SolleNix.Utils.Wpf;
 using SolleNix.Utils.UI.Helpers;
 using SolleNix.Utils.Windows;
 using Sollenix.Commons;

@@ -11,7 +11,7 @@ using Sollenix.UI.SciterMapping.SourceModelStorage;
 using SolleNix.Sciter.Types;
 using SolleNix.Utils.Base.Files;
 using SolleNix.Utils.Base.Logging;
-using SolleNix.Utils.PropertyChanged;
+using SolleNix.Utils.Wpf;
 using SolleNix.Utils.UI.Wpf;
 using Sollenix.Global.Model.Enums;
 using Sollenix.Commons.Settings;

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using SolleNix.Utils.PropertyChanged;
+using SolleNix.Utils.Wpf;
 using TinyMessenger;
 using Sollenix.Commons.Utils;
 using Sollenix.Global.Model;

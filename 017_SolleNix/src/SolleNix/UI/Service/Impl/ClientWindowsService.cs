@@ -1,5 +1,5 @@
 using System;
-using SolleNix.Utils.PropertyChanged;
+using SolleNix.Utils.Wpf;
 using TinyMessenger;
 using System.ServiceProcess;
 using Sollenix.Commons;

@@ -1,7 +1,7 @@
 namespace Sollenix.UI.SciterMapping.Mapping.Statistics
 {
     using Commons.Mapping;
-    using Service.Models.Model.Statistics;
+    using Sollenix.Service.Models.Model.Statistics;
     using SolleNix.Sciter.Types;
     using SolleNix.Utils.HashUtils;
 
@@ -20,14 +20,14 @@ namespace Sollenix.UI.SciterMapping.Mapping.Statistics
         /// <summary>
         /// Company mapper
         /// </summary>
-        private readonly IMapper<Service.Models.Model.Statistics.Company, SolleNix.Sciter.Types.Company> m_CompanyMapper;
+        private readonly IMapper<Sollenix.Service.Models.Model.Statistics.Company, SolleNix.Sciter.Types.Company> m_CompanyMapper;
 
         /// <summary>
         /// Initializes a new instance of the <see cref="CompanyStatisticsToStatisticsForCompanyMapper"/> class.
         /// </summary>
         /// <param name="trafficMapper">Traffic mapper</param>
         /// <param name="companyMapper">Company mapper</param>
-        public CompanyStatisticsToStatisticsForCompanyMapper(IMapper<Traffic, StatisticsTraffic> trafficMapper, IMapper<Service.Models.Model.Statistics.Company, SolleNix.Sciter.Types.Company> companyMapper)
+        public CompanyStatisticsToStatisticsForCompanyMapper(IMapper<Traffic, StatisticsTraffic> trafficMapper, IMapper<Sollenix.Service.Models.Model.Statistics.Company, SolleNix.Sciter.Types.Company> companyMapper)
         {
             m_TrafficMapper = trafficMapper;
             m_CompanyMapper = companyMapper;

@@ -1,7 +1,7 @@
 namespace Sollenix.UI.SciterMapping.Mapping.Statistics
 {
     using Commons.Mapping;
-    using Service.Models.Model.Statistics;
+    using Sollenix.Service.Models.Model.Statistics;
     using SolleNix.Sciter.Types;
     using SolleNix.Utils.HashUtils;
 

@@ -1,7 +1,7 @@
 namespace Sollenix.UI.SciterMapping.Mapping.Statistics
 {
     using Commons.Mapping;
-    using Service.Models.Model.Statistics;
+    using Sollenix.Service.Models.Model.Statistics;
     using SolleNix.Sciter.Types;
     using SolleNix.Utils.HashUtils;
 
@@ -15,7 +15,7 @@ namespace Sollenix.UI.SciterMapping.Mapping.Statistics
         /// <summary>
         /// Multi application mapper
         /// </summary>
-        private readonly IMapper<Service.Models.Model.Statistics.MultiApplication, global::SolleNix.Sciter.Types.MultiApplication> m_MultiApplicationMapper;
+        private readonly IMapper<Sollenix.Service.Models.Model.Statistics.MultiApplication, global::SolleNix.Sciter.Types.MultiApplication> m_MultiApplicationMapper;
 
         /// <summary>
         /// Traffic mapper
@@ -28,7 +28,7 @@ namespace Sollenix.UI.SciterMapping.Mapping.Statistics
         /// <param name="multiApplicationMapper">Multi application mapper</param>
         /// <param name="trafficMapper">Traffic mapper</param>
         public MultiApplicationStatisticToStatisticsForMultiApplicationMapper(
-            IMapper<Service.Models.Model.Statistics.MultiApplication, global::SolleNix.Sciter.Types.MultiApplication> multiApplicationMapper, IMapper<Traffic,
+            IMapper<Sollenix.Service.Models.Model.Statistics.MultiApplication, global::SolleNix.Sciter.Types.MultiApplication> multiApplicationMapper, IMapper<Traffic,
                 StatisticsTraffic> trafficMapper)
         {
             m_MultiApplicationMapper = multiApplicationMapper;

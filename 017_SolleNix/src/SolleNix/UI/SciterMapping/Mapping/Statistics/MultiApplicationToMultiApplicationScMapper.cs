@@ -1,7 +1,7 @@
 namespace Sollenix.UI.SciterMapping.Mapping.Statistics
 {
     using Commons.Mapping;
-    using Service.Models.Model.Statistics;
+    using Sollenix.Service.Models.Model.Statistics;
     using Sollenix.UI.Sciter;
     using SolleNix.Utils.HashUtils;
 

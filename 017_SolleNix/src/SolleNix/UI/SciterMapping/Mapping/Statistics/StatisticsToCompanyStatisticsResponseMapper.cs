@@ -12,15 +12,15 @@ namespace Sollenix.UI.SciterMapping.Mapping.Statistics
     /// </summary>
     [CreatesMappingFor(typeof(CompanyStatisticsResponse))]
     [SupportedVersionHash(420390302)]
-    public class StatisticsToCompanyStatisticsResponseMapper : MapperBase<Service.Models.Model.Statistics.Statistics, CompanyStatisticsResponse>
+    public class StatisticsToCompanyStatisticsResponseMapper : MapperBase<Sollenix.Service.Models.Model.Statistics.Statistics, CompanyStatisticsResponse>
     {
         private readonly IMapper<Traffic, StatisticsTraffic> m_TrafficMapper;
         private readonly IMapper<MultiApplicationStatistic, StatisticsForMultiApplication> m_MultiAppStatisticsMapper;
         private readonly IMapper<DataUsage, StatisticsDataUsage> m_DataUsageMapper;
         private readonly IMapper<DomainStatistics, StatisticsForDomain> m_DomainStatisticsMapper;
-        private readonly IMapper<Service.Models.Model.Statistics.Company, SolleNix.Sciter.Types.Company> m_CompanyInfoMapper;
+        private readonly IMapper<Sollenix.Service.Models.Model.Statistics.Company, SolleNix.Sciter.Types.Company> m_CompanyInfoMapper;
 
-        public StatisticsToCompanyStatisticsResponseMapper(IMapper<Traffic, StatisticsTraffic> trafficMapper, IMapper<MultiApplicationStatistic, StatisticsForMultiApplication> multiAppStatisticsMapper, IMapper<DomainStatistics, StatisticsForDomain> domainStatisticsMapper, IMapper<DataUsage, StatisticsDataUsage> dataUsageMapper, IMapper<Service.Models.Model.Statistics.Company, SolleNix.Sciter.Types.Company> companyInfoMapper)
+        public StatisticsToCompanyStatisticsResponseMapper(IMapper<Traffic, StatisticsTraffic> trafficMapper, IMapper<MultiApplicationStatistic, StatisticsForMultiApplication> multiAppStatisticsMapper, IMapper<DomainStatistics, StatisticsForDomain> domainStatisticsMapper, IMapper<DataUsage, StatisticsDataUsage> dataUsageMapper, IMapper<Sollenix.Service.Models.Model.Statistics.Company, SolleNix.Sciter.Types.Company> companyInfoMapper)
         {
             m_TrafficMapper = trafficMapper;
             m_MultiAppStatisticsMapper = multiAppStatisticsMapper;
@@ -29,7 +29,7 @@ namespace Sollenix.UI.SciterMapping.Mapping.Statistics
             m_CompanyInfoMapper = companyInfoMapper;
         }
 
-        protected override void MapInternal(Service.Models.Model.Statistics.Statistics source, CompanyStatisticsResponse target)
+        protected override void MapInternal(Sollenix.Service.Models.Model.Statistics.Statistics source, CompanyStatisticsResponse target)
         {
             base.MapInternal(source, target);
 
@@ -59,7 +59,7 @@ namespace Sollenix.UI.SciterMapping.Mapping.Statistics
             target.DnsRequests = m_TrafficMapper.Map(source.DnsTraffic);
         }
 
-        protected override void MapInternal(CompanyStatisticsResponse source, Service.Models.Model.Statistics.Statistics target)
+        protected override void MapInternal(CompanyStatisticsResponse source, Sollenix.Service.Models.Model.Statistics.Statistics target)
         {
             base.MapInternal(source, target);
 

@@ -12,7 +12,7 @@ namespace Sollenix.UI.SciterMapping.Mapping.Statistics
     /// </summary>
     [CreatesMappingFor(typeof(GeneralStatisticsResponse))]
     [SupportedVersionHash(-778286524)]
-    public class StatisticsToGeneralStatisticsResponseMapper : MapperBase<Service.Models.Model.Statistics.Statistics, GeneralStatisticsResponse>
+    public class StatisticsToGeneralStatisticsResponseMapper : MapperBase<Sollenix.Service.Models.Model.Statistics.Statistics, GeneralStatisticsResponse>
     {
         private readonly IMapper<Traffic, StatisticsTraffic> m_TrafficMapper;
         private readonly IMapper<MultiApplicationStatistic, StatisticsForMultiApplication> m_MultiAppStatisticsMapper;
@@ -27,7 +27,7 @@ namespace Sollenix.UI.SciterMapping.Mapping.Statistics
             m_TrafficMapper = trafficMapper;
         }
 
-        protected override void MapInternal(Service.Models.Model.Statistics.Statistics source, GeneralStatisticsResponse target)
+        protected override void MapInternal(Sollenix.Service.Models.Model.Statistics.Statistics source, GeneralStatisticsResponse target)
         {
             // Model Traffic becomes AdblockingRequests here, while the other responses name it
             // Requests.
@@ -46,7 +46,7 @@ namespace Sollenix.UI.SciterMapping.Mapping.Statistics
             target.DnsRequests = m_TrafficMapper.Map(source.DnsTraffic);
         }
 
-        protected override void MapInternal(GeneralStatisticsResponse source, Service.Models.Model.Statistics.Statistics target)
+        protected override void MapInternal(GeneralStatisticsResponse source, Sollenix.Service.Models.Model.Statistics.Statistics target)
         {
             target.Traffic = m_TrafficMapper.Map(source.AdblockingRequests);
 

@@ -12,16 +12,16 @@ namespace Sollenix.UI.SciterMapping.Mapping.Statistics
     /// </summary>
     [CreatesMappingFor(typeof(MultiApplicationStatisticsResponse))]
     [SupportedVersionHash(222240112)]
-    public class StatisticsToMultiApplicationStatisticsResponseMapper : MapperBase<Service.Models.Model.Statistics.Statistics, MultiApplicationStatisticsResponse>
+    public class StatisticsToMultiApplicationStatisticsResponseMapper : MapperBase<Sollenix.Service.Models.Model.Statistics.Statistics, MultiApplicationStatisticsResponse>
     {
         private readonly IMapper<CompanyStatistics, StatisticsForCompany> m_CompanyStatisticsMapper;
         private readonly IMapper<Traffic, StatisticsTraffic> m_TrafficMapper;
         private readonly IMapper<DataUsage, StatisticsDataUsage> m_DataUsageMapper;
         private readonly IMapper<Global.Model.Protobuf.Application, SolleNix.Sciter.Types.Application> m_ApplicationDataMapper;
-        private readonly IMapper<Service.Models.Model.Statistics.MultiApplication, SolleNix.Sciter.Types.MultiApplication> m_MultiApplicationDataMapper;
+        private readonly IMapper<Sollenix.Service.Models.Model.Statistics.MultiApplication, SolleNix.Sciter.Types.MultiApplication> m_MultiApplicationDataMapper;
         private readonly IMapper<ApplicationStatistic, StatisticsForApplication> m_ApplicationStatisticMapper;
 
-        public StatisticsToMultiApplicationStatisticsResponseMapper(IMapper<CompanyStatistics, StatisticsForCompany> companyStatisticsMapper, IMapper<Traffic, StatisticsTraffic> trafficMapper, IMapper<DataUsage, StatisticsDataUsage> dataUsageMapper, IMapper<Global.Model.Protobuf.Application, SolleNix.Sciter.Types.Application> applicationDataMapper, IMapper<Service.Models.Model.Statistics.MultiApplication, SolleNix.Sciter.Types.MultiApplication> multiApplicationDataMapper, IMapper<ApplicationStatistic, StatisticsForApplication> applicationStatisticMapper)
+        public StatisticsToMultiApplicationStatisticsResponseMapper(IMapper<CompanyStatistics, StatisticsForCompany> companyStatisticsMapper, IMapper<Traffic, StatisticsTraffic> trafficMapper, IMapper<DataUsage, StatisticsDataUsage> dataUsageMapper, IMapper<Global.Model.Protobuf.Application, SolleNix.Sciter.Types.Application> applicationDataMapper, IMapper<Sollenix.Service.Models.Model.Statistics.MultiApplication, SolleNix.Sciter.Types.MultiApplication> multiApplicationDataMapper, IMapper<ApplicationStatistic, StatisticsForApplication> applicationStatisticMapper)
         {
             m_CompanyStatisticsMapper = companyStatisticsMapper;
             m_TrafficMapper = trafficMapper;
@@ -31,7 +31,7 @@ namespace Sollenix.UI.SciterMapping.Mapping.Statistics
             m_ApplicationStatisticMapper = applicationStatisticMapper;
         }
 
-        protected override void MapInternal(Service.Models.Model.Statistics.Statistics source, MultiApplicationStatisticsResponse target)
+        protected override void MapInternal(Sollenix.Service.Models.Model.Statistics.Statistics source, MultiApplicationStatisticsResponse target)
         {
             base.MapInternal(source, target);
 
@@ -57,7 +57,7 @@ namespace Sollenix.UI.SciterMapping.Mapping.Statistics
         /// Reverse direction: the nested lists become new lists and replace whatever the target
         /// held before.
         /// </summary>
-        protected override void MapInternal(MultiApplicationStatisticsResponse source, Service.Models.Model.Statistics.Statistics target)
+        protected override void MapInternal(MultiApplicationStatisticsResponse source, Sollenix.Service.Models.Model.Statistics.Statistics target)
         {
             base.MapInternal(source, target);
 

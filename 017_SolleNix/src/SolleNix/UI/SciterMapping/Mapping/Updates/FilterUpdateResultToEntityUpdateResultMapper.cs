@@ -1,7 +1,7 @@
 namespace Sollenix.UI.SciterMapping.Mapping.Updates
 {
     using Commons.Mapping;
-    using Service.Models.Model.Update;
+    using Sollenix.Service.Models.Model.Update;
     using Sollenix.UI.Sciter;
     using SolleNix.Sciter.Types;
     using SolleNix.Utils.HashUtils;

@@ -2,7 +2,7 @@ namespace Sollenix.UI.SciterMapping.Mapping.Updates
 {
     using System.Collections.Generic;
     using Commons.Mapping;
-    using Service.Models.Model.Update;
+    using Sollenix.Service.Models.Model.Update;
     using SolleNix.Sciter.Types;
     using SolleNix.Utils.HashUtils;
     using UI.Model;
