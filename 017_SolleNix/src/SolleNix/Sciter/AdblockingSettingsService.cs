@@ -1,4 +1,3 @@
-using SolleNix.Sciter.Helpers;
 using SolleNix.Sciter.Types;
 using Sollenix.Commons.Model.AdBlocker;
 using static Sollenix.UI.ClientServiceLocator;

@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using SolleNix.Sciter.BaseApi.Helpers;
-using SolleNix.Sciter.Helpers;
 using SolleNix.Sciter.Types;
 using SolleNix.Utils.Base.Logging;
 using SolleNix.Utils.Threading;

@@ -1,6 +1,5 @@
 using System;
 using SolleNix.Sciter.BaseApi.Helpers;
-using SolleNix.Sciter.Helpers;
 using SolleNix.Sciter.Types;
 using SolleNix.Utils.Threading;
 using static Sollenix.UI.ClientServiceLocator;

@@ -9,6 +9,7 @@ using Sollenix.Commons.Model.License;
 using Sollenix.Ipc.Faults;
 using SolleNix.Sciter.Types;
 using SolleNix.Utils.Base.Logging;
+using Exception = System.Exception;
 
 namespace Sollenix.UI.SciterMapping
 {
