@@ -4,7 +4,6 @@ using System.Linq;
 using System.Reflection;
 
 using Sollenix.UI.Extensions;
-using Sollenix.UI.Localization;
 
 namespace Sollenix.UI.Model
 {

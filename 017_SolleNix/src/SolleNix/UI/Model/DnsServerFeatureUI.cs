@@ -2,7 +2,6 @@ using SolleNix.Utils.Wpf;
 
 using Sollenix.Global.Model.Enums;
 using Sollenix.UI.Annotations;
-using Sollenix.UI.Localization;
 
 namespace Sollenix.UI.Model
 {

@@ -5,7 +5,6 @@ using System.Runtime.CompilerServices;
 using Sollenix.Commons.Extensions;
 using Sollenix.Global.Model.Enums;
 using Sollenix.UI.Annotations;
-using Sollenix.UI.Localization;
 
 namespace Sollenix.UI.Model
 {

@@ -7,6 +7,9 @@ using Sollenix.Global.Model.Settings;
 using Sollenix.Service.Models.Settings;
 using SolleNix.Sciter.Types;
 using Sollenix.UI.Model;
+using EntityUpdateStatus = Sollenix.Global.Model.Protobuf.EntityUpdateStatus;
+using TrackingSettingsLevel = SolleNix.Sciter.Types.TrackingSettingsLevel;
+using WizardSettings = SolleNix.Sciter.Types.WizardSettings;
 
 namespace Sollenix.UI.Service
 {

@@ -2,6 +2,7 @@ using System;
 using System.ServiceProcess;
 using Sollenix.Commons.Utils;
 using Sollenix.Commons.Windows;
+using Sollenix.UI.WindowsServiceControllers;
 
 namespace Sollenix.UI.Services
 {

@@ -8,6 +8,7 @@ using SciterDnsServer = SolleNix.Sciter.Types.DnsServer;
 
 namespace Sollenix.UI.SciterMapping.Mapping
 {
+    using Domain = SolleNix.Sciter.Types.Domain;
 	#region Auto generated mappers
 
 	/// <summary>

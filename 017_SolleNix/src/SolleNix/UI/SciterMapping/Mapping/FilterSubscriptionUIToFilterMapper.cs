@@ -9,6 +9,7 @@ using SolleNix.Utils.HashUtils;
 
 namespace Sollenix.UI.SciterMapping.Mapping
 {
+    using Filter = SolleNix.Sciter.Types.Filter;
     /// <summary>
     /// Maps <see cref="FilterSubscriptionUI"/> to <see cref="Filter"/>.
     /// </summary>

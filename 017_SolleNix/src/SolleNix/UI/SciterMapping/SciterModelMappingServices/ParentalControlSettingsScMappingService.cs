@@ -9,6 +9,7 @@ using Sollenix.UI.SciterMapping.Helpers.DomainsListObserver;
 using Sollenix.UI.SciterMapping.SourceModelStorage;
 using TinyMessenger;
 using DomainsList = Sollenix.Global.Model.Protobuf.DomainsList;
+using ParentalControlSettings = SolleNix.Sciter.Types.ParentalControlSettings;
 
 namespace Sollenix.UI.SciterMapping.SciterModelMappingServices
 {

@@ -9,6 +9,7 @@ using SolleNix.Utils.Windows;
 using Sollenix.UI.Exceptions;
 using Sollenix.Commons.Settings;
 using SolleNix.Utils.Base.Utils;
+using Sollenix.UI.WindowsServiceControllers;
 
 namespace Sollenix.UI.Service.Impl
 {

@@ -12,6 +12,7 @@ using Sollenix.UI.Service;
 
 namespace Sollenix.UI.SciterMapping.Consumers.SciterModelConsumers
 {
+    using Extensions = SolleNix.Sciter.Types.Extensions;
     /// <summary>
     /// Applies extension settings from the interface model to the installed extensions, then passes
     /// the same value on to the userscript and protection settings storages.

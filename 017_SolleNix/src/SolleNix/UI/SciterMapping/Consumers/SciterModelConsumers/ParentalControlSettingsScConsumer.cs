@@ -11,6 +11,7 @@ namespace Sollenix.UI.SciterMapping.Consumers.SciterModelConsumers
     using SolleNix.Sciter.Types;
 
     using G = Sollenix.Global.Model.Protobuf;
+    using ParentalControlSettings = SolleNix.Sciter.Types.ParentalControlSettings;
 
     /// <inheritdoc />
     [SuppressMessage("ReSharper", "ClassNeverInstantiated.Global", Justification = "Class is instantiated via autoinject")]

@@ -1,4 +1,4 @@
-namespace Sollenix.UI.Localization
+namespace Sollenix.UI
 {
     using Sollenix.UI.Properties;
 
