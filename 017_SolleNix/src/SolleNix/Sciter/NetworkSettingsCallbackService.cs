@@ -8,6 +8,7 @@ using Sollenix.Global.Model.Protobuf;
 using Sollenix.UI.SciterMapping.Helpers.DomainsListObserver;
 using Sollenix.UI.SciterMapping.SciterModelMappingServices;
 using SolleNix.Utils.Threading;
+using DomainsList = Sollenix.Global.Model.Protobuf.DomainsList;
 
 namespace SolleNix.Sciter
 {

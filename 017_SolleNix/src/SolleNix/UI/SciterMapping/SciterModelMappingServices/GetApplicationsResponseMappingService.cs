@@ -4,6 +4,7 @@ using Sollenix.UI.SciterMapping.SourceModelStorage;
 using SolleNix.Sciter.Types;
 using System.Collections.Generic;
 using TinyMessenger;
+using Application = Sollenix.Global.Model.Protobuf.Application;
 
 namespace Sollenix.UI.SciterMapping.SciterModelMappingServices
 {

@@ -9,6 +9,7 @@ namespace Sollenix.UI.SciterMapping.Consumers.SciterModelConsumers
 
     using SolleNix.Sciter.Types;
     using SolleNix.Utils.Base.Logging;
+    using UpdateChannel = Sollenix.Commons.Model.Enums.UpdateChannel;
 
     /// <inheritdoc />
     /// <summary>
