@@ -1,5 +1,5 @@
 using System;
-using SolleNix.Utils.PropertyChanged;
+using SolleNix.Utils.Wpf;
 using TinyMessenger;
 using System.ServiceProcess;
 using Sollenix.Commons;
@@ -9,6 +9,7 @@ using SolleNix.Utils.Windows;
 using Sollenix.UI.Exceptions;
 using Sollenix.Commons.Settings;
 using SolleNix.Utils.Base.Utils;
+using Sollenix.UI.WindowsServiceControllers;
 
 namespace Sollenix.UI.Service.Impl
 {
