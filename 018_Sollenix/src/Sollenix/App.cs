@@ -300,9 +300,9 @@ namespace Sollenix
         /// <summary>
         /// Closes the program
         /// </summary>
-        public static void CloseApp(bool isWantStopFiltering = true, bool leaveServiceRunning = true)
+        public static void CloseApp(bool isStopFiltering = true, bool leaveServiceRunning = true)
         {
-            Logger.Info("Closing the application, stop filtering: {0}, leave the service running: {1}", isWantStopFiltering, leaveServiceRunning);
+            Logger.Info("Closing the application, stop filtering: {0}, leave the service running: {1}", isStopFiltering, leaveServiceRunning);
             IsExiting = true;
             Current.Dispatcher.Invoke(() => Current.Shutdown());
         }

@@ -4,6 +4,11 @@ namespace Sollenix.AppCommands
 {
     public class CloseAppWithoutFilteringStopCommand : AsyncDelegateCommand
     {
+        public CloseAppWithoutFilteringStopCommand()
+            : base(CloseWithoutFilteringStop)
+        {
+        }
+
         /// <summary>
         /// Passing false closes the interface but leaves filtering running.
         /// </summary>

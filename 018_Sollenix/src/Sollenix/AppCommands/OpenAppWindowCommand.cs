@@ -7,6 +7,11 @@ namespace Sollenix.AppCommands
     /// </summary>
     public class OpenAppWindowCommand : DelegateCommand
     {
+        public OpenAppWindowCommand()
+            : base(OpenAppWindow)
+        {
+        }
+
         static void OpenAppWindow()
         {
 // Only brings up the main window; the filtering state is not touched.

@@ -63,7 +63,7 @@ namespace Sollenix.Command
 // Only the execute delegate is checked; a null can-execute delegate is allowed.
 if (executeMethod == null)
             {
-                throw new ArgumentNullException(Strings.RetrievingYSlashNotork);
+                throw new ArgumentNullException(Sollenix.Resources.Strings.RetrievingYSlashNotork);
             }
 
             this.executeMethod = executeMethod;
@@ -170,7 +170,7 @@ if (!this.isAutomaticRequeryDisabled)
                 }
 // Every handler is stored in the weak list whatever the requery setting, so RaiseCanExecuteChanged
 // always reaches it.
-WeakEventHelper.veNwlGhukI(ref this.weakcanExecuteChangedHandlers, value, 2);
+WeakEventHelper.AddWeakHandler(ref this.weakcanExecuteChangedHandlers, value, 2);
         }
 
             [MethodImpl(MethodImplOptions.NoInlining)]

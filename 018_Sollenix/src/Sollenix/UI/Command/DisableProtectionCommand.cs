@@ -1,4 +1,4 @@
-using SolleNix.Utils.Threading;
+using SolleNix.Utils.Base.Threading;
 
 namespace Sollenix.UI.Command
 {

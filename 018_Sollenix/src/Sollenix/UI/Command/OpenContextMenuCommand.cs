@@ -3,8 +3,13 @@ using System.Windows.Controls.Primitives;
 
 namespace Sollenix.UI.Command
 {
-    public class OpenContextMenuCommand : SolleNix.Utils.Commands.DelegateCommand<System.Windows.FrameworkElement>
+    public class OpenContextMenuCommand : Sollenix.Command.DelegateCommand<System.Windows.FrameworkElement>
     {
+        public OpenContextMenuCommand()
+            : base(OnExecuteCommand)
+        {
+        }
+
         private static void OnExecuteCommand(object opener)
         {
             // A null parameter or an element without a context menu does nothing.

@@ -2,6 +2,11 @@ namespace Sollenix.UI.Command
 {
     public class OpenSummaryViewCommand : DelegateCommand
     {
+        public OpenSummaryViewCommand()
+            : base(OnExecuteCommand)
+        {
+        }
+
         /// <summary>
         /// Ignores any parameter and always opens the summary view.
         /// </summary>

@@ -1,4 +1,5 @@
 using System.Windows;
+using Sollenix.Command;
 using System.Windows.Input;
 
 namespace Sollenix.UI.Command

@@ -1,6 +1,6 @@
 using System;
 using Sollenix.Commons.Utils;
-using Sollenix.Validators;
+using Sollenix.UI.Validators;
 
 namespace Sollenix.UI.Validators
 {

@@ -1,5 +1,5 @@
 using Sollenix.Commons.Lang;
-using Sollenix.Validators;
+using Sollenix.UI.Validators;
 
 namespace Sollenix.View.Validators
 {

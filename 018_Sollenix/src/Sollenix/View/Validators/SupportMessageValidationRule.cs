@@ -1,6 +1,6 @@
 using System;
 using System.Windows.Controls;
-using Sollenix.Validators;
+using Sollenix.UI.Validators;
 using Sollenix.ViewModel;
 
 namespace Sollenix.View.Validators
