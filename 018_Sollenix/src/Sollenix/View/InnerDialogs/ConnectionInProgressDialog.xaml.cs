@@ -1,6 +1,5 @@
 #nullable disable
 using System.Windows.Controls;
-using Sollenix.UI.Controls.Dialogs;
 
 namespace Sollenix.View.InnerDialogs;
 
