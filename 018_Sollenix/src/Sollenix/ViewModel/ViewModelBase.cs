@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.Windows.Input;
 using Sollenix.UI;
 using Sollenix.UI.Command;
+using SolleNix.Utils.Wpf;
 
 namespace Sollenix.ViewModel
 {
