@@ -16,6 +16,7 @@ using Sollenix.UI.Controllers.Interfaces;
 using Sollenix.UI.Events;
 using Sollenix.UI.Service;
 using Sollenix.UI.Services;
+using Sollenix.UI.Toast;
 using TinyIoC;
 using TinyMessenger;
 
@@ -118,6 +119,7 @@ namespace Sollenix
             IoC.Register<IClientUserPreferencesFilterSubscriptionService, ClientUserPreferencesFilterSubscriptionService>().AsSingleton();
             IoC.Register<IClientUserPreferencesFilteringLogService, ClientUserPreferencesFilteringLogService>().AsSingleton();
             IoC.Register<IClientAppStateControlService>(new ClientAppStateControlService(this));
+            IoC.Register<IToastNotificationManager, ToastNotificationManager>().AsSingleton();
             RegisterLocationServices();
         }
 

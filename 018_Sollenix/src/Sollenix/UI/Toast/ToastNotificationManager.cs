@@ -4,7 +4,7 @@ using System.Linq;
 using System.Windows.Threading;
 using SolleNix.Utils.Logging;
 using SolleNix.Utils.Threading;
-using SolleNix.Utils.Wpf;
+using SolleNix.Utils.UI.Wpf;
 
 namespace Sollenix.UI.Toast
 {
