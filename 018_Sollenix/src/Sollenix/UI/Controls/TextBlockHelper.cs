@@ -4,6 +4,7 @@ using System.Windows.Controls;
 using System.Windows.Interactivity;
 using SolleNix.Utils.UI.Wpf;
 using TextBlock = System.Windows.Controls.TextBlock;
+using TextActionMap = Sollenix.ViewModel.TextActionMap;
 using System.Runtime.CompilerServices;
 using System;
 
