@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Runtime.CompilerServices;
 using System.Windows.Input;
-using Sollenix.Resources;
 using WeakEvents;
 
 namespace Sollenix.Command
@@ -63,7 +62,7 @@ namespace Sollenix.Command
 // Only the execute delegate is checked; a null can-execute delegate is allowed.
 if (executeMethod == null)
             {
-                throw new ArgumentNullException(Sollenix.Resources.Strings.RetrievingYSlashNotork);
+                throw new ArgumentNullException(Strings.RetrievingYSlashNotork);
             }
 
             this.executeMethod = executeMethod;
