@@ -16,6 +16,7 @@ using Sollenix.UI.Controllers.Interfaces;
 using Sollenix.UI.Events;
 using Sollenix.UI.Service;
 using Sollenix.UI.Services;
+using Sollenix.UI.Toast;
 using TinyIoC;
 using TinyMessenger;
 
@@ -118,6 +119,7 @@ namespace Sollenix
             IoC.Register<IClientUserPreferencesFilterSubscriptionService, ClientUserPreferencesFilterSubscriptionService>().AsSingleton();
             IoC.Register<IClientUserPreferencesFilteringLogService, ClientUserPreferencesFilteringLogService>().AsSingleton();
             IoC.Register<IClientAppStateControlService>(new ClientAppStateControlService(this));
+            IoC.Register<IToastNotificationManager, ToastNotificationManager>().AsSingleton();
             RegisterLocationServices();
         }
 
@@ -300,9 +302,9 @@ namespace Sollenix
         /// <summary>
         /// Closes the program
         /// </summary>
-        public static void CloseApp(bool isWantStopFiltering = true, bool leaveServiceRunning = true)
+        public static void CloseApp(bool isStopFiltering = true, bool leaveServiceRunning = true)
         {
-            Logger.Info("Closing the application, stop filtering: {0}, leave the service running: {1}", isWantStopFiltering, leaveServiceRunning);
+            Logger.Info("Closing the application, stop filtering: {0}, leave the service running: {1}", isStopFiltering, leaveServiceRunning);
             IsExiting = true;
             Current.Dispatcher.Invoke(() => Current.Shutdown());
         }

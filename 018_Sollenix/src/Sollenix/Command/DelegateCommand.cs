@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Runtime.CompilerServices;
 using System.Windows.Input;
-using Sollenix.Resources;
 using WeakEvents;
 
 namespace Sollenix.Command
@@ -170,7 +169,7 @@ if (!this.isAutomaticRequeryDisabled)
                 }
 // Every handler is stored in the weak list whatever the requery setting, so RaiseCanExecuteChanged
 // always reaches it.
-WeakEventHelper.veNwlGhukI(ref this.weakcanExecuteChangedHandlers, value, 2);
+WeakEventHelper.AddWeakHandler(ref this.weakcanExecuteChangedHandlers, value, 2);
         }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
