@@ -45,6 +45,20 @@ namespace Sollenix.Tests.Filtering
         }
 
         [Test]
+        public void RequestWithoutCookiesAndShortBodyPassThrough()
+        {
+            // No Cookie header: the whitelist cookie lookup finds nothing instead of failing.
+            var request = new HttpRequest(Wire("GET /ads/vast.xml HTTP/1.1\r\nHost: ads.example.org\r\n\r\n"));
+            var context = new FilteringContext(request);
+            Assert.AreEqual("http://ads.example.org/ads/vast.xml", context.RequestUrl);
+
+            // A body shorter than the 70 examined chars is read whole.
+            Assert.IsNull(VpaidFilter.FilterResponse(Encoding.UTF8.GetBytes("<rss/>"), context));
+            Assert.AreEqual("<?xml version=\"1.0\" encoding=\"UTF-8\"?><VAST version=\"2.0\" />",
+                VpaidFilter.FilterResponse(Encoding.UTF8.GetBytes("<VAST version=\"3.0\"/>"), context));
+        }
+
+        [Test]
         public void ContentTypeComesFromTheRequestThenTheResponse()
         {
             var script = new FilteringContext(Request("/lib/app.js?v=1", "http://ads.example.org/"));
