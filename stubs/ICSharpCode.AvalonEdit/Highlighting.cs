@@ -1,6 +1,5 @@
 // Stand-in for ICSharpCode.AvalonEdit (not served): syntax highlighting definitions by name.
-// Definitions are kept and handed back; this plain editor draws no colours.
-using System.Collections.Generic;
+// This plain editor draws no colours.
 using System.Xml;
 
 namespace ICSharpCode.AvalonEdit.Highlighting
@@ -10,21 +9,12 @@ namespace ICSharpCode.AvalonEdit.Highlighting
         string Name { get; }
     }
 
+    /// <summary>
+    /// Resolves the definitions a definition refers to; this plain editor keeps none.
+    /// </summary>
     public class HighlightingManager
     {
-        private readonly Dictionary<string, IHighlightingDefinition> m_Definitions = new Dictionary<string, IHighlightingDefinition>();
-
         public static HighlightingManager Instance { get; } = new HighlightingManager();
-
-        public void RegisterHighlighting(string name, string[] extensions, IHighlightingDefinition highlighting)
-        {
-            m_Definitions[name] = highlighting;
-        }
-
-        public IHighlightingDefinition GetDefinition(string name)
-        {
-            return name != null && m_Definitions.TryGetValue(name, out var definition) ? definition : null;
-        }
     }
 }
 

@@ -35,10 +35,5 @@ namespace ICSharpCode.AvalonEdit.Document
         public int TextLength => m_Text.Length;
 
         public event EventHandler TextChanged;
-
-        public void Insert(int offset, string text)
-        {
-            Text = m_Text.Insert(offset, text ?? string.Empty);
-        }
     }
 }

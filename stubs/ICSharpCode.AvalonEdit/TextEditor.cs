@@ -15,6 +15,8 @@ namespace ICSharpCode.AvalonEdit
     public class TextEditor : Control
     {
         private TextDocument m_Document;
+        private int m_SelectionStart;
+        private int m_SelectionLength;
 
         public TextEditor()
         {
@@ -53,27 +55,17 @@ namespace ICSharpCode.AvalonEdit
             set => TextArea.Caret.Offset = Math.Max(0, Math.Min(value, Document.TextLength));
         }
 
-        public int SelectionStart { get; private set; }
-
-        public int SelectionLength { get; private set; }
-
-        public string SelectedText => Text.Substring(SelectionStart, SelectionLength);
+        public string SelectedText => Text.Substring(m_SelectionStart, m_SelectionLength);
 
         public IHighlightingDefinition SyntaxHighlighting { get; set; }
-
-        public bool IsReadOnly { get; set; }
-
-        public bool ShowLineNumbers { get; set; }
-
-        public bool WordWrap { get; set; }
 
         public event EventHandler TextChanged;
 
         public void Select(int start, int length)
         {
-            SelectionStart = Math.Max(0, Math.Min(start, Document.TextLength));
-            SelectionLength = Math.Max(0, Math.Min(length, Document.TextLength - SelectionStart));
-            CaretOffset = SelectionStart + SelectionLength;
+            m_SelectionStart = Math.Max(0, Math.Min(start, Document.TextLength));
+            m_SelectionLength = Math.Max(0, Math.Min(length, Document.TextLength - m_SelectionStart));
+            CaretOffset = m_SelectionStart + m_SelectionLength;
         }
 
         /// <summary>

@@ -17,18 +17,18 @@ namespace Sollenix
         public static void ShowSummaryView() => OpenTab(RouteName.Home);
 
         /// <summary>
-        /// Opens the About page; the flag chose the older window's variant and has no route of its own.
+        /// Opens the About page; the flag (every caller passes false) has no counterpart among the routes.
         /// </summary>
-        public static void ShowAboutTab(bool isFromTray) => OpenTab(RouteName.SettingsAbout);
+        public static void ShowAboutTab(bool flag) => OpenTab(RouteName.SettingsAbout);
 
         public static void ShowAboutView() => OpenTab(RouteName.SettingsAbout);
 
         public static void ShowAboutDialog() => OpenTab(RouteName.SettingsAbout);
 
         /// <summary>
-        /// Opens the licence page (activation); the flag chose the older window's variant.
+        /// Opens the licence page (activation); the flag (every caller passes false) has no counterpart among the routes.
         /// </summary>
-        public static void ShowActivateView(bool isFromTray) => OpenTab(RouteName.SettingsLicense);
+        public static void ShowActivateView(bool flag) => OpenTab(RouteName.SettingsLicense);
 
         public static void ShowLicenseDialog() => OpenTab(RouteName.SettingsLicense);
 
