@@ -1,6 +1,6 @@
 namespace Sollenix.Helpers
 {
-    using Sollenix.Annotations;
+    using JetBrains.Annotations;
 
     /// <summary>
     /// Process information
