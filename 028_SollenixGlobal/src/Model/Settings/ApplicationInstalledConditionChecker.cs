@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using Sollenix.Commons.Utils;
 using Sollenix.Commons.Windows;
+using RegistryUtils = SolleNix.Utils.Windows.RegistryUtils;
 
 namespace Sollenix.Global.Model.Settings
 {

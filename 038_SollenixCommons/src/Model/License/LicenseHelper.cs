@@ -1,6 +1,7 @@
 namespace Sollenix.Commons.Model.License
 {
     using Sollenix.Global.Model.License;
+    using GlobalLicenseStatus = Sollenix.Global.Model.License.LicenseStatus;
 
     /// <summary>
     ///     Helper for working with license
@@ -33,7 +34,7 @@ namespace Sollenix.Commons.Model.License
         /// </summary>
         /// <param name="status">License status</param>
         /// <returns>True if license is blocked</returns>
-        public static bool IsLicenseBlocked(LicenseStatus? status)
+        public static bool IsLicenseBlocked(GlobalLicenseStatus? status)
         {
             if (status == null)
             {
@@ -42,7 +43,7 @@ namespace Sollenix.Commons.Model.License
 
             // The cast goes to the private overload, which takes a non-nullable status. Expired,
             // WrongKey and AlreadyActivated also count as blocked there.
-            return IsLicenseBlocked((LicenseStatus)status);
+            return IsLicenseBlocked((GlobalLicenseStatus)status);
         }
 
         /// <summary>
@@ -51,10 +52,10 @@ namespace Sollenix.Commons.Model.License
         /// <param name="status">License status</param>
         /// <param name="key">Lkey</param>
         /// <returns>True if license is trial</returns>
-        public static bool IsTrial(LicenseStatus status, string key)
+        public static bool IsTrial(GlobalLicenseStatus status, string key)
         {
             // A missing key is treated as a trial, whatever the status.
-            return status == LicenseStatus.Trial || string.IsNullOrEmpty(key);
+            return status == GlobalLicenseStatus.Trial || string.IsNullOrEmpty(key);
         }
 
         /// <summary>
@@ -62,13 +63,13 @@ namespace Sollenix.Commons.Model.License
         /// </summary>
         /// <param name="status">License status</param>
         /// <returns>True if license is expired or blocked</returns>
-        public static bool IsExpiredOrBlocked(LicenseStatus status)
+        public static bool IsExpiredOrBlocked(GlobalLicenseStatus status)
         {
             switch (status)
             {
-                case LicenseStatus.Expired:
-                case LicenseStatus.Blocked:
-                case LicenseStatus.BlockedAppId:
+                case GlobalLicenseStatus.Expired:
+                case GlobalLicenseStatus.Blocked:
+                case GlobalLicenseStatus.BlockedAppId:
                     // AlreadyActivated and WrongKey are not included here, although
                     // IsLicenseBlocked includes them.
                     return true;
@@ -100,13 +101,13 @@ namespace Sollenix.Commons.Model.License
         /// <param name="status">License status</param>
         /// <param name="key">Lkey</param>
         /// <returns>True if license is purchase</returns>
-        public static bool IsPurchase(LicenseStatus status, string key)
+        public static bool IsPurchase(GlobalLicenseStatus status, string key)
         {
             // Expired is not in this list, but WrongKey is, and so is any missing key.
             return string.IsNullOrEmpty(key)
-                   || status == LicenseStatus.Blocked
-                   || status == LicenseStatus.BlockedAppId
-                   || status == LicenseStatus.WrongKey;
+                   || status == GlobalLicenseStatus.Blocked
+                   || status == GlobalLicenseStatus.BlockedAppId
+                   || status == GlobalLicenseStatus.WrongKey;
         }
 
         /// <summary>
@@ -114,15 +115,15 @@ namespace Sollenix.Commons.Model.License
         /// </summary>
         /// <param name="status">License status</param>
         /// <returns>True if license is blocked</returns>
-        private static bool IsLicenseBlocked(LicenseStatus status)
+        private static bool IsLicenseBlocked(GlobalLicenseStatus status)
         {
             // This blocked set is wider than IsExpiredOrBlocked, because it also includes WrongKey
             // and AlreadyActivated.
-            return status == LicenseStatus.Blocked ||
-                    status == LicenseStatus.BlockedAppId ||
-                    status == LicenseStatus.Expired ||
-                    status == LicenseStatus.WrongKey ||
-                    status == LicenseStatus.AlreadyActivated;
+            return status == GlobalLicenseStatus.Blocked ||
+                    status == GlobalLicenseStatus.BlockedAppId ||
+                    status == GlobalLicenseStatus.Expired ||
+                    status == GlobalLicenseStatus.WrongKey ||
+                    status == GlobalLicenseStatus.AlreadyActivated;
         }
     }
 }
