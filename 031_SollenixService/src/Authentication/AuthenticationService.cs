@@ -1,6 +1,7 @@
 using System;
 using Sollenix.Commons.Utils;
 using Sollenix.Global.Model.Protobuf;
+using UserAuthState = Sollenix.Service.Models.UserAuthState;
 using Sollenix.Ipc.Events;
 using Sollenix.Service.Database;
 using SolleNix.Utils.Base.Utils;

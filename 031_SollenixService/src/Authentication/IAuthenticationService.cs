@@ -1,4 +1,5 @@
 using Sollenix.Global.Model.Protobuf;
+using UserAuthState = Sollenix.Service.Models.UserAuthState;
 
 namespace Sollenix.Service.Authentication
 {

@@ -24,6 +24,7 @@ using Sollenix.Global.Model.Feedback;
 using Sollenix.Global.Model.FilteringLog;
 using Sollenix.Global.Model.License;
 using Sollenix.Global.Model.Protobuf;
+using UserAuthState = Sollenix.Service.Models.UserAuthState;
 using Sollenix.Global.Model.Settings;
 using Sollenix.Global.Model.Statistics;
 using Sollenix.Global.Model.Userscripts;

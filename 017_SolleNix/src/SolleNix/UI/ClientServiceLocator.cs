@@ -18,6 +18,7 @@ using Sollenix.Commons.Model.AdBlocker;
 using Sollenix.Commons.Model.Application;
 using Sollenix.Commons.Utils.ApplicationMeta;
 using Sollenix.Global.Model.Protobuf;
+using UserAuthState = Sollenix.Service.Models.UserAuthState;
 using Sollenix.Global.Model.Settings;
 using Sollenix.Global.Model.Statistics;
 using Sollenix.Global.Model.Userscripts;

@@ -46,31 +46,31 @@ namespace Sollenix.Global.Model.Protobuf {
             "GAEgASgJEgwKBG5hbWUYAiABKAkSEwoLZGVzY3JpcHRpb24YAyABKAkSDAoE",
             "aWNvbhgEIAEoCRIMCgRwYXRoGAUgASgJEg8KB3ZlcnNpb24YBiABKAkSMwoI",
             "Y2F0ZWdvcnkYByABKA4yIS5nbG9iYWxfbW9kZWwuQXBwbGljYXRpb25DYXRl",
-            "Z29yeRIPCgdyZW1vdmVkGAggASgIIh4KDVVzZXJBdXRoU3RhdGUSDQoFZW1h",
-            "aWwYASABKAkiYQoaQXBwbGljYXRpb25GaWx0ZXJpbmdTdGF0dXMSFQoNcm91",
-            "dGVfdHJhZmZpYxgBIAEoCBIWCg5maWx0ZXJfdHJhZmZpYxgCIAEoCBIUCgxm",
-            "aWx0ZXJfaHR0cHMYAyABKAgimgEKB0Jyb3dzZXISCwoDdWlkGAEgASgJEgwK",
-            "BG5hbWUYAiABKAkSDAoEaWNvbhgDIAEoCRIkChxicm93c2VyX2V4dGVuc2lv",
-            "bl9zdG9yZV9saW5rGAQgASgJEkAKEWFwcGxpY2F0aW9uX3N0YXRlGAUgASgO",
-            "MiUuZ2xvYmFsX21vZGVsLkJyb3dzZXJBcHBsaWNhdGlvblN0YXRlIjcKDEJy",
-            "b3dzZXJzTGlzdBInCghicm93c2VycxgBIAMoCzIVLmdsb2JhbF9tb2RlbC5C",
-            "cm93c2VyImEKEUxpYnJhcmllc1ZlcnNpb25zEhgKEGNvcmVsaWJzX3ZlcnNp",
-            "b24YASABKAkSFwoPZG5zbGlic192ZXJzaW9uGAIgASgJEhkKEXNjcmlwbGV0",
-            "c192ZXJzaW9uGAMgASgJKsMBChVUcmFja2luZ1NldHRpbmdzTGV2ZWwSIQod",
-            "VHJhY2tpbmdTZXR0aW5nc0xldmVsX3Vua25vd24QABIiCh5UcmFja2luZ1Nl",
-            "dHRpbmdzTGV2ZWxfc3RhbmRhcmQQARIeChpUcmFja2luZ1NldHRpbmdzTGV2",
-            "ZWxfaGlnaBACEiAKHFRyYWNraW5nU2V0dGluZ3NMZXZlbF9jdXN0b20QAxIh",
-            "Ch1UcmFja2luZ1NldHRpbmdzTGV2ZWxfZXh0cmVtZRAEKr0BChNBcHBsaWNh",
-            "dGlvbkNhdGVnb3J5Eh8KG0FwcGxpY2F0aW9uQ2F0ZWdvcnlfdW5rbm93bhAA",
-            "Eh8KG0FwcGxpY2F0aW9uQ2F0ZWdvcnlfbXlfYXBwcxABEiAKHEFwcGxpY2F0",
-            "aW9uQ2F0ZWdvcnlfYnJvd3NlcnMQAhIdChlBcHBsaWNhdGlvbkNhdGVnb3J5",
-            "X290aGVyEAMSIwofQXBwbGljYXRpb25DYXRlZ29yeV9zeXN0ZW1fYXBwcxAE",
-            "KuABChdCcm93c2VyQXBwbGljYXRpb25TdGF0ZRIjCh9Ccm93c2VyQXBwbGlj",
-            "YXRpb25TdGF0ZV91bmtub3duEAASKQolQnJvd3NlckFwcGxpY2F0aW9uU3Rh",
-            "dGVfbm90X2luc3RhbGxlZBABEiUKIUJyb3dzZXJBcHBsaWNhdGlvblN0YXRl",
-            "X2luc3RhbGxlZBACEikKJUJyb3dzZXJBcHBsaWNhdGlvblN0YXRlX25vdF9z",
-            "dXBwb3J0ZWQQAxIjCh9Ccm93c2VyQXBwbGljYXRpb25TdGF0ZV9lbmFibGVk",
-            "EARCIaoCHlNvbGxlbml4Lkdsb2JhbC5Nb2RlbC5Qcm90b2J1ZmIGcHJvdG8z"));
+            "Z29yeRIPCgdyZW1vdmVkGAggASgIImEKGkFwcGxpY2F0aW9uRmlsdGVyaW5n",
+            "U3RhdHVzEhUKDXJvdXRlX3RyYWZmaWMYASABKAgSFgoOZmlsdGVyX3RyYWZm",
+            "aWMYAiABKAgSFAoMZmlsdGVyX2h0dHBzGAMgASgIIpoBCgdCcm93c2VyEgsK",
+            "A3VpZBgBIAEoCRIMCgRuYW1lGAIgASgJEgwKBGljb24YAyABKAkSJAocYnJv",
+            "d3Nlcl9leHRlbnNpb25fc3RvcmVfbGluaxgEIAEoCRJAChFhcHBsaWNhdGlv",
+            "bl9zdGF0ZRgFIAEoDjIlLmdsb2JhbF9tb2RlbC5Ccm93c2VyQXBwbGljYXRp",
+            "b25TdGF0ZSI3CgxCcm93c2Vyc0xpc3QSJwoIYnJvd3NlcnMYASADKAsyFS5n",
+            "bG9iYWxfbW9kZWwuQnJvd3NlciJhChFMaWJyYXJpZXNWZXJzaW9ucxIYChBj",
+            "b3JlbGlic192ZXJzaW9uGAEgASgJEhcKD2Ruc2xpYnNfdmVyc2lvbhgCIAEo",
+            "CRIZChFzY3JpcGxldHNfdmVyc2lvbhgDIAEoCSrDAQoVVHJhY2tpbmdTZXR0",
+            "aW5nc0xldmVsEiEKHVRyYWNraW5nU2V0dGluZ3NMZXZlbF91bmtub3duEAAS",
+            "IgoeVHJhY2tpbmdTZXR0aW5nc0xldmVsX3N0YW5kYXJkEAESHgoaVHJhY2tp",
+            "bmdTZXR0aW5nc0xldmVsX2hpZ2gQAhIgChxUcmFja2luZ1NldHRpbmdzTGV2",
+            "ZWxfY3VzdG9tEAMSIQodVHJhY2tpbmdTZXR0aW5nc0xldmVsX2V4dHJlbWUQ",
+            "BCq9AQoTQXBwbGljYXRpb25DYXRlZ29yeRIfChtBcHBsaWNhdGlvbkNhdGVn",
+            "b3J5X3Vua25vd24QABIfChtBcHBsaWNhdGlvbkNhdGVnb3J5X215X2FwcHMQ",
+            "ARIgChxBcHBsaWNhdGlvbkNhdGVnb3J5X2Jyb3dzZXJzEAISHQoZQXBwbGlj",
+            "YXRpb25DYXRlZ29yeV9vdGhlchADEiMKH0FwcGxpY2F0aW9uQ2F0ZWdvcnlf",
+            "c3lzdGVtX2FwcHMQBCrgAQoXQnJvd3NlckFwcGxpY2F0aW9uU3RhdGUSIwof",
+            "QnJvd3NlckFwcGxpY2F0aW9uU3RhdGVfdW5rbm93bhAAEikKJUJyb3dzZXJB",
+            "cHBsaWNhdGlvblN0YXRlX25vdF9pbnN0YWxsZWQQARIlCiFCcm93c2VyQXBw",
+            "bGljYXRpb25TdGF0ZV9pbnN0YWxsZWQQAhIpCiVCcm93c2VyQXBwbGljYXRp",
+            "b25TdGF0ZV9ub3Rfc3VwcG9ydGVkEAMSIwofQnJvd3NlckFwcGxpY2F0aW9u",
+            "U3RhdGVfZW5hYmxlZBAEQiGqAh5Tb2xsZW5peC5HbG9iYWwuTW9kZWwuUHJv",
+            "dG9idWZiBnByb3RvMw=="));
       descriptor = pbr::FileDescriptor.FromGeneratedCode(descriptorData,
           new pbr::FileDescriptor[] { },
           new pbr::GeneratedClrTypeInfo(new[] {typeof(global::Sollenix.Global.Model.Protobuf.TrackingSettingsLevel), typeof(global::Sollenix.Global.Model.Protobuf.ApplicationCategory), typeof(global::Sollenix.Global.Model.Protobuf.BrowserApplicationState), }, null, new pbr::GeneratedClrTypeInfo[] {
@@ -84,7 +84,6 @@ namespace Sollenix.Global.Model.Protobuf {
             new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.Global.Model.Protobuf.Domain), global::Sollenix.Global.Model.Protobuf.Domain.Parser, new[]{ "Uid", "Name", "Enabled" }, null, null, null, null),
             new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.Global.Model.Protobuf.DomainsList), global::Sollenix.Global.Model.Protobuf.DomainsList.Parser, new[]{ "Uid", "Enabled", "Domains" }, null, null, null, null),
             new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.Global.Model.Protobuf.Application), global::Sollenix.Global.Model.Protobuf.Application.Parser, new[]{ "Uid", "Name", "Description", "Icon", "Path", "Version", "Category", "Removed" }, null, null, null, null),
-            new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.Global.Model.Protobuf.UserAuthState), global::Sollenix.Global.Model.Protobuf.UserAuthState.Parser, new[]{ "Email" }, null, null, null, null),
             new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.Global.Model.Protobuf.ApplicationFilteringStatus), global::Sollenix.Global.Model.Protobuf.ApplicationFilteringStatus.Parser, new[]{ "RouteTraffic", "FilterTraffic", "FilterHttps" }, null, null, null, null),
             new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.Global.Model.Protobuf.Browser), global::Sollenix.Global.Model.Protobuf.Browser.Parser, new[]{ "Uid", "Name", "Icon", "BrowserExtensionStoreLink", "ApplicationState" }, null, null, null, null),
             new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.Global.Model.Protobuf.BrowsersList), global::Sollenix.Global.Model.Protobuf.BrowsersList.Parser, new[]{ "Browsers" }, null, null, null, null),
@@ -2422,197 +2421,9 @@ namespace Sollenix.Global.Model.Protobuf {
   }
 
   /// <summary>
-  /// Messages of the UI contract (027 IUiApplicationApiFacade) in this namespace, with the fields of the UI models.
+  /// Messages of the UI contract (027 IUiApplicationApiFacade) in this namespace, with the fields of the UI models
+  /// (UserAuthState is Sollenix.Service.Models.UserAuthState, which its callers import under that name).
   /// </summary>
-  public sealed partial class UserAuthState : pb::IMessage<UserAuthState>
-  #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
-      , pb::IBufferMessage
-  #endif
-  {
-    private static readonly pb::MessageParser<UserAuthState> _parser = new pb::MessageParser<UserAuthState>(() => new UserAuthState());
-    private pb::UnknownFieldSet _unknownFields;
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    public static pb::MessageParser<UserAuthState> Parser { get { return _parser; } }
-
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    public static pbr::MessageDescriptor Descriptor {
-      get { return global::Sollenix.Global.Model.Protobuf.SharedSettingsReflection.Descriptor.MessageTypes[10]; }
-    }
-
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    pbr::MessageDescriptor pb::IMessage.Descriptor {
-      get { return Descriptor; }
-    }
-
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    public UserAuthState() {
-      OnConstruction();
-    }
-
-    partial void OnConstruction();
-
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    public UserAuthState(UserAuthState other) : this() {
-      email_ = other.email_;
-      _unknownFields = pb::UnknownFieldSet.Clone(other._unknownFields);
-    }
-
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    public UserAuthState Clone() {
-      return new UserAuthState(this);
-    }
-
-    /// <summary>Field number for the "email" field.</summary>
-    public const int EmailFieldNumber = 1;
-    private string email_ = "";
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    public string Email {
-      get { return email_; }
-      set {
-        email_ = pb::ProtoPreconditions.CheckNotNull(value, "value");
-      }
-    }
-
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    public override bool Equals(object other) {
-      return Equals(other as UserAuthState);
-    }
-
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    public bool Equals(UserAuthState other) {
-      if (ReferenceEquals(other, null)) {
-        return false;
-      }
-      if (ReferenceEquals(other, this)) {
-        return true;
-      }
-      if (Email != other.Email) return false;
-      return Equals(_unknownFields, other._unknownFields);
-    }
-
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    public override int GetHashCode() {
-      int hash = 1;
-      if (Email.Length != 0) hash ^= Email.GetHashCode();
-      if (_unknownFields != null) {
-        hash ^= _unknownFields.GetHashCode();
-      }
-      return hash;
-    }
-
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    public override string ToString() {
-      return pb::JsonFormatter.ToDiagnosticString(this);
-    }
-
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    public void WriteTo(pb::CodedOutputStream output) {
-    #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
-      output.WriteRawMessage(this);
-    #else
-      if (Email.Length != 0) {
-        output.WriteRawTag(10);
-        output.WriteString(Email);
-      }
-      if (_unknownFields != null) {
-        _unknownFields.WriteTo(output);
-      }
-    #endif
-    }
-
-    #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    void pb::IBufferMessage.InternalWriteTo(ref pb::WriteContext output) {
-      if (Email.Length != 0) {
-        output.WriteRawTag(10);
-        output.WriteString(Email);
-      }
-      if (_unknownFields != null) {
-        _unknownFields.WriteTo(ref output);
-      }
-    }
-    #endif
-
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    public int CalculateSize() {
-      int size = 0;
-      if (Email.Length != 0) {
-        size += 1 + pb::CodedOutputStream.ComputeStringSize(Email);
-      }
-      if (_unknownFields != null) {
-        size += _unknownFields.CalculateSize();
-      }
-      return size;
-    }
-
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    public void MergeFrom(UserAuthState other) {
-      if (other == null) {
-        return;
-      }
-      if (other.Email.Length != 0) {
-        Email = other.Email;
-      }
-      _unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);
-    }
-
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    public void MergeFrom(pb::CodedInputStream input) {
-    #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
-      input.ReadRawMessage(this);
-    #else
-      uint tag;
-      while ((tag = input.ReadTag()) != 0) {
-        switch(tag) {
-          default:
-            _unknownFields = pb::UnknownFieldSet.MergeFieldFrom(_unknownFields, input);
-            break;
-          case 10: {
-            Email = input.ReadString();
-            break;
-          }
-        }
-      }
-    #endif
-    }
-
-    #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    void pb::IBufferMessage.InternalMergeFrom(ref pb::ParseContext input) {
-      uint tag;
-      while ((tag = input.ReadTag()) != 0) {
-        switch(tag) {
-          default:
-            _unknownFields = pb::UnknownFieldSet.MergeFieldFrom(_unknownFields, ref input);
-            break;
-          case 10: {
-            Email = input.ReadString();
-            break;
-          }
-        }
-      }
-    }
-    #endif
-
-  }
-
   public sealed partial class ApplicationFilteringStatus : pb::IMessage<ApplicationFilteringStatus>
   #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
       , pb::IBufferMessage
@@ -2627,7 +2438,7 @@ namespace Sollenix.Global.Model.Protobuf {
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     public static pbr::MessageDescriptor Descriptor {
-      get { return global::Sollenix.Global.Model.Protobuf.SharedSettingsReflection.Descriptor.MessageTypes[11]; }
+      get { return global::Sollenix.Global.Model.Protobuf.SharedSettingsReflection.Descriptor.MessageTypes[10]; }
     }
 
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
@@ -2890,7 +2701,7 @@ namespace Sollenix.Global.Model.Protobuf {
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     public static pbr::MessageDescriptor Descriptor {
-      get { return global::Sollenix.Global.Model.Protobuf.SharedSettingsReflection.Descriptor.MessageTypes[12]; }
+      get { return global::Sollenix.Global.Model.Protobuf.SharedSettingsReflection.Descriptor.MessageTypes[11]; }
     }
 
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
@@ -3227,7 +3038,7 @@ namespace Sollenix.Global.Model.Protobuf {
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     public static pbr::MessageDescriptor Descriptor {
-      get { return global::Sollenix.Global.Model.Protobuf.SharedSettingsReflection.Descriptor.MessageTypes[13]; }
+      get { return global::Sollenix.Global.Model.Protobuf.SharedSettingsReflection.Descriptor.MessageTypes[12]; }
     }
 
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
@@ -3405,7 +3216,7 @@ namespace Sollenix.Global.Model.Protobuf {
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     public static pbr::MessageDescriptor Descriptor {
-      get { return global::Sollenix.Global.Model.Protobuf.SharedSettingsReflection.Descriptor.MessageTypes[14]; }
+      get { return global::Sollenix.Global.Model.Protobuf.SharedSettingsReflection.Descriptor.MessageTypes[13]; }
     }
 
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
