@@ -8,11 +8,4 @@ namespace Sollenix.Ipc.Client
     public interface IUiApplicationApiClient : ICommunicationApiClient, IUiApplicationApiFacade
     {
     }
-
-    /// <summary>
-    /// The browser-extension host's client: the connection and the host operations.
-    /// </summary>
-    public interface IHostApplicationApiClient : ICommunicationApiClient, IHostApplicationApiFacade
-    {
-    }
 }
