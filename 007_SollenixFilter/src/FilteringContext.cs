@@ -410,6 +410,11 @@ namespace Sollenix.Filter
         public bool IsBlockedByParentalControl { get; set; }
 
         /// <summary>
+        /// Readable reason of the parental control block.
+        /// </summary>
+        public string ParentalControlControlBlockReason { get; set; }
+
+        /// <summary>
         /// Is request safe searched by parental control module?
         /// </summary>
         public bool IsModifiedBySafeSearch { get; set; }

@@ -5,13 +5,14 @@ using System.Text.RegularExpressions;
 using Sollenix.Commons.Lang;
 using Sollenix.Commons.Threading;
 using Sollenix.Commons.Windows;
-using Sollenix.Domain.Localization;
+using Localization = Sollenix.Commons.Culture.Localization;
 using Sollenix.Domain.ParentalControl;
 using Sollenix.Filter.Http;
 using Sollenix.Filter.ParentalControl;
 using Sollenix.Http;
 using Sollenix.Http.Protocol;
 using Resources = Sollenix.Filter.Properties.Resources;
+using HttpMimeUtils = Sollenix.Http.HttpMimeUtils;
 
 namespace Sollenix.Filter
 {
@@ -62,10 +63,46 @@ namespace Sollenix.Filter
         private static readonly NamedReaderWriterLocker LOCKER = new NamedReaderWriterLocker();
 
         /// <summary>
-        /// Compared with ParentalControlSensitivityLevel.Minimum; at that level no domain lookup is
+        /// Compared with ParentalControlSensitivity.Disabled; at that level no domain lookup is
         /// done at all.
         /// </summary>
         private int m_SelectedSensitivityLevel;
+
+        /// <summary>
+        /// Takes the safe-search, executable-download and sensitivity settings from the configuration.
+        /// </summary>
+        public ParentalControlFilter(ParentalControlConfiguration configuration)
+        {
+            SafeSearchEnabled = configuration.IsSafeSearchEnabled;
+            BlockExecutablesDownload = configuration.IsBlockDownloadExecutable;
+            SelectedSensitivityLevel = (int)configuration.SelectedSensitivityLevel;
+        }
+
+        /// <summary>
+        /// Filters the context's request.
+        /// </summary>
+        public void FilterHttpRequest(FilteringContext filteringContext)
+        {
+            FilterHttpRequest(filteringContext.Request, filteringContext);
+        }
+
+        /// <summary>
+        /// Filters the context's response; the blocking page, or null.
+        /// </summary>
+        public HttpBlockedResponse FilterHttpResponse(FilteringContext filteringContext)
+        {
+            return FilterHttpResponse(filteringContext.Request, filteringContext.Response, filteringContext);
+        }
+
+        /// <summary>
+        /// Answer to the blocking page's password form. The filter's configuration carries no password,
+        /// so no password can be checked here and the page stays blocked.
+        /// </summary>
+        public HttpBlockedResponse CheckPassword(string url, string password)
+        {
+            Logger.Verbose("Parental control password check for {0} refused: no password is configured for the filter", url);
+            return HttpBlockedResponse.CreateErrorResponse("Wrong password");
+        }
 
         /// <summary>
         /// The request side only rewrites search queries; blocking is decided on the response.
@@ -99,7 +136,7 @@ namespace Sollenix.Filter
 
             // At Minimum both the allow and block lists are bypassed as well, since they are
             // consulted only inside GetParentalControlDomainInfo.
-            if (m_SelectedSensitivityLevel != (int)ParentalControlSensitivityLevel.Minimum)
+            if (m_SelectedSensitivityLevel != (int)ParentalControlSensitivity.Disabled)
             {
                 var parentalControlDomainInfo = GetParentalControlDomainInfo(request.RequestUri.DnsSafeHost);
                 if (parentalControlDomainInfo.Blocked)
@@ -432,7 +469,7 @@ namespace Sollenix.Filter
                     if (request.Host.Contains(engine.HostPattern)
                         && Regex.IsMatch(requestUrl, engine.Pattern))
                     {
-                        SearchEngineSafeQuery.ForceSafeQuery(request, engine);
+                        SearchEngineSafeQuery.ForceSafeQuery(filteringContext, engine);
                         filteringContext.IsModifiedBySafeSearch = true;
                         Logger.Verbose("Change request for safe searching. From {0} to {1}", requestUrl, request.RawUri);
                         break;
@@ -455,7 +492,7 @@ namespace Sollenix.Filter
         {
             // Values are inserted as-is into single-quoted script text. IsPasswordSet is
             // lowercased so it reads as a JavaScript true/false literal.
-            var json = String.Format(JSON_CONFIGURATION_FORMAT, ApplicationLanguage.TwoLetterISOLanguageName, domainInfo.Domain, domainInfo.Reason, Constants.API_URL, IsPasswordSet.ToString().ToLower());
+            var json = String.Format(JSON_CONFIGURATION_FORMAT, Localization.ApplicationLanguage.TwoLetterISOLanguageName, domainInfo.Domain, domainInfo.Reason, Constants.API_URL, IsPasswordSet.ToString().ToLower());
             // The page resource must contain the literal JSON_PLACEHOLDER, or the configuration is
             // silently left out.
             var html = Resources.parental.Replace("JSON_PLACEHOLDER", json);

@@ -302,7 +302,7 @@ namespace Sollenix.Filter.Api
         public HttpBlockedResponse ExecuteAjaxApiCommand(FilteringContext filteringContext)
         {
             //GET parameters
-            UrlParametersCollection parameters = filteringContext.Request.Parameters;
+            IDictionary<string, string> parameters = filteringContext.Request.Parameters;
             if (parameters == null)
             {
                 Logger.Verbose("Wrong request: parameters is null, request {0}", filteringContext.RequestUrl);
@@ -968,7 +968,7 @@ namespace Sollenix.Filter.Api
                 return false;
             }
 
-            var createdRule = FilterRule.CreateRule(ruleText, RegexRuleOptions.None);
+            var createdRule = FilterRule.CreateRule(ruleText, 0);
 
             var cssSelectorRule = createdRule as CssFilterRule;
             if (cssSelectorRule != null)

@@ -68,5 +68,18 @@ namespace Sollenix.Filter.ParentalControl
                 Expired = DateTime.Now.AddMilliseconds(PARENTAL_CONTROL_DOMAIN_ERROR_INFO_TTL)
             };
         }
+
+        /// <summary>
+        /// The reason as words, e.g. ParentalControlBlacklistedDomain gives "Parental control blacklisted domain".
+        /// </summary>
+        public static string GetFriendlyReason(ParentalControlReason reason)
+        {
+            var name = reason.ToString();
+            if (name.Contains("_"))
+                name = name.Replace('_', ' ').ToLowerInvariant();
+            else
+                name = System.Text.RegularExpressions.Regex.Replace(name, "(?<=[a-z])([A-Z])", m => " " + m.Value.ToLowerInvariant());
+            return name.Length == 0 ? name : char.ToUpperInvariant(name[0]) + name.Substring(1);
+        }
     }
 }

@@ -1,13 +1,12 @@
 using Sollenix.Filter.Html;
-using DocumentLocation = Sollenix.Filter.Rules.DocumentLocation;
 using RequestFilter = Sollenix.Filter.Rules.RequestFilter;
 
 namespace Sollenix.Filter.Parser
 {
     /// <summary>
     /// Page editor for <see cref="ContentEditingHtmlParser"/>: removes the elements that the request filter's
-    /// content and collapse rules match, and injects the filter's content at the start and end of the head
-    /// and at the end of the body.
+    /// content rules match, and puts the request filter's injection links (the content script and the
+    /// userscripts) right after the head's start tag.
     /// </summary>
     public class ContentEditor : IContentEditor
     {
@@ -29,38 +28,25 @@ namespace Sollenix.Filter.Parser
         }
 
         /// <summary>
-        /// The head-start content, placed right after the head's start tag.
+        /// The injection links, placed right after the head's start tag.
         /// </summary>
         public ContentInjection CheckStartTagInjection(HtmlElement element)
         {
-            return element.Name == "head" ? CreateInjection(element.StartTagEndIdx + 1, DocumentLocation.DocumentHeadStart) : null;
-        }
-
-        /// <summary>
-        /// The head-end and body-end content, placed right before the element's end tag.
-        /// </summary>
-        public ContentInjection CheckEndTagInjection(HtmlElement element)
-        {
-            if (!element.HasEndTag)
+            if (element.Name != "head")
             {
                 return null;
             }
 
-            switch (element.Name)
-            {
-                case "head":
-                    return CreateInjection(element.EndTagStartIdx, DocumentLocation.DocumentHeadEnd);
-                case "body":
-                    return CreateInjection(element.EndTagStartIdx, DocumentLocation.DocumentBodyEnd);
-                default:
-                    return null;
-            }
+            var content = m_RequestFilter.BuildInjectionUrls(m_FilteringContext);
+            return string.IsNullOrEmpty(content) ? null : new ContentInjection(element.StartTagEndIdx + 1, content);
         }
 
-        private ContentInjection CreateInjection(int index, DocumentLocation location)
+        /// <summary>
+        /// Nothing is injected before end tags: all injected content is loaded through the head's links.
+        /// </summary>
+        public ContentInjection CheckEndTagInjection(HtmlElement element)
         {
-            var content = m_RequestFilter.BuildInjectionContent(m_FilteringContext, location, false);
-            return string.IsNullOrEmpty(content) ? null : new ContentInjection(index, content);
+            return null;
         }
     }
 }

@@ -165,6 +165,14 @@ namespace Sollenix.Filter.Properties
             }
         }
 
+        internal static string api_min
+        {
+            get
+            {
+                return ResourceManager.GetString("api_min", resourceCulture);
+            }
+        }
+
         internal static string content_script
         {
             get

@@ -12,6 +12,11 @@ namespace Sollenix.Filter.Userscripts
 
         public string Content { get; set; }
 
+        /// <summary>
+        /// Where in the page the script runs.
+        /// </summary>
+        public DocumentLocation RunAt { get; set; }
+
         public List<Wildcard> Include { get; set; }
 
         public List<Wildcard> Exclude { get; set; }

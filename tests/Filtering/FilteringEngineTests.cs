@@ -1,0 +1,82 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+using NUnit.Framework;
+using Sollenix.Filter;
+using Sollenix.Http.Protocol;
+
+namespace Sollenix.Tests.Filtering
+{
+    /// <summary>
+    /// The filtering engine as the service joins it: FilteringServiceLocator's FilteringManager, configured
+    /// with filter rules, filters requests (Rules/RequestFilter) and rewrites HTML pages (Parser/ContentEditor).
+    /// </summary>
+    [TestFixture]
+    public class FilteringEngineTests
+    {
+        private static readonly Encoding Latin1 = Encoding.GetEncoding("iso-8859-1");
+
+        [OneTimeSetUp]
+        public void SetLocaleFile()
+        {
+            // The service points the localization at its locale file before the engine starts.
+            if (string.IsNullOrEmpty(Sollenix.Commons.Culture.Localization.LocaleFile))
+                Sollenix.Commons.Culture.Localization.LocaleFile = Path.Combine(Path.GetTempPath(), "sollenix-tests.locale");
+        }
+
+        private static IFilteringManager Configure(params string[] rules)
+        {
+            var manager = FilteringServiceLocator.FilteringManager;
+            manager.Configure(new FilteringConfiguration
+            {
+                AdBlockerFilters = new Dictionary<int, List<string>> { { 1, new List<string>(rules) } }
+            });
+            return manager;
+        }
+
+        private static FilteringContext Context(string host, string path)
+        {
+            var request = new HttpRequest(new MemoryStream(Latin1.GetBytes("GET " + path + " HTTP/1.1\r\nHost: " + host + "\r\n" +
+                "User-Agent: Mozilla/5.0 (Windows NT 10.0; rv:60.0) Gecko/20100101 Firefox/60.0\r\n" +
+                "Referer: http://news.example.com/\r\n\r\n")));
+            return new FilteringContext(request);
+        }
+
+        [Test]
+        public void RequestIsBlockedByARuleAndLetThroughByItsException()
+        {
+            var manager = Configure("||ads.example.org^", "@@||ads.example.org/allowed/");
+            Assert.IsTrue(manager.IsEnabled);
+
+            var blocked = Context("ads.example.org", "/banner.js");
+            Assert.IsNotNull(manager.HttpRequestFilter.FilterRequest(blocked, Stream.Null));
+            Assert.AreEqual("||ads.example.org^", blocked.FiredUrlFilterRule.RuleText);
+
+            var excepted = Context("ads.example.org", "/allowed/banner.js");
+            Assert.IsNull(manager.HttpRequestFilter.FilterRequest(excepted, Stream.Null));
+            Assert.IsTrue(excepted.FiredWhiteListFilterRule.IsWhiteListRule);
+
+            Assert.IsNull(manager.HttpRequestFilter.FilterRequest(Context("news.example.com", "/story.js"), Stream.Null));
+        }
+
+        [Test]
+        public void HtmlPageIsRewrittenByTheContentRules()
+        {
+            var manager = Configure("news.example.com$$div[id=\"ad\"]", "news.example.com##.banner");
+            var context = Context("news.example.com", "/index.html");
+            Assert.IsNull(manager.HttpRequestFilter.FilterRequest(context, Stream.Null));
+
+            const string page = "<html><head><title>News</title></head><body><div id=\"ad\">Buy now</div><p>Story</p></body></html>";
+            var response = new HttpResponse(new MemoryStream(Latin1.GetBytes("HTTP/1.1 200 OK\r\nContent-Type: text/html; charset=utf-8\r\n" +
+                "Content-Length: " + page.Length + "\r\n\r\n" + page)));
+            var output = new MemoryStream();
+
+            Assert.IsTrue(manager.HttpResponseFilter.FilterResponse(context, response, output));
+            var rewritten = Latin1.GetString(output.ToArray());
+            StringAssert.DoesNotContain("Buy now", rewritten);
+            StringAssert.Contains("<p>Story</p>", rewritten);
+            StringAssert.Contains("/sollenix-ajax-api/injections/content-script.js", rewritten);
+            Assert.IsTrue(context.IsPageFiltered);
+        }
+    }
+}
