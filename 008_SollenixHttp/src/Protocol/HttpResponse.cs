@@ -101,6 +101,31 @@ namespace Sollenix.Http.Protocol
         }
 
         /// <summary>
+        /// True when the response offers an upgrade to HTTP/2 (an Upgrade header naming h2 or h2c).
+        /// </summary>
+        public bool IsHttp2Upgrade
+        {
+            get
+            {
+                var upgrade = Headers.GetHeader("Upgrade");
+                if (string.IsNullOrEmpty(upgrade))
+                {
+                    return false;
+                }
+
+                foreach (var protocol in upgrade.Split(','))
+                {
+                    if (protocol.Trim().StartsWith("h2", StringComparison.OrdinalIgnoreCase))
+                    {
+                        return true;
+                    }
+                }
+
+                return false;
+            }
+        }
+
+        /// <summary>
         /// Numeric status code of the response.
         /// </summary>
         public Int32 StatusCode
