@@ -3,6 +3,8 @@ using System.IO;
 using System.Text;
 using NUnit.Framework;
 using Sollenix.Filter;
+using Sollenix.Filter.StealthMode;
+using Sollenix.Global.Model.Enums;
 using Sollenix.Http.Protocol;
 
 namespace Sollenix.Tests.Filtering
@@ -38,7 +40,7 @@ namespace Sollenix.Tests.Filtering
         {
             var request = new HttpRequest(new MemoryStream(Latin1.GetBytes("GET " + path + " HTTP/1.1\r\nHost: " + host + "\r\n" +
                 "User-Agent: Mozilla/5.0 (Windows NT 10.0; rv:60.0) Gecko/20100101 Firefox/60.0\r\n" +
-                "Referer: http://news.example.com/\r\n\r\n")));
+                "Referer: http://news.example.com/\r\nCookie: id=1\r\nX-Client-Data: abc\r\n\r\n")));
             return new FilteringContext(request);
         }
 
@@ -77,6 +79,36 @@ namespace Sollenix.Tests.Filtering
             StringAssert.Contains("<p>Story</p>", rewritten);
             StringAssert.Contains("/sollenix-ajax-api/injections/content-script.js", rewritten);
             Assert.IsTrue(context.IsPageFiltered);
+        }
+
+        [Test]
+        public void StealthModeStripsTrackingHeadersUnlessAStealthExceptionMatches()
+        {
+            var manager = FilteringServiceLocator.FilteringManager;
+            manager.Configure(new FilteringConfiguration
+            {
+                AdBlockerFilters = new Dictionary<int, List<string>> { { 1, new List<string> { "@@||trusted.example.org^$stealth" } } },
+                StealthModeConfiguration = new StealthModeConfiguration
+                {
+                    SendDoNotTrackHeader = true, RemoveXClientDataHeader = true, BlockThirdPartyCookies = true,
+                    RemoveReferrerFromThirdPartyRequests = true
+                }
+            });
+
+            var tracked = Context("tracker.example.org", "/pixel.gif");
+            Assert.IsNull(manager.HttpRequestFilter.FilterRequest(tracked, Stream.Null));
+            var headers = tracked.Request.Headers;
+            Assert.AreEqual("1", headers.GetHeader("DNT"));
+            Assert.IsFalse(headers.ContainsKey("X-Client-Data"));
+            Assert.IsFalse(headers.ContainsKey("Cookie"));
+            Assert.IsFalse(headers.ContainsKey("Referer"));
+            Assert.AreEqual(StealthModeOption.SendingDoNotTrackHeader | StealthModeOption.RemovingXClientDataHeader |
+                            StealthModeOption.BlockingCookies | StealthModeOption.HidingReferrer, tracked.AppliedStealthModeOptions);
+
+            var trusted = Context("trusted.example.org", "/pixel.gif");
+            Assert.IsNull(manager.HttpRequestFilter.FilterRequest(trusted, Stream.Null));
+            Assert.IsTrue(trusted.Request.Headers.ContainsKey("Cookie"));
+            Assert.AreEqual(StealthModeOption.None, trusted.AppliedStealthModeOptions);
         }
     }
 }

@@ -34,7 +34,7 @@ namespace Sollenix.Filter.StealthMode
         /// </summary>
         public HttpBlockedResponse TransformRequest(FilteringContext filteringContext)
         {
-            if (!IsApplicable(filteringContext))
+            if (filteringContext.FiredStealthWhiteListFilterRule != null)
                 return null;
 
             var request = filteringContext.Request;
@@ -99,7 +99,7 @@ namespace Sollenix.Filter.StealthMode
         public void TransformResponse(FilteringContext filteringContext)
         {
             var response = filteringContext.Response;
-            if (response == null || !IsApplicable(filteringContext))
+            if (response == null || filteringContext.FiredStealthWhiteListFilterRule != null)
                 return;
 
             var thirdParty = filteringContext.IsThirdParty == true;
