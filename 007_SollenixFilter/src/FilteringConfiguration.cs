@@ -3,7 +3,6 @@ using Sollenix.Filter.ParentalControl;
 using Sollenix.Filter.Userscripts;
 using Sollenix.Safebrowsing;
 using Sollenix.Filter.StealthMode;
-using Sollenix.Domain.ParentalControl;
 
 namespace Sollenix.Filter
 {

@@ -69,13 +69,32 @@ namespace Sollenix.Filter
         private int m_SelectedSensitivityLevel;
 
         /// <summary>
-        /// Takes the safe-search, executable-download and sensitivity settings from the configuration.
+        /// Password that lifts a block for the session; null when none is set.
         /// </summary>
-        public ParentalControlFilter(ParentalControlConfiguration configuration)
+        private readonly string m_Password;
+
+        /// <summary>
+        /// Takes the service's parental control settings: safe search, executable downloads,
+        /// sensitivity, password, the allowed and blocked domains and the managed users.
+        /// </summary>
+        public ParentalControlFilter(Sollenix.Filter.ParentalControl.ParentalControlConfiguration configuration)
         {
             SafeSearchEnabled = configuration.IsSafeSearchEnabled;
-            BlockExecutablesDownload = configuration.IsBlockDownloadExecutable;
-            SelectedSensitivityLevel = (int)configuration.SelectedSensitivityLevel;
+            BlockExecutablesDownload = configuration.IsBlockExecutablesDownloadEnabled;
+            SelectedSensitivityLevel = configuration.SensitivityLevel;
+            m_Password = configuration.Password;
+            IsPasswordSet = !String.IsNullOrEmpty(m_Password);
+
+            AddDomains(ToListedDomains(configuration.Whitelist, true));
+            AddDomains(ToListedDomains(configuration.Blacklist, false));
+
+            if (configuration.ManagedUsers != null)
+            {
+                foreach (var user in configuration.ManagedUsers)
+                {
+                    EnableForUser(user);
+                }
+            }
         }
 
         /// <summary>
@@ -87,21 +106,43 @@ namespace Sollenix.Filter
         }
 
         /// <summary>
-        /// Filters the context's response; the blocking page, or null.
+        /// Filters the context's response when it is one parental control checks; the blocking page, or null.
         /// </summary>
         public HttpBlockedResponse FilterHttpResponse(FilteringContext filteringContext)
         {
-            return FilterHttpResponse(filteringContext.Request, filteringContext.Response, filteringContext);
+            var request = filteringContext.Request;
+            var response = filteringContext.Response;
+            if (!ShouldBeChecked(request, response, filteringContext))
+            {
+                return null;
+            }
+
+            filteringContext.IsCheckedByParentalControl = true;
+            return FilterHttpResponse(request, response, filteringContext);
         }
 
         /// <summary>
-        /// Answer to the blocking page's password form. The filter's configuration carries no password,
-        /// so no password can be checked here and the page stays blocked.
+        /// Answer to the blocking page's password form: with the right password the site's session
+        /// cookie lifts the block, otherwise an error.
         /// </summary>
         public HttpBlockedResponse CheckPassword(string url, string password)
         {
-            Logger.Verbose("Parental control password check for {0} refused: no password is configured for the filter", url);
-            return HttpBlockedResponse.CreateErrorResponse("Wrong password");
+            if (!IsPasswordSet || !String.Equals(m_Password, password, StringComparison.Ordinal))
+            {
+                Logger.Verbose("Parental control password check for {0} failed", url);
+                return HttpBlockedResponse.CreateErrorResponse("Wrong password");
+            }
+
+            var response = HttpBlockedResponse.CreateResponse(null, true);
+            WhitelistCookieManager.SetSessionCookie(new Uri(url).DnsSafeHost, response, WhitelistCookieManager.CookieType.ParentalControl);
+            return response;
+        }
+
+        private static IEnumerable<ParentalControlListedDomain> ToListedDomains(IEnumerable<string> domains, bool isWhitelisted)
+        {
+            return domains == null
+                ? Enumerable.Empty<ParentalControlListedDomain>()
+                : domains.Select(domain => new ParentalControlListedDomain { Domain = domain, IsWhitelisted = isWhitelisted });
         }
 
         /// <summary>

@@ -3,6 +3,7 @@ using System.IO;
 using System.Text;
 using NUnit.Framework;
 using Sollenix.Filter;
+using Sollenix.Filter.ParentalControl;
 using Sollenix.Filter.StealthMode;
 using Sollenix.Global.Model.Enums;
 using Sollenix.Http.Protocol;
@@ -109,6 +110,36 @@ namespace Sollenix.Tests.Filtering
             Assert.IsNull(manager.HttpRequestFilter.FilterRequest(trusted, Stream.Null));
             Assert.IsTrue(trusted.Request.Headers.ContainsKey("Cookie"));
             Assert.AreEqual(StealthModeOption.None, trusted.AppliedStealthModeOptions);
+        }
+
+        [Test]
+        public void ParentalControlBlocksAPageOfABlacklistedDomain()
+        {
+            var manager = FilteringServiceLocator.FilteringManager;
+            manager.Configure(new FilteringConfiguration
+            {
+                ParentalControlConfiguration = new ParentalControlConfiguration
+                {
+                    SensitivityLevel = 13, Blacklist = new List<string> { "adult.example.org" }, ManagedUsers = new List<string> { "child" }
+                }
+            });
+
+            const string page = "<html><body>Adult content</body></html>";
+            string Filter(string host)
+            {
+                var context = Context(host, "/");
+                Assert.IsNull(manager.HttpRequestFilter.FilterRequest(context, Stream.Null));
+                var response = new HttpResponse(new MemoryStream(Latin1.GetBytes("HTTP/1.1 200 OK\r\nContent-Type: text/html\r\n" +
+                    "Content-Length: " + page.Length + "\r\n\r\n" + page)));
+                var output = new MemoryStream();
+                return manager.HttpResponseFilter.FilterResponse(context, response, output) ? Latin1.GetString(output.ToArray()) : null;
+            }
+
+            var blocked = Filter("adult.example.org");
+            Assert.IsNotNull(blocked);
+            StringAssert.DoesNotContain("Adult content", blocked);
+            StringAssert.Contains("adult.example.org", blocked);
+            Assert.IsNull(Filter("news.example.com"));
         }
     }
 }
