@@ -92,7 +92,7 @@ namespace Sollenix.Tests.Filtering
                 StealthModeConfiguration = new StealthModeConfiguration
                 {
                     SendDoNotTrackHeader = true, RemoveXClientDataHeader = true, BlockThirdPartyCookies = true,
-                    RemoveReferrerFromThirdPartyRequests = true
+                    RemoveReferrerFromThirdPartyRequests = true, BlockFirstPartyCookies = true, BlockFirstPartyCookiesMin = 10
                 }
             });
 
@@ -110,6 +110,15 @@ namespace Sollenix.Tests.Filtering
             Assert.IsNull(manager.HttpRequestFilter.FilterRequest(trusted, Stream.Null));
             Assert.IsTrue(trusted.Request.Headers.ContainsKey("Cookie"));
             Assert.AreEqual(StealthModeOption.None, trusted.AppliedStealthModeOptions);
+
+            // First-party cookies with a lifetime period are kept, but live no longer than the period.
+            var own = Context("news.example.com", "/story.html");
+            Assert.IsNull(manager.HttpRequestFilter.FilterRequest(own, Stream.Null));
+            Assert.IsTrue(own.Request.Headers.ContainsKey("Cookie"));
+            own.Response = new HttpResponse(new MemoryStream(Latin1.GetBytes("HTTP/1.1 200 OK\r\n" +
+                "Set-Cookie: id=2; Expires=Wed, 21 Oct 2099 07:28:00 GMT; Path=/\r\nContent-Length: 0\r\n\r\n")));
+            manager.StealthModeFilter.TransformResponse(own);
+            Assert.AreEqual("id=2; Path=/; Max-Age=600", own.Response.Headers.GetHeader("Set-Cookie"));
         }
 
         [Test]

@@ -1,5 +1,7 @@
 namespace Sollenix.Filter.StealthMode
 {
+    using System;
+    using System.Linq;
     using System.Text;
     using Sollenix.Filter.Http;
     using Sollenix.Global.Model.Enums;
@@ -77,8 +79,7 @@ namespace Sollenix.Filter.StealthMode
                 Apply(filteringContext, StealthModeOption.HidingReferrer);
             }
 
-            if (request.Headers.ContainsKey("Cookie") &&
-                ((thirdParty && c.BlockThirdPartyCookies) || (!thirdParty && c.BlockFirstPartyCookies)))
+            if (request.Headers.ContainsKey("Cookie") && GetCookiePeriodMin(thirdParty) == 0)
             {
                 request.Headers.RemoveHeader("Cookie");
                 Apply(filteringContext, StealthModeOption.BlockingCookies);
@@ -104,10 +105,21 @@ namespace Sollenix.Filter.StealthMode
 
             var thirdParty = filteringContext.IsThirdParty == true;
             var c = m_Configuration;
-            if (response.Headers.ContainsKey("Set-Cookie") &&
-                ((thirdParty && c.BlockThirdPartyCookies) || (!thirdParty && c.BlockFirstPartyCookies)))
+            var cookiePeriodMin = GetCookiePeriodMin(thirdParty);
+            var setCookie = response.Headers["Set-Cookie"];
+            if (setCookie != null && cookiePeriodMin >= 0)
             {
-                response.Headers.RemoveHeader("Set-Cookie");
+                if (cookiePeriodMin == 0)
+                {
+                    response.Headers.RemoveHeader("Set-Cookie");
+                }
+                else
+                {
+                    // Cookies are kept but live no longer than the period.
+                    var values = setCookie.Values.Select(value => LimitCookieLifetime(value, cookiePeriodMin)).ToList();
+                    response.Headers.SetHeader(new Sollenix.Http.Protocol.HttpHeader(setCookie.HeaderName, values));
+                }
+
                 Apply(filteringContext, StealthModeOption.BlockingCookies);
             }
 
@@ -151,6 +163,27 @@ namespace Sollenix.Filter.StealthMode
             if (isReferrerHidden)
                 sb.AppendLine("try{Object.defineProperty(document,'referrer',{get:function(){return " + JsString(c.CustomReferrer ?? string.Empty) + ";}});}catch(e){}");
             return sb.Length == 0 ? string.Empty : "(function(){" + sb + "})();";
+        }
+
+        /// <summary>
+        /// -1 when cookies of this party are not blocked, 0 when they are removed, else the minutes
+        /// they may live.
+        /// </summary>
+        private int GetCookiePeriodMin(bool thirdParty)
+        {
+            var c = m_Configuration;
+            if (thirdParty ? !c.BlockThirdPartyCookies : !c.BlockFirstPartyCookies)
+                return -1;
+
+            return Math.Max(0, thirdParty ? c.BlockThirdPartyCookiesPeriodMin : c.BlockFirstPartyCookiesMin);
+        }
+
+        private static string LimitCookieLifetime(string setCookie, int periodMin)
+        {
+            var attributes = setCookie.Split(';')
+                .Where(a => !a.Trim().StartsWith("expires=", StringComparison.OrdinalIgnoreCase) &&
+                            !a.Trim().StartsWith("max-age=", StringComparison.OrdinalIgnoreCase));
+            return string.Join(";", attributes) + "; Max-Age=" + periodMin * 60;
         }
 
         private static void SetOrRemove(HttpRequest request, string header, string value)
