@@ -5,13 +5,14 @@ using System.Text.RegularExpressions;
 using Sollenix.Commons.Lang;
 using Sollenix.Commons.Threading;
 using Sollenix.Commons.Windows;
-using Sollenix.Domain.Localization;
+using Localization = Sollenix.Commons.Culture.Localization;
 using Sollenix.Domain.ParentalControl;
 using Sollenix.Filter.Http;
 using Sollenix.Filter.ParentalControl;
 using Sollenix.Http;
 using Sollenix.Http.Protocol;
 using Resources = Sollenix.Filter.Properties.Resources;
+using HttpMimeUtils = Sollenix.Http.HttpMimeUtils;
 
 namespace Sollenix.Filter
 {
@@ -62,10 +63,87 @@ namespace Sollenix.Filter
         private static readonly NamedReaderWriterLocker LOCKER = new NamedReaderWriterLocker();
 
         /// <summary>
-        /// Compared with ParentalControlSensitivityLevel.Minimum; at that level no domain lookup is
+        /// Compared with ParentalControlSensitivity.Disabled; at that level no domain lookup is
         /// done at all.
         /// </summary>
         private int m_SelectedSensitivityLevel;
+
+        /// <summary>
+        /// Password that lifts a block for the session; null when none is set.
+        /// </summary>
+        private readonly string m_Password;
+
+        /// <summary>
+        /// Takes the service's parental control settings: safe search, executable downloads,
+        /// sensitivity, password, the allowed and blocked domains and the managed users.
+        /// </summary>
+        public ParentalControlFilter(Sollenix.Filter.ParentalControl.ParentalControlConfiguration configuration)
+        {
+            SafeSearchEnabled = configuration.IsSafeSearchEnabled;
+            BlockExecutablesDownload = configuration.IsBlockExecutablesDownloadEnabled;
+            SelectedSensitivityLevel = configuration.SensitivityLevel;
+            m_Password = configuration.Password;
+            IsPasswordSet = !String.IsNullOrEmpty(m_Password);
+
+            AddDomains(ToListedDomains(configuration.Whitelist, true));
+            AddDomains(ToListedDomains(configuration.Blacklist, false));
+
+            if (configuration.ManagedUsers != null)
+            {
+                foreach (var user in configuration.ManagedUsers)
+                {
+                    EnableForUser(user);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Filters the context's request.
+        /// </summary>
+        public void FilterHttpRequest(FilteringContext filteringContext)
+        {
+            FilterHttpRequest(filteringContext.Request, filteringContext);
+        }
+
+        /// <summary>
+        /// Filters the context's response when it is one parental control checks; the blocking page, or null.
+        /// </summary>
+        public HttpBlockedResponse FilterHttpResponse(FilteringContext filteringContext)
+        {
+            var request = filteringContext.Request;
+            var response = filteringContext.Response;
+            if (!ShouldBeChecked(request, response, filteringContext))
+            {
+                return null;
+            }
+
+            filteringContext.IsCheckedByParentalControl = true;
+            return FilterHttpResponse(request, response, filteringContext);
+        }
+
+        /// <summary>
+        /// Answer to the blocking page's password form: with the right password the site's session
+        /// cookie lifts the block, otherwise an error.
+        /// </summary>
+        public HttpBlockedResponse CheckPassword(string url, string password)
+        {
+            if (!IsPasswordSet || !String.Equals(m_Password, password, StringComparison.Ordinal))
+            {
+                Logger.Verbose("Parental control password check for {0} failed", url);
+                return HttpBlockedResponse.CreateErrorResponse("Wrong password");
+            }
+
+            var response = HttpBlockedResponse.CreateResponse(null, true);
+            WhitelistCookieManager.SetSessionCookie(new Uri(url).DnsSafeHost, response, WhitelistCookieManager.CookieType.ParentalControl);
+            return response;
+        }
+
+        private static IEnumerable<ParentalControlListedDomain> ToListedDomains(IEnumerable<string> domains, bool isWhitelisted)
+        {
+            return domains == null
+                ? Enumerable.Empty<ParentalControlListedDomain>()
+                : domains.Select(domain => new ParentalControlListedDomain { Domain = domain, IsWhitelisted = isWhitelisted });
+        }
 
         /// <summary>
         /// The request side only rewrites search queries; blocking is decided on the response.
@@ -99,7 +177,7 @@ namespace Sollenix.Filter
 
             // At Minimum both the allow and block lists are bypassed as well, since they are
             // consulted only inside GetParentalControlDomainInfo.
-            if (m_SelectedSensitivityLevel != (int)ParentalControlSensitivityLevel.Minimum)
+            if (m_SelectedSensitivityLevel != (int)ParentalControlSensitivity.Disabled)
             {
                 var parentalControlDomainInfo = GetParentalControlDomainInfo(request.RequestUri.DnsSafeHost);
                 if (parentalControlDomainInfo.Blocked)
@@ -432,7 +510,7 @@ namespace Sollenix.Filter
                     if (request.Host.Contains(engine.HostPattern)
                         && Regex.IsMatch(requestUrl, engine.Pattern))
                     {
-                        SearchEngineSafeQuery.ForceSafeQuery(request, engine);
+                        SearchEngineSafeQuery.ForceSafeQuery(filteringContext, engine);
                         filteringContext.IsModifiedBySafeSearch = true;
                         Logger.Verbose("Change request for safe searching. From {0} to {1}", requestUrl, request.RawUri);
                         break;
@@ -455,7 +533,7 @@ namespace Sollenix.Filter
         {
             // Values are inserted as-is into single-quoted script text. IsPasswordSet is
             // lowercased so it reads as a JavaScript true/false literal.
-            var json = String.Format(JSON_CONFIGURATION_FORMAT, ApplicationLanguage.TwoLetterISOLanguageName, domainInfo.Domain, domainInfo.Reason, Constants.API_URL, IsPasswordSet.ToString().ToLower());
+            var json = String.Format(JSON_CONFIGURATION_FORMAT, Localization.ApplicationLanguage.TwoLetterISOLanguageName, domainInfo.Domain, domainInfo.Reason, Constants.API_URL, IsPasswordSet.ToString().ToLower());
             // The page resource must contain the literal JSON_PLACEHOLDER, or the configuration is
             // silently left out.
             var html = Resources.parental.Replace("JSON_PLACEHOLDER", json);
