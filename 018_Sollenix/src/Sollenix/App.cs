@@ -115,6 +115,7 @@ namespace Sollenix
         {
             IoC.Register<IUiThreadDispatcher, WpfThreadDispatcher>().AsSingleton();
             IoC.Register<ICallbackServiceMediator>(CallbackServiceMediator);
+            IoC.Register<Sollenix.UI.StateService.IClientUserPreferencesStateService, ClientUserPreferencesStateService>().AsSingleton();
             IoC.Register<IClientUserPreferencesFilterSubscriptionService, ClientUserPreferencesFilterSubscriptionService>().AsSingleton();
             IoC.Register<IClientUserPreferencesFilteringLogService, ClientUserPreferencesFilteringLogService>().AsSingleton();
             IoC.Register<IClientAppStateControlService>(new ClientAppStateControlService(this));
