@@ -9,6 +9,7 @@ namespace va
 
 		private static string asg(int index, int offset, int length) => null;
 
+		public static string @as() => null;
 		public static string @do() => null;
 		public static string DG() => null;
 		public static string DH() => null;
