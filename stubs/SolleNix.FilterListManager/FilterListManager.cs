@@ -7,17 +7,25 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using FilterListManager;
+using SolleNix.FilterListManager.RustInterface;
 
 namespace SolleNix.FilterListManager
 {
     public class FilterListManager : IFilterListManager
     {
-        /// <summary>Custom lists get ids from here on.</summary>
-        private const int FirstCustomFilterId = 1000000;
+        /// <summary>Custom lists get ids from here down (038's RustConstants: custom filter ids are -1 and below).</summary>
+        private const int FirstCustomFilterId = -1;
         private readonly object sync = new object();
         private readonly Dictionary<int, FullFilterList> lists = new Dictionary<int, FullFilterList>();
         private Configuration configuration = new Configuration();
         private int nextCustomId = FirstCustomFilterId;
+
+        /// <summary>The stand-in's own numbering (the library's values are not in the tree): the user rules list
+        /// is 0, custom lists (group 0) count down from -1 and no id is below <see cref="FLMConstants.SmallestFilterId"/>.</summary>
+        public static FLMConstants SpawnDefaultConstants()
+        {
+            return new FLMConstants { UserRulesId = 0, CustomGroupId = 0, SmallestFilterId = int.MinValue + 1 };
+        }
 
         public Configuration SpawnDefaultConfiguration()
         {
@@ -45,7 +53,7 @@ namespace SolleNix.FilterListManager
         {
             lock (sync)
             {
-                int id = nextCustomId++;
+                int id = nextCustomId--;
                 var list = new FullFilterList
                 {
                     Id = id,

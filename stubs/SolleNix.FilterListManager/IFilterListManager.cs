@@ -69,5 +69,8 @@ namespace SolleNix.FilterListManager.Utils
     public class FilterManagerDllProvider
     {
         public static FilterManagerDllProvider Instance { get; } = new FilterManagerDllProvider();
+
+        /// <summary>No native library is loaded, so there is no path.</summary>
+        public string LibsDllPath => null;
     }
 }

@@ -5,6 +5,8 @@ using Sollenix.Global.Model.Protobuf;
 
 namespace Sollenix.Commons.Mapping
 {
+    using Application = Sollenix.Global.Model.Protobuf.Application;
+
     /// <summary>
     /// Application's Icon and Uid correspond to IconBase64 and Id, which differ by name, so they
     /// are copied by hand after the base mapping.

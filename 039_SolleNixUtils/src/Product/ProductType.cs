@@ -1,10 +1,12 @@
 namespace SolleNix.Utils.Product
 {
     /// <summary>
-    /// Product whose drivers are meant; Unknown stands for all of them.
+    /// Product whose drivers are meant; Unknown stands for all of them. Free is the product the updater
+    /// (Commons' CommonUpdateConfiguration) updates.
     /// </summary>
     public enum ProductType
     {
-        Unknown
+        Unknown,
+        Free
     }
 }

@@ -427,12 +427,20 @@ namespace SolleNix.Utils.Windows
         /// Matches running processes against every file in the same directory that has the same
         /// base name, with any extension. Example: for C:\App\tool.exe, the files tool.exe,
         /// tool.dll and tool.config in C:\App are candidates; subdirectories are not searched.
+        /// A name without a directory, such as firefox.exe, matches the processes of that name.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static List<Process> GetProcessesByPath(string processName)
         {
             try
             {
+                // A bare executable name (ConnectionKiller's browser list) matches the running
+                // processes of that name.
+                if (processName != null && Path.GetDirectoryName(processName) == string.Empty)
+                {
+                    return Process.GetProcessesByName(Path.GetFileNameWithoutExtension(processName)).ToList();
+                }
+
                 // Path.GetDirectoryName returns null for a root path or a null input, and
                 // DirectoryInfo then throws ArgumentNullException, which ends as null.
                 var directoryInfo = new DirectoryInfo(Path.GetDirectoryName(processName));

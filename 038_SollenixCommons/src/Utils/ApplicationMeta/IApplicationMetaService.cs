@@ -4,6 +4,8 @@ using Sollenix.Global.Model.Protobuf;
 
 namespace Sollenix.Commons.Utils.ApplicationMeta
 {
+    using Application = Sollenix.Global.Model.Protobuf.Application;
+
     /// <summary>
     /// Interface for ApplicationMetaService. ApplicationMetaService is used for getting additional information about
     /// Protobuf.Application model.
