@@ -85,7 +85,25 @@ namespace Sollenix.Tests.Ipc
         [Test]
         public void HostClient_CallReachesTheService_AndAQueuedEventComesBack()
         {
-            // The client is made on the UI thread, whose dispatcher runs its mutex work: here the test's thread.
+            // Mono's channels leave a completed TransactionScope as their thread's ambient transaction, which
+            // fails later SQLite connections there: the client runs on a thread of its own.
+            Exception error = null;
+            var thread = new Thread(() =>
+            {
+                try { RunHostClient(); }
+                catch (Exception ex) { error = ex; }
+            });
+            thread.Start();
+            thread.Join();
+            if (error != null)
+            {
+                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(error).Throw();
+            }
+        }
+
+        private static void RunHostClient()
+        {
+            // The client is made on the UI thread, whose dispatcher runs its mutex work: here the client's thread.
             WpfUtils.SetDispatcher(Dispatcher.CurrentDispatcher);
             var api = new HostApi();
             using (IpcUtils.CreateSingletonMutex(IpcServiceConstants.MutexName))

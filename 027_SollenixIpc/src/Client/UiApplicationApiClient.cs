@@ -31,6 +31,7 @@ using Sollenix.Commons.Model.Browsers;
 using Sollenix.Commons.Model.Statistics;
 using StatisticsSettings_Proto = Sollenix.Service.Models.StatisticsSettings;
 using SolleNix.Utils.Base.Logging;
+using Logger = SolleNix.Utils.Base.Logging.Logger;
 
 namespace Sollenix.Ipc.Client
 {
@@ -98,9 +99,9 @@ namespace Sollenix.Ipc.Client
         /// </returns>
         public EntityUpdateStatus PerformSafebrowsingUpdate()
         {
-            // A failed call yields EntityUpdateStatus.Undefined, which is distinct from any status
+            // A failed call yields EntityUpdateStatus.Unknown, which is distinct from any status
             // the service reports.
-            EntityUpdateStatus result = EntityUpdateStatus.Undefined;
+            EntityUpdateStatus result = EntityUpdateStatus.Unknown;
             CallServiceMethod(api => result = api.PerformSafebrowsingUpdate());
             return result;
         }
@@ -113,8 +114,8 @@ namespace Sollenix.Ipc.Client
         /// </returns>
         public EntityUpdateStatus PerformCrliteUpdate()
         {
-            // A failed call yields EntityUpdateStatus.Undefined.
-            EntityUpdateStatus result = EntityUpdateStatus.Undefined;
+            // A failed call yields EntityUpdateStatus.Unknown.
+            EntityUpdateStatus result = EntityUpdateStatus.Unknown;
             CallServiceMethod(api => result = api.PerformCrliteUpdate());
             return result;
         }

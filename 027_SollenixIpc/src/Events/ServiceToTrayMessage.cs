@@ -1,5 +1,8 @@
 namespace Sollenix.Ipc.Events
 {
+    using System.Runtime.Serialization;
+
+    [DataContract]
     public abstract class ServiceToTrayMessage : ServiceToUIMessage
     {
         protected ServiceToTrayMessage()

@@ -26,5 +26,11 @@ namespace Sollenix.Commons.Model.Application
 
         [EnumMember]
         Restarting = 5,
+
+        /// <summary>
+        /// No state known: what the UI's IPC client (027) returns when its call to the service fails.
+        /// </summary>
+        [EnumMember]
+        Undefined = 6,
     }
 }
