@@ -7,6 +7,7 @@ namespace Sollenix.BrowserExtensionHost.Helpers
     using SolleNix.Utils;
     using SolleNix.Utils.Logging;
     using SolleNix.Utils.Threading;
+    using FastThreadPool = SolleNix.Utils.Base.Threading.FastThreadPool;
     using SolleNix.Utils.UI.Helpers;
 
     public static class CertificateViewer
