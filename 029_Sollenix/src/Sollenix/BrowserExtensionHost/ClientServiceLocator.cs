@@ -13,6 +13,7 @@ namespace Sollenix.BrowserExtensionHost
 	using SolleNix.Utils.Common;
 	using SolleNix.Utils.Ipc;
 	using SolleNix.Utils.Network;
+	using EncodingUtils = SolleNix.Utils.Base.Utils.EncodingUtils;
 	using App.Text;
 	using Settings = Sollenix.Commons.Settings;
 	using System;

@@ -3,6 +3,8 @@ using System.IO;
 using SolleNix.Utils.Base.Logging;
 using SolleNix.Utils.Base.Utils;
 using SolleNix.Utils.Windows;
+using ProcessUtils = SolleNix.Utils.Windows.ProcessUtils;
+using RegistryUtils = SolleNix.Utils.Windows.RegistryUtils;
 using Sollenix.Commons;
 
 namespace Sollenix.BrowserExtensionHost.Helpers

@@ -6,6 +6,7 @@ namespace Sollenix.BrowserExtensionHost.RepairConnection
 	using Sollenix.Ipc.Client;
 	using Sollenix.Ipc.Events;
 	using SolleNix.Utils.Base.Logging;
+	using Logger = SolleNix.Utils.Base.Logging.Logger;
 	using SolleNix.Utils.Ipc;
 	using App.Text;
 	using System;
