@@ -1,4 +1,5 @@
 using SolleNix.Utils.Orm;
+using SQLiteOpenHelper = Sollenix.Commons.Orm.SQLiteOpenHelper;
 
 namespace Sollenix.Service.Database
 {

@@ -139,6 +139,8 @@ namespace SolleNix.Utils.Orm
             ColumnMapping.SystemTypesToColumnTypes.Add(typeof(System.UInt16), DbType.UInt16);
             ColumnMapping.SystemTypesToColumnTypes.Add(typeof(System.DateTime), DbType.DateTime);
             ColumnMapping.SystemTypesToColumnTypes.Add(typeof(System.Boolean), DbType.Boolean);
+            // Protobuf preferences (PreferenceEntry<byte[]>) keep their values as bytes.
+            ColumnMapping.SystemTypesToColumnTypes.Add(typeof(System.Byte[]), DbType.Binary);
 		}
 	}
 }

@@ -11,7 +11,7 @@ namespace SolleNix.Utils.Orm
 	/// Represents a object relational mapping (ORM) for one data type. Provides CRUD operations.
 	/// </summary>
 	/// <typeparam name="T">The data type that is mapped by this instance. </typeparam>
-	public class DataMapper<T> where T : class, new()
+	public class DataMapper<T> : IDataMapper where T : class, new()
 	{
 		private readonly MappingController mappingController;
 		private readonly TableMapping tableMapping;

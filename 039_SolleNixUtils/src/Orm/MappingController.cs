@@ -104,6 +104,14 @@ namespace SolleNix.Utils.Orm
 			}
 		}
 
+		/// <summary>
+		/// Gets a preferences mapper that stores its values through the given serializer.
+		/// </summary>
+		public IPreferencesMapper GetPreferencesMapper<T>(SolleNix.Utils.Serializers.ISerializer<T> serializer)
+		{
+			return new PreferencesMapper<T>(this, serializer);
+		}
+
 		internal DbProviderFactory DbProviderFactory
 		{
 			get { return dbProviderFactory; }
