@@ -3,6 +3,7 @@ using System.Linq;
 using SolleNix.Utils.Base.Files;
 using SolleNix.Utils.Base.Logging;
 using SolleNix.Utils.Base.Utils;
+using ProcessMeta = SolleNix.Utils.Windows.ProcessMeta;
 using SolleNix.Utils.Workaround;
 using Sollenix.Commons.Utils;
 using Sollenix.Global.Model.Protobuf;

@@ -5,6 +5,8 @@ using System.Linq;
 using SolleNix.Utils.Base.Files;
 using SolleNix.Utils.Base.Logging;
 using SolleNix.Utils.Base.Utils;
+using ProcessMeta = SolleNix.Utils.Windows.ProcessMeta;
+using ProcessMetaHelper = SolleNix.Utils.Windows.ProcessMetaHelper;
 using Sollenix.Commons.Utils;
 using Sollenix.Global.Model.Settings;
 

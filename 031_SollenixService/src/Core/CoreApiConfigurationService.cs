@@ -37,6 +37,7 @@ using SolleNix.Utils.Base.Collections;
 using SolleNix.Utils.Base.Files;
 using SolleNix.Utils.Base.Logging;
 using SolleNix.Utils.Base.Utils;
+using ProcessMeta = SolleNix.Utils.Windows.ProcessMeta;
 using SolleNix.Utils.Ipc.Events;
 using SolleNix.Utils.Json;
 using SolleNix.Utils.Network;

@@ -20,6 +20,7 @@ using SolleNix.Updater;
 using SolleNix.Utils.Annotations;
 using SolleNix.Utils.Base.Logging;
 using SolleNix.Utils.Orm;
+using Sollenix.Service.Database;
 
 namespace Sollenix.Service.DataServices
 {

@@ -5,7 +5,6 @@ using Sollenix.Global.Model.Application;
 using Sollenix.Global.Model.Domains;
 using Sollenix.Global.Model.Dns;
 using Sollenix.Global.Model.Feedback;
-using Sollenix.Global.Model.Infrastructure;
 using Sollenix.Global.Model.License;
 using Sollenix.Global.Model.Protobuf;
 using UserAuthState = Sollenix.Service.Models.UserAuthState;
