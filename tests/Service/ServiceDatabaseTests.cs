@@ -1,6 +1,7 @@
 using System.Data.SQLite;
 using System.IO;
 using NUnit.Framework;
+using Sollenix.Service.DataServices;
 using Sollenix.Service.Models;
 using SolleNix.Utils.Orm;
 using SolleNix.Utils.Serializers;
@@ -9,7 +10,7 @@ namespace Sollenix.Tests.Service
 {
     /// <summary>
     /// The service's preferences as its locator wires them: one __preferences table, values kept as JSON text
-    /// (GetPreferencesMapper with JsonSerializerExt) or as protobuf bytes (with ProtobufSerializer), read back
+    /// (PreferencesService over GetPreferencesMapper with JsonSerializerExt) or as protobuf bytes (with ProtobufSerializer), read back
     /// after reopening. The service's own DatabaseOpenHelper sets a key, which the SQLite here refuses (README).
     /// </summary>
     [TestFixture]
@@ -46,13 +47,13 @@ namespace Sollenix.Tests.Service
         [Test]
         public void PreferencesAreStoredAndReadBackAfterReopening()
         {
-            var json = Open().GetPreferencesMapper(new JsonSerializerExt());
-            json.SetValue("APP_VERSION", "1.2.3");
-            json.SetValue("APP_VERSION", "1.2.4");
+            var preferences = new PreferencesService(Open().GetPreferencesMapper(new JsonSerializerExt()));
+            preferences.SaveApplicationVersion("1.2.3");
+            preferences.SaveApplicationVersion("1.2.4");
             Open().GetPreferencesMapper(new ProtobufSerializer()).SetValue("default", new WizardSettings { IsWizardNeeded = true });
 
             var reopened = Open();
-            Assert.AreEqual("1.2.4", reopened.GetPreferencesMapper(new JsonSerializerExt()).GetValue<string>("APP_VERSION"));
+            Assert.AreEqual("1.2.4", new PreferencesService(reopened.GetPreferencesMapper(new JsonSerializerExt())).GetApplicationVersion());
             Assert.IsTrue(reopened.GetPreferencesMapper(new ProtobufSerializer()).GetValue<WizardSettings>("default").IsWizardNeeded);
             Assert.IsNull(reopened.GetPreferencesMapper(new JsonSerializerExt()).GetValue<string>("missing"));
         }
