@@ -6,6 +6,7 @@ using SolleNix.Utils.IO;
 using SolleNix.Utils.Network;
 using Sollenix.Commons.Backend;
 using Sollenix.Core.Api.Common;
+using IoUtils = Sollenix.Commons.IO.IoUtils;
 
 namespace Sollenix.Service.Core
 {

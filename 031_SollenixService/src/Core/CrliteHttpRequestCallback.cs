@@ -1,4 +1,3 @@
-using SolleNix.Utils.Networking;
 using Sollenix.Core.Api.CRLite;
 using Sollenix.Core.ProxyServer;
 using Sollenix.Network.Core;

@@ -1,0 +1,15 @@
+namespace SolleNix.Utils.Http
+{
+    using System.Net;
+
+    /// <summary>
+    /// Reads an HTTP response's status code as a number (the native callbacks pass it on as such).
+    /// </summary>
+    public static class WebResponseHelper
+    {
+        public static int GetStatusCode(HttpWebResponse response)
+        {
+            return (int)response.StatusCode;
+        }
+    }
+}
