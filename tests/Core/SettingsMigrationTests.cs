@@ -15,6 +15,7 @@ namespace Sollenix.Tests.Core
             return new SettingsConfiguration
             {
                 ApplicationVersion = version,
+                NetworkSettings = new NetworkSettings(),
                 ProtectionSettings = new ProtectionSettings
                 {
                     StealthModeSettings = new StealthModeSettings { TurnOffAdvertisingId = turnOffAdvertisingId }
