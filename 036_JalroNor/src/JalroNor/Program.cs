@@ -9,10 +9,11 @@ using Sollenix.Commons.Application;
 using Sollenix.Global;
 using Sollenix.Service;
 using SolleNix.Utils.Common;
-using SolleNix.Utils.Logging;
+using SolleNix.Utils.Base.Logging;
 using SolleNix.Utils.Logging.TraceListeners;
 using JalroNor.Security;
 using Environment = System.Environment;
+using Settings = Sollenix.Global.Settings;
 
 namespace JalroNor
 {

@@ -16,6 +16,7 @@ namespace JalroNor
     using Sollenix.Commons.Settings;
     using Sollenix.Service;
     using Sollenix.Service.Filtering;
+    using Sollenix.Service.Jobs;
 
     using Strings;
 
