@@ -567,5 +567,34 @@ namespace SolleNix.Utils.Common
             // Only ids 1 to 4 can match in list form.
             return aid >= 1 && aid <= 4 && aidsArray[aid - 1];
         }
+
+        /// <summary>
+        /// Picks the word form for a number from forms given for one, two and five.
+        /// Russian, Ukrainian and Belarusian count by the last digits (1, 21 - one; 2-4, 22 - two;
+        /// 5-20, 25 - five); other languages take the first form for 1 and the five form otherwise.
+        /// </summary>
+        public static string DeclOfNum(long number, CultureInfo culture, string[] forms)
+        {
+            long n = Math.Abs(number);
+            string language = culture == null ? string.Empty : culture.TwoLetterISOLanguageName;
+            if (language != "ru" && language != "uk" && language != "be")
+            {
+                return n == 1 ? forms[0] : forms[2];
+            }
+
+            long lastTwo = n % 100;
+            long last = n % 10;
+            if (lastTwo >= 11 && lastTwo <= 19)
+            {
+                return forms[2];
+            }
+
+            if (last == 1)
+            {
+                return forms[0];
+            }
+
+            return last >= 2 && last <= 4 ? forms[1] : forms[2];
+        }
     }
 }

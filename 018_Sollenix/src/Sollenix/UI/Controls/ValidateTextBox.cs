@@ -1,4 +1,4 @@
-using SolleNix.Utils.PropertyChanged;
+using SolleNix.Utils.Wpf;
 using System.Windows;
 using System.Windows.Controls;
 

@@ -1,7 +1,7 @@
 namespace Sollenix.ViewModel.Dialogs
 {
     using SolleNix.Utils.Collections;
-    using SolleNix.Utils.PropertyChanged;
+    using SolleNix.Utils.Wpf;
     using SolleNix.Utils.UI.Wpf;
 
     using System;

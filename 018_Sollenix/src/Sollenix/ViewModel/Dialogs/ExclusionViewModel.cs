@@ -17,7 +17,7 @@ namespace Sollenix.ViewModel.Dialogs
 
 	using Sollenix.UI.Model;
 	using Sollenix.UI.Service;
-	using SolleNix.Utils.PropertyChanged;
+	using SolleNix.Utils.Wpf;
 
 	/// <summary>
 	/// Represents an exlusions view model

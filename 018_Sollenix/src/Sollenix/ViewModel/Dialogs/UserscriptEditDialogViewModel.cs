@@ -6,7 +6,7 @@ using System.Windows.Input;
 using System.Windows.Threading;
 using SolleNix.Utils.Common;
 using SolleNix.Utils.Logging;
-using SolleNix.Utils.PropertyChanged;
+using SolleNix.Utils.Wpf;
 using SolleNix.Utils.Threading;
 using SolleNix.Utils.UI.Wpf;
 using Sollenix.UI.Command;
