@@ -21,12 +21,12 @@ namespace DnsDialogs
 
         #region Constructor
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] 
-        public AddDnsServerViewModel(SolleNix.Utils.UI.Wpf.ViewModelBase parentViewModel, Sollenix.ViewModel.DialogChain dialogChain, Sollenix.UI.Service.IClientDnsService localizationService, Sollenix.UI.Service.IClientSettingsService clientSettingsService, Sollenix.UI.Service.IClientDnsSettingsService dnsSettingsService, string dnsProvider, Action<SolleNix.Utils.UI.Wpf.ViewModelBase> dialogCallback, Sollenix.UI.Command.ICommand<DnsProviderUI> openDnsItemCommand = null, string upstreams = null) : base(parentViewModel, dialogChain, localizationService, clientSettingsService, dialogCallback, dnsSettingsService, openDnsItemCommand)
+        public AddDnsServerViewModel(Sollenix.ViewModel.ViewModelBase parentViewModel, Sollenix.ViewModel.DialogChain dialogChain, Sollenix.UI.Service.IClientDnsService localizationService, Sollenix.UI.Service.IClientSettingsService clientSettingsService, Sollenix.UI.Service.IClientDnsSettingsService dnsSettingsService, string dnsProvider, Action<Sollenix.ViewModel.ViewModelBase> dialogCallback, Sollenix.UI.Command.ICommand<DnsProviderUI> openDnsItemCommand = null, string upstreams = null) : base(parentViewModel, dialogChain, localizationService, clientSettingsService, dialogCallback, dnsSettingsService, openDnsItemCommand)
         {
             // Hook the close handler first; when upstreams is null the constructor returns before
             // the end, so anything placed after that return would not run for a dialog opened
             // without addresses.
-            bNnX49MuKb = new Action<SolleNix.Utils.UI.Wpf.ViewModelBase>(OnDialogClosed);
+            bNnX49MuKb = new Action<Sollenix.ViewModel.ViewModelBase>(OnDialogClosed);
             CurrentDnsProvider = new DnsProviderUI(dnsProvider);
             _clientDnsService = localizationService;
             _dnsSettingsService = dnsSettingsService;
@@ -73,7 +73,7 @@ namespace DnsDialogs
         #region Events
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] 
-        private void OnDialogClosed(SolleNix.Utils.UI.Wpf.ViewModelBase viewModel)
+        private void OnDialogClosed(Sollenix.ViewModel.ViewModelBase viewModel)
         {
             // The handler receives the closed dialog's view model. Only an ActivatableViewModel is
             // reactivated; any other type, or null, is ignored.

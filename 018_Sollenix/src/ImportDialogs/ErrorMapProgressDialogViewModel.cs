@@ -19,7 +19,7 @@ namespace ImportDialogs
             Dictionary<string, ErrorDisplayInfo> errorConfigurationsMap,
             Func<object> action,
             ViewModelBase parentViewModel,
-            Action<SolleNix.Utils.UI.Wpf.ViewModelBase> showViewCommand = null,
+            Action<Sollenix.ViewModel.ViewModelBase> showViewCommand = null,
             int width = 640,
             int height = 548) : base(action, parentViewModel, showViewCommand, width, height)
         {

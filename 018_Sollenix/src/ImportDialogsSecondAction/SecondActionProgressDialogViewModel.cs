@@ -15,8 +15,8 @@ namespace ImportDialogsSecondAction
         private readonly List<string> m_ErrorList;
 
         public SecondActionProgressDialogViewModel(Sollenix.Helpers.SecondActionButtonConfiguration secondActionButtonConfiguration, Dictionary<string, ErrorDisplayInfo> errorConfigurationsMap,
-          Func<object> action, SolleNix.Utils.UI.Wpf.ViewModelBase parentViewModel,
-            Action<SolleNix.Utils.UI.Wpf.ViewModelBase> showViewCommand = null, int width = 640,
+          Func<object> action, Sollenix.ViewModel.ViewModelBase parentViewModel,
+            Action<Sollenix.ViewModel.ViewModelBase> showViewCommand = null, int width = 640,
             int height = 548) : base(errorConfigurationsMap, action, parentViewModel, showViewCommand, width, height)
         {
             ButtonText = secondActionButtonConfiguration.ButtonText;

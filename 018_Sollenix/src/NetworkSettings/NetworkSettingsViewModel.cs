@@ -12,7 +12,7 @@ using Sollenix.UI.ViewModel.Settings;
 using Sollenix.ViewModel;
 using Sollenix.ViewModel.Dialogs;
 using SolleNix.Utils;
-using SolleNix.Utils.Wpf;
+using AbstractNotifyPropertyChanged = SolleNix.Utils.Wpf.AbstractNotifyPropertyChanged;
 using SolleNix.Utils.UI.Wpf;
 using SolleNix.Utils.Windows;
 using Sollenix.UI.Properties;

@@ -14,7 +14,7 @@ namespace NetworkSettingsPages
 	using Sollenix.ViewModel;
 	using Sollenix.ViewModel.Dialogs;
 
-	using SolleNix.Utils.Wpf;
+	using AbstractNotifyPropertyChanged = SolleNix.Utils.Wpf.AbstractNotifyPropertyChanged;
 	using SolleNix.Utils.UI.Wpf;
 	using SolleNix.Utils.Windows;
 

@@ -3,7 +3,7 @@ namespace ProtectionSettings
     using System.ComponentModel;
     using Sollenix.UI.Model;
     using Sollenix.ViewModel;
-    using SolleNix.Utils.Wpf;
+    using AbstractNotifyPropertyChanged = SolleNix.Utils.Wpf.AbstractNotifyPropertyChanged;
     using System.Runtime.CompilerServices;
     using Sollenix.UI.Service;
 

@@ -10,7 +10,7 @@ using System.Windows.Forms;
 using System.Windows.Threading;
 using SolleNix.Updater;
 using SolleNix.Utils.Logging;
-using SolleNix.Utils.Wpf;
+using AbstractNotifyPropertyChanged = SolleNix.Utils.Wpf.AbstractNotifyPropertyChanged;
 using SolleNix.Utils.Threading;
 using SolleNix.Utils.UI.Tray;
 using SolleNix.Utils.UI.Wpf;

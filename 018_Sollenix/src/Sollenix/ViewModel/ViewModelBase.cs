@@ -86,6 +86,16 @@ namespace Sollenix.ViewModel
             _isBusy = true;
         }
 
+        /// <summary>
+        /// With false, an inner dialog that another one replaces is left undisposed.
+        /// </summary>
+        protected ViewModelBase(bool forceDisposingUnusedInnerDialog) : this()
+        {
+            _forceDisposingUnusedInnerDialog = forceDisposingUnusedInnerDialog;
+        }
+
+        private readonly bool _forceDisposingUnusedInnerDialog = true;
+
         #endregion // Constructor
 
         /// <summary>
@@ -164,7 +174,7 @@ namespace Sollenix.ViewModel
                 OnPropertyChanged("ShowInnerDialog");
                 // The previous dialog is disposed only after the new one is stored and announced,
                 // so bindings have already moved off it.
-                if (oldValue != null) oldValue.Dispose();
+                if (oldValue != null && _forceDisposingUnusedInnerDialog) oldValue.Dispose();
             }
         }
 

@@ -1,4 +1,4 @@
-using SolleNix.Utils.Wpf;
+using AbstractNotifyPropertyChanged = SolleNix.Utils.Wpf.AbstractNotifyPropertyChanged;
 using System.Windows;
 using System.Windows.Controls;
 

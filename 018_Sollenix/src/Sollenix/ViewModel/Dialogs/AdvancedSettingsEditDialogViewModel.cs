@@ -9,7 +9,7 @@ using System.Windows.Data;
 using System.Windows.Input;
 using SolleNix.Utils.Common;
 using SolleNix.Utils.Logging;
-using SolleNix.Utils.Wpf;
+using AbstractNotifyPropertyChanged = SolleNix.Utils.Wpf.AbstractNotifyPropertyChanged;
 using SolleNix.Utils.UI.Wpf;
 using Sollenix.Global.Model.Enums;
 using Sollenix.UI.Command;

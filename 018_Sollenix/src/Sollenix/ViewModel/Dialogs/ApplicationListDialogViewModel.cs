@@ -15,7 +15,7 @@ using SolleNix.Utils.Common;
 using SolleNix.Utils.Commands;
 using SolleNix.Utils.Files;
 using SolleNix.Utils.Logging;
-using SolleNix.Utils.Wpf;
+using AbstractNotifyPropertyChanged = SolleNix.Utils.Wpf.AbstractNotifyPropertyChanged;
 using SolleNix.Utils.UI.Wpf;
 using SolleNix.Utils.Workaround;
 using SolleNix.Utils.Windows;

@@ -1,7 +1,7 @@
 namespace Sollenix.ViewModel.Dialogs
 {
     using SolleNix.Utils.Collections;
-    using SolleNix.Utils.Wpf;
+    using AbstractNotifyPropertyChanged = SolleNix.Utils.Wpf.AbstractNotifyPropertyChanged;
     using SolleNix.Utils.UI.Wpf;
 
     using System;

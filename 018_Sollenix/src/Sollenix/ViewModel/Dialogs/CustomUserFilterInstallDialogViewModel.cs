@@ -15,7 +15,7 @@ public class CustomUserFilterInstallDialogViewModel : DialogViewModel
 
     private readonly IClientFilterSubscriptionService m_SubscriptionService;
 
-    private readonly Action<SolleNix.Utils.UI.Wpf.ViewModelBase> m_ShowInnerDialogCommand;
+    private readonly Action<Sollenix.ViewModel.ViewModelBase> m_ShowInnerDialogCommand;
 
     private readonly FilterSubscriptionType m_FilterSubscriptionType;
 
@@ -23,7 +23,7 @@ public class CustomUserFilterInstallDialogViewModel : DialogViewModel
 
     #region Constructor
     
-    public CustomUserFilterInstallDialogViewModel(SolleNix.Utils.UI.Wpf.ViewModelBase parentViewModel, IClientFilterSubscriptionService subscriptionService, Action<SolleNix.Utils.UI.Wpf.ViewModelBase> showInnerDialogCommand, FilterSubscriptionType filterSubscriptionType) : base(parentViewModel)
+    public CustomUserFilterInstallDialogViewModel(Sollenix.ViewModel.ViewModelBase parentViewModel, IClientFilterSubscriptionService subscriptionService, Action<Sollenix.ViewModel.ViewModelBase> showInnerDialogCommand, FilterSubscriptionType filterSubscriptionType) : base(parentViewModel)
     {
         m_SubscriptionService = subscriptionService;
         m_ShowInnerDialogCommand = showInnerDialogCommand;

@@ -15,7 +15,7 @@ namespace Sollenix.ViewModel.Dialogs
         private readonly Action m_CloseDialogAction;
         private ICommand m_CloseCommand;
 
-        public CustomUserMessageDialogViewModel(SolleNix.Utils.UI.Wpf.ViewModelBase parentViewModel, Action dialogAction, Action closeDialogAction = null) : base(parentViewModel)
+        public CustomUserMessageDialogViewModel(Sollenix.ViewModel.ViewModelBase parentViewModel, Action dialogAction, Action closeDialogAction = null) : base(parentViewModel)
         {
             m_DialogAction = dialogAction;
             m_CloseDialogAction = closeDialogAction;

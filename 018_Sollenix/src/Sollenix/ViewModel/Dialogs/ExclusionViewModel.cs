@@ -17,7 +17,7 @@ namespace Sollenix.ViewModel.Dialogs
 
 	using Sollenix.UI.Model;
 	using Sollenix.UI.Service;
-	using SolleNix.Utils.Wpf;
+	using AbstractNotifyPropertyChanged = SolleNix.Utils.Wpf.AbstractNotifyPropertyChanged;
 
 	/// <summary>
 	/// Represents an exlusions view model

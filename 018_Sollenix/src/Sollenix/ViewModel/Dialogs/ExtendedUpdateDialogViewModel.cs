@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using Sollenix.UI.Model;
-using ViewModelBase = SolleNix.Utils.UI.Wpf.ViewModelBase;
+using ViewModelBase = Sollenix.ViewModel.ViewModelBase;
 
 namespace Sollenix.ViewModel.Dialogs
 {

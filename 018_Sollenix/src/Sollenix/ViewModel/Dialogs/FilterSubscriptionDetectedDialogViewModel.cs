@@ -13,10 +13,10 @@ namespace Sollenix.ViewModel.Dialogs;
 public class FilterSubscriptionDetectedDialogViewModel : DialogViewModel
 {
     private readonly IClientFilterSubscriptionService m_ClientFilterSubscriptionService;
-    private readonly Action<SolleNix.Utils.UI.Wpf.ViewModelBase> m_ShowInnerDialogCommand;
+    private readonly Action<Sollenix.ViewModel.ViewModelBase> m_ShowInnerDialogCommand;
     private FilterSubscriptionType m_FilterSubscriptionType;
 
-    public FilterSubscriptionDetectedDialogViewModel(SolleNix.Utils.UI.Wpf.ViewModelBase parentViewModel, FilterSubscriptionMetaSet subscriptionMetaSet, IClientFilterSubscriptionService clientFilterSubscriptionService, Action<SolleNix.Utils.UI.Wpf.ViewModelBase> showInnerDialogCommand, FilterSubscriptionType filterSubscriptionType) : base(parentViewModel)
+    public FilterSubscriptionDetectedDialogViewModel(Sollenix.ViewModel.ViewModelBase parentViewModel, FilterSubscriptionMetaSet subscriptionMetaSet, IClientFilterSubscriptionService clientFilterSubscriptionService, Action<Sollenix.ViewModel.ViewModelBase> showInnerDialogCommand, FilterSubscriptionType filterSubscriptionType) : base(parentViewModel)
     {
         m_ClientFilterSubscriptionService = clientFilterSubscriptionService;
         SubscriptionMetaSet = subscriptionMetaSet;

@@ -4,7 +4,7 @@ using Sollenix.UI.Model;
 using Sollenix.UI.Properties;
 using Sollenix.UI.Service;
 using SolleNix.Utils.Lang;
-using SolleNix.Utils.Wpf;
+using AbstractNotifyPropertyChanged = SolleNix.Utils.Wpf.AbstractNotifyPropertyChanged;
 using SolleNix.Utils.UI.Wpf;
 
 namespace Sollenix.ViewModel.Dialogs

@@ -29,7 +29,7 @@ namespace Sollenix.ViewModel.Dialogs
         /// <param name="dialogChain">Dialog chain.</param>
         /// <param name="clientUserscriptService">Common service for client userscripts.</param>
         /// <param name="userscriptMeta">Userscript meta.</param>
-        public UserscriptDetectedDialogViewModel(SolleNix.Utils.UI.Wpf.ViewModelBase parentViewModel, DialogChain dialogChain, UserscriptMeta userscriptMeta, IClientUserscriptService clientUserscriptService)
+        public UserscriptDetectedDialogViewModel(Sollenix.ViewModel.ViewModelBase parentViewModel, DialogChain dialogChain, UserscriptMeta userscriptMeta, IClientUserscriptService clientUserscriptService)
             : base(parentViewModel, dialogChain)
         {
             this.userscriptMeta = userscriptMeta;

@@ -6,7 +6,7 @@ using System.Windows.Input;
 using System.Windows.Threading;
 using SolleNix.Utils.Common;
 using SolleNix.Utils.Logging;
-using SolleNix.Utils.Wpf;
+using AbstractNotifyPropertyChanged = SolleNix.Utils.Wpf.AbstractNotifyPropertyChanged;
 using SolleNix.Utils.Threading;
 using SolleNix.Utils.UI.Wpf;
 using Sollenix.UI.Command;
@@ -15,7 +15,7 @@ using Sollenix.UI.Model;
 using Sollenix.UI.Service;
 using ICSharpCode.AvalonEdit;
 using ICSharpCode.AvalonEdit.Search;
-using ViewModelBase = SolleNix.Utils.UI.Wpf.ViewModelBase;
+using ViewModelBase = Sollenix.ViewModel.ViewModelBase;
 
 namespace Sollenix.ViewModel.Dialogs
 {

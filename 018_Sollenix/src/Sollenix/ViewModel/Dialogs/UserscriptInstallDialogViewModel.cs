@@ -5,7 +5,7 @@ namespace Sollenix.ViewModel.Dialogs
     using System.Windows.Input;
 
     using Sollenix.UI.Command;
-    using global::SolleNix.Utils.Wpf;
+    using AbstractNotifyPropertyChanged = global::SolleNix.Utils.Wpf.AbstractNotifyPropertyChanged;
     using Sollenix.UI.Properties;
     using Sollenix.UI.Service;
     using Sollenix.UI.Validators;

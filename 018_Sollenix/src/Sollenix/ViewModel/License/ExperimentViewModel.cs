@@ -23,7 +23,7 @@ namespace Sollenix.ViewModel.License
     using SolleNix.Utils.Commands;
     using SolleNix.Utils.Lang;
     using SolleNix.Utils.Logging;
-    using SolleNix.Utils.Wpf;
+    using AbstractNotifyPropertyChanged = SolleNix.Utils.Wpf.AbstractNotifyPropertyChanged;
     using SolleNix.Utils.Rules;
     using SolleNix.Utils.Threading;
     using SolleNix.Utils.UI.Wpf;

@@ -35,7 +35,7 @@ namespace Sollenix.ViewModel.MainWindow
     using SolleNix.Utils.Common;
     using SolleNix.Utils.Lang;
     using SolleNix.Utils.Logging;
-    using SolleNix.Utils.Wpf;
+    using AbstractNotifyPropertyChanged = SolleNix.Utils.Wpf.AbstractNotifyPropertyChanged;
     using SolleNix.Utils.Threading;
     using SolleNix.Utils.UI.Wpf;
     using SolleNix.Utils.UI.Wpf.Model;

@@ -19,7 +19,7 @@ using Sollenix.ViewModel.Dialogs;
 using SolleNix.Utils.Collections;
 using SolleNix.Utils.Commands;
 using SolleNix.Utils.Logging;
-using SolleNix.Utils.Wpf;
+using AbstractNotifyPropertyChanged = SolleNix.Utils.Wpf.AbstractNotifyPropertyChanged;
 using SolleNix.Utils.UI.Wpf;
 using Resources = Sollenix.UI.Properties.Resources;
 

@@ -16,7 +16,7 @@ namespace Sollenix.ViewModel.Wizard
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         protected WizardStepViewModel(WizardViewModel wizardViewModel)
-            : base((SolleNix.Utils.UI.Wpf.ViewModelBase) null, (DialogChain) null)
+            : base((Sollenix.ViewModel.ViewModelBase) null, (DialogChain) null)
         {
             isFirstShow = true;
             this.wizardViewModel = wizardViewModel;

@@ -6,7 +6,7 @@ using System.ComponentModel;
 using System.Linq;
 using SolleNix.Utils.Common;
 using SolleNix.Utils.Logging;
-using SolleNix.Utils.Wpf;
+using AbstractNotifyPropertyChanged = SolleNix.Utils.Wpf.AbstractNotifyPropertyChanged;
 using SolleNix.Utils.Threading;
 using SolleNix.Utils.UI.Wpf;
 using SolleNix.Utils.Windows;
