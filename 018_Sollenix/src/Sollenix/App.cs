@@ -119,6 +119,7 @@ namespace Sollenix
             IoC.Register<IClientUserPreferencesFilterSubscriptionService, ClientUserPreferencesFilterSubscriptionService>().AsSingleton();
             IoC.Register<IClientUserPreferencesFilteringLogService, ClientUserPreferencesFilteringLogService>().AsSingleton();
             IoC.Register<Sollenix.UI.StateService.IClientUserPreferencesStateService, ClientUserPreferencesStateService>().AsSingleton();
+            IoC.Register<Sollenix.UI.StateService.IClientUserPreferencesSupportService, ClientUserPreferencesSupportService>().AsSingleton();
             IoC.Register<IClientAppStateControlService>(new ClientAppStateControlService(this));
             IoC.Register<IToastNotificationManager, ToastNotificationManager>().AsSingleton();
             RegisterLocationServices();

@@ -37,7 +37,7 @@ namespace Sollenix
     using SolleNix.Utils.Files;
     using SolleNix.Utils.Lang;
     using SolleNix.Utils.UI.Tray;
-    using SolleNix.Utils.UI.Tray.Toast;
+    using Sollenix.UI.Toast;
     using SolleNix.Utils.UI.Wpf;
     using SolleNix.Utils.Windows;
     using SolleNix.Utils.Workaround;
