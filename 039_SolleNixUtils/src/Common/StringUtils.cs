@@ -569,32 +569,12 @@ namespace SolleNix.Utils.Common
         }
 
         /// <summary>
-        /// Picks the word form for a number from forms given for one, two and five.
-        /// Russian, Ukrainian and Belarusian count by the last digits (1, 21 - one; 2-4, 22 - two;
-        /// 5-20, 25 - five); other languages take the first form for 1 and the five form otherwise.
+        /// Picks the word form for a number from forms given for one, two and five, by the
+        /// culture's plural rules (see <see cref="SolleNix.Utils.Lang.DeclensionUtils"/>).
         /// </summary>
         public static string DeclOfNum(long number, CultureInfo culture, string[] forms)
         {
-            long n = Math.Abs(number);
-            string language = culture == null ? string.Empty : culture.TwoLetterISOLanguageName;
-            if (language != "ru" && language != "uk" && language != "be")
-            {
-                return n == 1 ? forms[0] : forms[2];
-            }
-
-            long lastTwo = n % 100;
-            long last = n % 10;
-            if (lastTwo >= 11 && lastTwo <= 19)
-            {
-                return forms[2];
-            }
-
-            if (last == 1)
-            {
-                return forms[0];
-            }
-
-            return last >= 2 && last <= 4 ? forms[1] : forms[2];
+            return SolleNix.Utils.Lang.DeclensionUtils.ChooseDeclensionForNumber(number, culture, forms);
         }
     }
 }

@@ -1,3 +1,4 @@
+using ValidationUtils = SolleNix.Utils.Rules.ValidationUtils;
 using System;
 using Sollenix.Commons.Utils;
 using Sollenix.UI.Validators;

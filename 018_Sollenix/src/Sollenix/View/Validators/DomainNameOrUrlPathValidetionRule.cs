@@ -1,3 +1,4 @@
+using ValidationUtils = SolleNix.Utils.Rules.ValidationUtils;
 using Sollenix.Commons.Lang;
 using Sollenix.UI.Validators;
 

@@ -1,3 +1,4 @@
+using ValidationUtils = SolleNix.Utils.Rules.ValidationUtils;
 using System.Windows.Input;
 using Sollenix.Command;
 using Sollenix.Commons.Lang;
