@@ -102,6 +102,9 @@ namespace SolleNix.Utils.Windows
 
         #endregion
 
+        private const uint ABM_GETTASKBARPOS = 0x00000005;
+        private const uint SPI_GETWORKAREA = 0x0030;
+
         /// <summary>
         /// Kept as a field so it can be passed by ref to SHAppBarMessage.
         /// </summary>
@@ -110,11 +113,11 @@ namespace SolleNix.Utils.Windows
         /// <summary>
         /// Gets current position of the appbar
         /// </summary>
-        public ScreenEdge Edge { get; }
+        public ScreenEdge Edge { get; private set; }
         /// <summary>
         /// Gets a value of appbar WorkArea
         /// </summary>
-        public Rectangle WorkArea { get; }
+        public Rectangle WorkArea { get; private set; }
 
         /// <summary>
         /// Gets information about window position, edge and work area.
@@ -122,6 +125,30 @@ namespace SolleNix.Utils.Windows
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void GetPosition(string strClassName, string strWindowName)
         {
+            IntPtr hWnd = FindWindow(strClassName, strWindowName);
+            if (hWnd == IntPtr.Zero)
+            {
+                Edge = ScreenEdge.Undefined;
+                return;
+            }
+
+            _abd.CbSize = (uint)Marshal.SizeOf(_abd);
+            SHAppBarMessage(ABM_GETTASKBARPOS, ref _abd);
+            Edge = (ScreenEdge)_abd.EdgeSide;
+
+            IntPtr rect = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(NativeRect)));
+            try
+            {
+                if (SystemParametersInfo(SPI_GETWORKAREA, 0, rect, 0) != 0)
+                {
+                    var area = (NativeRect)Marshal.PtrToStructure(rect, typeof(NativeRect));
+                    WorkArea = new Rectangle(area.Left2, area.Top2, area.Right2 - area.Left2, area.Bottom2 - area.Top2);
+                }
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(rect);
+            }
         }
 
         /// <summary>
@@ -130,6 +157,7 @@ namespace SolleNix.Utils.Windows
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void GetSystemTaskBarPosition()
         {
+            GetPosition("Shell_TrayWnd", null);
         }
     }
 }
