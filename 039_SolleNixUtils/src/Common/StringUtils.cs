@@ -567,5 +567,14 @@ namespace SolleNix.Utils.Common
             // Only ids 1 to 4 can match in list form.
             return aid >= 1 && aid <= 4 && aidsArray[aid - 1];
         }
+
+        /// <summary>
+        /// Picks the word form for a number from forms given for one, two and five, by the
+        /// culture's plural rules (see <see cref="SolleNix.Utils.Lang.DeclensionUtils"/>).
+        /// </summary>
+        public static string DeclOfNum(long number, CultureInfo culture, string[] forms)
+        {
+            return SolleNix.Utils.Lang.DeclensionUtils.ChooseDeclensionForNumber(number, culture, forms);
+        }
     }
 }
