@@ -1,5 +1,5 @@
 using System.Globalization;
-using Sollenix.Commons.Localization;
+using Sollenix.Commons.Culture;
 using Sollenix.Global.Model.Settings;
 using Sollenix.Ipc.Client;
 using Sollenix.Ipc.Contract;
