@@ -51,11 +51,11 @@ namespace SolleNix.Utils.Windows
         /// </summary>
         public static Models.ArchitectureLocal GetOsArchitecture()
         {
-            switch (System.Runtime.InteropServices.RuntimeInformation.OSArchitecture)
+            switch (SolleNix.Utils.Base.Utils.WindowsTools.GetOsArchitecture())
             {
-                case System.Runtime.InteropServices.Architecture.X86: return Models.ArchitectureLocal.X86_local;
-                case System.Runtime.InteropServices.Architecture.Arm: return Models.ArchitectureLocal.Arm_local;
-                case System.Runtime.InteropServices.Architecture.Arm64: return Models.ArchitectureLocal.Arm_64_local;
+                case SolleNix.Utils.Base.DriverInstaller.ArchitectureLocal.X86: return Models.ArchitectureLocal.X86_local;
+                case SolleNix.Utils.Base.DriverInstaller.ArchitectureLocal.Arm: return Models.ArchitectureLocal.Arm_local;
+                case SolleNix.Utils.Base.DriverInstaller.ArchitectureLocal.Arm64: return Models.ArchitectureLocal.Arm_64_local;
                 default: return Models.ArchitectureLocal.UnknownLocal;
             }
         }
