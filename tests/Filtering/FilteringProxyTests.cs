@@ -101,6 +101,7 @@ namespace Sollenix.Tests.Filtering
             {
                 proxy.Stop();
                 origin.Stop();
+                GlobalProxy.Proxy = WebRequest.GetSystemWebProxy();
             }
         }
     }
