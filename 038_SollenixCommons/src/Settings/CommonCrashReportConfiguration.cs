@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Globalization;
 using Sollenix.Commons.Application;
 using SolleNix.Utils.Product;
 
@@ -64,5 +66,33 @@ namespace Sollenix.Commons.Settings
         }
 
         public string SentryDumpApiUrl => DumpUrlCrashReport;
+
+        /// <summary>
+        /// The crash attributes and the report window read these; the user's e-mail is the one typed in the
+        /// report dialog, so none is configured here.
+        /// </summary>
+        public string UserId => ApplicationId;
+
+        public string User => Environment.UserName;
+
+        public string UserEmail => null;
+
+        /// <summary>NaN lets the report window size itself to its content.</summary>
+        public double CrashReportControlWidth => double.NaN;
+
+        public string AttributeDateFormat => "s";
+
+        public string Logger => ProductName;
+
+        public string CrashAttributeLevel => "fatal";
+
+        public string MachineName => Environment.MachineName;
+
+        public string OsName => Environment.OSVersion.VersionString;
+
+        public string CurrentCulture => CultureInfo.CurrentUICulture.Name;
+
+        /// <summary>An absolute path, so the crash reporter's combine with its own folder keeps it.</summary>
+        public string CrashReportFolder => CrashesDirectoryLocation;
     }
 }
