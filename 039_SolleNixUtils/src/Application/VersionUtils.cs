@@ -1,9 +1,18 @@
 namespace SolleNix.Utils.Application
 {
     using System;
+    using System.Diagnostics;
 
     public static class VersionUtils
     {
+        private static string m_ProductVersion;
+
+        /// <summary>
+        /// The product version of this assembly's file, read once (as Sollenix.Commons.App.ApplicationUtils.ProductVersion).
+        /// </summary>
+        public static string ProductVersion =>
+            m_ProductVersion ?? (m_ProductVersion = FileVersionInfo.GetVersionInfo(typeof(VersionUtils).Assembly.Location).ProductVersion);
+
         /// <summary>
         /// Compares two dotted versions: negative, zero or positive as the first is lower, equal or higher.
         /// </summary>

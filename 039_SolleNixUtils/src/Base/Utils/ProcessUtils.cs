@@ -1,6 +1,7 @@
 namespace SolleNix.Utils.Base.Utils
 {
     using System;
+    using System.Collections.Generic;
     using System.Diagnostics;
 
     /// <summary>
@@ -59,5 +60,32 @@ namespace SolleNix.Utils.Base.Utils
         /// Full path of the process's main module image.
         /// </summary>
         public static string GetImagePath(Process process) => process.MainModule?.FileName;
+
+        /// <summary>
+        /// Hands the current process to the action and disposes it after.
+        /// </summary>
+        public static void WithCurrentProcess(Action<Process> action)
+        {
+            using (var process = Process.GetCurrentProcess())
+            {
+                action(process);
+            }
+        }
+
+        /// <summary>
+        /// Disposes every process of the list; a null list is skipped.
+        /// </summary>
+        public static void DisposeAll(IEnumerable<Process> processes)
+        {
+            if (processes == null)
+            {
+                return;
+            }
+
+            foreach (var process in processes)
+            {
+                process?.Dispose();
+            }
+        }
     }
 }

@@ -180,4 +180,37 @@ public static class FileUtils
     /// Meta (executable name, description, product) of the file at the path; a missing file gives its names only.
     /// </summary>
     public static SolleNix.Utils.Windows.ProcessMeta GetFileMeta(string path) => new SolleNix.Utils.Windows.ProcessMeta(path);
+    /// <summary>
+    /// Whether the path names a directory; throws FileNotFoundException (or DirectoryNotFoundException) when nothing is there.
+    /// </summary>
+    public static bool IsDirectory(string path) => (File.GetAttributes(path) & FileAttributes.Directory) == FileAttributes.Directory;
+
+    /// <summary>
+    /// Clears the read-only and hidden attributes of the file; true when the file had one of them and it was cleared.
+    /// </summary>
+    public static bool TryFixReadOnlyOrHiddenFile(string? path)
+    {
+        try
+        {
+            if (string.IsNullOrEmpty(path) || !File.Exists(path))
+            {
+                return false;
+            }
+
+            var attributes = File.GetAttributes(path);
+            const FileAttributes readOnlyOrHidden = FileAttributes.ReadOnly | FileAttributes.Hidden;
+            if ((attributes & readOnlyOrHidden) == 0)
+            {
+                return false;
+            }
+
+            File.SetAttributes(path, attributes & ~readOnlyOrHidden);
+            return true;
+        }
+        catch (Exception ex)
+        {
+            Logger.Warn("Cannot fix the attributes of {0}: {1}", path, ex.Message);
+            return false;
+        }
+    }
 }

@@ -11,5 +11,7 @@ public enum LogLevel
     Warning = 0x02,
     Info    = 0x03,
     Verbose = 0x04,
+    // Debug mode writes the verbose messages.
+    Debug   = Verbose,
     Trace   = 0x05,
 }
