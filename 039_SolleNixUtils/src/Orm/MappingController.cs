@@ -11,6 +11,7 @@ namespace SolleNix.Utils.Orm
 	/// </summary>
 	public class MappingController
 	{
+		private static readonly Dictionary<MappingControllerKey, MappingController> instances = new Dictionary<MappingControllerKey, MappingController>();
 		private readonly string connectionString;
 		private readonly Dictionary<Type, object> dataMappers = new Dictionary<Type, object>();
 		private readonly DbProviderFactory dbProviderFactory;
@@ -38,6 +39,57 @@ namespace SolleNix.Utils.Orm
 			// Save fields
 			this.dbProviderFactory = dbProviderFactory;
 			this.connectionString = connectionString;
+		}
+
+		/// <summary>
+		/// The controller shared by every caller of the same connection string and provider; made on first use.
+		/// </summary>
+		public static MappingController GetInstance(string connectionString, DbProviderFactory dbProviderFactory)
+		{
+			if (dbProviderFactory == null)
+				throw new ArgumentNullException("dbProviderFactory");
+
+			var key = new MappingControllerKey(connectionString, dbProviderFactory.GetType().FullName);
+			lock (instances)
+			{
+				MappingController controller;
+				if (!instances.TryGetValue(key, out controller))
+				{
+					controller = new MappingController(connectionString, dbProviderFactory);
+					instances.Add(key, controller);
+				}
+
+				return controller;
+			}
+		}
+
+		/// <summary>
+		/// Gets a data mapper for the type over the given table mapping (null: the cached mapper built from the type's
+		/// attributes); a non-null handler is added to the mapper's <see cref="DataMapper{T}.Exception"/>.
+		/// </summary>
+		public DataMapper<T> GetMapper<T>(TableMapping tableMapping, EventHandler<UnhandledExceptionEventArgs> exceptionHandler) where T : class, new()
+		{
+			DataMapper<T> dataMapper;
+			if (tableMapping == null)
+			{
+				dataMapper = this.GetMapper<T>();
+			}
+			else
+			{
+				using (DbConnection conn = this.CreateConnection())
+				{
+					DbExecutor.ExecuteNonQuery(conn, tableMapping.BuildCreateTableStatement());
+				}
+
+				dataMapper = new DataMapper<T>(this, tableMapping);
+			}
+
+			if (exceptionHandler != null)
+			{
+				dataMapper.Exception += exceptionHandler;
+			}
+
+			return dataMapper;
 		}
 
 		/// <summary>
