@@ -4,6 +4,8 @@ using System.Reflection;
 
 namespace Sollenix.Commons.Orm
 {
+    using ColumnMapping = SolleNix.Utils.Orm.ColumnMapping;
+
     /// <summary>
     /// Defines mapping for primary key columns.
     /// </summary>
@@ -31,7 +33,7 @@ namespace Sollenix.Commons.Orm
         /// Copies the key settings from the attribute once; the mapping properties have private
         /// setters and do not change afterwards.
         /// </summary>
-        public PrimaryKeyMapping(PrimaryKeyAttribute columnAttribute, PropertyInfo propertyInfo)
+        public PrimaryKeyMapping(SolleNix.Utils.Orm.PrimaryKeyAttribute columnAttribute, PropertyInfo propertyInfo)
             : base(columnAttribute, propertyInfo)
         {
             Autoincrement = columnAttribute.Autoincrement;

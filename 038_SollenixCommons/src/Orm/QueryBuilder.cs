@@ -4,6 +4,8 @@ using System.Text;
 
 namespace Sollenix.Commons.Orm
 {
+    using ColumnMapping = SolleNix.Utils.Orm.ColumnMapping;
+
     internal static class QueryBuilder
     {
         #region Methods

@@ -5,6 +5,8 @@ using System.Text;
 
 namespace Sollenix.Commons.Orm
 {
+    using ColumnMapping = SolleNix.Utils.Orm.ColumnMapping;
+
     public class TableMapping
     {
         #region Constructors
@@ -18,10 +20,10 @@ namespace Sollenix.Commons.Orm
         {
             try
             {
-                var tableAttrs = type.GetCustomAttributes(typeof(TableAttribute), false);
+                var tableAttrs = type.GetCustomAttributes(typeof(SolleNix.Utils.Orm.TableAttribute), false);
                 if (tableAttrs.Length == 0)
                     throw new MappingException("No TableAttribute on class " + type.FullName);
-                var tableAttribute = (TableAttribute)tableAttrs[0];
+                var tableAttribute = (SolleNix.Utils.Orm.TableAttribute)tableAttrs[0];
 
                 DomainType = type;
                 TableName = tableAttribute.TableName ?? type.Name;
@@ -47,13 +49,13 @@ namespace Sollenix.Commons.Orm
             // is counted both as a column and as a key.
             foreach (var propertyInfo in type.GetProperties())
             {
-                var columnAttrs = propertyInfo.GetCustomAttributes(typeof(ColumnAttribute), false);
+                var columnAttrs = propertyInfo.GetCustomAttributes(typeof(SolleNix.Utils.Orm.ColumnAttribute), false);
                 if (columnAttrs.Length > 0)
                 {
-                    var columnAttribute = (ColumnAttribute)columnAttrs[0];
+                    var columnAttribute = (SolleNix.Utils.Orm.ColumnAttribute)columnAttrs[0];
                     var columnMapping = new ColumnMapping(columnAttribute, propertyInfo);
                     columnList.Add(columnMapping);
-                    var primKeyAttr = columnAttribute as PrimaryKeyAttribute;
+                    var primKeyAttr = columnAttribute as SolleNix.Utils.Orm.PrimaryKeyAttribute;
                     if (primKeyAttr != null)
                     {
                         primaryColumnList.Add(new PrimaryKeyMapping(primKeyAttr, propertyInfo));
