@@ -72,6 +72,29 @@ namespace SolleNix.Utils.Http
         /// <param name="headers"></param>
         public static void CopyHeadersTo(HttpWebRequest webRequest, Dictionary<string, string> headers)
         {
+            if (headers == null)
+            {
+                return;
+            }
+
+            foreach (var header in headers)
+            {
+                // The framework refuses restricted headers in the Headers collection: the common ones go
+                // through their properties, the others (Host, Content-Length ...) follow from the request.
+                switch (header.Key.ToLowerInvariant())
+                {
+                    case "accept": webRequest.Accept = header.Value; break;
+                    case "content-type": webRequest.ContentType = header.Value; break;
+                    case "user-agent": webRequest.UserAgent = header.Value; break;
+                    case "referer": webRequest.Referer = header.Value; break;
+                    default:
+                        if (!WebHeaderCollection.IsRestricted(header.Key))
+                        {
+                            webRequest.Headers[header.Key] = header.Value;
+                        }
+                        break;
+                }
+            }
         }
 
         /// <summary>
@@ -96,29 +119,29 @@ namespace SolleNix.Utils.Http
         }
 
         /// <summary>
-        /// Every GetWebResponse overload returns null, so the response must be null-checked before
-        /// disposing or reading it.
+        /// Every GetWebResponse overload returns null when no response came, so the response must be null-checked
+        /// before disposing or reading it.
         /// </summary>
         public static HttpWebResponse GetWebResponse(string requestUrl, Dictionary<string, string> headers,
             int? timeout = null)
         {
-            return null;
+            return MakeHttpRequest(new WebRequestOptions { RequestUrl = requestUrl, RequestHeaders = headers, RequestTimeout = timeout });
         }
 
         public static HttpWebResponse GetWebResponse(string requestUrl, int? timeout = null)
         {
-            return null;
+            return MakeHttpRequest(new WebRequestOptions { RequestUrl = requestUrl, RequestTimeout = timeout });
         }
 
         public static HttpWebResponse GetWebResponse(string requestUrl, string method, int? timeout = null)
         {
-            return null;
+            return MakeHttpRequest(new WebRequestOptions { RequestUrl = requestUrl, RequestMethod = method, RequestTimeout = timeout });
         }
 
         public static HttpWebResponse GetWebResponse(string requestUrl, string method, byte[] requestBody,
             int? timeout = null)
         {
-            return null;
+            return MakeHttpRequest(new WebRequestOptions { RequestUrl = requestUrl, RequestMethod = method, RequestBody = requestBody, RequestTimeout = timeout });
         }
 
         /// <summary>
@@ -133,14 +156,47 @@ namespace SolleNix.Utils.Http
             return null;
         }
 
+        /// <summary>
+        /// Sends the request the options describe (GET by default) and returns the response; an HTTP error comes back
+        /// as its response, so its status can be read; null when no response came (bad url, no connection).
+        /// </summary>
         private static HttpWebResponse MakeHttpRequest(object arguments)
         {
-            return null;
+            var options = (WebRequestOptions)arguments;
+            try
+            {
+                var webRequest = (HttpWebRequest)WebRequest.Create(options.RequestUrl);
+                webRequest.Method = options.RequestMethod ?? "GET";
+                webRequest.KeepAlive = options.KeepAlive;
+                if (options.RequestTimeout.HasValue)
+                {
+                    webRequest.Timeout = options.RequestTimeout.Value;
+                }
+
+                CopyHeadersTo(webRequest, options.RequestHeaders);
+                if (options.RequestBody != null && options.RequestBody.Length > 0)
+                {
+                    webRequest.ContentLength = options.RequestBody.Length;
+                    using (var requestStream = webRequest.GetRequestStream())
+                    {
+                        requestStream.Write(options.RequestBody, 0, options.RequestBody.Length);
+                    }
+                }
+
+                return (HttpWebResponse)webRequest.GetResponse();
+            }
+            catch (WebException ex)
+            {
+                return ex.Response as HttpWebResponse;
+            }
+            catch (Exception)
+            {
+                return null;
+            }
         }
 
         /// <summary>
-        /// Holds settings for one web request. Getters return fixed values and setters keep
-        /// nothing, so values assigned here are not read back.
+        /// Holds settings for one web request.
         /// </summary>
         private class WebRequestOptions
         {
@@ -150,49 +206,48 @@ namespace SolleNix.Utils.Http
             private string _requestMethod;
             private Dictionary<string, string> _requestHeaders;
             private ushort _requestPort;
-            private bool _keepAlive;
+            private bool _keepAlive = true;
 
             internal string RequestUrl
             {
-                get { return null; }
-                set { }
+                get { return _requestUrl; }
+                set { _requestUrl = value; }
             }
 
             internal byte[] RequestBody
             {
-                get { return null; }
-                set { }
+                get { return _requestBody; }
+                set { _requestBody = value; }
             }
 
             internal int? RequestTimeout
             {
-                get { return null; }
-                set { }
+                get { return _requestTimeout; }
+                set { _requestTimeout = value; }
             }
 
             internal string RequestMethod
             {
-                get { return null; }
-                set { }
+                get { return _requestMethod; }
+                set { _requestMethod = value; }
             }
 
             internal Dictionary<string, string> RequestHeaders
             {
-                get { return null; }
-                set { }
+                get { return _requestHeaders; }
+                set { _requestHeaders = value; }
             }
 
             internal ushort RequestPort
             {
-                // Port reads as 0 whatever was assigned.
-                get { return 0; }
-                set { }
+                get { return _requestPort; }
+                set { _requestPort = value; }
             }
 
             internal bool KeepAlive
             {
-                get { return true; }
-                set { }
+                get { return _keepAlive; }
+                set { _keepAlive = value; }
             }
 
             /// <summary>
