@@ -29,11 +29,11 @@ namespace SolleNix.Utils.Http
         private static IWebProxy _defWebProxy;
 
         /// <summary>
-        /// Returns null, so callers must supply their own fallback encoding.
+        /// ISO-8859-1, the HTTP/1.1 charset when a response states none.
         /// </summary>
         public static Encoding DefaultHttpEncoding
         {
-            get { return null; }
+            get { return Encoding.GetEncoding("ISO-8859-1"); }
         }
 
         /// <summary>
@@ -48,8 +48,28 @@ namespace SolleNix.Utils.Http
         /// <returns></returns>
         public static Encoding GetCharsetFromContentType(string contentType)
         {
-            // Returns null for any content type, including null or one without a charset
-            // parameter.
+            // Null for no content type, one without a charset parameter, or an unknown charset.
+            if (string.IsNullOrEmpty(contentType))
+            {
+                return null;
+            }
+
+            foreach (var part in contentType.Split(';').Select(p => p.Trim()))
+            {
+                var index = part.IndexOf("charset=", StringComparison.OrdinalIgnoreCase);
+                if (index != -1)
+                {
+                    try
+                    {
+                        return Encoding.GetEncoding(part.Substring(index + "charset=".Length).Split(',', ';')[0].Trim('"'));
+                    }
+                    catch (ArgumentException)
+                    {
+                        return null;
+                    }
+                }
+            }
+
             return null;
         }
 
@@ -152,8 +172,32 @@ namespace SolleNix.Utils.Http
         /// <returns>bytes or null if error</returns>
         public static byte[] DownloadContentQuietly(string requestUrl, int bytesToReadLength = 0)
         {
-            // Returns null for every URL and length, matching the documented null-on-error result.
-            return null;
+            try
+            {
+                using (var response = GetWebResponse(requestUrl))
+                using (var stream = response?.GetResponseStream())
+                {
+                    if (stream == null || (int)response.StatusCode >= 400)
+                    {
+                        return null;
+                    }
+
+                    var content = new System.IO.MemoryStream();
+                    var buffer = new byte[DefaultBufferSize];
+                    int read;
+                    while ((bytesToReadLength <= 0 || content.Length < bytesToReadLength)
+                           && (read = stream.Read(buffer, 0, bytesToReadLength <= 0 ? buffer.Length : (int)Math.Min(buffer.Length, bytesToReadLength - content.Length))) > 0)
+                    {
+                        content.Write(buffer, 0, read);
+                    }
+
+                    return content.ToArray();
+                }
+            }
+            catch (Exception)
+            {
+                return null;
+            }
         }
 
         /// <summary>
