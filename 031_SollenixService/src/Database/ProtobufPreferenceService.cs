@@ -8,6 +8,7 @@ namespace Sollenix.Service.Database
     using Application = Sollenix.Service.Models.Application;
     using Domain = Sollenix.Service.Models.Domain;
     using Filter = Sollenix.Service.Models.Filter;
+    using License = Sollenix.Service.Models.License;
     /// <summary>
     /// Stores each settings group and record kind through the preferences mapper. Single-instance
     /// groups share one key, and collection records are keyed by a field of their own.
