@@ -12,7 +12,6 @@ namespace Sollenix.Service.Statistic.Implementations
     using SolleNix.Utils.Serializers;
     using Global.Model.Protobuf;
     using Database;
-    using Dns.Models;
 
     /// <summary>
     /// Statistic preferences service
@@ -447,7 +446,7 @@ namespace Sollenix.Service.Statistic.Implementations
         {
             // The age filter runs over all statistics first, and only then are the records of the
             // DNS service application kept.
-            return this.GetStatisticsOlderThanDatetime<StatisticEntity>(period, statistic => statistic.StatisticDateTime).Where(x => x.AppUid == DnsService.ApplicationUid).ToList();
+            return this.GetStatisticsOlderThanDatetime<StatisticEntity>(period, statistic => statistic.StatisticDateTime).Where(x => x.AppUid == StatisticsHelper.DNS_STATISTICS_APP_UID).ToList();
         }
 
         /// <summary>
@@ -460,7 +459,7 @@ namespace Sollenix.Service.Statistic.Implementations
         {
             // Reads from the snapshot during aggregation, like GetStatisticsUpToDate; the bound is
             // inclusive.
-            return this.GetStatisticsForDnsService().Where(x => x.StatisticDateTime >= date && x.AppUid == DnsService.ApplicationUid).ToList();
+            return this.GetStatisticsForDnsService().Where(x => x.StatisticDateTime >= date && x.AppUid == StatisticsHelper.DNS_STATISTICS_APP_UID).ToList();
         }
 
         /// <summary>

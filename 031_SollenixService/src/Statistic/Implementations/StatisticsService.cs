@@ -9,6 +9,7 @@ using Sollenix.Service.Applications;
 using Sollenix.Service.Companies;
 using Sollenix.Service.Mappers;
 using Sollenix.Service.Models.Model.Statistics;
+using Sollenix.Service.Statistic.Aggregators;
 using Sollenix.Service.Statistic.Entities;
 using Sollenix.Service.Statistic.StatisticsCollectors;
 using Sollenix.Service.Utils;
@@ -21,7 +22,7 @@ namespace Sollenix.Service.Statistic.Implementations
 	public class StatisticsService : IStatisticsService
 	{
 		/// <summary>
-		/// Window length for each period, counted back from the current UTC time. Period.Always has
+		/// Window length for each period, counted back from the current UTC time. Period.All has
 		/// no entry and is handled separately in GetDate.
 		/// </summary>
 		private static readonly Dictionary<Period, TimeSpan> PeriodTimespans = new Dictionary<Period, TimeSpan>
@@ -56,8 +57,8 @@ namespace Sollenix.Service.Statistic.Implementations
 			_multiApplicationService = multiApplicationService;
 			_dataAggregators = new List<IDataAggregator>
 			{
-				new RecentToTodayDataAggregator(_statisticsPreferencesService),
-				new TodayToWeeklyStatisticsAggregator(_statisticsPreferencesService)
+				new WeeklyAggregator(_statisticsPreferencesService),
+				new MonthlyAggregator(_statisticsPreferencesService)
 			};
 		}
 
@@ -200,7 +201,7 @@ namespace Sollenix.Service.Statistic.Implementations
 		/// </summary>
 		private static List<StatisticEntity> FilterStatistic(List<StatisticEntity> statistics)
 		{
-			return statistics.Where(a => a.AppUid == SollenixConstants.ApplicationsUids.DnsAppUid).ToList();
+			return statistics.Where(a => a.AppUid == StatisticsHelper.DNS_STATISTICS_APP_UID).ToList();
 		}
 
 		private Company GetCompany(string companyId)
@@ -309,7 +310,7 @@ namespace Sollenix.Service.Statistic.Implementations
 		{
 			// DNS-only traffic is stored as records of a dedicated pseudo-application, so it
 			// reuses the per-application query.
-			return GetStatisticForApplication(SollenixConstants.ApplicationsUids.DnsAppUid, period);
+			return GetStatisticForApplication(StatisticsHelper.DNS_STATISTICS_APP_UID, period);
 		}
 
 		public void UpdateCompaniesAndDomainsForExistingStatistics()
@@ -321,9 +322,9 @@ namespace Sollenix.Service.Statistic.Implementations
 				Logger.InfoBeforeCall();
 
 				var domains = _statisticsPreferencesService.GetDomains();
-				// Period.Always maps to the Unix epoch, so every stored record is loaded and
+				// Period.All maps to the Unix epoch, so every stored record is loaded and
 				// checked.
-				var time = GetDate(Period.Always);
+				var time = GetDate(Period.All);
 				var statistics = _statisticsPreferencesService.GetStatisticsUpToDate(time);
 
 				foreach (var statistic in statistics)
@@ -404,10 +405,10 @@ namespace Sollenix.Service.Statistic.Implementations
 		/// </summary>
 		private static DateTime GetDate(Period period)
 		{
-			if (period == Period.Always)
+			if (period == Period.All)
 				return DateTimeUtils.UnixEpoch;
 
-			// Any period other than Always must have an entry in PeriodTimespans. Otherwise the
+			// Any period other than All must have an entry in PeriodTimespans. Otherwise the
 			// indexer throws KeyNotFoundException.
 			var timeSpan = PeriodTimespans[period];
 			var now = DateTimeUtils.UtcNow;

@@ -73,7 +73,7 @@ namespace Sollenix.Service.Statistic.StatisticsCollectors.Implementations
         private void OnDnsRequestFiltered(DnsRequestFilteredMessage message)
         {
             // DNS requests can't be related to application.
-            AddStatisticsOrEnqueueData(message, StatisticsHelper.SystemApplicationUid);
+            AddStatisticsOrEnqueueData(message, StatisticsHelper.DNS_STATISTICS_APP_UID);
         }
 
         /// <inheritdoc />
