@@ -1,6 +1,7 @@
 #region
 
 using Sollenix.Global.Model.Application;
+using SolleNix.Updater;
 
 #endregion
 

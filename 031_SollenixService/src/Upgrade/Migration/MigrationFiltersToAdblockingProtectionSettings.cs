@@ -1,5 +1,6 @@
 using System.Linq;
 using SolleNix.Utils.Base.Logging;
+using Logger = SolleNix.Utils.Base.Logging.Logger;
 using SolleNix.Utils.SettingsUpgrade.Migration;
 using Sollenix.Commons;
 using Sollenix.Commons.Model.AdBlocker;

@@ -1,5 +1,4 @@
 namespace Sollenix.Service.Upgrade.Migration;
-using Core.Features.StealthMode;
 using SolleNix.Utils.Base.Logging;
 using SolleNix.Utils.SettingsUpgrade.Migration;
 using SolleNix.Utils.Workaround;

@@ -57,7 +57,7 @@ namespace Sollenix.Service.Upgrade.Migration
 
                 foreach (var server in provider.Servers)
                 {
-                    if (server.ServerType != DnsServerType.DoQ)
+                    if (server.ServerType != DnsServerType.DnsOverQuic)
                     {
                         continue;
                     }
