@@ -5,6 +5,7 @@ using SolleNix.Utils.Workaround;
 
 namespace Sollenix.Service.Models.Model.Statistics
 {
+    using ApplicationCategory = Sollenix.Global.Model.Protobuf.ApplicationCategory;
     /// <summary>
     /// Data contract pairing one application with its request counters; it appears as a list item
     /// in Statistics.ApplicationsStatistics.
