@@ -10,6 +10,8 @@ using Sollenix.Global.Settings;
 
 namespace Sollenix.Service.Upgrade.Migration.V8Migrations
 {
+    using Domain = Sollenix.Global.Model.Protobuf.Domain;
+
     /// <summary>
     /// Runs at order 23.1 and appends to the two lists already present in the updated
     /// configuration's DomainsLists.
@@ -21,8 +23,8 @@ namespace Sollenix.Service.Upgrade.Migration.V8Migrations
         public void Apply(SettingsConfiguration currentSettingsConfiguration, SettingsConfiguration updatedSettingsConfiguration)
         {
             // The indexer requires both list types to exist already in the updated DomainsLists.
-            MigrateHttpsExclusions(currentSettingsConfiguration.NetworkSettings?.HttpsExclusionsList, updatedSettingsConfiguration.DomainsLists[DomainsListType.HttpsFilteringExceptions]);
-            MigrateHttpsExclusions(currentSettingsConfiguration.NetworkSettings?.EvFilterAnywayExclusionsList, updatedSettingsConfiguration.DomainsLists[DomainsListType.EvFilteringExceptions]);
+            MigrateHttpsExclusions(currentSettingsConfiguration.NetworkSettings?.HttpsExclusionsList, updatedSettingsConfiguration.DomainsLists[DomainsListType.HttpsExclusions]);
+            MigrateHttpsExclusions(currentSettingsConfiguration.NetworkSettings?.EvFilterAnywayExclusionsList, updatedSettingsConfiguration.DomainsLists[DomainsListType.EvExclusions]);
         }
 
         private static void MigrateHttpsExclusions(List<HttpsExclusion> source, DomainsList target)
