@@ -18,7 +18,7 @@ namespace ImportDialogs
         public ErrorMapProgressDialogViewModel(
             Dictionary<string, ErrorDisplayInfo> errorConfigurationsMap,
             Func<object> action,
-            ViewModelBase parentViewModel,
+            Sollenix.ViewModel.ViewModelBase parentViewModel,
             Action<Sollenix.ViewModel.ViewModelBase> showViewCommand = null,
             int width = 640,
             int height = 548) : base(action, parentViewModel, showViewCommand, width, height)

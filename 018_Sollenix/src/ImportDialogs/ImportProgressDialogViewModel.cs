@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using Sollenix.UI.Properties;
 using Sollenix.UI.Command;
+using AsyncDelegateCommand = Sollenix.UI.Command.AsyncDelegateCommand;
 
 namespace ImportDialogs
 {
@@ -19,12 +20,12 @@ namespace ImportDialogs
         // errorType to errorText matching map
         private static Dictionary<string, string> ERRORS_CODES_DESCRIPTION_MAP = new Dictionary<string, string>
         {
-            { Sollenix.UI.Service.ErrorCodes.GENERAL_SETTINGS, Resources.ImportUserConfigurationGeneralSettingsError },
-            { Sollenix.UI.Service.ErrorCodes.FILTERS, Resources.ImportUserConfigurationFiltersError },
-            { Sollenix.UI.Service.ErrorCodes.DNS_FILTERS, Resources.ImportUserConfigurationDnsFiltersError },
-            { Sollenix.UI.Service.ErrorCodes.USERSCRIPTS, Resources.ImportUserConfigurationUserscriptsError },
-            { Sollenix.UI.Service.ErrorCodes.DNS_PROVIDER, Resources.ImportUserConfigurationDnsProviderError },
-            { Sollenix.UI.Core.Service.ErrorCodes.URL_ERROR, Resources.ImportUserConfigurationUrlError }
+            { Sollenix.Commons.Model.UserConfiguration.ErrorCodes.APPLY_PREFS_ERROR_CODE, Resources.ImportUserConfigurationGeneralSettingsError },
+            { Sollenix.Commons.Model.UserConfiguration.ErrorCodes.APPLY_IMPORT_FILTERS_ERROR_CODE, Resources.ImportUserConfigurationFiltersError },
+            { Sollenix.Commons.Model.UserConfiguration.ErrorCodes.APPLY_DNS_FILERS_ERROR_CODE, Resources.ImportUserConfigurationDnsFiltersError },
+            { Sollenix.Commons.Model.UserConfiguration.ErrorCodes.APPLY_EXTENSIONS_ERROR_CODE, Resources.ImportUserConfigurationUserscriptsError },
+            { Sollenix.Commons.Model.UserConfiguration.ErrorCodes.APPLY_DNS_SERVERS_ERROR_CODE, Resources.ImportUserConfigurationDnsProviderError },
+            { Sollenix.Commons.Model.UserConfiguration.ErrorCodes.BROKEN_URL_ERROR, Resources.ImportUserConfigurationUrlError }
         };
 
         private readonly Dictionary<ProgressSteps, string> m_StepTextMap;
@@ -38,7 +39,7 @@ namespace ImportDialogs
             m_StepTextMap = new Dictionary<ProgressSteps, string>
             {
                 { ProgressSteps.SuccessStep, Resources.ImportUserConfigurationSuccessDialogDescription },
-                { ProgressSteps.FailStep, GetFullErrorDescription(ERRORS_CODES_DESCRIPTION_MAP[Sollenix.UI.Core.Service.ErrorCodes.URL_ERROR]) },
+                { ProgressSteps.FailStep, GetFullErrorDescription(ERRORS_CODES_DESCRIPTION_MAP[Sollenix.Commons.Model.UserConfiguration.ErrorCodes.BROKEN_URL_ERROR]) },
                 { ProgressSteps.SendingStep, Resources.ImportUserConfigurationProcessDialogDescription }
             };
 
@@ -130,7 +131,7 @@ namespace ImportDialogs
             CanClose = true;
             if (!ERRORS_CODES_DESCRIPTION_MAP.TryGetValue(exception.Message, out var errorDescription))
             {
-                errorDescription = ERRORS_CODES_DESCRIPTION_MAP[Sollenix.UI.Core.Service.ErrorCodes.URL_ERROR];
+                errorDescription = ERRORS_CODES_DESCRIPTION_MAP[Sollenix.Commons.Model.UserConfiguration.ErrorCodes.BROKEN_URL_ERROR];
             }
 
             m_StepTextMap[ProgressSteps.FailStep] = GetFullErrorDescription(errorDescription);

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using SolleNix.Utils.Common;
+using static Sollenix.Commons.Lang.ExceptionUtils;
 using SolleNix.Utils.Logging;
 
 namespace Sollenix.ViewModel

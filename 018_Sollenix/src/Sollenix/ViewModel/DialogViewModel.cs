@@ -8,7 +8,7 @@ namespace Sollenix.ViewModel
     /// Base for dialog view models. Closing returns to the parent only when the parent is itself a
     /// dialog view model.
     /// </summary>
-    public abstract class DialogViewModel : ViewModelBase
+    public abstract partial class DialogViewModel : ViewModelBase
     {
         private readonly ViewModelBase m_ParentViewModel;
 

@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using SolleNix.Utils.UI.Wpf;
 
 using Sollenix.UI.Controls;
-using Sollenix.UI.Windows;
 
 namespace Sollenix.View.Dialogs
 {

@@ -5,13 +5,13 @@ using System.Windows.Data;
 using System.Windows.Input;
 
 using SolleNix.Utils.Common;
+using static Sollenix.Commons.Lang.ExceptionUtils;
 using SolleNix.Utils.Logging;
 using SolleNix.Utils.UI.Wpf;
 
 using Sollenix.Model;
 using Sollenix.UI.Controls;
 using Sollenix.UI.Model;
-using Sollenix.UI.Windows;
 
 namespace Sollenix.View.Dialogs
 {

@@ -5,6 +5,7 @@ using System.Windows.Data;
 using System.Windows.Input;
 using Sollenix.UI.Model;
 using SolleNix.Utils.Common;
+using static Sollenix.Commons.Lang.ExceptionUtils;
 using SolleNix.Utils.Logging;
 
 namespace Sollenix.View.Dialogs {

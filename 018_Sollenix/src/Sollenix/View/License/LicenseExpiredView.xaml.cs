@@ -1,6 +1,5 @@
 using Sollenix.CustomWindows.ChromeWindow;
 using Sollenix.Helpers;
-using Sollenix.UI.Styles;
 using SolleNix.Utils.UI.Wpf;
 using SolleNix.Utils.Windows;
 using System;

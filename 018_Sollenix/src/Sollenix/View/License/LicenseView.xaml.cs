@@ -1,5 +1,4 @@
 using Sollenix.Helpers;
-using Sollenix.UI.Styles;
 using Sollenix.ViewModel.License;
 using System.Windows;
 using System.Windows.Input;

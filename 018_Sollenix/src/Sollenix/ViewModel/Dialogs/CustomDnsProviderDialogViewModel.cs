@@ -164,7 +164,7 @@ namespace Sollenix.ViewModel.Dialogs
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public override void Close()
+        protected override void Close()
         {
             // Closing behaves like cancel.
             NotPreferredAction();

@@ -1,6 +1,7 @@
 using System;
 using System.Threading;
 using Sollenix.UI.Command;
+using AsyncDelegateCommand = Sollenix.UI.Command.AsyncDelegateCommand;
 using SolleNix.Utils.UI.Wpf;
 using SolleNix.Utils.Commands;
 using Sollenix.UI.Properties;

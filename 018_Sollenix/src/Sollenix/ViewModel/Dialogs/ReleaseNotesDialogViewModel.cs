@@ -46,7 +46,7 @@ namespace Sollenix.ViewModel.Dialogs
         /// The Dialog Chain.
         /// </param>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public ReleaseNotesDialogViewModel(string description, string notes, Action preferredAction, ViewModelBase parentViewModel, DialogChain dialogChain)
+        public ReleaseNotesDialogViewModel(string description, string notes, Action preferredAction, Sollenix.ViewModel.ViewModelBase parentViewModel, DialogChain dialogChain)
             : base(parentViewModel, dialogChain)
         {
             // The action may be null, which leaves the preferred choice with no effect.

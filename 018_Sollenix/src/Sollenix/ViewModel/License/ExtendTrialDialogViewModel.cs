@@ -253,7 +253,7 @@ namespace Sollenix.ViewModel.License
         /// <summary>
         /// Close window
         /// </summary>
-        public override void Close()
+        protected override void Close()
         {
             base.Close();
             // Set on every close, whether or not registration happened.

@@ -1,0 +1,19 @@
+using Sollenix.ViewModel;
+
+namespace Sollenix
+{
+    public partial class App
+    {
+        /// <summary>
+        /// Shows the view model as the inner dialog of the main window's view model; null closes it.
+        /// The flag (every caller passes true) is not read.
+        /// </summary>
+        public static void ShowInnerDialogView(ViewModelBase viewModel, bool flag)
+        {
+            if (Current?.MainWindow?.DataContext is ViewModelBase mainWindowViewModel)
+            {
+                mainWindowViewModel.InnerDialogViewModel = viewModel;
+            }
+        }
+    }
+}

@@ -1,0 +1,13 @@
+namespace Sollenix.UI.Properties {
+    /// <summary>
+    ///   Resource strings the dialogs read that no Resources*.Designer.cs part holds (their text is not in the first commit).
+    /// </summary>
+    public partial class Resources {
+        
+        public static string ProgressDialogTitle {
+            get {
+                return ResourceManager.GetString("ProgressDialogTitle", resourceCulture);
+            }
+        }
+    }
+}
