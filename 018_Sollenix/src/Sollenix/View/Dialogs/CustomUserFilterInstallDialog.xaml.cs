@@ -5,7 +5,6 @@ namespace Sollenix.View.Dialogs
     using System.Windows.Input;
 
     using Sollenix.UI.Controls;
-    using UI.ViewModel.Filters;
 
     /// <summary>
     /// Interaction logic for CustomUserFilterInstallDialog.xaml

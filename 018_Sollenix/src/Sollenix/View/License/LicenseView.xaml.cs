@@ -1,5 +1,4 @@
 using Sollenix.Helpers;
-using Sollenix.ViewModel.License;
 using System.Windows;
 using System.Windows.Input;
 

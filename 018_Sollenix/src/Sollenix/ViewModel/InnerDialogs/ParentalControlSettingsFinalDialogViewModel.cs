@@ -4,7 +4,6 @@ using Sollenix.Command;
 using Sollenix.Domain.ParentalControl;
 using Sollenix.UI.Controllers;
 using Sollenix.UI.Controllers.Interfaces;
-using Sollenix.UI.Enums;
 using Sollenix.UI.Model;
 
 namespace Sollenix.ViewModel.InnerDialogs

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Windows.Input;
 using Sollenix.Command;
 using Sollenix.UI.Controllers;
-using Sollenix.UI.Enums;
 using Sollenix.UI.Model;
 
 namespace Sollenix.ViewModel.InnerDialogs

@@ -1,7 +1,6 @@
 using Sollenix.Commons.Utils;
 using Sollenix.Global.Model.Enums;
 using Sollenix.UI.Service;
-using Sollenix.UI.ViewModel;
 
 namespace Sollenix.ViewModel.License
 {

@@ -2,7 +2,6 @@ using System.Windows.Threading;
 using SolleNix.Utils.UI.Wpf;
 using Sollenix.Commons.Utils;
 using Sollenix.UI.Service;
-using Sollenix.UI.ViewModel;
 using TinyMessenger;
 
 namespace Sollenix.ViewModel.License

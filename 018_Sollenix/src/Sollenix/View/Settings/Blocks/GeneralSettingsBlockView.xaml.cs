@@ -2,8 +2,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
 using SolleNix.Utils.UI.Wpf;
+using Sollenix.ViewModel.Settings;
 using Sollenix.UI.Controls;
-using SettingsModels;
 
 namespace Sollenix.View.Settings.Blocks
 {
