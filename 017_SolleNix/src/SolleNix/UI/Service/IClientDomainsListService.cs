@@ -5,8 +5,6 @@ using SolleNix.Utils.Annotations;
 using Sollenix.Global.Model.Settings;
 using Sollenix.Global.Model.Protobuf;
 using Sollenix.Global.Model.Domains;
-using Sollenix.Global.Model.Protobuf.Converters;
-using SolleNix.Utils.Base.Serialization;
 using Sollenix.UI.Service.Impl;
 
 namespace Sollenix.UI.Service

@@ -8,7 +8,10 @@ using Sollenix.Service.Models.Settings;
 using SolleNix.Sciter.Types;
 using Sollenix.UI.Model;
 using EntityUpdateStatus = Sollenix.Global.Model.Protobuf.EntityUpdateStatus;
+using GeneralTrackingProtectionSettings = SolleNix.Sciter.Types.GeneralTrackingProtectionSettings;
+using NetworkSettings = Sollenix.Global.Model.Settings.NetworkSettings;
 using TrackingSettingsLevel = SolleNix.Sciter.Types.TrackingSettingsLevel;
+using WindowsAdvancedSettings = SolleNix.Sciter.Types.WindowsAdvancedSettings;
 using WizardSettings = SolleNix.Sciter.Types.WizardSettings;
 
 namespace Sollenix.UI.Service

@@ -1,4 +1,5 @@
 using Sollenix.Global.Model.Application;
+using UpdateInfo = SolleNix.Updater.UpdateInfo;
 
 using System.ComponentModel;
 
