@@ -71,9 +71,9 @@ namespace SolleNix.Sciter.Types {
             "ZW50SGVsbG9TcGxpdFNldHRpbmdzEjYKE2h0dHBfc3BsaXRfc2V0dGluZ3MY",
             "BCABKAsyGS5zY2l0ZXIuSHR0cFNwbGl0U2V0dGluZ3MidgoYQ2xpZW50SGVs",
             "bG9TcGxpdFNldHRpbmdzEg8KB2VuYWJsZWQYASABKAgSFQoNZnJhZ21lbnRf",
-            "c2l6ZRgCIAEoBRIyCghzdHJhdGVneRgDIAEoDjIgLnNjaXRlci5DbGllbnRI",
+            "c2l6ZRgCIAEoDRIyCghzdHJhdGVneRgDIAEoDjIgLnNjaXRlci5DbGllbnRI",
             "ZWxsb1NwbGl0U3RyYXRlZ3kiOwoRSHR0cFNwbGl0U2V0dGluZ3MSDwoHZW5h",
-            "YmxlZBgBIAEoCBIVCg1mcmFnbWVudF9zaXplGAIgASgFIn0KKlNlbGZEZXN0",
+            "YmxlZBgBIAEoCBIVCg1mcmFnbWVudF9zaXplGAIgASgNIn0KKlNlbGZEZXN0",
             "cnVjdGlvbk9mVGhpcmRQYXJ0eUNvb2tpZXNTZXR0aW5ncxIhChlibG9ja190",
             "aGlyZF9wYXJ0eV9jb29raWVzGAEgASgIEiwKJGJsb2NrX3RoaXJkX3BhcnR5",
             "X2Nvb2tpZXNfcGVyaW9kX21pbhgCIAEoBSJ9CipTZWxmRGVzdHJ1Y3Rpb25P",
@@ -2130,10 +2130,10 @@ namespace SolleNix.Sciter.Types {
 
     /// <summary>Field number for the "fragment_size" field.</summary>
     public const int FragmentSizeFieldNumber = 2;
-    private int fragmentSize_;
+    private uint fragmentSize_;
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    public int FragmentSize {
+    public uint FragmentSize {
       get { return fragmentSize_; }
       set {
         fragmentSize_ = value;
@@ -2204,7 +2204,7 @@ namespace SolleNix.Sciter.Types {
       }
       if (FragmentSize != 0) {
         output.WriteRawTag(16);
-        output.WriteInt32(FragmentSize);
+        output.WriteUInt32(FragmentSize);
       }
       if (Strategy != global::SolleNix.Sciter.Types.ClientHelloSplitStrategy.Unknown) {
         output.WriteRawTag(24);
@@ -2226,7 +2226,7 @@ namespace SolleNix.Sciter.Types {
       }
       if (FragmentSize != 0) {
         output.WriteRawTag(16);
-        output.WriteInt32(FragmentSize);
+        output.WriteUInt32(FragmentSize);
       }
       if (Strategy != global::SolleNix.Sciter.Types.ClientHelloSplitStrategy.Unknown) {
         output.WriteRawTag(24);
@@ -2246,7 +2246,7 @@ namespace SolleNix.Sciter.Types {
         size += 1 + 1;
       }
       if (FragmentSize != 0) {
-        size += 1 + pb::CodedOutputStream.ComputeInt32Size(FragmentSize);
+        size += 1 + pb::CodedOutputStream.ComputeUInt32Size(FragmentSize);
       }
       if (Strategy != global::SolleNix.Sciter.Types.ClientHelloSplitStrategy.Unknown) {
         size += 1 + pb::CodedOutputStream.ComputeEnumSize((int) Strategy);
@@ -2292,7 +2292,7 @@ namespace SolleNix.Sciter.Types {
             break;
           }
           case 16: {
-            FragmentSize = input.ReadInt32();
+            FragmentSize = input.ReadUInt32();
             break;
           }
           case 24: {
@@ -2319,7 +2319,7 @@ namespace SolleNix.Sciter.Types {
             break;
           }
           case 16: {
-            FragmentSize = input.ReadInt32();
+            FragmentSize = input.ReadUInt32();
             break;
           }
           case 24: {
@@ -2392,10 +2392,10 @@ namespace SolleNix.Sciter.Types {
 
     /// <summary>Field number for the "fragment_size" field.</summary>
     public const int FragmentSizeFieldNumber = 2;
-    private int fragmentSize_;
+    private uint fragmentSize_;
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    public int FragmentSize {
+    public uint FragmentSize {
       get { return fragmentSize_; }
       set {
         fragmentSize_ = value;
@@ -2452,7 +2452,7 @@ namespace SolleNix.Sciter.Types {
       }
       if (FragmentSize != 0) {
         output.WriteRawTag(16);
-        output.WriteInt32(FragmentSize);
+        output.WriteUInt32(FragmentSize);
       }
       if (_unknownFields != null) {
         _unknownFields.WriteTo(output);
@@ -2470,7 +2470,7 @@ namespace SolleNix.Sciter.Types {
       }
       if (FragmentSize != 0) {
         output.WriteRawTag(16);
-        output.WriteInt32(FragmentSize);
+        output.WriteUInt32(FragmentSize);
       }
       if (_unknownFields != null) {
         _unknownFields.WriteTo(ref output);
@@ -2486,7 +2486,7 @@ namespace SolleNix.Sciter.Types {
         size += 1 + 1;
       }
       if (FragmentSize != 0) {
-        size += 1 + pb::CodedOutputStream.ComputeInt32Size(FragmentSize);
+        size += 1 + pb::CodedOutputStream.ComputeUInt32Size(FragmentSize);
       }
       if (_unknownFields != null) {
         size += _unknownFields.CalculateSize();
@@ -2526,7 +2526,7 @@ namespace SolleNix.Sciter.Types {
             break;
           }
           case 16: {
-            FragmentSize = input.ReadInt32();
+            FragmentSize = input.ReadUInt32();
             break;
           }
         }
@@ -2549,7 +2549,7 @@ namespace SolleNix.Sciter.Types {
             break;
           }
           case 16: {
-            FragmentSize = input.ReadInt32();
+            FragmentSize = input.ReadUInt32();
             break;
           }
         }

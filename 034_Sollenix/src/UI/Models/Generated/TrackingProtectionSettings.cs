@@ -69,10 +69,10 @@ namespace Sollenix.UI.Models {
             "ZWxsb19zcGxpdF9zZXR0aW5ncxgDIAEoCzIcLnVpLkNsaWVudEhlbGxvU3Bs",
             "aXRTZXR0aW5ncxIyChNodHRwX3NwbGl0X3NldHRpbmdzGAQgASgLMhUudWku",
             "SHR0cFNwbGl0U2V0dGluZ3MicgoYQ2xpZW50SGVsbG9TcGxpdFNldHRpbmdz",
-            "Eg8KB2VuYWJsZWQYASABKAgSFQoNZnJhZ21lbnRfc2l6ZRgCIAEoBRIuCghz",
+            "Eg8KB2VuYWJsZWQYASABKAgSFQoNZnJhZ21lbnRfc2l6ZRgCIAEoDRIuCghz",
             "dHJhdGVneRgDIAEoDjIcLnVpLkNsaWVudEhlbGxvU3BsaXRTdHJhdGVneSI7",
             "ChFIdHRwU3BsaXRTZXR0aW5ncxIPCgdlbmFibGVkGAEgASgIEhUKDWZyYWdt",
-            "ZW50X3NpemUYAiABKAUifQoqU2VsZkRlc3RydWN0aW9uT2ZUaGlyZFBhcnR5",
+            "ZW50X3NpemUYAiABKA0ifQoqU2VsZkRlc3RydWN0aW9uT2ZUaGlyZFBhcnR5",
             "Q29va2llc1NldHRpbmdzEiEKGWJsb2NrX3RoaXJkX3BhcnR5X2Nvb2tpZXMY",
             "ASABKAgSLAokYmxvY2tfdGhpcmRfcGFydHlfY29va2llc19wZXJpb2RfbWlu",
             "GAIgASgFIn0KKlNlbGZEZXN0cnVjdGlvbk9mRmlyc3RQYXJ0eUNvb2tpZXNT",
@@ -2037,10 +2037,10 @@ namespace Sollenix.UI.Models {
 
     /// <summary>Field number for the "fragment_size" field.</summary>
     public const int FragmentSizeFieldNumber = 2;
-    private int fragmentSize_;
+    private uint fragmentSize_;
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    public int FragmentSize {
+    public uint FragmentSize {
       get { return fragmentSize_; }
       set {
         fragmentSize_ = value;
@@ -2111,7 +2111,7 @@ namespace Sollenix.UI.Models {
       }
       if (FragmentSize != 0) {
         output.WriteRawTag(16);
-        output.WriteInt32(FragmentSize);
+        output.WriteUInt32(FragmentSize);
       }
       if (Strategy != global::Sollenix.UI.Models.ClientHelloSplitStrategy.Unknown) {
         output.WriteRawTag(24);
@@ -2133,7 +2133,7 @@ namespace Sollenix.UI.Models {
       }
       if (FragmentSize != 0) {
         output.WriteRawTag(16);
-        output.WriteInt32(FragmentSize);
+        output.WriteUInt32(FragmentSize);
       }
       if (Strategy != global::Sollenix.UI.Models.ClientHelloSplitStrategy.Unknown) {
         output.WriteRawTag(24);
@@ -2153,7 +2153,7 @@ namespace Sollenix.UI.Models {
         size += 1 + 1;
       }
       if (FragmentSize != 0) {
-        size += 1 + pb::CodedOutputStream.ComputeInt32Size(FragmentSize);
+        size += 1 + pb::CodedOutputStream.ComputeUInt32Size(FragmentSize);
       }
       if (Strategy != global::Sollenix.UI.Models.ClientHelloSplitStrategy.Unknown) {
         size += 1 + pb::CodedOutputStream.ComputeEnumSize((int) Strategy);
@@ -2199,7 +2199,7 @@ namespace Sollenix.UI.Models {
             break;
           }
           case 16: {
-            FragmentSize = input.ReadInt32();
+            FragmentSize = input.ReadUInt32();
             break;
           }
           case 24: {
@@ -2226,7 +2226,7 @@ namespace Sollenix.UI.Models {
             break;
           }
           case 16: {
-            FragmentSize = input.ReadInt32();
+            FragmentSize = input.ReadUInt32();
             break;
           }
           case 24: {
@@ -2299,10 +2299,10 @@ namespace Sollenix.UI.Models {
 
     /// <summary>Field number for the "fragment_size" field.</summary>
     public const int FragmentSizeFieldNumber = 2;
-    private int fragmentSize_;
+    private uint fragmentSize_;
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    public int FragmentSize {
+    public uint FragmentSize {
       get { return fragmentSize_; }
       set {
         fragmentSize_ = value;
@@ -2359,7 +2359,7 @@ namespace Sollenix.UI.Models {
       }
       if (FragmentSize != 0) {
         output.WriteRawTag(16);
-        output.WriteInt32(FragmentSize);
+        output.WriteUInt32(FragmentSize);
       }
       if (_unknownFields != null) {
         _unknownFields.WriteTo(output);
@@ -2377,7 +2377,7 @@ namespace Sollenix.UI.Models {
       }
       if (FragmentSize != 0) {
         output.WriteRawTag(16);
-        output.WriteInt32(FragmentSize);
+        output.WriteUInt32(FragmentSize);
       }
       if (_unknownFields != null) {
         _unknownFields.WriteTo(ref output);
@@ -2393,7 +2393,7 @@ namespace Sollenix.UI.Models {
         size += 1 + 1;
       }
       if (FragmentSize != 0) {
-        size += 1 + pb::CodedOutputStream.ComputeInt32Size(FragmentSize);
+        size += 1 + pb::CodedOutputStream.ComputeUInt32Size(FragmentSize);
       }
       if (_unknownFields != null) {
         size += _unknownFields.CalculateSize();
@@ -2433,7 +2433,7 @@ namespace Sollenix.UI.Models {
             break;
           }
           case 16: {
-            FragmentSize = input.ReadInt32();
+            FragmentSize = input.ReadUInt32();
             break;
           }
         }
@@ -2456,7 +2456,7 @@ namespace Sollenix.UI.Models {
             break;
           }
           case 16: {
-            FragmentSize = input.ReadInt32();
+            FragmentSize = input.ReadUInt32();
             break;
           }
         }
