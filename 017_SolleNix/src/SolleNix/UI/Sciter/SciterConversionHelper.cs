@@ -42,12 +42,12 @@ namespace Sollenix.UI.Sciter
         /// </summary>
         private static readonly Dictionary<LogLevel, LogLevelSc> LOG_LEVEL_MAPPING = new Dictionary<LogLevel, LogLevelSc>
         {
-            { LogLevel.Off, LogLevelSc.LOG_LEVEL_SC_OFF },
-            { LogLevel.Trace, LogLevelSc.LOG_LEVEL_SC_DEBUG },
-            { LogLevel.Debug, LogLevelSc.LOG_LEVEL_SC_DEBUG },
-            { LogLevel.Info, LogLevelSc.LOG_LEVEL_SC_DEBUG },
-            { LogLevel.Warn, LogLevelSc.LOG_LEVEL_SC_INFO },
-            { LogLevel.Error, LogLevelSc.LOG_LEVEL_SC_INFO }
+            { LogLevel.Off, LogLevelSc.Unknown },
+            { LogLevel.Trace, LogLevelSc.Debug },
+            { LogLevel.Verbose, LogLevelSc.Debug },
+            { LogLevel.Info, LogLevelSc.Debug },
+            { LogLevel.Warning, LogLevelSc.Info },
+            { LogLevel.Error, LogLevelSc.Info }
         };
 
         /// <summary>
@@ -55,14 +55,13 @@ namespace Sollenix.UI.Sciter
         /// </summary>
         private static readonly Dictionary<int, FilterUpdateInterval> FILTER_UPDATE_INTERVAL_MAPPING = new Dictionary<int, FilterUpdateInterval>
         {
-            { 0, FilterUpdateInterval.FILTER_UPDATE_INTERVAL_NEVER },
-            { 1, FilterUpdateInterval.FILTER_UPDATE_INTERVAL_FIRST_EVERY_HOURS },
-            { 3, FilterUpdateInterval.FILTER_UPDATE_INTERVAL_EVERY_THREE_HOURS },
-            { 6, FilterUpdateInterval.FILTER_UPDATE_INTERVAL_EVERY_SIX_HOURS },
-            { 12, FilterUpdateInterval.FILTER_UPDATE_INTERVAL_EVERY_TWELVE_HOURS },
-            { 24, FilterUpdateInterval.FILTER_UPDATE_INTERVAL_EVERY_DAY },
-            { 2 * 24, FilterUpdateInterval.FILTER_UPDATE_INTERVAL_EVERY_TWO_DAYS },
-            { -1, FilterUpdateInterval.FILTER_UPDATE_INTERVAL_ON_PRODUCT_START }
+            { 0, FilterUpdateInterval.Disabled },
+            { 1, FilterUpdateInterval.Hour1 },
+            { 3, FilterUpdateInterval.Hour3 },
+            { 6, FilterUpdateInterval.Hour6 },
+            { 12, FilterUpdateInterval.Hour12 },
+            { 24, FilterUpdateInterval.Hour24 },
+            { 2 * 24, FilterUpdateInterval.Hour48 },
         };
 
         /// <summary>
@@ -70,14 +69,13 @@ namespace Sollenix.UI.Sciter
         /// </summary>
         private static readonly Dictionary<FilterUpdateInterval, int> FILTER_UPDATE_INTERVAL_MAPPING_REVERSED = new Dictionary<FilterUpdateInterval, int>
         {
-            { FilterUpdateInterval.FILTER_UPDATE_INTERVAL_NEVER, 0 },
-            { FilterUpdateInterval.FILTER_UPDATE_INTERVAL_FIRST_EVERY_HOURS, 1 },
-            { FilterUpdateInterval.FILTER_UPDATE_INTERVAL_EVERY_THREE_HOURS, 3 },
-            { FilterUpdateInterval.FILTER_UPDATE_INTERVAL_EVERY_SIX_HOURS, 6 },
-            { FilterUpdateInterval.FILTER_UPDATE_INTERVAL_EVERY_TWELVE_HOURS, 12 },
-            { FilterUpdateInterval.FILTER_UPDATE_INTERVAL_EVERY_DAY, 24 },
-            { FilterUpdateInterval.FILTER_UPDATE_INTERVAL_EVERY_TWO_DAYS, 2 * 24 },
-            { FilterUpdateInterval.FILTER_UPDATE_INTERVAL_ON_PRODUCT_START, -1 }
+            { FilterUpdateInterval.Disabled, 0 },
+            { FilterUpdateInterval.Hour1, 1 },
+            { FilterUpdateInterval.Hour3, 3 },
+            { FilterUpdateInterval.Hour6, 6 },
+            { FilterUpdateInterval.Hour12, 12 },
+            { FilterUpdateInterval.Hour24, 24 },
+            { FilterUpdateInterval.Hour48, 2 * 24 },
         };
 
         /// <summary>
@@ -85,10 +83,10 @@ namespace Sollenix.UI.Sciter
         /// </summary>
         private static readonly Dictionary<StatisticsPeriodSc, Period> STATISTICS_PERIOD_MAP = new Dictionary<StatisticsPeriodSc, Period>
         {
-            { StatisticsPeriodSc.STATISTICS_PERIOD_SC_THIRD_MONTH, Period.ThirdMonth },
-            { StatisticsPeriodSc.STATISTICS_PERIOD_SC_SECOND_MONTH, Period.SecondMonth },
-            { StatisticsPeriodSc.STATISTICS_PERIOD_SC_FIRST_MONTH, Period.FirstMonth },
-            { StatisticsPeriodSc.STATISTICS_PERIOD_SC_TODAY, Period.Today }
+            { StatisticsPeriodSc.AllTime, Period.All },
+            { StatisticsPeriodSc._14Days, Period.TwoWeeks },
+            { StatisticsPeriodSc._7Days, Period.Week },
+            { StatisticsPeriodSc._24Hours, Period.Day }
         };
 
         /// <summary>
@@ -98,20 +96,20 @@ namespace Sollenix.UI.Sciter
         /// </summary>
         private static readonly Dictionary<UpdateState, ApplicationUpdateStatus> APPLICATION_UPDATE_STATUS_MAP = new Dictionary<UpdateState, ApplicationUpdateStatus>
         {
-            { UpdateState.NoUpdates, ApplicationUpdateStatus.APPLICATION_UPDATE_STATUS_NO_UPDATES },
-            { UpdateState.UpdateFoundError, ApplicationUpdateStatus.APPLICATION_UPDATE_STATUS_ERROR },
-            { UpdateState.UpdateReady, ApplicationUpdateStatus.APPLICATION_UPDATE_STATUS_READY_TO_DOWNLOAD },
-            { UpdateState.CheckUpdateStarted, ApplicationUpdateStatus.APPLICATION_UPDATE_STATUS_NO_UPDATES },
-            { UpdateState.UpdateDownloadingCompleted, ApplicationUpdateStatus.APPLICATION_UPDATE_STATUS_ERROR },
-            { UpdateState.UpdateDownloadFailed, ApplicationUpdateStatus.APPLICATION_UPDATE_STATUS_ERROR },
-            { UpdateState.UpdateDownloadedButChecksumFailed, ApplicationUpdateStatus.APPLICATION_UPDATE_STATUS_ERROR },
-            { UpdateState.WasShownAfterInstall, ApplicationUpdateStatus.APPLICATION_UPDATE_STATUS_LATEST_VERSION_INSTALLED }
+            { UpdateState.NoUpdates, ApplicationUpdateStatus.UpToDate },
+            { UpdateState.UpdateFoundError, ApplicationUpdateStatus.FailedToCheck },
+            { UpdateState.UpdateReady, ApplicationUpdateStatus.Available },
+            { UpdateState.CheckUpdateStarted, ApplicationUpdateStatus.UpToDate },
+            { UpdateState.UpdateDownloadingCompleted, ApplicationUpdateStatus.FailedToUpdate },
+            { UpdateState.UpdateDownloadFailed, ApplicationUpdateStatus.FailedToUpdate },
+            { UpdateState.UpdateDownloadedButChecksumFailed, ApplicationUpdateStatus.FailedToUpdate },
+            { UpdateState.WasShownAfterInstall, ApplicationUpdateStatus.UpToDate }
         };
 
         private static readonly Dictionary<FilterSubscriptionType, UserRulesType> USER_RULES_TYPE_TO_FILTER_TYPE_MAPPING = new Dictionary<FilterSubscriptionType, UserRulesType>
         {
-            { FilterSubscriptionType.Servicing, UserRulesType.USER_RULES_SERVICING },
-            { FilterSubscriptionType.Basic, UserRulesType.USER_RULES_BASIC },
+            { FilterSubscriptionType.Standard, UserRulesType.Adblocking },
+            { FilterSubscriptionType.Dns, UserRulesType.Dns },
         };
 
         /// <summary>
@@ -121,11 +119,11 @@ namespace Sollenix.UI.Sciter
         private static readonly Dictionary<TrialStatus, SolleNix.Sciter.Types.TrialStatus> TRIAL_STATUS_MAPPING =
         new Dictionary<TrialStatus, SolleNix.Sciter.Types.TrialStatus>
         {
-            { TrialStatus.Undefined, SolleNix.Sciter.Types.TrialStatus.TRIAL_STATUS_UNDEFINED },
-            { TrialStatus.Current, SolleNix.Sciter.Types.TrialStatus.TRIAL_STATUS_CURRENT },
-            { TrialStatus.Ended, SolleNix.Sciter.Types.TrialStatus.TRIAL_STATUS_ENDED },
-            { TrialStatus.Switched, SolleNix.Sciter.Types.TrialStatus.TRIAL_STATUS_CURRENT },
-            { TrialStatus.NotUsed, SolleNix.Sciter.Types.TrialStatus.TRIAL_STATUS_ENDED }
+            { TrialStatus.Unknown, SolleNix.Sciter.Types.TrialStatus.Unknown },
+            { TrialStatus.UnregisteredTrialStarted, SolleNix.Sciter.Types.TrialStatus.Started },
+            { TrialStatus.UnregisteredTrialExpired, SolleNix.Sciter.Types.TrialStatus.Expired },
+            { TrialStatus.RegisteredTrialStarted, SolleNix.Sciter.Types.TrialStatus.Started },
+            { TrialStatus.RegisteredTrialExpired, SolleNix.Sciter.Types.TrialStatus.Expired }
         };
         
         /// <summary>
@@ -135,10 +133,10 @@ namespace Sollenix.UI.Sciter
         private static readonly Dictionary<TrialStatus, SolleNix.Sciter.Types.TrialType> TRIAL_STATUS_TO_TRIAL_TYPE_MAPPING =
         new Dictionary<TrialStatus, SolleNix.Sciter.Types.TrialType>
         {
-            { TrialStatus.Switched, SolleNix.Sciter.Types.TrialType.TRIAL_TYPE_LONG_TRIAL },
-            { TrialStatus.NotUsed, SolleNix.Sciter.Types.TrialType.TRIAL_TYPE_LONG_TRIAL },
-            { TrialStatus.Current, SolleNix.Sciter.Types.TrialType.TRIAL_TYPE_COMPLETELY_FREE_TRIAL },
-            { TrialStatus.Ended, SolleNix.Sciter.Types.TrialType.TRIAL_TYPE_COMPLETELY_FREE_TRIAL }
+            { TrialStatus.RegisteredTrialStarted, SolleNix.Sciter.Types.TrialType.Long },
+            { TrialStatus.RegisteredTrialExpired, SolleNix.Sciter.Types.TrialType.Long },
+            { TrialStatus.UnregisteredTrialStarted, SolleNix.Sciter.Types.TrialType.Short },
+            { TrialStatus.UnregisteredTrialExpired, SolleNix.Sciter.Types.TrialType.Short }
         };
 
         #endregion
@@ -155,7 +153,7 @@ namespace Sollenix.UI.Sciter
             return IoC.Resolve<IMapper<TSource, TDest>>();
         }
 
-        public static TDest ToSciter<TSource, TDest>(TSource source)
+        public static TDest ToSciter<TSource, TDest>(this TSource source)
             where TSource : class, new()
             where TDest : class, new()
         {
@@ -172,7 +170,7 @@ namespace Sollenix.UI.Sciter
         /// <param name="dateTime"></param>
         /// <returns></returns>
         [CreatesMappingFor(new[] { typeof(Timestamp) })]
-        public static Timestamp ToSciter(DateTime dateTime)
+        public static Timestamp ToSciter(this DateTime dateTime)
         {
             // Convert to UTC, because it is more stable data type and easy to calculate
             dateTime = dateTime.ToUniversalTime();
@@ -191,18 +189,18 @@ namespace Sollenix.UI.Sciter
         /// </summary>
         /// <param name="themeId"></param>
         /// <returns></returns>
-        public static ColorTheme ToSciter(int themeId)
+        public static ColorTheme ToSciter(this int themeId)
         {
             // Theme ids: 1 is light, 2 is dark, anything else (including 0) is system.
             // FromSciter(ColorTheme) must stay the inverse of this.
             switch (themeId)
             {
                 case 2:
-                    return ColorTheme.COLOR_THEME_DARK;
+                    return ColorTheme.Dark;
                 case 1:
-                    return ColorTheme.COLOR_THEME_LIGHT;
+                    return ColorTheme.Light;
                 default:
-                    return ColorTheme.COLOR_THEME_SYSTEM;
+                    return ColorTheme.Auto;
             }
         }
 
@@ -211,13 +209,13 @@ namespace Sollenix.UI.Sciter
         /// </summary>
         /// <param name="filterUpdatePeriodSeconds"></param>
         /// <returns></returns>
-        public static FilterUpdateInterval ToSciter(long filterUpdatePeriodSeconds)
+        public static FilterUpdateInterval ToSciter(this long filterUpdatePeriodSeconds)
         {
             Logger.Verbose("Converting '{0}'", filterUpdatePeriodSeconds);
 
             // Zero and negative values are sentinels (0 means never, -1 means on product start)
-            // and skip the hours conversion. Any other negative value, for example -2, throws
-            // KeyNotFoundException.
+            // and skip the hours conversion. The Sciter interval has no on-product-start member,
+            // so -1, like any other negative value, throws KeyNotFoundException.
             if (filterUpdatePeriodSeconds <= 0)
             {
                 return FILTER_UPDATE_INTERVAL_MAPPING[(int)filterUpdatePeriodSeconds];
@@ -234,7 +232,7 @@ namespace Sollenix.UI.Sciter
 
             // Periods that don't match a listed hour count are shown as never rather than rounded
             // to the nearest option.
-            return FilterUpdateInterval.FILTER_UPDATE_INTERVAL_NEVER;
+            return FilterUpdateInterval.Disabled;
         }
 
         /// <summary>
@@ -242,10 +240,10 @@ namespace Sollenix.UI.Sciter
         /// </summary>
         /// <param name="logLevel"></param>
         /// <returns></returns>
-        public static LogLevelSc ToSciter(LogLevel logLevel)
+        public static LogLevelSc ToSciter(this LogLevel logLevel)
         {
             var wasConverted = LOG_LEVEL_MAPPING.TryGetValue(logLevel, out var convertedLogLevel);
-            return wasConverted ? convertedLogLevel : LogLevelSc.LOG_LEVEL_SC_OFF;
+            return wasConverted ? convertedLogLevel : LogLevelSc.Unknown;
         }
 
         /// <summary>
@@ -255,7 +253,7 @@ namespace Sollenix.UI.Sciter
         /// <typeparam name="TDest">C# type</typeparam>
         /// <param name="source"></param>
         /// <returns></returns>
-        public static TDest FromSciter<TSource, TDest>(TSource source)
+        public static TDest FromSciter<TSource, TDest>(this TSource source)
             where TSource : class, IMessage<TSource>, new()
             where TDest : class, new()
         {
@@ -264,13 +262,13 @@ namespace Sollenix.UI.Sciter
             return ResolveMapper<TDest, TSource>().Map(source);
         }
 
-        public static int FromSciter(ColorTheme colorTheme)
+        public static int FromSciter(this ColorTheme colorTheme)
         {
             switch (colorTheme)
             {
-                case ColorTheme.COLOR_THEME_DARK:
+                case ColorTheme.Dark:
                     return 2;
-                case ColorTheme.COLOR_THEME_LIGHT:
+                case ColorTheme.Light:
                     return 1;
                 default:
                     return 0;
@@ -281,7 +279,7 @@ namespace Sollenix.UI.Sciter
         /// Convert <see cref="FilterUpdateInterval"/> to filter update period in seconds
         /// </summary>
         /// <param name="source"></param>
-        public static long FromSciter(FilterUpdateInterval source)
+        public static long FromSciter(this FilterUpdateInterval source)
         {
             // Throws KeyNotFoundException for any interval not in the reversed table.
             var intervalHours = FILTER_UPDATE_INTERVAL_MAPPING_REVERSED[source];
@@ -301,11 +299,11 @@ namespace Sollenix.UI.Sciter
         /// </summary>
         /// <param name="sourceLogLevel"></param>
         /// <returns></returns>
-        public static LogLevel FromSciter(LogLevelSc sourceLogLevel)
+        public static LogLevel FromSciter(this LogLevelSc sourceLogLevel)
         {
             // The UI's off setting is stored as Info rather than Off. The two log level tables are
             // therefore not inverses: Off becomes Info on the way back.
-            if (sourceLogLevel == LogLevelSc.LOG_LEVEL_SC_OFF)
+            if (sourceLogLevel == LogLevelSc.Unknown)
             {
                 return LogLevel.Info;
             }
@@ -320,20 +318,20 @@ namespace Sollenix.UI.Sciter
         /// </summary>
         /// <param name="timestamp"></param>
         /// <returns></returns>
-        public static DateTime FromSciter(Timestamp timestamp)
+        public static DateTime FromSciter(this Timestamp timestamp)
         {
             // The resulting DateTime is UTC, so callers that want local time must convert it.
             return new Google.Protobuf.WellKnownTypes.Timestamp { Nanos = timestamp.Nanos, Seconds = timestamp.Seconds }.ToDateTime();
         }
 
-        public static void MapToSciter<TSource, TDest>(TSource source, TDest dest)
+        public static void MapToSciter<TSource, TDest>(this TSource source, TDest dest)
             where TSource : class, new()
             where TDest : class, IMessage<TDest>, new()
         {
             ResolveMapper<TSource, TDest>().Map(source, dest);
         }
 
-        public static void MapFromSciter<TSource, TDest>(TSource source, TDest dest)
+        public static void MapFromSciter<TSource, TDest>(this TSource source, TDest dest)
             where TSource : class, IMessage<TSource>, new()
             where TDest : class, new()
         {
@@ -342,7 +340,7 @@ namespace Sollenix.UI.Sciter
             ResolveMapper<TDest, TSource>().Map(source, dest);
         }
 
-        public static void MapToSciter<TSource, TDest>(ICollection<TSource> source, ICollection<TDest> dest)
+        public static void MapToSciter<TSource, TDest>(this ICollection<TSource> source, ICollection<TDest> dest)
             where TSource : class, new()
             where TDest : class, IMessage<TDest>, new()
         {
@@ -378,7 +376,7 @@ namespace Sollenix.UI.Sciter
             }
         }
 
-        public static void MapFromSciter<TSource, TDest>(ICollection<TSource> source, ICollection<TDest> dest)
+        public static void MapFromSciter<TSource, TDest>(this ICollection<TSource> source, ICollection<TDest> dest)
             where TSource : class, IMessage<TSource>, new()
             where TDest : class, new()
         {
@@ -394,7 +392,7 @@ namespace Sollenix.UI.Sciter
             }
         }
 
-        public static Period MapFromSciter(StatisticsPeriodSc periodSc)
+        public static Period MapFromSciter(this StatisticsPeriodSc periodSc)
         {
             if (STATISTICS_PERIOD_MAP.TryGetValue(periodSc, out var period))
             {
@@ -403,10 +401,10 @@ namespace Sollenix.UI.Sciter
 
             Logger.Warn("Unknown statistics period {0}. Day period will be used", periodSc);
 
-            return Period.Today;
+            return Period.Day;
         }
 
-        public static ApplicationUpdateStatus MapToSciter(UpdateState updateState)
+        public static ApplicationUpdateStatus MapToSciter(this UpdateState updateState)
         {
             if (!APPLICATION_UPDATE_STATUS_MAP.TryGetValue(updateState, out var applicationUpdateStatus))
             {
@@ -414,7 +412,7 @@ namespace Sollenix.UI.Sciter
 
                 // The warning above names NO_UPDATES, but the value actually returned is
                 // UNDEFINED.
-                applicationUpdateStatus = ApplicationUpdateStatus.APPLICATION_UPDATE_STATUS_UNDEFINED;
+                applicationUpdateStatus = ApplicationUpdateStatus.Unknown;
             }
 
             return applicationUpdateStatus;
@@ -427,7 +425,7 @@ namespace Sollenix.UI.Sciter
         /// <typeparam name="TResType"></typeparam>
         /// <param name="src"></param>
         /// <returns></returns>
-        public static TResType ConvertEnum<TSourceType, TResType>(TSourceType src)
+        public static TResType ConvertEnum<TSourceType, TResType>(this TSourceType src)
             where TSourceType : struct, Enum
             where TResType : struct, Enum
         {
@@ -447,14 +445,14 @@ namespace Sollenix.UI.Sciter
             return new RouteItem { Tab = tab };
         }
 
-        public static UserRulesType ConvertEnum(FilterSubscriptionType filterSubscriptionType)
+        public static UserRulesType ConvertEnum(this FilterSubscriptionType filterSubscriptionType)
         {
             if (USER_RULES_TYPE_TO_FILTER_TYPE_MAPPING.TryGetValue(filterSubscriptionType, out var userRulesType))
             {
                 return userRulesType;
             }
 
-            return UserRulesType.USER_RULES_UNDEFINED;
+            return UserRulesType.Unknown;
         }
 
         /// <summary>
@@ -462,7 +460,7 @@ namespace Sollenix.UI.Sciter
         /// </summary>
         /// <param name="trialStatus">Trial status</param>
         /// <returns></returns>
-        public static SciterTrialStatus ConvertTrialStatus(TrialStatus trialStatus)
+        public static SciterTrialStatus ConvertTrialStatus(this TrialStatus trialStatus)
         {
             if (TRIAL_STATUS_MAPPING.TryGetValue(trialStatus, out var result))
             {
@@ -471,7 +469,7 @@ namespace Sollenix.UI.Sciter
 
             Logger.Warn("Unknown trial status {0}. 'Undefined trial status' will be used", trialStatus);
 
-            return SciterTrialStatus.TRIAL_STATUS_UNDEFINED;
+            return SciterTrialStatus.Unknown;
         }
         
         /// <summary>
@@ -479,7 +477,7 @@ namespace Sollenix.UI.Sciter
         /// </summary>
         /// <param name="trialStatus">Trial status</param>
         /// <returns></returns>
-        public static TrialType ConvertTrialStatusToTrialType(TrialStatus trialStatus)
+        public static TrialType ConvertTrialStatusToTrialType(this TrialStatus trialStatus)
         {
             if (TRIAL_STATUS_TO_TRIAL_TYPE_MAPPING.TryGetValue(trialStatus, out var result))
             {
@@ -490,7 +488,7 @@ namespace Sollenix.UI.Sciter
 
             // The warning above names 'Completely free trial', but the value actually returned is
             // TRIAL_TYPE_UNDEFINED.
-            return TrialType.TRIAL_TYPE_UNDEFINED;
+            return TrialType.Unknown;
         }
 
         /// <summary>
@@ -498,12 +496,12 @@ namespace Sollenix.UI.Sciter
         /// </summary>
         /// <param name="licenseInfo">License info</param>
         /// <returns></returns>
-        public static License ConvertLicenseToSciter(Sollenix.Global.Model.License.LicenseInfo licenseInfo)
+        public static License ConvertLicenseToSciter(this Sollenix.Global.Model.License.LicenseInfo licenseInfo)
         {
             var license = ToSciter<Sollenix.Global.Model.License.LicenseInfo, License>(licenseInfo);
             
             // A null LicenseInfo counts as not ENDED, so the mapped license is returned unchanged.
-            if (license.LicenseInfo?.LicenseStatus != LicenseStatus.ENDED)
+            if (license.LicenseInfo?.LicenseStatus != LicenseStatus.Expired)
             {
                 return license;
             }
@@ -517,8 +515,8 @@ namespace Sollenix.UI.Sciter
                 TrialInfo = new TrialInfo
                 {
                     LongTrialEndDiscountPercent = 0,
-                    TrialType = TrialType.TRIAL_TYPE_LONG_TRIAL,
-                    TrialStatus = SolleNix.Sciter.Types.TrialStatus.TRIAL_STATUS_ENDED
+                    TrialType = TrialType.Long,
+                    TrialStatus = SolleNix.Sciter.Types.TrialStatus.Expired
                 }
             };
             
