@@ -43,5 +43,16 @@ namespace Sollenix
         /// Opens the settings; the older window's page name has no route of its own.
         /// </summary>
         public static void ShowSettingsTab(string tabName) => OpenTab(RouteName.Settings);
+
+        /// <summary>
+        /// Opens the user rules of the DNS or the ad-blocking filtering; the filter id has no
+        /// counterpart among the routes.
+        /// </summary>
+        public static void ShowRulesEditor(int filterId, bool isDns) =>
+            OpenTab(isDns ? RouteName.ProtectionDnsUserRules : RouteName.ProtectionAdBlockingUserRules);
+
+        public static void ShowAdBlockRulesEditor(int filterId) => ShowRulesEditor(filterId, false);
+
+        public static void ShowAdBlockerRulesEditor(int filterId) => ShowRulesEditor(filterId, false);
     }
 }

@@ -3,6 +3,7 @@ using System.Windows;
 using System.Windows.Media;
 using System.Windows.Threading;
 using Sollenix.Commons.Windows;
+using SolleNix.Utils.Windows;
 using Sollenix.UI.Toast;
 
 namespace ToastTrayHost

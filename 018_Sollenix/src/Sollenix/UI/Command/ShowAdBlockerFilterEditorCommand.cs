@@ -9,6 +9,11 @@ namespace Sollenix.UI.Command
     /// </summary>
     public class ShowAdBlockerFilterEditorCommand : ICommand<object>
     {
+        public ShowAdBlockerFilterEditorCommand()
+            : base(ExecuteCommand)
+        {
+        }
+
         /// <summary>
         /// Opens the rules editor for the filter identified by the specified parameter.
         /// </summary>

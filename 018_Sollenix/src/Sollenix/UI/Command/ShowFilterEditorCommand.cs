@@ -9,6 +9,11 @@ namespace Sollenix.UI.Command
         {
         }
 
+        protected ShowFilterEditorCommand(bool isDns)
+            : base(filterId => ExecuteCommand(filterId, isDns))
+        {
+        }
+
         protected static void ExecuteCommand(object filterId, bool isDns)
         {
             int? id;

@@ -11,6 +11,7 @@ namespace Sollenix.UI.Toast
         Warning,
         Error,
         Block,
+        Alert,
 
         /// <summary>
         /// The older tray code's name for Warning

@@ -101,7 +101,7 @@ namespace Sollenix.UI.Toast
             }
             try
             {
-                var toast = ToastNotificationManager.GetTemplateContent(tempate);
+                var toast = global::Windows.UI.Notifications.ToastNotificationManager.GetTemplateContent(tempate);
                 return toast;
             }
             catch (Exception ex)

@@ -6,6 +6,7 @@ namespace Sollenix.UI.Validators
     using System.Windows.Controls;
     using System.Windows.Interop;
     using Sollenix.Commons.Network;
+    using InternetUtils = SolleNix.Utils.Network.InternetUtils;
     using Microsoft.Win32;
     using Controls = System.Windows.Controls;
 
