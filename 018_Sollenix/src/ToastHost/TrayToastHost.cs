@@ -5,6 +5,7 @@ using System.Windows.Media;
 using System.Windows.Resources;
 using System.Windows.Threading;
 using Sollenix.Commons.Windows;
+using SolleNix.Utils.Windows;
 using Sollenix.UI.Toast;
 
 namespace ToastHost
