@@ -74,7 +74,7 @@ namespace Sollenix.Tests.CrashReporter
             protected override void OnTagsAdding(Dictionary<string, string> tags) => tags["crash_type"] = "service";
         }
 
-        private class Configuration : IProgramConfigurationService
+        internal class Configuration : IProgramConfigurationService
         {
             public string ServiceProcessName => "JalroNor";
             public string ApplicationId => "app-1";

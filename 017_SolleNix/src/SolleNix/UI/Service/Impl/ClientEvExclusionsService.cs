@@ -3,7 +3,6 @@ using System.Runtime.CompilerServices;
 using Sollenix.Global.Model.Domains;
 using Sollenix.Ipc.Client;
 using Sollenix.Ipc.Contract;
-using Sollenix.UI.Service.Api;
 using SolleNix.Sciter.Types;
 using SolleNix.Utils.Base.Logging;
 using Sollenix.Commons.Mapping;

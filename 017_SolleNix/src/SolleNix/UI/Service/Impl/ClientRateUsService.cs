@@ -34,7 +34,7 @@ namespace Sollenix.UI.Service.Impl
         public void SetResult(RateUsDialogResult rateUsDialogResult)
         {
             // Only a rated outcome is stored. Any other choice leaves the info untouched.
-            if (rateUsDialogResult.UserChoice != RateUsDialogUserChoice.rudRated)
+            if (rateUsDialogResult.UserChoice != RateUsDialogUserChoice.RateUsDialogResultRated)
             {
                 return;
             }
