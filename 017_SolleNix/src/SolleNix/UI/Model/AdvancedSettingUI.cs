@@ -1,4 +1,3 @@
-using Sollenix.Ipc.Contracts;
 using Sollenix.UI.Annotations;
 using SolleNix.Utils.Wpf;
 
