@@ -52,123 +52,123 @@ namespace SolleNix.Sciter.Types {
             "bmFtZRgCIAEoCRITCgtkZXNjcmlwdGlvbhgDIAEoCRIMCgRpY29uGAQgASgJ",
             "InwKGENvbXBhbnlTdGF0aXN0aWNzUmVxdWVzdBITCgtjb21wYW55X3VpZBgB",
             "IAEoCRIOCgZkb21haW4YAiABKAkSEQoJc3ViZG9tYWluGAMgASgJEigKBnBl",
-            "cmlvZBgEIAEoDjIYLnNjaXRlci5TdGF0aXN0aWNzUGVyaW9kIuwDChlDb21w",
+            "cmlvZBgEIAEoDjIYLnNjaXRlci5TdGF0aXN0aWNzUGVyaW9kItIDChlDb21w",
             "YW55U3RhdGlzdGljc1Jlc3BvbnNlEiAKB2NvbXBhbnkYASABKAsyDy5zY2l0",
-            "ZXIuQ29tcGFueRIrCgZkb21haW4YAiABKAsyGy5zY2l0ZXIuU3RhdGlzdGlj",
-            "c0ZvckRvbWFpbhIuCglzdWJkb21haW4YAyABKAsyGy5zY2l0ZXIuU3RhdGlz",
-            "dGljc0ZvckRvbWFpbhIrCghyZXF1ZXN0cxgEIAEoCzIZLnNjaXRlci5TdGF0",
-            "aXN0aWNzVHJhZmZpYxI3ChJkb21haW5zX3N0YXRpc3RpY3MYBSADKAsyGy5z",
-            "Y2l0ZXIuU3RhdGlzdGljc0ZvckRvbWFpbhI6ChVzdWJkb21haW5zX3N0YXRp",
-            "c3RpY3MYBiADKAsyGy5zY2l0ZXIuU3RhdGlzdGljc0ZvckRvbWFpbhIvCgxk",
-            "bnNfcmVxdWVzdHMYByABKAsyGS5zY2l0ZXIuU3RhdGlzdGljc1RyYWZmaWMS",
-            "TAodbXVsdGlfYXBwbGljYXRpb25zX3N0YXRpc3RpY3MYCCADKAsyJS5zY2l0",
-            "ZXIuU3RhdGlzdGljc0Zvck11bHRpQXBwbGljYXRpb24SLwoKZGF0YV91c2Fn",
-            "ZRgJIAEoCzIbLnNjaXRlci5TdGF0aXN0aWNzRGF0YVVzYWdlIl8KFEN1c3Rv",
-            "bVRlbGVtZXRyeUV2ZW50EgwKBG5hbWUYASABKAkSEAoIcmVmX25hbWUYAiAB",
-            "KAkSEwoLYWN0aW9uX25hbWUYAyABKAkSEgoKbGFiZWxfbmFtZRgEIAEoCSJA",
-            "ChREbnNTdGF0aXN0aWNzUmVxdWVzdBIoCgZwZXJpb2QYASABKA4yGC5zY2l0",
-            "ZXIuU3RhdGlzdGljc1BlcmlvZCKxAQoVRG5zU3RhdGlzdGljc1Jlc3BvbnNl",
-            "EisKCHJlcXVlc3RzGAEgASgLMhkuc2NpdGVyLlN0YXRpc3RpY3NUcmFmZmlj",
-            "EjoKFGNvbXBhbmllc19zdGF0aXN0aWNzGAIgAygLMhwuc2NpdGVyLlN0YXRp",
-            "c3RpY3NGb3JDb21wYW55Ei8KCmRhdGFfdXNhZ2UYAyABKAsyGy5zY2l0ZXIu",
-            "U3RhdGlzdGljc0RhdGFVc2FnZSKIAQoQRG9tYWluc1ZpZXdTdGF0ZRIfCgdk",
-            "b21haW5zGAEgAygLMg4uc2NpdGVyLkRvbWFpbhIUCgxjdXJyZW50X3BhZ2UY",
-            "AiABKAUSGAoQdG90YWxfcGFnZV9jb3VudBgDIAEoBRIjCht0b3RhbF9lbmFi",
-            "bGVkX2RvbWFpbnNfY291bnQYBCABKAUilwEKFEVudGl0aWVzVXBkYXRlUmVz",
-            "dWx0EiAKBHR5cGUYASABKA4yEi5zY2l0ZXIuRW50aXR5VHlwZRIxCg11cGRh",
-            "dGVfc3RhdHVzGAIgASgOMhouc2NpdGVyLkVudGl0eVVwZGF0ZVN0YXR1cxIq",
-            "CgZyZXN1bHQYAyADKAsyGi5zY2l0ZXIuRW50aXR5VXBkYXRlUmVzdWx0IjcK",
-            "E0VudGl0eVVwZGF0ZVJlcXVlc3QSIAoEdHlwZRgBIAEoDjISLnNjaXRlci5F",
-            "bnRpdHlUeXBlImYKEkVudGl0eVVwZGF0ZVJlc3VsdBIMCgRuYW1lGAEgASgJ",
-            "Eg8KB3ZlcnNpb24YAiABKAkSMQoNdXBkYXRlX3N0YXR1cxgDIAEoDjIaLnNj",
-            "aXRlci5FbnRpdHlVcGRhdGVTdGF0dXMiiAEKCUV4Y2VwdGlvbhIPCgdtZXNz",
-            "YWdlGAEgASgJEhMKC3N0YWNrX3RyYWNlGAIgASgJEhoKEmZhaWxlZF9tZXRo",
-            "b2RfbmFtZRgDIAEoCRIZChFwbGF0Zm9ybV9lcnJvcl9pZBgEIAEoBRIeChZw",
-            "bGF0Zm9ybV9lcnJvcl9tZXNzYWdlGAUgASgJInsKHEV4dGVuc2lvbk1ldGFP",
+            "ZXIuQ29tcGFueRIeCgZkb21haW4YAiABKAsyDi5zY2l0ZXIuRG9tYWluEiEK",
+            "CXN1YmRvbWFpbhgDIAEoCzIOLnNjaXRlci5Eb21haW4SKwoIcmVxdWVzdHMY",
+            "BCABKAsyGS5zY2l0ZXIuU3RhdGlzdGljc1RyYWZmaWMSNwoSZG9tYWluc19z",
+            "dGF0aXN0aWNzGAUgAygLMhsuc2NpdGVyLlN0YXRpc3RpY3NGb3JEb21haW4S",
+            "OgoVc3ViZG9tYWluc19zdGF0aXN0aWNzGAYgAygLMhsuc2NpdGVyLlN0YXRp",
+            "c3RpY3NGb3JEb21haW4SLwoMZG5zX3JlcXVlc3RzGAcgASgLMhkuc2NpdGVy",
+            "LlN0YXRpc3RpY3NUcmFmZmljEkwKHW11bHRpX2FwcGxpY2F0aW9uc19zdGF0",
+            "aXN0aWNzGAggAygLMiUuc2NpdGVyLlN0YXRpc3RpY3NGb3JNdWx0aUFwcGxp",
+            "Y2F0aW9uEi8KCmRhdGFfdXNhZ2UYCSABKAsyGy5zY2l0ZXIuU3RhdGlzdGlj",
+            "c0RhdGFVc2FnZSJfChRDdXN0b21UZWxlbWV0cnlFdmVudBIMCgRuYW1lGAEg",
+            "ASgJEhAKCHJlZl9uYW1lGAIgASgJEhMKC2FjdGlvbl9uYW1lGAMgASgJEhIK",
+            "CmxhYmVsX25hbWUYBCABKAkiQAoURG5zU3RhdGlzdGljc1JlcXVlc3QSKAoG",
+            "cGVyaW9kGAEgASgOMhguc2NpdGVyLlN0YXRpc3RpY3NQZXJpb2QisQEKFURu",
+            "c1N0YXRpc3RpY3NSZXNwb25zZRIrCghyZXF1ZXN0cxgBIAEoCzIZLnNjaXRl",
+            "ci5TdGF0aXN0aWNzVHJhZmZpYxI6ChRjb21wYW5pZXNfc3RhdGlzdGljcxgC",
+            "IAMoCzIcLnNjaXRlci5TdGF0aXN0aWNzRm9yQ29tcGFueRIvCgpkYXRhX3Vz",
+            "YWdlGAMgASgLMhsuc2NpdGVyLlN0YXRpc3RpY3NEYXRhVXNhZ2UiiAEKEERv",
+            "bWFpbnNWaWV3U3RhdGUSHwoHZG9tYWlucxgBIAMoCzIOLnNjaXRlci5Eb21h",
+            "aW4SFAoMY3VycmVudF9wYWdlGAIgASgFEhgKEHRvdGFsX3BhZ2VfY291bnQY",
+            "AyABKAUSIwobdG90YWxfZW5hYmxlZF9kb21haW5zX2NvdW50GAQgASgFIpcB",
+            "ChRFbnRpdGllc1VwZGF0ZVJlc3VsdBIgCgR0eXBlGAEgASgOMhIuc2NpdGVy",
+            "LkVudGl0eVR5cGUSMQoNdXBkYXRlX3N0YXR1cxgCIAEoDjIaLnNjaXRlci5F",
+            "bnRpdHlVcGRhdGVTdGF0dXMSKgoGcmVzdWx0GAMgAygLMhouc2NpdGVyLkVu",
+            "dGl0eVVwZGF0ZVJlc3VsdCI3ChNFbnRpdHlVcGRhdGVSZXF1ZXN0EiAKBHR5",
+            "cGUYASABKA4yEi5zY2l0ZXIuRW50aXR5VHlwZSJmChJFbnRpdHlVcGRhdGVS",
+            "ZXN1bHQSDAoEbmFtZRgBIAEoCRIPCgd2ZXJzaW9uGAIgASgJEjEKDXVwZGF0",
+            "ZV9zdGF0dXMYAyABKA4yGi5zY2l0ZXIuRW50aXR5VXBkYXRlU3RhdHVzIogB",
+            "CglFeGNlcHRpb24SDwoHbWVzc2FnZRgBIAEoCRITCgtzdGFja190cmFjZRgC",
+            "IAEoCRIaChJmYWlsZWRfbWV0aG9kX25hbWUYAyABKAkSGQoRcGxhdGZvcm1f",
+            "ZXJyb3JfaWQYBCABKAUSHgoWcGxhdGZvcm1fZXJyb3JfbWVzc2FnZRgFIAEo",
+            "CSJ7ChxFeHRlbnNpb25NZXRhT3BlcmF0aW9uUmVzdWx0EjEKEG9wZXJhdGlv",
+            "bl9yZXN1bHQYASABKAsyFy5zY2l0ZXIuT3BlcmF0aW9uUmVzdWx0EigKCWV4",
+            "dGVuc2lvbhgCIAEoCzIVLnNjaXRlci5FeHRlbnNpb25NZXRhIkwKFkV4dGVu",
+            "c2lvbnNVcGRhdGVSZXN1bHQSMgoOdXBkYXRlX3Jlc3VsdHMYASADKAsyGi5z",
+            "Y2l0ZXIuRW50aXR5VXBkYXRlUmVzdWx0InIKCEZlZWRiYWNrEg0KBWVtYWls",
+            "GAEgASgJEg8KB21lc3NhZ2UYAiABKAkSGQoRYWxsb3dfYXR0YWNoX2xvZ3MY",
+            "AyABKAgSKwoNZmVlZGJhY2tfdHlwZRgEIAEoDjIULnNjaXRlci5GZWVkYmFj",
+            "a1R5cGUilAIKBkZpbHRlchILCgN1aWQYASABKAkSEQoJZmlsdGVyX2lkGAIg",
+            "ASgFEg8KB2VuYWJsZWQYAyABKAgSDAoEbmFtZRgEIAEoCRITCgtkZXNjcmlw",
+            "dGlvbhgFIAEoCRIQCghob21lcGFnZRgGIAEoCRIYChBzdWJzY3JpcHRpb25f",
+            "dXJsGAcgASgJEg8KB3ZlcnNpb24YCCABKAkSDwoHZXhwaXJlcxgJIAEoAxIr",
+            "ChBsYXN0X3VwZGF0ZV90aW1lGAogASgLMhEuc2NpdGVyLlRpbWVzdGFtcBIS",
+            "Cgppc190cnVzdGVkGAsgASgIEicKC2ZpbHRlcl90eXBlGAwgASgOMhIuc2Np",
+            "dGVyLkZpbHRlclR5cGUiSQoKRmlsdGVySW5mbxISCgpmaWx0ZXJfdWlkGAEg",
+            "ASgJEicKC2ZpbHRlcl90eXBlGAIgASgOMhIuc2NpdGVyLkZpbHRlclR5cGUi",
+            "cQoLRmlsdGVyUnVsZXMSEgoKZmlsdGVyX3VpZBgBIAEoCRInCgtmaWx0ZXJf",
+            "dHlwZRgCIAEoDjISLnNjaXRlci5GaWx0ZXJUeXBlEg0KBXJ1bGVzGAMgAygJ",
+            "EhYKDmRpc2FibGVkX3J1bGVzGAQgAygJIl0KD0ZpbHRlclJ1bGVzSW5mbxIS",
+            "CgpmaWx0ZXJfdWlkGAEgASgJEicKC2ZpbHRlcl90eXBlGAIgASgOMhIuc2Np",
+            "dGVyLkZpbHRlclR5cGUSDQoFcnVsZXMYAyADKAkiegoaRmlsdGVyUnVsZXNP",
             "cGVyYXRpb25SZXN1bHQSMQoQb3BlcmF0aW9uX3Jlc3VsdBgBIAEoCzIXLnNj",
-            "aXRlci5PcGVyYXRpb25SZXN1bHQSKAoJZXh0ZW5zaW9uGAIgASgLMhUuc2Np",
-            "dGVyLkV4dGVuc2lvbk1ldGEiTAoWRXh0ZW5zaW9uc1VwZGF0ZVJlc3VsdBIy",
-            "Cg51cGRhdGVfcmVzdWx0cxgBIAMoCzIaLnNjaXRlci5FbnRpdHlVcGRhdGVS",
-            "ZXN1bHQicgoIRmVlZGJhY2sSDQoFZW1haWwYASABKAkSDwoHbWVzc2FnZRgC",
-            "IAEoCRIZChFhbGxvd19hdHRhY2hfbG9ncxgDIAEoCBIrCg1mZWVkYmFja190",
-            "eXBlGAQgASgOMhQuc2NpdGVyLkZlZWRiYWNrVHlwZSKUAgoGRmlsdGVyEgsK",
-            "A3VpZBgBIAEoCRIRCglmaWx0ZXJfaWQYAiABKAUSDwoHZW5hYmxlZBgDIAEo",
-            "CBIMCgRuYW1lGAQgASgJEhMKC2Rlc2NyaXB0aW9uGAUgASgJEhAKCGhvbWVw",
-            "YWdlGAYgASgJEhgKEHN1YnNjcmlwdGlvbl91cmwYByABKAkSDwoHdmVyc2lv",
-            "bhgIIAEoCRIPCgdleHBpcmVzGAkgASgDEisKEGxhc3RfdXBkYXRlX3RpbWUY",
-            "CiABKAsyES5zY2l0ZXIuVGltZXN0YW1wEhIKCmlzX3RydXN0ZWQYCyABKAgS",
-            "JwoLZmlsdGVyX3R5cGUYDCABKA4yEi5zY2l0ZXIuRmlsdGVyVHlwZSJJCgpG",
-            "aWx0ZXJJbmZvEhIKCmZpbHRlcl91aWQYASABKAkSJwoLZmlsdGVyX3R5cGUY",
-            "AiABKA4yEi5zY2l0ZXIuRmlsdGVyVHlwZSJxCgtGaWx0ZXJSdWxlcxISCgpm",
-            "aWx0ZXJfdWlkGAEgASgJEicKC2ZpbHRlcl90eXBlGAIgASgOMhIuc2NpdGVy",
-            "LkZpbHRlclR5cGUSDQoFcnVsZXMYAyADKAkSFgoOZGlzYWJsZWRfcnVsZXMY",
-            "BCADKAkiXQoPRmlsdGVyUnVsZXNJbmZvEhIKCmZpbHRlcl91aWQYASABKAkS",
-            "JwoLZmlsdGVyX3R5cGUYAiABKA4yEi5zY2l0ZXIuRmlsdGVyVHlwZRINCgVy",
-            "dWxlcxgDIAMoCSJ6ChpGaWx0ZXJSdWxlc09wZXJhdGlvblJlc3VsdBIxChBv",
-            "cGVyYXRpb25fcmVzdWx0GAEgASgLMhcuc2NpdGVyLk9wZXJhdGlvblJlc3Vs",
-            "dBIpCgxmaWx0ZXJfcnVsZXMYAiABKAsyEy5zY2l0ZXIuRmlsdGVyUnVsZXMi",
-            "PwoLRmlsdGVyc0xpc3QSDwoHZW5hYmxlZBgBIAEoCBIfCgdmaWx0ZXJzGAIg",
-            "AygLMg4uc2NpdGVyLkZpbHRlciJEChhHZW5lcmFsU3RhdGlzdGljc1JlcXVl",
-            "c3QSKAoGcGVyaW9kGAEgASgOMhguc2NpdGVyLlN0YXRpc3RpY3NQZXJpb2Qi",
-            "vwIKGUdlbmVyYWxTdGF0aXN0aWNzUmVzcG9uc2USNgoTYWRibG9ja2luZ19y",
-            "ZXF1ZXN0cxgBIAEoCzIZLnNjaXRlci5TdGF0aXN0aWNzVHJhZmZpYxJMCh1t",
-            "dWx0aV9hcHBsaWNhdGlvbnNfc3RhdGlzdGljcxgCIAMoCzIlLnNjaXRlci5T",
-            "dGF0aXN0aWNzRm9yTXVsdGlBcHBsaWNhdGlvbhIvCgxkbnNfcmVxdWVzdHMY",
-            "AyABKAsyGS5zY2l0ZXIuU3RhdGlzdGljc1RyYWZmaWMSOgoUY29tcGFuaWVz",
-            "X3N0YXRpc3RpY3MYBCADKAsyHC5zY2l0ZXIuU3RhdGlzdGljc0ZvckNvbXBh",
-            "bnkSLwoKZGF0YV91c2FnZRgFIAEoCzIbLnNjaXRlci5TdGF0aXN0aWNzRGF0",
-            "YVVzYWdlIkAKGkdldERvbWFpbnNWaWV3U3RhdGVSZXF1ZXN0EgwKBHBhZ2UY",
-            "ASABKAUSFAoMc2VhcmNoX3F1ZXJ5GAIgASgJIoUBCiFNdWx0aUFwcGxpY2F0",
-            "aW9uU3RhdGlzdGljc1JlcXVlc3QSHQoVbXVsdGlfYXBwbGljYXRpb25fdWlk",
-            "GAEgASgJEhcKD2FwcGxpY2F0aW9uX3VpZBgCIAEoCRIoCgZwZXJpb2QYAyAB",
-            "KA4yGC5zY2l0ZXIuU3RhdGlzdGljc1BlcmlvZCLgAgoiTXVsdGlBcHBsaWNh",
-            "dGlvblN0YXRpc3RpY3NSZXNwb25zZRIzChFtdWx0aV9hcHBsaWNhdGlvbhgB",
-            "IAEoCzIYLnNjaXRlci5NdWx0aUFwcGxpY2F0aW9uEigKC2FwcGxpY2F0aW9u",
-            "GAIgASgLMhMuc2NpdGVyLkFwcGxpY2F0aW9uEisKCHJlcXVlc3RzGAMgASgL",
-            "Mhkuc2NpdGVyLlN0YXRpc3RpY3NUcmFmZmljEkEKF2FwcGxpY2F0aW9uc19z",
-            "dGF0aXN0aWNzGAQgAygLMiAuc2NpdGVyLlN0YXRpc3RpY3NGb3JBcHBsaWNh",
-            "dGlvbhI6ChRjb21wYW5pZXNfc3RhdGlzdGljcxgFIAMoCzIcLnNjaXRlci5T",
-            "dGF0aXN0aWNzRm9yQ29tcGFueRIvCgpkYXRhX3VzYWdlGAYgASgLMhsuc2Np",
-            "dGVyLlN0YXRpc3RpY3NEYXRhVXNhZ2UiPAoLTm90aWZ5U2hvd24SCwoDdnBu",
-            "GAEgASgIEhEKCWFzc2lzdGFudBgCIAEoCBINCgV0cmlhbBgDIAEoCCIqCghQ",
-            "YWdlVmlldxIMCgRuYW1lGAEgASgJEhAKCHJlZl9uYW1lGAIgASgJIiwKDVBs",
-            "YXRmb3JtRXJyb3ISCgoCaWQYASABKAUSDwoHbWVzc2FnZRgCIAEoCSJ5ChVQ",
-            "cm90ZWN0aW9uU3RhdGVSZXN1bHQSMQoQcHJvdGVjdGlvbl9zdGF0ZRgBIAEo",
-            "DjIXLnNjaXRlci5Qcm90ZWN0aW9uU3RhdGUSLQoOcmVzdGFydF9yZWFzb24Y",
-            "AiABKA4yFS5zY2l0ZXIuUmVzdGFydFJlYXNvbiJJChJSYXRlVXNEaWFsb2dS",
-            "ZXN1bHQSMwoLdXNlcl9jaG9pY2UYASABKA4yHi5zY2l0ZXIuUmF0ZVVzRGlh",
-            "bG9nVXNlckNob2ljZSIrCglSb3V0ZUl0ZW0SHgoDdGFiGAEgASgOMhEuc2Np",
-            "dGVyLlJvdXRlTmFtZSI+ChVTZXROb3RpZnlTaG93blJlcXVlc3QSJQoEdHlw",
-            "ZRgBIAEoDjIXLnNjaXRlci5Ob3RpZnlTaG93blR5cGUijwIKFVNldHRpbmdz",
-            "RnJvbUltcG9ydFVybBIVCg1maWx0ZXJzX25hbWVzGAEgAygJEhwKFGN1c3Rv",
-            "bV9maWx0ZXJzX25hbWVzGAIgAygJEhIKCmFwcHNfY291bnQYAyABKAUSFwoP",
-            "ZG5zX3NlcnZlcl9uYW1lGAQgASgJEhMKC2Ruc19maWx0ZXJzGAUgAygJEk8K",
-            "HHRyYWNraW5nX3Byb3RlY3Rpb25fc2V0dGluZ3MYBiABKAsyKS5zY2l0ZXIu",
-            "R2VuZXJhbFRyYWNraW5nUHJvdGVjdGlvblNldHRpbmdzEhoKEnVzZXJfc2Ny",
-            "aXB0c19uYW1lcxgHIAMoCRISCgppbXBvcnRfdXJsGAggASgJIjkKE1NvbGxl",
-            "bml4VnBuU2V0dGluZ3MSEQoJaW5zdGFsbGVkGAEgASgIEg8KB2VuYWJsZWQY",
-            "AiABKAgiXAoTU3RhdGlzdGljc0RhdGFVc2FnZRITCgtzYXZlZF9ieXRlcxgB",
-            "IAEoBBIYChBkb3dubG9hZGVkX2J5dGVzGAIgASgEEhYKDnVwbG9hZGVkX2J5",
-            "dGVzGAMgASgEImsKGFN0YXRpc3RpY3NGb3JBcHBsaWNhdGlvbhIjCgZlbnRp",
-            "dHkYASABKAsyEy5zY2l0ZXIuQXBwbGljYXRpb24SKgoHdHJhZmZpYxgCIAEo",
-            "CzIZLnNjaXRlci5TdGF0aXN0aWNzVHJhZmZpYyJyChRTdGF0aXN0aWNzRm9y",
-            "Q29tcGFueRIfCgZlbnRpdHkYASABKAsyDy5zY2l0ZXIuQ29tcGFueRIqCgd0",
-            "cmFmZmljGAIgASgLMhkuc2NpdGVyLlN0YXRpc3RpY3NUcmFmZmljEg0KBWNv",
-            "dW50GAMgASgFImEKE1N0YXRpc3RpY3NGb3JEb21haW4SHgoGZW50aXR5GAEg",
-            "ASgLMg4uc2NpdGVyLkRvbWFpbhIqCgd0cmFmZmljGAIgASgLMhkuc2NpdGVy",
-            "LlN0YXRpc3RpY3NUcmFmZmljIoQBCh1TdGF0aXN0aWNzRm9yTXVsdGlBcHBs",
-            "aWNhdGlvbhIoCgZlbnRpdHkYASABKAsyGC5zY2l0ZXIuTXVsdGlBcHBsaWNh",
-            "dGlvbhIqCgd0cmFmZmljGAIgASgLMhkuc2NpdGVyLlN0YXRpc3RpY3NUcmFm",
-            "ZmljEg0KBWNvdW50GAMgASgFIjAKElN0YXRpc3RpY3NTZXR0aW5ncxIaChJz",
-            "dGF0aXN0aWNzX2VuYWJsZWQYASABKAgiRAoRU3RhdGlzdGljc1RyYWZmaWMS",
-            "CwoDYWRzGAEgASgDEhAKCHRyYWNrZXJzGAIgASgDEhAKCHJlcXVlc3RzGAMg",
-            "ASgDImkKDlRlbGVtZXRyeUV2ZW50EiMKCXBhZ2VfdmlldxgBIAEoCzIQLnNj",
-            "aXRlci5QYWdlVmlldxIyCgxjdXN0b21fZXZlbnQYAiABKAsyHC5zY2l0ZXIu",
-            "Q3VzdG9tVGVsZW1ldHJ5RXZlbnQiKgoOV2l6YXJkU2V0dGluZ3MSGAoQaXNf",
-            "d2l6YXJkX25lZWRlZBgBIAEoCCJhChFMaWJyYXJpZXNWZXJzaW9ucxIYChBj",
-            "b3JlbGlic192ZXJzaW9uGAEgASgJEhcKD2Ruc2xpYnNfdmVyc2lvbhgCIAEo",
-            "CRIZChFzY3JpcGxldHNfdmVyc2lvbhgDIAEoCUIYqgIVU29sbGVOaXguU2Np",
-            "dGVyLlR5cGVzYgZwcm90bzM="));
+            "aXRlci5PcGVyYXRpb25SZXN1bHQSKQoMZmlsdGVyX3J1bGVzGAIgASgLMhMu",
+            "c2NpdGVyLkZpbHRlclJ1bGVzIj8KC0ZpbHRlcnNMaXN0Eg8KB2VuYWJsZWQY",
+            "ASABKAgSHwoHZmlsdGVycxgCIAMoCzIOLnNjaXRlci5GaWx0ZXIiRAoYR2Vu",
+            "ZXJhbFN0YXRpc3RpY3NSZXF1ZXN0EigKBnBlcmlvZBgBIAEoDjIYLnNjaXRl",
+            "ci5TdGF0aXN0aWNzUGVyaW9kIr8CChlHZW5lcmFsU3RhdGlzdGljc1Jlc3Bv",
+            "bnNlEjYKE2FkYmxvY2tpbmdfcmVxdWVzdHMYASABKAsyGS5zY2l0ZXIuU3Rh",
+            "dGlzdGljc1RyYWZmaWMSTAodbXVsdGlfYXBwbGljYXRpb25zX3N0YXRpc3Rp",
+            "Y3MYAiADKAsyJS5zY2l0ZXIuU3RhdGlzdGljc0Zvck11bHRpQXBwbGljYXRp",
+            "b24SLwoMZG5zX3JlcXVlc3RzGAMgASgLMhkuc2NpdGVyLlN0YXRpc3RpY3NU",
+            "cmFmZmljEjoKFGNvbXBhbmllc19zdGF0aXN0aWNzGAQgAygLMhwuc2NpdGVy",
+            "LlN0YXRpc3RpY3NGb3JDb21wYW55Ei8KCmRhdGFfdXNhZ2UYBSABKAsyGy5z",
+            "Y2l0ZXIuU3RhdGlzdGljc0RhdGFVc2FnZSJAChpHZXREb21haW5zVmlld1N0",
+            "YXRlUmVxdWVzdBIMCgRwYWdlGAEgASgFEhQKDHNlYXJjaF9xdWVyeRgCIAEo",
+            "CSKFAQohTXVsdGlBcHBsaWNhdGlvblN0YXRpc3RpY3NSZXF1ZXN0Eh0KFW11",
+            "bHRpX2FwcGxpY2F0aW9uX3VpZBgBIAEoCRIXCg9hcHBsaWNhdGlvbl91aWQY",
+            "AiABKAkSKAoGcGVyaW9kGAMgASgOMhguc2NpdGVyLlN0YXRpc3RpY3NQZXJp",
+            "b2Qi4AIKIk11bHRpQXBwbGljYXRpb25TdGF0aXN0aWNzUmVzcG9uc2USMwoR",
+            "bXVsdGlfYXBwbGljYXRpb24YASABKAsyGC5zY2l0ZXIuTXVsdGlBcHBsaWNh",
+            "dGlvbhIoCgthcHBsaWNhdGlvbhgCIAEoCzITLnNjaXRlci5BcHBsaWNhdGlv",
+            "bhIrCghyZXF1ZXN0cxgDIAEoCzIZLnNjaXRlci5TdGF0aXN0aWNzVHJhZmZp",
+            "YxJBChdhcHBsaWNhdGlvbnNfc3RhdGlzdGljcxgEIAMoCzIgLnNjaXRlci5T",
+            "dGF0aXN0aWNzRm9yQXBwbGljYXRpb24SOgoUY29tcGFuaWVzX3N0YXRpc3Rp",
+            "Y3MYBSADKAsyHC5zY2l0ZXIuU3RhdGlzdGljc0ZvckNvbXBhbnkSLwoKZGF0",
+            "YV91c2FnZRgGIAEoCzIbLnNjaXRlci5TdGF0aXN0aWNzRGF0YVVzYWdlIjwK",
+            "C05vdGlmeVNob3duEgsKA3ZwbhgBIAEoCBIRCglhc3Npc3RhbnQYAiABKAgS",
+            "DQoFdHJpYWwYAyABKAgiKgoIUGFnZVZpZXcSDAoEbmFtZRgBIAEoCRIQCghy",
+            "ZWZfbmFtZRgCIAEoCSIsCg1QbGF0Zm9ybUVycm9yEgoKAmlkGAEgASgFEg8K",
+            "B21lc3NhZ2UYAiABKAkikQEKFVByb3RlY3Rpb25TdGF0ZVJlc3VsdBIxChBw",
+            "cm90ZWN0aW9uX3N0YXRlGAEgASgOMhcuc2NpdGVyLlByb3RlY3Rpb25TdGF0",
+            "ZRIyCg5yZXN0YXJ0X3JlYXNvbhgCIAEoDjIVLnNjaXRlci5SZXN0YXJ0UmVh",
+            "c29uSACIAQFCEQoPX3Jlc3RhcnRfcmVhc29uIkkKElJhdGVVc0RpYWxvZ1Jl",
+            "c3VsdBIzCgt1c2VyX2Nob2ljZRgBIAEoDjIeLnNjaXRlci5SYXRlVXNEaWFs",
+            "b2dVc2VyQ2hvaWNlIisKCVJvdXRlSXRlbRIeCgN0YWIYASABKA4yES5zY2l0",
+            "ZXIuUm91dGVOYW1lIj4KFVNldE5vdGlmeVNob3duUmVxdWVzdBIlCgR0eXBl",
+            "GAEgASgOMhcuc2NpdGVyLk5vdGlmeVNob3duVHlwZSKPAgoVU2V0dGluZ3NG",
+            "cm9tSW1wb3J0VXJsEhUKDWZpbHRlcnNfbmFtZXMYASADKAkSHAoUY3VzdG9t",
+            "X2ZpbHRlcnNfbmFtZXMYAiADKAkSEgoKYXBwc19jb3VudBgDIAEoBRIXCg9k",
+            "bnNfc2VydmVyX25hbWUYBCABKAkSEwoLZG5zX2ZpbHRlcnMYBSADKAkSTwoc",
+            "dHJhY2tpbmdfcHJvdGVjdGlvbl9zZXR0aW5ncxgGIAEoCzIpLnNjaXRlci5H",
+            "ZW5lcmFsVHJhY2tpbmdQcm90ZWN0aW9uU2V0dGluZ3MSGgoSdXNlcl9zY3Jp",
+            "cHRzX25hbWVzGAcgAygJEhIKCmltcG9ydF91cmwYCCABKAkiOQoTU29sbGVu",
+            "aXhWcG5TZXR0aW5ncxIRCglpbnN0YWxsZWQYASABKAgSDwoHZW5hYmxlZBgC",
+            "IAEoCCJcChNTdGF0aXN0aWNzRGF0YVVzYWdlEhMKC3NhdmVkX2J5dGVzGAEg",
+            "ASgEEhgKEGRvd25sb2FkZWRfYnl0ZXMYAiABKAQSFgoOdXBsb2FkZWRfYnl0",
+            "ZXMYAyABKAQiawoYU3RhdGlzdGljc0ZvckFwcGxpY2F0aW9uEiMKBmVudGl0",
+            "eRgBIAEoCzITLnNjaXRlci5BcHBsaWNhdGlvbhIqCgd0cmFmZmljGAIgASgL",
+            "Mhkuc2NpdGVyLlN0YXRpc3RpY3NUcmFmZmljInIKFFN0YXRpc3RpY3NGb3JD",
+            "b21wYW55Eh8KBmVudGl0eRgBIAEoCzIPLnNjaXRlci5Db21wYW55EioKB3Ry",
+            "YWZmaWMYAiABKAsyGS5zY2l0ZXIuU3RhdGlzdGljc1RyYWZmaWMSDQoFY291",
+            "bnQYAyABKAUiYQoTU3RhdGlzdGljc0ZvckRvbWFpbhIeCgZlbnRpdHkYASAB",
+            "KAsyDi5zY2l0ZXIuRG9tYWluEioKB3RyYWZmaWMYAiABKAsyGS5zY2l0ZXIu",
+            "U3RhdGlzdGljc1RyYWZmaWMihAEKHVN0YXRpc3RpY3NGb3JNdWx0aUFwcGxp",
+            "Y2F0aW9uEigKBmVudGl0eRgBIAEoCzIYLnNjaXRlci5NdWx0aUFwcGxpY2F0",
+            "aW9uEioKB3RyYWZmaWMYAiABKAsyGS5zY2l0ZXIuU3RhdGlzdGljc1RyYWZm",
+            "aWMSDQoFY291bnQYAyABKAUiMAoSU3RhdGlzdGljc1NldHRpbmdzEhoKEnN0",
+            "YXRpc3RpY3NfZW5hYmxlZBgBIAEoCCJEChFTdGF0aXN0aWNzVHJhZmZpYxIL",
+            "CgNhZHMYASABKAMSEAoIdHJhY2tlcnMYAiABKAMSEAoIcmVxdWVzdHMYAyAB",
+            "KAMiaQoOVGVsZW1ldHJ5RXZlbnQSIwoJcGFnZV92aWV3GAEgASgLMhAuc2Np",
+            "dGVyLlBhZ2VWaWV3EjIKDGN1c3RvbV9ldmVudBgCIAEoCzIcLnNjaXRlci5D",
+            "dXN0b21UZWxlbWV0cnlFdmVudCIqCg5XaXphcmRTZXR0aW5ncxIYChBpc193",
+            "aXphcmRfbmVlZGVkGAEgASgIImEKEUxpYnJhcmllc1ZlcnNpb25zEhgKEGNv",
+            "cmVsaWJzX3ZlcnNpb24YASABKAkSFwoPZG5zbGlic192ZXJzaW9uGAIgASgJ",
+            "EhkKEXNjcmlwbGV0c192ZXJzaW9uGAMgASgJQhiqAhVTb2xsZU5peC5TY2l0",
+            "ZXIuVHlwZXNiBnByb3RvMw=="));
       descriptor = pbr::FileDescriptor.FromGeneratedCode(descriptorData,
           new pbr::FileDescriptor[] { global::SolleNix.Sciter.Types.EnumsReflection.Descriptor, global::SolleNix.Sciter.Types.OperationResultReflection.Descriptor, global::SolleNix.Sciter.Types.TimestampReflection.Descriptor, global::SolleNix.Sciter.Types.DomainReflection.Descriptor, global::SolleNix.Sciter.Types.ApplicationReflection.Descriptor, global::SolleNix.Sciter.Types.EntireSettingsReflection.Descriptor, global::SolleNix.Sciter.Types.TrackingProtectionSettingsReflection.Descriptor, },
           new pbr::GeneratedClrTypeInfo(null, null, new pbr::GeneratedClrTypeInfo[] {
@@ -208,7 +208,7 @@ namespace SolleNix.Sciter.Types {
             new pbr::GeneratedClrTypeInfo(typeof(global::SolleNix.Sciter.Types.NotifyShown), global::SolleNix.Sciter.Types.NotifyShown.Parser, new[]{ "Vpn", "Assistant", "Trial" }, null, null, null, null),
             new pbr::GeneratedClrTypeInfo(typeof(global::SolleNix.Sciter.Types.PageView), global::SolleNix.Sciter.Types.PageView.Parser, new[]{ "Name", "RefName" }, null, null, null, null),
             new pbr::GeneratedClrTypeInfo(typeof(global::SolleNix.Sciter.Types.PlatformError), global::SolleNix.Sciter.Types.PlatformError.Parser, new[]{ "Id", "Message" }, null, null, null, null),
-            new pbr::GeneratedClrTypeInfo(typeof(global::SolleNix.Sciter.Types.ProtectionStateResult), global::SolleNix.Sciter.Types.ProtectionStateResult.Parser, new[]{ "ProtectionState", "RestartReason" }, null, null, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::SolleNix.Sciter.Types.ProtectionStateResult), global::SolleNix.Sciter.Types.ProtectionStateResult.Parser, new[]{ "ProtectionState", "RestartReason" }, new[]{ "RestartReason" }, null, null, null),
             new pbr::GeneratedClrTypeInfo(typeof(global::SolleNix.Sciter.Types.RateUsDialogResult), global::SolleNix.Sciter.Types.RateUsDialogResult.Parser, new[]{ "UserChoice" }, null, null, null, null),
             new pbr::GeneratedClrTypeInfo(typeof(global::SolleNix.Sciter.Types.RouteItem), global::SolleNix.Sciter.Types.RouteItem.Parser, new[]{ "Tab" }, null, null, null, null),
             new pbr::GeneratedClrTypeInfo(typeof(global::SolleNix.Sciter.Types.SetNotifyShownRequest), global::SolleNix.Sciter.Types.SetNotifyShownRequest.Parser, new[]{ "Type" }, null, null, null, null),
@@ -2893,10 +2893,10 @@ namespace SolleNix.Sciter.Types {
 
     /// <summary>Field number for the "domain" field.</summary>
     public const int DomainFieldNumber = 2;
-    private global::SolleNix.Sciter.Types.StatisticsForDomain domain_;
+    private global::SolleNix.Sciter.Types.Domain domain_;
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    public global::SolleNix.Sciter.Types.StatisticsForDomain Domain {
+    public global::SolleNix.Sciter.Types.Domain Domain {
       get { return domain_; }
       set {
         domain_ = value;
@@ -2905,10 +2905,10 @@ namespace SolleNix.Sciter.Types {
 
     /// <summary>Field number for the "subdomain" field.</summary>
     public const int SubdomainFieldNumber = 3;
-    private global::SolleNix.Sciter.Types.StatisticsForDomain subdomain_;
+    private global::SolleNix.Sciter.Types.Domain subdomain_;
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    public global::SolleNix.Sciter.Types.StatisticsForDomain Subdomain {
+    public global::SolleNix.Sciter.Types.Domain Subdomain {
       get { return subdomain_; }
       set {
         subdomain_ = value;
@@ -3157,13 +3157,13 @@ namespace SolleNix.Sciter.Types {
       }
       if (other.domain_ != null) {
         if (domain_ == null) {
-          Domain = new global::SolleNix.Sciter.Types.StatisticsForDomain();
+          Domain = new global::SolleNix.Sciter.Types.Domain();
         }
         Domain.MergeFrom(other.Domain);
       }
       if (other.subdomain_ != null) {
         if (subdomain_ == null) {
-          Subdomain = new global::SolleNix.Sciter.Types.StatisticsForDomain();
+          Subdomain = new global::SolleNix.Sciter.Types.Domain();
         }
         Subdomain.MergeFrom(other.Subdomain);
       }
@@ -3212,14 +3212,14 @@ namespace SolleNix.Sciter.Types {
           }
           case 18: {
             if (domain_ == null) {
-              Domain = new global::SolleNix.Sciter.Types.StatisticsForDomain();
+              Domain = new global::SolleNix.Sciter.Types.Domain();
             }
             input.ReadMessage(Domain);
             break;
           }
           case 26: {
             if (subdomain_ == null) {
-              Subdomain = new global::SolleNix.Sciter.Types.StatisticsForDomain();
+              Subdomain = new global::SolleNix.Sciter.Types.Domain();
             }
             input.ReadMessage(Subdomain);
             break;
@@ -3281,14 +3281,14 @@ namespace SolleNix.Sciter.Types {
           }
           case 18: {
             if (domain_ == null) {
-              Domain = new global::SolleNix.Sciter.Types.StatisticsForDomain();
+              Domain = new global::SolleNix.Sciter.Types.Domain();
             }
             input.ReadMessage(Domain);
             break;
           }
           case 26: {
             if (subdomain_ == null) {
-              Subdomain = new global::SolleNix.Sciter.Types.StatisticsForDomain();
+              Subdomain = new global::SolleNix.Sciter.Types.Domain();
             }
             input.ReadMessage(Subdomain);
             break;
@@ -10094,6 +10094,7 @@ namespace SolleNix.Sciter.Types {
   {
     private static readonly pb::MessageParser<ProtectionStateResult> _parser = new pb::MessageParser<ProtectionStateResult>(() => new ProtectionStateResult());
     private pb::UnknownFieldSet _unknownFields;
+    private int _hasBits0;
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     public static pb::MessageParser<ProtectionStateResult> Parser { get { return _parser; } }
@@ -10121,6 +10122,7 @@ namespace SolleNix.Sciter.Types {
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     public ProtectionStateResult(ProtectionStateResult other) : this() {
+      _hasBits0 = other._hasBits0;
       protectionState_ = other.protectionState_;
       restartReason_ = other.restartReason_;
       _unknownFields = pb::UnknownFieldSet.Clone(other._unknownFields);
@@ -10146,14 +10148,29 @@ namespace SolleNix.Sciter.Types {
 
     /// <summary>Field number for the "restart_reason" field.</summary>
     public const int RestartReasonFieldNumber = 2;
-    private global::SolleNix.Sciter.Types.RestartReason restartReason_ = global::SolleNix.Sciter.Types.RestartReason.Unknown;
+    private readonly static global::SolleNix.Sciter.Types.RestartReason RestartReasonDefaultValue = global::SolleNix.Sciter.Types.RestartReason.Unknown;
+
+    private global::SolleNix.Sciter.Types.RestartReason restartReason_;
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     public global::SolleNix.Sciter.Types.RestartReason RestartReason {
-      get { return restartReason_; }
+      get { if ((_hasBits0 & 1) != 0) { return restartReason_; } else { return RestartReasonDefaultValue; } }
       set {
+        _hasBits0 |= 1;
         restartReason_ = value;
       }
+    }
+    /// <summary>Gets whether the "restart_reason" field is set</summary>
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public bool HasRestartReason {
+      get { return (_hasBits0 & 1) != 0; }
+    }
+    /// <summary>Clears the value of the "restart_reason" field</summary>
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public void ClearRestartReason() {
+      _hasBits0 &= ~1;
     }
 
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
@@ -10181,7 +10198,7 @@ namespace SolleNix.Sciter.Types {
     public override int GetHashCode() {
       int hash = 1;
       if (ProtectionState != global::SolleNix.Sciter.Types.ProtectionState.Unknown) hash ^= ProtectionState.GetHashCode();
-      if (RestartReason != global::SolleNix.Sciter.Types.RestartReason.Unknown) hash ^= RestartReason.GetHashCode();
+      if (HasRestartReason) hash ^= RestartReason.GetHashCode();
       if (_unknownFields != null) {
         hash ^= _unknownFields.GetHashCode();
       }
@@ -10204,7 +10221,7 @@ namespace SolleNix.Sciter.Types {
         output.WriteRawTag(8);
         output.WriteEnum((int) ProtectionState);
       }
-      if (RestartReason != global::SolleNix.Sciter.Types.RestartReason.Unknown) {
+      if (HasRestartReason) {
         output.WriteRawTag(16);
         output.WriteEnum((int) RestartReason);
       }
@@ -10222,7 +10239,7 @@ namespace SolleNix.Sciter.Types {
         output.WriteRawTag(8);
         output.WriteEnum((int) ProtectionState);
       }
-      if (RestartReason != global::SolleNix.Sciter.Types.RestartReason.Unknown) {
+      if (HasRestartReason) {
         output.WriteRawTag(16);
         output.WriteEnum((int) RestartReason);
       }
@@ -10239,7 +10256,7 @@ namespace SolleNix.Sciter.Types {
       if (ProtectionState != global::SolleNix.Sciter.Types.ProtectionState.Unknown) {
         size += 1 + pb::CodedOutputStream.ComputeEnumSize((int) ProtectionState);
       }
-      if (RestartReason != global::SolleNix.Sciter.Types.RestartReason.Unknown) {
+      if (HasRestartReason) {
         size += 1 + pb::CodedOutputStream.ComputeEnumSize((int) RestartReason);
       }
       if (_unknownFields != null) {
@@ -10257,7 +10274,7 @@ namespace SolleNix.Sciter.Types {
       if (other.ProtectionState != global::SolleNix.Sciter.Types.ProtectionState.Unknown) {
         ProtectionState = other.ProtectionState;
       }
-      if (other.RestartReason != global::SolleNix.Sciter.Types.RestartReason.Unknown) {
+      if (other.HasRestartReason) {
         RestartReason = other.RestartReason;
       }
       _unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);

@@ -51,117 +51,117 @@ namespace Sollenix.UI.Models {
             "ZRgCIAEoCRITCgtkZXNjcmlwdGlvbhgDIAEoCRIMCgRpY29uGAQgASgJIngK",
             "GENvbXBhbnlTdGF0aXN0aWNzUmVxdWVzdBITCgtjb21wYW55X3VpZBgBIAEo",
             "CRIOCgZkb21haW4YAiABKAkSEQoJc3ViZG9tYWluGAMgASgJEiQKBnBlcmlv",
-            "ZBgEIAEoDjIULnVpLlN0YXRpc3RpY3NQZXJpb2QiyAMKGUNvbXBhbnlTdGF0",
+            "ZBgEIAEoDjIULnVpLlN0YXRpc3RpY3NQZXJpb2QirgMKGUNvbXBhbnlTdGF0",
             "aXN0aWNzUmVzcG9uc2USHAoHY29tcGFueRgBIAEoCzILLnVpLkNvbXBhbnkS",
-            "JwoGZG9tYWluGAIgASgLMhcudWkuU3RhdGlzdGljc0ZvckRvbWFpbhIqCglz",
-            "dWJkb21haW4YAyABKAsyFy51aS5TdGF0aXN0aWNzRm9yRG9tYWluEicKCHJl",
-            "cXVlc3RzGAQgASgLMhUudWkuU3RhdGlzdGljc1RyYWZmaWMSMwoSZG9tYWlu",
-            "c19zdGF0aXN0aWNzGAUgAygLMhcudWkuU3RhdGlzdGljc0ZvckRvbWFpbhI2",
-            "ChVzdWJkb21haW5zX3N0YXRpc3RpY3MYBiADKAsyFy51aS5TdGF0aXN0aWNz",
-            "Rm9yRG9tYWluEisKDGRuc19yZXF1ZXN0cxgHIAEoCzIVLnVpLlN0YXRpc3Rp",
-            "Y3NUcmFmZmljEkgKHW11bHRpX2FwcGxpY2F0aW9uc19zdGF0aXN0aWNzGAgg",
-            "AygLMiEudWkuU3RhdGlzdGljc0Zvck11bHRpQXBwbGljYXRpb24SKwoKZGF0",
-            "YV91c2FnZRgJIAEoCzIXLnVpLlN0YXRpc3RpY3NEYXRhVXNhZ2UiXwoUQ3Vz",
-            "dG9tVGVsZW1ldHJ5RXZlbnQSDAoEbmFtZRgBIAEoCRIQCghyZWZfbmFtZRgC",
-            "IAEoCRITCgthY3Rpb25fbmFtZRgDIAEoCRISCgpsYWJlbF9uYW1lGAQgASgJ",
-            "IjwKFERuc1N0YXRpc3RpY3NSZXF1ZXN0EiQKBnBlcmlvZBgBIAEoDjIULnVp",
-            "LlN0YXRpc3RpY3NQZXJpb2QipQEKFURuc1N0YXRpc3RpY3NSZXNwb25zZRIn",
-            "CghyZXF1ZXN0cxgBIAEoCzIVLnVpLlN0YXRpc3RpY3NUcmFmZmljEjYKFGNv",
-            "bXBhbmllc19zdGF0aXN0aWNzGAIgAygLMhgudWkuU3RhdGlzdGljc0ZvckNv",
-            "bXBhbnkSKwoKZGF0YV91c2FnZRgDIAEoCzIXLnVpLlN0YXRpc3RpY3NEYXRh",
-            "VXNhZ2UihAEKEERvbWFpbnNWaWV3U3RhdGUSGwoHZG9tYWlucxgBIAMoCzIK",
-            "LnVpLkRvbWFpbhIUCgxjdXJyZW50X3BhZ2UYAiABKAUSGAoQdG90YWxfcGFn",
-            "ZV9jb3VudBgDIAEoBRIjCht0b3RhbF9lbmFibGVkX2RvbWFpbnNfY291bnQY",
-            "BCABKAUiiwEKFEVudGl0aWVzVXBkYXRlUmVzdWx0EhwKBHR5cGUYASABKA4y",
-            "Di51aS5FbnRpdHlUeXBlEi0KDXVwZGF0ZV9zdGF0dXMYAiABKA4yFi51aS5F",
-            "bnRpdHlVcGRhdGVTdGF0dXMSJgoGcmVzdWx0GAMgAygLMhYudWkuRW50aXR5",
-            "VXBkYXRlUmVzdWx0IjMKE0VudGl0eVVwZGF0ZVJlcXVlc3QSHAoEdHlwZRgB",
-            "IAEoDjIOLnVpLkVudGl0eVR5cGUiYgoSRW50aXR5VXBkYXRlUmVzdWx0EgwK",
-            "BG5hbWUYASABKAkSDwoHdmVyc2lvbhgCIAEoCRItCg11cGRhdGVfc3RhdHVz",
-            "GAMgASgOMhYudWkuRW50aXR5VXBkYXRlU3RhdHVzIogBCglFeGNlcHRpb24S",
-            "DwoHbWVzc2FnZRgBIAEoCRITCgtzdGFja190cmFjZRgCIAEoCRIaChJmYWls",
-            "ZWRfbWV0aG9kX25hbWUYAyABKAkSGQoRcGxhdGZvcm1fZXJyb3JfaWQYBCAB",
-            "KAUSHgoWcGxhdGZvcm1fZXJyb3JfbWVzc2FnZRgFIAEoCSJzChxFeHRlbnNp",
-            "b25NZXRhT3BlcmF0aW9uUmVzdWx0Ei0KEG9wZXJhdGlvbl9yZXN1bHQYASAB",
-            "KAsyEy51aS5PcGVyYXRpb25SZXN1bHQSJAoJZXh0ZW5zaW9uGAIgASgLMhEu",
-            "dWkuRXh0ZW5zaW9uTWV0YSJIChZFeHRlbnNpb25zVXBkYXRlUmVzdWx0Ei4K",
-            "DnVwZGF0ZV9yZXN1bHRzGAEgAygLMhYudWkuRW50aXR5VXBkYXRlUmVzdWx0",
-            "Im4KCEZlZWRiYWNrEg0KBWVtYWlsGAEgASgJEg8KB21lc3NhZ2UYAiABKAkS",
-            "GQoRYWxsb3dfYXR0YWNoX2xvZ3MYAyABKAgSJwoNZmVlZGJhY2tfdHlwZRgE",
-            "IAEoDjIQLnVpLkZlZWRiYWNrVHlwZSKMAgoGRmlsdGVyEgsKA3VpZBgBIAEo",
-            "CRIRCglmaWx0ZXJfaWQYAiABKAUSDwoHZW5hYmxlZBgDIAEoCBIMCgRuYW1l",
-            "GAQgASgJEhMKC2Rlc2NyaXB0aW9uGAUgASgJEhAKCGhvbWVwYWdlGAYgASgJ",
-            "EhgKEHN1YnNjcmlwdGlvbl91cmwYByABKAkSDwoHdmVyc2lvbhgIIAEoCRIP",
-            "CgdleHBpcmVzGAkgASgDEicKEGxhc3RfdXBkYXRlX3RpbWUYCiABKAsyDS51",
-            "aS5UaW1lc3RhbXASEgoKaXNfdHJ1c3RlZBgLIAEoCBIjCgtmaWx0ZXJfdHlw",
-            "ZRgMIAEoDjIOLnVpLkZpbHRlclR5cGUiRQoKRmlsdGVySW5mbxISCgpmaWx0",
-            "ZXJfdWlkGAEgASgJEiMKC2ZpbHRlcl90eXBlGAIgASgOMg4udWkuRmlsdGVy",
-            "VHlwZSJtCgtGaWx0ZXJSdWxlcxISCgpmaWx0ZXJfdWlkGAEgASgJEiMKC2Zp",
-            "bHRlcl90eXBlGAIgASgOMg4udWkuRmlsdGVyVHlwZRINCgVydWxlcxgDIAMo",
-            "CRIWCg5kaXNhYmxlZF9ydWxlcxgEIAMoCSJZCg9GaWx0ZXJSdWxlc0luZm8S",
-            "EgoKZmlsdGVyX3VpZBgBIAEoCRIjCgtmaWx0ZXJfdHlwZRgCIAEoDjIOLnVp",
-            "LkZpbHRlclR5cGUSDQoFcnVsZXMYAyADKAkicgoaRmlsdGVyUnVsZXNPcGVy",
-            "YXRpb25SZXN1bHQSLQoQb3BlcmF0aW9uX3Jlc3VsdBgBIAEoCzITLnVpLk9w",
-            "ZXJhdGlvblJlc3VsdBIlCgxmaWx0ZXJfcnVsZXMYAiABKAsyDy51aS5GaWx0",
-            "ZXJSdWxlcyI7CgtGaWx0ZXJzTGlzdBIPCgdlbmFibGVkGAEgASgIEhsKB2Zp",
-            "bHRlcnMYAiADKAsyCi51aS5GaWx0ZXIiQAoYR2VuZXJhbFN0YXRpc3RpY3NS",
-            "ZXF1ZXN0EiQKBnBlcmlvZBgBIAEoDjIULnVpLlN0YXRpc3RpY3NQZXJpb2Qi",
-            "qwIKGUdlbmVyYWxTdGF0aXN0aWNzUmVzcG9uc2USMgoTYWRibG9ja2luZ19y",
-            "ZXF1ZXN0cxgBIAEoCzIVLnVpLlN0YXRpc3RpY3NUcmFmZmljEkgKHW11bHRp",
-            "X2FwcGxpY2F0aW9uc19zdGF0aXN0aWNzGAIgAygLMiEudWkuU3RhdGlzdGlj",
-            "c0Zvck11bHRpQXBwbGljYXRpb24SKwoMZG5zX3JlcXVlc3RzGAMgASgLMhUu",
-            "dWkuU3RhdGlzdGljc1RyYWZmaWMSNgoUY29tcGFuaWVzX3N0YXRpc3RpY3MY",
-            "BCADKAsyGC51aS5TdGF0aXN0aWNzRm9yQ29tcGFueRIrCgpkYXRhX3VzYWdl",
-            "GAUgASgLMhcudWkuU3RhdGlzdGljc0RhdGFVc2FnZSJAChpHZXREb21haW5z",
-            "Vmlld1N0YXRlUmVxdWVzdBIMCgRwYWdlGAEgASgFEhQKDHNlYXJjaF9xdWVy",
-            "eRgCIAEoCSKBAQohTXVsdGlBcHBsaWNhdGlvblN0YXRpc3RpY3NSZXF1ZXN0",
-            "Eh0KFW11bHRpX2FwcGxpY2F0aW9uX3VpZBgBIAEoCRIXCg9hcHBsaWNhdGlv",
-            "bl91aWQYAiABKAkSJAoGcGVyaW9kGAMgASgOMhQudWkuU3RhdGlzdGljc1Bl",
-            "cmlvZCLIAgoiTXVsdGlBcHBsaWNhdGlvblN0YXRpc3RpY3NSZXNwb25zZRIv",
-            "ChFtdWx0aV9hcHBsaWNhdGlvbhgBIAEoCzIULnVpLk11bHRpQXBwbGljYXRp",
-            "b24SJAoLYXBwbGljYXRpb24YAiABKAsyDy51aS5BcHBsaWNhdGlvbhInCghy",
-            "ZXF1ZXN0cxgDIAEoCzIVLnVpLlN0YXRpc3RpY3NUcmFmZmljEj0KF2FwcGxp",
-            "Y2F0aW9uc19zdGF0aXN0aWNzGAQgAygLMhwudWkuU3RhdGlzdGljc0ZvckFw",
-            "cGxpY2F0aW9uEjYKFGNvbXBhbmllc19zdGF0aXN0aWNzGAUgAygLMhgudWku",
-            "U3RhdGlzdGljc0ZvckNvbXBhbnkSKwoKZGF0YV91c2FnZRgGIAEoCzIXLnVp",
-            "LlN0YXRpc3RpY3NEYXRhVXNhZ2UiPAoLTm90aWZ5U2hvd24SCwoDdnBuGAEg",
-            "ASgIEhEKCWFzc2lzdGFudBgCIAEoCBINCgV0cmlhbBgDIAEoCCIqCghQYWdl",
-            "VmlldxIMCgRuYW1lGAEgASgJEhAKCHJlZl9uYW1lGAIgASgJIiwKDVBsYXRm",
-            "b3JtRXJyb3ISCgoCaWQYASABKAUSDwoHbWVzc2FnZRgCIAEoCSJxChVQcm90",
-            "ZWN0aW9uU3RhdGVSZXN1bHQSLQoQcHJvdGVjdGlvbl9zdGF0ZRgBIAEoDjIT",
-            "LnVpLlByb3RlY3Rpb25TdGF0ZRIpCg5yZXN0YXJ0X3JlYXNvbhgCIAEoDjIR",
-            "LnVpLlJlc3RhcnRSZWFzb24iRQoSUmF0ZVVzRGlhbG9nUmVzdWx0Ei8KC3Vz",
-            "ZXJfY2hvaWNlGAEgASgOMhoudWkuUmF0ZVVzRGlhbG9nVXNlckNob2ljZSIn",
-            "CglSb3V0ZUl0ZW0SGgoDdGFiGAEgASgOMg0udWkuUm91dGVOYW1lIjoKFVNl",
-            "dE5vdGlmeVNob3duUmVxdWVzdBIhCgR0eXBlGAEgASgOMhMudWkuTm90aWZ5",
-            "U2hvd25UeXBlIosCChVTZXR0aW5nc0Zyb21JbXBvcnRVcmwSFQoNZmlsdGVy",
-            "c19uYW1lcxgBIAMoCRIcChRjdXN0b21fZmlsdGVyc19uYW1lcxgCIAMoCRIS",
-            "CgphcHBzX2NvdW50GAMgASgFEhcKD2Ruc19zZXJ2ZXJfbmFtZRgEIAEoCRIT",
-            "CgtkbnNfZmlsdGVycxgFIAMoCRJLChx0cmFja2luZ19wcm90ZWN0aW9uX3Nl",
-            "dHRpbmdzGAYgASgLMiUudWkuR2VuZXJhbFRyYWNraW5nUHJvdGVjdGlvblNl",
-            "dHRpbmdzEhoKEnVzZXJfc2NyaXB0c19uYW1lcxgHIAMoCRISCgppbXBvcnRf",
-            "dXJsGAggASgJIjkKE1NvbGxlbml4VnBuU2V0dGluZ3MSEQoJaW5zdGFsbGVk",
-            "GAEgASgIEg8KB2VuYWJsZWQYAiABKAgiXAoTU3RhdGlzdGljc0RhdGFVc2Fn",
-            "ZRITCgtzYXZlZF9ieXRlcxgBIAEoBBIYChBkb3dubG9hZGVkX2J5dGVzGAIg",
-            "ASgEEhYKDnVwbG9hZGVkX2J5dGVzGAMgASgEImMKGFN0YXRpc3RpY3NGb3JB",
-            "cHBsaWNhdGlvbhIfCgZlbnRpdHkYASABKAsyDy51aS5BcHBsaWNhdGlvbhIm",
-            "Cgd0cmFmZmljGAIgASgLMhUudWkuU3RhdGlzdGljc1RyYWZmaWMiagoUU3Rh",
-            "dGlzdGljc0ZvckNvbXBhbnkSGwoGZW50aXR5GAEgASgLMgsudWkuQ29tcGFu",
-            "eRImCgd0cmFmZmljGAIgASgLMhUudWkuU3RhdGlzdGljc1RyYWZmaWMSDQoF",
-            "Y291bnQYAyABKAUiWQoTU3RhdGlzdGljc0ZvckRvbWFpbhIaCgZlbnRpdHkY",
-            "ASABKAsyCi51aS5Eb21haW4SJgoHdHJhZmZpYxgCIAEoCzIVLnVpLlN0YXRp",
-            "c3RpY3NUcmFmZmljInwKHVN0YXRpc3RpY3NGb3JNdWx0aUFwcGxpY2F0aW9u",
-            "EiQKBmVudGl0eRgBIAEoCzIULnVpLk11bHRpQXBwbGljYXRpb24SJgoHdHJh",
-            "ZmZpYxgCIAEoCzIVLnVpLlN0YXRpc3RpY3NUcmFmZmljEg0KBWNvdW50GAMg",
-            "ASgFIjAKElN0YXRpc3RpY3NTZXR0aW5ncxIaChJzdGF0aXN0aWNzX2VuYWJs",
-            "ZWQYASABKAgiRAoRU3RhdGlzdGljc1RyYWZmaWMSCwoDYWRzGAEgASgDEhAK",
-            "CHRyYWNrZXJzGAIgASgDEhAKCHJlcXVlc3RzGAMgASgDImEKDlRlbGVtZXRy",
-            "eUV2ZW50Eh8KCXBhZ2VfdmlldxgBIAEoCzIMLnVpLlBhZ2VWaWV3Ei4KDGN1",
-            "c3RvbV9ldmVudBgCIAEoCzIYLnVpLkN1c3RvbVRlbGVtZXRyeUV2ZW50IioK",
-            "DldpemFyZFNldHRpbmdzEhgKEGlzX3dpemFyZF9uZWVkZWQYASABKAgiYQoR",
-            "TGlicmFyaWVzVmVyc2lvbnMSGAoQY29yZWxpYnNfdmVyc2lvbhgBIAEoCRIX",
-            "Cg9kbnNsaWJzX3ZlcnNpb24YAiABKAkSGQoRc2NyaXBsZXRzX3ZlcnNpb24Y",
-            "AyABKAlCFaoCElNvbGxlbml4LlVJLk1vZGVsc2IGcHJvdG8z"));
+            "GgoGZG9tYWluGAIgASgLMgoudWkuRG9tYWluEh0KCXN1YmRvbWFpbhgDIAEo",
+            "CzIKLnVpLkRvbWFpbhInCghyZXF1ZXN0cxgEIAEoCzIVLnVpLlN0YXRpc3Rp",
+            "Y3NUcmFmZmljEjMKEmRvbWFpbnNfc3RhdGlzdGljcxgFIAMoCzIXLnVpLlN0",
+            "YXRpc3RpY3NGb3JEb21haW4SNgoVc3ViZG9tYWluc19zdGF0aXN0aWNzGAYg",
+            "AygLMhcudWkuU3RhdGlzdGljc0ZvckRvbWFpbhIrCgxkbnNfcmVxdWVzdHMY",
+            "ByABKAsyFS51aS5TdGF0aXN0aWNzVHJhZmZpYxJICh1tdWx0aV9hcHBsaWNh",
+            "dGlvbnNfc3RhdGlzdGljcxgIIAMoCzIhLnVpLlN0YXRpc3RpY3NGb3JNdWx0",
+            "aUFwcGxpY2F0aW9uEisKCmRhdGFfdXNhZ2UYCSABKAsyFy51aS5TdGF0aXN0",
+            "aWNzRGF0YVVzYWdlIl8KFEN1c3RvbVRlbGVtZXRyeUV2ZW50EgwKBG5hbWUY",
+            "ASABKAkSEAoIcmVmX25hbWUYAiABKAkSEwoLYWN0aW9uX25hbWUYAyABKAkS",
+            "EgoKbGFiZWxfbmFtZRgEIAEoCSI8ChREbnNTdGF0aXN0aWNzUmVxdWVzdBIk",
+            "CgZwZXJpb2QYASABKA4yFC51aS5TdGF0aXN0aWNzUGVyaW9kIqUBChVEbnNT",
+            "dGF0aXN0aWNzUmVzcG9uc2USJwoIcmVxdWVzdHMYASABKAsyFS51aS5TdGF0",
+            "aXN0aWNzVHJhZmZpYxI2ChRjb21wYW5pZXNfc3RhdGlzdGljcxgCIAMoCzIY",
+            "LnVpLlN0YXRpc3RpY3NGb3JDb21wYW55EisKCmRhdGFfdXNhZ2UYAyABKAsy",
+            "Fy51aS5TdGF0aXN0aWNzRGF0YVVzYWdlIoQBChBEb21haW5zVmlld1N0YXRl",
+            "EhsKB2RvbWFpbnMYASADKAsyCi51aS5Eb21haW4SFAoMY3VycmVudF9wYWdl",
+            "GAIgASgFEhgKEHRvdGFsX3BhZ2VfY291bnQYAyABKAUSIwobdG90YWxfZW5h",
+            "YmxlZF9kb21haW5zX2NvdW50GAQgASgFIosBChRFbnRpdGllc1VwZGF0ZVJl",
+            "c3VsdBIcCgR0eXBlGAEgASgOMg4udWkuRW50aXR5VHlwZRItCg11cGRhdGVf",
+            "c3RhdHVzGAIgASgOMhYudWkuRW50aXR5VXBkYXRlU3RhdHVzEiYKBnJlc3Vs",
+            "dBgDIAMoCzIWLnVpLkVudGl0eVVwZGF0ZVJlc3VsdCIzChNFbnRpdHlVcGRh",
+            "dGVSZXF1ZXN0EhwKBHR5cGUYASABKA4yDi51aS5FbnRpdHlUeXBlImIKEkVu",
+            "dGl0eVVwZGF0ZVJlc3VsdBIMCgRuYW1lGAEgASgJEg8KB3ZlcnNpb24YAiAB",
+            "KAkSLQoNdXBkYXRlX3N0YXR1cxgDIAEoDjIWLnVpLkVudGl0eVVwZGF0ZVN0",
+            "YXR1cyKIAQoJRXhjZXB0aW9uEg8KB21lc3NhZ2UYASABKAkSEwoLc3RhY2tf",
+            "dHJhY2UYAiABKAkSGgoSZmFpbGVkX21ldGhvZF9uYW1lGAMgASgJEhkKEXBs",
+            "YXRmb3JtX2Vycm9yX2lkGAQgASgFEh4KFnBsYXRmb3JtX2Vycm9yX21lc3Nh",
+            "Z2UYBSABKAkicwocRXh0ZW5zaW9uTWV0YU9wZXJhdGlvblJlc3VsdBItChBv",
+            "cGVyYXRpb25fcmVzdWx0GAEgASgLMhMudWkuT3BlcmF0aW9uUmVzdWx0EiQK",
+            "CWV4dGVuc2lvbhgCIAEoCzIRLnVpLkV4dGVuc2lvbk1ldGEiSAoWRXh0ZW5z",
+            "aW9uc1VwZGF0ZVJlc3VsdBIuCg51cGRhdGVfcmVzdWx0cxgBIAMoCzIWLnVp",
+            "LkVudGl0eVVwZGF0ZVJlc3VsdCJuCghGZWVkYmFjaxINCgVlbWFpbBgBIAEo",
+            "CRIPCgdtZXNzYWdlGAIgASgJEhkKEWFsbG93X2F0dGFjaF9sb2dzGAMgASgI",
+            "EicKDWZlZWRiYWNrX3R5cGUYBCABKA4yEC51aS5GZWVkYmFja1R5cGUijAIK",
+            "BkZpbHRlchILCgN1aWQYASABKAkSEQoJZmlsdGVyX2lkGAIgASgFEg8KB2Vu",
+            "YWJsZWQYAyABKAgSDAoEbmFtZRgEIAEoCRITCgtkZXNjcmlwdGlvbhgFIAEo",
+            "CRIQCghob21lcGFnZRgGIAEoCRIYChBzdWJzY3JpcHRpb25fdXJsGAcgASgJ",
+            "Eg8KB3ZlcnNpb24YCCABKAkSDwoHZXhwaXJlcxgJIAEoAxInChBsYXN0X3Vw",
+            "ZGF0ZV90aW1lGAogASgLMg0udWkuVGltZXN0YW1wEhIKCmlzX3RydXN0ZWQY",
+            "CyABKAgSIwoLZmlsdGVyX3R5cGUYDCABKA4yDi51aS5GaWx0ZXJUeXBlIkUK",
+            "CkZpbHRlckluZm8SEgoKZmlsdGVyX3VpZBgBIAEoCRIjCgtmaWx0ZXJfdHlw",
+            "ZRgCIAEoDjIOLnVpLkZpbHRlclR5cGUibQoLRmlsdGVyUnVsZXMSEgoKZmls",
+            "dGVyX3VpZBgBIAEoCRIjCgtmaWx0ZXJfdHlwZRgCIAEoDjIOLnVpLkZpbHRl",
+            "clR5cGUSDQoFcnVsZXMYAyADKAkSFgoOZGlzYWJsZWRfcnVsZXMYBCADKAki",
+            "WQoPRmlsdGVyUnVsZXNJbmZvEhIKCmZpbHRlcl91aWQYASABKAkSIwoLZmls",
+            "dGVyX3R5cGUYAiABKA4yDi51aS5GaWx0ZXJUeXBlEg0KBXJ1bGVzGAMgAygJ",
+            "InIKGkZpbHRlclJ1bGVzT3BlcmF0aW9uUmVzdWx0Ei0KEG9wZXJhdGlvbl9y",
+            "ZXN1bHQYASABKAsyEy51aS5PcGVyYXRpb25SZXN1bHQSJQoMZmlsdGVyX3J1",
+            "bGVzGAIgASgLMg8udWkuRmlsdGVyUnVsZXMiOwoLRmlsdGVyc0xpc3QSDwoH",
+            "ZW5hYmxlZBgBIAEoCBIbCgdmaWx0ZXJzGAIgAygLMgoudWkuRmlsdGVyIkAK",
+            "GEdlbmVyYWxTdGF0aXN0aWNzUmVxdWVzdBIkCgZwZXJpb2QYASABKA4yFC51",
+            "aS5TdGF0aXN0aWNzUGVyaW9kIqsCChlHZW5lcmFsU3RhdGlzdGljc1Jlc3Bv",
+            "bnNlEjIKE2FkYmxvY2tpbmdfcmVxdWVzdHMYASABKAsyFS51aS5TdGF0aXN0",
+            "aWNzVHJhZmZpYxJICh1tdWx0aV9hcHBsaWNhdGlvbnNfc3RhdGlzdGljcxgC",
+            "IAMoCzIhLnVpLlN0YXRpc3RpY3NGb3JNdWx0aUFwcGxpY2F0aW9uEisKDGRu",
+            "c19yZXF1ZXN0cxgDIAEoCzIVLnVpLlN0YXRpc3RpY3NUcmFmZmljEjYKFGNv",
+            "bXBhbmllc19zdGF0aXN0aWNzGAQgAygLMhgudWkuU3RhdGlzdGljc0ZvckNv",
+            "bXBhbnkSKwoKZGF0YV91c2FnZRgFIAEoCzIXLnVpLlN0YXRpc3RpY3NEYXRh",
+            "VXNhZ2UiQAoaR2V0RG9tYWluc1ZpZXdTdGF0ZVJlcXVlc3QSDAoEcGFnZRgB",
+            "IAEoBRIUCgxzZWFyY2hfcXVlcnkYAiABKAkigQEKIU11bHRpQXBwbGljYXRp",
+            "b25TdGF0aXN0aWNzUmVxdWVzdBIdChVtdWx0aV9hcHBsaWNhdGlvbl91aWQY",
+            "ASABKAkSFwoPYXBwbGljYXRpb25fdWlkGAIgASgJEiQKBnBlcmlvZBgDIAEo",
+            "DjIULnVpLlN0YXRpc3RpY3NQZXJpb2QiyAIKIk11bHRpQXBwbGljYXRpb25T",
+            "dGF0aXN0aWNzUmVzcG9uc2USLwoRbXVsdGlfYXBwbGljYXRpb24YASABKAsy",
+            "FC51aS5NdWx0aUFwcGxpY2F0aW9uEiQKC2FwcGxpY2F0aW9uGAIgASgLMg8u",
+            "dWkuQXBwbGljYXRpb24SJwoIcmVxdWVzdHMYAyABKAsyFS51aS5TdGF0aXN0",
+            "aWNzVHJhZmZpYxI9ChdhcHBsaWNhdGlvbnNfc3RhdGlzdGljcxgEIAMoCzIc",
+            "LnVpLlN0YXRpc3RpY3NGb3JBcHBsaWNhdGlvbhI2ChRjb21wYW5pZXNfc3Rh",
+            "dGlzdGljcxgFIAMoCzIYLnVpLlN0YXRpc3RpY3NGb3JDb21wYW55EisKCmRh",
+            "dGFfdXNhZ2UYBiABKAsyFy51aS5TdGF0aXN0aWNzRGF0YVVzYWdlIjwKC05v",
+            "dGlmeVNob3duEgsKA3ZwbhgBIAEoCBIRCglhc3Npc3RhbnQYAiABKAgSDQoF",
+            "dHJpYWwYAyABKAgiKgoIUGFnZVZpZXcSDAoEbmFtZRgBIAEoCRIQCghyZWZf",
+            "bmFtZRgCIAEoCSIsCg1QbGF0Zm9ybUVycm9yEgoKAmlkGAEgASgFEg8KB21l",
+            "c3NhZ2UYAiABKAkiiQEKFVByb3RlY3Rpb25TdGF0ZVJlc3VsdBItChBwcm90",
+            "ZWN0aW9uX3N0YXRlGAEgASgOMhMudWkuUHJvdGVjdGlvblN0YXRlEi4KDnJl",
+            "c3RhcnRfcmVhc29uGAIgASgOMhEudWkuUmVzdGFydFJlYXNvbkgAiAEBQhEK",
+            "D19yZXN0YXJ0X3JlYXNvbiJFChJSYXRlVXNEaWFsb2dSZXN1bHQSLwoLdXNl",
+            "cl9jaG9pY2UYASABKA4yGi51aS5SYXRlVXNEaWFsb2dVc2VyQ2hvaWNlIicK",
+            "CVJvdXRlSXRlbRIaCgN0YWIYASABKA4yDS51aS5Sb3V0ZU5hbWUiOgoVU2V0",
+            "Tm90aWZ5U2hvd25SZXF1ZXN0EiEKBHR5cGUYASABKA4yEy51aS5Ob3RpZnlT",
+            "aG93blR5cGUiiwIKFVNldHRpbmdzRnJvbUltcG9ydFVybBIVCg1maWx0ZXJz",
+            "X25hbWVzGAEgAygJEhwKFGN1c3RvbV9maWx0ZXJzX25hbWVzGAIgAygJEhIK",
+            "CmFwcHNfY291bnQYAyABKAUSFwoPZG5zX3NlcnZlcl9uYW1lGAQgASgJEhMK",
+            "C2Ruc19maWx0ZXJzGAUgAygJEksKHHRyYWNraW5nX3Byb3RlY3Rpb25fc2V0",
+            "dGluZ3MYBiABKAsyJS51aS5HZW5lcmFsVHJhY2tpbmdQcm90ZWN0aW9uU2V0",
+            "dGluZ3MSGgoSdXNlcl9zY3JpcHRzX25hbWVzGAcgAygJEhIKCmltcG9ydF91",
+            "cmwYCCABKAkiOQoTU29sbGVuaXhWcG5TZXR0aW5ncxIRCglpbnN0YWxsZWQY",
+            "ASABKAgSDwoHZW5hYmxlZBgCIAEoCCJcChNTdGF0aXN0aWNzRGF0YVVzYWdl",
+            "EhMKC3NhdmVkX2J5dGVzGAEgASgEEhgKEGRvd25sb2FkZWRfYnl0ZXMYAiAB",
+            "KAQSFgoOdXBsb2FkZWRfYnl0ZXMYAyABKAQiYwoYU3RhdGlzdGljc0ZvckFw",
+            "cGxpY2F0aW9uEh8KBmVudGl0eRgBIAEoCzIPLnVpLkFwcGxpY2F0aW9uEiYK",
+            "B3RyYWZmaWMYAiABKAsyFS51aS5TdGF0aXN0aWNzVHJhZmZpYyJqChRTdGF0",
+            "aXN0aWNzRm9yQ29tcGFueRIbCgZlbnRpdHkYASABKAsyCy51aS5Db21wYW55",
+            "EiYKB3RyYWZmaWMYAiABKAsyFS51aS5TdGF0aXN0aWNzVHJhZmZpYxINCgVj",
+            "b3VudBgDIAEoBSJZChNTdGF0aXN0aWNzRm9yRG9tYWluEhoKBmVudGl0eRgB",
+            "IAEoCzIKLnVpLkRvbWFpbhImCgd0cmFmZmljGAIgASgLMhUudWkuU3RhdGlz",
+            "dGljc1RyYWZmaWMifAodU3RhdGlzdGljc0Zvck11bHRpQXBwbGljYXRpb24S",
+            "JAoGZW50aXR5GAEgASgLMhQudWkuTXVsdGlBcHBsaWNhdGlvbhImCgd0cmFm",
+            "ZmljGAIgASgLMhUudWkuU3RhdGlzdGljc1RyYWZmaWMSDQoFY291bnQYAyAB",
+            "KAUiMAoSU3RhdGlzdGljc1NldHRpbmdzEhoKEnN0YXRpc3RpY3NfZW5hYmxl",
+            "ZBgBIAEoCCJEChFTdGF0aXN0aWNzVHJhZmZpYxILCgNhZHMYASABKAMSEAoI",
+            "dHJhY2tlcnMYAiABKAMSEAoIcmVxdWVzdHMYAyABKAMiYQoOVGVsZW1ldHJ5",
+            "RXZlbnQSHwoJcGFnZV92aWV3GAEgASgLMgwudWkuUGFnZVZpZXcSLgoMY3Vz",
+            "dG9tX2V2ZW50GAIgASgLMhgudWkuQ3VzdG9tVGVsZW1ldHJ5RXZlbnQiKgoO",
+            "V2l6YXJkU2V0dGluZ3MSGAoQaXNfd2l6YXJkX25lZWRlZBgBIAEoCCJhChFM",
+            "aWJyYXJpZXNWZXJzaW9ucxIYChBjb3JlbGlic192ZXJzaW9uGAEgASgJEhcK",
+            "D2Ruc2xpYnNfdmVyc2lvbhgCIAEoCRIZChFzY3JpcGxldHNfdmVyc2lvbhgD",
+            "IAEoCUIVqgISU29sbGVuaXguVUkuTW9kZWxzYgZwcm90bzM="));
       descriptor = pbr::FileDescriptor.FromGeneratedCode(descriptorData,
           new pbr::FileDescriptor[] { global::Sollenix.UI.Models.EnumsReflection.Descriptor, global::Sollenix.UI.Models.OperationResultReflection.Descriptor, global::Sollenix.UI.Models.TimestampReflection.Descriptor, global::Sollenix.UI.Models.DomainReflection.Descriptor, global::Sollenix.UI.Models.ApplicationReflection.Descriptor, global::Sollenix.UI.Models.EntireSettingsReflection.Descriptor, global::Sollenix.UI.Models.TrackingProtectionSettingsReflection.Descriptor, },
           new pbr::GeneratedClrTypeInfo(null, null, new pbr::GeneratedClrTypeInfo[] {
@@ -201,7 +201,7 @@ namespace Sollenix.UI.Models {
             new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.UI.Models.NotifyShown), global::Sollenix.UI.Models.NotifyShown.Parser, new[]{ "Vpn", "Assistant", "Trial" }, null, null, null, null),
             new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.UI.Models.PageView), global::Sollenix.UI.Models.PageView.Parser, new[]{ "Name", "RefName" }, null, null, null, null),
             new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.UI.Models.PlatformError), global::Sollenix.UI.Models.PlatformError.Parser, new[]{ "Id", "Message" }, null, null, null, null),
-            new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.UI.Models.ProtectionStateResult), global::Sollenix.UI.Models.ProtectionStateResult.Parser, new[]{ "ProtectionState", "RestartReason" }, null, null, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.UI.Models.ProtectionStateResult), global::Sollenix.UI.Models.ProtectionStateResult.Parser, new[]{ "ProtectionState", "RestartReason" }, new[]{ "RestartReason" }, null, null, null),
             new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.UI.Models.RateUsDialogResult), global::Sollenix.UI.Models.RateUsDialogResult.Parser, new[]{ "UserChoice" }, null, null, null, null),
             new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.UI.Models.RouteItem), global::Sollenix.UI.Models.RouteItem.Parser, new[]{ "Tab" }, null, null, null, null),
             new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.UI.Models.SetNotifyShownRequest), global::Sollenix.UI.Models.SetNotifyShownRequest.Parser, new[]{ "Type" }, null, null, null, null),
@@ -2886,10 +2886,10 @@ namespace Sollenix.UI.Models {
 
     /// <summary>Field number for the "domain" field.</summary>
     public const int DomainFieldNumber = 2;
-    private global::Sollenix.UI.Models.StatisticsForDomain domain_;
+    private global::Sollenix.UI.Models.Domain domain_;
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    public global::Sollenix.UI.Models.StatisticsForDomain Domain {
+    public global::Sollenix.UI.Models.Domain Domain {
       get { return domain_; }
       set {
         domain_ = value;
@@ -2898,10 +2898,10 @@ namespace Sollenix.UI.Models {
 
     /// <summary>Field number for the "subdomain" field.</summary>
     public const int SubdomainFieldNumber = 3;
-    private global::Sollenix.UI.Models.StatisticsForDomain subdomain_;
+    private global::Sollenix.UI.Models.Domain subdomain_;
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    public global::Sollenix.UI.Models.StatisticsForDomain Subdomain {
+    public global::Sollenix.UI.Models.Domain Subdomain {
       get { return subdomain_; }
       set {
         subdomain_ = value;
@@ -3150,13 +3150,13 @@ namespace Sollenix.UI.Models {
       }
       if (other.domain_ != null) {
         if (domain_ == null) {
-          Domain = new global::Sollenix.UI.Models.StatisticsForDomain();
+          Domain = new global::Sollenix.UI.Models.Domain();
         }
         Domain.MergeFrom(other.Domain);
       }
       if (other.subdomain_ != null) {
         if (subdomain_ == null) {
-          Subdomain = new global::Sollenix.UI.Models.StatisticsForDomain();
+          Subdomain = new global::Sollenix.UI.Models.Domain();
         }
         Subdomain.MergeFrom(other.Subdomain);
       }
@@ -3205,14 +3205,14 @@ namespace Sollenix.UI.Models {
           }
           case 18: {
             if (domain_ == null) {
-              Domain = new global::Sollenix.UI.Models.StatisticsForDomain();
+              Domain = new global::Sollenix.UI.Models.Domain();
             }
             input.ReadMessage(Domain);
             break;
           }
           case 26: {
             if (subdomain_ == null) {
-              Subdomain = new global::Sollenix.UI.Models.StatisticsForDomain();
+              Subdomain = new global::Sollenix.UI.Models.Domain();
             }
             input.ReadMessage(Subdomain);
             break;
@@ -3274,14 +3274,14 @@ namespace Sollenix.UI.Models {
           }
           case 18: {
             if (domain_ == null) {
-              Domain = new global::Sollenix.UI.Models.StatisticsForDomain();
+              Domain = new global::Sollenix.UI.Models.Domain();
             }
             input.ReadMessage(Domain);
             break;
           }
           case 26: {
             if (subdomain_ == null) {
-              Subdomain = new global::Sollenix.UI.Models.StatisticsForDomain();
+              Subdomain = new global::Sollenix.UI.Models.Domain();
             }
             input.ReadMessage(Subdomain);
             break;
@@ -10087,6 +10087,7 @@ namespace Sollenix.UI.Models {
   {
     private static readonly pb::MessageParser<ProtectionStateResult> _parser = new pb::MessageParser<ProtectionStateResult>(() => new ProtectionStateResult());
     private pb::UnknownFieldSet _unknownFields;
+    private int _hasBits0;
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     public static pb::MessageParser<ProtectionStateResult> Parser { get { return _parser; } }
@@ -10114,6 +10115,7 @@ namespace Sollenix.UI.Models {
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     public ProtectionStateResult(ProtectionStateResult other) : this() {
+      _hasBits0 = other._hasBits0;
       protectionState_ = other.protectionState_;
       restartReason_ = other.restartReason_;
       _unknownFields = pb::UnknownFieldSet.Clone(other._unknownFields);
@@ -10139,14 +10141,29 @@ namespace Sollenix.UI.Models {
 
     /// <summary>Field number for the "restart_reason" field.</summary>
     public const int RestartReasonFieldNumber = 2;
-    private global::Sollenix.UI.Models.RestartReason restartReason_ = global::Sollenix.UI.Models.RestartReason.Unknown;
+    private readonly static global::Sollenix.UI.Models.RestartReason RestartReasonDefaultValue = global::Sollenix.UI.Models.RestartReason.Unknown;
+
+    private global::Sollenix.UI.Models.RestartReason restartReason_;
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     public global::Sollenix.UI.Models.RestartReason RestartReason {
-      get { return restartReason_; }
+      get { if ((_hasBits0 & 1) != 0) { return restartReason_; } else { return RestartReasonDefaultValue; } }
       set {
+        _hasBits0 |= 1;
         restartReason_ = value;
       }
+    }
+    /// <summary>Gets whether the "restart_reason" field is set</summary>
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public bool HasRestartReason {
+      get { return (_hasBits0 & 1) != 0; }
+    }
+    /// <summary>Clears the value of the "restart_reason" field</summary>
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public void ClearRestartReason() {
+      _hasBits0 &= ~1;
     }
 
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
@@ -10174,7 +10191,7 @@ namespace Sollenix.UI.Models {
     public override int GetHashCode() {
       int hash = 1;
       if (ProtectionState != global::Sollenix.UI.Models.ProtectionState.Unknown) hash ^= ProtectionState.GetHashCode();
-      if (RestartReason != global::Sollenix.UI.Models.RestartReason.Unknown) hash ^= RestartReason.GetHashCode();
+      if (HasRestartReason) hash ^= RestartReason.GetHashCode();
       if (_unknownFields != null) {
         hash ^= _unknownFields.GetHashCode();
       }
@@ -10197,7 +10214,7 @@ namespace Sollenix.UI.Models {
         output.WriteRawTag(8);
         output.WriteEnum((int) ProtectionState);
       }
-      if (RestartReason != global::Sollenix.UI.Models.RestartReason.Unknown) {
+      if (HasRestartReason) {
         output.WriteRawTag(16);
         output.WriteEnum((int) RestartReason);
       }
@@ -10215,7 +10232,7 @@ namespace Sollenix.UI.Models {
         output.WriteRawTag(8);
         output.WriteEnum((int) ProtectionState);
       }
-      if (RestartReason != global::Sollenix.UI.Models.RestartReason.Unknown) {
+      if (HasRestartReason) {
         output.WriteRawTag(16);
         output.WriteEnum((int) RestartReason);
       }
@@ -10232,7 +10249,7 @@ namespace Sollenix.UI.Models {
       if (ProtectionState != global::Sollenix.UI.Models.ProtectionState.Unknown) {
         size += 1 + pb::CodedOutputStream.ComputeEnumSize((int) ProtectionState);
       }
-      if (RestartReason != global::Sollenix.UI.Models.RestartReason.Unknown) {
+      if (HasRestartReason) {
         size += 1 + pb::CodedOutputStream.ComputeEnumSize((int) RestartReason);
       }
       if (_unknownFields != null) {
@@ -10250,7 +10267,7 @@ namespace Sollenix.UI.Models {
       if (other.ProtectionState != global::Sollenix.UI.Models.ProtectionState.Unknown) {
         ProtectionState = other.ProtectionState;
       }
-      if (other.RestartReason != global::Sollenix.UI.Models.RestartReason.Unknown) {
+      if (other.HasRestartReason) {
         RestartReason = other.RestartReason;
       }
       _unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);
