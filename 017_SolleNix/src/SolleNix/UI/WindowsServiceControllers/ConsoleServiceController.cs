@@ -8,6 +8,7 @@ namespace Sollenix.UI.WindowsServiceControllers
     using SolleNix.Utils.Base.Logging;
     using SolleNix.Utils.Base.Utils;
     using SolleNix.Utils.Threading;
+    using WindowsTools = SolleNix.Utils.Windows.WindowsTools;
 
     /// <summary>
     /// Treats the service as a plain process found by name instead of a registered Windows service.
