@@ -6,7 +6,7 @@ namespace Sollenix.UI.Model
     using SolleNix.Utils.Consts;
     using SolleNix.Utils.Lang;
     using SolleNix.Utils.Wpf;
-    using Sollenix.Commons.Localization;
+    using Sollenix.Commons.Culture;
     using Sollenix.Commons.Model.AdBlocker;
     using Sollenix.UI.Properties;
 

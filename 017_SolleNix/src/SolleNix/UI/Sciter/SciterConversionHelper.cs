@@ -44,7 +44,7 @@ namespace Sollenix.UI.Sciter
         {
             { LogLevel.Off, LogLevelSc.Unknown },
             { LogLevel.Trace, LogLevelSc.Debug },
-            { LogLevel.Verbose, LogLevelSc.Debug },
+            { LogLevel.Debug, LogLevelSc.Debug },
             { LogLevel.Info, LogLevelSc.Debug },
             { LogLevel.Warning, LogLevelSc.Info },
             { LogLevel.Error, LogLevelSc.Info }

@@ -2,7 +2,6 @@ using Sollenix.Commons.Mapping;
 using Sollenix.UI.Events;
 using Sollenix.UI.Service;
 using Sollenix.UI.Service.Impl;
-using Sollenix.UI.SourceModelProviders;
 using SolleNix.Sciter.Types;
 using Sollenix.UI.SciterMapping.SciterModelMappingServices;
 

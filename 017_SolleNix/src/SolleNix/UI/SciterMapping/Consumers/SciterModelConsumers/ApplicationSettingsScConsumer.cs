@@ -10,6 +10,7 @@ namespace Sollenix.UI.SciterMapping.Consumers.SciterModelConsumers
     using SolleNix.Sciter.Types;
     using SolleNix.Utils.Base.Logging;
     using UpdateChannel = Sollenix.Commons.Model.Enums.UpdateChannel;
+    using LogLevel = SolleNix.Utils.Base.Logging.LogLevel;
 
     /// <inheritdoc />
     /// <summary>
