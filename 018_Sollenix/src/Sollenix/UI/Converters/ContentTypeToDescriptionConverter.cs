@@ -5,7 +5,6 @@ using System.Windows.Data;
 using SolleNix.Utils.Network;
 using Sollenix.Global.Localization;
 using Sollenix.Global.Settings;
-using Sollenix.Global.Settings.Configuration;
 
 namespace Sollenix.UI.Converters
 {
