@@ -69,7 +69,8 @@ namespace Sollenix.Commons.Settings
 
         /// <summary>
         /// The crash attributes and the report window read these; the user's e-mail is the one typed in the
-        /// report dialog, so none is configured here.
+        /// report dialog, so none is configured here. The logger name each program's configuration gives itself
+        /// (a member named Logger here would hide their Logger class).
         /// </summary>
         public string UserId => ApplicationId;
 
@@ -82,9 +83,7 @@ namespace Sollenix.Commons.Settings
 
         public string AttributeDateFormat => "s";
 
-        public string Logger => ProductName;
-
-        public string CrashAttributeLevel => "fatal";
+        public string CrashAttributeLevel => "error";
 
         public string MachineName => Environment.MachineName;
 

@@ -23,15 +23,17 @@ namespace SolleNix.Utils.Files
         }
 
         /// <summary>
-        /// The same rights for one file (the service's databases): SYSTEM and administrators full control, users read.
+        /// The same rights for one file (the service's databases): SYSTEM and administrators full control, users read
+        /// unless <paramref name="withoutUsers"/> (the service's crash dumps hold process memory).
         /// </summary>
-        public static void ProtectFile(string path)
+        public static void ProtectFile(string path, bool withoutUsers = false)
         {
             var security = new FileSecurity();
             security.SetAccessRuleProtection(true, false);
             AddFileRule(security, WellKnownSidType.LocalSystemSid, FileSystemRights.FullControl);
             AddFileRule(security, WellKnownSidType.BuiltinAdministratorsSid, FileSystemRights.FullControl);
-            AddFileRule(security, WellKnownSidType.BuiltinUsersSid, FileSystemRights.Read);
+            if (!withoutUsers)
+                AddFileRule(security, WellKnownSidType.BuiltinUsersSid, FileSystemRights.Read);
             File.SetAccessControl(path, security);
         }
 

@@ -97,6 +97,8 @@ namespace Sollenix.UI.CrashSettings
 
         string ICrashConfigurationService.SentryDsnUrl => base.SentryDsnUrl;
 
+        string ICrashConfigurationService.Logger => base.UiProcessName;
+
         /// <summary>
         /// Blocks for up to 30 seconds if no settings have arrived yet, because a crash report may
         /// be built before the first connect.
