@@ -36,6 +36,7 @@ using SolleNix.Utils.Ipc.Events;
 using TinyMessenger;
 
 using Environment = System.Environment;
+using CertificateConfiguration = Sollenix.CoreApi.Certificate.CertificateConfiguration;
 
 namespace Sollenix.Service.Certificate
 {

@@ -6,6 +6,7 @@ using static Sollenix.Core.AGApi.AGWinProxyServerApi;
 using static Sollenix.Core.AGApi.AGWinProxyUtilsApi;
 using Sollenix.CoreApi.Api;
 using Sollenix.CoreApi.Certificate;
+using CertificateConfiguration = Sollenix.CoreApi.Certificate.CertificateConfiguration;
 
 namespace Sollenix.Service.Certificate
 {

@@ -59,6 +59,7 @@ using Sollenix.Global.Model.Settings;
 using Sollenix.Service.Mappers;
 using SystemStoreName = Sollenix.CoreApi.Certificate.SystemStoreName;
 using AntiDpiConfiguration = Sollenix.Core.Api.ProxyServer.Configs.AntiDpiConfiguration;
+using CertificateConfiguration = Sollenix.CoreApi.Certificate.CertificateConfiguration;
 
 namespace Sollenix.Service.Core
 {

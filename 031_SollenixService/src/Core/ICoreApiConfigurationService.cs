@@ -3,6 +3,7 @@ using Sollenix.Core.Api.Driver;
 using Sollenix.Core.Api.ProxyServer.Configs;
 using Sollenix.CoreApi.Api;
 using Sollenix.CoreApi.Certificate;
+using CertificateConfiguration = Sollenix.CoreApi.Certificate.CertificateConfiguration;
 
 namespace Sollenix.Service.Core
 {

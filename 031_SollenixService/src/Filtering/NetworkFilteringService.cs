@@ -59,6 +59,8 @@ using CoreLogLevel = Sollenix.Core.Common.Logging.AGLoggerApi.LogLevel;
 using ag_log_level = Sollenix.Dns.AGDnsApi.ag_log_level;
 using ag_listener_protocol = Sollenix.Dns.AGDnsApi.ag_listener_protocol;
 using AGDeveloperModeFlags = Sollenix.Core.AGApi.AGCApi.AGDeveloperModeFlags;
+using FilteringStatus = Sollenix.Commons.Model.Enums.FilteringStatus;
+using IStateful = Sollenix.Commons.Model.GeneralInterfaces.IStateful;
 
 namespace Sollenix.Service.Filtering
 {
