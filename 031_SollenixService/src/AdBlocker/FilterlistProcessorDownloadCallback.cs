@@ -1,7 +1,6 @@
 #region
 
 using Sollenix.Core.Api.Filters;
-using Sollenix.Service.AdBlocker.ContentBlocking;
 using Sollenix.Service.Helper;
 
 #endregion

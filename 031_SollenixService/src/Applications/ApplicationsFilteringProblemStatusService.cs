@@ -1,6 +1,7 @@
 using Sollenix.Global.Model.Protobuf;
 using Sollenix.Global.Model.Settings;
 using Sollenix.Service.Database;
+using Sollenix.Service.Models;
 
 namespace Sollenix.Service.Applications
 {

@@ -1,3 +1,5 @@
+using Sollenix.Service.Models;
+
 namespace Sollenix.Service.Applications
 {
     using Sollenix.Global.Model.Protobuf;

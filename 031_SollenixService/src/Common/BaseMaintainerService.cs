@@ -1,5 +1,4 @@
 using Sollenix.Core.Api.Common;
-using Sollenix.Network.HttpRequestors;
 using System;
 using TinyMessenger;
 

@@ -1,11 +1,13 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using SolleNix.CrashReporter;
 using SolleNix.CrashReporter.Service;
 using Sollenix.Commons.Settings;
 using Sollenix.CoreApi.Api;
 using Sollenix.DnsApi.Api;
 using Sollenix.Service.Settings;
+using SolleNix.Utils.Base.Utils;
 
 namespace Sollenix.Service.CrashReport
 {
@@ -104,6 +106,42 @@ namespace Sollenix.Service.CrashReport
         string ICrashConfigurationService.ProductName => ProductName;
 
         string ICrashConfigurationService.SentryDsnUrl => SentryDsnUrl;
+
+        /// <summary>
+        /// The service runs for no signed-in person: a report carries the installation's id as its
+        /// user, as the installer's crash reports do; the name and e-mail are not known here.
+        /// </summary>
+        string ICrashConfigurationService.UserId => ApplicationId;
+
+        string ICrashConfigurationService.User => null;
+
+        string ICrashConfigurationService.UserEmail => null;
+
+        /// <summary>
+        /// The service shows no crash dialog, so it has no control width of its own.
+        /// </summary>
+        double ICrashConfigurationService.CrashReportControlWidth => 0;
+
+        /// <summary>
+        /// Sortable timestamps ("s") and the "error" level, as the installer's crash reports send them.
+        /// </summary>
+        string ICrashConfigurationService.AttributeDateFormat => "s";
+
+        string ICrashConfigurationService.Logger => ServiceProcessName;
+
+        string ICrashConfigurationService.CrashAttributeLevel => "error";
+
+        string ICrashConfigurationService.MachineName => Environment.MachineName;
+
+        string ICrashConfigurationService.OsName => WindowsTools.GetWindowsVersionWithOsName();
+
+        /// <summary>
+        /// The language the user chose for the application, else the service's own culture.
+        /// </summary>
+        string ICrashConfigurationService.CurrentCulture =>
+            _generalSettingsService.GeneralSettings?.ApplicationLanguage ?? CultureInfo.CurrentUICulture.Name;
+
+        string ICrashConfigurationService.CrashReportFolder => CrashesDirectoryLocation;
 
         #endregion
     }

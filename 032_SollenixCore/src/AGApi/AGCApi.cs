@@ -18,7 +18,11 @@ namespace Sollenix.Core.AGApi
         public enum AGDeveloperModeFlags : uint
         {
             DMF_NONE = 0,
-            DMF_CALLBACKS_PROFILING = 1 << 0
+            DMF_CALLBACKS_PROFILING = 1 << 0,
+            // Values as the filtering log (031 FilteringLogService) documents them.
+            FEATURE_COSMETIC = 1 << 1,
+            FEATURE_SCRIPTLET = 1 << 2,
+            FEATURE_GENERIC_CSS = 1 << 3
         }
 
         public enum AGHardcodedRootCert
