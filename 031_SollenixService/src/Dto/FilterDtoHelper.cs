@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
 using Sollenix.Domain.Filters;
+using FilterInfoMetaDto = Sollenix.Global.Backend.Dto.FilterInfoMetaDto;
+using FilterInfoMetaLocalization = Sollenix.Global.Backend.Dto.FilterInfoMetaLocalizationDto;
 
 namespace Sollenix.Service.Dto
 {

@@ -30,6 +30,23 @@ namespace Sollenix.Global.Model.Settings
         /// List of applications that was explicitly added by user for HTTPS filtering
         /// </summary>
         [EnumMember]
-        HttpsFilteringApps
+        HttpsFilteringApps,
+
+        /// <summary>
+        /// The lists the service's application cache reads (031 ApplicationsListsCacheService):
+        /// included and filtering-mode applications make up the filtered set; the routing and
+        /// filtering problem lists name applications with known issues.
+        /// </summary>
+        [EnumMember]
+        Included,
+
+        [EnumMember]
+        FilteringMode,
+
+        [EnumMember]
+        RoutingProblem,
+
+        [EnumMember]
+        FilteringProblem
     }
 }
