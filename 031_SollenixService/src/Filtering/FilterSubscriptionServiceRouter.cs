@@ -127,14 +127,14 @@ namespace Sollenix.Service.Filtering
         }
 
         /// <summary>
-        /// Only AdBlocker and Dns are routed. Any other value, such as an unnamed cast integer,
+        /// Only the standard (ad-blocking) and Dns types are routed. Any other value, such as an unnamed cast integer,
         /// throws ArgumentOutOfRangeException before the backend is touched.
         /// </summary>
         private IFilterSubscriptionServiceBase GetService(FilterSubscriptionType type)
         {
             switch (type)
             {
-                case FilterSubscriptionType.AdBlocker:
+                case FilterSubscriptionType.Standard:
                     return this.adBlockerService;
                 case FilterSubscriptionType.Dns:
                     return this.dnsService;

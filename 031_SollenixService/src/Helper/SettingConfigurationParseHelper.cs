@@ -11,6 +11,7 @@ using SolleNix.Utils.Base.Logging;
 using SolleNix.Utils.Base.Utils;
 using SolleNix.Utils.Files;
 using SolleNix.Utils.Json;
+using FileUtils = SolleNix.Utils.Base.Files.FileUtils;
 
 namespace Sollenix.Service.Helper
 {
