@@ -1,4 +1,4 @@
-using Sollenix.Commons.Localization;
+using Sollenix.Commons.Culture;
 using Sollenix.Commons.Mapping;
 using Sollenix.Global.Model.Userscripts;
 using SolleNix.Utils.Base.Utils;

@@ -31,7 +31,7 @@ namespace Sollenix.UI.SciterMapping.Mapping
             target.Uid = source.Name;
             target.UnsafeCspRequired = source.UnsafeCspRequired;
             // Anything not flagged as a style is sent as a script.
-            ExtensionType extensionType = source.IsStyle ? ExtensionType.CSS : ExtensionType.JS;
+            ExtensionType extensionType = source.IsStyle ? ExtensionType.Userstyle : ExtensionType.Userscript;
             target.ExtensionType = extensionType;
             target.Content = source.Content;
         }
