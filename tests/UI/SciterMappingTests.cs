@@ -6,6 +6,7 @@ using Sollenix.Commons.Mapping;
 using Sollenix.Global.Model.Settings;
 using Sollenix.Ipc.Client;
 using Sollenix.UI.Sciter;
+using Sollenix.UI.SciterMapping;
 using Sollenix.UI.SciterMapping.Consumers.SciterModelConsumers;
 using Sollenix.UI.SciterMapping.Mapping;
 using Sollenix.UI.SciterMapping.SourceModelStorage;
@@ -59,6 +60,21 @@ namespace Sollenix.Tests.UI
             Assert.AreEqual(0, Sc.ColorTheme.Auto.FromSciter());
             Assert.AreEqual(Sollenix.Commons.Model.Statistics.Period.Week, Sc.StatisticsPeriod._7Days.MapFromSciter());
             Assert.AreEqual(Sollenix.Commons.Model.Statistics.Period.Day, Sc.StatisticsPeriod.Unknown.MapFromSciter());
+        }
+
+        [Test]
+        public void AFailedServiceCallBecomesAnErrorResultWithTheFallbackValue()
+        {
+            Assert.AreEqual(Sc.ErrorCode.Ok, OperationHelper.Run(() => { }).ErrorCode);
+
+            var failed = OperationHelper.Run(() => throw new System.InvalidOperationException());
+            Assert.AreEqual(Sc.ErrorCode.UnsupportedFeature, failed.ErrorCode);
+            Assert.AreEqual(Sc.ErrorCode.Error, OperationHelper.Run(() => throw new System.IO.IOException()).ErrorCode, "an unlisted exception is a general error");
+
+            var fallback = new Sc.FilterRules();
+            var rules = OperationHelper.Run(() => throw new System.Exception(), () => fallback);
+            Assert.AreEqual(Sc.ErrorCode.Error, rules.OperationResult.ErrorCode);
+            Assert.AreSame(fallback, rules.FilterRules);
         }
 
         /// <summary>The service side of IUiApplicationApiClient for statistics settings.</summary>

@@ -27,23 +27,23 @@ namespace Sollenix.UI.SciterMapping
 		/// The messages are constants, so they are already set when these static fields are
 		/// created, even though they are declared further down.
 		/// </summary>
-		private static readonly OperationResult ERROR_GENERAL = new OperationResult(ErrorCode.GeneralError, ERROR_DESCRIPTION_GENERAL);
-		private static readonly OperationResult ERROR_LICENSE_KEY = new OperationResult(ErrorCode.LicenseKeyError, ERROR_DESCRIPTION_LICENSE_KEY_WRONG);
+		private static readonly OperationResult ERROR_GENERAL = new OperationResult(ErrorCode.Error, ERROR_DESCRIPTION_GENERAL);
+		private static readonly OperationResult ERROR_LICENSE_KEY = new OperationResult(ErrorCode.LicenseKeyWrong, ERROR_DESCRIPTION_LICENSE_KEY_WRONG);
 		private static readonly OperationResult ERROR_LICENSE_KEY_EXPIRED = new OperationResult(ErrorCode.LicenseExpired, ERROR_DESCRIPTION_LICENSE_KEY_WRONG); 
-		private static readonly OperationResult ERROR_LICENSE_KEY_BLOCKED = new OperationResult(ErrorCode.LicenseBlocked, ERROR_DESCRIPTION_LICENSE_KEY_WRONG); 
-		private static readonly OperationResult ERROR_LICENSE_KEY_MAX_DEVICES = new OperationResult(ErrorCode.ActivationLimitReached, ERROR_DESCRIPTION_LICENSE_KEY_WRONG);
-		private static readonly OperationResult ERROR_INTERNET_UNAVAILABLE = new OperationResult(ErrorCode.InternetUnavailable, ERROR_DESCRIPTION_INTERNET_UNAVAILABLE);
-		private static readonly OperationResult ERROR_LICENSE_KEY_CANNOT_BIND = new OperationResult(ErrorCode.CannotBindLicenseKey, ERROR_DESCRIPTION_LICENSE_KEY_CANNOT_BIND);
-		private static readonly OperationResult ERROR_INVALID_RULE = new OperationResult(ErrorCode.InvalidRuleFormat, ERROR_DESCRIPTION_USER_RULE_INVALID);
-		private static readonly OperationResult ERROR_INVALID_RULE_OPERATION = new OperationResult(ErrorCode.InvalidRuleFormat, ERROR_DESCRIPTION_USER_RULE_OPERATION_INVALID);
-		private static readonly OperationResult ERROR_OBJECT_WITH_THIS_NAME_ALREADY_EXISTS = new OperationResult(ErrorCode.ObjectExists, ERROR_DESCRIPTION_OBJECT_WITH_THIS_NAME_ALREADY_EXISTS);
+		private static readonly OperationResult ERROR_LICENSE_KEY_BLOCKED = new OperationResult(ErrorCode.LicenseDeactivated, ERROR_DESCRIPTION_LICENSE_KEY_WRONG); 
+		private static readonly OperationResult ERROR_LICENSE_KEY_MAX_DEVICES = new OperationResult(ErrorCode.LicenseDeviceLimitReached, ERROR_DESCRIPTION_LICENSE_KEY_WRONG);
+		private static readonly OperationResult ERROR_INTERNET_UNAVAILABLE = new OperationResult(ErrorCode.NoInternet, ERROR_DESCRIPTION_INTERNET_UNAVAILABLE);
+		private static readonly OperationResult ERROR_LICENSE_KEY_CANNOT_BIND = new OperationResult(ErrorCode.LicenseKeyCannotBind, ERROR_DESCRIPTION_LICENSE_KEY_CANNOT_BIND);
+		private static readonly OperationResult ERROR_INVALID_RULE = new OperationResult(ErrorCode.UserRuleInvalid, ERROR_DESCRIPTION_USER_RULE_INVALID);
+		private static readonly OperationResult ERROR_INVALID_RULE_OPERATION = new OperationResult(ErrorCode.UserRuleInvalid, ERROR_DESCRIPTION_USER_RULE_OPERATION_INVALID);
+		private static readonly OperationResult ERROR_OBJECT_WITH_THIS_NAME_ALREADY_EXISTS = new OperationResult(ErrorCode.ObjectWithThisNameAlreadyExists, ERROR_DESCRIPTION_OBJECT_WITH_THIS_NAME_ALREADY_EXISTS);
 		private static readonly OperationResult ERROR_UNSUPPORTED_FEATURE = new OperationResult(ErrorCode.UnsupportedFeature, ERROR_DESCRIPTION_UNSUPPORTED_FEATURE);
-		private static readonly OperationResult ERROR_PARSE_EXCEPTION = new OperationResult(ErrorCode.ExtensionParseError, ERROR_DESCRIPTION_EXTENSION_PARSE_ERROR);
+		private static readonly OperationResult ERROR_PARSE_EXCEPTION = new OperationResult(ErrorCode.ParseError, ERROR_DESCRIPTION_EXTENSION_PARSE_ERROR);
 		/// <summary>
 		/// Download failures share the InternetUnavailable code but carry their own message, so
 		/// callers branching on the code see them as connectivity errors.
 		/// </summary>
-		private static readonly OperationResult ERROR_EXTENSION_DOWNLOAD = new OperationResult(ErrorCode.InternetUnavailable, ERROR_DESCRIPTION_EXTENSION_DOWNLOAD_FAILED);
+		private static readonly OperationResult ERROR_EXTENSION_DOWNLOAD = new OperationResult(ErrorCode.NoInternet, ERROR_DESCRIPTION_EXTENSION_DOWNLOAD_FAILED);
 
 		#endregion
 
@@ -87,10 +87,10 @@ namespace Sollenix.UI.SciterMapping
 		/// </summary>
 		private static readonly Dictionary<ApplicationKeyStatus, OperationResult> KEY_STATUS_TO_OPERATION_RESULT_MAP = new Dictionary<ApplicationKeyStatus, OperationResult>
 		{
-			{ ApplicationKeyStatus.Wrong, ERROR_LICENSE_KEY },
+			{ ApplicationKeyStatus.NotExists, ERROR_LICENSE_KEY },
 			{ ApplicationKeyStatus.Expired, ERROR_LICENSE_KEY_EXPIRED },
 			{ ApplicationKeyStatus.Blocked, ERROR_LICENSE_KEY_BLOCKED },
-			{ ApplicationKeyStatus.StatusMaxdevices, ERROR_LICENSE_KEY_MAX_DEVICES },
+			{ ApplicationKeyStatus.MaxComputersExceed, ERROR_LICENSE_KEY_MAX_DEVICES },
 		};
 
 		#endregion
