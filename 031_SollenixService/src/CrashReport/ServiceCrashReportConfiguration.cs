@@ -108,30 +108,14 @@ namespace Sollenix.Service.CrashReport
         string ICrashConfigurationService.SentryDsnUrl => SentryDsnUrl;
 
         /// <summary>
-        /// The service runs for no signed-in person: a report carries the installation's id as its
-        /// user, as the installer's crash reports do; the name and e-mail are not known here.
+        /// The service runs for no signed-in person and shows no crash dialog; the rest comes from the common
+        /// configuration.
         /// </summary>
-        string ICrashConfigurationService.UserId => ApplicationId;
-
         string ICrashConfigurationService.User => null;
 
-        string ICrashConfigurationService.UserEmail => null;
-
-        /// <summary>
-        /// The service shows no crash dialog, so it has no control width of its own.
-        /// </summary>
         double ICrashConfigurationService.CrashReportControlWidth => 0;
 
-        /// <summary>
-        /// Sortable timestamps ("s") and the "error" level, as the installer's crash reports send them.
-        /// </summary>
-        string ICrashConfigurationService.AttributeDateFormat => "s";
-
         string ICrashConfigurationService.Logger => ServiceProcessName;
-
-        string ICrashConfigurationService.CrashAttributeLevel => "error";
-
-        string ICrashConfigurationService.MachineName => Environment.MachineName;
 
         string ICrashConfigurationService.OsName => WindowsTools.GetWindowsVersionWithOsName();
 
@@ -140,8 +124,6 @@ namespace Sollenix.Service.CrashReport
         /// </summary>
         string ICrashConfigurationService.CurrentCulture =>
             _generalSettingsService.GeneralSettings?.ApplicationLanguage ?? CultureInfo.CurrentUICulture.Name;
-
-        string ICrashConfigurationService.CrashReportFolder => CrashesDirectoryLocation;
 
         #endregion
     }

@@ -19,7 +19,7 @@ namespace Sollenix.BrowserExtensionHost.CrashReporting
         {
         }
 
-        string ICrashConfigurationService.Logger => Constants.Processes.SolleNixExtensionHostExeName;
+        string ICrashConfigurationService.Logger => Constants.ExtensionHost.SolleNixExtensionHostExeName;
 
         public string GetCommonSettings()
         {
