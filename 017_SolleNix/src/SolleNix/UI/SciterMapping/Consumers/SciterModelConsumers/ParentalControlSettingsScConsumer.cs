@@ -50,11 +50,11 @@ namespace Sollenix.UI.SciterMapping.Consumers.SciterModelConsumers
             // The screen's block list replaces the stored one each time these settings are
             // consumed.
             var domainsBlocklist = this.m_DomainsListMapper.Map(value.DomainsBlocklist);
-            this.m_ApiClient.SaveDomainsList(domainsBlocklist, DomainsListType.ParentalControlBlocklist);
+            this.m_ApiClient.SaveDomainsList(domainsBlocklist, DomainsListType.ParentalControlBlockList);
 
             // The allow list is saved after the block list, in the same way.
             var domainsAllowlist = this.m_DomainsListMapper.Map(value.DomainsAllowlist);
-            this.m_ApiClient.SaveDomainsList(domainsAllowlist, DomainsListType.ParentalControlAllowlist);
+            this.m_ApiClient.SaveDomainsList(domainsAllowlist, DomainsListType.ParentalControlAllowList);
 
             // Protection settings are saved after both domain lists.
             base.OnValueConsumed(value);
