@@ -11,6 +11,15 @@ namespace Sollenix.Commons.Model.Enums
         CssElement,
         CssInject,
         JsElement,
-        ContentElement
+        ContentElement,
+
+        // The categories the rules editor shows a rule under (FilterSubscriptionRuleUI.RuleType)
+        Blocking,
+        Whitelist,
+        Hide,
+        Important,
+        Popup,
+        Removeparam,
+        Csp
     }
 }
