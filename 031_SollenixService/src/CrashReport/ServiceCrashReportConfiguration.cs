@@ -7,7 +7,6 @@ using Sollenix.Commons.Settings;
 using Sollenix.CoreApi.Api;
 using Sollenix.DnsApi.Api;
 using Sollenix.Service.Settings;
-using SolleNix.Utils.Base.Utils;
 
 namespace Sollenix.Service.CrashReport
 {
@@ -116,8 +115,6 @@ namespace Sollenix.Service.CrashReport
         double ICrashConfigurationService.CrashReportControlWidth => 0;
 
         string ICrashConfigurationService.Logger => ServiceProcessName;
-
-        string ICrashConfigurationService.OsName => WindowsTools.GetWindowsVersionWithOsName();
 
         /// <summary>
         /// The language the user chose for the application, else the service's own culture.

@@ -87,7 +87,7 @@ namespace Sollenix.Commons.Settings
 
         public string MachineName => Environment.MachineName;
 
-        public string OsName => Environment.OSVersion.VersionString;
+        public string OsName => SolleNix.Utils.Base.Utils.WindowsTools.GetWindowsVersionWithOsName();
 
         public string CurrentCulture => CultureInfo.CurrentUICulture.Name;
 

@@ -100,40 +100,10 @@ namespace Sollenix.UI.CrashSettings
         string ICrashConfigurationService.Logger => base.UiProcessName;
 
         /// <summary>
-        /// A report carries the installation's id as its user, as the service's and the installer's
-        /// reports do; the user types an e-mail into the report dialog if he wants one sent.
-        /// </summary>
-        string ICrashConfigurationService.UserId => base.ApplicationId;
-
-        string ICrashConfigurationService.User => null;
-
-        string ICrashConfigurationService.UserEmail => null;
-
-        /// <summary>
-        /// NaN is WPF's automatic width, so the report window keeps the width its view gives it.
-        /// </summary>
-        double ICrashConfigurationService.CrashReportControlWidth => double.NaN;
-
-        /// <summary>
-        /// Sortable timestamps ("s") and the "error" level, as the service's reports send them.
-        /// </summary>
-        string ICrashConfigurationService.AttributeDateFormat => "s";
-
-        string ICrashConfigurationService.Logger => base.UiProcessName;
-
-        string ICrashConfigurationService.CrashAttributeLevel => "error";
-
-        string ICrashConfigurationService.MachineName => Environment.MachineName;
-
-        string ICrashConfigurationService.OsName => SolleNix.Utils.Base.Utils.WindowsTools.GetWindowsVersionWithOsName();
-
-        /// <summary>
         /// The language the user chose for the application, else the UI's own culture.
         /// </summary>
         string ICrashConfigurationService.CurrentCulture =>
             m_GeneralSettings?.ApplicationLanguage ?? System.Globalization.CultureInfo.CurrentUICulture.Name;
-
-        string ICrashConfigurationService.CrashReportFolder => base.CrashesDirectoryLocation;
 
         /// <summary>
         /// Blocks for up to 30 seconds if no settings have arrived yet, because a crash report may
