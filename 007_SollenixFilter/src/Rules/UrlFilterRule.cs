@@ -623,17 +623,24 @@ namespace Sollenix.Filter.Rules
                 IsDocumentLevel = true;
             }
 
+            var regexOptions = (matchCase ? RegexOptions.None : RegexOptions.IgnoreCase) | (CompileRegexes ? RegexOptions.Compiled : RegexOptions.None);
             if (IsRegexPattern(urlRuleText))
             {
                 var regex = urlRuleText.Substring(1, urlRuleText.Length - 2);
-                m_UrlRegex = new Regex(regex, matchCase ? RegexOptions.None : RegexOptions.IgnoreCase);
+                m_UrlRegex = new Regex(regex, regexOptions);
             }
             else
             {
                 Shortcut = FindShortcut(urlRuleText);
-                m_UrlRegex = new Regex(CreateRegexFromPattern(urlRuleText), matchCase ? RegexOptions.None : RegexOptions.IgnoreCase);
+                m_UrlRegex = new Regex(CreateRegexFromPattern(urlRuleText), regexOptions);
             }
         }
+
+        /// <summary>
+        /// When set, the URL regexes of rules created afterwards are compiled (RegexOptions.Compiled): slower to
+        /// create, faster to match. The gateway plug-in sets it before it loads its rules.
+        /// </summary>
+        public static bool CompileRegexes { get; set; }
 
         /// <summary>The most informative literal part of the pattern, lower case (null for regex rules)</summary>
         public string Shortcut { get; private set; }

@@ -16,6 +16,7 @@ using Sollenix.Filter.Userscripts;
 using Sollenix.Http;
 using Sollenix.Http.Protocol;
 using Sollenix.Html;
+using Sollenix.Filter.Html;
 using RuleSizing;
 using TrafInsp;
 
@@ -133,8 +134,6 @@ namespace Sollenix.TrafInsp.Domain.Service
         /// <returns>True if URL is blocked</returns>
         public bool IsUrlFiltered(string requestUrl, string referrerUrl, HTTPRequest request)
         {
-            var context = new FilteringContext(requestUrl, referrerUrl);
-
             var requestMethod = request.Method;
             // A CONNECT request names only the tunnel target, so it is matched as a GET for the
             // same URL so that URL rules still apply to it.
@@ -145,8 +144,9 @@ namespace Sollenix.TrafInsp.Domain.Service
 
             var httpRequest = new HttpRequest(requestMethod, new Uri(requestUrl));
             httpRequest.Headers.AddHeader("Referer", referrerUrl);
+            var context = new FilteringContext(httpRequest);
 
-            Requestfilter.FilterHttpRequest(httpRequest, context);
+            Requestfilter.FilterHttpRequest(context);
 
             // A fired whitelist rule means the URL is explicitly allowed, so only a non-whitelist
             // rule counts as a block.
@@ -192,7 +192,7 @@ namespace Sollenix.TrafInsp.Domain.Service
                 // The charset from the Content-Type header tells the parser how to decode the
                 // bytes.
                 charset = HttpUtils.GetCharsetFromContentType(contentType);
-                context = new FilteringContext(requestUrl, referrer);
+                context = new FilteringContext(new HttpRequest("GET", new Uri(requestUrl)) { Referer = referrer });
                 contentEditor = new ContentEditor(context, _requestFilter);
                 contentInStream = new MemoryStream(content);
                 // Rewinds to the start so the parser reads the whole body.
@@ -204,9 +204,9 @@ namespace Sollenix.TrafInsp.Domain.Service
                 using (var output = new MemoryStream())
                 {
                     // The parser reads from the input stream and writes the edited HTML to the
-                    // output stream, using 8192 as its buffer size; the editor records fired rules
+                    // output stream; the editor records fired rules
                     // in the context.
-                    var parser = new ContentEditingHtmlParser(contentInStream, output, charset, contentEditor, 8192);
+                    var parser = new ContentEditingHtmlParser(contentInStream, output, charset, contentEditor);
                     parser.StartEdit();
 
                     // Reporting only if fireAdvertsBlockedEvent is true
@@ -322,7 +322,7 @@ namespace Sollenix.TrafInsp.Domain.Service
 
             // Each reload starts from an empty filter, so rules from disabled or removed
             // subscriptions do not remain.
-            var filter = new RequestFilter(new UserscriptManager(null));
+            var filter = new RequestFilter();
             LoadFiltersFromDatabase(filter, configuration);
             AddLinkedImagesRule(filter, configuration);
 
@@ -362,16 +362,9 @@ namespace Sollenix.TrafInsp.Domain.Service
 
                 foreach (var rule in rules)
                 {
-                    // Rule text that CreateRule cannot turn into a rule yields null and is
-                    // skipped, so one bad line does not stop loading the rest.
-                    var filterRule = FilterRule.CreateRule(rule.RuleText);
-
-                    if (filterRule == null)
-                    {
-                        continue;
-                    }
-
-                    filter.AddRule(filterRule);
+                    // Rule text that AddRule cannot turn into a rule is skipped, so one bad line
+                    // does not stop loading the rest.
+                    filter.AddRule(rule.RuleText, (int)subscription.FilterId);
                 }
             }
         }
@@ -389,7 +382,7 @@ namespace Sollenix.TrafInsp.Domain.Service
                 return;
             }
 
-            filter.AddRule(FilterRule.CreateRule("content-blocker.example/injections/inject.js"));
+            filter.AddRule("content-blocker.example/injections/inject.js", 0);
         }
 
         #endregion
