@@ -71,6 +71,8 @@ namespace Sollenix.Tests.Gateway
                 Assert.IsTrue(adBlock.IsUrlFiltered(LinkedImagesRuleUrl, "http://news.example/", new HTTPRequest("GET", LinkedImagesRuleUrl)));
                 Assert.IsFalse(adBlock.IsUrlFiltered("http://news.example/story.html", "http://news.example/", new HTTPRequest("GET", "http://news.example/story.html")));
                 Assert.AreEqual(1, blocked.Single().AdvertsBlocked);
+                // A CONNECT request is matched as a GET of the same URL.
+                Assert.IsTrue(adBlock.IsUrlFiltered(LinkedImagesRuleUrl, null, new HTTPRequest("CONNECT", LinkedImagesRuleUrl)));
             }
             finally
             {
