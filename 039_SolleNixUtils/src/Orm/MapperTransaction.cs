@@ -9,8 +9,7 @@ namespace SolleNix.Utils.Orm
 	public class MapperTransaction : IDisposable
 	{
 		/// <summary>
-		/// This field is never read or assigned here; every call below opens its own connection and
-		/// transaction.
+		/// The thread's open transaction; calls made inside it join it instead of opening another connection.
 		/// </summary>
 		[ThreadStatic]
 		private static MapperTransaction current;
@@ -29,8 +28,23 @@ namespace SolleNix.Utils.Orm
 		/// <returns>The transaction.</returns>
 		public static MapperTransaction CreateOrGetCurrent(MappingController mappingController)
 		{
-			// Create and return a new transaction
-			return new MapperTransaction(mappingController);
+			lock (lockObject)
+			{
+				if (current != null && current.mappingController == mappingController)
+				{
+					current.referenceCount++;
+					return current;
+				}
+
+				// Another database's transaction stays the thread's current one.
+				var transaction = new MapperTransaction(mappingController) { referenceCount = 1 };
+				if (current == null)
+				{
+					current = transaction;
+				}
+
+				return transaction;
+			}
 		}
 
 		/// <summary>
@@ -42,7 +56,7 @@ namespace SolleNix.Utils.Orm
 			// Create transaction
 			this.mappingController = mappingController;
 			// Each instance owns a freshly opened connection and its transaction, and disposes
-			// both together.
+			// both together when its outermost user does.
 			this.conn = this.mappingController.CreateConnection();
 			this.trans = this.conn.BeginTransaction();
 		}
@@ -52,6 +66,19 @@ namespace SolleNix.Utils.Orm
 		/// </summary>
 		public void Dispose()
 		{
+			lock (lockObject)
+			{
+				if (--this.referenceCount > 0)
+				{
+					return;
+				}
+
+				if (current == this)
+				{
+					current = null;
+				}
+			}
+
 			// The transaction is disposed before its connection; disposing without Commit rolls
 			// the work back.
 			this.trans.Dispose();
@@ -76,6 +103,12 @@ namespace SolleNix.Utils.Orm
 		/// </summary>
 		public void Rollback()
 		{
+			// Only the outermost user ends the shared transaction.
+			if (this.referenceCount > 1)
+			{
+				return;
+			}
+
 			this.trans.Rollback();
 		}
 
@@ -84,6 +117,11 @@ namespace SolleNix.Utils.Orm
 		/// </summary>
 		public void Commit()
 		{
+			if (this.referenceCount > 1)
+			{
+				return;
+			}
+
 			this.trans.Commit();
 		}
 	}
