@@ -6,6 +6,8 @@ using Sollenix.Service.Models;
 namespace Sollenix.Service.Applications
 {
     using Application = Sollenix.Global.Model.Protobuf.Application;
+    using ApplicationFilteringProblemStatus = Sollenix.Global.Model.Protobuf.ApplicationFilteringProblemStatus;
+    using ProblemInfo = Sollenix.Global.Model.Protobuf.ProblemInfo;
     /// <summary>
     /// Reports, for one application, which routing and filtering problem links apply, using the
     /// known application lists.

@@ -42,35 +42,47 @@ namespace Sollenix.Global.Model.Protobuf {
             "KAkSDwoHYWRkcmVzcxgDIAEoCSI0CgZEb21haW4SCwoDdWlkGAEgASgJEgwK",
             "BG5hbWUYAiABKAkSDwoHZW5hYmxlZBgDIAEoCCJSCgtEb21haW5zTGlzdBIL",
             "CgN1aWQYASABKAkSDwoHZW5hYmxlZBgCIAEoCBIlCgdkb21haW5zGAMgAygL",
-            "MhQuZ2xvYmFsX21vZGVsLkRvbWFpbiKwAQoLQXBwbGljYXRpb24SCwoDdWlk",
+            "MhQuZ2xvYmFsX21vZGVsLkRvbWFpbiK7AwoLQXBwbGljYXRpb24SCwoDdWlk",
             "GAEgASgJEgwKBG5hbWUYAiABKAkSEwoLZGVzY3JpcHRpb24YAyABKAkSDAoE",
             "aWNvbhgEIAEoCRIMCgRwYXRoGAUgASgJEg8KB3ZlcnNpb24YBiABKAkSMwoI",
             "Y2F0ZWdvcnkYByABKA4yIS5nbG9iYWxfbW9kZWwuQXBwbGljYXRpb25DYXRl",
-            "Z29yeRIPCgdyZW1vdmVkGAggASgIImEKGkFwcGxpY2F0aW9uRmlsdGVyaW5n",
-            "U3RhdHVzEhUKDXJvdXRlX3RyYWZmaWMYASABKAgSFgoOZmlsdGVyX3RyYWZm",
-            "aWMYAiABKAgSFAoMZmlsdGVyX2h0dHBzGAMgASgIIpoBCgdCcm93c2VyEgsK",
-            "A3VpZBgBIAEoCRIMCgRuYW1lGAIgASgJEgwKBGljb24YAyABKAkSJAocYnJv",
-            "d3Nlcl9leHRlbnNpb25fc3RvcmVfbGluaxgEIAEoCRJAChFhcHBsaWNhdGlv",
-            "bl9zdGF0ZRgFIAEoDjIlLmdsb2JhbF9tb2RlbC5Ccm93c2VyQXBwbGljYXRp",
-            "b25TdGF0ZSI3CgxCcm93c2Vyc0xpc3QSJwoIYnJvd3NlcnMYASADKAsyFS5n",
-            "bG9iYWxfbW9kZWwuQnJvd3NlciJhChFMaWJyYXJpZXNWZXJzaW9ucxIYChBj",
-            "b3JlbGlic192ZXJzaW9uGAEgASgJEhcKD2Ruc2xpYnNfdmVyc2lvbhgCIAEo",
-            "CRIZChFzY3JpcGxldHNfdmVyc2lvbhgDIAEoCSrDAQoVVHJhY2tpbmdTZXR0",
-            "aW5nc0xldmVsEiEKHVRyYWNraW5nU2V0dGluZ3NMZXZlbF91bmtub3duEAAS",
-            "IgoeVHJhY2tpbmdTZXR0aW5nc0xldmVsX3N0YW5kYXJkEAESHgoaVHJhY2tp",
-            "bmdTZXR0aW5nc0xldmVsX2hpZ2gQAhIgChxUcmFja2luZ1NldHRpbmdzTGV2",
-            "ZWxfY3VzdG9tEAMSIQodVHJhY2tpbmdTZXR0aW5nc0xldmVsX2V4dHJlbWUQ",
-            "BCq9AQoTQXBwbGljYXRpb25DYXRlZ29yeRIfChtBcHBsaWNhdGlvbkNhdGVn",
-            "b3J5X3Vua25vd24QABIfChtBcHBsaWNhdGlvbkNhdGVnb3J5X215X2FwcHMQ",
-            "ARIgChxBcHBsaWNhdGlvbkNhdGVnb3J5X2Jyb3dzZXJzEAISHQoZQXBwbGlj",
-            "YXRpb25DYXRlZ29yeV9vdGhlchADEiMKH0FwcGxpY2F0aW9uQ2F0ZWdvcnlf",
-            "c3lzdGVtX2FwcHMQBCrgAQoXQnJvd3NlckFwcGxpY2F0aW9uU3RhdGUSIwof",
-            "QnJvd3NlckFwcGxpY2F0aW9uU3RhdGVfdW5rbm93bhAAEikKJUJyb3dzZXJB",
-            "cHBsaWNhdGlvblN0YXRlX25vdF9pbnN0YWxsZWQQARIlCiFCcm93c2VyQXBw",
-            "bGljYXRpb25TdGF0ZV9pbnN0YWxsZWQQAhIpCiVCcm93c2VyQXBwbGljYXRp",
-            "b25TdGF0ZV9ub3Rfc3VwcG9ydGVkEAMSIwofQnJvd3NlckFwcGxpY2F0aW9u",
-            "U3RhdGVfZW5hYmxlZBAEQiGqAh5Tb2xsZW5peC5HbG9iYWwuTW9kZWwuUHJv",
-            "dG9idWZiBnByb3RvMw=="));
+            "Z29yeRIPCgdyZW1vdmVkGAggASgIEkIKEGZpbHRlcmluZ19zdGF0dXMYCSAB",
+            "KAsyKC5nbG9iYWxfbW9kZWwuQXBwbGljYXRpb25GaWx0ZXJpbmdTdGF0dXMS",
+            "UQoYZmlsdGVyaW5nX3Byb2JsZW1fc3RhdHVzGAogASgLMi8uZ2xvYmFsX21v",
+            "ZGVsLkFwcGxpY2F0aW9uRmlsdGVyaW5nUHJvYmxlbVN0YXR1cxIUCgx1c2Vy",
+            "X3JlbW92ZWQYCyABKAgSKAogdHJ1c3RlZF9yb290X2NlcnRpZmljYXRlX2Fs",
+            "aWFzZXMYDCADKAkSGAoQZXhlY3V0YWJsZV9uYW1lcxgNIAMoCRIYChBmaWxl",
+            "X2Rlc2NyaXB0aW9uGA4gASgJIogBCiFBcHBsaWNhdGlvbkZpbHRlcmluZ1By",
+            "b2JsZW1TdGF0dXMSMAoNcm91dGVfcHJvYmxlbRgBIAEoCzIZLmdsb2JhbF9t",
+            "b2RlbC5Qcm9ibGVtSW5mbxIxCg5maWx0ZXJfcHJvYmxlbRgCIAEoCzIZLmds",
+            "b2JhbF9tb2RlbC5Qcm9ibGVtSW5mbyIzCgtQcm9ibGVtSW5mbxIWCglpc3N1",
+            "ZV91cmwYASABKAlIAIgBAUIMCgpfaXNzdWVfdXJsImEKGkFwcGxpY2F0aW9u",
+            "RmlsdGVyaW5nU3RhdHVzEhUKDXJvdXRlX3RyYWZmaWMYASABKAgSFgoOZmls",
+            "dGVyX3RyYWZmaWMYAiABKAgSFAoMZmlsdGVyX2h0dHBzGAMgASgIIpoBCgdC",
+            "cm93c2VyEgsKA3VpZBgBIAEoCRIMCgRuYW1lGAIgASgJEgwKBGljb24YAyAB",
+            "KAkSJAocYnJvd3Nlcl9leHRlbnNpb25fc3RvcmVfbGluaxgEIAEoCRJAChFh",
+            "cHBsaWNhdGlvbl9zdGF0ZRgFIAEoDjIlLmdsb2JhbF9tb2RlbC5Ccm93c2Vy",
+            "QXBwbGljYXRpb25TdGF0ZSI3CgxCcm93c2Vyc0xpc3QSJwoIYnJvd3NlcnMY",
+            "ASADKAsyFS5nbG9iYWxfbW9kZWwuQnJvd3NlciJhChFMaWJyYXJpZXNWZXJz",
+            "aW9ucxIYChBjb3JlbGlic192ZXJzaW9uGAEgASgJEhcKD2Ruc2xpYnNfdmVy",
+            "c2lvbhgCIAEoCRIZChFzY3JpcGxldHNfdmVyc2lvbhgDIAEoCSrDAQoVVHJh",
+            "Y2tpbmdTZXR0aW5nc0xldmVsEiEKHVRyYWNraW5nU2V0dGluZ3NMZXZlbF91",
+            "bmtub3duEAASIgoeVHJhY2tpbmdTZXR0aW5nc0xldmVsX3N0YW5kYXJkEAES",
+            "HgoaVHJhY2tpbmdTZXR0aW5nc0xldmVsX2hpZ2gQAhIgChxUcmFja2luZ1Nl",
+            "dHRpbmdzTGV2ZWxfY3VzdG9tEAMSIQodVHJhY2tpbmdTZXR0aW5nc0xldmVs",
+            "X2V4dHJlbWUQBCqmAgoTQXBwbGljYXRpb25DYXRlZ29yeRIfChtBcHBsaWNh",
+            "dGlvbkNhdGVnb3J5X3Vua25vd24QABIfChtBcHBsaWNhdGlvbkNhdGVnb3J5",
+            "X215X2FwcHMQARIgChxBcHBsaWNhdGlvbkNhdGVnb3J5X2Jyb3dzZXJzEAIS",
+            "HQoZQXBwbGljYXRpb25DYXRlZ29yeV9vdGhlchADEiMKH0FwcGxpY2F0aW9u",
+            "Q2F0ZWdvcnlfc3lzdGVtX2FwcHMQBBImCiJBcHBsaWNhdGlvbkNhdGVnb3J5",
+            "X21hbnVhbGx5X2FkZGVkEAUSHgoaQXBwbGljYXRpb25DYXRlZ29yeV9zeXN0",
+            "ZW0QBhIfChtBcHBsaWNhdGlvbkNhdGVnb3J5X2Jyb3dzZXIQByrgAQoXQnJv",
+            "d3NlckFwcGxpY2F0aW9uU3RhdGUSIwofQnJvd3NlckFwcGxpY2F0aW9uU3Rh",
+            "dGVfdW5rbm93bhAAEikKJUJyb3dzZXJBcHBsaWNhdGlvblN0YXRlX25vdF9p",
+            "bnN0YWxsZWQQARIlCiFCcm93c2VyQXBwbGljYXRpb25TdGF0ZV9pbnN0YWxs",
+            "ZWQQAhIpCiVCcm93c2VyQXBwbGljYXRpb25TdGF0ZV9ub3Rfc3VwcG9ydGVk",
+            "EAMSIwofQnJvd3NlckFwcGxpY2F0aW9uU3RhdGVfZW5hYmxlZBAEQiGqAh5T",
+            "b2xsZW5peC5HbG9iYWwuTW9kZWwuUHJvdG9idWZiBnByb3RvMw=="));
       descriptor = pbr::FileDescriptor.FromGeneratedCode(descriptorData,
           new pbr::FileDescriptor[] { },
           new pbr::GeneratedClrTypeInfo(new[] {typeof(global::Sollenix.Global.Model.Protobuf.TrackingSettingsLevel), typeof(global::Sollenix.Global.Model.Protobuf.ApplicationCategory), typeof(global::Sollenix.Global.Model.Protobuf.BrowserApplicationState), }, null, new pbr::GeneratedClrTypeInfo[] {
@@ -83,7 +95,9 @@ namespace Sollenix.Global.Model.Protobuf {
             new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.Global.Model.Protobuf.DnsServerExt), global::Sollenix.Global.Model.Protobuf.DnsServerExt.Parser, new[]{ "Uid", "Name", "Address" }, null, null, null, null),
             new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.Global.Model.Protobuf.Domain), global::Sollenix.Global.Model.Protobuf.Domain.Parser, new[]{ "Uid", "Name", "Enabled" }, null, null, null, null),
             new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.Global.Model.Protobuf.DomainsList), global::Sollenix.Global.Model.Protobuf.DomainsList.Parser, new[]{ "Uid", "Enabled", "Domains" }, null, null, null, null),
-            new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.Global.Model.Protobuf.Application), global::Sollenix.Global.Model.Protobuf.Application.Parser, new[]{ "Uid", "Name", "Description", "Icon", "Path", "Version", "Category", "Removed" }, null, null, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.Global.Model.Protobuf.Application), global::Sollenix.Global.Model.Protobuf.Application.Parser, new[]{ "Uid", "Name", "Description", "Icon", "Path", "Version", "Category", "Removed", "FilteringStatus", "FilteringProblemStatus", "UserRemoved", "TrustedRootCertificateAliases", "ExecutableNames", "FileDescription" }, null, null, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.Global.Model.Protobuf.ApplicationFilteringProblemStatus), global::Sollenix.Global.Model.Protobuf.ApplicationFilteringProblemStatus.Parser, new[]{ "RouteProblem", "FilterProblem" }, null, null, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.Global.Model.Protobuf.ProblemInfo), global::Sollenix.Global.Model.Protobuf.ProblemInfo.Parser, new[]{ "IssueUrl" }, new[]{ "IssueUrl" }, null, null, null),
             new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.Global.Model.Protobuf.ApplicationFilteringStatus), global::Sollenix.Global.Model.Protobuf.ApplicationFilteringStatus.Parser, new[]{ "RouteTraffic", "FilterTraffic", "FilterHttps" }, null, null, null, null),
             new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.Global.Model.Protobuf.Browser), global::Sollenix.Global.Model.Protobuf.Browser.Parser, new[]{ "Uid", "Name", "Icon", "BrowserExtensionStoreLink", "ApplicationState" }, null, null, null, null),
             new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.Global.Model.Protobuf.BrowsersList), global::Sollenix.Global.Model.Protobuf.BrowsersList.Parser, new[]{ "Browsers" }, null, null, null, null),
@@ -2014,6 +2028,12 @@ namespace Sollenix.Global.Model.Protobuf {
       version_ = other.version_;
       category_ = other.category_;
       removed_ = other.removed_;
+      filteringStatus_ = other.filteringStatus_ != null ? other.filteringStatus_.Clone() : null;
+      filteringProblemStatus_ = other.filteringProblemStatus_ != null ? other.filteringProblemStatus_.Clone() : null;
+      userRemoved_ = other.userRemoved_;
+      trustedRootCertificateAliases_ = other.trustedRootCertificateAliases_.Clone();
+      executableNames_ = other.executableNames_.Clone();
+      fileDescription_ = other.fileDescription_;
       _unknownFields = pb::UnknownFieldSet.Clone(other._unknownFields);
     }
 
@@ -2119,6 +2139,80 @@ namespace Sollenix.Global.Model.Protobuf {
       }
     }
 
+    /// <summary>Field number for the "filtering_status" field.</summary>
+    public const int FilteringStatusFieldNumber = 9;
+    private global::Sollenix.Global.Model.Protobuf.ApplicationFilteringStatus filteringStatus_;
+    /// <summary>
+    /// The service's per-application state (031 ApplicationFactory, ApplicationsManagementService,
+    /// ApplicationMetaService; 017's application-management mapper).
+    /// </summary>
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public global::Sollenix.Global.Model.Protobuf.ApplicationFilteringStatus FilteringStatus {
+      get { return filteringStatus_; }
+      set {
+        filteringStatus_ = value;
+      }
+    }
+
+    /// <summary>Field number for the "filtering_problem_status" field.</summary>
+    public const int FilteringProblemStatusFieldNumber = 10;
+    private global::Sollenix.Global.Model.Protobuf.ApplicationFilteringProblemStatus filteringProblemStatus_;
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public global::Sollenix.Global.Model.Protobuf.ApplicationFilteringProblemStatus FilteringProblemStatus {
+      get { return filteringProblemStatus_; }
+      set {
+        filteringProblemStatus_ = value;
+      }
+    }
+
+    /// <summary>Field number for the "user_removed" field.</summary>
+    public const int UserRemovedFieldNumber = 11;
+    private bool userRemoved_;
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public bool UserRemoved {
+      get { return userRemoved_; }
+      set {
+        userRemoved_ = value;
+      }
+    }
+
+    /// <summary>Field number for the "trusted_root_certificate_aliases" field.</summary>
+    public const int TrustedRootCertificateAliasesFieldNumber = 12;
+    private static readonly pb::FieldCodec<string> _repeated_trustedRootCertificateAliases_codec
+        = pb::FieldCodec.ForString(98);
+    private readonly pbc::RepeatedField<string> trustedRootCertificateAliases_ = new pbc::RepeatedField<string>();
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public pbc::RepeatedField<string> TrustedRootCertificateAliases {
+      get { return trustedRootCertificateAliases_; }
+    }
+
+    /// <summary>Field number for the "executable_names" field.</summary>
+    public const int ExecutableNamesFieldNumber = 13;
+    private static readonly pb::FieldCodec<string> _repeated_executableNames_codec
+        = pb::FieldCodec.ForString(106);
+    private readonly pbc::RepeatedField<string> executableNames_ = new pbc::RepeatedField<string>();
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public pbc::RepeatedField<string> ExecutableNames {
+      get { return executableNames_; }
+    }
+
+    /// <summary>Field number for the "file_description" field.</summary>
+    public const int FileDescriptionFieldNumber = 14;
+    private string fileDescription_ = "";
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public string FileDescription {
+      get { return fileDescription_; }
+      set {
+        fileDescription_ = pb::ProtoPreconditions.CheckNotNull(value, "value");
+      }
+    }
+
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     public override bool Equals(object other) {
@@ -2142,6 +2236,12 @@ namespace Sollenix.Global.Model.Protobuf {
       if (Version != other.Version) return false;
       if (Category != other.Category) return false;
       if (Removed != other.Removed) return false;
+      if (!object.Equals(FilteringStatus, other.FilteringStatus)) return false;
+      if (!object.Equals(FilteringProblemStatus, other.FilteringProblemStatus)) return false;
+      if (UserRemoved != other.UserRemoved) return false;
+      if(!trustedRootCertificateAliases_.Equals(other.trustedRootCertificateAliases_)) return false;
+      if(!executableNames_.Equals(other.executableNames_)) return false;
+      if (FileDescription != other.FileDescription) return false;
       return Equals(_unknownFields, other._unknownFields);
     }
 
@@ -2157,6 +2257,12 @@ namespace Sollenix.Global.Model.Protobuf {
       if (Version.Length != 0) hash ^= Version.GetHashCode();
       if (Category != global::Sollenix.Global.Model.Protobuf.ApplicationCategory.Unknown) hash ^= Category.GetHashCode();
       if (Removed != false) hash ^= Removed.GetHashCode();
+      if (filteringStatus_ != null) hash ^= FilteringStatus.GetHashCode();
+      if (filteringProblemStatus_ != null) hash ^= FilteringProblemStatus.GetHashCode();
+      if (UserRemoved != false) hash ^= UserRemoved.GetHashCode();
+      hash ^= trustedRootCertificateAliases_.GetHashCode();
+      hash ^= executableNames_.GetHashCode();
+      if (FileDescription.Length != 0) hash ^= FileDescription.GetHashCode();
       if (_unknownFields != null) {
         hash ^= _unknownFields.GetHashCode();
       }
@@ -2207,6 +2313,24 @@ namespace Sollenix.Global.Model.Protobuf {
         output.WriteRawTag(64);
         output.WriteBool(Removed);
       }
+      if (filteringStatus_ != null) {
+        output.WriteRawTag(74);
+        output.WriteMessage(FilteringStatus);
+      }
+      if (filteringProblemStatus_ != null) {
+        output.WriteRawTag(82);
+        output.WriteMessage(FilteringProblemStatus);
+      }
+      if (UserRemoved != false) {
+        output.WriteRawTag(88);
+        output.WriteBool(UserRemoved);
+      }
+      trustedRootCertificateAliases_.WriteTo(output, _repeated_trustedRootCertificateAliases_codec);
+      executableNames_.WriteTo(output, _repeated_executableNames_codec);
+      if (FileDescription.Length != 0) {
+        output.WriteRawTag(114);
+        output.WriteString(FileDescription);
+      }
       if (_unknownFields != null) {
         _unknownFields.WriteTo(output);
       }
@@ -2249,6 +2373,24 @@ namespace Sollenix.Global.Model.Protobuf {
         output.WriteRawTag(64);
         output.WriteBool(Removed);
       }
+      if (filteringStatus_ != null) {
+        output.WriteRawTag(74);
+        output.WriteMessage(FilteringStatus);
+      }
+      if (filteringProblemStatus_ != null) {
+        output.WriteRawTag(82);
+        output.WriteMessage(FilteringProblemStatus);
+      }
+      if (UserRemoved != false) {
+        output.WriteRawTag(88);
+        output.WriteBool(UserRemoved);
+      }
+      trustedRootCertificateAliases_.WriteTo(ref output, _repeated_trustedRootCertificateAliases_codec);
+      executableNames_.WriteTo(ref output, _repeated_executableNames_codec);
+      if (FileDescription.Length != 0) {
+        output.WriteRawTag(114);
+        output.WriteString(FileDescription);
+      }
       if (_unknownFields != null) {
         _unknownFields.WriteTo(ref output);
       }
@@ -2282,6 +2424,20 @@ namespace Sollenix.Global.Model.Protobuf {
       }
       if (Removed != false) {
         size += 1 + 1;
+      }
+      if (filteringStatus_ != null) {
+        size += 1 + pb::CodedOutputStream.ComputeMessageSize(FilteringStatus);
+      }
+      if (filteringProblemStatus_ != null) {
+        size += 1 + pb::CodedOutputStream.ComputeMessageSize(FilteringProblemStatus);
+      }
+      if (UserRemoved != false) {
+        size += 1 + 1;
+      }
+      size += trustedRootCertificateAliases_.CalculateSize(_repeated_trustedRootCertificateAliases_codec);
+      size += executableNames_.CalculateSize(_repeated_executableNames_codec);
+      if (FileDescription.Length != 0) {
+        size += 1 + pb::CodedOutputStream.ComputeStringSize(FileDescription);
       }
       if (_unknownFields != null) {
         size += _unknownFields.CalculateSize();
@@ -2318,6 +2474,26 @@ namespace Sollenix.Global.Model.Protobuf {
       }
       if (other.Removed != false) {
         Removed = other.Removed;
+      }
+      if (other.filteringStatus_ != null) {
+        if (filteringStatus_ == null) {
+          FilteringStatus = new global::Sollenix.Global.Model.Protobuf.ApplicationFilteringStatus();
+        }
+        FilteringStatus.MergeFrom(other.FilteringStatus);
+      }
+      if (other.filteringProblemStatus_ != null) {
+        if (filteringProblemStatus_ == null) {
+          FilteringProblemStatus = new global::Sollenix.Global.Model.Protobuf.ApplicationFilteringProblemStatus();
+        }
+        FilteringProblemStatus.MergeFrom(other.FilteringProblemStatus);
+      }
+      if (other.UserRemoved != false) {
+        UserRemoved = other.UserRemoved;
+      }
+      trustedRootCertificateAliases_.Add(other.trustedRootCertificateAliases_);
+      executableNames_.Add(other.executableNames_);
+      if (other.FileDescription.Length != 0) {
+        FileDescription = other.FileDescription;
       }
       _unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);
     }
@@ -2364,6 +2540,36 @@ namespace Sollenix.Global.Model.Protobuf {
           }
           case 64: {
             Removed = input.ReadBool();
+            break;
+          }
+          case 74: {
+            if (filteringStatus_ == null) {
+              FilteringStatus = new global::Sollenix.Global.Model.Protobuf.ApplicationFilteringStatus();
+            }
+            input.ReadMessage(FilteringStatus);
+            break;
+          }
+          case 82: {
+            if (filteringProblemStatus_ == null) {
+              FilteringProblemStatus = new global::Sollenix.Global.Model.Protobuf.ApplicationFilteringProblemStatus();
+            }
+            input.ReadMessage(FilteringProblemStatus);
+            break;
+          }
+          case 88: {
+            UserRemoved = input.ReadBool();
+            break;
+          }
+          case 98: {
+            trustedRootCertificateAliases_.AddEntriesFrom(input, _repeated_trustedRootCertificateAliases_codec);
+            break;
+          }
+          case 106: {
+            executableNames_.AddEntriesFrom(input, _repeated_executableNames_codec);
+            break;
+          }
+          case 114: {
+            FileDescription = input.ReadString();
             break;
           }
         }
@@ -2413,6 +2619,483 @@ namespace Sollenix.Global.Model.Protobuf {
             Removed = input.ReadBool();
             break;
           }
+          case 74: {
+            if (filteringStatus_ == null) {
+              FilteringStatus = new global::Sollenix.Global.Model.Protobuf.ApplicationFilteringStatus();
+            }
+            input.ReadMessage(FilteringStatus);
+            break;
+          }
+          case 82: {
+            if (filteringProblemStatus_ == null) {
+              FilteringProblemStatus = new global::Sollenix.Global.Model.Protobuf.ApplicationFilteringProblemStatus();
+            }
+            input.ReadMessage(FilteringProblemStatus);
+            break;
+          }
+          case 88: {
+            UserRemoved = input.ReadBool();
+            break;
+          }
+          case 98: {
+            trustedRootCertificateAliases_.AddEntriesFrom(ref input, _repeated_trustedRootCertificateAliases_codec);
+            break;
+          }
+          case 106: {
+            executableNames_.AddEntriesFrom(ref input, _repeated_executableNames_codec);
+            break;
+          }
+          case 114: {
+            FileDescription = input.ReadString();
+            break;
+          }
+        }
+      }
+    }
+    #endif
+
+  }
+
+  public sealed partial class ApplicationFilteringProblemStatus : pb::IMessage<ApplicationFilteringProblemStatus>
+  #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+      , pb::IBufferMessage
+  #endif
+  {
+    private static readonly pb::MessageParser<ApplicationFilteringProblemStatus> _parser = new pb::MessageParser<ApplicationFilteringProblemStatus>(() => new ApplicationFilteringProblemStatus());
+    private pb::UnknownFieldSet _unknownFields;
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public static pb::MessageParser<ApplicationFilteringProblemStatus> Parser { get { return _parser; } }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public static pbr::MessageDescriptor Descriptor {
+      get { return global::Sollenix.Global.Model.Protobuf.SharedSettingsReflection.Descriptor.MessageTypes[10]; }
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    pbr::MessageDescriptor pb::IMessage.Descriptor {
+      get { return Descriptor; }
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public ApplicationFilteringProblemStatus() {
+      OnConstruction();
+    }
+
+    partial void OnConstruction();
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public ApplicationFilteringProblemStatus(ApplicationFilteringProblemStatus other) : this() {
+      routeProblem_ = other.routeProblem_ != null ? other.routeProblem_.Clone() : null;
+      filterProblem_ = other.filterProblem_ != null ? other.filterProblem_.Clone() : null;
+      _unknownFields = pb::UnknownFieldSet.Clone(other._unknownFields);
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public ApplicationFilteringProblemStatus Clone() {
+      return new ApplicationFilteringProblemStatus(this);
+    }
+
+    /// <summary>Field number for the "route_problem" field.</summary>
+    public const int RouteProblemFieldNumber = 1;
+    private global::Sollenix.Global.Model.Protobuf.ProblemInfo routeProblem_;
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public global::Sollenix.Global.Model.Protobuf.ProblemInfo RouteProblem {
+      get { return routeProblem_; }
+      set {
+        routeProblem_ = value;
+      }
+    }
+
+    /// <summary>Field number for the "filter_problem" field.</summary>
+    public const int FilterProblemFieldNumber = 2;
+    private global::Sollenix.Global.Model.Protobuf.ProblemInfo filterProblem_;
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public global::Sollenix.Global.Model.Protobuf.ProblemInfo FilterProblem {
+      get { return filterProblem_; }
+      set {
+        filterProblem_ = value;
+      }
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public override bool Equals(object other) {
+      return Equals(other as ApplicationFilteringProblemStatus);
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public bool Equals(ApplicationFilteringProblemStatus other) {
+      if (ReferenceEquals(other, null)) {
+        return false;
+      }
+      if (ReferenceEquals(other, this)) {
+        return true;
+      }
+      if (!object.Equals(RouteProblem, other.RouteProblem)) return false;
+      if (!object.Equals(FilterProblem, other.FilterProblem)) return false;
+      return Equals(_unknownFields, other._unknownFields);
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public override int GetHashCode() {
+      int hash = 1;
+      if (routeProblem_ != null) hash ^= RouteProblem.GetHashCode();
+      if (filterProblem_ != null) hash ^= FilterProblem.GetHashCode();
+      if (_unknownFields != null) {
+        hash ^= _unknownFields.GetHashCode();
+      }
+      return hash;
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public override string ToString() {
+      return pb::JsonFormatter.ToDiagnosticString(this);
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public void WriteTo(pb::CodedOutputStream output) {
+    #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+      output.WriteRawMessage(this);
+    #else
+      if (routeProblem_ != null) {
+        output.WriteRawTag(10);
+        output.WriteMessage(RouteProblem);
+      }
+      if (filterProblem_ != null) {
+        output.WriteRawTag(18);
+        output.WriteMessage(FilterProblem);
+      }
+      if (_unknownFields != null) {
+        _unknownFields.WriteTo(output);
+      }
+    #endif
+    }
+
+    #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    void pb::IBufferMessage.InternalWriteTo(ref pb::WriteContext output) {
+      if (routeProblem_ != null) {
+        output.WriteRawTag(10);
+        output.WriteMessage(RouteProblem);
+      }
+      if (filterProblem_ != null) {
+        output.WriteRawTag(18);
+        output.WriteMessage(FilterProblem);
+      }
+      if (_unknownFields != null) {
+        _unknownFields.WriteTo(ref output);
+      }
+    }
+    #endif
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public int CalculateSize() {
+      int size = 0;
+      if (routeProblem_ != null) {
+        size += 1 + pb::CodedOutputStream.ComputeMessageSize(RouteProblem);
+      }
+      if (filterProblem_ != null) {
+        size += 1 + pb::CodedOutputStream.ComputeMessageSize(FilterProblem);
+      }
+      if (_unknownFields != null) {
+        size += _unknownFields.CalculateSize();
+      }
+      return size;
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public void MergeFrom(ApplicationFilteringProblemStatus other) {
+      if (other == null) {
+        return;
+      }
+      if (other.routeProblem_ != null) {
+        if (routeProblem_ == null) {
+          RouteProblem = new global::Sollenix.Global.Model.Protobuf.ProblemInfo();
+        }
+        RouteProblem.MergeFrom(other.RouteProblem);
+      }
+      if (other.filterProblem_ != null) {
+        if (filterProblem_ == null) {
+          FilterProblem = new global::Sollenix.Global.Model.Protobuf.ProblemInfo();
+        }
+        FilterProblem.MergeFrom(other.FilterProblem);
+      }
+      _unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public void MergeFrom(pb::CodedInputStream input) {
+    #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+      input.ReadRawMessage(this);
+    #else
+      uint tag;
+      while ((tag = input.ReadTag()) != 0) {
+        switch(tag) {
+          default:
+            _unknownFields = pb::UnknownFieldSet.MergeFieldFrom(_unknownFields, input);
+            break;
+          case 10: {
+            if (routeProblem_ == null) {
+              RouteProblem = new global::Sollenix.Global.Model.Protobuf.ProblemInfo();
+            }
+            input.ReadMessage(RouteProblem);
+            break;
+          }
+          case 18: {
+            if (filterProblem_ == null) {
+              FilterProblem = new global::Sollenix.Global.Model.Protobuf.ProblemInfo();
+            }
+            input.ReadMessage(FilterProblem);
+            break;
+          }
+        }
+      }
+    #endif
+    }
+
+    #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    void pb::IBufferMessage.InternalMergeFrom(ref pb::ParseContext input) {
+      uint tag;
+      while ((tag = input.ReadTag()) != 0) {
+        switch(tag) {
+          default:
+            _unknownFields = pb::UnknownFieldSet.MergeFieldFrom(_unknownFields, ref input);
+            break;
+          case 10: {
+            if (routeProblem_ == null) {
+              RouteProblem = new global::Sollenix.Global.Model.Protobuf.ProblemInfo();
+            }
+            input.ReadMessage(RouteProblem);
+            break;
+          }
+          case 18: {
+            if (filterProblem_ == null) {
+              FilterProblem = new global::Sollenix.Global.Model.Protobuf.ProblemInfo();
+            }
+            input.ReadMessage(FilterProblem);
+            break;
+          }
+        }
+      }
+    }
+    #endif
+
+  }
+
+  public sealed partial class ProblemInfo : pb::IMessage<ProblemInfo>
+  #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+      , pb::IBufferMessage
+  #endif
+  {
+    private static readonly pb::MessageParser<ProblemInfo> _parser = new pb::MessageParser<ProblemInfo>(() => new ProblemInfo());
+    private pb::UnknownFieldSet _unknownFields;
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public static pb::MessageParser<ProblemInfo> Parser { get { return _parser; } }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public static pbr::MessageDescriptor Descriptor {
+      get { return global::Sollenix.Global.Model.Protobuf.SharedSettingsReflection.Descriptor.MessageTypes[11]; }
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    pbr::MessageDescriptor pb::IMessage.Descriptor {
+      get { return Descriptor; }
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public ProblemInfo() {
+      OnConstruction();
+    }
+
+    partial void OnConstruction();
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public ProblemInfo(ProblemInfo other) : this() {
+      issueUrl_ = other.issueUrl_;
+      _unknownFields = pb::UnknownFieldSet.Clone(other._unknownFields);
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public ProblemInfo Clone() {
+      return new ProblemInfo(this);
+    }
+
+    /// <summary>Field number for the "issue_url" field.</summary>
+    public const int IssueUrlFieldNumber = 1;
+    private readonly static string IssueUrlDefaultValue = "";
+
+    private string issueUrl_;
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public string IssueUrl {
+      get { return issueUrl_ ?? IssueUrlDefaultValue; }
+      set {
+        issueUrl_ = pb::ProtoPreconditions.CheckNotNull(value, "value");
+      }
+    }
+    /// <summary>Gets whether the "issue_url" field is set</summary>
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public bool HasIssueUrl {
+      get { return issueUrl_ != null; }
+    }
+    /// <summary>Clears the value of the "issue_url" field</summary>
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public void ClearIssueUrl() {
+      issueUrl_ = null;
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public override bool Equals(object other) {
+      return Equals(other as ProblemInfo);
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public bool Equals(ProblemInfo other) {
+      if (ReferenceEquals(other, null)) {
+        return false;
+      }
+      if (ReferenceEquals(other, this)) {
+        return true;
+      }
+      if (IssueUrl != other.IssueUrl) return false;
+      return Equals(_unknownFields, other._unknownFields);
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public override int GetHashCode() {
+      int hash = 1;
+      if (HasIssueUrl) hash ^= IssueUrl.GetHashCode();
+      if (_unknownFields != null) {
+        hash ^= _unknownFields.GetHashCode();
+      }
+      return hash;
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public override string ToString() {
+      return pb::JsonFormatter.ToDiagnosticString(this);
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public void WriteTo(pb::CodedOutputStream output) {
+    #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+      output.WriteRawMessage(this);
+    #else
+      if (HasIssueUrl) {
+        output.WriteRawTag(10);
+        output.WriteString(IssueUrl);
+      }
+      if (_unknownFields != null) {
+        _unknownFields.WriteTo(output);
+      }
+    #endif
+    }
+
+    #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    void pb::IBufferMessage.InternalWriteTo(ref pb::WriteContext output) {
+      if (HasIssueUrl) {
+        output.WriteRawTag(10);
+        output.WriteString(IssueUrl);
+      }
+      if (_unknownFields != null) {
+        _unknownFields.WriteTo(ref output);
+      }
+    }
+    #endif
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public int CalculateSize() {
+      int size = 0;
+      if (HasIssueUrl) {
+        size += 1 + pb::CodedOutputStream.ComputeStringSize(IssueUrl);
+      }
+      if (_unknownFields != null) {
+        size += _unknownFields.CalculateSize();
+      }
+      return size;
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public void MergeFrom(ProblemInfo other) {
+      if (other == null) {
+        return;
+      }
+      if (other.HasIssueUrl) {
+        IssueUrl = other.IssueUrl;
+      }
+      _unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public void MergeFrom(pb::CodedInputStream input) {
+    #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+      input.ReadRawMessage(this);
+    #else
+      uint tag;
+      while ((tag = input.ReadTag()) != 0) {
+        switch(tag) {
+          default:
+            _unknownFields = pb::UnknownFieldSet.MergeFieldFrom(_unknownFields, input);
+            break;
+          case 10: {
+            IssueUrl = input.ReadString();
+            break;
+          }
+        }
+      }
+    #endif
+    }
+
+    #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    void pb::IBufferMessage.InternalMergeFrom(ref pb::ParseContext input) {
+      uint tag;
+      while ((tag = input.ReadTag()) != 0) {
+        switch(tag) {
+          default:
+            _unknownFields = pb::UnknownFieldSet.MergeFieldFrom(_unknownFields, ref input);
+            break;
+          case 10: {
+            IssueUrl = input.ReadString();
+            break;
+          }
         }
       }
     }
@@ -2438,7 +3121,7 @@ namespace Sollenix.Global.Model.Protobuf {
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     public static pbr::MessageDescriptor Descriptor {
-      get { return global::Sollenix.Global.Model.Protobuf.SharedSettingsReflection.Descriptor.MessageTypes[10]; }
+      get { return global::Sollenix.Global.Model.Protobuf.SharedSettingsReflection.Descriptor.MessageTypes[12]; }
     }
 
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
@@ -2701,7 +3384,7 @@ namespace Sollenix.Global.Model.Protobuf {
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     public static pbr::MessageDescriptor Descriptor {
-      get { return global::Sollenix.Global.Model.Protobuf.SharedSettingsReflection.Descriptor.MessageTypes[11]; }
+      get { return global::Sollenix.Global.Model.Protobuf.SharedSettingsReflection.Descriptor.MessageTypes[13]; }
     }
 
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
@@ -3038,7 +3721,7 @@ namespace Sollenix.Global.Model.Protobuf {
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     public static pbr::MessageDescriptor Descriptor {
-      get { return global::Sollenix.Global.Model.Protobuf.SharedSettingsReflection.Descriptor.MessageTypes[12]; }
+      get { return global::Sollenix.Global.Model.Protobuf.SharedSettingsReflection.Descriptor.MessageTypes[14]; }
     }
 
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
@@ -3216,7 +3899,7 @@ namespace Sollenix.Global.Model.Protobuf {
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     public static pbr::MessageDescriptor Descriptor {
-      get { return global::Sollenix.Global.Model.Protobuf.SharedSettingsReflection.Descriptor.MessageTypes[13]; }
+      get { return global::Sollenix.Global.Model.Protobuf.SharedSettingsReflection.Descriptor.MessageTypes[15]; }
     }
 
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]

@@ -33,6 +33,18 @@ namespace Sollenix.Global.Model.Protobuf {
     /// System applications.
     /// </summary>
     [pbr::OriginalNameAttribute("ApplicationCategory_system_apps")] [global::System.Runtime.Serialization.EnumMember] SystemApps = 4,
+    /// <summary>
+    /// Added by the user (appended: the service's ApplicationFactory names it).
+    /// </summary>
+    [pbr::OriginalNameAttribute("ApplicationCategory_manually_added")] [global::System.Runtime.Serialization.EnumMember] ManuallyAdded = 5,
+    /// <summary>
+    /// A system application (appended).
+    /// </summary>
+    [pbr::OriginalNameAttribute("ApplicationCategory_system")] [global::System.Runtime.Serialization.EnumMember] System = 6,
+    /// <summary>
+    /// A browser (appended).
+    /// </summary>
+    [pbr::OriginalNameAttribute("ApplicationCategory_browser")] [global::System.Runtime.Serialization.EnumMember] Browser = 7,
   }
 
   #endregion
