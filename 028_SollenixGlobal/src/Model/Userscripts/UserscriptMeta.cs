@@ -62,6 +62,11 @@ namespace Sollenix.Global.Model.Userscripts
         /// </summary>
         private List<UserscriptRequiresItem> _require;
         private List<UserscriptResourceItem> _resource;
+        // The flags the service reads off the parsed meta (031 UserscriptStateService, UserscriptService,
+        // SettingsUrlGeneratorBase), as UserscriptBaseInfo carries them.
+        private bool _isStyle;
+        private bool _isCustom;
+        private bool _unsafeCspRequired;
 
         /// <summary>
         /// Parameterless for serializers and initializers; fields are filled afterwards through the
@@ -336,6 +341,36 @@ namespace Sollenix.Global.Model.Userscripts
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             set { _resource = value; }
+        }
+
+        /// <summary>
+        /// Userscript is style flag
+        /// </summary>
+        [DataMember]
+        public bool IsStyle
+        {
+            get { return _isStyle; }
+            set { _isStyle = value; }
+        }
+
+        /// <summary>
+        /// Userscript is custom (not one of the default userscripts)
+        /// </summary>
+        [DataMember]
+        public bool IsCustom
+        {
+            get { return _isCustom; }
+            set { _isCustom = value; }
+        }
+
+        /// <summary>
+        /// Userscript requires unsafe content-security policy
+        /// </summary>
+        [DataMember]
+        public bool UnsafeCspRequired
+        {
+            get { return _unsafeCspRequired; }
+            set { _unsafeCspRequired = value; }
         }
         #endregion
 

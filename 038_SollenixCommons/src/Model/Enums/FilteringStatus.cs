@@ -6,7 +6,7 @@ namespace Sollenix.Commons.Model.Enums
     public enum FilteringStatus
     {
         Starting,
-        Filter,
+        Started,
         Stopping,
         Stopped,
         Error,

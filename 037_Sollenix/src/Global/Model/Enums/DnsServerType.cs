@@ -41,6 +41,33 @@ namespace Sollenix.Global.Model.Enums
         /// Multi-protocol server
         /// </summary>
         [EnumMember(Value = "multi")]
-        Multi
+        Multi,
+
+        // The protocol kinds the service's DnsServerHelper sorts a server's upstreams into (appended).
+
+        /// <summary>
+        /// Protocol not recognised from the upstream's prefix
+        /// </summary>
+        Unknown,
+
+        /// <summary>
+        /// Plain TCP or TLS upstream
+        /// </summary>
+        UnencryptedOrEncrypted,
+
+        /// <summary>
+        /// DNS-over-TLS upstream
+        /// </summary>
+        Tls,
+
+        /// <summary>
+        /// DNS-over-QUIC upstream
+        /// </summary>
+        Quic,
+
+        /// <summary>
+        /// Upstreams of several protocols
+        /// </summary>
+        Mixed
     }
 }
