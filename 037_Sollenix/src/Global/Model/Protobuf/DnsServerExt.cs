@@ -2,12 +2,14 @@ namespace Sollenix.Global.Model.Protobuf
 {
     using System.Collections.Generic;
     using System.Linq;
+    using Newtonsoft.Json;
     using SolleNix.Utils.Base.Logging;
 
     /// <summary>
     /// The upstream members the service (031 Dns, configuration strategies, migrations) and the UI's
     /// DNS settings service read on the DNS server message: the same extensions as the Sciter
-    /// DnsServer (034 Sciter/Types/DnsServer.cs) holds for its message.
+    /// DnsServer (034 Sciter/Types/DnsServer.cs) holds for its message. They are views of Address, so the
+    /// settings JSON (DnsSettings) keeps only the message's own fields.
     /// </summary>
     public sealed partial class DnsServerExt
     {
@@ -33,6 +35,7 @@ namespace Sollenix.Global.Model.Protobuf
         /// <summary>
         /// The server's addresses, stored joined in <see cref="Address" />.
         /// </summary>
+        [JsonIgnore]
         public List<string> Upstreams
         {
             get => GetUpstreamsCollection(Address);
@@ -61,6 +64,7 @@ namespace Sollenix.Global.Model.Protobuf
         /// <summary>
         /// Upstream id (server id * <see cref="MAX_ADDRESS_COUNT" /> + 1-based index) to upstream address.
         /// </summary>
+        [JsonIgnore]
         public Dictionary<int, string> UpstreamIdToUpstreamMap
         {
             get
@@ -84,6 +88,7 @@ namespace Sollenix.Global.Model.Protobuf
         /// <summary>
         /// The integer id of the server's uid, given in first-access order.
         /// </summary>
+        [JsonIgnore]
         public int Id
         {
             get
