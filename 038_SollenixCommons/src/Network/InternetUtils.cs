@@ -125,6 +125,29 @@ namespace Sollenix.Commons.Network
         }
 
         /// <summary>
+        /// The plain reachability check of SolleNix.Utils.Network.InternetUtils, without the DNS
+        /// comparison of FullCheckInternetAvailability.
+        /// </summary>
+        public static bool CheckInternetAvailability(bool ignoreInit = false)
+        {
+            return SolleNix.Utils.Network.InternetUtils.CheckInternetAvailability(ignoreInit);
+        }
+
+        /// <summary>
+        /// The host's first address, or null when it can't be resolved.
+        /// </summary>
+        public static IPAddress ResolveQuietly(string host)
+        {
+            IPAddress[] addresses = SolleNix.Utils.Network.InternetUtils.ResolveQuietly(host);
+            return addresses != null && addresses.Length > 0 ? addresses[0] : null;
+        }
+
+        public static bool IsPrivateRangeIpAddress(IPAddress ipAddress)
+        {
+            return SolleNix.Utils.Network.InternetUtils.IsPrivateRangeIpAddress(ipAddress);
+        }
+
+        /// <summary>
         /// Resolves one host two ways and compares the answers; an empty resolver answer counts as
         /// failure, while a failed direct lookup is not held against the connection.
         /// </summary>

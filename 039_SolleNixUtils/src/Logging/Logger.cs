@@ -42,6 +42,8 @@ namespace SolleNix.Utils.Logging
 
         public static void Error(string message, params object[] args) => BaseLogger.Error(message, args);
 
+        public static void Fatal(string message, params object[] args) => BaseLogger.Fatal(message, args);
+
         public static void Flush() => BaseLogger.Flush();
 
         private sealed class ListenerAdapter : SolleNix.Utils.Base.Logging.TraceListeners.ITraceListener
