@@ -56,6 +56,20 @@ namespace Sollenix.Commons
         public static string[] BrowserExtensionMSEdgeIds => DeveloperConfigUtils.GetConfigPropertyValue<string>("BrowserExtensionMSEdgeIds", DefaultMSEdgeExtensionIds.ToList()).ToArray();
         public static string[] BrowserExtensionChromeIds => DeveloperConfigUtils.GetConfigPropertyValue<string>("BrowserExtensionChromeIds", DefaultChromeExtensionIds.ToList()).ToArray();
         public static string[] BrowserExtensionFirefoxIds => DeveloperConfigUtils.GetConfigPropertyValue<string>("BrowserExtensionFirefoxIds", DefaultFirefoxExtensionIds.ToList()).ToArray();
+
+        /// <summary>
+        /// JSON path of one extension's settings node in a Chromium profile's preferences, with the
+        /// extension id as its placeholder (the browser service's example).
+        /// </summary>
+        public const string IdJsonPathSettings = "$.extensions.settings['{0}']";
+
+        /// <summary>
+        /// Keys of an extension entry: its manifest node, and the name and version in it (in
+        /// Firefox's extensions.json the version and defaultLocale's name).
+        /// </summary>
+        public const string ManifestJsonPathSettings = "manifest";
+        public const string NameJsonPathSettings = "name";
+        public const string VersionJsonPathSettings = "version";
         #endregion
     }
 }

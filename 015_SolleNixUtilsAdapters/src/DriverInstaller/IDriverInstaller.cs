@@ -29,6 +29,8 @@ namespace SolleNix.Utils.Base.DriverInstaller
         Sock,
         VPN,
         Kaspersky,
-        WsSecure
+        WsSecure,
+        // The service's TUN driver (031 NetworkFilteringService).
+        Tun
     }
 }

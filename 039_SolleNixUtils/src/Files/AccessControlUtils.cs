@@ -37,6 +37,19 @@ namespace SolleNix.Utils.Files
             File.SetAccessControl(path, security);
         }
 
+        /// <summary>
+        /// ProtectDirectory for the folder and each folder under it, and ProtectFile (with
+        /// <paramref name="withoutUsers"/>) for every file they hold.
+        /// </summary>
+        public static void ProtectDirectoryWithContent(string path, bool withoutUsers)
+        {
+            ProtectDirectory(path);
+            foreach (var directory in Directory.GetDirectories(path, "*", SearchOption.AllDirectories))
+                ProtectDirectory(directory);
+            foreach (var file in Directory.GetFiles(path, "*", SearchOption.AllDirectories))
+                ProtectFile(file, withoutUsers);
+        }
+
         private static void AddFileRule(FileSecurity security, WellKnownSidType sid, FileSystemRights rights)
         {
             security.AddAccessRule(new FileSystemAccessRule(new SecurityIdentifier(sid, null), rights, AccessControlType.Allow));

@@ -141,6 +141,28 @@ namespace Sollenix.Commons.Network
         /// <param name="freeType">
         ///     Represents a free type. Defined as 0 in code - https://msdn.microsoft.com/en-us/library/windows/desktop/ms682009.aspx
         /// </param>
+        [DllImport("dnsapi", EntryPoint = "DnsFlushResolverCache", SetLastError = true)]
+        private static extern bool DnsFlushResolverCache();
+
+        /// <summary>
+        /// Empties the system DNS resolver cache, as "ipconfig /flushdns" does; a failure is only
+        /// logged.
+        /// </summary>
+        public static void FlushDnsCache()
+        {
+            try
+            {
+                if (!DnsFlushResolverCache())
+                {
+                    Logger.Warn("Cannot flush the DNS resolver cache, error {0}", Marshal.GetLastWin32Error());
+                }
+            }
+            catch (Exception ex)
+            {
+                Logger.QuietWarn(ex, "Cannot flush the DNS resolver cache");
+            }
+        }
+
         [DllImport("dnsapi", EntryPoint = "DnsRecordListFree", CharSet = CharSet.Auto, SetLastError = true)]
         private static extern void DnsRecordListFree(nint recordList, int freeType);
 

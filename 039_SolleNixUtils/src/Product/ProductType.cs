@@ -7,6 +7,8 @@ namespace SolleNix.Utils.Product
     public enum ProductType
     {
         Unknown,
-        Free
+        Free,
+        // The product the service checks its own drivers for (DriverUtils.IsDebugDriver callers).
+        Sollenix
     }
 }

@@ -50,7 +50,7 @@ namespace SolleNix.Utils.Rules
         /// <summary>
         /// A full path to a local file, given as a path or a file:// URI.
         /// </summary>
-        public static bool IsLocalFile(string path)
+        public static bool IsLocalFile(this string path)
         {
             if (string.IsNullOrWhiteSpace(path))
             {

@@ -15,6 +15,21 @@ namespace SolleNix.Utils.Windows
                    || string.Equals(processMeta?.Description, fileDescription, StringComparison.OrdinalIgnoreCase);
         }
 
+        /// <summary>
+        /// Strict: the descriptions are equal (as the two-argument form). Otherwise the process's
+        /// description need only contain the application's, as the older callers compared them.
+        /// </summary>
+        public static bool IsAppProcessMetaDescriptionMatch(ProcessMeta processMeta, string fileDescription, bool strict)
+        {
+            if (strict || string.IsNullOrEmpty(fileDescription))
+            {
+                return IsAppProcessMetaDescriptionMatch(processMeta, fileDescription);
+            }
+
+            return processMeta?.Description != null
+                   && processMeta.Description.IndexOf(fileDescription, StringComparison.OrdinalIgnoreCase) >= 0;
+        }
+
         public static bool IsAppProcessMetaPathMatch(ProcessMeta processMeta, string absolutePath)
         {
             if (string.IsNullOrEmpty(absolutePath))
@@ -28,6 +43,23 @@ namespace SolleNix.Utils.Windows
             }
 
             return string.Equals(Path.GetFullPath(processMeta.Path), Path.GetFullPath(absolutePath), StringComparison.OrdinalIgnoreCase);
+        }
+
+        /// <summary>
+        /// With ignoreFileNameInPath only the folders of the two paths are compared, so another
+        /// executable in the application's folder matches too.
+        /// </summary>
+        public static bool IsAppProcessMetaPathMatch(ProcessMeta processMeta, string absolutePath, bool ignoreFileNameInPath)
+        {
+            if (!ignoreFileNameInPath || string.IsNullOrEmpty(absolutePath) || string.IsNullOrEmpty(processMeta?.Path))
+            {
+                return IsAppProcessMetaPathMatch(processMeta, absolutePath);
+            }
+
+            return string.Equals(
+                Path.GetDirectoryName(Path.GetFullPath(processMeta.Path)),
+                Path.GetDirectoryName(Path.GetFullPath(absolutePath)),
+                StringComparison.OrdinalIgnoreCase);
         }
     }
 }

@@ -166,6 +166,37 @@ namespace SolleNix.Utils.Base.Utils
         public static string ExecuteCommand(string fileName, string arguments) => SolleNix.Utils.Windows.WindowsTools.ExecuteCommand(fileName, arguments);
 
         /// <summary>
+        /// The Run key that starts programs at logon. It is opened in the 32-bit view, so on x64 the
+        /// value stands under WOW6432Node (see the service's UpgradeMoveStartupKeyToCorrectHive).
+        /// </summary>
+        private const string STARTUP_RUN_KEY = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Run";
+
+        /// <summary>
+        /// Registers the program to start at logon: the quoted executable path with the arguments
+        /// appended as given (callers put their own leading space).
+        /// </summary>
+        public static void AddToStartup(string name, string arguments, string executablePath)
+        {
+            using (var baseKey = Microsoft.Win32.RegistryKey.OpenBaseKey(Microsoft.Win32.RegistryHive.LocalMachine, Microsoft.Win32.RegistryView.Registry32))
+            using (var runKey = baseKey.CreateSubKey(STARTUP_RUN_KEY))
+            {
+                runKey?.SetValue(name, $"\"{executablePath}\"{arguments}");
+            }
+        }
+
+        /// <summary>
+        /// Removes the entry AddToStartup wrote under the same name, if there is one.
+        /// </summary>
+        public static void RemoveFromStartup(string name)
+        {
+            using (var baseKey = Microsoft.Win32.RegistryKey.OpenBaseKey(Microsoft.Win32.RegistryHive.LocalMachine, Microsoft.Win32.RegistryView.Registry32))
+            using (var runKey = baseKey.OpenSubKey(STARTUP_RUN_KEY, true))
+            {
+                runKey?.DeleteValue(name, false);
+            }
+        }
+
+        /// <summary>
         /// Restarts the computer at once, as the installer's (040) WindowsTools does.
         /// </summary>
         public static void Reboot()
