@@ -69,6 +69,11 @@ namespace Sollenix.Commons
         /// </summary>
         public const string SOLLENIX_WINDOWS_SERVICE_NAME = "Sollenix Service";
 
+        /// <summary>
+        /// The Windows service name as the UI's service controls name it.
+        /// </summary>
+        public const string ServiceName = SOLLENIX_WINDOWS_SERVICE_NAME;
+
 
         /// <summary>
         /// SolleNix executable file names

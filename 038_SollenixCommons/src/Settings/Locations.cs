@@ -579,6 +579,11 @@ namespace Sollenix.Commons.Settings
         /// <summary>
         /// Gets the location of the Sollenix.Tools.exe location.
         /// </summary>
+        /// <summary>
+        /// Process name of the Windows service's executable (JalroNor.exe).
+        /// </summary>
+        public static string SollenixServiceProcessName => Constants.JALRONOR_PROCESS_NAME;
+
         public static string SollenixToolsExecutablePath => Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Constants.SollenixTools.SolleNixToolsExeName);
 
 		/// <summary>

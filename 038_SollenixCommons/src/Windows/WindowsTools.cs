@@ -10,6 +10,8 @@ namespace Sollenix.Commons.Windows
     {
         private static Version OsVersion => SolleNix.Utils.Windows.WindowsTools.OsVersion;
 
+        public static bool IsWindowsShellLoaded() => SolleNix.Utils.Windows.WindowsTools.IsWindowsShellLoaded();
+
         public static bool IsWindows7 => OsVersion.Major == 6 && OsVersion.Minor == 1;
 
         public static bool IsWindows7OrNewer => OsVersion >= new Version(6, 1);

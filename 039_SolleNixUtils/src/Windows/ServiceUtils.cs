@@ -38,6 +38,19 @@ namespace SolleNix.Utils.Windows
             }
         }
 
+        public static void RunWindowsService(string serviceName) => RunWindowsService(serviceName, new string[0]);
+
+        /// <summary>
+        /// How the service is set to start (ServiceController.StartType).
+        /// </summary>
+        public static ServiceStartMode GetServiceStartupMode(string serviceName)
+        {
+            using (var serviceController = new ServiceController(serviceName))
+            {
+                return serviceController.StartType;
+            }
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void StopWindowsService(string serviceName, string serviceProcessName)
         {

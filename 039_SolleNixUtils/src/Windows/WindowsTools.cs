@@ -8,6 +8,45 @@ namespace SolleNix.Utils.Windows
     /// </summary>
     public static class WindowsTools
     {
+        [System.Runtime.InteropServices.DllImport("user32.dll")]
+        private static extern IntPtr GetShellWindow();
+
+        [System.Runtime.InteropServices.DllImport("ntdll.dll")]
+        private static extern int NtSetTimerResolution(uint desiredResolution, bool setResolution, out uint currentResolution);
+
+        /// <summary>
+        /// Whether the desktop shell runs (it has a shell window); without it no notification can
+        /// be shown.
+        /// </summary>
+        public static bool IsWindowsShellLoaded()
+        {
+            try
+            {
+                return GetShellWindow() != IntPtr.Zero;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Requests the system timer resolution, in 100-nanosecond units (156250 is the default
+        /// 15.625 ms); returns the resolution now in force, 0 when it can't be set.
+        /// </summary>
+        public static uint SetSystemTimerResolution(uint resolution)
+        {
+            try
+            {
+                NtSetTimerResolution(resolution, true, out var currentResolution);
+                return currentResolution;
+            }
+            catch (Exception)
+            {
+                return 0;
+            }
+        }
+
         /// <summary>
         /// The real Windows version (read from the registry); 0.0 on other systems.
         /// </summary>
