@@ -1,8 +1,7 @@
 using System.Collections.Generic;
 using Sollenix.Commons.Localization;
-using Sollenix.Commons.Mapping.Deprecated;
 using Sollenix.Commons.Model.AdBlocker;
-using Sollenix.Commons.RustConstants;
+using static Sollenix.Commons.RustConstants;
 using Sollenix.Global.Model.Application;
 using Sollenix.Global.Model.Userscripts;
 using Sollenix.Service.Models.Model.FilteringLog;
