@@ -1,6 +1,7 @@
-using Sollenix.Global.Model.Update;
+using Sollenix.Service.Models.Model.Update;
 using Sollenix.Global.Model.Userscripts;
 using Sollenix.UI.Model;
+using UserscriptUI = Sollenix.UI.Model.ExtensionUI;
 
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
