@@ -6,7 +6,7 @@ using SolleNix.Utils.Base.Logging;
 using SolleNix.Utils.Base.Utils;
 using SolleNix.Utils.Rules;
 using Sollenix.Commons.Model.AdBlocker;
-using Sollenix.Commons.RustConstants;
+using static Sollenix.Commons.RustConstants;
 using Sollenix.Service.FilterListManager;
 using Sollenix.Service.Mappers;
 using Sollenix.Service.Models.Model.AdBlocker;

@@ -10,6 +10,7 @@ using Sollenix.Global.Model.Protobuf;
 using Sollenix.Global.Model.Settings;
 using Sollenix.Service.Database;
 using Sollenix.Service.Settings;
+using ApplicationFilteringProblemStatus = Sollenix.Service.Models.ApplicationFilteringProblemStatus;
 
 namespace Sollenix.Service.Applications
 {

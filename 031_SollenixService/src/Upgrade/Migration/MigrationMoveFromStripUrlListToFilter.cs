@@ -7,7 +7,7 @@ using Commons.Model.AdBlocker;
 using SolleNix.Utils.Base.Logging;
 using SolleNix.Utils.SettingsUpgrade.Migration;
 using SolleNix.Utils.Workaround;
-using Commons.RustConstants;
+using static Sollenix.Commons.RustConstants;
 using Global.Settings;
 using SolleNix.Utils.Base.DateTimeProviders;
 using Commons.Localization;

@@ -5,7 +5,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using Sollenix.Commons.Model.AdBlocker;
 using Sollenix.Commons.Model.Settings;
-using Sollenix.Commons.RustConstants;
+using static Sollenix.Commons.RustConstants;
 using Sollenix.Global.Settings;
 using Sollenix.Service.Configuration.Strategies.Interfaces;
 using Sollenix.Service.Dns;
