@@ -11,6 +11,7 @@ using SolleNix.Utils.Base.Logging;
 using SolleNix.Utils.Base.Utils;
 using SolleNix.Utils.Threading;
 using SolleNix.Utils.Windows;
+using ProcessUtils = SolleNix.Utils.Windows.ProcessUtils;
 
 namespace Sollenix.Service.Application
 {

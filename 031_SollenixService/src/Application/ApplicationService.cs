@@ -17,6 +17,8 @@ using SolleNix.Utils.Base.Threading;
 using SolleNix.Utils.Base.Utils;
 using SolleNix.Utils.Windows;
 using TinyMessenger;
+using Logger = SolleNix.Utils.Base.Logging.Logger;
+using ProcessUtils = SolleNix.Utils.Windows.ProcessUtils;
 
 namespace Sollenix.Service.Application
 {

@@ -11,6 +11,7 @@ using Sollenix.Global.Model.Protobuf;
 using Sollenix.Service.Applications.ApplicationsMonitoring;
 using Sollenix.Service.Helper;
 using Sollenix.Service.Statistic;
+using Logger = SolleNix.Utils.Base.Logging.Logger;
 
 namespace Sollenix.Service.Applications
 {

@@ -6,6 +6,7 @@ using Sollenix.Service.Helper;
 using SolleNix.Utils.Base.Logging;
 using SolleNix.Utils.Base.Utils;
 using SolleNix.Utils.Windows.Models;
+using Logger = SolleNix.Utils.Base.Logging.Logger;
 
 namespace Sollenix.Service.Applications
 {

@@ -11,6 +11,7 @@ using Sollenix.Global.Model.Settings;
 using Sollenix.Service.Database;
 using Sollenix.Service.Settings;
 using ApplicationFilteringProblemStatus = Sollenix.Service.Models.ApplicationFilteringProblemStatus;
+using StringUtils = SolleNix.Utils.Base.Utils.StringUtils;
 
 namespace Sollenix.Service.Applications
 {

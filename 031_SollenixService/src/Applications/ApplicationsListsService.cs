@@ -9,6 +9,8 @@ using ProcessMeta = SolleNix.Utils.Windows.ProcessMeta;
 using ProcessMetaHelper = SolleNix.Utils.Windows.ProcessMetaHelper;
 using Sollenix.Commons.Utils;
 using Sollenix.Global.Model.Settings;
+using Logger = SolleNix.Utils.Base.Logging.Logger;
+using StringUtils = SolleNix.Utils.Base.Utils.StringUtils;
 
 namespace Sollenix.Service.Applications
 {

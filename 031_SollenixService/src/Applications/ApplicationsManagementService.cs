@@ -11,6 +11,8 @@ using Sollenix.Global.Model.Protobuf;
 using Sollenix.Ipc.Events;
 using Sollenix.Service.Database;
 using Sollenix.Service.Statistic;
+using Logger = SolleNix.Utils.Base.Logging.Logger;
+using StringUtils = SolleNix.Utils.Base.Utils.StringUtils;
 
 namespace Sollenix.Service.Applications
 {

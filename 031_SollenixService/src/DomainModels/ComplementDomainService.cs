@@ -12,6 +12,7 @@ namespace Sollenix.Service.DomainModels
     using Sollenix.Global.Model.Domains;
     using Sollenix.Global.Model.Protobuf;
     using Sollenix.Service.Database;
+    using StringUtils = SolleNix.Utils.Common.StringUtils;
 
     public class ComplementDomainService : IComplementDomainService
     {

@@ -68,6 +68,7 @@ using SolleNix.Utils.Ipc;
 using SolleNix.Utils.Ipc.Events;
 using SolleNix.Utils.Network;
 using SolleNix.Utils.Telemetry;
+using Logger = SolleNix.Utils.Base.Logging.Logger;
 
 namespace Sollenix.Service.Facade
 {

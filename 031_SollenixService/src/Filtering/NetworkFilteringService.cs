@@ -61,6 +61,8 @@ using ag_listener_protocol = Sollenix.Dns.AGDnsApi.ag_listener_protocol;
 using AGDeveloperModeFlags = Sollenix.Core.AGApi.AGCApi.AGDeveloperModeFlags;
 using FilteringStatus = Sollenix.Commons.Model.Enums.FilteringStatus;
 using IStateful = Sollenix.Commons.Model.GeneralInterfaces.IStateful;
+using InternetUtils = Sollenix.Commons.Network.InternetUtils;
+using FileUtils = SolleNix.Utils.Base.Files.FileUtils;
 
 namespace Sollenix.Service.Filtering
 {

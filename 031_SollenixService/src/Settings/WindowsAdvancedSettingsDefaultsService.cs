@@ -12,6 +12,7 @@ using System.Linq;
 using SolleNix.Utils.Base.Utils;
 using SolleNix.Utils.Common;
 using SolleNix.Utils.Lang;
+using StringUtils = SolleNix.Utils.Common.StringUtils;
 
 // ReSharper disable once CheckNamespace
 namespace Sollenix.Service.Settings;

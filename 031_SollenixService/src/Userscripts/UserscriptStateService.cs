@@ -13,6 +13,7 @@ namespace Sollenix.Service.Userscripts
     using Global.Model.Userscripts;
     using Global.Settings;
     using UserscriptMeta = Global.Model.Userscripts.UserscriptMeta;
+    using StringUtils = SolleNix.Utils.Common.StringUtils;
 
     /// <summary>
     /// Reads, installs and describes userscripts from the stored preferences, and exposes their

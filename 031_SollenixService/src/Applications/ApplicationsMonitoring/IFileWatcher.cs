@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 
 namespace Sollenix.Service.Applications.ApplicationsMonitoring
@@ -6,7 +7,7 @@ namespace Sollenix.Service.Applications.ApplicationsMonitoring
     /// Watches the files of one directory (written for the build: the container registers it and
     /// <see cref="PathMonitor"/> resolves it, but no file declared it)
     /// </summary>
-    public interface IFileWatcher
+    public interface IFileWatcher : IDisposable
     {
         event FileSystemEventHandler Created;
 

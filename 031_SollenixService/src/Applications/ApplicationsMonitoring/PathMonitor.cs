@@ -5,6 +5,7 @@ using SolleNix.Utils.Files;
 using System;
 using System.Collections.Generic;
 using System.IO;
+using FileUtils = SolleNix.Utils.Base.Files.FileUtils;
 
 namespace Sollenix.Service.Applications.ApplicationsMonitoring
 {

@@ -57,6 +57,11 @@ namespace Sollenix.Service.Applications.ApplicationsMonitoring
             }
         }
 
+        public void Dispose()
+        {
+            StopMonitoring();
+        }
+
         /// <summary>
         /// Compares the directory with the last listing and raises an event per difference
         /// </summary>

@@ -7,6 +7,7 @@ using SolleNix.Utils.Base.Logging;
 using SolleNix.Utils.Base.Utils;
 using SolleNix.Utils.Common;
 using SolleNix.Utils.Files;
+using StringUtils = SolleNix.Utils.Common.StringUtils;
 
 namespace Sollenix.Service.FilterListManager.Migrated
 {

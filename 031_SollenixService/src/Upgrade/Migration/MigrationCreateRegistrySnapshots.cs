@@ -8,6 +8,7 @@ using Sollenix.Global.Settings;
 using Sollenix.Service.Database;
 using SolleNix.Utils.Base.Logging;
 using SolleNix.Utils.SettingsUpgrade.Migration;
+using Logger = SolleNix.Utils.Base.Logging.Logger;
 
 namespace Sollenix.Service.Upgrade.Migration
 {

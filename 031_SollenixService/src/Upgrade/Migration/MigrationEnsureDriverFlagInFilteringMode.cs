@@ -5,6 +5,7 @@ using Sollenix.Commons.Utils;
 using Sollenix.Global.Model.Enums;
 using Sollenix.Global.Model.WindowsRegistry;
 using Sollenix.Global.Settings;
+using Logger = SolleNix.Utils.Base.Logging.Logger;
 
 namespace Sollenix.Service.Upgrade.Migration
 {

@@ -5,6 +5,7 @@ using Sollenix.Commons.Model.AdBlocker;
 using Sollenix.Commons.Utils;
 using Sollenix.Global.Settings;
 using Sollenix.Service.AdBlocker;
+using Logger = SolleNix.Utils.Base.Logging.Logger;
 
 namespace Sollenix.Service.Upgrade.Migration
 {

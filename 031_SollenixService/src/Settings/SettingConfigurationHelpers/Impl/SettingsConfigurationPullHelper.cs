@@ -15,6 +15,7 @@ using Sollenix.Global.Settings;
 using Sollenix.Service.Database;
 using Sollenix.Service.FilterListManager.Migrated;
 using Sollenix.Service.Helper;
+using StringUtils = SolleNix.Utils.Common.StringUtils;
 
 namespace Sollenix.Service.Settings.SettingConfigurationHelpers.Impl
 {

@@ -10,6 +10,7 @@ using Sollenix.Service.Companies;
 using Sollenix.Service.DomainModels;
 using Sollenix.Service.Models.Model.Statistics;
 using Sollenix.Service.Statistic.Entities;
+using StringUtils = SolleNix.Utils.Common.StringUtils;
 
 namespace Sollenix.Service.Statistic.StatisticsCollectors.Implementations
 {

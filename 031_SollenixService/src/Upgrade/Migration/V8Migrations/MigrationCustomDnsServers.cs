@@ -9,6 +9,7 @@ using SolleNix.Utils.SettingsUpgrade.Migration;
 using SolleNix.Utils.Workaround;
 using System.Linq;
 using Sollenix.Global.Model.Dns;
+using Logger = SolleNix.Utils.Base.Logging.Logger;
 
 namespace Sollenix.Service.Upgrade.Migration.V8Migrations
 {

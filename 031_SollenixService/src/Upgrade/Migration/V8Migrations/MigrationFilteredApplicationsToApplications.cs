@@ -13,6 +13,7 @@ using Sollenix.Global.Settings;
 using Sollenix.Service.Applications;
 using Sollenix.Service.Helper;
 using ApplicationCategory = Sollenix.Global.Model.Protobuf.ApplicationCategory;
+using Logger = SolleNix.Utils.Base.Logging.Logger;
 
 namespace Sollenix.Service.Upgrade.Migration.V8Migrations
 {

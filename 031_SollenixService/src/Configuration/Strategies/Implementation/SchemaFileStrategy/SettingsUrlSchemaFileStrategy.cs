@@ -19,6 +19,8 @@ namespace Sollenix.Service.Configuration.Strategies.Implementation.SchemaFileStr
     using Sollenix.Service.Settings;
     using Sollenix.Service.Settings.SettingConfigurationHelpers;
     using Sollenix.Service.Userscripts;
+    using FileUtils = SolleNix.Utils.Base.Files.FileUtils;
+    using Locations = Sollenix.Commons.Settings.Locations;
 
     /// <summary>
     /// Settings url strategy by file schema.
