@@ -10,8 +10,8 @@ using Sollenix.Global.Model.Protobuf;
 using Sollenix.Global.Model.Settings;
 using Sollenix.Service.Database;
 using Sollenix.Service.Settings;
-using ApplicationFilteringProblemStatus = Sollenix.Service.Models.ApplicationFilteringProblemStatus;
 using StringUtils = SolleNix.Utils.Base.Utils.StringUtils;
+using Logger = SolleNix.Utils.Base.Logging.Logger;
 
 namespace Sollenix.Service.Applications
 {
