@@ -2,6 +2,7 @@ namespace Sollenix.Service.Client {
     using System.Collections.Generic;
 
     using Dto;
+    using Sollenix.Global.Backend.Dto;
 
     /// <summary>
     /// Calls to the vendor backend. Every call but GetFilters and GetGroups takes the application
