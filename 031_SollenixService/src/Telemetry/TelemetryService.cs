@@ -23,6 +23,7 @@ using SolleNix.Utils.Http;
 using SolleNix.Utils.Telemetry;
 using Newtonsoft.Json;
 using TinyMessenger;
+using LicenseStatus = Sollenix.Global.Model.License.LicenseStatus;
 
 namespace Sollenix.Service.Telemetry
 {
