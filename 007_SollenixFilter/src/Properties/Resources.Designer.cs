@@ -173,6 +173,14 @@ namespace Sollenix.Filter.Properties
             }
         }
 
+        internal static string injection_min
+        {
+            get
+            {
+                return ResourceManager.GetString("injection_min", resourceCulture);
+            }
+        }
+
         internal static string content_script
         {
             get

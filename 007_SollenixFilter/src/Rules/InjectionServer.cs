@@ -385,7 +385,7 @@ namespace Sollenix.Filter.Rules
             protected override void ProcessRequest(HttpRequest request, HttpProxyConnectionContext proxyContext, FilteringContext filteringContext)
             {
                 // A request that no filter rule answers gets a 404 response.
-                HttpBlockedResponse response = FilteringServiceLocator.FilteringManager.HttpRequestFilter.FilterRequest(filteringContext);
+                HttpBlockedResponse response = FilteringServiceLocator.FilteringManager.HttpRequestFilter.FilterRequest(filteringContext, proxyContext.LocalStream);
                 if (response == null) {
                     response = HttpBlockedResponse.CreateResponse(404, "Not Found", "Not Found");
                 }
