@@ -56,7 +56,7 @@ namespace Sollenix.Network.Driver
         /// Checks the description first, then the path, then executable names; any single match is
         /// enough.
         /// </summary>
-        public static bool IsTorBrowser(Core.Api.Driver.FilteredApplication coreFilteredApplication)
+        public static bool IsTorBrowser(Sollenix.Core.Api.Driver.FilteredApplication coreFilteredApplication)
         {
             if (coreFilteredApplication == null)
             {
