@@ -16,5 +16,30 @@ namespace SolleNix.Utils.Common
         {
             return type.GetProperties(BindingFlags.Public | BindingFlags.Instance);
         }
+
+        /// <summary>
+        /// Copies the values of the readable public properties of <paramref name="source"/> to the writable
+        /// public properties of <paramref name="target"/> that have the same name and an assignable type.
+        /// </summary>
+        public static void CopyProperties(object source, object target)
+        {
+            if (source == null || target == null)
+            {
+                return;
+            }
+
+            foreach (PropertyInfo sourceProperty in source.GetType().GetPublicProperties())
+            {
+                PropertyInfo targetProperty = target.GetType().GetProperty(sourceProperty.Name, BindingFlags.Public | BindingFlags.Instance);
+                if (!sourceProperty.CanRead || sourceProperty.GetIndexParameters().Length > 0 ||
+                    targetProperty == null || !targetProperty.CanWrite || targetProperty.GetIndexParameters().Length > 0 ||
+                    !targetProperty.PropertyType.IsAssignableFrom(sourceProperty.PropertyType))
+                {
+                    continue;
+                }
+
+                targetProperty.SetValue(target, sourceProperty.GetValue(source, null), null);
+            }
+        }
     }
 }

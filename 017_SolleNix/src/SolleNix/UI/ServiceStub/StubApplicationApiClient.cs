@@ -13,7 +13,7 @@ using Sollenix.Global.Model.Application;
 using Sollenix.Global.Model.FilteringLog;
 using Sollenix.Global.Model.License;
 using Sollenix.Global.Model.Settings;
-using Sollenix.Global.Model.Update;
+using Sollenix.Service.Models.Model.Update;
 using Sollenix.Global.Model.Userscripts;
 using Sollenix.Ipc;
 using Sollenix.Ipc.Client;

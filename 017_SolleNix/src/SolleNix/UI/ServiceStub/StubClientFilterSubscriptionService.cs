@@ -6,7 +6,7 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using Sollenix.Commons.Collections;
 using Sollenix.Global.Model.AdBlocker;
-using Sollenix.Global.Model.Update;
+using Sollenix.Service.Models.Model.Update;
 using Sollenix.UI.Annotations;
 using Sollenix.UI.Model;
 using Sollenix.UI.Service;

@@ -501,7 +501,7 @@ namespace Sollenix.ViewModel.MainWindow
 
             var filters = this.filterSubscriptionService.InstalledFilterSubscriptions.Where(delegate (FilterSubscriptionUI filter)
             {
-                if (enabledProtection && filter.Type == FilterSubscriptionType.AdBlocker)
+                if (enabledProtection && filter.Type == FilterSubscriptionType.Standard)
                 {
                     return true;
                 }

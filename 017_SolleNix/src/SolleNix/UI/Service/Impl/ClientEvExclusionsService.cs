@@ -56,7 +56,7 @@ namespace Sollenix.UI.Service.Impl
         {
             Logger.InfoBeforeCall();
 
-            m_ApiClient.ExportDomainsList(path, DomainsListType.EvDomains);
+            m_ApiClient.ExportDomainsList(path, DomainsListType.EvExclusions);
 
             Logger.InfoAfterCall();
         }
@@ -83,7 +83,7 @@ namespace Sollenix.UI.Service.Impl
 
                 // Passes the current page so the service returns the state for the page the user
                 // is on; page 0 is used before any state has been cached.
-                var result = m_ApiClient.AddOrUpdateDomains(protoDomainsList, EvExclusionsDomainsViewState?.CurrentPage ?? 0, DomainsListType.EvDomains);
+                var result = m_ApiClient.AddOrUpdateDomains(protoDomainsList, EvExclusionsDomainsViewState?.CurrentPage ?? 0, DomainsListType.EvExclusions);
 
                 if (result != null)
                 {
@@ -112,9 +112,9 @@ namespace Sollenix.UI.Service.Impl
                     // list is saved, then page 0 is read back with no search filter.
                     var emptyDomainsList = new ProtoDomainsList(true);
 
-                    m_ApiClient.SaveDomainsList(emptyDomainsList, DomainsListType.EvDomains);
+                    m_ApiClient.SaveDomainsList(emptyDomainsList, DomainsListType.EvExclusions);
 
-                    var emptyDomainsState = m_ApiClient.GetDomainsState(0, string.Empty, DomainsListType.EvDomains);
+                    var emptyDomainsState = m_ApiClient.GetDomainsState(0, string.Empty, DomainsListType.EvExclusions);
 
                     if (emptyDomainsState != null)
                     {
@@ -131,7 +131,7 @@ namespace Sollenix.UI.Service.Impl
 
                 var protoDomainsList = m_DomainsListMapper.Map(domainsList);
 
-                var result = m_ApiClient.DeleteDomains(protoDomainsList, EvExclusionsDomainsViewState?.CurrentPage ?? 0, DomainsListType.EvDomains);
+                var result = m_ApiClient.DeleteDomains(protoDomainsList, EvExclusionsDomainsViewState?.CurrentPage ?? 0, DomainsListType.EvExclusions);
 
                 if (result != null)
                 {
@@ -152,7 +152,7 @@ namespace Sollenix.UI.Service.Impl
 
                 // Only EvDomains results update the cached view state; other list types are passed
                 // through without touching it.
-                if (result != null && domainsListType == DomainsListType.EvDomains)
+                if (result != null && domainsListType == DomainsListType.EvExclusions)
                 {
                     EvExclusionsDomainsViewState = m_DomainsStateMapper.Map(result);
                 }
@@ -171,7 +171,7 @@ namespace Sollenix.UI.Service.Impl
                     return false;
                 }
 
-                const DomainsListType domainType = DomainsListType.EvDomains;
+                const DomainsListType domainType = DomainsListType.EvExclusions;
 
                 var result = m_ApiClient.IsDomainExists(domain, domainType);
 
@@ -192,11 +192,11 @@ namespace Sollenix.UI.Service.Impl
                     return EvExclusionsDomainsViewState?.Clone() ?? new DomainsViewState();
                 }
 
-                m_ApiClient.ImportDomainsList(path, DomainsListType.EvDomains);
+                m_ApiClient.ImportDomainsList(path, DomainsListType.EvExclusions);
 
                 // uint.MaxValue asks for the last page, which after an import is where the newly
                 // added entries would appear if the list keeps insertion order.
-                var domainsState = m_ApiClient.GetDomainsState(uint.MaxValue, string.Empty, DomainsListType.EvDomains);
+                var domainsState = m_ApiClient.GetDomainsState(uint.MaxValue, string.Empty, DomainsListType.EvExclusions);
 
                 if (domainsState != null)
                 {

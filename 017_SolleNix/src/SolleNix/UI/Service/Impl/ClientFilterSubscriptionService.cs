@@ -34,6 +34,8 @@ using Sollenix.UI.Sciter;
 using Sollenix.UI.SciterMapping.SourceModelStorage;
 using SolleNix.Sciter.Types;
 using TinyMessenger;
+using Sollenix.UI.Exceptions;
+using Exception = System.Exception;
 
 namespace Sollenix.UI.Service.Impl
 {
@@ -320,18 +322,18 @@ namespace Sollenix.UI.Service.Impl
             Dictionary<FilterSubscriptionType, ConcurrentQueue<FilterSubscriptionRuleUI>> rulesCollections =
                 new Dictionary<FilterSubscriptionType, ConcurrentQueue<FilterSubscriptionRuleUI>>
                 {
-                    { FilterSubscriptionType.AdBlocking, new ConcurrentQueue<FilterSubscriptionRuleUI>() },
+                    { FilterSubscriptionType.Standard, new ConcurrentQueue<FilterSubscriptionRuleUI>() },
                     { FilterSubscriptionType.Dns,  new ConcurrentQueue<FilterSubscriptionRuleUI>() }
                 };
 
             var adBlockingInstalledFilterSubscriptions = installedFilterSubscriptions
-                .Where(f => f.Type == FilterSubscriptionType.AdBlocking).Select(f => f.FilterId).ToList();
+                .Where(f => f.Type == FilterSubscriptionType.Standard).Select(f => f.FilterId).ToList();
 
             Dictionary<FilterSubscriptionType, List<FilterSubscriptionRulesRaw>> filterSubscriptionRulesCollection = new Dictionary<FilterSubscriptionType, List<FilterSubscriptionRulesRaw>>();
 
-            filterSubscriptionRulesCollection[FilterSubscriptionType.AdBlocking] =
+            filterSubscriptionRulesCollection[FilterSubscriptionType.Standard] =
                 m_ApiClient.GetFilterRulesAsStrings(adBlockingInstalledFilterSubscriptions,
-                    FilterSubscriptionType.AdBlocking);
+                    FilterSubscriptionType.Standard);
 
             var dnsInstalledFilterSubscriptions = installedFilterSubscriptions
                 .Where(f => f.Type == FilterSubscriptionType.Dns).Select(f => f.FilterId).ToList();
@@ -350,7 +352,7 @@ namespace Sollenix.UI.Service.Impl
             FilterRules.Clear();
             DnsFilterRules.Clear();
 
-            FilterRules.AddRange(rulesCollections[FilterSubscriptionType.AdBlocking].ToList());
+            FilterRules.AddRange(rulesCollections[FilterSubscriptionType.Standard].ToList());
             DnsFilterRules.AddRange(rulesCollections[FilterSubscriptionType.Dns].ToList());
         }
 
@@ -459,7 +461,7 @@ namespace Sollenix.UI.Service.Impl
             ReloadFilterRules(InstalledFilterSubscriptions);
 
             // Any type other than AdBlocking is treated as DNS here.
-            var property = filterType == FilterSubscriptionType.AdBlocking
+            var property = filterType == FilterSubscriptionType.Standard
                 ? nameof(FilterRules)
                 : nameof(DnsFilterRules);
 
@@ -631,7 +633,7 @@ namespace Sollenix.UI.Service.Impl
                 ReloadFilterRules(InstalledFilterSubscriptions);
                 WpfUtils.RunOnUiThread(() =>
                 {
-                    if (filterSubscriptionType == FilterSubscriptionType.AdBlocking)
+                    if (filterSubscriptionType == FilterSubscriptionType.Standard)
                     {
                         OnPropertyChanged(nameof(FilterRules));
                         return;
@@ -695,7 +697,7 @@ namespace Sollenix.UI.Service.Impl
                     {
                         FilterId = selectedFilter.FilterId,
                         IsUserAgreed = isConsentGranted,
-                        FilterSubscriptionType = FilterSubscriptionType.AdBlocking,
+                        FilterSubscriptionType = FilterSubscriptionType.Standard,
                     });
 
                     filtersIdToUpdate.Add(selectedFilter.FilterId);
@@ -740,7 +742,7 @@ namespace Sollenix.UI.Service.Impl
             // Consent is asked only for AdBlocking filters in group 4, and only while annoyances
             // blocking is on or the settings are missing.
             if (filterGroupId != 4 ||
-                filterType != FilterSubscriptionType.AdBlocking)
+                filterType != FilterSubscriptionType.Standard)
             {
                 return false;
             }
@@ -808,7 +810,7 @@ namespace Sollenix.UI.Service.Impl
             // the API throws here.
             return m_ApiClient.GetAllFilterSubscriptions()
                 .Where(filter => filtersIds.Contains(filter.FilterId)
-                                 && filter.FilterType == FilterSubscriptionType.AdBlocking)
+                                 && filter.FilterType == FilterSubscriptionType.Standard)
                 .Select(SciterConversionHelper.ToSciter<FilterSubscription, AnnoyancesFilter>)
                 .ToList();
         }
@@ -1205,7 +1207,7 @@ namespace Sollenix.UI.Service.Impl
             // AdBlocking filters for the keyboard layout languages are installed along with the
             // wizard choices; DNS filters are not.
             var adFiltersLocaleIds = GetLocaleFilterIdsToInstall();
-            this.ApplyFilterStatusesInner(adfilterStatuses, FilterSubscriptionType.AdBlocking, adFiltersLocaleIds);
+            this.ApplyFilterStatusesInner(adfilterStatuses, FilterSubscriptionType.Standard, adFiltersLocaleIds);
             this.ApplyFilterStatusesInner(dnsFiltersStatuses, FilterSubscriptionType.Dns);
         }
 

@@ -63,7 +63,7 @@ namespace Sollenix.UI.Service.Impl
             Logger.InfoBeforeCall(message: nameof(ExportHttpsExclusions),
                 logTag: LogConstants.SOLLENIX_SERVICE_TAG);
 
-            m_ApiClient.ExportDomainsList(path, DomainsListType.HttpsFilteringExceptionsList);
+            m_ApiClient.ExportDomainsList(path, DomainsListType.HttpsExclusions);
 
             Logger.InfoAfterCall(message: nameof(ExportHttpsExclusions),
                 logTag: LogConstants.SOLLENIX_SERVICE_TAG);
@@ -92,10 +92,10 @@ namespace Sollenix.UI.Service.Impl
                 Global.Model.Domains.DomainsState updatedState =
                     m_ApiClient.AddOrUpdateDomains(apiProtobufDomainList,
                                                    HttpsExclusionsDomainsViewState?.CurrentPage ?? 0,
-                                                   DomainsListType.HttpsFilteringExceptionsList);
+                                                   DomainsListType.HttpsExclusions);
                 // Observers reload before the cache is updated, so they see the service's list,
                 // not this cache.
-                m_ClientDomainsListService.ReloadDomainList(DomainsListType.HttpsFilteringExceptionsList);
+                m_ClientDomainsListService.ReloadDomainList(DomainsListType.HttpsExclusions);
                 // A null reply from the service leaves the previous cached state in place.
                 if (updatedState != null)
                 {
@@ -123,11 +123,11 @@ namespace Sollenix.UI.Service.Impl
                     // list.
                     var toSave = new global::Sollenix.Global.Model.Protobuf.DomainsList(true);
 
-                    m_ApiClient.SaveDomainsList(toSave, DomainsListType.HttpsFilteringExceptionsList);
+                    m_ApiClient.SaveDomainsList(toSave, DomainsListType.HttpsExclusions);
 
                     Global.Model.Domains.DomainsState emptyState =
-                        m_ApiClient.GetDomainsState(0, string.Empty, DomainsListType.HttpsFilteringExceptionsList);
-                    m_ClientDomainsListService.ReloadDomainList(DomainsListType.HttpsFilteringExceptionsList);
+                        m_ApiClient.GetDomainsState(0, string.Empty, DomainsListType.HttpsExclusions);
+                    m_ClientDomainsListService.ReloadDomainList(DomainsListType.HttpsExclusions);
                     if (emptyState != null)
                     {
                         HttpsExclusionsDomainsViewState = m_DomainsStateMapper.Map(emptyState);
@@ -143,8 +143,8 @@ namespace Sollenix.UI.Service.Impl
                 Global.Model.Domains.DomainsState updatedState =
                     m_ApiClient.DeleteDomains(apiProtobufDomainList,
                                               HttpsExclusionsDomainsViewState?.CurrentPage ?? 0,
-                                              DomainsListType.HttpsFilteringExceptionsList);
-                m_ClientDomainsListService.ReloadDomainList(DomainsListType.HttpsFilteringExceptionsList);
+                                              DomainsListType.HttpsExclusions);
+                m_ClientDomainsListService.ReloadDomainList(DomainsListType.HttpsExclusions);
                 if (updatedState != null)
                 {
                     HttpsExclusionsDomainsViewState = m_DomainsStateMapper.Map(updatedState);
@@ -163,7 +163,7 @@ namespace Sollenix.UI.Service.Impl
             return WrapCallWithLog(() =>
             {
                 Global.Model.Domains.DomainsState domainsState = m_ApiClient.GetDomainsState(page, searchQuery, domainsListType);
-                if (domainsState != null && domainsListType == DomainsListType.HttpsFilteringExceptionsList)
+                if (domainsState != null && domainsListType == DomainsListType.HttpsExclusions)
                 {
                     HttpsExclusionsDomainsViewState = m_DomainsStateMapper.Map(domainsState);
                 }
@@ -185,7 +185,7 @@ namespace Sollenix.UI.Service.Impl
                     Logger.Info("Empty domain in request. Skipping processing.");
                     return false;
                 }
-                return m_ApiClient.IsDomainExists(domain, DomainsListType.HttpsFilteringExceptionsList);
+                return m_ApiClient.IsDomainExists(domain, DomainsListType.HttpsExclusions);
             }, nameof(IsHttpsExclusionExists));
         }
 
@@ -200,12 +200,12 @@ namespace Sollenix.UI.Service.Impl
                     Logger.Warn("Empty path in request. Return old state.");
                     return HttpsExclusionsDomainsViewState?.Clone() ?? new DomainsViewState();
                 }
-                m_ApiClient.ImportDomainsList(path, DomainsListType.HttpsFilteringExceptionsList);
-                m_ClientDomainsListService.ReloadDomainList(DomainsListType.HttpsFilteringExceptionsList);
+                m_ApiClient.ImportDomainsList(path, DomainsListType.HttpsExclusions);
+                m_ClientDomainsListService.ReloadDomainList(DomainsListType.HttpsExclusions);
                 // Requests page uint.MaxValue after the import.
                 Global.Model.Domains.DomainsState domainsState = m_ApiClient.GetDomainsState(uint.MaxValue,
                     string.Empty,
-                    DomainsListType.HttpsFilteringExceptionsList);
+                    DomainsListType.HttpsExclusions);
                 if (domainsState != null)
                 {
                     HttpsExclusionsDomainsViewState = m_DomainsStateMapper.Map(domainsState);
@@ -236,7 +236,7 @@ namespace Sollenix.UI.Service.Impl
                 protobufDomainsList.Domains.AddRange(domains.Domains_);
 
                 Global.Model.Protobuf.DomainsList apiProtobufDomainList = m_DomainsListMapper.Map(protobufDomainsList);
-                Global.Model.Protobuf.DomainsList complementedList = m_ApiClient.ComplementExclusions(apiProtobufDomainList, DomainsListType.HttpsFilteringExceptionsList);
+                Global.Model.Protobuf.DomainsList complementedList = m_ApiClient.ComplementExclusions(apiProtobufDomainList, DomainsListType.HttpsExclusions);
 
                 // Maps the service reply back to the client type before copying its domains into
                 // the result.

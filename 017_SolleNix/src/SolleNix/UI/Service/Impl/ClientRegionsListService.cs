@@ -190,7 +190,7 @@ namespace Sollenix.UI.Service.Impl
         private bool IsFilterGroupEnabled(int[] languageFiltersIds, List<FilterSubscriptionUI> installedFilterSubscriptions)
         {
             return installedFilterSubscriptions
-                .Where(it => it.Type == FilterSubscriptionType.AdBlocking && it.IsEnabled)
+                .Where(it => it.Type == FilterSubscriptionType.Standard && it.IsEnabled)
                 .Select(it => it.FilterId)
                 .Intersect(languageFiltersIds)
                 .Any();
@@ -198,7 +198,7 @@ namespace Sollenix.UI.Service.Impl
 
         private List<FilterSubscriptionUI> GetInstalledFilterSubscriptions()
         {
-            return m_ClientFilterSubscriptionService.GetInstalledFilterSubscriptionsFromService(FilterSubscriptionType.AdBlocking);
+            return m_ClientFilterSubscriptionService.GetInstalledFilterSubscriptionsFromService(FilterSubscriptionType.Standard);
         }
 
         /// <summary>
