@@ -107,5 +107,11 @@ namespace Sollenix.Global.Model.Protobuf
                 }
             }
         }
+
+        /// <summary>
+        /// Gets whether this is the system dns server.
+        /// </summary>
+        [JsonIgnore]
+        public bool IsSystemDnsServer => Uid == Sollenix.Commons.Constants.SYSTEM_DNS_SERVER_UID;
     }
 }
