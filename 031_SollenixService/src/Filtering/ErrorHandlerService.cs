@@ -25,14 +25,14 @@ namespace Sollenix.Service.Filtering
         /// </summary>
         private static readonly Dictionary<Type, ErrorCode> ServiceErrorCodeMap = new Dictionary<Type, ErrorCode>
         {
-            {typeof(SocketException), ErrorCode.ListenSocketError},
-            {typeof(IOException), ErrorCode.ListenIoError},
-            {typeof(UnauthorizedAccessException), ErrorCode.ListenAccessError},
-            {typeof(TimeoutException), ErrorCode.ListenTimeoutError},
-            {typeof(EventLoopErrorException), ErrorCode.ListenEventLoopError},
-            {typeof(StartProxyInvalidCertException), ErrorCode.ListenInvalidCertError},
-            {typeof(ListenAccessDeniedException), ErrorCode.ListenAccessDeniedError},
-            {typeof(StartDriverFailedException), ErrorCode.DriverFailedToStart}
+            {typeof(SocketException), ErrorCode.SOCKET_EXCEPTION},
+            {typeof(IOException), ErrorCode.FILTERING_RESOURCE_ACCESS},
+            {typeof(UnauthorizedAccessException), ErrorCode.FILTERING_PERMISSION_DENIED},
+            {typeof(TimeoutException), ErrorCode.FILTERING_TIMEOUT_ERROR},
+            {typeof(EventLoopErrorException), ErrorCode.EVENT_LOOP},
+            {typeof(StartProxyInvalidCertException), ErrorCode.INVALID_CERT},
+            {typeof(ListenAccessDeniedException), ErrorCode.LISTEN_ACCESS_DENIED},
+            {typeof(StartDriverFailedException), ErrorCode.START_DRIVER_FAILED}
         };
 
         public ErrorHandlerService(ICommunicationService communicationService)
