@@ -19,7 +19,7 @@ namespace Sollenix.Service.Upgrade.Migration
         public void Apply(SettingsConfiguration currentSettingsConfiguration, SettingsConfiguration updatedSettingsConfiguration)
         {
             // Only a TDI choice is re-checked. Any other driver type is kept unchanged.
-            if (updatedSettingsConfiguration.NetworkSettings.DriverType != DriverType.TDI)
+            if (updatedSettingsConfiguration.NetworkSettings.DriverType != DriverType.Tdi)
             {
                 return;
             }
@@ -33,7 +33,7 @@ namespace Sollenix.Service.Upgrade.Migration
             }
 
             // Runs when this system does not allow TDI, so the filtering uses WFP instead.
-            updatedSettingsConfiguration.NetworkSettings.DriverType = DriverType.WFP;
+            updatedSettingsConfiguration.NetworkSettings.DriverType = DriverType.Wfp;
             Logger.Info("TDI is not available. Driver type is set to WFP");
         }
     }
