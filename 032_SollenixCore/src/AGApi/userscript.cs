@@ -170,6 +170,16 @@ namespace Sollenix.Core.AGApi
         internal static extern USCR_E uscr_make_meta_json(IntPtr userscript, [MarshalAs(UnmanagedType.CustomMarshaler, MarshalTypeRef = typeof(ManualStringToPtrMarshaler))] string buffer, IntPtr metadata, IntPtr userscriptUrl, IntPtr loadedAt, [MarshalAs(UnmanagedType.U4)] uint flags);
 
         /// <summary>
+        /// Hands the data downloaded for the HTTP download callback back to the library
+        /// </summary>
+        /// <param name="result">The result pointer the callback received</param>
+        /// <param name="buffer">A pointer to the ag_buffer with the downloaded data</param>
+        /// <returns></returns>
+        [DllImport("SollenixCore", CallingConvention = CallingConvention.Cdecl)]
+        [return: MarshalAs(UnmanagedType.I4)]
+        internal static extern int userscript_http_download_result(IntPtr result, IntPtr buffer);
+
+        /// <summary>
         /// Checks script update url availability and new version presence
         /// </summary>
         /// <param name="userscript"></param>
