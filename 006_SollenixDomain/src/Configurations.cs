@@ -1,8 +1,11 @@
 using System;
 using System.Collections.Generic;
+using Sollenix.Commons.Culture;
 using Sollenix.Commons.Windows;
 using Sollenix.Domain.State;
 using Sollenix.Domain.ParentalControl;
+using FiltrationMode = Sollenix.Domain.Settings.FiltrationMode;
+using ProxySettings = Sollenix.Domain.Settings.ProxySettings;
 
 namespace Sollenix.Domain
 {

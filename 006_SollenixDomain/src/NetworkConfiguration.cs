@@ -4,6 +4,7 @@ using System.Text;
 using FiltrationMode = Sollenix.Domain.Settings.FiltrationMode;
 using ProxySettings = Sollenix.Domain.Settings.ProxySettings;
 using Sollenix.Domain.State;
+using static Sollenix.Domain.Configurations;
 
 namespace Sollenix.Domain
 {

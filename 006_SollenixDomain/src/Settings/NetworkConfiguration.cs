@@ -28,8 +28,8 @@ namespace Sollenix.Domain.Settings
             // The parameterless constructor takes FilterHttps and IsWfpDriverEnabled from the
             // default application state. Every other property keeps its type default: null
             // strings, null ports, and the zero value of each enum.
-            this.FilterHttps = ((ApplicationState)ConfigurationDefaults.DefaultApplicationState).Configuration.NetworkConfiguration.FilterHttps;
-            this.IsWfpDriverEnabled = ((ApplicationState)ConfigurationDefaults.DefaultApplicationState).Configuration.NetworkConfiguration.IsWfpDriverEnabled;
+            this.FilterHttps = ((ApplicationState)Configurations.DefaultApplicationState).Configuration.NetworkConfiguration.FilterHttps;
+            this.IsWfpDriverEnabled = ((ApplicationState)Configurations.DefaultApplicationState).Configuration.NetworkConfiguration.IsWfpDriverEnabled;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
