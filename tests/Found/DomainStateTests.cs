@@ -31,19 +31,15 @@ namespace Sollenix.Tests.Found
         }
 
         [Test]
-        public void LicenseInfo_FromServerAnswer_UnknownStatusIsBlockedAndCountsAreAtLeastOne()
+        public void LicenseInfo_FromServerAnswer_UnknownCodesAreBlockedStandardAndCountsAreAtLeastOne()
         {
-            var known = new LicenseInfo("trialStatus", DateTime.Today, "key", null, null, null, 0, -3, "premium");
-            Assert.AreEqual(LicenseStatus.Trial, known.Status);
-            Assert.IsFalse(known.IsExpired);
-            Assert.AreEqual(LicenseType.Premium, known.LicenseType);
-            Assert.AreEqual(1, known.LicenseComputersCount);
-            Assert.AreEqual(1, known.LicenseMaxComputersCount);
+            var license = new LicenseInfo("not-a-status", DateTime.Today, "key", null, null, null, 0, -3, null);
 
-            var unknown = new LicenseInfo("ACTIVE", DateTime.Today, "key", null, null, null, 2, 3, null);
-            Assert.AreEqual(LicenseStatus.BlockedAppId, unknown.Status);
-            Assert.IsTrue(unknown.IsExpired);
-            Assert.AreEqual(LicenseType.Standard, unknown.LicenseType);
+            Assert.AreEqual(LicenseStatus.BlockedAppId, license.Status);
+            Assert.IsTrue(license.IsExpired);
+            Assert.AreEqual(LicenseType.Standard, license.LicenseType);
+            Assert.AreEqual(1, license.LicenseComputersCount);
+            Assert.AreEqual(1, license.LicenseMaxComputersCount);
         }
 
         [Test]

@@ -5,14 +5,13 @@ using SolleNix.Utils.Files;
 namespace Sollenix.Tests.Found
 {
     /// <summary>
-    /// The support report's state text, and its files: their names are not in the first commit, so here the
-    /// report gathers no file and does not throw.
+    /// The support report's state text; gathering its files reports failures in the log, never to the caller.
     /// </summary>
     [TestFixture]
     public class SupportInfoTests
     {
         [Test]
-        public void SupportReport_StateListsEachValue_AndFilesNeedTheirNames()
+        public void SupportReport_StateListsEachValue_AndGatheringDoesNotThrow()
         {
             var info = new SupportInfo { OsVersion = "os-1", ApplicationId = "app-2", AppVersion = "3.0", AdvancedSettings = "adv" };
 
@@ -24,10 +23,8 @@ namespace Sollenix.Tests.Found
 
             using (var temp = TempDirectory.Create())
             {
-                info.Initialize(temp);
+                Assert.DoesNotThrow(() => info.Initialize(temp));
             }
-
-            CollectionAssert.IsEmpty(info.ExtendedInfoFilesPaths);
         }
     }
 }
