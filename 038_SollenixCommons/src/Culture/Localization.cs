@@ -297,5 +297,38 @@ namespace Sollenix.Commons.Culture
             //if count letter in title reaches max percent then return true
             return countLetterInAlphabet >= maxPercentLetterInTitle;
         }
+
+        /// <summary>
+        /// Retrieves the input locale identifiers (keyboard layout handles) of the system
+        /// </summary>
+        [System.Runtime.InteropServices.DllImport("user32.dll")]
+        private static extern uint GetKeyboardLayoutList(int nBuff, [System.Runtime.InteropServices.Out] IntPtr[] lpList);
+
+        /// <summary>
+        /// Gets the cultures from current keyboard. If logic fails then return null.
+        /// </summary>
+        public static List<CultureInfo> GetLayoutsFromKeyboard()
+        {
+            try
+            {
+                var result = new List<CultureInfo>();
+                var buff = new IntPtr[GetKeyboardLayoutList(0, null)];
+                GetKeyboardLayoutList(buff.Length, buff);
+
+                foreach (var i in buff)
+                {
+                    // First two bytes of HKL (input language identifier) is language.
+                    result.Add(new CultureInfo(i.ToInt32() & 0xFFFF));
+                }
+
+                return result;
+            }
+            catch (Exception exception)
+            {
+                SolleNix.Utils.Base.Logging.Logger.Error("Localization.GetLayoutsFromKeyboard error: {0}", exception);
+            }
+
+            return null;
+        }
     }
 }
