@@ -15,6 +15,8 @@ using System;
 using System.Linq;
 using Sollenix.UI.Properties;
 using SolleNix.Utils.Workaround;
+using Sollenix.Commons.Culture;
+using StringUtils = SolleNix.Utils.Common.StringUtils;
 
 namespace Sollenix.UI.Model
 {
@@ -170,7 +172,7 @@ namespace Sollenix.UI.Model
             return StringUtils.Trim(localizableModel.Description);
         }
 
-        public static FilterSubscriptionUI ToFilterSubscriptionUi(FilterSubscription source, IEnumerable<FilterSubscriptionGroup> filterSubscriptionGroups, bool isEnabled, bool isInstalled)
+        public static FilterSubscriptionUI ToFilterSubscriptionUi(this FilterSubscription source, IEnumerable<FilterSubscriptionGroup> filterSubscriptionGroups, bool isEnabled, bool isInstalled)
         {
             try
             {

@@ -2,6 +2,7 @@ namespace Sollenix.UI.Service.Impl
 {
     using System.Collections.Generic;
     using SolleNix.Utils.Base.Logging;
+    using Logger = SolleNix.Utils.Base.Logging.Logger;
     using Sollenix.Global.Model.Protobuf;
     using Commons.Utils;
     using Commons.Utils.ApplicationMeta;

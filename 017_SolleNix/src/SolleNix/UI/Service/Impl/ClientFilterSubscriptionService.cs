@@ -211,7 +211,7 @@ namespace Sollenix.UI.Service.Impl
 
         public List<FilterSubscriptionUI> GetInstalledFilterSubscriptionsFromService(params FilterSubscriptionType[] filterSubscriptionTypes)
         {
-            var installedSubscriptions = m_ApiClient.GetInstalledFilterSubscriptions(filterSubscriptionTypes: filterSubscriptionTypes);
+            var installedSubscriptions = m_ApiClient.GetInstalledFilterSubscriptions(null, filterSubscriptionTypes);
             var filterSubscriptionGroups = m_ApiClient.GetFilterSubscriptionGroups();
 
             // When either the subscriptions or the groups come back null the result is an empty
@@ -1154,7 +1154,7 @@ namespace Sollenix.UI.Service.Impl
             // The localized name is kept while the service still reports the filter installed.
             if (!m_ApiClient.IsFilterInstalled(filterSubscription.FilterId, type))
             {
-                LocalizationHelper.UnregisterFilter(filterSubscription.FilterId, type);
+                Sollenix.Commons.Localization.LocalizationHelper.UnregisterFilter(filterSubscription.FilterId, type);
             }
 
             lock (m_SyncRoot)
@@ -1273,7 +1273,7 @@ namespace Sollenix.UI.Service.Impl
         private List<int> GetLocaleFilterIdsToInstall()
         {
             var idsToInstall = new List<int>();
-            var currentLocales = Sollenix.Commons.Localization.Localization.GetLayoutsFromKeyboard();
+            var currentLocales = Sollenix.Commons.Culture.Localization.GetLayoutsFromKeyboard();
 
             if (currentLocales == null)
             {
@@ -1551,7 +1551,7 @@ namespace Sollenix.UI.Service.Impl
 
                 // Every filter listed here gets its name registered, even when it is not
                 // installed.
-                LocalizationHelper.RegisterFilter(filterSubscriptionUi.FilterId, filterSubscriptionUi.Name, filterSubscriptionUi.Type);
+                Sollenix.Commons.Localization.LocalizationHelper.RegisterFilter(filterSubscriptionUi.FilterId, filterSubscriptionUi.Name, filterSubscriptionUi.Type);
             }
 
             Logger.InfoAfterCall();
@@ -1593,7 +1593,7 @@ namespace Sollenix.UI.Service.Impl
             List<string> languageCodes = new List<string>();
             try
             {
-                var keyboardLayouts = Sollenix.Commons.Localization.Localization.GetLayoutsFromKeyboard();
+                var keyboardLayouts = Sollenix.Commons.Culture.Localization.GetLayoutsFromKeyboard();
                 if (keyboardLayouts != null && keyboardLayouts.Count > 0)
                 {
                     foreach (var culture in keyboardLayouts)

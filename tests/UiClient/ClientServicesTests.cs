@@ -1,0 +1,82 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
+using NUnit.Framework;
+using Sollenix.Commons.Mapping;
+using Sollenix.Ipc.Client;
+using Sollenix.Ipc.Events;
+using Sollenix.UI.Events;
+using Sollenix.UI.Service.Impl;
+using TinyMessenger;
+using ServiceTelemetry = SolleNix.Utils.Telemetry;
+using ServiceUserAuthState = Sollenix.Service.Models.UserAuthState;
+using UserAuthState = SolleNix.Sciter.Types.UserAuthState;
+
+namespace Sollenix.Tests.UiClient
+{
+    /// <summary>
+    /// The client services ClientServiceLocator registers, over the UI's service client (IUiApplicationApiClient)
+    /// </summary>
+    [TestFixture]
+    public class ClientServicesTests
+    {
+        /// <summary>The service side of IUiApplicationApiClient: answers by method name and records the calls.</summary>
+        private sealed class ServiceSide : RealProxy
+        {
+            public readonly Dictionary<string, object> Answers = new Dictionary<string, object>();
+            public readonly List<IMethodCallMessage> Calls = new List<IMethodCallMessage>();
+
+            public ServiceSide() : base(typeof(IUiApplicationApiClient))
+            {
+            }
+
+            public IUiApplicationApiClient Client => (IUiApplicationApiClient)GetTransparentProxy();
+
+            public override IMessage Invoke(IMessage msg)
+            {
+                var call = (IMethodCallMessage)msg;
+                Calls.Add(call);
+                Answers.TryGetValue(call.MethodName, out var result);
+                return new ReturnMessage(result, null, 0, call.LogicalCallContext, call);
+            }
+        }
+
+        [Test]
+        public void AuthState_IsReadAgainWhenTheServiceReportsAChange_AndTheUiIsTold()
+        {
+            var service = new ServiceSide();
+            var hub = new TinyMessengerHub();
+            var told = 0;
+            hub.Subscribe<ClientUserAuthStateChangedMessage>(m => told++);
+            service.Answers["GetUserAuthState"] = new ServiceUserAuthState { Email = "user@example.org" };
+
+            using (var authState = new ClientAuthenticationStateService(service.Client, hub, new AutoMapper<ServiceUserAuthState, UserAuthState>()))
+            {
+                hub.Publish(new ServiceUserAuthStateChangedMessage());
+
+                Assert.That(authState.UserAuthState.Email, Is.EqualTo("user@example.org"));
+                Assert.That(told, Is.EqualTo(1));
+
+                // Signed out: the service answers nothing and the UI gets an empty state.
+                service.Answers["GetUserAuthState"] = null;
+                authState.Reload();
+                Assert.That(authState.UserAuthState.Email, Is.Empty);
+            }
+        }
+
+        [Test]
+        public void PageView_ReachesTheService_AndAnActionWithoutAPageIsNotSent()
+        {
+            var service = new ServiceSide();
+            var pageViews = new ClientPageViewTelemetryService(new ClientTelemetryService(service.Client));
+
+            pageViews.SendTelemetryPageViewEvent("Filtering Log", string.Empty);
+            pageViews.SendTelemetryActionEvent("Filtering Log", true);
+
+            var sent = (ServiceTelemetry.TelemetryEvent)service.Calls.Single(c => c.MethodName == "SendTelemetryEvent").Args[0];
+            Assert.That(sent.PageView.Name, Is.EqualTo("Filtering Log"));
+            Assert.That(sent.PageView.RefName, Is.Empty);
+        }
+    }
+}
