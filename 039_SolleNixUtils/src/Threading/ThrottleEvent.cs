@@ -10,7 +10,7 @@ namespace SolleNix.Utils.Threading
 
         private static readonly Dictionary<string, Timer> _throttleTimers = new Dictionary<string, Timer>();
 
-        public static void Throttle(string key, Action action, TimeSpan interval)
+        public static void Throttle(string key, Action action, TimeSpan delay)
         {
             lock (_changeBasicDnsNameLockObject)
             {
@@ -22,7 +22,7 @@ namespace SolleNix.Utils.Threading
                     _throttleTimers.Remove(key);
                 }
 
-                var throtteTimer = new Timer(interval.TotalMilliseconds);
+                var throtteTimer = new Timer(delay.TotalMilliseconds);
                 _throttleTimers.Add(key, throtteTimer);
                 // Checked again under the lock so a tick racing with a replacement sees consistent
                 // state.
