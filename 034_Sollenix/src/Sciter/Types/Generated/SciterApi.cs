@@ -36,152 +36,155 @@ namespace SolleNix.Sciter.Types {
             "eV92ZXJzaW9uGAMgASgJIpQBCgdCcm93c2VyEgsKA3VpZBgBIAEoCRIMCgRu",
             "YW1lGAIgASgJEgwKBGljb24YAyABKAkSJAocYnJvd3Nlcl9leHRlbnNpb25f",
             "c3RvcmVfbGluaxgEIAEoCRI6ChFhcHBsaWNhdGlvbl9zdGF0ZRgFIAEoDjIf",
-            "LnNjaXRlci5Ccm93c2VyQXBwbGljYXRpb25TdGF0ZSKTAQoYQnJvd3NlckFz",
+            "LnNjaXRlci5Ccm93c2VyQXBwbGljYXRpb25TdGF0ZSK0AQoYQnJvd3NlckFz",
             "c2lzdGFudFNldHRpbmdzEigKD2RlZmF1bHRfYnJvd3NlchgBIAEoCzIPLnNj",
             "aXRlci5Ccm93c2VyEiwKDm90aGVyX2Jyb3dzZXJzGAIgASgLMhQuc2NpdGVy",
-            "LkJyb3dzZXJzTGlzdBIfChdlbmFibGVfbGVnYWN5X2Fzc2lzdGFudBgDIAEo",
-            "CCIxCgxCcm93c2Vyc0xpc3QSIQoIYnJvd3NlcnMYASADKAsyDy5zY2l0ZXIu",
-            "QnJvd3NlciJOChRDb21tb25Eb21haW5zUmVxdWVzdBIgCgdkb21haW5zGAEg",
-            "ASgLMg8uc2NpdGVyLkRvbWFpbnMSFAoMc2VhcmNoX3F1ZXJ5GAIgASgJImYK",
-            "FUNvbW1vbkRvbWFpbnNSZXNwb25zZRIsCgp2aWV3X3N0YXRlGAEgASgLMhgu",
-            "c2NpdGVyLkRvbWFpbnNWaWV3U3RhdGUSHwoHZG9tYWlucxgCIAMoCzIOLnNj",
-            "aXRlci5Eb21haW4iigEKJENvbW1vbkRvbWFpbnNSZXNwb25zZU9wZXJhdGlv",
-            "blJlc3VsdBIxChBvcGVyYXRpb25fcmVzdWx0GAEgASgLMhcuc2NpdGVyLk9w",
-            "ZXJhdGlvblJlc3VsdBIvCghyZXNwb25zZRgCIAEoCzIdLnNjaXRlci5Db21t",
-            "b25Eb21haW5zUmVzcG9uc2UiRwoHQ29tcGFueRILCgN1aWQYASABKAkSDAoE",
-            "bmFtZRgCIAEoCRITCgtkZXNjcmlwdGlvbhgDIAEoCRIMCgRpY29uGAQgASgJ",
-            "InwKGENvbXBhbnlTdGF0aXN0aWNzUmVxdWVzdBITCgtjb21wYW55X3VpZBgB",
-            "IAEoCRIOCgZkb21haW4YAiABKAkSEQoJc3ViZG9tYWluGAMgASgJEigKBnBl",
-            "cmlvZBgEIAEoDjIYLnNjaXRlci5TdGF0aXN0aWNzUGVyaW9kItIDChlDb21w",
-            "YW55U3RhdGlzdGljc1Jlc3BvbnNlEiAKB2NvbXBhbnkYASABKAsyDy5zY2l0",
-            "ZXIuQ29tcGFueRIeCgZkb21haW4YAiABKAsyDi5zY2l0ZXIuRG9tYWluEiEK",
-            "CXN1YmRvbWFpbhgDIAEoCzIOLnNjaXRlci5Eb21haW4SKwoIcmVxdWVzdHMY",
-            "BCABKAsyGS5zY2l0ZXIuU3RhdGlzdGljc1RyYWZmaWMSNwoSZG9tYWluc19z",
-            "dGF0aXN0aWNzGAUgAygLMhsuc2NpdGVyLlN0YXRpc3RpY3NGb3JEb21haW4S",
-            "OgoVc3ViZG9tYWluc19zdGF0aXN0aWNzGAYgAygLMhsuc2NpdGVyLlN0YXRp",
-            "c3RpY3NGb3JEb21haW4SLwoMZG5zX3JlcXVlc3RzGAcgASgLMhkuc2NpdGVy",
-            "LlN0YXRpc3RpY3NUcmFmZmljEkwKHW11bHRpX2FwcGxpY2F0aW9uc19zdGF0",
-            "aXN0aWNzGAggAygLMiUuc2NpdGVyLlN0YXRpc3RpY3NGb3JNdWx0aUFwcGxp",
-            "Y2F0aW9uEi8KCmRhdGFfdXNhZ2UYCSABKAsyGy5zY2l0ZXIuU3RhdGlzdGlj",
-            "c0RhdGFVc2FnZSJfChRDdXN0b21UZWxlbWV0cnlFdmVudBIMCgRuYW1lGAEg",
-            "ASgJEhAKCHJlZl9uYW1lGAIgASgJEhMKC2FjdGlvbl9uYW1lGAMgASgJEhIK",
-            "CmxhYmVsX25hbWUYBCABKAkiQAoURG5zU3RhdGlzdGljc1JlcXVlc3QSKAoG",
-            "cGVyaW9kGAEgASgOMhguc2NpdGVyLlN0YXRpc3RpY3NQZXJpb2QisQEKFURu",
-            "c1N0YXRpc3RpY3NSZXNwb25zZRIrCghyZXF1ZXN0cxgBIAEoCzIZLnNjaXRl",
-            "ci5TdGF0aXN0aWNzVHJhZmZpYxI6ChRjb21wYW5pZXNfc3RhdGlzdGljcxgC",
-            "IAMoCzIcLnNjaXRlci5TdGF0aXN0aWNzRm9yQ29tcGFueRIvCgpkYXRhX3Vz",
-            "YWdlGAMgASgLMhsuc2NpdGVyLlN0YXRpc3RpY3NEYXRhVXNhZ2UiiAEKEERv",
-            "bWFpbnNWaWV3U3RhdGUSHwoHZG9tYWlucxgBIAMoCzIOLnNjaXRlci5Eb21h",
-            "aW4SFAoMY3VycmVudF9wYWdlGAIgASgFEhgKEHRvdGFsX3BhZ2VfY291bnQY",
-            "AyABKAUSIwobdG90YWxfZW5hYmxlZF9kb21haW5zX2NvdW50GAQgASgFIpcB",
-            "ChRFbnRpdGllc1VwZGF0ZVJlc3VsdBIgCgR0eXBlGAEgASgOMhIuc2NpdGVy",
-            "LkVudGl0eVR5cGUSMQoNdXBkYXRlX3N0YXR1cxgCIAEoDjIaLnNjaXRlci5F",
-            "bnRpdHlVcGRhdGVTdGF0dXMSKgoGcmVzdWx0GAMgAygLMhouc2NpdGVyLkVu",
-            "dGl0eVVwZGF0ZVJlc3VsdCI3ChNFbnRpdHlVcGRhdGVSZXF1ZXN0EiAKBHR5",
-            "cGUYASABKA4yEi5zY2l0ZXIuRW50aXR5VHlwZSJmChJFbnRpdHlVcGRhdGVS",
-            "ZXN1bHQSDAoEbmFtZRgBIAEoCRIPCgd2ZXJzaW9uGAIgASgJEjEKDXVwZGF0",
-            "ZV9zdGF0dXMYAyABKA4yGi5zY2l0ZXIuRW50aXR5VXBkYXRlU3RhdHVzIogB",
-            "CglFeGNlcHRpb24SDwoHbWVzc2FnZRgBIAEoCRITCgtzdGFja190cmFjZRgC",
-            "IAEoCRIaChJmYWlsZWRfbWV0aG9kX25hbWUYAyABKAkSGQoRcGxhdGZvcm1f",
-            "ZXJyb3JfaWQYBCABKAUSHgoWcGxhdGZvcm1fZXJyb3JfbWVzc2FnZRgFIAEo",
-            "CSJ7ChxFeHRlbnNpb25NZXRhT3BlcmF0aW9uUmVzdWx0EjEKEG9wZXJhdGlv",
-            "bl9yZXN1bHQYASABKAsyFy5zY2l0ZXIuT3BlcmF0aW9uUmVzdWx0EigKCWV4",
-            "dGVuc2lvbhgCIAEoCzIVLnNjaXRlci5FeHRlbnNpb25NZXRhIkwKFkV4dGVu",
-            "c2lvbnNVcGRhdGVSZXN1bHQSMgoOdXBkYXRlX3Jlc3VsdHMYASADKAsyGi5z",
-            "Y2l0ZXIuRW50aXR5VXBkYXRlUmVzdWx0InIKCEZlZWRiYWNrEg0KBWVtYWls",
-            "GAEgASgJEg8KB21lc3NhZ2UYAiABKAkSGQoRYWxsb3dfYXR0YWNoX2xvZ3MY",
-            "AyABKAgSKwoNZmVlZGJhY2tfdHlwZRgEIAEoDjIULnNjaXRlci5GZWVkYmFj",
-            "a1R5cGUilAIKBkZpbHRlchILCgN1aWQYASABKAkSEQoJZmlsdGVyX2lkGAIg",
-            "ASgFEg8KB2VuYWJsZWQYAyABKAgSDAoEbmFtZRgEIAEoCRITCgtkZXNjcmlw",
-            "dGlvbhgFIAEoCRIQCghob21lcGFnZRgGIAEoCRIYChBzdWJzY3JpcHRpb25f",
-            "dXJsGAcgASgJEg8KB3ZlcnNpb24YCCABKAkSDwoHZXhwaXJlcxgJIAEoAxIr",
-            "ChBsYXN0X3VwZGF0ZV90aW1lGAogASgLMhEuc2NpdGVyLlRpbWVzdGFtcBIS",
-            "Cgppc190cnVzdGVkGAsgASgIEicKC2ZpbHRlcl90eXBlGAwgASgOMhIuc2Np",
-            "dGVyLkZpbHRlclR5cGUiSQoKRmlsdGVySW5mbxISCgpmaWx0ZXJfdWlkGAEg",
-            "ASgJEicKC2ZpbHRlcl90eXBlGAIgASgOMhIuc2NpdGVyLkZpbHRlclR5cGUi",
-            "cQoLRmlsdGVyUnVsZXMSEgoKZmlsdGVyX3VpZBgBIAEoCRInCgtmaWx0ZXJf",
-            "dHlwZRgCIAEoDjISLnNjaXRlci5GaWx0ZXJUeXBlEg0KBXJ1bGVzGAMgAygJ",
-            "EhYKDmRpc2FibGVkX3J1bGVzGAQgAygJIl0KD0ZpbHRlclJ1bGVzSW5mbxIS",
-            "CgpmaWx0ZXJfdWlkGAEgASgJEicKC2ZpbHRlcl90eXBlGAIgASgOMhIuc2Np",
-            "dGVyLkZpbHRlclR5cGUSDQoFcnVsZXMYAyADKAkiegoaRmlsdGVyUnVsZXNP",
-            "cGVyYXRpb25SZXN1bHQSMQoQb3BlcmF0aW9uX3Jlc3VsdBgBIAEoCzIXLnNj",
-            "aXRlci5PcGVyYXRpb25SZXN1bHQSKQoMZmlsdGVyX3J1bGVzGAIgASgLMhMu",
-            "c2NpdGVyLkZpbHRlclJ1bGVzIj8KC0ZpbHRlcnNMaXN0Eg8KB2VuYWJsZWQY",
-            "ASABKAgSHwoHZmlsdGVycxgCIAMoCzIOLnNjaXRlci5GaWx0ZXIiRAoYR2Vu",
-            "ZXJhbFN0YXRpc3RpY3NSZXF1ZXN0EigKBnBlcmlvZBgBIAEoDjIYLnNjaXRl",
-            "ci5TdGF0aXN0aWNzUGVyaW9kIr8CChlHZW5lcmFsU3RhdGlzdGljc1Jlc3Bv",
-            "bnNlEjYKE2FkYmxvY2tpbmdfcmVxdWVzdHMYASABKAsyGS5zY2l0ZXIuU3Rh",
-            "dGlzdGljc1RyYWZmaWMSTAodbXVsdGlfYXBwbGljYXRpb25zX3N0YXRpc3Rp",
-            "Y3MYAiADKAsyJS5zY2l0ZXIuU3RhdGlzdGljc0Zvck11bHRpQXBwbGljYXRp",
-            "b24SLwoMZG5zX3JlcXVlc3RzGAMgASgLMhkuc2NpdGVyLlN0YXRpc3RpY3NU",
-            "cmFmZmljEjoKFGNvbXBhbmllc19zdGF0aXN0aWNzGAQgAygLMhwuc2NpdGVy",
-            "LlN0YXRpc3RpY3NGb3JDb21wYW55Ei8KCmRhdGFfdXNhZ2UYBSABKAsyGy5z",
-            "Y2l0ZXIuU3RhdGlzdGljc0RhdGFVc2FnZSJAChpHZXREb21haW5zVmlld1N0",
-            "YXRlUmVxdWVzdBIMCgRwYWdlGAEgASgFEhQKDHNlYXJjaF9xdWVyeRgCIAEo",
-            "CSKFAQohTXVsdGlBcHBsaWNhdGlvblN0YXRpc3RpY3NSZXF1ZXN0Eh0KFW11",
-            "bHRpX2FwcGxpY2F0aW9uX3VpZBgBIAEoCRIXCg9hcHBsaWNhdGlvbl91aWQY",
-            "AiABKAkSKAoGcGVyaW9kGAMgASgOMhguc2NpdGVyLlN0YXRpc3RpY3NQZXJp",
-            "b2Qi4AIKIk11bHRpQXBwbGljYXRpb25TdGF0aXN0aWNzUmVzcG9uc2USMwoR",
-            "bXVsdGlfYXBwbGljYXRpb24YASABKAsyGC5zY2l0ZXIuTXVsdGlBcHBsaWNh",
-            "dGlvbhIoCgthcHBsaWNhdGlvbhgCIAEoCzITLnNjaXRlci5BcHBsaWNhdGlv",
-            "bhIrCghyZXF1ZXN0cxgDIAEoCzIZLnNjaXRlci5TdGF0aXN0aWNzVHJhZmZp",
-            "YxJBChdhcHBsaWNhdGlvbnNfc3RhdGlzdGljcxgEIAMoCzIgLnNjaXRlci5T",
-            "dGF0aXN0aWNzRm9yQXBwbGljYXRpb24SOgoUY29tcGFuaWVzX3N0YXRpc3Rp",
-            "Y3MYBSADKAsyHC5zY2l0ZXIuU3RhdGlzdGljc0ZvckNvbXBhbnkSLwoKZGF0",
-            "YV91c2FnZRgGIAEoCzIbLnNjaXRlci5TdGF0aXN0aWNzRGF0YVVzYWdlIjwK",
-            "C05vdGlmeVNob3duEgsKA3ZwbhgBIAEoCBIRCglhc3Npc3RhbnQYAiABKAgS",
-            "DQoFdHJpYWwYAyABKAgiKgoIUGFnZVZpZXcSDAoEbmFtZRgBIAEoCRIQCghy",
-            "ZWZfbmFtZRgCIAEoCSIsCg1QbGF0Zm9ybUVycm9yEgoKAmlkGAEgASgFEg8K",
-            "B21lc3NhZ2UYAiABKAkikQEKFVByb3RlY3Rpb25TdGF0ZVJlc3VsdBIxChBw",
-            "cm90ZWN0aW9uX3N0YXRlGAEgASgOMhcuc2NpdGVyLlByb3RlY3Rpb25TdGF0",
-            "ZRIyCg5yZXN0YXJ0X3JlYXNvbhgCIAEoDjIVLnNjaXRlci5SZXN0YXJ0UmVh",
-            "c29uSACIAQFCEQoPX3Jlc3RhcnRfcmVhc29uIkkKElJhdGVVc0RpYWxvZ1Jl",
-            "c3VsdBIzCgt1c2VyX2Nob2ljZRgBIAEoDjIeLnNjaXRlci5SYXRlVXNEaWFs",
-            "b2dVc2VyQ2hvaWNlIisKCVJvdXRlSXRlbRIeCgN0YWIYASABKA4yES5zY2l0",
-            "ZXIuUm91dGVOYW1lIj4KFVNldE5vdGlmeVNob3duUmVxdWVzdBIlCgR0eXBl",
-            "GAEgASgOMhcuc2NpdGVyLk5vdGlmeVNob3duVHlwZSKPAgoVU2V0dGluZ3NG",
-            "cm9tSW1wb3J0VXJsEhUKDWZpbHRlcnNfbmFtZXMYASADKAkSHAoUY3VzdG9t",
-            "X2ZpbHRlcnNfbmFtZXMYAiADKAkSEgoKYXBwc19jb3VudBgDIAEoBRIXCg9k",
-            "bnNfc2VydmVyX25hbWUYBCABKAkSEwoLZG5zX2ZpbHRlcnMYBSADKAkSTwoc",
-            "dHJhY2tpbmdfcHJvdGVjdGlvbl9zZXR0aW5ncxgGIAEoCzIpLnNjaXRlci5H",
-            "ZW5lcmFsVHJhY2tpbmdQcm90ZWN0aW9uU2V0dGluZ3MSGgoSdXNlcl9zY3Jp",
-            "cHRzX25hbWVzGAcgAygJEhIKCmltcG9ydF91cmwYCCABKAkiOQoTU29sbGVu",
-            "aXhWcG5TZXR0aW5ncxIRCglpbnN0YWxsZWQYASABKAgSDwoHZW5hYmxlZBgC",
-            "IAEoCCJcChNTdGF0aXN0aWNzRGF0YVVzYWdlEhMKC3NhdmVkX2J5dGVzGAEg",
-            "ASgEEhgKEGRvd25sb2FkZWRfYnl0ZXMYAiABKAQSFgoOdXBsb2FkZWRfYnl0",
-            "ZXMYAyABKAQiawoYU3RhdGlzdGljc0ZvckFwcGxpY2F0aW9uEiMKBmVudGl0",
-            "eRgBIAEoCzITLnNjaXRlci5BcHBsaWNhdGlvbhIqCgd0cmFmZmljGAIgASgL",
-            "Mhkuc2NpdGVyLlN0YXRpc3RpY3NUcmFmZmljInIKFFN0YXRpc3RpY3NGb3JD",
-            "b21wYW55Eh8KBmVudGl0eRgBIAEoCzIPLnNjaXRlci5Db21wYW55EioKB3Ry",
-            "YWZmaWMYAiABKAsyGS5zY2l0ZXIuU3RhdGlzdGljc1RyYWZmaWMSDQoFY291",
-            "bnQYAyABKAUiYQoTU3RhdGlzdGljc0ZvckRvbWFpbhIeCgZlbnRpdHkYASAB",
-            "KAsyDi5zY2l0ZXIuRG9tYWluEioKB3RyYWZmaWMYAiABKAsyGS5zY2l0ZXIu",
-            "U3RhdGlzdGljc1RyYWZmaWMihAEKHVN0YXRpc3RpY3NGb3JNdWx0aUFwcGxp",
-            "Y2F0aW9uEigKBmVudGl0eRgBIAEoCzIYLnNjaXRlci5NdWx0aUFwcGxpY2F0",
-            "aW9uEioKB3RyYWZmaWMYAiABKAsyGS5zY2l0ZXIuU3RhdGlzdGljc1RyYWZm",
-            "aWMSDQoFY291bnQYAyABKAUiMAoSU3RhdGlzdGljc1NldHRpbmdzEhoKEnN0",
-            "YXRpc3RpY3NfZW5hYmxlZBgBIAEoCCJEChFTdGF0aXN0aWNzVHJhZmZpYxIL",
-            "CgNhZHMYASABKAMSEAoIdHJhY2tlcnMYAiABKAMSEAoIcmVxdWVzdHMYAyAB",
-            "KAMiaQoOVGVsZW1ldHJ5RXZlbnQSIwoJcGFnZV92aWV3GAEgASgLMhAuc2Np",
-            "dGVyLlBhZ2VWaWV3EjIKDGN1c3RvbV9ldmVudBgCIAEoCzIcLnNjaXRlci5D",
-            "dXN0b21UZWxlbWV0cnlFdmVudCIqCg5XaXphcmRTZXR0aW5ncxIYChBpc193",
-            "aXphcmRfbmVlZGVkGAEgASgIImEKEUxpYnJhcmllc1ZlcnNpb25zEhgKEGNv",
-            "cmVsaWJzX3ZlcnNpb24YASABKAkSFwoPZG5zbGlic192ZXJzaW9uGAIgASgJ",
-            "EhkKEXNjcmlwbGV0c192ZXJzaW9uGAMgASgJQhiqAhVTb2xsZU5peC5TY2l0",
-            "ZXIuVHlwZXNiBnByb3RvMw=="));
+            "LkJyb3dzZXJzTGlzdBIkChdlbmFibGVfbGVnYWN5X2Fzc2lzdGFudBgDIAEo",
+            "CEgAiAEBQhoKGF9lbmFibGVfbGVnYWN5X2Fzc2lzdGFudCIxCgxCcm93c2Vy",
+            "c0xpc3QSIQoIYnJvd3NlcnMYASADKAsyDy5zY2l0ZXIuQnJvd3NlciJkChRD",
+            "b21tb25Eb21haW5zUmVxdWVzdBIgCgdkb21haW5zGAEgASgLMg8uc2NpdGVy",
+            "LkRvbWFpbnMSGQoMc2VhcmNoX3F1ZXJ5GAIgASgJSACIAQFCDwoNX3NlYXJj",
+            "aF9xdWVyeSJmChVDb21tb25Eb21haW5zUmVzcG9uc2USLAoKdmlld19zdGF0",
+            "ZRgBIAEoCzIYLnNjaXRlci5Eb21haW5zVmlld1N0YXRlEh8KB2RvbWFpbnMY",
+            "AiADKAsyDi5zY2l0ZXIuRG9tYWluIooBCiRDb21tb25Eb21haW5zUmVzcG9u",
+            "c2VPcGVyYXRpb25SZXN1bHQSMQoQb3BlcmF0aW9uX3Jlc3VsdBgBIAEoCzIX",
+            "LnNjaXRlci5PcGVyYXRpb25SZXN1bHQSLwoIcmVzcG9uc2UYAiABKAsyHS5z",
+            "Y2l0ZXIuQ29tbW9uRG9tYWluc1Jlc3BvbnNlIkcKB0NvbXBhbnkSCwoDdWlk",
+            "GAEgASgJEgwKBG5hbWUYAiABKAkSEwoLZGVzY3JpcHRpb24YAyABKAkSDAoE",
+            "aWNvbhgEIAEoCSKfAQoYQ29tcGFueVN0YXRpc3RpY3NSZXF1ZXN0EhMKC2Nv",
+            "bXBhbnlfdWlkGAEgASgJEhMKBmRvbWFpbhgCIAEoCUgAiAEBEhYKCXN1YmRv",
+            "bWFpbhgDIAEoCUgBiAEBEigKBnBlcmlvZBgEIAEoDjIYLnNjaXRlci5TdGF0",
+            "aXN0aWNzUGVyaW9kQgkKB19kb21haW5CDAoKX3N1YmRvbWFpbiLSAwoZQ29t",
+            "cGFueVN0YXRpc3RpY3NSZXNwb25zZRIgCgdjb21wYW55GAEgASgLMg8uc2Np",
+            "dGVyLkNvbXBhbnkSHgoGZG9tYWluGAIgASgLMg4uc2NpdGVyLkRvbWFpbhIh",
+            "CglzdWJkb21haW4YAyABKAsyDi5zY2l0ZXIuRG9tYWluEisKCHJlcXVlc3Rz",
+            "GAQgASgLMhkuc2NpdGVyLlN0YXRpc3RpY3NUcmFmZmljEjcKEmRvbWFpbnNf",
+            "c3RhdGlzdGljcxgFIAMoCzIbLnNjaXRlci5TdGF0aXN0aWNzRm9yRG9tYWlu",
+            "EjoKFXN1YmRvbWFpbnNfc3RhdGlzdGljcxgGIAMoCzIbLnNjaXRlci5TdGF0",
+            "aXN0aWNzRm9yRG9tYWluEi8KDGRuc19yZXF1ZXN0cxgHIAEoCzIZLnNjaXRl",
+            "ci5TdGF0aXN0aWNzVHJhZmZpYxJMCh1tdWx0aV9hcHBsaWNhdGlvbnNfc3Rh",
+            "dGlzdGljcxgIIAMoCzIlLnNjaXRlci5TdGF0aXN0aWNzRm9yTXVsdGlBcHBs",
+            "aWNhdGlvbhIvCgpkYXRhX3VzYWdlGAkgASgLMhsuc2NpdGVyLlN0YXRpc3Rp",
+            "Y3NEYXRhVXNhZ2UiXwoUQ3VzdG9tVGVsZW1ldHJ5RXZlbnQSDAoEbmFtZRgB",
+            "IAEoCRIQCghyZWZfbmFtZRgCIAEoCRITCgthY3Rpb25fbmFtZRgDIAEoCRIS",
+            "CgpsYWJlbF9uYW1lGAQgASgJIkAKFERuc1N0YXRpc3RpY3NSZXF1ZXN0EigK",
+            "BnBlcmlvZBgBIAEoDjIYLnNjaXRlci5TdGF0aXN0aWNzUGVyaW9kIrEBChVE",
+            "bnNTdGF0aXN0aWNzUmVzcG9uc2USKwoIcmVxdWVzdHMYASABKAsyGS5zY2l0",
+            "ZXIuU3RhdGlzdGljc1RyYWZmaWMSOgoUY29tcGFuaWVzX3N0YXRpc3RpY3MY",
+            "AiADKAsyHC5zY2l0ZXIuU3RhdGlzdGljc0ZvckNvbXBhbnkSLwoKZGF0YV91",
+            "c2FnZRgDIAEoCzIbLnNjaXRlci5TdGF0aXN0aWNzRGF0YVVzYWdlIogBChBE",
+            "b21haW5zVmlld1N0YXRlEh8KB2RvbWFpbnMYASADKAsyDi5zY2l0ZXIuRG9t",
+            "YWluEhQKDGN1cnJlbnRfcGFnZRgCIAEoBRIYChB0b3RhbF9wYWdlX2NvdW50",
+            "GAMgASgFEiMKG3RvdGFsX2VuYWJsZWRfZG9tYWluc19jb3VudBgEIAEoBSKX",
+            "AQoURW50aXRpZXNVcGRhdGVSZXN1bHQSIAoEdHlwZRgBIAEoDjISLnNjaXRl",
+            "ci5FbnRpdHlUeXBlEjEKDXVwZGF0ZV9zdGF0dXMYAiABKA4yGi5zY2l0ZXIu",
+            "RW50aXR5VXBkYXRlU3RhdHVzEioKBnJlc3VsdBgDIAMoCzIaLnNjaXRlci5F",
+            "bnRpdHlVcGRhdGVSZXN1bHQiNwoTRW50aXR5VXBkYXRlUmVxdWVzdBIgCgR0",
+            "eXBlGAEgASgOMhIuc2NpdGVyLkVudGl0eVR5cGUiZgoSRW50aXR5VXBkYXRl",
+            "UmVzdWx0EgwKBG5hbWUYASABKAkSDwoHdmVyc2lvbhgCIAEoCRIxCg11cGRh",
+            "dGVfc3RhdHVzGAMgASgOMhouc2NpdGVyLkVudGl0eVVwZGF0ZVN0YXR1cyKI",
+            "AQoJRXhjZXB0aW9uEg8KB21lc3NhZ2UYASABKAkSEwoLc3RhY2tfdHJhY2UY",
+            "AiABKAkSGgoSZmFpbGVkX21ldGhvZF9uYW1lGAMgASgJEhkKEXBsYXRmb3Jt",
+            "X2Vycm9yX2lkGAQgASgFEh4KFnBsYXRmb3JtX2Vycm9yX21lc3NhZ2UYBSAB",
+            "KAkiewocRXh0ZW5zaW9uTWV0YU9wZXJhdGlvblJlc3VsdBIxChBvcGVyYXRp",
+            "b25fcmVzdWx0GAEgASgLMhcuc2NpdGVyLk9wZXJhdGlvblJlc3VsdBIoCgll",
+            "eHRlbnNpb24YAiABKAsyFS5zY2l0ZXIuRXh0ZW5zaW9uTWV0YSJMChZFeHRl",
+            "bnNpb25zVXBkYXRlUmVzdWx0EjIKDnVwZGF0ZV9yZXN1bHRzGAEgAygLMhou",
+            "c2NpdGVyLkVudGl0eVVwZGF0ZVJlc3VsdCJyCghGZWVkYmFjaxINCgVlbWFp",
+            "bBgBIAEoCRIPCgdtZXNzYWdlGAIgASgJEhkKEWFsbG93X2F0dGFjaF9sb2dz",
+            "GAMgASgIEisKDWZlZWRiYWNrX3R5cGUYBCABKA4yFC5zY2l0ZXIuRmVlZGJh",
+            "Y2tUeXBlIpQCCgZGaWx0ZXISCwoDdWlkGAEgASgJEhEKCWZpbHRlcl9pZBgC",
+            "IAEoBRIPCgdlbmFibGVkGAMgASgIEgwKBG5hbWUYBCABKAkSEwoLZGVzY3Jp",
+            "cHRpb24YBSABKAkSEAoIaG9tZXBhZ2UYBiABKAkSGAoQc3Vic2NyaXB0aW9u",
+            "X3VybBgHIAEoCRIPCgd2ZXJzaW9uGAggASgJEg8KB2V4cGlyZXMYCSABKAMS",
+            "KwoQbGFzdF91cGRhdGVfdGltZRgKIAEoCzIRLnNjaXRlci5UaW1lc3RhbXAS",
+            "EgoKaXNfdHJ1c3RlZBgLIAEoCBInCgtmaWx0ZXJfdHlwZRgMIAEoDjISLnNj",
+            "aXRlci5GaWx0ZXJUeXBlIkkKCkZpbHRlckluZm8SEgoKZmlsdGVyX3VpZBgB",
+            "IAEoCRInCgtmaWx0ZXJfdHlwZRgCIAEoDjISLnNjaXRlci5GaWx0ZXJUeXBl",
+            "InEKC0ZpbHRlclJ1bGVzEhIKCmZpbHRlcl91aWQYASABKAkSJwoLZmlsdGVy",
+            "X3R5cGUYAiABKA4yEi5zY2l0ZXIuRmlsdGVyVHlwZRINCgVydWxlcxgDIAMo",
+            "CRIWCg5kaXNhYmxlZF9ydWxlcxgEIAMoCSJdCg9GaWx0ZXJSdWxlc0luZm8S",
+            "EgoKZmlsdGVyX3VpZBgBIAEoCRInCgtmaWx0ZXJfdHlwZRgCIAEoDjISLnNj",
+            "aXRlci5GaWx0ZXJUeXBlEg0KBXJ1bGVzGAMgAygJInoKGkZpbHRlclJ1bGVz",
+            "T3BlcmF0aW9uUmVzdWx0EjEKEG9wZXJhdGlvbl9yZXN1bHQYASABKAsyFy5z",
+            "Y2l0ZXIuT3BlcmF0aW9uUmVzdWx0EikKDGZpbHRlcl9ydWxlcxgCIAEoCzIT",
+            "LnNjaXRlci5GaWx0ZXJSdWxlcyI/CgtGaWx0ZXJzTGlzdBIPCgdlbmFibGVk",
+            "GAEgASgIEh8KB2ZpbHRlcnMYAiADKAsyDi5zY2l0ZXIuRmlsdGVyIkQKGEdl",
+            "bmVyYWxTdGF0aXN0aWNzUmVxdWVzdBIoCgZwZXJpb2QYASABKA4yGC5zY2l0",
+            "ZXIuU3RhdGlzdGljc1BlcmlvZCK/AgoZR2VuZXJhbFN0YXRpc3RpY3NSZXNw",
+            "b25zZRI2ChNhZGJsb2NraW5nX3JlcXVlc3RzGAEgASgLMhkuc2NpdGVyLlN0",
+            "YXRpc3RpY3NUcmFmZmljEkwKHW11bHRpX2FwcGxpY2F0aW9uc19zdGF0aXN0",
+            "aWNzGAIgAygLMiUuc2NpdGVyLlN0YXRpc3RpY3NGb3JNdWx0aUFwcGxpY2F0",
+            "aW9uEi8KDGRuc19yZXF1ZXN0cxgDIAEoCzIZLnNjaXRlci5TdGF0aXN0aWNz",
+            "VHJhZmZpYxI6ChRjb21wYW5pZXNfc3RhdGlzdGljcxgEIAMoCzIcLnNjaXRl",
+            "ci5TdGF0aXN0aWNzRm9yQ29tcGFueRIvCgpkYXRhX3VzYWdlGAUgASgLMhsu",
+            "c2NpdGVyLlN0YXRpc3RpY3NEYXRhVXNhZ2UiVgoaR2V0RG9tYWluc1ZpZXdT",
+            "dGF0ZVJlcXVlc3QSDAoEcGFnZRgBIAEoBRIZCgxzZWFyY2hfcXVlcnkYAiAB",
+            "KAlIAIgBAUIPCg1fc2VhcmNoX3F1ZXJ5Ip4BCiFNdWx0aUFwcGxpY2F0aW9u",
+            "U3RhdGlzdGljc1JlcXVlc3QSHQoVbXVsdGlfYXBwbGljYXRpb25fdWlkGAEg",
+            "ASgJEhwKD2FwcGxpY2F0aW9uX3VpZBgCIAEoCUgAiAEBEigKBnBlcmlvZBgD",
+            "IAEoDjIYLnNjaXRlci5TdGF0aXN0aWNzUGVyaW9kQhIKEF9hcHBsaWNhdGlv",
+            "bl91aWQi4AIKIk11bHRpQXBwbGljYXRpb25TdGF0aXN0aWNzUmVzcG9uc2US",
+            "MwoRbXVsdGlfYXBwbGljYXRpb24YASABKAsyGC5zY2l0ZXIuTXVsdGlBcHBs",
+            "aWNhdGlvbhIoCgthcHBsaWNhdGlvbhgCIAEoCzITLnNjaXRlci5BcHBsaWNh",
+            "dGlvbhIrCghyZXF1ZXN0cxgDIAEoCzIZLnNjaXRlci5TdGF0aXN0aWNzVHJh",
+            "ZmZpYxJBChdhcHBsaWNhdGlvbnNfc3RhdGlzdGljcxgEIAMoCzIgLnNjaXRl",
+            "ci5TdGF0aXN0aWNzRm9yQXBwbGljYXRpb24SOgoUY29tcGFuaWVzX3N0YXRp",
+            "c3RpY3MYBSADKAsyHC5zY2l0ZXIuU3RhdGlzdGljc0ZvckNvbXBhbnkSLwoK",
+            "ZGF0YV91c2FnZRgGIAEoCzIbLnNjaXRlci5TdGF0aXN0aWNzRGF0YVVzYWdl",
+            "IjwKC05vdGlmeVNob3duEgsKA3ZwbhgBIAEoCBIRCglhc3Npc3RhbnQYAiAB",
+            "KAgSDQoFdHJpYWwYAyABKAgiKgoIUGFnZVZpZXcSDAoEbmFtZRgBIAEoCRIQ",
+            "CghyZWZfbmFtZRgCIAEoCSIsCg1QbGF0Zm9ybUVycm9yEgoKAmlkGAEgASgF",
+            "Eg8KB21lc3NhZ2UYAiABKAkikQEKFVByb3RlY3Rpb25TdGF0ZVJlc3VsdBIx",
+            "ChBwcm90ZWN0aW9uX3N0YXRlGAEgASgOMhcuc2NpdGVyLlByb3RlY3Rpb25T",
+            "dGF0ZRIyCg5yZXN0YXJ0X3JlYXNvbhgCIAEoDjIVLnNjaXRlci5SZXN0YXJ0",
+            "UmVhc29uSACIAQFCEQoPX3Jlc3RhcnRfcmVhc29uIkkKElJhdGVVc0RpYWxv",
+            "Z1Jlc3VsdBIzCgt1c2VyX2Nob2ljZRgBIAEoDjIeLnNjaXRlci5SYXRlVXNE",
+            "aWFsb2dVc2VyQ2hvaWNlIisKCVJvdXRlSXRlbRIeCgN0YWIYASABKA4yES5z",
+            "Y2l0ZXIuUm91dGVOYW1lIj4KFVNldE5vdGlmeVNob3duUmVxdWVzdBIlCgR0",
+            "eXBlGAEgASgOMhcuc2NpdGVyLk5vdGlmeVNob3duVHlwZSKPAgoVU2V0dGlu",
+            "Z3NGcm9tSW1wb3J0VXJsEhUKDWZpbHRlcnNfbmFtZXMYASADKAkSHAoUY3Vz",
+            "dG9tX2ZpbHRlcnNfbmFtZXMYAiADKAkSEgoKYXBwc19jb3VudBgDIAEoBRIX",
+            "Cg9kbnNfc2VydmVyX25hbWUYBCABKAkSEwoLZG5zX2ZpbHRlcnMYBSADKAkS",
+            "TwocdHJhY2tpbmdfcHJvdGVjdGlvbl9zZXR0aW5ncxgGIAEoCzIpLnNjaXRl",
+            "ci5HZW5lcmFsVHJhY2tpbmdQcm90ZWN0aW9uU2V0dGluZ3MSGgoSdXNlcl9z",
+            "Y3JpcHRzX25hbWVzGAcgAygJEhIKCmltcG9ydF91cmwYCCABKAkiOQoTU29s",
+            "bGVuaXhWcG5TZXR0aW5ncxIRCglpbnN0YWxsZWQYASABKAgSDwoHZW5hYmxl",
+            "ZBgCIAEoCCJcChNTdGF0aXN0aWNzRGF0YVVzYWdlEhMKC3NhdmVkX2J5dGVz",
+            "GAEgASgEEhgKEGRvd25sb2FkZWRfYnl0ZXMYAiABKAQSFgoOdXBsb2FkZWRf",
+            "Ynl0ZXMYAyABKAQiawoYU3RhdGlzdGljc0ZvckFwcGxpY2F0aW9uEiMKBmVu",
+            "dGl0eRgBIAEoCzITLnNjaXRlci5BcHBsaWNhdGlvbhIqCgd0cmFmZmljGAIg",
+            "ASgLMhkuc2NpdGVyLlN0YXRpc3RpY3NUcmFmZmljInIKFFN0YXRpc3RpY3NG",
+            "b3JDb21wYW55Eh8KBmVudGl0eRgBIAEoCzIPLnNjaXRlci5Db21wYW55EioK",
+            "B3RyYWZmaWMYAiABKAsyGS5zY2l0ZXIuU3RhdGlzdGljc1RyYWZmaWMSDQoF",
+            "Y291bnQYAyABKAUiYQoTU3RhdGlzdGljc0ZvckRvbWFpbhIeCgZlbnRpdHkY",
+            "ASABKAsyDi5zY2l0ZXIuRG9tYWluEioKB3RyYWZmaWMYAiABKAsyGS5zY2l0",
+            "ZXIuU3RhdGlzdGljc1RyYWZmaWMihAEKHVN0YXRpc3RpY3NGb3JNdWx0aUFw",
+            "cGxpY2F0aW9uEigKBmVudGl0eRgBIAEoCzIYLnNjaXRlci5NdWx0aUFwcGxp",
+            "Y2F0aW9uEioKB3RyYWZmaWMYAiABKAsyGS5zY2l0ZXIuU3RhdGlzdGljc1Ry",
+            "YWZmaWMSDQoFY291bnQYAyABKAUiMAoSU3RhdGlzdGljc1NldHRpbmdzEhoK",
+            "EnN0YXRpc3RpY3NfZW5hYmxlZBgBIAEoCCJEChFTdGF0aXN0aWNzVHJhZmZp",
+            "YxILCgNhZHMYASABKAMSEAoIdHJhY2tlcnMYAiABKAMSEAoIcmVxdWVzdHMY",
+            "AyABKAMiaQoOVGVsZW1ldHJ5RXZlbnQSIwoJcGFnZV92aWV3GAEgASgLMhAu",
+            "c2NpdGVyLlBhZ2VWaWV3EjIKDGN1c3RvbV9ldmVudBgCIAEoCzIcLnNjaXRl",
+            "ci5DdXN0b21UZWxlbWV0cnlFdmVudCIqCg5XaXphcmRTZXR0aW5ncxIYChBp",
+            "c193aXphcmRfbmVlZGVkGAEgASgIImEKEUxpYnJhcmllc1ZlcnNpb25zEhgK",
+            "EGNvcmVsaWJzX3ZlcnNpb24YASABKAkSFwoPZG5zbGlic192ZXJzaW9uGAIg",
+            "ASgJEhkKEXNjcmlwbGV0c192ZXJzaW9uGAMgASgJQhiqAhVTb2xsZU5peC5T",
+            "Y2l0ZXIuVHlwZXNiBnByb3RvMw=="));
       descriptor = pbr::FileDescriptor.FromGeneratedCode(descriptorData,
           new pbr::FileDescriptor[] { global::SolleNix.Sciter.Types.EnumsReflection.Descriptor, global::SolleNix.Sciter.Types.OperationResultReflection.Descriptor, global::SolleNix.Sciter.Types.TimestampReflection.Descriptor, global::SolleNix.Sciter.Types.DomainReflection.Descriptor, global::SolleNix.Sciter.Types.ApplicationReflection.Descriptor, global::SolleNix.Sciter.Types.EntireSettingsReflection.Descriptor, global::SolleNix.Sciter.Types.TrackingProtectionSettingsReflection.Descriptor, },
           new pbr::GeneratedClrTypeInfo(null, null, new pbr::GeneratedClrTypeInfo[] {
             new pbr::GeneratedClrTypeInfo(typeof(global::SolleNix.Sciter.Types.AddOrEditExtensionRequest), global::SolleNix.Sciter.Types.AddOrEditExtensionRequest.Parser, new[]{ "ExtensionMeta", "OverrideExisting" }, null, null, null, null),
             new pbr::GeneratedClrTypeInfo(typeof(global::SolleNix.Sciter.Types.ApplicationUpdateResult), global::SolleNix.Sciter.Types.ApplicationUpdateResult.Parser, new[]{ "UpdateStatus", "AvailableVersion", "AvailablePrettyVersion" }, null, null, null, null),
             new pbr::GeneratedClrTypeInfo(typeof(global::SolleNix.Sciter.Types.Browser), global::SolleNix.Sciter.Types.Browser.Parser, new[]{ "Uid", "Name", "Icon", "BrowserExtensionStoreLink", "ApplicationState" }, null, null, null, null),
-            new pbr::GeneratedClrTypeInfo(typeof(global::SolleNix.Sciter.Types.BrowserAssistantSettings), global::SolleNix.Sciter.Types.BrowserAssistantSettings.Parser, new[]{ "DefaultBrowser", "OtherBrowsers", "EnableLegacyAssistant" }, null, null, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::SolleNix.Sciter.Types.BrowserAssistantSettings), global::SolleNix.Sciter.Types.BrowserAssistantSettings.Parser, new[]{ "DefaultBrowser", "OtherBrowsers", "EnableLegacyAssistant" }, new[]{ "EnableLegacyAssistant" }, null, null, null),
             new pbr::GeneratedClrTypeInfo(typeof(global::SolleNix.Sciter.Types.BrowsersList), global::SolleNix.Sciter.Types.BrowsersList.Parser, new[]{ "Browsers" }, null, null, null, null),
-            new pbr::GeneratedClrTypeInfo(typeof(global::SolleNix.Sciter.Types.CommonDomainsRequest), global::SolleNix.Sciter.Types.CommonDomainsRequest.Parser, new[]{ "Domains", "SearchQuery" }, null, null, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::SolleNix.Sciter.Types.CommonDomainsRequest), global::SolleNix.Sciter.Types.CommonDomainsRequest.Parser, new[]{ "Domains", "SearchQuery" }, new[]{ "SearchQuery" }, null, null, null),
             new pbr::GeneratedClrTypeInfo(typeof(global::SolleNix.Sciter.Types.CommonDomainsResponse), global::SolleNix.Sciter.Types.CommonDomainsResponse.Parser, new[]{ "ViewState", "Domains" }, null, null, null, null),
             new pbr::GeneratedClrTypeInfo(typeof(global::SolleNix.Sciter.Types.CommonDomainsResponseOperationResult), global::SolleNix.Sciter.Types.CommonDomainsResponseOperationResult.Parser, new[]{ "OperationResult", "Response" }, null, null, null, null),
             new pbr::GeneratedClrTypeInfo(typeof(global::SolleNix.Sciter.Types.Company), global::SolleNix.Sciter.Types.Company.Parser, new[]{ "Uid", "Name", "Description", "Icon" }, null, null, null, null),
-            new pbr::GeneratedClrTypeInfo(typeof(global::SolleNix.Sciter.Types.CompanyStatisticsRequest), global::SolleNix.Sciter.Types.CompanyStatisticsRequest.Parser, new[]{ "CompanyUid", "Domain", "Subdomain", "Period" }, null, null, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::SolleNix.Sciter.Types.CompanyStatisticsRequest), global::SolleNix.Sciter.Types.CompanyStatisticsRequest.Parser, new[]{ "CompanyUid", "Domain", "Subdomain", "Period" }, new[]{ "Domain", "Subdomain" }, null, null, null),
             new pbr::GeneratedClrTypeInfo(typeof(global::SolleNix.Sciter.Types.CompanyStatisticsResponse), global::SolleNix.Sciter.Types.CompanyStatisticsResponse.Parser, new[]{ "Company", "Domain", "Subdomain", "Requests", "DomainsStatistics", "SubdomainsStatistics", "DnsRequests", "MultiApplicationsStatistics", "DataUsage" }, null, null, null, null),
             new pbr::GeneratedClrTypeInfo(typeof(global::SolleNix.Sciter.Types.CustomTelemetryEvent), global::SolleNix.Sciter.Types.CustomTelemetryEvent.Parser, new[]{ "Name", "RefName", "ActionName", "LabelName" }, null, null, null, null),
             new pbr::GeneratedClrTypeInfo(typeof(global::SolleNix.Sciter.Types.DnsStatisticsRequest), global::SolleNix.Sciter.Types.DnsStatisticsRequest.Parser, new[]{ "Period" }, null, null, null, null),
@@ -202,8 +205,8 @@ namespace SolleNix.Sciter.Types {
             new pbr::GeneratedClrTypeInfo(typeof(global::SolleNix.Sciter.Types.FiltersList), global::SolleNix.Sciter.Types.FiltersList.Parser, new[]{ "Enabled", "Filters" }, null, null, null, null),
             new pbr::GeneratedClrTypeInfo(typeof(global::SolleNix.Sciter.Types.GeneralStatisticsRequest), global::SolleNix.Sciter.Types.GeneralStatisticsRequest.Parser, new[]{ "Period" }, null, null, null, null),
             new pbr::GeneratedClrTypeInfo(typeof(global::SolleNix.Sciter.Types.GeneralStatisticsResponse), global::SolleNix.Sciter.Types.GeneralStatisticsResponse.Parser, new[]{ "AdblockingRequests", "MultiApplicationsStatistics", "DnsRequests", "CompaniesStatistics", "DataUsage" }, null, null, null, null),
-            new pbr::GeneratedClrTypeInfo(typeof(global::SolleNix.Sciter.Types.GetDomainsViewStateRequest), global::SolleNix.Sciter.Types.GetDomainsViewStateRequest.Parser, new[]{ "Page", "SearchQuery" }, null, null, null, null),
-            new pbr::GeneratedClrTypeInfo(typeof(global::SolleNix.Sciter.Types.MultiApplicationStatisticsRequest), global::SolleNix.Sciter.Types.MultiApplicationStatisticsRequest.Parser, new[]{ "MultiApplicationUid", "ApplicationUid", "Period" }, null, null, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::SolleNix.Sciter.Types.GetDomainsViewStateRequest), global::SolleNix.Sciter.Types.GetDomainsViewStateRequest.Parser, new[]{ "Page", "SearchQuery" }, new[]{ "SearchQuery" }, null, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::SolleNix.Sciter.Types.MultiApplicationStatisticsRequest), global::SolleNix.Sciter.Types.MultiApplicationStatisticsRequest.Parser, new[]{ "MultiApplicationUid", "ApplicationUid", "Period" }, new[]{ "ApplicationUid" }, null, null, null),
             new pbr::GeneratedClrTypeInfo(typeof(global::SolleNix.Sciter.Types.MultiApplicationStatisticsResponse), global::SolleNix.Sciter.Types.MultiApplicationStatisticsResponse.Parser, new[]{ "MultiApplication", "Application", "Requests", "ApplicationsStatistics", "CompaniesStatistics", "DataUsage" }, null, null, null, null),
             new pbr::GeneratedClrTypeInfo(typeof(global::SolleNix.Sciter.Types.NotifyShown), global::SolleNix.Sciter.Types.NotifyShown.Parser, new[]{ "Vpn", "Assistant", "Trial" }, null, null, null, null),
             new pbr::GeneratedClrTypeInfo(typeof(global::SolleNix.Sciter.Types.PageView), global::SolleNix.Sciter.Types.PageView.Parser, new[]{ "Name", "RefName" }, null, null, null, null),
@@ -1072,6 +1075,7 @@ namespace SolleNix.Sciter.Types {
   {
     private static readonly pb::MessageParser<BrowserAssistantSettings> _parser = new pb::MessageParser<BrowserAssistantSettings>(() => new BrowserAssistantSettings());
     private pb::UnknownFieldSet _unknownFields;
+    private int _hasBits0;
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     public static pb::MessageParser<BrowserAssistantSettings> Parser { get { return _parser; } }
@@ -1099,6 +1103,7 @@ namespace SolleNix.Sciter.Types {
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     public BrowserAssistantSettings(BrowserAssistantSettings other) : this() {
+      _hasBits0 = other._hasBits0;
       defaultBrowser_ = other.defaultBrowser_ != null ? other.defaultBrowser_.Clone() : null;
       otherBrowsers_ = other.otherBrowsers_ != null ? other.otherBrowsers_.Clone() : null;
       enableLegacyAssistant_ = other.enableLegacyAssistant_;
@@ -1137,14 +1142,29 @@ namespace SolleNix.Sciter.Types {
 
     /// <summary>Field number for the "enable_legacy_assistant" field.</summary>
     public const int EnableLegacyAssistantFieldNumber = 3;
+    private readonly static bool EnableLegacyAssistantDefaultValue = false;
+
     private bool enableLegacyAssistant_;
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     public bool EnableLegacyAssistant {
-      get { return enableLegacyAssistant_; }
+      get { if ((_hasBits0 & 1) != 0) { return enableLegacyAssistant_; } else { return EnableLegacyAssistantDefaultValue; } }
       set {
+        _hasBits0 |= 1;
         enableLegacyAssistant_ = value;
       }
+    }
+    /// <summary>Gets whether the "enable_legacy_assistant" field is set</summary>
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public bool HasEnableLegacyAssistant {
+      get { return (_hasBits0 & 1) != 0; }
+    }
+    /// <summary>Clears the value of the "enable_legacy_assistant" field</summary>
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public void ClearEnableLegacyAssistant() {
+      _hasBits0 &= ~1;
     }
 
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
@@ -1174,7 +1194,7 @@ namespace SolleNix.Sciter.Types {
       int hash = 1;
       if (defaultBrowser_ != null) hash ^= DefaultBrowser.GetHashCode();
       if (otherBrowsers_ != null) hash ^= OtherBrowsers.GetHashCode();
-      if (EnableLegacyAssistant != false) hash ^= EnableLegacyAssistant.GetHashCode();
+      if (HasEnableLegacyAssistant) hash ^= EnableLegacyAssistant.GetHashCode();
       if (_unknownFields != null) {
         hash ^= _unknownFields.GetHashCode();
       }
@@ -1201,7 +1221,7 @@ namespace SolleNix.Sciter.Types {
         output.WriteRawTag(18);
         output.WriteMessage(OtherBrowsers);
       }
-      if (EnableLegacyAssistant != false) {
+      if (HasEnableLegacyAssistant) {
         output.WriteRawTag(24);
         output.WriteBool(EnableLegacyAssistant);
       }
@@ -1223,7 +1243,7 @@ namespace SolleNix.Sciter.Types {
         output.WriteRawTag(18);
         output.WriteMessage(OtherBrowsers);
       }
-      if (EnableLegacyAssistant != false) {
+      if (HasEnableLegacyAssistant) {
         output.WriteRawTag(24);
         output.WriteBool(EnableLegacyAssistant);
       }
@@ -1243,7 +1263,7 @@ namespace SolleNix.Sciter.Types {
       if (otherBrowsers_ != null) {
         size += 1 + pb::CodedOutputStream.ComputeMessageSize(OtherBrowsers);
       }
-      if (EnableLegacyAssistant != false) {
+      if (HasEnableLegacyAssistant) {
         size += 1 + 1;
       }
       if (_unknownFields != null) {
@@ -1270,7 +1290,7 @@ namespace SolleNix.Sciter.Types {
         }
         OtherBrowsers.MergeFrom(other.OtherBrowsers);
       }
-      if (other.EnableLegacyAssistant != false) {
+      if (other.HasEnableLegacyAssistant) {
         EnableLegacyAssistant = other.EnableLegacyAssistant;
       }
       _unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);
@@ -1583,14 +1603,28 @@ namespace SolleNix.Sciter.Types {
 
     /// <summary>Field number for the "search_query" field.</summary>
     public const int SearchQueryFieldNumber = 2;
-    private string searchQuery_ = "";
+    private readonly static string SearchQueryDefaultValue = "";
+
+    private string searchQuery_;
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     public string SearchQuery {
-      get { return searchQuery_; }
+      get { return searchQuery_ ?? SearchQueryDefaultValue; }
       set {
         searchQuery_ = pb::ProtoPreconditions.CheckNotNull(value, "value");
       }
+    }
+    /// <summary>Gets whether the "search_query" field is set</summary>
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public bool HasSearchQuery {
+      get { return searchQuery_ != null; }
+    }
+    /// <summary>Clears the value of the "search_query" field</summary>
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public void ClearSearchQuery() {
+      searchQuery_ = null;
     }
 
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
@@ -1618,7 +1652,7 @@ namespace SolleNix.Sciter.Types {
     public override int GetHashCode() {
       int hash = 1;
       if (domains_ != null) hash ^= Domains.GetHashCode();
-      if (SearchQuery.Length != 0) hash ^= SearchQuery.GetHashCode();
+      if (HasSearchQuery) hash ^= SearchQuery.GetHashCode();
       if (_unknownFields != null) {
         hash ^= _unknownFields.GetHashCode();
       }
@@ -1641,7 +1675,7 @@ namespace SolleNix.Sciter.Types {
         output.WriteRawTag(10);
         output.WriteMessage(Domains);
       }
-      if (SearchQuery.Length != 0) {
+      if (HasSearchQuery) {
         output.WriteRawTag(18);
         output.WriteString(SearchQuery);
       }
@@ -1659,7 +1693,7 @@ namespace SolleNix.Sciter.Types {
         output.WriteRawTag(10);
         output.WriteMessage(Domains);
       }
-      if (SearchQuery.Length != 0) {
+      if (HasSearchQuery) {
         output.WriteRawTag(18);
         output.WriteString(SearchQuery);
       }
@@ -1676,7 +1710,7 @@ namespace SolleNix.Sciter.Types {
       if (domains_ != null) {
         size += 1 + pb::CodedOutputStream.ComputeMessageSize(Domains);
       }
-      if (SearchQuery.Length != 0) {
+      if (HasSearchQuery) {
         size += 1 + pb::CodedOutputStream.ComputeStringSize(SearchQuery);
       }
       if (_unknownFields != null) {
@@ -1697,7 +1731,7 @@ namespace SolleNix.Sciter.Types {
         }
         Domains.MergeFrom(other.Domains);
       }
-      if (other.SearchQuery.Length != 0) {
+      if (other.HasSearchQuery) {
         SearchQuery = other.SearchQuery;
       }
       _unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);
@@ -2588,26 +2622,54 @@ namespace SolleNix.Sciter.Types {
 
     /// <summary>Field number for the "domain" field.</summary>
     public const int DomainFieldNumber = 2;
-    private string domain_ = "";
+    private readonly static string DomainDefaultValue = "";
+
+    private string domain_;
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     public string Domain {
-      get { return domain_; }
+      get { return domain_ ?? DomainDefaultValue; }
       set {
         domain_ = pb::ProtoPreconditions.CheckNotNull(value, "value");
       }
     }
+    /// <summary>Gets whether the "domain" field is set</summary>
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public bool HasDomain {
+      get { return domain_ != null; }
+    }
+    /// <summary>Clears the value of the "domain" field</summary>
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public void ClearDomain() {
+      domain_ = null;
+    }
 
     /// <summary>Field number for the "subdomain" field.</summary>
     public const int SubdomainFieldNumber = 3;
-    private string subdomain_ = "";
+    private readonly static string SubdomainDefaultValue = "";
+
+    private string subdomain_;
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     public string Subdomain {
-      get { return subdomain_; }
+      get { return subdomain_ ?? SubdomainDefaultValue; }
       set {
         subdomain_ = pb::ProtoPreconditions.CheckNotNull(value, "value");
       }
+    }
+    /// <summary>Gets whether the "subdomain" field is set</summary>
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public bool HasSubdomain {
+      get { return subdomain_ != null; }
+    }
+    /// <summary>Clears the value of the "subdomain" field</summary>
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public void ClearSubdomain() {
+      subdomain_ = null;
     }
 
     /// <summary>Field number for the "period" field.</summary>
@@ -2649,8 +2711,8 @@ namespace SolleNix.Sciter.Types {
     public override int GetHashCode() {
       int hash = 1;
       if (CompanyUid.Length != 0) hash ^= CompanyUid.GetHashCode();
-      if (Domain.Length != 0) hash ^= Domain.GetHashCode();
-      if (Subdomain.Length != 0) hash ^= Subdomain.GetHashCode();
+      if (HasDomain) hash ^= Domain.GetHashCode();
+      if (HasSubdomain) hash ^= Subdomain.GetHashCode();
       if (Period != global::SolleNix.Sciter.Types.StatisticsPeriod.Unknown) hash ^= Period.GetHashCode();
       if (_unknownFields != null) {
         hash ^= _unknownFields.GetHashCode();
@@ -2674,11 +2736,11 @@ namespace SolleNix.Sciter.Types {
         output.WriteRawTag(10);
         output.WriteString(CompanyUid);
       }
-      if (Domain.Length != 0) {
+      if (HasDomain) {
         output.WriteRawTag(18);
         output.WriteString(Domain);
       }
-      if (Subdomain.Length != 0) {
+      if (HasSubdomain) {
         output.WriteRawTag(26);
         output.WriteString(Subdomain);
       }
@@ -2700,11 +2762,11 @@ namespace SolleNix.Sciter.Types {
         output.WriteRawTag(10);
         output.WriteString(CompanyUid);
       }
-      if (Domain.Length != 0) {
+      if (HasDomain) {
         output.WriteRawTag(18);
         output.WriteString(Domain);
       }
-      if (Subdomain.Length != 0) {
+      if (HasSubdomain) {
         output.WriteRawTag(26);
         output.WriteString(Subdomain);
       }
@@ -2725,10 +2787,10 @@ namespace SolleNix.Sciter.Types {
       if (CompanyUid.Length != 0) {
         size += 1 + pb::CodedOutputStream.ComputeStringSize(CompanyUid);
       }
-      if (Domain.Length != 0) {
+      if (HasDomain) {
         size += 1 + pb::CodedOutputStream.ComputeStringSize(Domain);
       }
-      if (Subdomain.Length != 0) {
+      if (HasSubdomain) {
         size += 1 + pb::CodedOutputStream.ComputeStringSize(Subdomain);
       }
       if (Period != global::SolleNix.Sciter.Types.StatisticsPeriod.Unknown) {
@@ -2749,10 +2811,10 @@ namespace SolleNix.Sciter.Types {
       if (other.CompanyUid.Length != 0) {
         CompanyUid = other.CompanyUid;
       }
-      if (other.Domain.Length != 0) {
+      if (other.HasDomain) {
         Domain = other.Domain;
       }
-      if (other.Subdomain.Length != 0) {
+      if (other.HasSubdomain) {
         Subdomain = other.Subdomain;
       }
       if (other.Period != global::SolleNix.Sciter.Types.StatisticsPeriod.Unknown) {
@@ -8554,14 +8616,28 @@ namespace SolleNix.Sciter.Types {
 
     /// <summary>Field number for the "search_query" field.</summary>
     public const int SearchQueryFieldNumber = 2;
-    private string searchQuery_ = "";
+    private readonly static string SearchQueryDefaultValue = "";
+
+    private string searchQuery_;
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     public string SearchQuery {
-      get { return searchQuery_; }
+      get { return searchQuery_ ?? SearchQueryDefaultValue; }
       set {
         searchQuery_ = pb::ProtoPreconditions.CheckNotNull(value, "value");
       }
+    }
+    /// <summary>Gets whether the "search_query" field is set</summary>
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public bool HasSearchQuery {
+      get { return searchQuery_ != null; }
+    }
+    /// <summary>Clears the value of the "search_query" field</summary>
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public void ClearSearchQuery() {
+      searchQuery_ = null;
     }
 
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
@@ -8589,7 +8665,7 @@ namespace SolleNix.Sciter.Types {
     public override int GetHashCode() {
       int hash = 1;
       if (Page != 0) hash ^= Page.GetHashCode();
-      if (SearchQuery.Length != 0) hash ^= SearchQuery.GetHashCode();
+      if (HasSearchQuery) hash ^= SearchQuery.GetHashCode();
       if (_unknownFields != null) {
         hash ^= _unknownFields.GetHashCode();
       }
@@ -8612,7 +8688,7 @@ namespace SolleNix.Sciter.Types {
         output.WriteRawTag(8);
         output.WriteInt32(Page);
       }
-      if (SearchQuery.Length != 0) {
+      if (HasSearchQuery) {
         output.WriteRawTag(18);
         output.WriteString(SearchQuery);
       }
@@ -8630,7 +8706,7 @@ namespace SolleNix.Sciter.Types {
         output.WriteRawTag(8);
         output.WriteInt32(Page);
       }
-      if (SearchQuery.Length != 0) {
+      if (HasSearchQuery) {
         output.WriteRawTag(18);
         output.WriteString(SearchQuery);
       }
@@ -8647,7 +8723,7 @@ namespace SolleNix.Sciter.Types {
       if (Page != 0) {
         size += 1 + pb::CodedOutputStream.ComputeInt32Size(Page);
       }
-      if (SearchQuery.Length != 0) {
+      if (HasSearchQuery) {
         size += 1 + pb::CodedOutputStream.ComputeStringSize(SearchQuery);
       }
       if (_unknownFields != null) {
@@ -8665,7 +8741,7 @@ namespace SolleNix.Sciter.Types {
       if (other.Page != 0) {
         Page = other.Page;
       }
-      if (other.SearchQuery.Length != 0) {
+      if (other.HasSearchQuery) {
         SearchQuery = other.SearchQuery;
       }
       _unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);
@@ -8781,14 +8857,28 @@ namespace SolleNix.Sciter.Types {
 
     /// <summary>Field number for the "application_uid" field.</summary>
     public const int ApplicationUidFieldNumber = 2;
-    private string applicationUid_ = "";
+    private readonly static string ApplicationUidDefaultValue = "";
+
+    private string applicationUid_;
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     public string ApplicationUid {
-      get { return applicationUid_; }
+      get { return applicationUid_ ?? ApplicationUidDefaultValue; }
       set {
         applicationUid_ = pb::ProtoPreconditions.CheckNotNull(value, "value");
       }
+    }
+    /// <summary>Gets whether the "application_uid" field is set</summary>
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public bool HasApplicationUid {
+      get { return applicationUid_ != null; }
+    }
+    /// <summary>Clears the value of the "application_uid" field</summary>
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public void ClearApplicationUid() {
+      applicationUid_ = null;
     }
 
     /// <summary>Field number for the "period" field.</summary>
@@ -8829,7 +8919,7 @@ namespace SolleNix.Sciter.Types {
     public override int GetHashCode() {
       int hash = 1;
       if (MultiApplicationUid.Length != 0) hash ^= MultiApplicationUid.GetHashCode();
-      if (ApplicationUid.Length != 0) hash ^= ApplicationUid.GetHashCode();
+      if (HasApplicationUid) hash ^= ApplicationUid.GetHashCode();
       if (Period != global::SolleNix.Sciter.Types.StatisticsPeriod.Unknown) hash ^= Period.GetHashCode();
       if (_unknownFields != null) {
         hash ^= _unknownFields.GetHashCode();
@@ -8853,7 +8943,7 @@ namespace SolleNix.Sciter.Types {
         output.WriteRawTag(10);
         output.WriteString(MultiApplicationUid);
       }
-      if (ApplicationUid.Length != 0) {
+      if (HasApplicationUid) {
         output.WriteRawTag(18);
         output.WriteString(ApplicationUid);
       }
@@ -8875,7 +8965,7 @@ namespace SolleNix.Sciter.Types {
         output.WriteRawTag(10);
         output.WriteString(MultiApplicationUid);
       }
-      if (ApplicationUid.Length != 0) {
+      if (HasApplicationUid) {
         output.WriteRawTag(18);
         output.WriteString(ApplicationUid);
       }
@@ -8896,7 +8986,7 @@ namespace SolleNix.Sciter.Types {
       if (MultiApplicationUid.Length != 0) {
         size += 1 + pb::CodedOutputStream.ComputeStringSize(MultiApplicationUid);
       }
-      if (ApplicationUid.Length != 0) {
+      if (HasApplicationUid) {
         size += 1 + pb::CodedOutputStream.ComputeStringSize(ApplicationUid);
       }
       if (Period != global::SolleNix.Sciter.Types.StatisticsPeriod.Unknown) {
@@ -8917,7 +9007,7 @@ namespace SolleNix.Sciter.Types {
       if (other.MultiApplicationUid.Length != 0) {
         MultiApplicationUid = other.MultiApplicationUid;
       }
-      if (other.ApplicationUid.Length != 0) {
+      if (other.HasApplicationUid) {
         ApplicationUid = other.ApplicationUid;
       }
       if (other.Period != global::SolleNix.Sciter.Types.StatisticsPeriod.Unknown) {
