@@ -8,7 +8,7 @@ namespace SolleNix.Sciter
     /// </summary>
     public class AdblockingFilterService : UserRulesExportImportServiceBase, IAdblockingFilterService
     {
-        protected override FilterSubscriptionType FilterSubscriptionType => FilterSubscriptionType.Adblocking;
+        protected override FilterSubscriptionType FilterSubscriptionType => FilterSubscriptionType.Standard;
         
         private void ResolveServices()
         {

@@ -71,7 +71,7 @@ namespace SolleNix.Sciter
             m_AdblockingSettingsMappingService.Reloaded += OnAdblockingSettingsUpdatedInner;
             // The conversion result in the handler is discarded, so allow-list changes reach no
             // interface method here.
-            m_DomainsListObserver.Observe(DomainsListType.Allow,
+            m_DomainsListObserver.Observe(DomainsListType.AdblockingAllowList,
                 OnDomainsAllowListUpdated);
         }
 

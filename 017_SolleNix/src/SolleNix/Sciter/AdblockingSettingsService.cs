@@ -71,7 +71,7 @@ namespace SolleNix.Sciter
         {
             return OperationHelper.Run(() =>
             {
-                m_ClientUiWindowsService.ShowFilterEditor(FilterSubscriptionType.Adblocking);
+                m_ClientUiWindowsService.ShowFilterEditor(FilterSubscriptionType.Standard);
             });
         }
 
@@ -85,7 +85,7 @@ namespace SolleNix.Sciter
 
         private void OpenFilterEditorByFilterIdInner()
         {
-            m_ClientUiWindowsService.ShowFilterEditor(FilterSubscriptionType.Adblocking);
+            m_ClientUiWindowsService.ShowFilterEditor(FilterSubscriptionType.Standard);
         }
 
         public AdblockingSettingsService()

@@ -8,7 +8,6 @@ namespace SolleNix.Sciter
     using TinyMessenger;
     using Sollenix.UI;
     using Sollenix.UI.Events;
-    using Sollenix.UI.SciterMapping.Helpers.ResetSettingsHelper;
     using Sollenix.UI.SciterMapping.SciterModelMappingServices;
     using SolleNix.Utils.Base;
     using SolleNix.Utils.Base.Logging;

@@ -41,7 +41,7 @@ namespace SolleNix.Sciter
 
             // Reflects the last known update info without asking for a new check; it is empty when
             // none is known.
-            this.m_AppInfo.UpdateVersion = this.m_ClientUpdateService.CurrentUpdateInfo?.Version ?? string.Empty;
+            this.m_AppInfo.UpdateVersion = this.m_ClientUpdateService.AvailableUpdate?.Version ?? string.Empty;
 
             return this.m_AppInfo;
         }
@@ -51,14 +51,14 @@ namespace SolleNix.Sciter
             var appInfo = GetAppInfo(obj);
             // Unlike GetAppInfo, this asks the update service for fresh update info. A null result
             // clears UpdateVersion.
-            var updateInfo = m_ClientUpdateService.GetUpdate();
+            var updateInfo = m_ClientUpdateService.CheckForUpdate();
             appInfo.UpdateVersion = updateInfo?.Version ?? string.Empty;
             return appInfo;
         }
 
         public EmptyValue StartApplicationUpdate(EmptyValue obj)
         {
-            this.m_ClientUpdateService.StartUpdate();
+            this.m_ClientUpdateService.StartUpdate(this.m_ClientUpdateService.AvailableUpdate);
             return EmptyValue.Instance;
         }
 

@@ -44,7 +44,7 @@ namespace SolleNix.Sciter
         public OperationResult ImportLogs(StringValue path)
         {
             // Always reports success; the path is not read.
-            return new OperationResult { ErrorCode = ErrorCode.Success };
+            return new OperationResult { ErrorCode = ErrorCode.Ok };
         }
     }
 }

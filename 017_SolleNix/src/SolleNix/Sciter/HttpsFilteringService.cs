@@ -39,7 +39,7 @@ namespace SolleNix.Sciter
                         // If the interface is showing a filtered list, the state is re-read for
                         // the same page and query, so the user keeps seeing their search.
                         domainsViewState = RebuildViewStateWithSearchQuery(obj, domainsViewState,
-                            (page, searchQuery) => m_HttpsExclusionsService.GetDomainsState(page, searchQuery, DomainsListType.Https));
+                            (page, searchQuery) => m_HttpsExclusionsService.GetDomainsState(page, searchQuery, DomainsListType.HttpsExclusions));
                         // The response carries the requested domains, not the whole list.
                         return CreateResponse(domainsViewState, obj);
                     },
@@ -61,7 +61,7 @@ namespace SolleNix.Sciter
                     {
                         var domainsViewState = m_HttpsExclusionsService.DeleteExclusions(obj?.Domains);
                         domainsViewState = RebuildViewStateWithSearchQuery(obj, domainsViewState,
-                            (page, searchQuery) => m_HttpsExclusionsService.GetDomainsState(page, searchQuery, DomainsListType.Https));
+                            (page, searchQuery) => m_HttpsExclusionsService.GetDomainsState(page, searchQuery, DomainsListType.HttpsExclusions));
                         return CreateResponse(domainsViewState, obj);
                     },
                     () => new CommonDomainsResponse
@@ -79,12 +79,12 @@ namespace SolleNix.Sciter
             return OperationHelper.Run(
                 () =>
                 {
-                    var currentPage = obj.Page;
+                    var currentPage = (uint)obj.Page;
                     // A missing search query becomes an empty string, so the service receives an
                     // empty query rather than a null one.
                     var searchQuery = obj.HasSearchQuery ? obj.SearchQuery : string.Empty;
 
-                    var newState = m_HttpsExclusionsService.GetDomainsState(currentPage, searchQuery, DomainsListType.Https);
+                    var newState = m_HttpsExclusionsService.GetDomainsState(currentPage, searchQuery, DomainsListType.HttpsExclusions);
                     // The service state is mapped to the view model before it is sent.
                     var newViewState = m_DomainsStateMapper.Map(newState);
 
@@ -176,7 +176,7 @@ namespace SolleNix.Sciter
             // Null obj passes null domains to the service.
             var domainsViewState = m_EvExclusionsService.AddOrUpdateExclusions(obj?.Domains);
             domainsViewState = RebuildViewStateWithSearchQuery(obj, domainsViewState,
-                (page, searchQuery) => m_EvExclusionsService.GetDomainsState(page, searchQuery, DomainsListType.Ev));
+                (page, searchQuery) => m_EvExclusionsService.GetDomainsState(page, searchQuery, DomainsListType.EvExclusions));
             return CreateResponse(domainsViewState, obj);
         }
 
@@ -190,7 +190,7 @@ namespace SolleNix.Sciter
                         // added.
                         var domainsViewState = m_EvExclusionsService.DeleteExclusions(obj?.Domains);
                         domainsViewState = RebuildViewStateWithSearchQuery(obj, domainsViewState,
-                            (page, searchQuery) => m_EvExclusionsService.GetDomainsState(page, searchQuery, DomainsListType.Ev));
+                            (page, searchQuery) => m_EvExclusionsService.GetDomainsState(page, searchQuery, DomainsListType.EvExclusions));
                         return CreateResponse(domainsViewState, obj);
                     },
                     () => new CommonDomainsResponse
@@ -209,10 +209,10 @@ namespace SolleNix.Sciter
             return OperationHelper.Run(
                 () =>
                 {
-                    var currentPage = obj.Page;
+                    var currentPage = (uint)obj.Page;
                     var searchQuery = obj.HasSearchQuery ? obj.SearchQuery : string.Empty;
 
-                    var newState = m_EvExclusionsService.GetDomainsState(currentPage, searchQuery, DomainsListType.Ev);
+                    var newState = m_EvExclusionsService.GetDomainsState(currentPage, searchQuery, DomainsListType.EvExclusions);
                     var newViewState = m_DomainsStateMapper.Map(newState);
 
                     // ViewState is split on two parts, to reduce payload size
@@ -313,7 +313,7 @@ namespace SolleNix.Sciter
             
             // Keeps the page the change landed on. A null view state falls back to page 0.
             var currentPage = currentViewState?.CurrentPage ?? 0;
-            var state = getDomainsState(currentPage, request.SearchQuery);
+            var state = getDomainsState((uint)currentPage, request.SearchQuery);
             // If the service has no state, the unfiltered result is kept rather than returning
             // null.
             if (state == null)

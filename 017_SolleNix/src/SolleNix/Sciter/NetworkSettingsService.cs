@@ -37,6 +37,11 @@ namespace SolleNix.Sciter
             return OperationHelper.Run(() => m_NetworkSettingsMappingService.SaveValue(networkSettings));
         }
 
+        public OperationResult ReinstallCertificate(EmptyValue obj)
+        {
+            return OperationHelper.Run(() => m_ApiClient.ReinstallSslCertificate());
+        }
+
         public NetworkSettingsService()
         {
             ResolveServices();

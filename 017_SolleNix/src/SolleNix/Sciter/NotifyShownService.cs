@@ -1,5 +1,6 @@
 using System;
 using Sollenix.UI;
+using Sollenix.UI.SciterMapping;
 using Sollenix.UI.Service;
 using SolleNix.Sciter.Types;
 

@@ -54,7 +54,7 @@ namespace SolleNix.Sciter
         /// </summary>
         private void OnAccessChanged(object sender, PropertyChangedEventArgs e)
         {
-            if (m_ClientAccessService.CheckAccess())
+            if (m_ClientAccessService.CheckAccess(null))
             {
                 return;
             }
@@ -65,8 +65,8 @@ namespace SolleNix.Sciter
         private void SubscribeToEvents()
         {
             m_ParentalControlSettingsMappingService.Reloaded += OnParentalControlSettingsUpdatedInner;
-            m_DomainsListObserver.Observe(DomainsListType.Allowlist, OnParentalControlAllowLstUpdated);
-            m_DomainsListObserver.Observe(DomainsListType.Blocklist, OnParentalControlBlockListUpdated);
+            m_DomainsListObserver.Observe(DomainsListType.ParentalControlAllowList, OnParentalControlAllowLstUpdated);
+            m_DomainsListObserver.Observe(DomainsListType.ParentalControlBlockList, OnParentalControlBlockListUpdated);
         }
 
         /// <summary>

@@ -126,9 +126,9 @@ namespace SolleNix.Sciter
         /// </summary>
         public OperationResult ExportDomainsAllowlist(StringValue path)
         {
-            // Exports the list stored under the UiWhitelist type. Nothing from the settings held
+            // Exports the list stored under the parental control allow-list type. Nothing from the settings held
             // here is passed in, so it relies on the allowlist already having been saved.
-            return OperationHelper.Run(() => m_ClientDomainsListService.ExportDomainsList(path.Value, DomainsListType.UiWhitelist));
+            return OperationHelper.Run(() => m_ClientDomainsListService.ExportDomainsList(path.Value, DomainsListType.ParentalControlAllowList));
         }
 
         /// <summary>
@@ -164,7 +164,7 @@ namespace SolleNix.Sciter
         /// <returns><see cref="DomainsList"/>.</returns>
         private DomainsList ImportDomainsAllowListInner(string path)
         {
-            var imported = m_ClientDomainsListService.ImportDomainsList(path, DomainsListType.UiWhitelist);
+            var imported = m_ClientDomainsListService.ImportDomainsList(path, DomainsListType.ParentalControlAllowList);
             // The protobuf list from the import is mapped to the Sciter model and assigned to the
             // settings object from GetValue. This goes through no ApplyChanges call, unlike the
             // add, edit and delete paths.
@@ -227,9 +227,9 @@ namespace SolleNix.Sciter
         /// </summary>
         public OperationResult ExportDomainsBlocklist(StringValue path)
         {
-            // Exports the list stored under the UiBlacklist type, so unsaved changes to the
+            // Exports the list stored under the parental control block-list type, so unsaved changes to the
             // blocklist would not appear in the file.
-            return OperationHelper.Run(() => m_ClientDomainsListService.ExportDomainsList(path.Value, DomainsListType.UiBlacklist));
+            return OperationHelper.Run(() => m_ClientDomainsListService.ExportDomainsList(path.Value, DomainsListType.ParentalControlBlockList));
         }
 
         /// <summary>
@@ -247,7 +247,7 @@ namespace SolleNix.Sciter
         /// <param name="path">File path.</param>
         private DomainsList ImportDomainsBlocklistInner(string path)
         {
-            var imported = m_ClientDomainsListService.ImportDomainsList(path, DomainsListType.UiBlacklist);
+            var imported = m_ClientDomainsListService.ImportDomainsList(path, DomainsListType.ParentalControlBlockList);
             // Replaces the whole blocklist with the imported one instead of merging, and again
             // outside ApplyChanges.
             ParentalControlSettings.DomainsBlocklist = SciterConversionHelper.ResolveMapper<Sollenix.Global.Model.Protobuf.DomainsList, DomainsList>().Map(imported);

@@ -35,7 +35,7 @@ namespace SolleNix.Sciter
             // Reports success once RunVpn returns; it is not wrapped in OperationHelper, so an
             // exception propagates to the caller.
             VpnUtils.RunVpn();
-            return new OperationResult { ErrorCode = ErrorCode.OperationSuccess };
+            return new OperationResult { ErrorCode = ErrorCode.Ok };
         }
 
         public SollenixVpnSettingsService()

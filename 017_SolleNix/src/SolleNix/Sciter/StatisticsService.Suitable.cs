@@ -10,7 +10,6 @@ using Sollenix.UI.Sciter;
 using Period = Sollenix.Commons.Model.Statistics.Period;
 using StatisticsSettings = SolleNix.Sciter.Types.StatisticsSettings;
 using Sollenix.UI.Mappers;
-using Sollenix.UI.Models;
 
 namespace SolleNix.Sciter
 {

@@ -29,9 +29,9 @@ namespace SolleNix.Sciter
 
         private void OnClientSettingsServicePropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            // Other client settings changes are ignored; only the tracking protection property
+            // Other client settings changes are ignored; only the custom tracking protection property
             // triggers a notification.
-            if (e.PropertyName != nameof(m_ClientSettingsService.TrackingProtectionSettings))
+            if (e.PropertyName != nameof(m_ClientSettingsService.TrackingProtectionSettingsCustomPreset))
             {
                 return;
             }
