@@ -235,6 +235,22 @@ public static class Logger
     }
 
     /// <summary>
+    /// Logs the start of a call with the tag of the side it goes to (the UI's service calls name the service)
+    /// </summary>
+    public static void InfoBeforeCall(string message, string logTag)
+    {
+        Info("[{0}] {1}: Start", logTag, message);
+    }
+
+    /// <summary>
+    /// Logs the end of a call with the tag of the side it went to
+    /// </summary>
+    public static void InfoAfterCall(string message, string logTag)
+    {
+        Info("[{0}] {1}: Stop", logTag, message);
+    }
+
+    /// <summary>
     /// Tries to cast "calling method name" to format "className#methodName".
     ///If caller class name is set, it has the highest priority.
     ///Else returns caller file name as className (doesn't work with multiple classes in file).
