@@ -1,12 +1,17 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
+using System.Threading;
 using NUnit.Framework;
 using Sollenix.Commons.Mapping;
+using Sollenix.Global.Model.Domains;
+using Sollenix.Global.Model.Protobuf;
 using Sollenix.Ipc.Client;
 using Sollenix.Ipc.Events;
 using Sollenix.UI.Events;
+using Sollenix.UI.SciterMapping.Helpers.DomainsListObserver;
 using Sollenix.UI.Service.Impl;
 using TinyMessenger;
 using ServiceTelemetry = SolleNix.Utils.Telemetry;
@@ -77,6 +82,28 @@ namespace Sollenix.Tests.UiClient
             var sent = (ServiceTelemetry.TelemetryEvent)service.Calls.Single(c => c.MethodName == "SendTelemetryEvent").Args[0];
             Assert.That(sent.PageView.Name, Is.EqualTo("Filtering Log"));
             Assert.That(sent.PageView.RefName, Is.Empty);
+        }
+
+        [Test]
+        public void DomainsList_AChangeTheServiceReports_ReachesTheObserverWithTheServicesList()
+        {
+            var service = new ServiceSide();
+            var hub = new TinyMessengerHub();
+            var exclusions = new DomainsList();
+            service.Answers["GetDomainsList"] = exclusions;
+            var domainsListServiceType = typeof(DomainsListObserver).Assembly.GetType("Sollenix.UI.Service.ClientDomainsListService");
+            var domainsLists = (IDomainsListObservable)Activator.CreateInstance(domainsListServiceType, service.Client, hub);
+
+            var observer = new DomainsListObserver(domainsLists);
+            DomainsList received = null;
+            var updated = new ManualResetEventSlim();
+            observer.Observe(DomainsListType.HttpsExclusions, list => { received = list; updated.Set(); });
+
+            hub.Publish(new ServiceDomainsListChangedMessage(DomainsListType.HttpsExclusions));
+
+            Assert.That(updated.Wait(TimeSpan.FromSeconds(20)), Is.True);
+            Assert.That(received, Is.SameAs(exclusions));
+            Assert.That(service.Calls.Single(c => c.MethodName == "GetDomainsList").Args, Is.EqualTo(new object[] { DomainsListType.HttpsExclusions }));
         }
     }
 }

@@ -39,9 +39,9 @@ namespace Sollenix.UI.Mapper
                 return;
             }
 
-            target.CurrentPage = source.CurrentPage;
-            target.TotalPageCount = source.TotalPageCount;
-            target.TotalEnabledDomainsCount = source.TotalEnabledDomainsCount;
+            target.CurrentPage = (int)source.CurrentPage;
+            target.TotalPageCount = (int)source.TotalPageCount;
+            target.TotalEnabledDomainsCount = (int)source.TotalEnabledDomainsCount;
 
             // The counters are already copied at this point, so a null list still updates paging
             // while the domains stay as they were.
@@ -70,9 +70,9 @@ namespace Sollenix.UI.Mapper
                 return;
             }
 
-            target.CurrentPage = source.CurrentPage;
-            target.TotalPageCount = source.TotalPageCount;
-            target.TotalEnabledDomainsCount = source.TotalEnabledDomainsCount;
+            target.CurrentPage = (uint)source.CurrentPage;
+            target.TotalPageCount = (uint)source.TotalPageCount;
+            target.TotalEnabledDomainsCount = (uint)source.TotalEnabledDomainsCount;
 
             // The view state carries no enabled flag, so the rebuilt list is always marked
             // enabled.
