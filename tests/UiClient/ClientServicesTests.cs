@@ -12,6 +12,8 @@ using Sollenix.Ipc.Client;
 using Sollenix.Ipc.Events;
 using Sollenix.UI.Events;
 using Sollenix.UI.SciterMapping.Helpers.DomainsListObserver;
+using Sollenix.UI.Mapper;
+using Sollenix.UI.SciterMapping.Mapping;
 using Sollenix.UI.Service.Impl;
 using TinyMessenger;
 using ServiceTelemetry = SolleNix.Utils.Telemetry;
@@ -104,6 +106,26 @@ namespace Sollenix.Tests.UiClient
             Assert.That(updated.Wait(TimeSpan.FromSeconds(20)), Is.True);
             Assert.That(received, Is.SameAs(exclusions));
             Assert.That(service.Calls.Single(c => c.MethodName == "GetDomainsList").Args, Is.EqualTo(new object[] { DomainsListType.HttpsExclusions }));
+        }
+
+        [Test]
+        public void HttpsExclusions_ClearingSavesAnEmptyListOverTheWholeList_AndShowsTheFirstPageAgain()
+        {
+            var service = new ServiceSide();
+            service.Answers["GetDomainsState"] = new DomainsState { TotalPageCount = 1, CurrentDomainsList = new DomainsList() };
+            var domainsListServiceType = typeof(DomainsListObserver).Assembly.GetType("Sollenix.UI.Service.ClientDomainsListService");
+            var domainsLists = (IDomainsListObservable)Activator.CreateInstance(domainsListServiceType, service.Client, new TinyMessengerHub());
+            var domainsListMapper = new DomainsListMapper(new AutoMapper<Sollenix.Global.Model.Protobuf.Domain, SolleNix.Sciter.Types.Domain>());
+            var exclusions = new ClientHttpsExclusionsService(service.Client, domainsLists, domainsListMapper, new DomainsStateToDomainsViewStateMapper(domainsListMapper));
+
+            var shown = exclusions.DeleteExclusions(new SolleNix.Sciter.Types.Domains());
+
+            var saved = service.Calls.Single(c => c.MethodName == "SaveDomainsList");
+            Assert.That(((DomainsList)saved.Args[0]).Domains, Is.Empty);
+            Assert.That(saved.Args[1], Is.EqualTo(DomainsListType.HttpsExclusions));
+            var read = service.Calls.Single(c => c.MethodName == "GetDomainsState");
+            Assert.That(read.Args, Is.EqualTo(new object[] { 0u, string.Empty, DomainsListType.HttpsExclusions }));
+            Assert.That(shown.TotalPageCount, Is.EqualTo(1));
         }
     }
 }

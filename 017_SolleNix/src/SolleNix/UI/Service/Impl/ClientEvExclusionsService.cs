@@ -7,6 +7,7 @@ using SolleNix.Sciter.Types;
 using SolleNix.Utils.Base.Logging;
 using Sollenix.Commons.Mapping;
 using ProtoDomainsList = Sollenix.Global.Model.Protobuf.DomainsList;
+using Exception = System.Exception;
 
 namespace Sollenix.UI.Service.Impl
 {
@@ -83,7 +84,7 @@ namespace Sollenix.UI.Service.Impl
 
                 // Passes the current page so the service returns the state for the page the user
                 // is on; page 0 is used before any state has been cached.
-                var result = m_ApiClient.AddOrUpdateDomains(protoDomainsList, EvExclusionsDomainsViewState?.CurrentPage ?? 0, DomainsListType.EvExclusions);
+                var result = m_ApiClient.AddOrUpdateDomains(protoDomainsList, (uint)(EvExclusionsDomainsViewState?.CurrentPage ?? 0), DomainsListType.EvExclusions);
 
                 if (result != null)
                 {
@@ -131,7 +132,7 @@ namespace Sollenix.UI.Service.Impl
 
                 var protoDomainsList = m_DomainsListMapper.Map(domainsList);
 
-                var result = m_ApiClient.DeleteDomains(protoDomainsList, EvExclusionsDomainsViewState?.CurrentPage ?? 0, DomainsListType.EvExclusions);
+                var result = m_ApiClient.DeleteDomains(protoDomainsList, (uint)(EvExclusionsDomainsViewState?.CurrentPage ?? 0), DomainsListType.EvExclusions);
 
                 if (result != null)
                 {

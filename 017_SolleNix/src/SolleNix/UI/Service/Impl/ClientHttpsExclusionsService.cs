@@ -9,6 +9,7 @@ using Sollenix.Global.Model.Protobuf;
 using Sollenix.Ipc.Client;
 using Sollenix.Ipc.Contract;
 using Sollenix.UI.SciterMapping.Helpers.DomainsListObserver;
+using Exception = System.Exception;
 
 namespace Sollenix.UI.Service.Impl
 {
@@ -91,7 +92,7 @@ namespace Sollenix.UI.Service.Impl
                 Global.Model.Protobuf.DomainsList apiProtobufDomainList = m_DomainsListMapper.Map(protobufDomainsList);
                 Global.Model.Domains.DomainsState updatedState =
                     m_ApiClient.AddOrUpdateDomains(apiProtobufDomainList,
-                                                   HttpsExclusionsDomainsViewState?.CurrentPage ?? 0,
+                                                   (uint)(HttpsExclusionsDomainsViewState?.CurrentPage ?? 0),
                                                    DomainsListType.HttpsExclusions);
                 // Observers reload before the cache is updated, so they see the service's list,
                 // not this cache.
@@ -142,7 +143,7 @@ namespace Sollenix.UI.Service.Impl
                 Global.Model.Protobuf.DomainsList apiProtobufDomainList = m_DomainsListMapper.Map(protobufDomainsList);
                 Global.Model.Domains.DomainsState updatedState =
                     m_ApiClient.DeleteDomains(apiProtobufDomainList,
-                                              HttpsExclusionsDomainsViewState?.CurrentPage ?? 0,
+                                              (uint)(HttpsExclusionsDomainsViewState?.CurrentPage ?? 0),
                                               DomainsListType.HttpsExclusions);
                 m_ClientDomainsListService.ReloadDomainList(DomainsListType.HttpsExclusions);
                 if (updatedState != null)
