@@ -25,7 +25,7 @@ namespace Sollenix.Commons.Windows
         /// <summary>
         /// Runs a program; when waitForExit is set, returns its output (see Sollenix.Shared.WindowsTools.ExecuteCommand).
         /// </summary>
-        public static string ExecuteCommand(string fileName, string arguments, bool waitForExit, int timeoutMs, bool isWindowHidden)
+        public static string ExecuteCommand(string fileName, string arguments, bool waitForExit, int timeoutMs = 0, bool isWindowHidden = true)
         {
             return Sollenix.Shared.WindowsTools.ExecuteCommand(fileName, arguments, waitForExit, timeoutMs, isWindowHidden);
         }
