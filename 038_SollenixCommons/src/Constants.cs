@@ -74,6 +74,11 @@ namespace Sollenix.Commons
         /// </summary>
         public const string ServiceName = SOLLENIX_WINDOWS_SERVICE_NAME;
 
+        /// <summary>
+        /// The service whose access the UI checks before starting it through the service control API.
+        /// </summary>
+        public const string ApiConnectionName = SOLLENIX_WINDOWS_SERVICE_NAME;
+
 
         /// <summary>
         /// SolleNix executable file names
