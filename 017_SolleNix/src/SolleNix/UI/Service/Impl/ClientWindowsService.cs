@@ -10,6 +10,8 @@ using Sollenix.UI.Exceptions;
 using Sollenix.Commons.Settings;
 using SolleNix.Utils.Base.Utils;
 using Sollenix.UI.WindowsServiceControllers;
+using Logger = SolleNix.Utils.Base.Logging.Logger;
+using ProcessUtils = SolleNix.Utils.Windows.ProcessUtils;
 
 namespace Sollenix.UI.Service.Impl
 {
@@ -22,7 +24,7 @@ namespace Sollenix.UI.Service.Impl
         /// Used both for reading status and for the external start/stop route through the tools
         /// executable.
         /// </summary>
-        private readonly SollenixServiceController m_ServiceController = new SollenixServiceController();
+        private readonly IWindowsServiceController m_ServiceController = new Services.WindowsServiceController();
 
         // Timeout to get service status
         private readonly TimeSpan m_WaitForStatusTimeout = TimeSpan.FromSeconds(30);
