@@ -85,7 +85,7 @@ namespace SolleNix.Sciter.Types {
             "dGVfc3RhdHVzGAMgASgOMhouc2NpdGVyLkVudGl0eVVwZGF0ZVN0YXR1cyKI",
             "AQoJRXhjZXB0aW9uEg8KB21lc3NhZ2UYASABKAkSEwoLc3RhY2tfdHJhY2UY",
             "AiABKAkSGgoSZmFpbGVkX21ldGhvZF9uYW1lGAMgASgJEhkKEXBsYXRmb3Jt",
-            "X2Vycm9yX2lkGAQgASgFEh4KFnBsYXRmb3JtX2Vycm9yX21lc3NhZ2UYBSAB",
+            "X2Vycm9yX2lkGAQgASgJEh4KFnBsYXRmb3JtX2Vycm9yX21lc3NhZ2UYBSAB",
             "KAkiewocRXh0ZW5zaW9uTWV0YU9wZXJhdGlvblJlc3VsdBIxChBvcGVyYXRp",
             "b25fcmVzdWx0GAEgASgLMhcuc2NpdGVyLk9wZXJhdGlvblJlc3VsdBIoCgll",
             "eHRlbnNpb24YAiABKAsyFS5zY2l0ZXIuRXh0ZW5zaW9uTWV0YSJMChZFeHRl",
@@ -5233,13 +5233,13 @@ namespace SolleNix.Sciter.Types {
 
     /// <summary>Field number for the "platform_error_id" field.</summary>
     public const int PlatformErrorIdFieldNumber = 4;
-    private int platformErrorId_;
+    private string platformErrorId_ = "";
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    public int PlatformErrorId {
+    public string PlatformErrorId {
       get { return platformErrorId_; }
       set {
-        platformErrorId_ = value;
+        platformErrorId_ = pb::ProtoPreconditions.CheckNotNull(value, "value");
       }
     }
 
@@ -5285,7 +5285,7 @@ namespace SolleNix.Sciter.Types {
       if (Message.Length != 0) hash ^= Message.GetHashCode();
       if (StackTrace.Length != 0) hash ^= StackTrace.GetHashCode();
       if (FailedMethodName.Length != 0) hash ^= FailedMethodName.GetHashCode();
-      if (PlatformErrorId != 0) hash ^= PlatformErrorId.GetHashCode();
+      if (PlatformErrorId.Length != 0) hash ^= PlatformErrorId.GetHashCode();
       if (PlatformErrorMessage.Length != 0) hash ^= PlatformErrorMessage.GetHashCode();
       if (_unknownFields != null) {
         hash ^= _unknownFields.GetHashCode();
@@ -5317,9 +5317,9 @@ namespace SolleNix.Sciter.Types {
         output.WriteRawTag(26);
         output.WriteString(FailedMethodName);
       }
-      if (PlatformErrorId != 0) {
-        output.WriteRawTag(32);
-        output.WriteInt32(PlatformErrorId);
+      if (PlatformErrorId.Length != 0) {
+        output.WriteRawTag(34);
+        output.WriteString(PlatformErrorId);
       }
       if (PlatformErrorMessage.Length != 0) {
         output.WriteRawTag(42);
@@ -5347,9 +5347,9 @@ namespace SolleNix.Sciter.Types {
         output.WriteRawTag(26);
         output.WriteString(FailedMethodName);
       }
-      if (PlatformErrorId != 0) {
-        output.WriteRawTag(32);
-        output.WriteInt32(PlatformErrorId);
+      if (PlatformErrorId.Length != 0) {
+        output.WriteRawTag(34);
+        output.WriteString(PlatformErrorId);
       }
       if (PlatformErrorMessage.Length != 0) {
         output.WriteRawTag(42);
@@ -5374,8 +5374,8 @@ namespace SolleNix.Sciter.Types {
       if (FailedMethodName.Length != 0) {
         size += 1 + pb::CodedOutputStream.ComputeStringSize(FailedMethodName);
       }
-      if (PlatformErrorId != 0) {
-        size += 1 + pb::CodedOutputStream.ComputeInt32Size(PlatformErrorId);
+      if (PlatformErrorId.Length != 0) {
+        size += 1 + pb::CodedOutputStream.ComputeStringSize(PlatformErrorId);
       }
       if (PlatformErrorMessage.Length != 0) {
         size += 1 + pb::CodedOutputStream.ComputeStringSize(PlatformErrorMessage);
@@ -5401,7 +5401,7 @@ namespace SolleNix.Sciter.Types {
       if (other.FailedMethodName.Length != 0) {
         FailedMethodName = other.FailedMethodName;
       }
-      if (other.PlatformErrorId != 0) {
+      if (other.PlatformErrorId.Length != 0) {
         PlatformErrorId = other.PlatformErrorId;
       }
       if (other.PlatformErrorMessage.Length != 0) {
@@ -5434,8 +5434,8 @@ namespace SolleNix.Sciter.Types {
             FailedMethodName = input.ReadString();
             break;
           }
-          case 32: {
-            PlatformErrorId = input.ReadInt32();
+          case 34: {
+            PlatformErrorId = input.ReadString();
             break;
           }
           case 42: {
@@ -5469,8 +5469,8 @@ namespace SolleNix.Sciter.Types {
             FailedMethodName = input.ReadString();
             break;
           }
-          case 32: {
-            PlatformErrorId = input.ReadInt32();
+          case 34: {
+            PlatformErrorId = input.ReadString();
             break;
           }
           case 42: {

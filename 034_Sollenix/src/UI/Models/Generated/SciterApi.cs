@@ -80,7 +80,7 @@ namespace Sollenix.UI.Models {
             "KAkSLQoNdXBkYXRlX3N0YXR1cxgDIAEoDjIWLnVpLkVudGl0eVVwZGF0ZVN0",
             "YXR1cyKIAQoJRXhjZXB0aW9uEg8KB21lc3NhZ2UYASABKAkSEwoLc3RhY2tf",
             "dHJhY2UYAiABKAkSGgoSZmFpbGVkX21ldGhvZF9uYW1lGAMgASgJEhkKEXBs",
-            "YXRmb3JtX2Vycm9yX2lkGAQgASgFEh4KFnBsYXRmb3JtX2Vycm9yX21lc3Nh",
+            "YXRmb3JtX2Vycm9yX2lkGAQgASgJEh4KFnBsYXRmb3JtX2Vycm9yX21lc3Nh",
             "Z2UYBSABKAkicwocRXh0ZW5zaW9uTWV0YU9wZXJhdGlvblJlc3VsdBItChBv",
             "cGVyYXRpb25fcmVzdWx0GAEgASgLMhMudWkuT3BlcmF0aW9uUmVzdWx0EiQK",
             "CWV4dGVuc2lvbhgCIAEoCzIRLnVpLkV4dGVuc2lvbk1ldGEiSAoWRXh0ZW5z",
@@ -5164,13 +5164,13 @@ namespace Sollenix.UI.Models {
 
     /// <summary>Field number for the "platform_error_id" field.</summary>
     public const int PlatformErrorIdFieldNumber = 4;
-    private int platformErrorId_;
+    private string platformErrorId_ = "";
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    public int PlatformErrorId {
+    public string PlatformErrorId {
       get { return platformErrorId_; }
       set {
-        platformErrorId_ = value;
+        platformErrorId_ = pb::ProtoPreconditions.CheckNotNull(value, "value");
       }
     }
 
@@ -5216,7 +5216,7 @@ namespace Sollenix.UI.Models {
       if (Message.Length != 0) hash ^= Message.GetHashCode();
       if (StackTrace.Length != 0) hash ^= StackTrace.GetHashCode();
       if (FailedMethodName.Length != 0) hash ^= FailedMethodName.GetHashCode();
-      if (PlatformErrorId != 0) hash ^= PlatformErrorId.GetHashCode();
+      if (PlatformErrorId.Length != 0) hash ^= PlatformErrorId.GetHashCode();
       if (PlatformErrorMessage.Length != 0) hash ^= PlatformErrorMessage.GetHashCode();
       if (_unknownFields != null) {
         hash ^= _unknownFields.GetHashCode();
@@ -5248,9 +5248,9 @@ namespace Sollenix.UI.Models {
         output.WriteRawTag(26);
         output.WriteString(FailedMethodName);
       }
-      if (PlatformErrorId != 0) {
-        output.WriteRawTag(32);
-        output.WriteInt32(PlatformErrorId);
+      if (PlatformErrorId.Length != 0) {
+        output.WriteRawTag(34);
+        output.WriteString(PlatformErrorId);
       }
       if (PlatformErrorMessage.Length != 0) {
         output.WriteRawTag(42);
@@ -5278,9 +5278,9 @@ namespace Sollenix.UI.Models {
         output.WriteRawTag(26);
         output.WriteString(FailedMethodName);
       }
-      if (PlatformErrorId != 0) {
-        output.WriteRawTag(32);
-        output.WriteInt32(PlatformErrorId);
+      if (PlatformErrorId.Length != 0) {
+        output.WriteRawTag(34);
+        output.WriteString(PlatformErrorId);
       }
       if (PlatformErrorMessage.Length != 0) {
         output.WriteRawTag(42);
@@ -5305,8 +5305,8 @@ namespace Sollenix.UI.Models {
       if (FailedMethodName.Length != 0) {
         size += 1 + pb::CodedOutputStream.ComputeStringSize(FailedMethodName);
       }
-      if (PlatformErrorId != 0) {
-        size += 1 + pb::CodedOutputStream.ComputeInt32Size(PlatformErrorId);
+      if (PlatformErrorId.Length != 0) {
+        size += 1 + pb::CodedOutputStream.ComputeStringSize(PlatformErrorId);
       }
       if (PlatformErrorMessage.Length != 0) {
         size += 1 + pb::CodedOutputStream.ComputeStringSize(PlatformErrorMessage);
@@ -5332,7 +5332,7 @@ namespace Sollenix.UI.Models {
       if (other.FailedMethodName.Length != 0) {
         FailedMethodName = other.FailedMethodName;
       }
-      if (other.PlatformErrorId != 0) {
+      if (other.PlatformErrorId.Length != 0) {
         PlatformErrorId = other.PlatformErrorId;
       }
       if (other.PlatformErrorMessage.Length != 0) {
@@ -5365,8 +5365,8 @@ namespace Sollenix.UI.Models {
             FailedMethodName = input.ReadString();
             break;
           }
-          case 32: {
-            PlatformErrorId = input.ReadInt32();
+          case 34: {
+            PlatformErrorId = input.ReadString();
             break;
           }
           case 42: {
@@ -5400,8 +5400,8 @@ namespace Sollenix.UI.Models {
             FailedMethodName = input.ReadString();
             break;
           }
-          case 32: {
-            PlatformErrorId = input.ReadInt32();
+          case 34: {
+            PlatformErrorId = input.ReadString();
             break;
           }
           case 42: {
