@@ -17,6 +17,8 @@ using SolleNix.Sciter.Types;
 using SolleNix.Utils.Base;
 using Sollenix.UI.Model;
 using Sollenix.UI.Sciter;
+using Exception = System.Exception;
+using Logger = SolleNix.Utils.Base.Logging.Logger;
 
 namespace SolleNix.Sciter
 {
@@ -135,7 +137,7 @@ namespace SolleNix.Sciter
             if (dnsFeatures != null)
             {
                 var converted = dnsFeatures
-                	.Where(feature => feature.Type != DnsServerFeatureType.Unknown)
+                	.Where(feature => feature.Type != DnsServerFeatureType.None)
                     .Select(ConvertDnsFeature);
                 dnsProvidersList.Features.AddRange(converted);
             }
@@ -167,7 +169,7 @@ namespace SolleNix.Sciter
             m_DnsProtectionSettingsMappingService.ApplyChanges(settings =>
             {
                 // A matching Uid is replaced in place; otherwise the server is added.
-                settings.CustomDnsServers.AddOrReplace(dnsServer, it => it.Uid == dnsServer.Uid);
+                ListHelper.AddOrReplace(settings.CustomDnsServers, dnsServer, it => it.Uid == dnsServer.Uid);
             });
         }
 
@@ -181,7 +183,7 @@ namespace SolleNix.Sciter
             m_DnsProtectionSettingsMappingService.ApplyChanges(settings =>
             {
                 // At most one server with this Uid is removed; an unknown Uid changes nothing.
-                settings.CustomDnsServers.RemoveExistingItems(it => it.Uid == dnsServerUid, 1);
+                ListHelper.RemoveExistingItems(settings.CustomDnsServers, it => it.Uid == dnsServerUid, 1);
             });
         }
 
@@ -208,13 +210,13 @@ namespace SolleNix.Sciter
 
         private OperationResult ValidateDnsServerUpstreams(DnsServerExt dnsServer)
         {
-            // False from the backend is mapped to DnsServerIsNotValid; exceptions are not caught
+            // False from the backend is mapped to InvalidDnsAddress; exceptions are not caught
             // here.
             bool apiCheckResult = m_ApiClient.ValidateDnsServerUpstreams(dnsServer);
             if (!apiCheckResult)
             {
                 Logger.Warn("DNS server is not valid according to the backend check");
-                return new OperationResult(ErrorCode.DnsServerIsNotValid);
+                return new OperationResult(ErrorCode.InvalidDnsAddress);
             }
 
             return new OperationResult(ErrorCode.Ok);
@@ -230,7 +232,7 @@ namespace SolleNix.Sciter
             if (upstreams.Count > MaxUpstreamsCount)
             {
                 Logger.Warn($"Too many upstreams: {upstreams.Count} found, max {MaxUpstreamsCount} allowed");
-                return new OperationResult(ErrorCode.TooManyDnsServerUpstreams);
+                return new OperationResult(ErrorCode.DnsUpstreamsLimit);
             }
 
             return new OperationResult(ErrorCode.Ok);
@@ -250,7 +252,7 @@ namespace SolleNix.Sciter
         {
             return OperationHelper.Run(() =>
             {
-                m_ClientUiWindowsService.ShowFilterEditor(FilterSubscriptionType.customFilter);
+                m_ClientUiWindowsService.ShowFilterEditor(FilterSubscriptionType.Dns);
             });
         }
 
@@ -262,7 +264,7 @@ namespace SolleNix.Sciter
                 Name = ModelConverter.GetModelName(provider),
                 Description = ModelConverter.GetModelDescription(provider),
                 Homepage = provider.Homepage ?? string.Empty,
-                ProviderType = provider.IsSollenix ? DnsProviderType.Sollenix : DnsProviderType.Custom,
+                ProviderType = provider.IsSollenix ? DnsProviderType.Sollenix : DnsProviderType.Public,
             };
 
             if (provider.Servers != null)
@@ -312,25 +314,20 @@ namespace SolleNix.Sciter
         {
             switch (serverType)
             {
-                case DnsServerType.Plain:
-                    return DnsServerProtocol.Plain;
+                case DnsServerType.Regular:
+                    return DnsServerProtocol.Dns;
 
                 case DnsServerType.DnsOverHttps:
-                    return DnsServerProtocol.DnsOverHttps;
+                    return DnsServerProtocol.Doh;
 
                 case DnsServerType.DnsOverTls:
-                    return DnsServerProtocol.DnsOverTls;
+                    return DnsServerProtocol.Dot;
 
                 case DnsServerType.DnsCrypt:
-                    return DnsServerProtocol.DnsCrypt;
+                    return DnsServerProtocol.Dnscrypt;
 
                 case DnsServerType.DnsOverQuic:
-                    return DnsServerProtocol.DnsOverQuic;
-
-                // DDR has no UI protocol and is reported as Unknown.
-                case DnsServerType.Ddr:
-                    Logger.Warn("DDR DNS server type is not expected to be used, remove it from preferred protocols");
-                    return DnsServerProtocol.Unknown;
+                    return DnsServerProtocol.Doq;
 
                 default:
                     Logger.Warn($"Unknown DNS server type {serverType}");
@@ -342,31 +339,28 @@ namespace SolleNix.Sciter
         {
             switch (featureType)
             {
-                case DnsServerFeatureType.AnonymizedDns:
-                    return DnsServerFeature.AnonymizedDns;
+                case DnsServerFeatureType.UnencryptedDns:
+                    return DnsServerFeature.UnencryptedDns;
 
-                case DnsServerFeatureType.DnsSec:
-                    return DnsServerFeature.DnsSec;
+                case DnsServerFeatureType.AdBlocking:
+                    return DnsServerFeature.AdBlocking;
 
-                case DnsServerFeatureType.Ipv6Support:
-                    return DnsServerFeature.Ipv6Support;
+                case DnsServerFeatureType.Secure:
+                    return DnsServerFeature.Secure;
 
-                case DnsServerFeatureType.KnownBlocklistSupport:
-                    return DnsServerFeature.KnownBlocklist;
-                    
-                case DnsServerFeatureType.NonFilterDns:
-                    return DnsServerFeature.NonFilteringDns;
+                case DnsServerFeatureType.NoLogs:
+                    return DnsServerFeature.NoLogs;
 
-                case DnsServerFeatureType.ParentalControlSupport:
-                    return DnsServerFeature.ParentalControl;
+                case DnsServerFeatureType.Encryption:
+                    return DnsServerFeature.Encryption;
 
-                case DnsServerFeatureType.SafeBrowsing:
-                    return DnsServerFeature.SafeBrowsing;
-                
-                case DnsServerFeatureType.NoLog:
-                    return DnsServerFeature.NoLog;
-                
-                case DnsServerFeatureType.Unknown:
+                case DnsServerFeatureType.AdultContentBlocking:
+                    return DnsServerFeature.AdultContentBlocking;
+
+                case DnsServerFeatureType.SafeSearch:
+                    return DnsServerFeature.SafeSearch;
+
+                case DnsServerFeatureType.None:
                     return DnsServerFeature.Unknown;
 
                 // New feature types from the catalog map to Unknown until a case is added here.

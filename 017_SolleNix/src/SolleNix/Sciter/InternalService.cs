@@ -6,11 +6,9 @@ using Sollenix.UI.Sciter;
 using Sollenix.UI.SciterMapping;
 using Sollenix.UI.Service;
 using Sollenix.UI.Utils;
-using Sollenix.UI.ViewModels;
 using SolleNix.CrashReporter;
 using SolleNix.CrashReporter.Exceptions;
 using SolleNix.Sciter.Types;
-using SolleNix.Utils.Base.Exceptions;
 using SolleNix.Utils.Base.Logging;
 using SolleNix.Utils.Base.Threading;
 using SolleNix.Utils.Base.Utils;
@@ -99,7 +97,7 @@ namespace SolleNix.Sciter
             var importSuccess = m_ClientSettingsService.ImportSettings(path.Value);
 
             var entireSettingsResult = GetEntireSettingsOperationResult(() => m_EntireSettingsStorage.GetValue());
-            var errorCode = importSuccess ? ErrorCode.Success : ErrorCode.Error;
+            var errorCode = importSuccess ? ErrorCode.Ok : ErrorCode.Error;
             // A failed import is reported as Error even when reading the current settings
             // succeeded, so the interface still receives settings alongside the failure.
             entireSettingsResult.OperationResult = new OperationResult(errorCode, entireSettingsResult.OperationResult.ErrorDescription);

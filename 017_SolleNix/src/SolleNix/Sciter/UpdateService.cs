@@ -11,7 +11,6 @@ using Sollenix.UI.SciterMapping.SciterModelMappingServices;
 using Sollenix.UI.Service;
 using SolleNix.Sciter.Types;
 using SolleNix.Updater;
-using SolleNix.Utils.Base.Helpers;
 using SolleNix.Utils.Base.Logging;
 
 namespace SolleNix.Sciter
