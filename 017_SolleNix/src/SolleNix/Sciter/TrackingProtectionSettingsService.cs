@@ -66,7 +66,7 @@ namespace SolleNix.Sciter
 			// Counts only enabled filter-type subscriptions in group 2, leaving out filter ids 3
 			// and 17. The ids are compared as literal values, so changing any of them changes the
 			// count.
-			return UInt32Value.Wrap((uint)m_FilterSubscriptionService.InstalledFilterSubscriptions.Count((FilterSubscriptionUI it) => it.Type == FilterSubscriptionType.Filter && it.FilterSubscriptionGroup.GroupId == 2 && it.IsEnabled && it.FilterId != 3 && it.FilterId != 17));
+			return UInt32Value.Wrap((uint)m_FilterSubscriptionService.InstalledFilterSubscriptions.Count((FilterSubscriptionUI it) => it.Type == FilterSubscriptionType.Standard && it.FilterSubscriptionGroup.GroupId == 2 && it.IsEnabled && it.FilterId != 3 && it.FilterId != 17));
 		}
 
 		public TrackingProtectionSettingsService()
