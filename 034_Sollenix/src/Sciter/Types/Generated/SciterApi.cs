@@ -131,7 +131,7 @@ namespace SolleNix.Sciter.Types {
             "YV91c2FnZRgGIAEoCzIbLnNjaXRlci5TdGF0aXN0aWNzRGF0YVVzYWdlIjwK",
             "C05vdGlmeVNob3duEgsKA3ZwbhgBIAEoCBIRCglhc3Npc3RhbnQYAiABKAgS",
             "DQoFdHJpYWwYAyABKAgiKgoIUGFnZVZpZXcSDAoEbmFtZRgBIAEoCRIQCghy",
-            "ZWZfbmFtZRgCIAEoCSIsCg1QbGF0Zm9ybUVycm9yEgoKAmlkGAEgASgFEg8K",
+            "ZWZfbmFtZRgCIAEoCSIsCg1QbGF0Zm9ybUVycm9yEgoKAmlkGAEgASgJEg8K",
             "B21lc3NhZ2UYAiABKAkikQEKFVByb3RlY3Rpb25TdGF0ZVJlc3VsdBIxChBw",
             "cm90ZWN0aW9uX3N0YXRlGAEgASgOMhcuc2NpdGVyLlByb3RlY3Rpb25TdGF0",
             "ZRIyCg5yZXN0YXJ0X3JlYXNvbhgCIAEoDjIVLnNjaXRlci5SZXN0YXJ0UmVh",
@@ -9908,13 +9908,13 @@ namespace SolleNix.Sciter.Types {
 
     /// <summary>Field number for the "id" field.</summary>
     public const int IdFieldNumber = 1;
-    private int id_;
+    private string id_ = "";
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    public int Id {
+    public string Id {
       get { return id_; }
       set {
-        id_ = value;
+        id_ = pb::ProtoPreconditions.CheckNotNull(value, "value");
       }
     }
 
@@ -9954,7 +9954,7 @@ namespace SolleNix.Sciter.Types {
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     public override int GetHashCode() {
       int hash = 1;
-      if (Id != 0) hash ^= Id.GetHashCode();
+      if (Id.Length != 0) hash ^= Id.GetHashCode();
       if (Message.Length != 0) hash ^= Message.GetHashCode();
       if (_unknownFields != null) {
         hash ^= _unknownFields.GetHashCode();
@@ -9974,9 +9974,9 @@ namespace SolleNix.Sciter.Types {
     #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
       output.WriteRawMessage(this);
     #else
-      if (Id != 0) {
-        output.WriteRawTag(8);
-        output.WriteInt32(Id);
+      if (Id.Length != 0) {
+        output.WriteRawTag(10);
+        output.WriteString(Id);
       }
       if (Message.Length != 0) {
         output.WriteRawTag(18);
@@ -9992,9 +9992,9 @@ namespace SolleNix.Sciter.Types {
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     void pb::IBufferMessage.InternalWriteTo(ref pb::WriteContext output) {
-      if (Id != 0) {
-        output.WriteRawTag(8);
-        output.WriteInt32(Id);
+      if (Id.Length != 0) {
+        output.WriteRawTag(10);
+        output.WriteString(Id);
       }
       if (Message.Length != 0) {
         output.WriteRawTag(18);
@@ -10010,8 +10010,8 @@ namespace SolleNix.Sciter.Types {
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     public int CalculateSize() {
       int size = 0;
-      if (Id != 0) {
-        size += 1 + pb::CodedOutputStream.ComputeInt32Size(Id);
+      if (Id.Length != 0) {
+        size += 1 + pb::CodedOutputStream.ComputeStringSize(Id);
       }
       if (Message.Length != 0) {
         size += 1 + pb::CodedOutputStream.ComputeStringSize(Message);
@@ -10028,7 +10028,7 @@ namespace SolleNix.Sciter.Types {
       if (other == null) {
         return;
       }
-      if (other.Id != 0) {
+      if (other.Id.Length != 0) {
         Id = other.Id;
       }
       if (other.Message.Length != 0) {
@@ -10049,8 +10049,8 @@ namespace SolleNix.Sciter.Types {
           default:
             _unknownFields = pb::UnknownFieldSet.MergeFieldFrom(_unknownFields, input);
             break;
-          case 8: {
-            Id = input.ReadInt32();
+          case 10: {
+            Id = input.ReadString();
             break;
           }
           case 18: {
@@ -10072,8 +10072,8 @@ namespace SolleNix.Sciter.Types {
           default:
             _unknownFields = pb::UnknownFieldSet.MergeFieldFrom(_unknownFields, ref input);
             break;
-          case 8: {
-            Id = input.ReadInt32();
+          case 10: {
+            Id = input.ReadString();
             break;
           }
           case 18: {

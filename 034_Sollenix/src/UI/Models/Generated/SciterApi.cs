@@ -126,7 +126,7 @@ namespace Sollenix.UI.Models {
             "dGFfdXNhZ2UYBiABKAsyFy51aS5TdGF0aXN0aWNzRGF0YVVzYWdlIjwKC05v",
             "dGlmeVNob3duEgsKA3ZwbhgBIAEoCBIRCglhc3Npc3RhbnQYAiABKAgSDQoF",
             "dHJpYWwYAyABKAgiKgoIUGFnZVZpZXcSDAoEbmFtZRgBIAEoCRIQCghyZWZf",
-            "bmFtZRgCIAEoCSIsCg1QbGF0Zm9ybUVycm9yEgoKAmlkGAEgASgFEg8KB21l",
+            "bmFtZRgCIAEoCSIsCg1QbGF0Zm9ybUVycm9yEgoKAmlkGAEgASgJEg8KB21l",
             "c3NhZ2UYAiABKAkiiQEKFVByb3RlY3Rpb25TdGF0ZVJlc3VsdBItChBwcm90",
             "ZWN0aW9uX3N0YXRlGAEgASgOMhMudWkuUHJvdGVjdGlvblN0YXRlEi4KDnJl",
             "c3RhcnRfcmVhc29uGAIgASgOMhEudWkuUmVzdGFydFJlYXNvbkgAiAEBQhEK",
@@ -9901,13 +9901,13 @@ namespace Sollenix.UI.Models {
 
     /// <summary>Field number for the "id" field.</summary>
     public const int IdFieldNumber = 1;
-    private int id_;
+    private string id_ = "";
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    public int Id {
+    public string Id {
       get { return id_; }
       set {
-        id_ = value;
+        id_ = pb::ProtoPreconditions.CheckNotNull(value, "value");
       }
     }
 
@@ -9947,7 +9947,7 @@ namespace Sollenix.UI.Models {
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     public override int GetHashCode() {
       int hash = 1;
-      if (Id != 0) hash ^= Id.GetHashCode();
+      if (Id.Length != 0) hash ^= Id.GetHashCode();
       if (Message.Length != 0) hash ^= Message.GetHashCode();
       if (_unknownFields != null) {
         hash ^= _unknownFields.GetHashCode();
@@ -9967,9 +9967,9 @@ namespace Sollenix.UI.Models {
     #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
       output.WriteRawMessage(this);
     #else
-      if (Id != 0) {
-        output.WriteRawTag(8);
-        output.WriteInt32(Id);
+      if (Id.Length != 0) {
+        output.WriteRawTag(10);
+        output.WriteString(Id);
       }
       if (Message.Length != 0) {
         output.WriteRawTag(18);
@@ -9985,9 +9985,9 @@ namespace Sollenix.UI.Models {
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     void pb::IBufferMessage.InternalWriteTo(ref pb::WriteContext output) {
-      if (Id != 0) {
-        output.WriteRawTag(8);
-        output.WriteInt32(Id);
+      if (Id.Length != 0) {
+        output.WriteRawTag(10);
+        output.WriteString(Id);
       }
       if (Message.Length != 0) {
         output.WriteRawTag(18);
@@ -10003,8 +10003,8 @@ namespace Sollenix.UI.Models {
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     public int CalculateSize() {
       int size = 0;
-      if (Id != 0) {
-        size += 1 + pb::CodedOutputStream.ComputeInt32Size(Id);
+      if (Id.Length != 0) {
+        size += 1 + pb::CodedOutputStream.ComputeStringSize(Id);
       }
       if (Message.Length != 0) {
         size += 1 + pb::CodedOutputStream.ComputeStringSize(Message);
@@ -10021,7 +10021,7 @@ namespace Sollenix.UI.Models {
       if (other == null) {
         return;
       }
-      if (other.Id != 0) {
+      if (other.Id.Length != 0) {
         Id = other.Id;
       }
       if (other.Message.Length != 0) {
@@ -10042,8 +10042,8 @@ namespace Sollenix.UI.Models {
           default:
             _unknownFields = pb::UnknownFieldSet.MergeFieldFrom(_unknownFields, input);
             break;
-          case 8: {
-            Id = input.ReadInt32();
+          case 10: {
+            Id = input.ReadString();
             break;
           }
           case 18: {
@@ -10065,8 +10065,8 @@ namespace Sollenix.UI.Models {
           default:
             _unknownFields = pb::UnknownFieldSet.MergeFieldFrom(_unknownFields, ref input);
             break;
-          case 8: {
-            Id = input.ReadInt32();
+          case 10: {
+            Id = input.ReadString();
             break;
           }
           case 18: {
