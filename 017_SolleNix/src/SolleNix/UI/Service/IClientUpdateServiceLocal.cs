@@ -20,5 +20,10 @@ namespace Sollenix.UI.Service
         /// Refreshes UpdateInfo using Local Endpoint. Should improve behaviour to use signals or directly dependencies.
         /// </summary>
         void RefreshUpdateInfo();
+
+        /// <summary>
+        /// The update info last read from the service (null until read), as the tray and the app info read it
+        /// </summary>
+        UpdateInfo CurrentUpdateInfo { get; }
     }
 }

@@ -7,6 +7,9 @@ using Sollenix.UI.SciterMapping.SciterModelMappingServices;
 
 namespace Sollenix.UI.SciterMapping.SciterModelStorage
 {
+    // 018's namespace Sollenix.UI.ExtensionsSettings would hide the Sciter type
+    using ExtensionsSettings = SolleNix.Sciter.Types.ExtensionsSettings;
+
     /// <summary>
     /// Combines every per-section settings store into one object, so the whole settings tree is
     /// read and written as a unit.
