@@ -15,5 +15,11 @@ namespace Sollenix
                 mainWindowViewModel.InnerDialogViewModel = viewModel;
             }
         }
+
+        /// <summary>
+        /// Gets true while the main window's view model shows an inner dialog
+        /// </summary>
+        public static bool IsInnerDialogVisible =>
+            (Current?.MainWindow?.DataContext as ViewModelBase)?.InnerDialogViewModel != null;
     }
 }

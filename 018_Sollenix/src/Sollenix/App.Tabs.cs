@@ -1,5 +1,7 @@
 using System.Windows;
 using SolleNix.Sciter.Types;
+using SolleNix.Utils.Base.Logging;
+using Sollenix.Commons.Model.AdBlocker;
 
 namespace Sollenix
 {
@@ -50,6 +52,23 @@ namespace Sollenix
         /// </summary>
         public static void ShowRulesEditor(int filterId, bool isDns) =>
             OpenTab(isDns ? RouteName.ProtectionDnsUserRules : RouteName.ProtectionAdBlockingUserRules);
+
+        /// <summary>
+        /// Opens the user rules of the filter subscription type's filtering
+        /// </summary>
+        public static void ShowRulesEditor(int filterId, FilterSubscriptionType filterSubscriptionType) =>
+            ShowRulesEditor(filterId, filterSubscriptionType == FilterSubscriptionType.Dns);
+
+        /// <summary>
+        /// Shows a page of the older main window by its view name. The Sciter main window has no
+        /// pages by those names: the inner dialog closes and the main window comes to the front.
+        /// </summary>
+        public static void ShowView(string viewName)
+        {
+            Logger.Info("Show view: {0}", viewName);
+            ShowInnerDialogView(null, true);
+            RestoreMainWindow();
+        }
 
         public static void ShowAdBlockRulesEditor(int filterId) => ShowRulesEditor(filterId, false);
 

@@ -254,6 +254,14 @@ namespace Sollenix
         }
 
         /// <summary>
+        /// Shows the last notification again (the tray's "last message" item)
+        /// </summary>
+        public static void ShowLastBalloon()
+        {
+            IoC.Resolve<IToastNotificationManager>().ShowLastNotification();
+        }
+
+        /// <summary>
         /// Finds an open window of the given type
         /// </summary>
         public static Window GetExistingWindow(Type windowType)

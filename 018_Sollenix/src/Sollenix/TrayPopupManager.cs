@@ -15,7 +15,6 @@ namespace Sollenix
     using Sollenix.Commons.Settings;
     using Sollenix.Global.Model.License;
     using Sollenix.Global.Model.Protobuf;
-    using Sollenix.Global.Services.Client;
     using Sollenix.Ipc.Events;
     using Sollenix.UI.Properties;
     using SolleNix.Sciter;
@@ -41,6 +40,14 @@ namespace Sollenix
     using SolleNix.Utils.UI.Wpf;
     using SolleNix.Utils.Windows;
     using SolleNix.Utils.Workaround;
+    using Sollenix.AppCommands;
+    using Sollenix.Formatters;
+    using Domains = SolleNix.Sciter.Types.Domains;
+    using LicenseStatus = Sollenix.Global.Model.License.LicenseStatus;
+    using Localization = Sollenix.Commons.Culture.Localization;
+    using LocalizationHelper = Sollenix.Commons.Localization.LocalizationHelper;
+    using WindowsAdvancedSettings = Sollenix.Global.Model.Protobuf.WindowsAdvancedSettings;
+    using WindowsTools = SolleNix.Utils.Windows.WindowsTools;
 
     /// <summary>
     /// Tray popup manager for SolleNix.
@@ -183,7 +190,7 @@ namespace Sollenix
                     Title = Resources.UpdateBaloonCheckTitle,
                     PrimaryAction = new ToastAction
                         {
-                            Action = () => App.OpenTab(RouteName.AboutUpdate),
+                            Action = () => App.OpenTab(RouteName.Updates),
                             Text = Resources.More
                         }
                 };
@@ -233,7 +240,7 @@ namespace Sollenix
                     Title = Resources.UpdateBaloonCheckTitle,
                     PrimaryAction = new ToastAction
                         {
-                            Action = () => App.OpenTab(RouteName.AboutUpdate),
+                            Action = () => App.OpenTab(RouteName.Updates),
                             Text = Resources.More
                         }
                 };
@@ -260,7 +267,7 @@ namespace Sollenix
                                 {
                                     // The exclusion entry gets a fresh Guid as its Uid on each
                                     // click.
-                                    var domain = new Domain(message.Domain, true) {Uid = Guid.NewGuid().ToString()};
+                                    var domain = new SolleNix.Sciter.Types.Domain(message.Domain, true) {Uid = Guid.NewGuid().ToString()};
                                     // The network settings are read before the exclusion is added
                                     // and written back after it, in that order. Then the network
                                     // settings tab opens.
@@ -268,7 +275,7 @@ namespace Sollenix
                                     m_EvExclusionsService.AddOrUpdateExclusions(new Domains{Domains_ = {domain}});
                                     m_NetworkSettingsService.SetNetworkSettings(networkSettings);
 
-                                    App.OpenTab(RouteName.NetworkSettings);
+                                    App.OpenTab(RouteName.SettingsNetwork);
                                 },
                             Text = Resources.EvFilterAnywayPopupButtonTitle
                         }
@@ -300,7 +307,7 @@ namespace Sollenix
                                     // The certificate reinstall is requested before the
                                     // certificate settings tab opens.
                                     this.m_SettingsService.ReinstallSslCertificate();
-                                    App.OpenTab(RouteName.CertificateSettings);
+                                    App.OpenTab(RouteName.SettingsHttpsFiltering);
                                 },
                             Text = Resources.UnknowCertificateDetectedPopupButtonTitle
                         }
@@ -493,7 +500,7 @@ namespace Sollenix
             var licenseInfo = this.m_LicenseService.LicenseInfo;
             // Trial status here comes from the license service's current status. The remaining
             // time below comes from the message's expiration date.
-            var isTrial = LicenseStatus.OK_TrialLicense == licenseInfo.Status;
+            var isTrial = LicenseStatus.Trial == licenseInfo.Status;
 
             var appUnvTitle = string.Format(Resources.TrialExpiringPopupTitle, isTrial ? Resources.Trial : Resources.License);
 
@@ -530,7 +537,7 @@ namespace Sollenix
                     SecondaryAction = new ToastAction
                         {
                             Text = Resources.Activate,
-                            Action = () => App.OpenTab(RouteName.ActivateLicense)
+                            Action = () => App.OpenTab(RouteName.SettingsLicense)
                         }
                 };
 
@@ -549,7 +556,7 @@ namespace Sollenix
                     Title = Resources.AdvancedSettingsSaveErrorTitle,
                     PrimaryAction = new ToastAction
                         {
-                            Action = () => App.OpenTab(RouteName.AdvancedSettings)
+                            Action = () => App.OpenTab(RouteName.SettingsAdvanced)
                         }
                 };
             this.ShowToast(toastNotification);
@@ -665,7 +672,7 @@ namespace Sollenix
                                 Title = Resources.FilterAutomaticalyActivatedPopupTitle,
                                 PrimaryAction = new ToastAction
                                                     {
-                                                        Action = () => App.OpenTab(RouteName.Filters),
+                                                        Action = () => App.OpenTab(RouteName.ProtectionAdBlocking),
                                                         Text = Resources.More
                                                     },
                                 SecondaryAction = new ToastAction
@@ -726,7 +733,7 @@ namespace Sollenix
                     Title = Resources.BrowserApiUserFilterChangedCaption,
                     PrimaryAction = new ToastAction
                     {
-                        Action = () => App.ShowRulesEditor(RustConstants.UserFilterId, FilterSubscriptionType.CaseSensitive),
+                        Action = () => App.ShowRulesEditor(RustConstants.UserFilterId, FilterSubscriptionType.Standard),
                         Text = Resources.BrowserApiUserFilterChangedOpenUserFilterButtonText
                     }
                 };
@@ -767,7 +774,7 @@ namespace Sollenix
                     Title = Resources.HttpsFilteringStatusChangedCaption,
                     PrimaryAction = new ToastAction
                     {
-                        Action = () => App.OpenTab(RouteName.CertificateSettings)
+                        Action = () => App.OpenTab(RouteName.SettingsHttpsFiltering)
                     }
                 };
 
@@ -821,7 +828,7 @@ namespace Sollenix
                 Title = Resources.PopupDnsProxyInitializationFailedTitle,
                 PrimaryAction = new ToastAction
                 {
-                    Action = () => App.OpenTab(RouteName.DnsProxySettings),
+                    Action = () => App.OpenTab(RouteName.ProtectionDnsProtection),
                     Text = Resources.PopupDnsProxyInitializationActionText
                 }
             };
@@ -847,7 +854,7 @@ namespace Sollenix
 
         private void OpenAdvancedSettings()
         {
-            App.OpenTab(RouteName.AdvancedSettings);
+            App.OpenTab(RouteName.SettingsAdvanced);
         }
 
         /// <summary>
@@ -862,7 +869,7 @@ namespace Sollenix
                                 Text = Resources.SocksProxyErrorNotificationDescription,
                                 PrimaryAction = new ToastAction
                                                     {
-                                                        Action = () => App.OpenTab(RouteName.ProxySettings)
+                                                        Action = () => App.OpenTab(RouteName.SettingsNetwork)
                                                     }
                             };
 
@@ -914,7 +921,7 @@ namespace Sollenix
                                 PrimaryAction = new ToastAction
                                                     {
                                                         Action = () =>
-                                                            App.OpenTab(RouteName.SslFilteringExceptions)
+                                                            App.OpenTab(RouteName.SettingsHttpsFiltering)
                                                     }
                             };
 
@@ -940,7 +947,7 @@ namespace Sollenix
                                 Title = Resources.DnsModuleEnableTitle,
                                 PrimaryAction = new ToastAction
                                                     {
-                                                        Action = () => App.OpenTab(RouteName.DnsServers),
+                                                        Action = () => App.OpenTab(RouteName.ProtectionDnsServer),
                                                         Text = Resources.DnsModuleEnableTitle
                                                     }
                             };

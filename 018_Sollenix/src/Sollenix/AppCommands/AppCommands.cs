@@ -4,6 +4,10 @@ namespace Sollenix.AppCommands
 {
     public class OpenBrowserCommand : DelegateCommand<string>
     {
+        public OpenBrowserCommand() : base(Execute)
+        {
+        }
+
         private static void Execute(object e)
         {
             // The cast throws if the command parameter is not a string; a null parameter passes
@@ -15,6 +19,10 @@ namespace Sollenix.AppCommands
     class OpenLicenseInfoCommand : DelegateCommand
     {
         private const string LicenseInfoViewName = "LICENSE_INFO_VIEW";
+
+        public OpenLicenseInfoCommand() : base(Execute)
+        {
+        }
 
         private static void Execute()
         {
@@ -32,6 +40,10 @@ namespace Sollenix.AppCommands
 
     class ShowLastBalloonCommand : DelegateCommand
     {
+        public ShowLastBalloonCommand() : base(Execute)
+        {
+        }
+
         private static void Execute()
         {
             App.ShowLastBalloon();

@@ -5,6 +5,7 @@ using System.Windows.Data;
 using Sollenix.Commons.Culture;
 using Sollenix.Commons.Lang;
 using Sollenix.Commons.Utils;
+using StringUtils = Sollenix.Commons.Utils.StringUtils;
 
 namespace Sollenix.Formatters
 {

@@ -39,7 +39,7 @@ namespace Sollenix.Formatters
             // so the value should be local time too, as subtraction ignores DateTimeKind.
             var currentDate = parameter != null ? (DateTime)parameter : DateTime.Now;
             // A value later than the reference moment gives a negative span.
-            return Utils.FormatTime(currentDate.Subtract(t));
+            return LocalizationUtils.FormatTime(currentDate.Subtract(t));
         }
 
         /// <summary>

@@ -19,11 +19,11 @@ namespace Sollenix.Helpers
             new Dictionary<string, ParentalControlSensitivity>
             {
                 {WorkaroundUtils.ReplaceTildeWithTildeOperator(Resources.ParentalControlFilterLevelEarlyChildhood), 
-                    ParentalControlSensitivity.EarlyChilhood
+                    ParentalControlSensitivity.EarlyChildhood
                 },
                 {
                     WorkaroundUtils.ReplaceTildeWithTildeOperator(Resources.ParentalControlFilterLevelYoung),
-                    ParentalControlSensitivity.Yung
+                    ParentalControlSensitivity.Young
                 },
                 {
                     WorkaroundUtils.ReplaceTildeWithTildeOperator(Resources.ParentalControlFilterLevelTeen),

@@ -6,6 +6,7 @@ namespace Sollenix.Model
 
     using Sollenix.UI;
     using Sollenix.ViewModel;
+    using SolleNix.Utils.Wpf;
 
     public class NavigationMenu : AbstractNotifyPropertyChanged
     {

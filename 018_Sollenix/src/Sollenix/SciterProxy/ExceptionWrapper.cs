@@ -4,6 +4,7 @@ using SolleNix.Sciter.Types;
 using SolleNix.Utils.Base.Logging;
 using System;
 using Sollenix.UI.Utils;
+using Exception = System.Exception;
 
 namespace Sollenix.SciterProxy
 {

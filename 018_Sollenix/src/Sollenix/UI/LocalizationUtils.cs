@@ -3,7 +3,8 @@ namespace Sollenix.UI
     using System;
 
     using Sollenix.Commons.Utils;
-    using Sollenix.Global.Localization;
+    using SolleNix.Utils.Lang;
+    using Localization = Sollenix.Commons.Culture.Localization;
     using Sollenix.UI.Properties;
 
     /// <summary>

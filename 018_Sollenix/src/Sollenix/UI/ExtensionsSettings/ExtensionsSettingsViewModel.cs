@@ -13,6 +13,7 @@ using Sollenix.ViewModel.Dialogs;
 using Sollenix.View.Dialogs;
 
 using SolleNix.Utils.Logging;
+using UserscriptUI = Sollenix.UI.Model.ExtensionUI;
 
 namespace Sollenix.UI.ExtensionsSettings
 {
