@@ -8,7 +8,7 @@ namespace Sollenix
         /// Shows the view model as the inner dialog of the main window's view model; null closes it.
         /// The flag (every caller passes true) is not read.
         /// </summary>
-        public static void ShowInnerDialogView(ViewModelBase viewModel, bool flag)
+        public static void ShowInnerDialogView(ViewModelBase viewModel, bool isModal)
         {
             if (Current?.MainWindow?.DataContext is ViewModelBase mainWindowViewModel)
             {

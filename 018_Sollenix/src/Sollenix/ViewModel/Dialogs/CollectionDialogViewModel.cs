@@ -2,6 +2,7 @@ namespace Sollenix.ViewModel.Dialogs
 {
     using SolleNix.Utils.Collections;
     using AbstractNotifyPropertyChanged = SolleNix.Utils.Wpf.AbstractNotifyPropertyChanged;
+    using AbstractEditableObject = SolleNix.Utils.Wpf.AbstractEditableObject;
     using SolleNix.Utils.UI.Wpf;
 
     using System;

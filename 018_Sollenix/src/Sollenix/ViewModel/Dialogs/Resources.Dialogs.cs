@@ -9,5 +9,23 @@ namespace Sollenix.UI.Properties {
                 return ResourceManager.GetString("ProgressDialogTitle", resourceCulture);
             }
         }
+        
+        public static string DialogsOkButtonText {
+            get {
+                return ResourceManager.GetString("DialogsOkButtonText", resourceCulture);
+            }
+        }
+        
+        public static string DialogsCloseButtonText {
+            get {
+                return ResourceManager.GetString("DialogsCloseButtonText", resourceCulture);
+            }
+        }
+        
+        public static string CustomDialogDefaultTitle {
+            get {
+                return ResourceManager.GetString("CustomDialogDefaultTitle", resourceCulture);
+            }
+        }
     }
 }
