@@ -41,5 +41,23 @@ namespace SolleNix.Utils.Common
                 targetProperty.SetValue(target, sourceProperty.GetValue(source, null), null);
             }
         }
+
+        /// <summary>
+        /// The value of a private instance field of <paramref name="instance"/>, searched up its type's
+        /// bases; the default of <typeparamref name="T"/> when no such field of that type stands.
+        /// </summary>
+        public static T GetPrivateField<T>(object instance, string fieldName)
+        {
+            for (Type type = instance?.GetType(); type != null; type = type.BaseType)
+            {
+                FieldInfo field = type.GetField(fieldName, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly);
+                if (field != null)
+                {
+                    return field.GetValue(instance) is T value ? value : default(T);
+                }
+            }
+
+            return default(T);
+        }
     }
 }
