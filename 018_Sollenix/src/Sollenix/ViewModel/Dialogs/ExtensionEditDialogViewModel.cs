@@ -14,6 +14,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Threading;
 using ICommand = System.Windows.Input.ICommand;
+using UiResources = Sollenix.UI.Properties.Resources;
 
 namespace Sollenix.ViewModel.Dialogs
 {

@@ -27,5 +27,17 @@ namespace Sollenix.UI.Properties {
                 return ResourceManager.GetString("CustomDialogDefaultTitle", resourceCulture);
             }
         }
+        
+        public static string EditExtensionTitle {
+            get {
+                return ResourceManager.GetString("EditExtensionTitle", resourceCulture);
+            }
+        }
+        
+        public static string CodeEditorGmPropertiesWindowTitle {
+            get {
+                return ResourceManager.GetString("CodeEditorGmPropertiesWindowTitle", resourceCulture);
+            }
+        }
     }
 }

@@ -1,5 +1,7 @@
 using System.Runtime.CompilerServices;
 using Sollenix.UI.Model;
+using UserscriptUI = Sollenix.UI.Model.ExtensionUI;
+using FastThreadPool = SolleNix.Utils.Base.Threading.FastThreadPool;
 using Sollenix.UI.Properties;
 using Sollenix.UI.Service;
 using SolleNix.Utils.Threading;

@@ -12,6 +12,8 @@ using SolleNix.Utils.UI.Wpf;
 using Sollenix.UI.Command;
 using Sollenix.UI.Helpers;
 using Sollenix.UI.Model;
+using UserscriptUI = Sollenix.UI.Model.ExtensionUI;
+using FastThreadPool = SolleNix.Utils.Base.Threading.FastThreadPool;
 using Sollenix.UI.Service;
 using ICSharpCode.AvalonEdit;
 using ICSharpCode.AvalonEdit.Search;

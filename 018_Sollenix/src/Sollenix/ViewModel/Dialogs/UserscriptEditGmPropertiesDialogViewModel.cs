@@ -5,6 +5,8 @@ namespace Sollenix.ViewModel.Dialogs
 using System.Runtime.CompilerServices;
 using SolleNix.Utils.UI.Wpf;
 using Sollenix.UI.Model;
+using UserscriptUI = Sollenix.UI.Model.ExtensionUI;
+using FastThreadPool = SolleNix.Utils.Base.Threading.FastThreadPool;
 using Sollenix.UI.Properties;
 using Sollenix.UI.Service;
 using SolleNix.Utils.Threading;
