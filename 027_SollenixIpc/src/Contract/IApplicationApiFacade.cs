@@ -1,19 +1,14 @@
 using System.ServiceModel;
-using Sollenix.Global.Model.License;
 
 namespace Sollenix.Ipc.Contract
 {
     /// <summary>
-    /// Operations that both the UI and the browser-extension host call.
+    /// The common base of the UI and host facades. Each facade declares its own GetApplicationId and
+    /// GetLicenseInfo (ApplicationApiServerWithWrappedExceptions implements them once per facade).
     /// </summary>
     [NetDataContractFormat]
     [ServiceContract]
     public interface IApplicationApiFacade
     {
-        [OperationContract]
-        string GetApplicationId();
-
-        [OperationContract]
-        LicenseInfo GetLicenseInfo();
     }
 }

@@ -57,5 +57,11 @@ namespace Sollenix.Ipc.Contract
 
         [OperationContract(Name = "CheckHostAccess")]
         bool CheckAccess();
+
+        [OperationContract(Name = "GetHostApplicationId")]
+        string GetApplicationId();
+
+        [OperationContract(Name = "GetHostLicenseInfo")]
+        LicenseInfo GetLicenseInfo();
     }
 }

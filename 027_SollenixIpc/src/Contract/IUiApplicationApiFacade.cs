@@ -228,6 +228,12 @@ namespace Sollenix.Ipc.Contract
         [OperationContract]
         bool CheckAccess(string password);
 
+        [OperationContract]
+        string GetApplicationId();
+
+        [OperationContract]
+        LicenseInfo GetLicenseInfo();
+
         /// <summary>Changes service access status</summary>
         [OperationContract]
         void ChangeAccess(bool value);
