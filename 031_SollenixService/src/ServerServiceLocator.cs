@@ -5,7 +5,6 @@ using Sollenix.Commons.Mapping;
 using Sollenix.Commons.Model.AdBlocker;
 using Sollenix.Commons.Model.Application;
 using Sollenix.Commons.Model.GeneralInterfaces;
-using Sollenix.Commons.Model.Ipc.Events;
 using Sollenix.Commons.Network;
 using Sollenix.Commons.Settings;
 using Sollenix.Commons.Utils;
@@ -76,7 +75,6 @@ using Sollenix.Service.Mappers.Obsolete;
 using Sollenix.Service.Models;
 using Sollenix.Service.Models.Model.AdBlocker;
 using Sollenix.Service.Push;
-using Sollenix.Service.Releasing;
 using Sollenix.Service.Safebrowsing;
 using Sollenix.Service.Session;
 using Sollenix.Service.Settings;
@@ -122,12 +120,8 @@ using System.Linq;
 using System.Reflection;
 using System.ServiceModel;
 using Sollenix.Service.Facade;
-using SolleNix.Utils.Orm.Mapping;
-using Sollenix.Service.Upgrade.ObsoleteMigrations.Settings.Upgrade;
 using Sollenix.Service.Statistic.StatisticsCollectors;
 using Sollenix.Service.Settings.FilterSettingsSync;
-using Sollenix.Service.Mappers.Statistics;
-using Sollenix.Global.Model.Ipc;
 
 namespace Sollenix.Service
 {

@@ -5,6 +5,7 @@ using SolleNix.Utils.Base.Logging;
 using SolleNix.Utils.Base.Utils;
 using ProcessMeta = SolleNix.Utils.Windows.ProcessMeta;
 using SolleNix.Utils.Workaround;
+using ProcessMetaHelper = SolleNix.Utils.Windows.ProcessMetaHelper;
 using Sollenix.Commons.Utils;
 using Sollenix.Global.Model.Protobuf;
 using Sollenix.Global.Model.Settings;

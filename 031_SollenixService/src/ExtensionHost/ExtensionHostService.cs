@@ -1,6 +1,5 @@
 using Sollenix.Commons;
 using Sollenix.Commons.BrowserExtensionHost;
-using Sollenix.Commons.Enums;
 using Sollenix.Commons.Model.Application;
 using Sollenix.Commons.Model.AdBlocker;
 using Sollenix.Commons.Utils;
@@ -41,6 +40,8 @@ using ProtobufApplication = Sollenix.Global.Model.Protobuf.Application;
 
 namespace Sollenix.Service.ExtensionHost
 {
+    using Domain = Sollenix.Global.Model.Protobuf.Domain;
+
     /// <summary>
     /// Extension host service. It used for connections with browsers extensions.
     /// </summary>

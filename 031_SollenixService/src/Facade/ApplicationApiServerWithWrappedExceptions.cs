@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.ServiceModel;
-using SolleNix.FilterListManager.Enum;
 using SolleNix.Utils.Base;
 using SolleNix.Utils.Ipc;
 using SolleNix.Utils.Ipc.Events;
@@ -34,7 +33,6 @@ using UserAuthState = Sollenix.Service.Models.UserAuthState;
 using Sollenix.Global.Model.Settings;
 using Sollenix.Global.Model.Statistics;
 using Sollenix.Global.Model.Userscripts;
-using Sollenix.Global.Model.Update;
 using SolleNix.Updater;
 
 namespace Sollenix.Service.Facade
