@@ -318,6 +318,11 @@ namespace Sollenix.Commons
         }
 
         /// <summary>
+        /// The UseSettingsFlow value as a property (the service locator reads it so).
+        /// </summary>
+        public bool UseProtoSettingsFlow => GetUseProtoSettingsFlow();
+
+        /// <summary>
         /// Minutes, taken from rate_us_dialog_time_min. Returns -1 when the key is not configured.
         /// </summary>
         public int GetRateUsDialogTime()
