@@ -25,6 +25,16 @@ namespace SolleNix.Utils.Ipc.Events
 
         public string ClientId { get { return _operationId; } }
 
+        /// <summary>
+        /// The service's context key (ServerServiceLocator sets it once at start).
+        /// </summary>
+        public static string Key { get; private set; }
+
+        public static void SetKey(string key)
+        {
+            Key = key;
+        }
+
 
         public static ServiceOperationContext Current
         {
