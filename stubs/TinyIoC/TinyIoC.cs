@@ -195,7 +195,7 @@ namespace TinyIoC
         /// One object of each registration, whatever it is registered under, whose type or instance
         /// implements TResolve (a factory's type is not known before it runs, so factories are left out).
         /// </summary>
-        public IEnumerable<object> ResolveAllByInterface<TResolve>() where TResolve : class
+        public IEnumerable<TResolve> ResolveAllByInterface<TResolve>() where TResolve : class
         {
             List<Registration> all;
             lock (sync)
@@ -203,7 +203,7 @@ namespace TinyIoC
                 all = registrations.Values.ToList();
             }
 
-            return all.Where(r => r.Implements(typeof(TResolve))).Select(r => r.Get(this, NamedParameterOverloads.Default)).ToList();
+            return all.Where(r => r.Implements(typeof(TResolve))).Select(r => (TResolve)r.Get(this, NamedParameterOverloads.Default)).ToList();
         }
 
         /// <summary>
