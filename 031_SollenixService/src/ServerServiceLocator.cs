@@ -123,6 +123,24 @@ using Sollenix.Service.Facade;
 using Sollenix.Service.Statistic.StatisticsCollectors;
 using Sollenix.Service.Settings.FilterSettingsSync;
 
+using Logger = SolleNix.Utils.Base.Logging.Logger;
+using Locations = Sollenix.Commons.Settings.Locations;
+using Domains = Sollenix.Commons.Settings.Domains;
+using ProtectionState = Sollenix.Commons.Model.Application.ProtectionState;
+using IStateful = Sollenix.Commons.Model.GeneralInterfaces.IStateful;
+using IUpdateService = SolleNix.Updater.IUpdateService;
+using UpdateService = Sollenix.Service.Update.UpdateService;
+using IUpgradeService = Sollenix.Service.Upgrade.IUpgradeService;
+using UpgradeService = Sollenix.Service.Upgrade.UpgradeService;
+using IWindowsManagementService = Sollenix.Service.Helper.IWindowsManagementService;
+using ServiceStoppedMessage = Sollenix.Ipc.Events.ServiceStoppedMessage;
+using SelfDestructionOfFirstPartyCookiesSettings = Sollenix.Global.Model.Protobuf.SelfDestructionOfFirstPartyCookiesSettings;
+using SelfDestructionOfThirdPartyCookiesSettings = Sollenix.Global.Model.Protobuf.SelfDestructionOfThirdPartyCookiesSettings;
+using HideRefererSettings = Sollenix.Global.Model.Protobuf.HideRefererSettings;
+using HideUserAgentSettings = Sollenix.Global.Model.Protobuf.HideUserAgentSettings;
+using MaskIpAddressSettings = Sollenix.Global.Model.Protobuf.MaskIpAddressSettings;
+using VersionUtils = SolleNix.Utils.Application.VersionUtils;
+
 namespace Sollenix.Service
 {
     public static class ServerServiceLocator
@@ -138,7 +156,7 @@ namespace Sollenix.Service
             // The context key is an MD5 hash of the product version joined with the settings
             // schemas string. It changes whenever either of them changes, so a new build or a new
             // schema set gives a different key for ServiceOperationContext.
-            _context = SolleNix.Utils.Common.EncodingUtils.GetMd5Hash(VersionUtils.ProductVersion + ConstantsReleasing.SettingsSchemas);
+            _context = SolleNix.Utils.Base.Utils.EncodingUtils.GetMd5Hash(VersionUtils.ProductVersion + ConstantsReleasing.SettingsSchemas);
 
             Logger.Info("Initializing application");
 

@@ -55,7 +55,7 @@ namespace Sollenix.Core
         /// <summary>
         /// Singleton field with <see cref="CoreLibsDllProvider"/> instance
         /// </summary>
-        public static ILibsDllProvider Instance
+        public static CoreLibsDllProvider Instance
         {
             // The first read constructs the provider. Later reads return the same object.
             get { return LAZY.Value; }
