@@ -2,7 +2,7 @@ namespace Sollenix.Service.AdBlocker
 {
     using System;
 
-    using Sollenix.Global.Model.AdBlocker;
+    using Sollenix.Service.Models.Model.AdBlocker;
 
     /// <summary>
     /// Pairs a subscription's metadata with the time after which the cached entry counts as stale;

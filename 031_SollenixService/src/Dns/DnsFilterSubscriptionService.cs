@@ -41,6 +41,6 @@ namespace Sollenix.Service.Dns
         /// This value is what separates DNS subscriptions from other subscription kinds handled by
         /// the same base class.
         /// </summary>
-        protected override FilterSubscriptionType SubscriptionType => FilterSubscriptionType.DnsFiltering;
+        protected override FilterSubscriptionType SubscriptionType => FilterSubscriptionType.Dns;
     }
 }

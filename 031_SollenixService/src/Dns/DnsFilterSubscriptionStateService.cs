@@ -14,6 +14,6 @@ namespace Sollenix.Service.Dns
         {
         }
 
-        protected override FilterSubscriptionType SubscriptionType => FilterSubscriptionType.DnsFiltering;
+        protected override FilterSubscriptionType SubscriptionType => FilterSubscriptionType.Dns;
     }
 }

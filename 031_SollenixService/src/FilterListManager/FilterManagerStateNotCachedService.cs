@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using SolleNix.FilterListManager;
-using SolleNix.Utils.Base.Ioc;
 using SolleNix.Utils.Base.Logging;
 using SolleNix.Utils.Client;
 using SolleNix.Utils.Ipc.Events;

@@ -8,7 +8,6 @@ using Sollenix.Service.Models.Model.AdBlocker;
 using FilterListManager;
 using FilterSubscription = Sollenix.Commons.Model.AdBlocker.FilterSubscription;
 using FilterSubscriptionGroup = Sollenix.Commons.Model.AdBlocker.FilterSubscriptionGroup;
-using FilterSubscriptionRule = Sollenix.Commons.Model.AdBlocker.FilterSubscriptionRule;
 using FilterSubscriptionRules = Sollenix.Commons.Model.AdBlocker.FilterSubscriptionRules;
 using FilterSubscriptionType = Sollenix.Commons.Model.AdBlocker.FilterSubscriptionType;
 
@@ -40,7 +39,7 @@ namespace Sollenix.Service.FilterListManager
             this.filterSubscriptionsCache = filterSubscriptionsCache;
         }
 
-        public IFilterListManager GetFilterListManager(FilterListType type)
+        public SolleNix.FilterListManager.IFilterListManager GetFilterListManager(FilterListType type)
         {
             return filterManagerStateNotCachedService.GetFilterListManager(type);
         }

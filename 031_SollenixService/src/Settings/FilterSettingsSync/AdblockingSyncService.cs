@@ -95,8 +95,8 @@ namespace Sollenix.Service.Settings.FilterSettingsSync
             CollectFilterChange(Sollenix.Commons.RustConstants.UserFilterId, protectionSettings.UserRulesEnabled, installedFilters, filtersToDisable, filtersToEnable);
 
             // Make changes
-            this.filterSubscriptionService.UpdateFilterSubscriptionState(filtersToEnable, true, null, true);
-            this.filterSubscriptionService.UpdateFilterSubscriptionState(filtersToDisable, false, null, false);
+            this.filterSubscriptionService.UpdateFilterSubscriptionState(filtersToEnable, true, null, true, Sollenix.Commons.Model.AdBlocker.FilterSubscriptionType.Standard);
+            this.filterSubscriptionService.UpdateFilterSubscriptionState(filtersToDisable, false, null, false, Sollenix.Commons.Model.AdBlocker.FilterSubscriptionType.Standard);
         }
 
         private static void CollectFilterChange(

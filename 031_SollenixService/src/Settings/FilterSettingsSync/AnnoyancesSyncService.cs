@@ -258,9 +258,9 @@ namespace Sollenix.Service.Settings.FilterSettingsSync
             
             // Only enabling asks for filter download, since a newly installed filter needs its
             // rules fetched. Either list may be empty, and both calls are still made.
-            _filterSubscriptionService.UpdateFilterSubscriptionState(installedSubscriptionIds, isEnabled: true, downloadFilters: true);
+            _filterSubscriptionService.UpdateFilterSubscriptionState(installedSubscriptionIds, true, null, true, FilterSubscriptionType.Standard);
             // Disabling keeps the subscription installed and only turns it off.
-            _filterSubscriptionService.UpdateFilterSubscriptionState(uninstalledSubscriptionIds, isEnabled: false);
+            _filterSubscriptionService.UpdateFilterSubscriptionState(uninstalledSubscriptionIds, false, null, false, FilterSubscriptionType.Standard);
         }
 
         /// <summary>

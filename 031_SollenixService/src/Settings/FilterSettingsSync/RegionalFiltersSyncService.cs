@@ -234,8 +234,8 @@ namespace Sollenix.Service.Settings.FilterSettingsSync
             }
             
             // Only enabling downloads filter rules. Both calls are made even with empty lists.
-            _filterSubscriptionService.UpdateFilterSubscriptionState(installedSubscriptionIds, isEnabled: true, downloadFilters: true);
-            _filterSubscriptionService.UpdateFilterSubscriptionState(uninstalledSubscriptionIds, isEnabled: false);
+            _filterSubscriptionService.UpdateFilterSubscriptionState(installedSubscriptionIds, true, null, true, FilterSubscriptionType.Standard);
+            _filterSubscriptionService.UpdateFilterSubscriptionState(uninstalledSubscriptionIds, false, null, false, FilterSubscriptionType.Standard);
         }
         
         /// <summary>

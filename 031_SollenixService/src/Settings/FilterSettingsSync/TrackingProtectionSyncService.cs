@@ -206,8 +206,8 @@ namespace Sollenix.Service.Settings.FilterSettingsSync
             ProcessFilter(UrlTrackingFilterId, preset.StripUrl, filters, installedSubscriptionIds, uninstalledSubscriptionIds);
 
             // Only enabling downloads rules. Both calls are made even with empty lists.
-            _filterSubscriptionService.UpdateFilterSubscriptionState(installedSubscriptionIds, isEnabled: true, downloadFilters: true);
-            _filterSubscriptionService.UpdateFilterSubscriptionState(uninstalledSubscriptionIds, isEnabled: false);
+            _filterSubscriptionService.UpdateFilterSubscriptionState(installedSubscriptionIds, true, null, true, FilterSubscriptionType.Standard);
+            _filterSubscriptionService.UpdateFilterSubscriptionState(uninstalledSubscriptionIds, false, null, false, FilterSubscriptionType.Standard);
         }
 
         /// <summary>
