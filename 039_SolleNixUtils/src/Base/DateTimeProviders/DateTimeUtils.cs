@@ -37,6 +37,15 @@ namespace SolleNix.Utils.Base.DateTimeProviders
             return new DateTime(dateTime.Year, dateTime.Month, dateTime.Day, dateTime.Hour, 0, 0, dateTime.Kind);
         }
 
+        /// <summary>
+        /// The time of a Unix timestamp (seconds, or milliseconds when inMilliseconds), in UTC or as local time.
+        /// </summary>
+        public static DateTime ConvertFromUnix(long unixTime, bool inMilliseconds, bool toLocalTime)
+        {
+            var time = inMilliseconds ? UnixEpoch.AddMilliseconds(unixTime) : UnixEpoch.AddSeconds(unixTime);
+            return toLocalTime ? time.ToLocalTime() : time;
+        }
+
         private sealed class SystemDateTimeProvider : IDateTimeProvider
         {
             public DateTime Now => DateTime.Now;
