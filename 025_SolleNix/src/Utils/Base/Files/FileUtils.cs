@@ -183,6 +183,22 @@ public static class FileUtils
     /// <summary>
     /// Whether the path names a directory; throws FileNotFoundException (or DirectoryNotFoundException) when nothing is there.
     /// </summary>
+    /// <summary>
+    /// True when the file is not valid UTF-8 text, i.e. it is read as the single-byte windows-1251 encoding.
+    /// </summary>
+    public static bool IsWindows1251(string path)
+    {
+        try
+        {
+            new System.Text.UTF8Encoding(false, true).GetString(File.ReadAllBytes(path));
+            return false;
+        }
+        catch (System.Text.DecoderFallbackException)
+        {
+            return true;
+        }
+    }
+
     public static bool IsDirectory(string path) => (File.GetAttributes(path) & FileAttributes.Directory) == FileAttributes.Directory;
 
     /// <summary>
