@@ -624,6 +624,11 @@ namespace Sollenix.Commons
         public const string DISABLED_RULE_PREFIX = "!#disable ";
 
         /// <summary>
+        /// Scheme prefix that makes a local path a file URI (the filter-list manager keys local lists by it)
+        /// </summary>
+        public const string FileSchema = "file:///";
+
+        /// <summary>
         /// Rules separator symbol
         /// </summary>
         public const char RULES_SEPARATOR_CHAR = '\n';
