@@ -20,6 +20,16 @@ namespace SolleNix.FilterListManager
         private Configuration configuration = new Configuration();
         private int nextCustomId = FirstCustomFilterId;
 
+        public FilterListManager()
+        {
+        }
+
+        /// <summary>The service's form (LocalFilterListManager); the lists stay in memory, so the serializer of the
+        /// library's messages is not needed.</summary>
+        public FilterListManager(SolleNix.Utils.Serializers.ISerializer<byte[]> serializer)
+        {
+        }
+
         /// <summary>The stand-in's own numbering (the library's values are not in the tree): the user rules list
         /// is 0, custom lists (group 0) count down from -1 and no id is below <see cref="FLMConstants.SmallestFilterId"/>.</summary>
         public static FLMConstants SpawnDefaultConstants()
