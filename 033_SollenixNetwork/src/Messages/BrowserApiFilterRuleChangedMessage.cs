@@ -5,8 +5,9 @@ namespace Sollenix.Network.Messages
     using TinyMessenger;
 
     /// <summary>
-    /// Published when the browser API adds or removes a user rule (url: the page it was made on); the
-    /// ad-blocking subscription service moves the rule texts into the user filter.
+    /// Published when the browser API adds or removes a user rule, changes a domain's filtering status (url), or
+    /// the extension host removes the rules of a page; the ad-blocking subscription service moves the rule texts
+    /// into the user filter and tells the UI.
     /// </summary>
     public class BrowserApiFilterRuleChangedMessage : ITinyMessage
     {
@@ -15,6 +16,14 @@ namespace Sollenix.Network.Messages
             Sender = sender;
             NewRuleTexts = newRuleText == null ? null : new List<string> { newRuleText };
             OldRuleTexts = oldRuleText == null ? null : new List<string> { oldRuleText };
+            FilteringStatusChangedDomain = url;
+        }
+
+        public BrowserApiFilterRuleChangedMessage(object sender, List<string> removedRuleTexts, string urlForRemovingRules)
+        {
+            Sender = sender;
+            OldRuleTexts = removedRuleTexts;
+            UrlForRemovingRules = urlForRemovingRules;
         }
 
         public object Sender { get; }
@@ -22,5 +31,9 @@ namespace Sollenix.Network.Messages
         public List<string> NewRuleTexts { get; }
 
         public List<string> OldRuleTexts { get; }
+
+        public string FilteringStatusChangedDomain { get; }
+
+        public string UrlForRemovingRules { get; }
     }
 }
