@@ -39,9 +39,9 @@ namespace Sollenix.Service.AdBlocker
 		{
 			// Bare local paths get the file scheme prefix, since rules are looked up by the URI
 			// form.
-			if (requestUri.IsLocalFile() && !requestUri.StartsWith(Constants.FileSchema))
+			if (requestUri.IsLocalFile() && !requestUri.StartsWith(Sollenix.Commons.Constants.FileSchema))
 			{
-				requestUri = Constants.FileSchema + requestUri;
+				requestUri = Sollenix.Commons.Constants.FileSchema + requestUri;
 			}
 
 			var subList = _filterManagerStateService.GetRulesByUri(requestUri);
@@ -89,7 +89,7 @@ namespace Sollenix.Service.AdBlocker
 		/// </summary>
 		public FilterSubscriptionMeta ParseMeta(string subscriptionPath, Dictionary<string, string> subscriptionParameters = null)
 		{
-			var result = FilterListMetadataMapper.ToData(_filterManagerStateService.GetFilterListMetadata(subscriptionPath));
+			var result = FilterListManagerMapper.ToFilterSubscriptionMeta(_filterManagerStateService.GetFilterListMetadata(subscriptionPath));
 
 			if (result == null)
 			{

@@ -78,7 +78,7 @@ namespace Sollenix.Service.AdBlocker
 
             // Only non-custom filters in the extension group need consent. Every other filter is
             // let through here.
-            if (filterSubscription.GroupId != (int) FilterSubscriptionGroup.Extension
+            if (filterSubscription.GroupId != 4 // the group whose filters the UI asks consent for (ClientFilterSubscriptionService)
                 || filterSubscription.IsCustom)
             {
                 Logger.Trace("StandardFilterSubscriptionService.IsUserConsentNecessaryForFilter user consent is not necessary for filter {0}", filterSubscription.FilterId);

@@ -165,7 +165,7 @@ namespace Sollenix.Service.FilterListManager
             }
 
             configuration.WorkingDirectory = Locations.FilterManagerDirectory;
-            configuration.Locale = Localization.ApplicationLanguage.IetfLanguageTag;
+            configuration.Locale = Sollenix.Commons.Culture.Localization.ApplicationLanguage.IetfLanguageTag;
             configuration.DefaultFilterListExpiresPeriodSec = DefaultUpdateFiltersIntervalInHrs;
             configuration.MetadataUrl = metadataUrl;
             configuration.MetadataLocalesUrl = metadataLocalizationUrl;

@@ -107,7 +107,7 @@ namespace Sollenix.Service.FilterListManager
             // The rules cache is keyed by subscription type, not list type, so the type is
             // converted before building the key. Active raw rules for that type are cleared as
             // well, because disabled rules change which rules are active.
-            FilterSubscriptionType filterSubscriptionType = type.ToFilterListSubscriptionType();
+            FilterSubscriptionType filterSubscriptionType = type.ToFilterSubscriptionType();
             var key = Tuple.Create(filterId, filterSubscriptionType);
             filterSubscriptionRulesCache.Delete(key);
             activeRulesRawCache.Delete(filterSubscriptionType);
@@ -125,7 +125,7 @@ namespace Sollenix.Service.FilterListManager
                 return;
             }
 
-            FilterSubscriptionType filterSubscriptionType = type.ToFilterListSubscriptionType();
+            FilterSubscriptionType filterSubscriptionType = type.ToFilterSubscriptionType();
             var key = Tuple.Create(filterSubscriptionRules.FilterId, filterSubscriptionType);
             filterSubscriptionRulesCache.Delete(key);
             activeRulesRawCache.Delete(filterSubscriptionType);
@@ -149,7 +149,7 @@ namespace Sollenix.Service.FilterListManager
                 Logger.Verbose("Saving empty custom filter");
                 return;
             }
-            FilterSubscriptionType filterSubscriptionType = filterType.ToFilterListSubscriptionType();
+            FilterSubscriptionType filterSubscriptionType = filterType.ToFilterSubscriptionType();
             var key = Tuple.Create(filterRules.FilterId, filterSubscriptionType);
             filterSubscriptionRulesCache.Delete(key);
             activeRulesRawCache.Delete(filterSubscriptionType);

@@ -156,8 +156,8 @@ namespace Sollenix.Service.FilterListManager
                 return;
             }
 
-            var filterType = localFilter.FilterType.To();
-            var storedFilterMetadata = _filterManagerStateService.GetStoredFilterMetadata(localFilter.FilterId, localFilter.FilterType.To());
+            var filterType = localFilter.FilterType.ToFilterListType();
+            var storedFilterMetadata = _filterManagerStateService.GetStoredFilterMetadata(localFilter.FilterId, localFilter.FilterType.ToFilterListType());
 
             if (storedFilterMetadata == null)
             {

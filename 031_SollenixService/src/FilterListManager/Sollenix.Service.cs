@@ -13,7 +13,7 @@ using FilterListManager;
 
 namespace Sollenix.Service.FilterListManager {
 	internal static class FilterListManagerMapper {
-		public static FilterSubscriptionType ToFilterSubscriptionType(global::FilterListManager.FilterListType filterListType) {
+		public static FilterSubscriptionType ToFilterSubscriptionType(this global::FilterListManager.FilterListType filterListType) {
 			FilterSubscriptionType subscriptionType;
 			// An unmapped type is logged but not thrown, so callers get
 			// default(FilterSubscriptionType) and must not treat the result as proof that the type
@@ -23,7 +23,7 @@ namespace Sollenix.Service.FilterListManager {
 			}
 			return subscriptionType;
 		}
-		public static global::FilterListManager.FilterListType ToFilterListType(FilterSubscriptionType subscriptionType) {
+		public static global::FilterListManager.FilterListType ToFilterListType(this FilterSubscriptionType subscriptionType) {
 			global::FilterListManager.FilterListType filterListType;
 			// As in the forward lookup, a missing entry is logged and the default FilterListType
 			// is returned.
@@ -105,7 +105,7 @@ namespace Sollenix.Service.FilterListManager {
 				Version = metadata.Version
 			};
 		}
-		public static FilterSubscriptionMeta ToFilterSubscriptionMeta(FilterListMetadata metadata) {
+		public static FilterSubscriptionMeta ToFilterSubscriptionMeta(this FilterListMetadata metadata) {
 			if (metadata == null) {
 				Logger.Warn(xz.ahj.dG(), xz.ahj.dg());
 				return null;
@@ -188,7 +188,7 @@ namespace Sollenix.Service.FilterListManager {
 				FilterType = subscriptionType
 			};
 		}
-		public static FilterSubscription ToFilterSubscription(FullFilterList filterList, FilterSubscriptionType subscriptionType) {
+		public static FilterSubscription ToFilterSubscription(this FullFilterList filterList, FilterSubscriptionType subscriptionType) {
 			var subscription = new FilterSubscription{
 				Description = filterList.Description,
 				Expires = (long)filterList.Expires,
@@ -216,8 +216,8 @@ namespace Sollenix.Service.FilterListManager {
 			return subscription;
 		}
 		private static readonly Dictionary<global::FilterListManager.FilterListType, FilterSubscriptionType> FilterListTypeToSubscriptionType = new Dictionary<global::FilterListManager.FilterListType, FilterSubscriptionType>{
-			{ global::FilterListManager.FilterListType.CustomRuleList, FilterSubscriptionType.CustomRuleList },
-			{ global::FilterListManager.FilterListType.EssentialWhiteList, FilterSubscriptionType.EssentialWhiteList }
+			{ global::FilterListManager.FilterListType.CustomRuleList, FilterSubscriptionType.Standard },
+			{ global::FilterListManager.FilterListType.EssentialWhiteList, FilterSubscriptionType.Dns }
 		};
 		/// <summary>
 		/// The reverse map is built from the forward map, so both stay in sync. Two list types
@@ -269,7 +269,7 @@ namespace Sollenix.Service.FilterListManager {
 			hub.Subscribe<LanguageChangedMessage>(this.OnLanguageChanged);
 		}
 		private void OnLanguageChanged(LanguageChangedMessage message) {
-			ChangeLocale(Localization.ApplicationLanguage.IetfLanguageTag);
+			ChangeLocale(Sollenix.Commons.Culture.Localization.ApplicationLanguage.IetfLanguageTag);
 		}
 		public Dictionary<global::FilterListManager.FilterListType, UpdateResult> UpdateFilters(bool ignoreFiltersExpiration, bool ignoreFiltersStatus, params global::FilterListManager.FilterListType[] filterTypes) {
 			Dictionary<global::FilterListManager.FilterListType, UpdateResult> results = _notCachedService.UpdateFilters(ignoreFiltersExpiration, ignoreFiltersStatus, filterTypes);

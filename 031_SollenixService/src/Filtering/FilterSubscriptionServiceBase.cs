@@ -83,7 +83,7 @@ namespace Sollenix.Service.Filtering
 
 				// Disabled rules are written with the disabled prefix so ImportUserFilter can
 				// restore their state.
-				var filterLines = ruleSet.Rules.Select(x => disabledRules.Contains(x) ? Constants.DisabledRulePrefix + x : x).ToList();
+				var filterLines = ruleSet.Rules.Select(x => disabledRules.Contains(x) ? Constants.DISABLED_RULE_PREFIX + x : x).ToList();
 
 				// Save to file
 				File.WriteAllLines(filePath, filterLines, Encoding.UTF8);
@@ -109,8 +109,8 @@ namespace Sollenix.Service.Filtering
 
 				var disabledRules = new HashSet<string>();
 				foreach (var filterLine in filterLines) {
-					if (StringUtils.StartsWith(filterLine, Constants.DisabledRulePrefix)) {
-						var disabledRuleWithoutPrefix = StringUtils.SubstringAfter(filterLine, Constants.DisabledRulePrefix);
+					if (StringUtils.StartsWith(filterLine, Constants.DISABLED_RULE_PREFIX)) {
+						var disabledRuleWithoutPrefix = StringUtils.SubstringAfter(filterLine, Constants.DISABLED_RULE_PREFIX);
 						if (string.IsNullOrEmpty(disabledRuleWithoutPrefix)) {
 							Logger.Warn("ImportUserFilter this is line not valid rule: {0}", filePath);
 							continue;
@@ -222,20 +222,20 @@ namespace Sollenix.Service.Filtering
 			Logger.Info("CheckFiltersUpdates start. IgnoreFiltersExpiration={0}", ignoreFiltersExpiration);
 			var filterUpdateResults = new List<UpdateResult<FilterSubscription>>();
 
-			// A missing license or license service aborts with an empty list, not with Skipped
+			// A missing license or license service aborts with an empty list, not with FailedToCheck
 			// results.
 			if (IsLicenseDeactivatedOrExpired()) {
 				Logger.Info("CheckFiltersUpdates aborted");
 				return filterUpdateResults;
 			}
 
-			// When offline, every installed filter of the requested types is reported as Skipped
+			// When offline, every installed filter of the requested types is reported as FailedToCheck
 			// and nothing is contacted.
 			var isInternetAvailable = InternetUtils.FullCheckInternetAvailability(false);
 			if (!isInternetAvailable) {
 				Logger.Warn("Internet is not available, do not need to check filter updates");
 				foreach (var local in m_FilterSubscriptionStateService.GetInstalledFilterSubscriptions(null, types)) {
-					filterUpdateResults.Add(new UpdateResult<FilterSubscription>(local, Global.Model.Protobuf.EntityUpdateStatus.Skipped));
+					filterUpdateResults.Add(new UpdateResult<FilterSubscription>(local, Sollenix.Service.Models.EntityUpdateStatus.FailedToCheck));
 				}
 
 				return filterUpdateResults;
@@ -255,7 +255,7 @@ namespace Sollenix.Service.Filtering
 
 				var type = result.Key.ToFilterSubscriptionType();
 				foreach (var fullFilter in result.Value.UpdatedList) {
-					filterUpdateResults.Add(new UpdateResult<FilterSubscription>(fullFilter.ToFilterSubscription(type), Global.Model.Protobuf.EntityUpdateStatus.Successful));
+					filterUpdateResults.Add(new UpdateResult<FilterSubscription>(fullFilter.ToFilterSubscription(type), Sollenix.Service.Models.EntityUpdateStatus.SuccessfullyUpdated));
 				}
 
 				ProcessUpdateFilterErrors(result, filterUpdateResults);
@@ -275,9 +275,9 @@ namespace Sollenix.Service.Filtering
 			}
 
 			foreach (var filterError in result.Value.FiltersErrors) {
-				// Filters whose update failed are reported as Dirty with their stored metadata.
+				// Filters whose update failed are reported as Failed with their stored metadata.
 				var metaBase = _filterManagerStateService.GetFilterSubscription(filterError.FilterId, result.Key);
-				updateFilterResults.Add(new UpdateResult<FilterSubscription>(metaBase, Global.Model.Protobuf.EntityUpdateStatus.Dirty));
+				updateFilterResults.Add(new UpdateResult<FilterSubscription>(metaBase, Sollenix.Service.Models.EntityUpdateStatus.Failed));
 			}
 		}
 

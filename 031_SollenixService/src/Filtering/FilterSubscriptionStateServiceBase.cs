@@ -44,11 +44,11 @@ namespace Sollenix.Service.Filtering
 		/// </summary>
 		public IEnumerable<FilterSubscription> GetInstalledFilterSubscriptions(bool? enabledValue, params FilterSubscriptionType[] types)
 		{
-			Logger.InfoBeforeCall(null, new object[2] { "GetInstalledFilterSubscriptions", "enabledValue" });
+			Logger.InfoBeforeCall(null);
 			IEnumerable<FilterSubscription> filterSubscriptions = _filterManagerStateService.GetFilterSubscriptions();
 			if (filterSubscriptions == null || types == null)
 			{
-				Logger.InfoAfterCall(null, new object[2] { "GetInstalledFilterSubscriptions", "enabledValue" });
+				Logger.InfoAfterCall(null);
 				yield break;
 			}
 			Logger.Verbose("{ClassName}.{MethodName}: Get all installed filter subscriptions and iterate them. EnabledValue: {EnabledValue}", new object[2] { "GetInstalledFilterSubscriptions", enabledValue });
@@ -71,7 +71,7 @@ namespace Sollenix.Service.Filtering
 					yield return item;
 				}
 			}
-			Logger.InfoAfterCall(null, new object[2] { "GetInstalledFilterSubscriptions", "enabledValue" });
+			Logger.InfoAfterCall(null);
 		}
 
 		/// <summary>
