@@ -48,6 +48,20 @@ namespace SolleNix.Utils.Rules
         }
 
         /// <summary>
+        /// A local file path becomes its file:// URI, the form the filter-list manager keys local lists by; a URI
+        /// or anything that is not a local file is returned as it is.
+        /// </summary>
+        public static string NormalizeLocalFilePathIfNeeded(string path)
+        {
+            if (!path.IsLocalFile() || path.StartsWith(Uri.UriSchemeFile + ":", StringComparison.OrdinalIgnoreCase))
+            {
+                return path;
+            }
+
+            return new Uri(System.IO.Path.GetFullPath(path)).AbsoluteUri;
+        }
+
+        /// <summary>
         /// A full path to a local file, given as a path or a file:// URI.
         /// </summary>
         public static bool IsLocalFile(this string path)
