@@ -78,7 +78,7 @@ namespace Sollenix.Service.FilterListManager
             _communicationService = communicationService;
             _hub = hub;
             _filterManagerConfigurationService = filterManagerConfigurationService;
-            _filteringSettings = CoreUtils.GetDefaultFilteringSettings();
+            _filteringSettings = Sollenix.Core.CoreLibs.GetDefaultFilteringSettings();
         }
 
         /// <summary>
@@ -422,7 +422,7 @@ namespace Sollenix.Service.FilterListManager
 
             var subscriptionRules = GetFilterListRules(filterId, manager);
 
-            return subscriptionRules.ToModel(filterListType);
+            return subscriptionRules.ToFilterSubscriptionRules(filterListType);
         }
 
         /// <inheritdoc />
@@ -434,7 +434,7 @@ namespace Sollenix.Service.FilterListManager
             // An empty id list is passed as is; which filters that selects is decided by the
             // manager.
             var lines = manager.GetActiveRulesRaw(new List<int>());
-            return lines.ToFilterSubscriptionRulesRawList();
+            return lines.ToFilterSubscriptionRulesRaw();
         }
 
         /// <inheritdoc />
@@ -445,7 +445,7 @@ namespace Sollenix.Service.FilterListManager
 
             var lines = manager.GetFilterRulesAsStrings(filterIds);
 
-            return lines.ToFilterSubscriptionRulesRawList();
+            return lines.ToFilterSubscriptionRulesRaw();
         }
 
         public FilterListMetadata GetFilterListMetadata(string url, FilterListType type)
@@ -476,7 +476,7 @@ namespace Sollenix.Service.FilterListManager
         {
             var manager = GetFilterListManager(type);
 
-            var rules = filterSubscriptionRules.ToModel();
+            var rules = filterSubscriptionRules.ToFilterListRules();
 
             manager.SaveCustomFilterRules(rules);
 
@@ -578,7 +578,7 @@ namespace Sollenix.Service.FilterListManager
         {
             var manager = GetFilterListManager(filterType);
 
-            var rules = filterRules.ToModel();
+            var rules = filterRules.ToFilterListRules();
             
             manager.SaveCustomFilterRules(rules);
             
@@ -607,7 +607,7 @@ namespace Sollenix.Service.FilterListManager
             // disabled.
             if (filterMetadata.IsCustom)
             {
-                var rules = filterSubscriptionRules.ToModel();
+                var rules = filterSubscriptionRules.ToFilterListRules();
                 manager.SaveCustomFilterRules(rules);
 
                 NotifyFiltersStateChanged();
@@ -635,14 +635,14 @@ namespace Sollenix.Service.FilterListManager
             var userGroups = CustomFilterManager.GetAllGroups().ToList();
             foreach (var group in userGroups)
             {
-                var groupModel = group.ToModel(FilterSubscriptionType.CustomFilter);
+                var groupModel = group.ToFilterSubscriptionGroup(FilterSubscriptionType.Dns);
                 list.Add(groupModel);
             }
 
             var solleNixGroups = FilterManager.GetAllGroups().ToList();
             foreach (var group in solleNixGroups)
             {
-                var groupModel = group.ToModel(FilterSubscriptionType.SolleNixFilter);
+                var groupModel = group.ToFilterSubscriptionGroup(FilterSubscriptionType.Standard);
                 list.Add(groupModel);
             }
 
@@ -672,11 +672,11 @@ namespace Sollenix.Service.FilterListManager
                     return null;
                 }
 
-                return subscription.ToModel(subscriptionType);
+                return subscription.ToFilterSubscription(subscriptionType);
             }
 
             Logger.Verbose("Got metadata of stored filter {0}", filterId);
-            return metadata.ToModel(type);
+            return metadata.ToFilterSubscription(type);
         }
 
         /// <summary>
@@ -730,7 +730,7 @@ namespace Sollenix.Service.FilterListManager
                     continue;
                 }
                 
-                var filter = storedFilter.ToModel(type);
+                var filter = storedFilter.ToFilterSubscription(type);
                 filterSubscriptions.Add(filter);
             }
         }

@@ -32,7 +32,7 @@ namespace Sollenix.Service.FilterListManager {
 			}
 			return filterListType;
 		}
-		public static FilterSubscriptionRules ToFilterSubscriptionRules(global::FilterListManager.FilterListRules rules, global::FilterListManager.FilterListType filterListType) {
+		public static FilterSubscriptionRules ToFilterSubscriptionRules(this global::FilterListManager.FilterListRules rules, global::FilterListManager.FilterListType filterListType) {
 			// Null input is logged and returns null, so callers must check the result.
 			if (rules == null) {
 				Logger.Warn(xz.ahj.de(), xz.ahj.dF());
@@ -47,7 +47,7 @@ namespace Sollenix.Service.FilterListManager {
 				FilterType = ToFilterSubscriptionType(filterListType)
 			};
 		}
-		public static List<FilterSubscriptionRulesRaw> ToFilterSubscriptionRulesRaw(IEnumerable<ActiveRulesInfoRaw> activeRules) {
+		public static List<FilterSubscriptionRulesRaw> ToFilterSubscriptionRulesRaw(this IEnumerable<ActiveRulesInfoRaw> activeRules) {
 			if (activeRules == null) {
 				Logger.Warn(xz.ahj.de(), xz.ahj.df());
 				return null;
@@ -63,7 +63,7 @@ namespace Sollenix.Service.FilterListManager {
 			}
 			return result;
 		}
-		public static List<FilterSubscriptionRulesRaw> ToFilterSubscriptionRulesRaw(IEnumerable<global::FilterListManager.FilterListRulesRaw> filterRules) {
+		public static List<FilterSubscriptionRulesRaw> ToFilterSubscriptionRulesRaw(this IEnumerable<global::FilterListManager.FilterListRulesRaw> filterRules) {
 			if (filterRules == null) {
 				Logger.Warn(xz.ahj.de(), xz.ahj.df());
 				return null;
@@ -82,7 +82,7 @@ namespace Sollenix.Service.FilterListManager {
 		/// <summary>
 		/// Null input is logged and returns null.
 		/// </summary>
-		public static global::FilterListManager.FilterListRules ToFilterListRules(FilterSubscriptionRules rules) {
+		public static global::FilterListManager.FilterListRules ToFilterListRules(this FilterSubscriptionRules rules) {
 			if (rules == null) {
 				Logger.Warn(xz.ahj.de(), xz.ahj.dF());
 				return null;
@@ -133,7 +133,7 @@ namespace Sollenix.Service.FilterListManager {
 			}
 			return result;
 		}
-		public static FilterSubscription ToFilterSubscription(StoredFilterMetadata metadata, global::FilterListManager.FilterListType filterListType) {
+		public static FilterSubscription ToFilterSubscription(this StoredFilterMetadata metadata, global::FilterListManager.FilterListType filterListType) {
 			FilterSubscriptionType subscriptionType = ToFilterSubscriptionType(filterListType);
 			var subscription = new FilterSubscription{
 				Description = metadata.Description,
@@ -174,7 +174,7 @@ namespace Sollenix.Service.FilterListManager {
 				Name = group.Name
 			};
 		}
-		public static FilterSubscriptionGroup ToFilterSubscriptionGroup(global::FilterListManager.FilterGroup group, FilterSubscriptionType subscriptionType) {
+		public static FilterSubscriptionGroup ToFilterSubscriptionGroup(this global::FilterListManager.FilterGroup group, FilterSubscriptionType subscriptionType) {
 			if (group == null) {
 				Logger.Warn(xz.ahj.dh(), xz.ahj.di());
 				return null;
