@@ -275,9 +275,16 @@ namespace SolleNix.Utils.Network
         /// <returns>List of IP-addresses</returns>
         public static List<IPAddress> GetSystemDnsIpAddresses()
         {
+            return GetSystemDnsIpAddresses(NetworkInterface.GetAllNetworkInterfaces());
+        }
+
+        /// <summary>
+        /// The DNS servers of the given adapters, filtered as above
+        /// </summary>
+        public static List<IPAddress> GetSystemDnsIpAddresses(params NetworkInterface[] adapters)
+        {
             var addressList = new List<IPAddress>();
 
-            var adapters = NetworkInterface.GetAllNetworkInterfaces();
             foreach (var adapter in adapters)
             {
                 var status = adapter.OperationalStatus;
@@ -307,6 +314,29 @@ namespace SolleNix.Utils.Network
             }
 
             return addressList;
+        }
+
+        /// <summary>
+        /// The adapter the system routes traffic to the address through (the one owning the local address a UDP
+        /// socket connected to it takes; nothing is sent), or null when there is no route
+        /// </summary>
+        public static NetworkInterface GetBestNetworkInterface(string address)
+        {
+            try
+            {
+                var ip = IPAddress.Parse(address);
+                using (var socket = new Socket(ip.AddressFamily, SocketType.Dgram, ProtocolType.Udp))
+                {
+                    socket.Connect(ip, 53);
+                    var local = ((IPEndPoint)socket.LocalEndPoint).Address;
+                    return NetworkInterface.GetAllNetworkInterfaces()
+                        .FirstOrDefault(n => n.GetIPProperties().UnicastAddresses.Any(a => a.Address.Equals(local)));
+                }
+            }
+            catch (SocketException)
+            {
+                return null;
+            }
         }
 
         /// <summary>
