@@ -294,6 +294,15 @@ namespace Sollenix.Http
         }
 
         /// <summary>
+        /// The MIME type of the file a URL or local path names, by its extension (the framework's MIME map;
+        /// application/octet-stream when unknown)
+        /// </summary>
+        public static string GetMimeTypeByUrl(string path)
+        {
+            return System.Web.MimeMapping.GetMimeMapping(GetFileNameFromUrl(path) ?? path ?? string.Empty);
+        }
+
+        /// <summary>
         /// Creates uri from string path and returns GetFileNameFromUrl
         /// Usually it's used in case when we have full path from our own filtration engine
         /// In this case we don't have HttpRequest or HttpResponse objects and
