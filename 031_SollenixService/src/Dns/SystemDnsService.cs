@@ -119,7 +119,7 @@ namespace Sollenix.Service.Dns
         {
             return new DnsServerExt
             {
-                Uid = DnsId.SystemDns,
+                Uid = Sollenix.Commons.Constants.SYSTEM_DNS_SERVER_UID,
                 Upstreams = upstreams
             };
         }

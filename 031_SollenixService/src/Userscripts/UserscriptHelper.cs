@@ -20,9 +20,9 @@ namespace Sollenix.Service.Userscripts
         /// <param name="userscriptInfo">Userscript item</param>
         /// <param name="apiSettings">Userscript API settings</param>
         /// <returns>Userscript</returns>
-        public static IUserscript CreateUserscript(UserscriptInfo userscriptInfo, UserscriptApiSettings apiSettings)
+        public static Sollenix.Filter.Userscripts.IUserscript CreateUserscript(UserscriptInfo userscriptInfo, UserscriptApiSettings apiSettings)
         {
-            Userscript us = new Userscript
+            var us = new Sollenix.Filter.Userscripts.Userscript
                 {
                     Match = GetWildcards(userscriptInfo.Meta.Match),
                     Include = GetWildcards(userscriptInfo.Meta.Include),

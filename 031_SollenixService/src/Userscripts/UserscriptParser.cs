@@ -10,6 +10,8 @@ using Sollenix.Commons.Network;
 using Sollenix.Commons.Files;
 using Sollenix.Global.Model.Userscripts;
 using Sollenix.Filter.Http;
+using HttpMimeUtils = Sollenix.Http.HttpMimeUtils;
+using ValidationUtils = SolleNix.Utils.Rules.ValidationUtils;
 
 namespace Sollenix.Service.Userscripts
 {
