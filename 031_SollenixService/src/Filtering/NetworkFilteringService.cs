@@ -199,7 +199,7 @@ namespace Sollenix.Service.Filtering
             // Only these preference types cause a reload. Other preference changes are filtered
             // out before the handler runs.
             var filter = new PreferenceChangedMessageFilter(
-                new List<PreferenceChangeType> { PreferenceChangeType.Updated, PreferenceChangeType.Deleted, PreferenceChangeType.Inserted},
+                new List<PreferenceChangeType> { PreferenceChangeType.Updated, PreferenceChangeType.Removed, PreferenceChangeType.Added},
                 new List<Type>
                 {
                     typeof(NetworkSettings),
@@ -211,7 +211,7 @@ namespace Sollenix.Service.Filtering
                     typeof(DnsSettings),
                     typeof(DnsProvider),
                     typeof(DomainsList),
-                    typeof(Application),
+                    typeof(Sollenix.Global.Model.Protobuf.Application),
                 });
 
             _preferenceChangedTinyMessageToken = _messageHub.Subscribe<PreferenceChangedMessage>(OnPreferenceChangedMessageReceived, filter.Filter);
@@ -597,7 +597,7 @@ namespace Sollenix.Service.Filtering
                 try
                 {
                     if (!ignoreClients &&
-                        _commonIpcService.GetConnectedClientsCount() > 0)
+                        _commonIpcService.GetConnectedClientsCount(null) > 0)
                     {
                         //another client has connected, ignore the StopNetworkFiltering request
                         Logger.Info("<<Network: Stop canceled, as another client has already got connected");
@@ -691,21 +691,21 @@ namespace Sollenix.Service.Filtering
                 {
                     Logger.Warn($"Network: Core lib was not initialized yet, safe browsing database update will be retried in {SafebrowsingUpdateRetryMs}ms");
                     _safebrowsingUpdateTimer.Change(SafebrowsingUpdateRetryMs, Timeout.Infinite);
-                    return EntityUpdateStatus.Error;
+                    return EntityUpdateStatus.Failed;
                 }
 
                 if (!_safebrowsingService.IsInitialized)
                 {
                     Logger.Warn($"Network: Safe browsing service was not initialized yet. Will retry in {SafebrowsingUpdateRetryMs}ms");
                     _safebrowsingUpdateTimer.Change(SafebrowsingUpdateRetryMs, Timeout.Infinite);
-                    return EntityUpdateStatus.Error;
+                    return EntityUpdateStatus.Failed;
                 }
 
                 // This return does not re-arm the timer.
                 if (!InternetUtils.FullCheckInternetAvailability(false))
                 {
                     Logger.Warn("Network: Full internet connection check failed");
-                    return EntityUpdateStatus.InternetError;
+                    return EntityUpdateStatus.FailedToCheck;
                 }
 
                 // A negative result means failure and is replaced by the one-hour retry. Otherwise
@@ -727,7 +727,7 @@ namespace Sollenix.Service.Filtering
                     if (_disposed)
                     {
                         Logger.Verbose(string.Format(AssertObjectIsDisposed, nameof(PerformSafebrowsingUpdate)));
-                        return EntityUpdateStatus.Error;
+                        return EntityUpdateStatus.Failed;
                     }
                 }
 
@@ -736,11 +736,11 @@ namespace Sollenix.Service.Filtering
                 if (retry)
                 {
                     Logger.Info($"Network: Next safe browsing database update retry after {nextUpdateMs} ms");
-                    return EntityUpdateStatus.Error;
+                    return EntityUpdateStatus.Failed;
                 }
 
                 Logger.Verbose(updated ? "Safe browsing database was updated" : "Safe browsing database update is not necessary yet");
-                return updated ? EntityUpdateStatus.Updated : EntityUpdateStatus.NotUpdated;
+                return updated ? EntityUpdateStatus.SuccessfullyUpdated : EntityUpdateStatus.UpToDate;
             }
         }
 
@@ -753,14 +753,14 @@ namespace Sollenix.Service.Filtering
                 {
                     Logger.Warn($"Network: Crlite update: core lib was not initialized yet. Will retry in {CrliteUpdateRetryMs}ms");
                     _crliteUpdateTimer.Change(CrliteUpdateRetryMs, Timeout.Infinite);
-                    return EntityUpdateStatus.Error;
+                    return EntityUpdateStatus.Failed;
                 }
 
                 if (!_crliteService.IsInitialized)
                 {
                     Logger.Warn($"Network: Crlite service was not initialized yet (reason could be responding on 'offline' licenses). Will retry in {CrliteUpdateRetryMs}ms");
                     _crliteUpdateTimer.Change(CrliteUpdateRetryMs, Timeout.Infinite);
-                    return EntityUpdateStatus.Error;
+                    return EntityUpdateStatus.Failed;
                 }
 
                 // A negative result means failure and becomes the one-hour retry. A result of 600
@@ -780,7 +780,7 @@ namespace Sollenix.Service.Filtering
                     if (_disposed)
                     {
                         Logger.Verbose(string.Format(AssertObjectIsDisposed, nameof(PerformCrliteUpdate)));
-                        return EntityUpdateStatus.Error;
+                        return EntityUpdateStatus.Failed;
                     }
                 }
 
@@ -789,11 +789,11 @@ namespace Sollenix.Service.Filtering
                 if (retry)
                 {
                     Logger.Info($"Network: Next Crlite database update retry after {nextUpdateMs} ms");
-                    return EntityUpdateStatus.Error;
+                    return EntityUpdateStatus.Failed;
                 }
 
                 Logger.Verbose(updated ? "Crlite database was updated" : "Crlite database update is not necessary yet");
-                return updated ? EntityUpdateStatus.Updated : EntityUpdateStatus.NotUpdated;
+                return updated ? EntityUpdateStatus.SuccessfullyUpdated : EntityUpdateStatus.UpToDate;
             }
         }
 
@@ -1072,20 +1072,20 @@ namespace Sollenix.Service.Filtering
 
                 if (!dnsSettingsUpdated)
                 {
-                    return RestartReason.DnsDisabled;
+                    return RestartReason.DnsProtectionDisabled;
                 }
 
-                return RestartReason.DnsEnabled;
+                return RestartReason.DnsProtectionEnabled;
             }
 
-            // Returns NotSet when protection settings are missing. The cached toggles then stay as
+            // Returns SettingsChanged when protection settings are missing. The cached toggles then stay as
             // they were, because LoadSettings skips them as well.
             var newSettings = _protectionSettings.ProtectionSettings;
 
             if (newSettings == null)
             {
                 Logger.Warn("Network: Cannot update applications info. Protection settings is not presented");
-                return RestartReason.NotSet;
+                return RestartReason.SettingsChanged;
             }
 
             if (newSettings.IsAdBlockerEnabled != _adBlockerEnabled)
@@ -1094,10 +1094,10 @@ namespace Sollenix.Service.Filtering
 
                 if (!newSettings.IsAdBlockerEnabled)
                 {
-                    return RestartReason.AdblockerDisabled;
+                    return RestartReason.AdblockingDisabled;
                 }
 
-                return RestartReason.AdblockerEnabled;
+                return RestartReason.AdblockingEnabled;
             }
 
             if (newSettings.IsStealthModeEnabled != _stealthModeEnabled)
@@ -1106,10 +1106,10 @@ namespace Sollenix.Service.Filtering
 
                 if (!newSettings.IsStealthModeEnabled)
                 {
-                    return RestartReason.StealthModeDisabled;
+                    return RestartReason.TrackingProtectionDisabled;
                 }
 
-                return RestartReason.StealthModeEnabled;
+                return RestartReason.TrackingProtectionEnabled;
             }
 
             if (newSettings.IsAnnoyancesBlockingEnabled != _annoyancesBlockingEnabled)
@@ -1118,29 +1118,29 @@ namespace Sollenix.Service.Filtering
 
                 if (!newSettings.IsAnnoyancesBlockingEnabled)
                 {
-                    return RestartReason.AnnoyancesBlockingModeDisabled;
+                    return RestartReason.AnnoyancesBlockingDisabled;
                 }
 
-                return RestartReason.AnnoyancesBlockingModeEnabled;
+                return RestartReason.AnnoyancesBlockingEnabled;
             }
 
             Logger.Verbose("Network: No changes in settings detected");
 
-            return RestartReason.NotSet;
+            return RestartReason.SettingsChanged;
         }
 
         /// <summary>
         /// If settings show no change but an earlier pass recorded a protection-toggle reason, that
         /// reason is kept. A reload queued after the toggle was already cached would otherwise
-        /// overwrite it with NotSet.
+        /// overwrite it with SettingsChanged.
         /// </summary>
         void RefreshRestartReasonIfNeeded()
         {
             var reason = GetRestartReason();
 
-            // Only the protection-toggle reasons are protected this way. DNS reasons and NotSet
+            // Only the protection-toggle reasons are protected this way. DNS reasons and SettingsChanged
             // are always replaced.
-            if (reason == RestartReason.NotSet && IsAbleToChangeReason(RestartReason))
+            if (reason == RestartReason.SettingsChanged && IsAbleToChangeReason(RestartReason))
             {
                 Logger.Verbose($"Network: Restart reason changed during filtering reload but settings unchanged, do not change reason {RestartReason}.");
                 return;
@@ -1159,13 +1159,13 @@ namespace Sollenix.Service.Filtering
                 }
             }
 
-            RestartReason = RestartReason.NotSet;
+            RestartReason = RestartReason.SettingsChanged;
         }
         static bool IsAbleToChangeReason(RestartReason reason)
         {
-            return reason == RestartReason.AdblockerEnabled || reason == RestartReason.AdblockerDisabled ||
-                   reason == RestartReason.StealthModeEnabled || reason == RestartReason.StealthModeDisabled ||
-                   reason == RestartReason.AnnoyancesBlockingModeEnabled || reason == RestartReason.AnnoyancesBlockingModeDisabled;
+            return reason == RestartReason.AdblockingEnabled || reason == RestartReason.AdblockingDisabled ||
+                   reason == RestartReason.TrackingProtectionEnabled || reason == RestartReason.TrackingProtectionDisabled ||
+                   reason == RestartReason.AnnoyancesBlockingEnabled || reason == RestartReason.AnnoyancesBlockingDisabled;
         }
 
         /// <summary>
@@ -1222,15 +1222,15 @@ namespace Sollenix.Service.Filtering
 
             // The settings are only rewritten if the driver mode flag is set. Without it the mode
             // is left alone and no client message is sent.
-            if ((_networkSettings.FilteringMode & FilteringMode.DriverMode) != FilteringMode.DriverMode)
+            if ((_networkSettings.FilteringMode & FilteringMode.Driver) != FilteringMode.Driver)
             {
                 Logger.Warn($"Network: The transparent mode is already disabled. Filtering mode flags: {_networkSettings.FilteringMode}");
                 return;
             }
 
-            // This replaces all mode flags with LocalPortMode and saves them through the
+            // This replaces all mode flags with Proxy (the local port mode) and saves them through the
             // configuration service, so the user is told to change the port.
-            _networkSettings.FilteringMode = FilteringMode.LocalPortMode;
+            _networkSettings.FilteringMode = FilteringMode.Proxy;
             _networkConfiguration.NetworkSettings = _networkSettings;
 
             var serviceWrongProxyPortMessage = new ServiceWrongProxyPortMessage
@@ -1425,7 +1425,7 @@ namespace Sollenix.Service.Filtering
                     coreNativeLogLevel = CoreLogLevel.Error;
                     dnsProxyNativeLogLevel = ag_log_level.AG_LOG_ERR;
                     break;
-                case LogLevel.Warn:
+                case LogLevel.Warning:
                     coreNativeLogLevel = CoreLogLevel.Warn;
                     dnsProxyNativeLogLevel = ag_log_level.AG_LOG_WARN;
                     break;
@@ -1598,7 +1598,7 @@ namespace Sollenix.Service.Filtering
                 _forcedFilteringReloadNeededMessageToken.Dispose();
                 _driverManagementService.DriverInstalled -= OnDriverInstalled;
 
-                ConsoleToFileRedirector.Stop();
+                Sollenix.Core.Common.Logging.ConsoleToFileRedirector.Stop();
 
                 try
                 {
