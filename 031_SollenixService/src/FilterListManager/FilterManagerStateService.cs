@@ -8,7 +8,6 @@ using Sollenix.Service.Models.Model.AdBlocker;
 using FilterListManager;
 using FilterSubscription = Sollenix.Commons.Model.AdBlocker.FilterSubscription;
 using FilterSubscriptionGroup = Sollenix.Commons.Model.AdBlocker.FilterSubscriptionGroup;
-using FilterSubscriptionRule = Sollenix.Commons.Model.AdBlocker.FilterSubscriptionRule;
 using FilterSubscriptionRules = Sollenix.Commons.Model.AdBlocker.FilterSubscriptionRules;
 using FilterSubscriptionType = Sollenix.Commons.Model.AdBlocker.FilterSubscriptionType;
 
@@ -40,7 +39,7 @@ namespace Sollenix.Service.FilterListManager
             this.filterSubscriptionsCache = filterSubscriptionsCache;
         }
 
-        public IFilterListManager GetFilterListManager(FilterListType type)
+        public SolleNix.FilterListManager.IFilterListManager GetFilterListManager(FilterListType type)
         {
             return filterManagerStateNotCachedService.GetFilterListManager(type);
         }
@@ -108,7 +107,7 @@ namespace Sollenix.Service.FilterListManager
             // The rules cache is keyed by subscription type, not list type, so the type is
             // converted before building the key. Active raw rules for that type are cleared as
             // well, because disabled rules change which rules are active.
-            FilterSubscriptionType filterSubscriptionType = type.ToFilterListSubscriptionType();
+            FilterSubscriptionType filterSubscriptionType = type.ToFilterSubscriptionType();
             var key = Tuple.Create(filterId, filterSubscriptionType);
             filterSubscriptionRulesCache.Delete(key);
             activeRulesRawCache.Delete(filterSubscriptionType);
@@ -126,7 +125,7 @@ namespace Sollenix.Service.FilterListManager
                 return;
             }
 
-            FilterSubscriptionType filterSubscriptionType = type.ToFilterListSubscriptionType();
+            FilterSubscriptionType filterSubscriptionType = type.ToFilterSubscriptionType();
             var key = Tuple.Create(filterSubscriptionRules.FilterId, filterSubscriptionType);
             filterSubscriptionRulesCache.Delete(key);
             activeRulesRawCache.Delete(filterSubscriptionType);
@@ -150,7 +149,7 @@ namespace Sollenix.Service.FilterListManager
                 Logger.Verbose("Saving empty custom filter");
                 return;
             }
-            FilterSubscriptionType filterSubscriptionType = filterType.ToFilterListSubscriptionType();
+            FilterSubscriptionType filterSubscriptionType = filterType.ToFilterSubscriptionType();
             var key = Tuple.Create(filterRules.FilterId, filterSubscriptionType);
             filterSubscriptionRulesCache.Delete(key);
             activeRulesRawCache.Delete(filterSubscriptionType);

@@ -13,7 +13,7 @@ using FilterListManager;
 
 namespace Sollenix.Service.FilterListManager {
 	internal static class FilterListManagerMapper {
-		public static FilterSubscriptionType ToFilterSubscriptionType(global::FilterListManager.FilterListType filterListType) {
+		public static FilterSubscriptionType ToFilterSubscriptionType(this global::FilterListManager.FilterListType filterListType) {
 			FilterSubscriptionType subscriptionType;
 			// An unmapped type is logged but not thrown, so callers get
 			// default(FilterSubscriptionType) and must not treat the result as proof that the type
@@ -23,7 +23,7 @@ namespace Sollenix.Service.FilterListManager {
 			}
 			return subscriptionType;
 		}
-		public static global::FilterListManager.FilterListType ToFilterListType(FilterSubscriptionType subscriptionType) {
+		public static global::FilterListManager.FilterListType ToFilterListType(this FilterSubscriptionType subscriptionType) {
 			global::FilterListManager.FilterListType filterListType;
 			// As in the forward lookup, a missing entry is logged and the default FilterListType
 			// is returned.
@@ -32,7 +32,7 @@ namespace Sollenix.Service.FilterListManager {
 			}
 			return filterListType;
 		}
-		public static FilterSubscriptionRules ToFilterSubscriptionRules(global::FilterListManager.FilterListRules rules, global::FilterListManager.FilterListType filterListType) {
+		public static FilterSubscriptionRules ToFilterSubscriptionRules(this global::FilterListManager.FilterListRules rules, global::FilterListManager.FilterListType filterListType) {
 			// Null input is logged and returns null, so callers must check the result.
 			if (rules == null) {
 				Logger.Warn(xz.ahj.de(), xz.ahj.dF());
@@ -47,7 +47,7 @@ namespace Sollenix.Service.FilterListManager {
 				FilterType = ToFilterSubscriptionType(filterListType)
 			};
 		}
-		public static List<FilterSubscriptionRulesRaw> ToFilterSubscriptionRulesRaw(IEnumerable<ActiveRulesInfoRaw> activeRules) {
+		public static List<FilterSubscriptionRulesRaw> ToFilterSubscriptionRulesRaw(this IEnumerable<ActiveRulesInfoRaw> activeRules) {
 			if (activeRules == null) {
 				Logger.Warn(xz.ahj.de(), xz.ahj.df());
 				return null;
@@ -63,7 +63,7 @@ namespace Sollenix.Service.FilterListManager {
 			}
 			return result;
 		}
-		public static List<FilterSubscriptionRulesRaw> ToFilterSubscriptionRulesRaw(IEnumerable<global::FilterListManager.FilterListRulesRaw> filterRules) {
+		public static List<FilterSubscriptionRulesRaw> ToFilterSubscriptionRulesRaw(this IEnumerable<global::FilterListManager.FilterListRulesRaw> filterRules) {
 			if (filterRules == null) {
 				Logger.Warn(xz.ahj.de(), xz.ahj.df());
 				return null;
@@ -82,7 +82,7 @@ namespace Sollenix.Service.FilterListManager {
 		/// <summary>
 		/// Null input is logged and returns null.
 		/// </summary>
-		public static global::FilterListManager.FilterListRules ToFilterListRules(FilterSubscriptionRules rules) {
+		public static global::FilterListManager.FilterListRules ToFilterListRules(this FilterSubscriptionRules rules) {
 			if (rules == null) {
 				Logger.Warn(xz.ahj.de(), xz.ahj.dF());
 				return null;
@@ -105,7 +105,7 @@ namespace Sollenix.Service.FilterListManager {
 				Version = metadata.Version
 			};
 		}
-		public static FilterSubscriptionMeta ToFilterSubscriptionMeta(FilterListMetadata metadata) {
+		public static FilterSubscriptionMeta ToFilterSubscriptionMeta(this FilterListMetadata metadata) {
 			if (metadata == null) {
 				Logger.Warn(xz.ahj.dG(), xz.ahj.dg());
 				return null;
@@ -133,7 +133,7 @@ namespace Sollenix.Service.FilterListManager {
 			}
 			return result;
 		}
-		public static FilterSubscription ToFilterSubscription(StoredFilterMetadata metadata, global::FilterListManager.FilterListType filterListType) {
+		public static FilterSubscription ToFilterSubscription(this StoredFilterMetadata metadata, global::FilterListManager.FilterListType filterListType) {
 			FilterSubscriptionType subscriptionType = ToFilterSubscriptionType(filterListType);
 			var subscription = new FilterSubscription{
 				Description = metadata.Description,
@@ -174,7 +174,7 @@ namespace Sollenix.Service.FilterListManager {
 				Name = group.Name
 			};
 		}
-		public static FilterSubscriptionGroup ToFilterSubscriptionGroup(global::FilterListManager.FilterGroup group, FilterSubscriptionType subscriptionType) {
+		public static FilterSubscriptionGroup ToFilterSubscriptionGroup(this global::FilterListManager.FilterGroup group, FilterSubscriptionType subscriptionType) {
 			if (group == null) {
 				Logger.Warn(xz.ahj.dh(), xz.ahj.di());
 				return null;
@@ -188,7 +188,7 @@ namespace Sollenix.Service.FilterListManager {
 				FilterType = subscriptionType
 			};
 		}
-		public static FilterSubscription ToFilterSubscription(FullFilterList filterList, FilterSubscriptionType subscriptionType) {
+		public static FilterSubscription ToFilterSubscription(this FullFilterList filterList, FilterSubscriptionType subscriptionType) {
 			var subscription = new FilterSubscription{
 				Description = filterList.Description,
 				Expires = (long)filterList.Expires,
@@ -216,8 +216,8 @@ namespace Sollenix.Service.FilterListManager {
 			return subscription;
 		}
 		private static readonly Dictionary<global::FilterListManager.FilterListType, FilterSubscriptionType> FilterListTypeToSubscriptionType = new Dictionary<global::FilterListManager.FilterListType, FilterSubscriptionType>{
-			{ global::FilterListManager.FilterListType.CustomRuleList, FilterSubscriptionType.CustomRuleList },
-			{ global::FilterListManager.FilterListType.EssentialWhiteList, FilterSubscriptionType.EssentialWhiteList }
+			{ global::FilterListManager.FilterListType.CustomRuleList, FilterSubscriptionType.Standard },
+			{ global::FilterListManager.FilterListType.EssentialWhiteList, FilterSubscriptionType.Dns }
 		};
 		/// <summary>
 		/// The reverse map is built from the forward map, so both stay in sync. Two list types
@@ -269,7 +269,7 @@ namespace Sollenix.Service.FilterListManager {
 			hub.Subscribe<LanguageChangedMessage>(this.OnLanguageChanged);
 		}
 		private void OnLanguageChanged(LanguageChangedMessage message) {
-			ChangeLocale(Localization.ApplicationLanguage.IetfLanguageTag);
+			ChangeLocale(Sollenix.Commons.Culture.Localization.ApplicationLanguage.IetfLanguageTag);
 		}
 		public Dictionary<global::FilterListManager.FilterListType, UpdateResult> UpdateFilters(bool ignoreFiltersExpiration, bool ignoreFiltersStatus, params global::FilterListManager.FilterListType[] filterTypes) {
 			Dictionary<global::FilterListManager.FilterListType, UpdateResult> results = _notCachedService.UpdateFilters(ignoreFiltersExpiration, ignoreFiltersStatus, filterTypes);
