@@ -9,6 +9,7 @@ using Sollenix.Service.Settings;
 using Sollenix.Service.Statistic;
 using Sollenix.Service.Userscripts;
 using Sollenix.Service.Jobs;
+using Sollenix.Global.Jobs;
 using SolleNix.Utils.Jobs;
 using SolleNix.Utils.Base.DateTimeProviders;
 using SolleNix.Utils.Base.Files;
@@ -230,9 +231,8 @@ namespace Sollenix.Service
 
         private void BackupExtension()
         {
-            // Deletes files in the UI backup directory older than the given age (30), measured
-            // against the current UTC time.
-            FileUtils.DeleteOldFilesInDir(Commons.Settings.Locations.UiBackupDirectory, 30, DateTimeUtils.UtcNow);
+            // Deletes files in the UI backup directory older than 30 days.
+            FileUtils.RemoveOldFilesQuietly("*", Commons.Settings.Locations.UiBackupDirectory, 30);
         }
 
         private void CheckLicenseStatus()

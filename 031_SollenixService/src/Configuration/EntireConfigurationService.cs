@@ -26,7 +26,6 @@ using Sollenix.Service.Exceptions;
 using Sollenix.Service.FilterListManager;
 using Sollenix.Service.Helper;
 using Sollenix.Service.Settings;
-using Sollenix.Service.Settings.EntireConfigurationTransfer;
 using Sollenix.Service.Settings.SettingConfigurationHelpers;
 using Sollenix.Service.Settings.SettingConfigurationHelpers.Impl;
 using Sollenix.Service.Settings.SettingsTransfer.Impl;

@@ -7,7 +7,6 @@ using Sollenix.Commons.Utils;
 using Sollenix.Global.Localization;
 using Sollenix.Global.Model.AdBlocker;
 using Sollenix.Global.Settings;
-using Sollenix.Service.Properties;
 
 namespace Sollenix.Service.Database
 {

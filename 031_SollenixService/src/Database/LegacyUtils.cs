@@ -1,9 +1,6 @@
-using Sollenix.Commons.Concurrency;
 using Sollenix.Commons.Orm;
 using Sollenix.Commons.Utils;
-using Sollenix.Globalization.Localization;
 using Sollenix.Service.AdBlocker;
-using Sollenix.Service.ExtendedAccountService;
 using Sollenix.Service.Settings;
 using Sollenix.Service.Userscripts;
 using Newtonsoft.Json;

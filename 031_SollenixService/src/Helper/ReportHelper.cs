@@ -10,8 +10,6 @@ namespace Sollenix.Service.Helper
     using Sollenix.Global.Model.AdBlocker;
     using Sollenix.Network.Messages;
 
-    using global::Sollenix.Global.Logging;
-    using global::Sollenix.Ipc.Messages;
 
     using Microsoft.Win32;
 

@@ -7,7 +7,6 @@ namespace Sollenix.Service.Helper
 	using global::System.Runtime.CompilerServices;
 	using global::System.ServiceModel;
 	using global::Sollenix.Commons.Files;
-	using global::Sollenix.Commons.IO.ZLib;
 	using global::Sollenix.Commons.Utils;
 	using global::Sollenix.Filter.Userscripts;
 	using global::Sollenix.Global.Model.Settings;

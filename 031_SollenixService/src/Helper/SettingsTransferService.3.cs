@@ -4,22 +4,13 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using Sollenix.Commons.Concurrency;
 using Sollenix.Commons.Utils;
-using Sollenix.Global.Contracts.Models.Enums;
-using Sollenix.Global.Diagnostics;
-using Sollenix.Global.Enums;
-using Sollenix.Global.Helpers;
 using Sollenix.Global.Model;
 using Sollenix.Global.Model.AdBlocker;
 using Sollenix.Global.Model.Enums;
 using Sollenix.Global.Model.Settings;
-using Sollenix.Global.Model.Stats;
 using Sollenix.Global.Model.Userscripts;
-using Sollenix.Global.Model.Vpn;
-using Sollenix.Global.Model.Workflow;
 using Sollenix.Service.Database;
-using Sollenix.Service.Network;
 using Sollenix.Service.Userscripts;
 
 #endregion

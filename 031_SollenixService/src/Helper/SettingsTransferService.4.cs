@@ -4,10 +4,8 @@ namespace Sollenix.Service.Helper
     using System.Linq;
 
     using Sollenix.Commons.Utils;
-    using Sollenix.Global.Enums.Settings;
     using Sollenix.Global.Model.AdBlocker;
     using Sollenix.Global.Model.Settings;
-    using Sollenix.Global.Utils.Logger;
     using Sollenix.Service.Database;
 
     /// <summary>

@@ -3,13 +3,10 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Xml.Serialization;
-using Sollenix.Commons.Concurrency;
 using Sollenix.Commons.Utils;
 using Sollenix.Global.Model.AdBlocker;
 using Sollenix.Global.Model.Enums;
 using Sollenix.Global.Model.Settings;
-using Sollenix.Global.Model.Utils;
-using Sollenix.Language;
 using Sollenix.Service.Database;
 
 namespace Sollenix.Service.Helper

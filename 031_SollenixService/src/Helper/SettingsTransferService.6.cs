@@ -9,7 +9,6 @@ namespace Sollenix.Service.Helper
     using Sollenix.Commons.Files;
     using Sollenix.Commons.Network;
     using Sollenix.Commons.Utils;
-    using Sollenix.Global.Enums;
     using Sollenix.Global.Model.AdBlocker;
     using Sollenix.Global.Model.Settings;
     using Sollenix.Global.Model.Userscripts;

@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using Sollenix.Commons.Files;
-using Sollenix.Commons.IO.ZLib;
 using Sollenix.Commons.Utils;
 using Sollenix.Global.Model.Settings;
 using Sollenix.Service.Database;

@@ -4,15 +4,12 @@ namespace Sollenix.Service.Jobs
 
     using global::Sollenix.Global;
     using global::Sollenix.Global.Jobs;
-    using global::Sollenix.Global.Logging;
     using global::Sollenix.Ipc;
 
     using SolleNix.Utils.Jobs;
 
-    using Service.Filter;
 
     using TinyIoC;
-    using global::Sollenix.Ipc.Messages;
 
     using Sollenix.Service.Utils;
 

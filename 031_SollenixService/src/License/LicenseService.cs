@@ -5,7 +5,6 @@ using SolleNix.Utils.Base.DateTimeProviders;
 using SolleNix.Utils.Base.Logging;
 using SolleNix.Utils.Client;
 using SolleNix.Utils.Common;
-using SolleNix.Utils.Common.Constants;
 using SolleNix.Utils.Ipc.Events;
 using SolleNix.Utils.Network;
 using Sollenix.Commons.Application;

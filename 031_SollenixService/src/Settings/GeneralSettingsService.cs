@@ -1,8 +1,8 @@
 using System.Globalization;
 using Sollenix.Commons.Localization;
+using Localization = Sollenix.Commons.Culture.Localization;
 using static Sollenix.Core.AGApi.AGCApi;
 using Sollenix.CoreApi.Api;
-using Sollenix.Global.Model.Protobuf.Shared;
 using Sollenix.Global.Model.Settings;
 using Sollenix.Ipc.Events;
 using Sollenix.Service.Database;
@@ -156,7 +156,7 @@ namespace Sollenix.Service.Settings
                 ? LogLevel.Info
                 : (settings.EnableTraceLogs
                     ? LogLevel.Trace
-                    : (settings.DebugMode ? LogLevel.Info : LogLevel.Warn));
+                    : (settings.DebugMode ? LogLevel.Info : LogLevel.Warning));
 
             // Relies on the LogLevel ordering: the flag is set for Info and every level compared
             // above it.

@@ -21,8 +21,6 @@ using Sollenix.Global.Model.License;
 using Sollenix.Global.Model.Settings;
 using Sollenix.Service.Database;
 using Sollenix.Service.License;
-using Sollenix.Service.Mappers.BackwardMappers.Commons;
-using Sollenix.Service.Services;
 
 namespace Sollenix.Service.Upgrade
 {

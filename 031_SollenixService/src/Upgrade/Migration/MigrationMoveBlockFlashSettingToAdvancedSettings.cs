@@ -3,7 +3,6 @@ namespace Sollenix.Service.Upgrade.Migration;
 using Commons.Model.Settings;
 using SolleNix.Utils.Base.Logging;
 using SolleNix.Utils.SettingsUpgrade.Migration;
-using Core.Features.StealthMode;
 using Global.Settings;
 
 [MigrationConfig(19, nameof(MigrationMoveBlockFlashSettingToAdvancedSettings), "7.18.0")]

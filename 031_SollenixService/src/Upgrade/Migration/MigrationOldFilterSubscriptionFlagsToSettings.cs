@@ -2,7 +2,6 @@ namespace Sollenix.Service.Upgrade.Migration;
 
 using System.Collections.Generic;
 using SolleNix.Utils.Base.Logging;
-using Commons.AdBlocker;
 using SolleNix.Utils.SettingsUpgrade.Migration;
 using SolleNix.Utils.Workaround;
 using Commons.Model.AdBlocker;

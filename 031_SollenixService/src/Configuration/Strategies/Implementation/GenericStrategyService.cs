@@ -3,7 +3,6 @@ namespace Sollenix.Service.Configuration.Strategies.Implementation
     using SolleNix.Utils.Base.Logging;
     using SolleNix.Utils.Base.Utils;
     using SolleNix.Utils.Common;
-    using Commons.Model.Protobuf.Settings;
     using Exceptions;
     using Global.Model.Protobuf;
     using Global.Model.Userscripts;

@@ -103,7 +103,7 @@ namespace Sollenix.Service.Upgrade.Migration.V8Migrations
 
             return new Global.Model.Protobuf.DnsServerExt
             {
-                Uid = serverIsUserDefined ? SolleNix.Utils.Common.Guid.CreateUniqueIdenifier().ToString() : legacyServer.Id.ToString(),
+                Uid = serverIsUserDefined ? SolleNix.Utils.Common.GuidUtils.GetGuidWithoutHyphens() : legacyServer.Id.ToString(),
                 Upstreams = legacyServer.Addresses,
                 Name = legacyServer.Name
             };

@@ -8,7 +8,6 @@ using Sollenix.Commons.Model.Settings;
 using Sollenix.Global.Model.Protobuf;
 using Sollenix.Global.Model.Settings;
 using Sollenix.Global.Model.Userscripts;
-using Sollenix.Service.Configuration.Providers.Interfaces;
 using Sollenix.Service.Configuration.Strategies.Interfaces;
 using Sollenix.Service.Exceptions;
 using SolleNix.Utils.Base.Logging;

@@ -8,7 +8,6 @@ namespace Sollenix.Service.Configuration.Strategies.Implementation.Schema4Strate
     using SolleNix.Utils.Base.Network;
     using SolleNix.Utils.Base.Utils;
 
-    using Commons.Consts;
     using Commons.Model.AdBlocker;
 
     using Dns;

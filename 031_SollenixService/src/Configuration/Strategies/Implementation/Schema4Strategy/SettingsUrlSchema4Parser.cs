@@ -10,8 +10,6 @@ namespace Sollenix.Service.Configuration.Strategies.Implementation.Schema4Strate
     using SolleNix.Utils.Base.Network;
     using SolleNix.Utils.Base.Utils;
 
-    using Commons.Consts;
-    using Commons.Implementation;
     using Commons.Mapping;
     using Commons.Model.AdBlocker;
     using Commons.Model.Settings;
