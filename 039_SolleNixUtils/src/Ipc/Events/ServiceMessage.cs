@@ -69,6 +69,21 @@ namespace SolleNix.Utils.Ipc.Events
         }
 
         /// <summary>
+        /// For messages that pass the publishing method's name (CallerMemberName), such as 031's
+        /// ManagedUsersChangedMessage.
+        /// </summary>
+        protected ServiceMessage(string callerMethodName)
+        {
+            CallerMethodName = callerMethodName;
+        }
+
+        /// <summary>
+        /// The publishing method's name; not serialized.
+        /// </summary>
+        [IgnoreDataMember]
+        public string CallerMethodName { get; }
+
+        /// <summary>
         /// Carries no DataMember attribute, so it is not serialized and arrives empty on the
         /// receiving side.
         /// </summary>
