@@ -79,7 +79,7 @@ public class MigrationMoveFromStripUrlListToFilter : IMigration<SettingsConfigur
             return;
         }
 
-        ((OldSettingsConfiguration)updatedSettingsConfiguration).FilterSubscriptionSettings[FilterSubscriptionType.UserFilter][SOLLENIX_SANITIZE_FILTER_SUBSCRIPTION_SETTINGS_ID] = true;
+        ((OldSettingsConfiguration)updatedSettingsConfiguration).FilterSubscriptionSettings[FilterSubscriptionType.Standard][SOLLENIX_SANITIZE_FILTER_SUBSCRIPTION_SETTINGS_ID] = true;
     }
 
     private void MigratePortionsFromStripUrlListToDedicatedFilter(SettingsConfiguration currentSettingsConfiguration, SettingsConfiguration updatedSettingsConfiguration)
@@ -139,7 +139,7 @@ public class MigrationMoveFromStripUrlListToFilter : IMigration<SettingsConfigur
         // The new filter is enabled exactly when StripUrl was on, so the migrated rules keep their
         // old on or off state.
         var filterSubscriptionSetting = currentSettingsConfiguration.ProtectionSettings.StealthModeSettings.StripUrl;
-        ((OldSettingsConfiguration)updatedSettingsConfiguration).FilterSubscriptionSettings[FilterSubscriptionType.UserFilter][filterId] = filterSubscriptionSetting;
+        ((OldSettingsConfiguration)updatedSettingsConfiguration).FilterSubscriptionSettings[FilterSubscriptionType.Standard][filterId] = filterSubscriptionSetting;
     }
 
     // when we are creating custom filter - we will take the most lowest (of user filter) filter id - and decrement by 1
@@ -147,7 +147,7 @@ public class MigrationMoveFromStripUrlListToFilter : IMigration<SettingsConfigur
     private static int GetAvailableFilterIdForCreatedFilterSubscription(SettingsConfiguration settingsConfiguration)
     {
         // Only custom-group filters that have a user filter setting are used to pick the new id.
-        var userFilterSettings = ((OldSettingsConfiguration)settingsConfiguration).FilterSubscriptionSettings[FilterSubscriptionType.UserFilter];
+        var userFilterSettings = ((OldSettingsConfiguration)settingsConfiguration).FilterSubscriptionSettings[FilterSubscriptionType.Standard];
         var smallestFilterId = FilterListManagerConstants.SmallestFilterId;
         var availableFilterId = ((OldSettingsConfiguration)settingsConfiguration).FilterSubscriptions.Where(b => b.GroupId == FilterListManagerConstants.CustomGroupId && userFilterSettings.ContainsKey(b.FilterId)).Min(b => b.FilterId);
         // Example: if the lowest such id is 5, the new filter gets 4. If the lowest id equals

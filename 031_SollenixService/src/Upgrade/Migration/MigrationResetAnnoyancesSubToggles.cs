@@ -114,13 +114,13 @@ public class MigrationResetAnnoyancesSubToggles : IMigration<SettingsConfigurati
     }
 
     /// <summary>
-    /// Passing isEnabled as null fetches both enabled and disabled user filters. Only enabled ones
+    /// Passing enabledValue as null fetches both enabled and disabled user filters. Only enabled ones
     /// in group 4 count.
     /// </summary>
     private bool IsAnnoyancesFilterUpdated()
     {
         return _filterSubscriptionStateService
-            .GetInstalledFilterSubscriptions(isEnabled: null, FilterSubscriptionType.UserFilter)
+            .GetInstalledFilterSubscriptions(enabledValue: null, FilterSubscriptionType.Standard)
             .ToList()
             .Any(st => st.GroupId == ANNOYANCES_GROUP_ID && st.IsEnabled);
     }

@@ -211,7 +211,7 @@ namespace Sollenix.Service.Configuration.Strategies.Implementation
         protected void FillLicenseType(Dictionary<string, string> parameters)
         {
             // Any status other than Active is reported as free.
-            var licenceType = m_LicenseService.LicenseInfo.Status == Commons.Model.License.LicenseStatus.Active
+            var licenceType = m_LicenseService.LicenseInfo.Status == Global.Model.License.LicenseStatus.Active
                 ? LICENSE_PREMIUM
                 : LICENSE_FREE;
 
@@ -291,10 +291,10 @@ namespace Sollenix.Service.Configuration.Strategies.Implementation
         protected bool IsBlockTrackersEnabled(SettingsConfiguration settingsConfiguration)
         {
             var enabledFilters = settingsConfiguration.FilterSubscriptions
-                .Where(b => b.FilterType == FilterSubscriptionType.Default && b.IsEnabled)
+                .Where(b => b.FilterType == FilterSubscriptionType.Standard && b.IsEnabled)
                 .ToList();
 
-            // Only enabled default-type filters count; the result depends on one having id 3.
+            // Only enabled standard-type filters count; the result depends on one having id 3.
             return enabledFilters.Any(b => b.FilterId == 3);
         }
     }
