@@ -3,7 +3,7 @@
 // (each {n} is filled by the caller's arguments in order).
 namespace Sollenix.Service
 {
-    internal static class LogMessages
+    internal static partial class LogMessages
     {
         internal static string Adblockingonsettingschangedthrottlekey() => "AdblockingOnSettingsChangedThrottleKey";
 
