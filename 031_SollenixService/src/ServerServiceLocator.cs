@@ -5,7 +5,6 @@ using Sollenix.Commons.Mapping;
 using Sollenix.Commons.Model.AdBlocker;
 using Sollenix.Commons.Model.Application;
 using Sollenix.Commons.Model.GeneralInterfaces;
-using Sollenix.Commons.Model.Ipc.Events;
 using Sollenix.Commons.Network;
 using Sollenix.Commons.Settings;
 using Sollenix.Commons.Utils;
@@ -76,7 +75,6 @@ using Sollenix.Service.Mappers.Obsolete;
 using Sollenix.Service.Models;
 using Sollenix.Service.Models.Model.AdBlocker;
 using Sollenix.Service.Push;
-using Sollenix.Service.Releasing;
 using Sollenix.Service.Safebrowsing;
 using Sollenix.Service.Session;
 using Sollenix.Service.Settings;
@@ -122,12 +120,26 @@ using System.Linq;
 using System.Reflection;
 using System.ServiceModel;
 using Sollenix.Service.Facade;
-using SolleNix.Utils.Orm.Mapping;
-using Sollenix.Service.Upgrade.ObsoleteMigrations.Settings.Upgrade;
 using Sollenix.Service.Statistic.StatisticsCollectors;
 using Sollenix.Service.Settings.FilterSettingsSync;
-using Sollenix.Service.Mappers.Statistics;
-using Sollenix.Global.Model.Ipc;
+
+using Logger = SolleNix.Utils.Base.Logging.Logger;
+using Locations = Sollenix.Commons.Settings.Locations;
+using Domains = Sollenix.Commons.Settings.Domains;
+using ProtectionState = Sollenix.Commons.Model.Application.ProtectionState;
+using IStateful = Sollenix.Commons.Model.GeneralInterfaces.IStateful;
+using IUpdateService = SolleNix.Updater.IUpdateService;
+using UpdateService = Sollenix.Service.Update.UpdateService;
+using IUpgradeService = Sollenix.Service.Upgrade.IUpgradeService;
+using UpgradeService = Sollenix.Service.Upgrade.UpgradeService;
+using IWindowsManagementService = Sollenix.Service.Helper.IWindowsManagementService;
+using ServiceStoppedMessage = Sollenix.Ipc.Events.ServiceStoppedMessage;
+using SelfDestructionOfFirstPartyCookiesSettings = Sollenix.Global.Model.Protobuf.SelfDestructionOfFirstPartyCookiesSettings;
+using SelfDestructionOfThirdPartyCookiesSettings = Sollenix.Global.Model.Protobuf.SelfDestructionOfThirdPartyCookiesSettings;
+using HideRefererSettings = Sollenix.Global.Model.Protobuf.HideRefererSettings;
+using HideUserAgentSettings = Sollenix.Global.Model.Protobuf.HideUserAgentSettings;
+using MaskIpAddressSettings = Sollenix.Global.Model.Protobuf.MaskIpAddressSettings;
+using VersionUtils = SolleNix.Utils.Application.VersionUtils;
 
 namespace Sollenix.Service
 {
@@ -144,7 +156,7 @@ namespace Sollenix.Service
             // The context key is an MD5 hash of the product version joined with the settings
             // schemas string. It changes whenever either of them changes, so a new build or a new
             // schema set gives a different key for ServiceOperationContext.
-            _context = SolleNix.Utils.Common.EncodingUtils.GetMd5Hash(VersionUtils.ProductVersion + ConstantsReleasing.SettingsSchemas);
+            _context = SolleNix.Utils.Base.Utils.EncodingUtils.GetMd5Hash(VersionUtils.ProductVersion + ConstantsReleasing.SettingsSchemas);
 
             Logger.Info("Initializing application");
 

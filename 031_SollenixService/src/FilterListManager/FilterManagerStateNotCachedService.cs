@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using SolleNix.FilterListManager;
-using SolleNix.Utils.Base.Ioc;
 using SolleNix.Utils.Base.Logging;
 using SolleNix.Utils.Client;
 using SolleNix.Utils.Ipc.Events;
@@ -79,7 +78,7 @@ namespace Sollenix.Service.FilterListManager
             _communicationService = communicationService;
             _hub = hub;
             _filterManagerConfigurationService = filterManagerConfigurationService;
-            _filteringSettings = CoreUtils.GetDefaultFilteringSettings();
+            _filteringSettings = Sollenix.Core.CoreLibs.GetDefaultFilteringSettings();
         }
 
         /// <summary>
@@ -423,7 +422,7 @@ namespace Sollenix.Service.FilterListManager
 
             var subscriptionRules = GetFilterListRules(filterId, manager);
 
-            return subscriptionRules.ToModel(filterListType);
+            return subscriptionRules.ToFilterSubscriptionRules(filterListType);
         }
 
         /// <inheritdoc />
@@ -435,7 +434,7 @@ namespace Sollenix.Service.FilterListManager
             // An empty id list is passed as is; which filters that selects is decided by the
             // manager.
             var lines = manager.GetActiveRulesRaw(new List<int>());
-            return lines.ToFilterSubscriptionRulesRawList();
+            return lines.ToFilterSubscriptionRulesRaw();
         }
 
         /// <inheritdoc />
@@ -446,7 +445,7 @@ namespace Sollenix.Service.FilterListManager
 
             var lines = manager.GetFilterRulesAsStrings(filterIds);
 
-            return lines.ToFilterSubscriptionRulesRawList();
+            return lines.ToFilterSubscriptionRulesRaw();
         }
 
         public FilterListMetadata GetFilterListMetadata(string url, FilterListType type)
@@ -477,7 +476,7 @@ namespace Sollenix.Service.FilterListManager
         {
             var manager = GetFilterListManager(type);
 
-            var rules = filterSubscriptionRules.ToModel();
+            var rules = filterSubscriptionRules.ToFilterListRules();
 
             manager.SaveCustomFilterRules(rules);
 
@@ -579,7 +578,7 @@ namespace Sollenix.Service.FilterListManager
         {
             var manager = GetFilterListManager(filterType);
 
-            var rules = filterRules.ToModel();
+            var rules = filterRules.ToFilterListRules();
             
             manager.SaveCustomFilterRules(rules);
             
@@ -608,7 +607,7 @@ namespace Sollenix.Service.FilterListManager
             // disabled.
             if (filterMetadata.IsCustom)
             {
-                var rules = filterSubscriptionRules.ToModel();
+                var rules = filterSubscriptionRules.ToFilterListRules();
                 manager.SaveCustomFilterRules(rules);
 
                 NotifyFiltersStateChanged();
@@ -636,14 +635,14 @@ namespace Sollenix.Service.FilterListManager
             var userGroups = CustomFilterManager.GetAllGroups().ToList();
             foreach (var group in userGroups)
             {
-                var groupModel = group.ToModel(FilterSubscriptionType.CustomFilter);
+                var groupModel = group.ToFilterSubscriptionGroup(FilterSubscriptionType.Dns);
                 list.Add(groupModel);
             }
 
             var solleNixGroups = FilterManager.GetAllGroups().ToList();
             foreach (var group in solleNixGroups)
             {
-                var groupModel = group.ToModel(FilterSubscriptionType.SolleNixFilter);
+                var groupModel = group.ToFilterSubscriptionGroup(FilterSubscriptionType.Standard);
                 list.Add(groupModel);
             }
 
@@ -673,11 +672,11 @@ namespace Sollenix.Service.FilterListManager
                     return null;
                 }
 
-                return subscription.ToModel(subscriptionType);
+                return subscription.ToFilterSubscription(subscriptionType);
             }
 
             Logger.Verbose("Got metadata of stored filter {0}", filterId);
-            return metadata.ToModel(type);
+            return metadata.ToFilterSubscription(type);
         }
 
         /// <summary>
@@ -731,7 +730,7 @@ namespace Sollenix.Service.FilterListManager
                     continue;
                 }
                 
-                var filter = storedFilter.ToModel(type);
+                var filter = storedFilter.ToFilterSubscription(type);
                 filterSubscriptions.Add(filter);
             }
         }
