@@ -5,6 +5,7 @@ namespace Sollenix.Service.Userscripts
 
     using Sollenix.Commons.Orm;
     using Sollenix.Filter.Userscripts;
+    using PreferencesMapper = SolleNix.Utils.Orm.PreferencesMapper;
 
     /// <summary>
     /// Userscript GM storage
