@@ -15,22 +15,46 @@ using TinyMessenger;
 namespace Sollenix.Tests.SvcFilter
 {
     /// <summary>
-    /// The user filter's export and import (IApplicationApi Export/ImportUserFilter) through the subscription
-    /// router and the ad-blocking subscription service: disabled rules travel with the disabled-rule prefix.
+    /// The user filter's rules through the subscription router and the ad-blocking subscription service (IApplicationApi
+    /// Add/RemoveUserFilterRules, Export/ImportUserFilter): disabled rules travel with the disabled-rule prefix.
     /// </summary>
     [TestFixture]
-    public class UserFilterTransferTests
+    public class UserFilterTests
     {
-        [Test]
-        public void ExportedUserFilterImportsWithItsDisabledRules()
+        private static FilterSubscriptionServiceRouter Router(Fake<IFilterSubscriptionStateService> states)
         {
-            var states = new Fake<IFilterSubscriptionStateService>();
             var service = new StandardFilterSubscriptionService(new TinyMessengerHub(), new Fake<IPreferencesService>().Object,
                 new Fake<IFilterManagerStateService>().Object, new Fake<IFilterManagerService>().Object,
                 new Fake<ILocalFilterTrackingHelper>().Object, new Fake<ICommunicationService>().Object,
                 new Fake<IFilterSubscriptionParser>().Object, new Fake<ILicenseService>().Object, states.Object,
                 new Fake<IGeneralSettingsService>().Object);
-            var router = new FilterSubscriptionServiceRouter(service, new Fake<IDnsFilterSubscriptionService>().Object);
+            return new FilterSubscriptionServiceRouter(service, new Fake<IDnsFilterSubscriptionService>().Object);
+        }
+
+        [Test]
+        public void UserRulesAreAddedOnTopAndRemovedByIndexWithTheirDisabledState()
+        {
+            var states = new Fake<IFilterSubscriptionStateService>();
+            var rules = new FilterSubscriptionRules { Rules = new List<string> { "||old.example^" }, DisabledRules = new List<string>() };
+            states.Answers["GetFilterSubscriptionRules"] = rules;
+            var router = Router(states);
+
+            router.AddUserFilterRules(new List<string> { "||new.example^", " " }, 0, FilterSubscriptionType.Standard);
+            Assert.That(rules.Rules, Is.EqualTo(new[] { "||new.example^", "||old.example^" }));
+
+            rules.DisabledRules.Add("||old.example^");
+            router.RemoveUserFilterRules(new List<long> { 1, 7 }, 0, FilterSubscriptionType.Standard);
+
+            Assert.That(rules.Rules, Is.EqualTo(new[] { "||new.example^" }));
+            Assert.That(rules.DisabledRules, Is.Empty);
+            Assert.That(states.Calls.FindAll(c => c.MethodName == "SaveFilterSubscriptionRules").Count, Is.EqualTo(2));
+        }
+
+        [Test]
+        public void ExportedUserFilterImportsWithItsDisabledRules()
+        {
+            var states = new Fake<IFilterSubscriptionStateService>();
+            var router = Router(states);
             var path = Path.GetTempFileName();
             try
             {
