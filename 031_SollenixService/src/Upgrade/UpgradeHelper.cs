@@ -25,13 +25,13 @@ namespace Sollenix.Service.Upgrade
                 .FirstOrDefault() as bool?;
 
             // When the startup setting is on, the app starts with no extra argument; otherwise the
-            // minimized argument is appended with a leading space, e.g. " " plus the constant.
+            // argument that starts it without its window (/nosplash) is appended with a leading space.
             var launchMinimized = startupEnabled.GetValueOrDefault()
                 ? string.Empty
-                : $" {Constants.STARTUP_MINIMIZED_ARG}";
+                : $" {Sollenix.Commons.StartupFlags.ARG_NO_SPLASH}";
 
             SolleNix.Utils.Base.Utils.WindowsTools.AddToStartup(
-                Locations.UPGRADE_STARTUP_KEY_NAME,
+                Global.Constants.STARTUP_KEY,
                 launchMinimized,
                 Locations.SollenixExecutablePath);
         }
@@ -43,8 +43,8 @@ namespace Sollenix.Service.Upgrade
         /// <returns>Filter subscription type</returns>
         public static FilterSubscriptionType IsDnsToFilterSubscriptionType(bool isDns)
         {
-            // True maps to DNS filters, false to filters and services; there is no third outcome.
-            return isDns ? FilterSubscriptionType.DnsFilters : FilterSubscriptionType.FiltersAndServices;
+            // True maps to DNS filters, false to the standard (ad-blocking) ones; there is no third outcome.
+            return isDns ? FilterSubscriptionType.Dns : FilterSubscriptionType.Standard;
         }
 
         /// <summary>
