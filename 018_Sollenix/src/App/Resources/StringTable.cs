@@ -17,5 +17,7 @@ namespace App.Resources
         public static string GetText864() => null;
 
         public static string GetText895() => null;
+
+        public static string GetPropertyText() => null;
     }
 }

@@ -7,9 +7,7 @@ using Sollenix.UI.Command;
 using Sollenix.UI.Properties;
 using Sollenix.UI.Validators;
 using SolleNix.Utils.Rules;
-using SolleNix.Utils.Validators;
 using SolleNix.Utils.Workaround;
-using File = SolleNix.Utils.IO.File;
 
 namespace Sollenix.ViewModel.Dialogs
 {

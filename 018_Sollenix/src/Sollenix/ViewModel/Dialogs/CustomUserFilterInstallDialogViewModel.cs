@@ -6,6 +6,8 @@ using App.Resources;
 
 namespace Sollenix.ViewModel.Dialogs;
 
+using StringTable = global::App.Resources.StringTable;
+
 /// <summary>
 /// Custom user filter install dialog view model
 /// </summary>

@@ -7,6 +7,8 @@ using App.Resources;
 
 namespace Sollenix.ViewModel.Dialogs;
 
+using StringTable = global::App.Resources.StringTable;
+
 /// <summary>
 /// Filter subscription detected on site view model
 /// </summary>

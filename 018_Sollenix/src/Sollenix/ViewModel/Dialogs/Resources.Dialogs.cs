@@ -39,5 +39,11 @@ namespace Sollenix.UI.Properties {
                 return ResourceManager.GetString("CodeEditorGmPropertiesWindowTitle", resourceCulture);
             }
         }
+        
+        public static string FilterFile {
+            get {
+                return ResourceManager.GetString("FilterFile", resourceCulture);
+            }
+        }
     }
 }
