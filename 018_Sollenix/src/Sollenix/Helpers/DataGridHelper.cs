@@ -68,8 +68,8 @@ namespace Sollenix.Helpers
             {
                 if (collection.Count >= itemsIndex)
                 {
-                    WpfUtils.RunOnUiThread(() => collection.RemoveAt(itemsIndex), inheritDispatcher: true,
-                        sync: true, priority: DispatcherPriority.Normal);
+                    WpfUtils.RunOnUiThread(() => collection.RemoveAt(itemsIndex), isAsync: false,
+                        priority: DispatcherPriority.Normal);
                 }
             }
         }

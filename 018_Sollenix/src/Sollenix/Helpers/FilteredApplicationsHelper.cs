@@ -82,7 +82,7 @@ namespace Sollenix.Helpers
                 // Browsers without their own entry share the generic browser icon.
                 return KnownBrowserIcon;
             }
-            else if (applicationType == FilteredApplicationType.WindowsStoreApp)
+            else if (applicationType == FilteredApplicationType.ModernUI)
             {
                 return WindowsStoreAppIcon;
             }

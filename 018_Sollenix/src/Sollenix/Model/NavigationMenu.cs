@@ -6,7 +6,6 @@ namespace Sollenix.Model
 
     using Sollenix.UI;
     using Sollenix.ViewModel;
-    using SolleNix.Utils.Wpf;
 
     public class NavigationMenu : AbstractNotifyPropertyChanged
     {

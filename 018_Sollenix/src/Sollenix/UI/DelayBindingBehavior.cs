@@ -1,4 +1,5 @@
 using Sollenix.Commons.Threading;
+using SolleNix.Utils.Threading;
 using Sollenix.Helpers;
 using System;
 using System.Windows;

@@ -1,6 +1,7 @@
 namespace Sollenix.UI.Validators
 {
     using Sollenix.Global.Model.License;
+    using Sollenix.Commons.Model.License;
 
     /// <summary>
     ///     The License key validation rule.
