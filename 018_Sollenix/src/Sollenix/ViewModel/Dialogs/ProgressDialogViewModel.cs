@@ -215,6 +215,15 @@ namespace Sollenix.ViewModel.Dialogs
         }
 
         /// <summary>
+        /// The retry button's caption under the name the support and settings dialogs set it by.
+        /// </summary>
+        public string RepeatButtonText
+        {
+            get => RetryButtonText;
+            set => RetryButtonText = value;
+        }
+
+        /// <summary>
         /// Retry execution command
         /// </summary>
         public DelegateCommand RetryCommand

@@ -2,6 +2,7 @@ using System;
 using System.Windows.Input;
 using Sollenix.Command;
 using Sollenix.Commons.Utils;
+using ValidationUtils = SolleNix.Utils.Rules.ValidationUtils;
 using Sollenix.UI.Properties;
 using Sollenix.UI.Service;
 
