@@ -4,8 +4,10 @@ namespace Sollenix.Service.Jobs
     using System.Collections.Generic;
     using System.Threading;
 
+    using SolleNix.Utils.Jobs;
     using SolleNix.Utils.Logging;
     using global::Sollenix.Global.Jobs;
+    using global::Sollenix.Global.Logging;
 
     /// <summary>
     /// The job manager.
