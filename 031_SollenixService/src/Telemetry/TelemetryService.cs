@@ -6,6 +6,7 @@ using System.Security.Cryptography;
 using System.Threading.Tasks;
 using Sollenix.Commons;
 using Sollenix.Commons.Localization;
+using Localization = Sollenix.Commons.Culture.Localization;
 using Sollenix.Commons.Model.License;
 using Sollenix.Commons.Settings;
 using Sollenix.Global.Model.License;
@@ -58,7 +59,7 @@ namespace Sollenix.Service.Telemetry
         private static readonly Dictionary<LicenseStatus, string> _licenseStatuses = new Dictionary<LicenseStatus, string>()
         {
             [LicenseStatus.Active] = "ACTIVE",
-            [LicenseStatus.Banned] = "BANNED",
+            [LicenseStatus.Blocked] = "BANNED",
         };
 
         #endregion
@@ -226,7 +227,7 @@ namespace Sollenix.Service.Telemetry
             try
             {
                 var content = JsonConvert.SerializeObject(telemetryPostObject);
-                await HttpUtils.SendPostMessageAsync(content, Constants.ApiUserAgent, _url);
+                await HttpUtils.SendPostMessageAsync(content, SolleNix.Utils.Http.UserAgentUtils.UserAgent, _url);
             }
             catch (Exception ex)
             {
