@@ -19,6 +19,21 @@ namespace Sollenix.Commons.Resources
         public const string EnabledState = "enabled";
 
         /// <summary>
+        /// The labels of the support report's state file, the extension of its log copies and the template of its
+        /// additional-settings file ({0}: additional settings, {1}: tasks, {2}: drivers), written from their names.
+        /// </summary>
+        public const string STATE_FILE_OS_VERISON = "OS version: ";
+        public const string STATE_FILE_DOT_NET = ".NET version: ";
+        public const string STATE_FILE_APP_ID = "Application ID: ";
+        public const string STATE_FILE_LANGUAGE = "Language: ";
+        public const string STATE_FILE_VERSION = "Version: ";
+        public const string STATE_FILE_CORE_VERSIONS = "Core versions: ";
+        public const string STATE_FILE_MAIN_SETTINGS = "Main settings: ";
+        public const string STATE_FILE_ADVANCED_SETTINGS = "Advanced settings: ";
+        public const string LOG_FILE_EXTENSION = ".log";
+        public const string ADDITIONAL_SETTINGS_STRINGS_TEMPLATE = "Additional settings:\r\n{0}\r\nTasks:\r\n{1}\r\nDrivers:\r\n{2}\r\n";
+
+        /// <summary>
         /// The developer-config key that turns trace logging on.
         /// </summary>
         public const string DevEnableTraceConfigKey = DeveloperConfigUtils.USE_TRACE_LEVEL;

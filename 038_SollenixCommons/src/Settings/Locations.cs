@@ -282,6 +282,11 @@ namespace Sollenix.Commons.Settings
 		public static string LocaleFile => Path.Combine(FlagsDirectory, LocaleFileName);
 
 		/// <summary>
+		/// The name of the support report's additional-settings file; it is not in the first commit, so it is null.
+		/// </summary>
+		public static string AdditionalSettingsFile => null;
+
+		/// <summary>
 		/// Gets the location of icons for both the black and the white Windows theme.
 		/// </summary>
 		public static string ApplicationIconsDirectory

@@ -5,6 +5,11 @@ namespace SolleNix.Utils.Common
     /// </summary>
     public static class ZipUtils
     {
+        public static bool Zip(System.Collections.Generic.List<string> paths, string zipPath)
+        {
+            return Base.Utils.ZipUtils.Zip(paths, zipPath);
+        }
+
         public static bool UnZip(string zipPath, string toPath, string entryFilename = null)
         {
             return Base.Utils.ZipUtils.UnZip(zipPath, toPath, entryFilename);

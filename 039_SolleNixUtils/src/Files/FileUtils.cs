@@ -6,6 +6,14 @@ namespace SolleNix.Utils.Files
     public static class FileUtils
     {
         /// <summary>
+        /// Joins a folder and a file name into a path that holds no invalid characters (see StringUtils).
+        /// </summary>
+        public static string CreateValidPath(string folderPath, string fileName)
+        {
+            return Common.StringUtils.CreateValidPath(folderPath, fileName);
+        }
+
+        /// <summary>
         /// Deletes a file, or a directory with its content; errors are ignored.
         /// </summary>
         public static void DeleteQuietly(string path)

@@ -46,6 +46,17 @@ public static class Logger
         AppDomain.CurrentDomain.UnhandledException += OnUnhandledException;
     }
 
+    /// <summary>
+    /// The log files a support report gathers. Their names are not in the first commit, so they are null.
+    /// </summary>
+    public static string AsyncLogName => null;
+
+    public static string NewAsyncLogName => null;
+
+    public static string BeforeRestartLogName => null;
+
+    public static string LogPartName => null;
+
     public static void SetCustomListener(ITraceListener listener)
     {
         // The lock only orders concurrent replacements; readers use m_Logger without it.
