@@ -5,13 +5,14 @@ using System.Text;
 using Sollenix.Commons.Resources;
 using Sollenix.Commons.Settings;
 using Sollenix.Commons.Utils;
-using SolleNix.Updater.Utils.Application;
 using SolleNix.Utils.Base.Files;
 using SolleNix.Utils.Base.Logging;
 using SolleNix.Utils.Common;
 using SolleNix.Utils.Files;
 using Newtonsoft.Json;
 using SolleNix.Utils.Feedback;
+using FileUtils = SolleNix.Utils.Files.FileUtils;
+using Logger = SolleNix.Utils.Base.Logging.Logger;
 
 namespace Sollenix.Commons.Model.Application
 {
