@@ -339,16 +339,16 @@ namespace Sollenix.Service.Push
             // agree.
             var appTime = DateTimeUtils.Now;
 
-            /* Filter by license statuses */
+            /* Filter by license statuses (the notice holds the Commons enums, the licence the Global ones: same values) */
             if (pushNotification.LicenseStatuses != null && pushNotification.LicenseStatuses.Any() &&
-                !pushNotification.LicenseStatuses.Contains(_licenseService.LicenseInfo.Status))
+                !pushNotification.LicenseStatuses.Contains((Sollenix.Commons.Model.License.LicenseStatus)_licenseService.LicenseInfo.Status))
             {
                 return false;
             }
 
             /* Filter by license type */
             if (pushNotification.LicenseTypes != null && pushNotification.LicenseTypes.Any() &&
-                !pushNotification.LicenseTypes.Contains(_licenseService.LicenseInfo.LicenseType))
+                !pushNotification.LicenseTypes.Contains((Sollenix.Commons.Model.License.LicenseType)_licenseService.LicenseInfo.LicenseType))
             {
                 return false;
             }
