@@ -7,11 +7,18 @@ using Sollenix.Commons.Mapping;
 using Sollenix.Global.Model.Dns;
 using Sollenix.Global.Model.Settings;
 using Sollenix.Global.Settings;
+using Sollenix.Global.Model.Application;
+using Sollenix.Global.Model.License;
+using Sollenix.Service.Communication;
 using Sollenix.Service.DataServices;
+using Sollenix.Service.License;
+using Sollenix.Service.Push;
 using Sollenix.Service.Settings;
 using Sollenix.Service.Upgrade.Migration.V8Migrations;
 using SolleNix.Utils.Orm;
 using SolleNix.Utils.Serializers;
+using TinyMessenger;
+using CommonsLicenseStatus = Sollenix.Commons.Model.License.LicenseStatus;
 
 namespace Sollenix.Tests.SvcSettings
 {
@@ -19,7 +26,8 @@ namespace Sollenix.Tests.SvcSettings
     /// The service's settings jobs over its preferences database (one __preferences table, JSON values, as
     /// ServerServiceLocator wires PreferencesService): a change made through a settings service is stored and
     /// read back by a new service over the same database; a settings migration step turns the legacy DNS
-    /// providers into the new custom-server list.
+    /// providers into the new custom-server list; a stored push notification is shown only to the licence status
+    /// it targets.
     /// </summary>
     [TestFixture]
     public class SettingsTests
@@ -93,6 +101,30 @@ namespace Sollenix.Tests.SvcSettings
             Assert.AreEqual("Public", selected.Name);
             Assert.AreNotEqual("0", selected.Uid, "the reserved user-defined id 0 is replaced by a generated one");
             Assert.AreEqual(32, selected.Uid.Length);
+        }
+
+        /// <summary>The licence the push-notification job filters by (the service's own comes from the backend).</summary>
+        private class Licence : ILicenseService
+        {
+            public LicenseInfo LicenseInfo { get; set; }
+            public void EnterLicenseKey(string licenseKey) { }
+            public string GetAffiliateId() => null;
+            public string GetApplicationId() => null;
+            public void ResetLicense() { }
+            public void CheckLicenseStatus() { }
+        }
+
+        [Test]
+        public void APushNotificationIsShownOnlyToTheLicenceStatusItTargets()
+        {
+            var licence = new Licence { LicenseInfo = new LicenseInfo { Status = LicenseStatus.Expired, ExpirationDate = System.DateTime.Now.AddDays(-1) } };
+            var service = new PushNotificationService(OpenPreferences(), new CommunicationService(new TinyMessengerHub()), null, licence);
+            service.SavePushNotification(new PushNotification { NotificationId = "active", DocumentHtml = "a", LicenseStatuses = new[] { CommonsLicenseStatus.Active } });
+            service.SavePushNotification(new PushNotification { NotificationId = "expired", DocumentHtml = "e", LicenseStatuses = new[] { CommonsLicenseStatus.Expired } });
+
+            Assert.AreEqual("expired", service.PopPushNotificationToShow()?.NotificationId);
+            Assert.IsNull(service.PopPushNotificationToShow(), "a shown notice is removed, the other targets active licences");
+            CollectionAssert.AreEqual(new[] { "active" }, service.GetAllPushNotifications().Select(n => n.NotificationId));
         }
     }
 }
