@@ -20,6 +20,18 @@ namespace SolleNix.Utils.DriverInstaller
         public const string SOLLENIX_WFP_DRIVER_FILE_NAME = SOLLENIX_WFP_DRIVER_NAME + ".sys";
 
         /// <summary>
+        /// True when the product's installed driver of the type is a debug build (its file's version resource has
+        /// the debug flag); false when the type's file name is not known or the driver is not installed.
+        /// </summary>
+        public static bool IsDebugDriver(ProductType productType, SolleNix.Utils.Base.DriverInstaller.DriverType driverType)
+        {
+            var fileName = driverType == SolleNix.Utils.Base.DriverInstaller.DriverType.Wfp ? SOLLENIX_WFP_DRIVER_FILE_NAME
+                : driverType == SolleNix.Utils.Base.DriverInstaller.DriverType.Tdi ? SOLLENIX_TDI_DRIVER_FILE_NAME : null;
+            var path = GetDriverFiles(productType).FirstOrDefault(file => Path.GetFileName(file) == fileName);
+            return path != null && System.Diagnostics.FileVersionInfo.GetVersionInfo(path).IsDebug;
+        }
+
+        /// <summary>
         /// The driver files of the product that stand in %SystemRoot%\System32\drivers.
         /// </summary>
         public static List<string> GetDriverFiles(ProductType productType)

@@ -28,8 +28,10 @@ namespace SolleNix.Utils.Orm
 		/// <param name="changeType">Type of the change.</param>
 		/// <param name="preferenceKey">The preference key.</param>
 		/// <param name="preferenceValue">The preference value.</param>
-		public PreferenceChangedMessage(object sender, PreferenceChangeType changeType, object preferenceKey, object preferenceValue)
+		public PreferenceChangedMessage(object sender, PreferenceChangeType changeType, object preferenceKey, object preferenceValue, Type preferenceType = null)
 		{
+			// The preference's type, for a removal that carries no value (031 NetworkFilteringService logs it).
+			PreferenceType = preferenceType ?? preferenceValue?.GetType();
 			// No argument is checked, so any field may be null.
 			this.sender = sender;
 			this.changeType = changeType;
@@ -68,5 +70,7 @@ namespace SolleNix.Utils.Orm
 		{
 			get { return this.preferenceValue; }
 		}
+
+		public Type PreferenceType { get; }
 	}
 }
