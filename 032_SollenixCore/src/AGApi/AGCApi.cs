@@ -22,7 +22,9 @@ namespace Sollenix.Core.AGApi
             // Values as the filtering log (031 FilteringLogService) documents them.
             FEATURE_COSMETIC = 1 << 1,
             FEATURE_SCRIPTLET = 1 << 2,
-            FEATURE_GENERIC_CSS = 1 << 3
+            FEATURE_GENERIC_CSS = 1 << 3,
+            // Appended for 031 NetworkFilteringService; the native value is not in the first commit.
+            DisableFilteringPerformanceLogging = 1 << 4
         }
 
         public enum AGHardcodedRootCert
