@@ -78,9 +78,13 @@ namespace Sollenix.Dns.Exceptions
 {
     public class DnsProxyInitializationException : Exception
     {
-        public DnsProxyInitializationException(string message) : base(message)
+        public DnsProxyInitializationException(string message, object proxyInitResult = null) : base(message)
         {
+            ProxyInitResult = proxyInitResult;
         }
+
+        /// <summary>The library's result code of the failed start (the service logs it).</summary>
+        public object ProxyInitResult { get; }
     }
 
     /// <summary>What the library calls on unhandled native and managed exceptions.</summary>
