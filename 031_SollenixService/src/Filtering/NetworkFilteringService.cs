@@ -659,7 +659,7 @@ namespace Sollenix.Service.Filtering
                 try
                 {
                     Logger.InfoBeforeCall();
-                    var caCertificate = _certificateService.GenerateCaCertificate(ServiceResources.Commonname);
+                    var caCertificate = _certificateService.GenerateCaCertificate("Service Root CA"); // the CA name CertificateService generates it under
                     _certificateService.InstallCertificate(caCertificate);
 
                     _certificateService.SetCurrentCertificate(caCertificate);
