@@ -27,6 +27,12 @@ namespace Sollenix.Tests.SvcFilter
                 Calls.Add(call);
             }
             Answers.TryGetValue(call.MethodName, out var result);
+            var returnType = ((System.Reflection.MethodInfo)call.MethodBase).ReturnType;
+            if (result == null && returnType.IsValueType && returnType != typeof(void))
+            {
+                result = System.Activator.CreateInstance(returnType);
+            }
+
             return new ReturnMessage(result, null, 0, call.LogicalCallContext, call);
         }
 
