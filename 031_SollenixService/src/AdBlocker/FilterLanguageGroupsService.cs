@@ -71,7 +71,7 @@ namespace Sollenix.Service.AdBlocker
             {
                 var languageTagDtos = GetLanguageTags(filtersMetaDto);
                 var languagesDictionary = BuildLanguagesDictionary(filtersMetaDto, languageTagDtos);
-                filtersLanguageGroups = languagesDictionary.Values.Distinct(referenceComparer).Select(group => new FilterLanguageGroup(group.Select(tagId => languageTagDtos.First(tag => tag.Id == tagId).Keyword.Replace(ahj.xY(), string.Empty)).ToArray(), filtersMetaDto, group)).ToArray();
+                filtersLanguageGroups = languagesDictionary.Values.Distinct<SortedSet<int>>(referenceComparer).Select(group => new FilterLanguageGroup(group.Select(tagId => languageTagDtos.First(tag => tag.Id == tagId).Keyword.Replace(ahj.xY(), string.Empty)).ToArray(), filtersMetaDto, group)).ToArray();
                 communicationService.Schedule(new ServiceFilterLanguageGroupsChangedMessage());
             }
         }

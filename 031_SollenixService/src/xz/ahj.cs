@@ -9,6 +9,8 @@ namespace xz
     {
         internal static string Cz() => null;
 
+        internal static string xY() => null;
+
         internal static string DA() => null;
 
         internal static string DU() => null;
