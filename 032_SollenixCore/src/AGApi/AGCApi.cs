@@ -24,7 +24,9 @@ namespace Sollenix.Core.AGApi
             FEATURE_SCRIPTLET = 1 << 2,
             FEATURE_GENERIC_CSS = 1 << 3,
             // Set by 031 GeneralSettingsService; its value is not in the first commit (appended).
-            DisableTlsRevocationChecking = 1 << 4
+            DisableTlsRevocationChecking = 1 << 4,
+            // Appended for 031 NetworkFilteringService; the native value is not in the first commit.
+            DisableFilteringPerformanceLogging = 1 << 5
         }
 
         public enum AGHardcodedRootCert
