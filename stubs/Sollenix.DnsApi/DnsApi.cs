@@ -110,6 +110,14 @@ namespace Sollenix.DnsApi.Api
         public static DnsApiUtils Instance { get; } = new DnsApiUtils();
 
         /// <summary>
+        /// The stand-in's own assembly version (the service reports it as the DNS library version).
+        /// </summary>
+        public string GetDnsProxyVersion()
+        {
+            return typeof(DnsApiUtils).Assembly.GetName().Version.ToString();
+        }
+
+        /// <summary>
         /// A plain IP address or an absolute URI (tls://, https://, quic://, ...) parses; sdns:// stamps need the
         /// native library and give null, as anything else does.
         /// </summary>

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using Sollenix.Commons;
 using Sollenix.Commons.Settings;
 using Sollenix.Service.Database;
 using Sollenix.Service.Settings;
@@ -113,7 +114,7 @@ namespace Sollenix.Service.Application
             else if (!showOnStart)
             {
                 Logger.Verbose(@"UiLauncher.RunUi. Starting hidden service UI, because ShowOnStart is set to: {0}", showOnStart);
-                runUiSettings.Argument = ProductCmdArguments.StartupModeCommandLineParameter;
+                runUiSettings.Argument = StartupFlags.ARG_NO_SPLASH;
             }
             else
             {
@@ -206,8 +207,8 @@ namespace Sollenix.Service.Application
         {
             // Matches the process either by its name without the extension or by its full file
             // name.
-            return ProcessUtils.IsProcessRunning(Path.GetFileNameWithoutExtension(ProductSvcs.UiExe), true)
-                   || ProcessUtils.IsProcessRunning(ProductSvcs.UiExe, true);
+            return ProcessUtils.IsProcessRunning(Path.GetFileNameWithoutExtension(Constants.SOLLENIX_EXECUTABLE_NAME), true)
+                   || ProcessUtils.IsProcessRunning(Constants.SOLLENIX_EXECUTABLE_NAME, true);
         }
     }
 }

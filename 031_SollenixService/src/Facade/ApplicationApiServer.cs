@@ -253,7 +253,7 @@ namespace Sollenix.Service.Facade
         public bool IsFilterInstalled(int filterId, FilterSubscriptionType filterType)
         {
             var subscription = ServerServiceLocator.IoC.Resolve<IFilterManagerStateService>()
-                .GetFilterSubscription(filterId, filterType.ToFilterType());
+                .GetFilterSubscription(filterId, filterType.ToFilterListType());
 
             return subscription != null && subscription.IsInstalled;
         }
@@ -267,7 +267,7 @@ namespace Sollenix.Service.Facade
         public bool IsFilterEnabled(int filterId, FilterSubscriptionType filterType)
         {
             var subscription = ServerServiceLocator.IoC.Resolve<IFilterManagerStateService>()
-                .GetFilterSubscription(filterId, filterType.ToFilterType());
+                .GetFilterSubscription(filterId, filterType.ToFilterListType());
 
             return subscription != null && subscription.IsEnabled;
         }
@@ -829,7 +829,7 @@ namespace Sollenix.Service.Facade
         public TrackingProtectionDefaults GetTrackingProtectionDefaults()
         {
             Logger.InfoBeforeCall();
-            var coreSettings = Network.Core.CoreUtils.GetDefaultFilteringSettings();
+            var coreSettings = CoreApiUtils.Instance.GetDefaultFilteringSettings();
             var trackingProtectionSettings = new TrackingProtectionDefaults(coreSettings.DefaultFirstPartyCookiesTtlMin,
                 coreSettings.DefaultThirdPartyCookiesTtlMin,
                 coreSettings.DefaultHiddenIp,
@@ -933,7 +933,7 @@ namespace Sollenix.Service.Facade
         /// <returns></returns>
         public List<UpdateResult<UserscriptInfo>> UpdateUserscripts()
         {
-            return ServerServiceLocator.IoC.Resolve<IUserscriptService>().UpdateUserscripts(force: true);
+            return ServerServiceLocator.IoC.Resolve<IUserscriptService>().UpdateUserscripts(forced: true);
         }
 
         /// <summary>
