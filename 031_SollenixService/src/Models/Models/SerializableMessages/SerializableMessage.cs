@@ -5,7 +5,6 @@ using Google.Protobuf;
 using System.IO;
 using Sollenix.Service.DomainModels;
 using SolleNix.Utils.Annotations;
-using SolleNix.Utils.Base.CommonUtils;
 using SolleNix.Utils.Base.Files;
 using Constants = Sollenix.Service.Models.Constants.SerializableMessage;
 using Newtonsoft.Json;
