@@ -46,6 +46,17 @@ public static class Logger
         AppDomain.CurrentDomain.UnhandledException += OnUnhandledException;
     }
 
+    /// <summary>
+    /// The log files a support report gathers. Their names are not in the first commit, so they are null.
+    /// </summary>
+    public static string AsyncLogName => null;
+
+    public static string NewAsyncLogName => null;
+
+    public static string BeforeRestartLogName => null;
+
+    public static string LogPartName => null;
+
     public static void SetCustomListener(ITraceListener listener)
     {
         // The lock only orders concurrent replacements; readers use m_Logger without it.
@@ -232,6 +243,22 @@ public static class Logger
     {
         SetFullMethodNameIfNeeded(callerPath, ref callingMethodName, explicitTypeName);
         Info("{0}: Stop", callingMethodName);
+    }
+
+    /// <summary>
+    /// Logs the start of a call with the tag of the side it goes to (the UI's service calls name the service)
+    /// </summary>
+    public static void InfoBeforeCall(string message, string logTag)
+    {
+        Info("[{0}] {1}: Start", logTag, message);
+    }
+
+    /// <summary>
+    /// Logs the end of a call with the tag of the side it went to
+    /// </summary>
+    public static void InfoAfterCall(string message, string logTag)
+    {
+        Info("[{0}] {1}: Stop", logTag, message);
     }
 
     /// <summary>
