@@ -180,5 +180,55 @@ namespace Sollenix.Tests.Models
             Assert.IsTrue(new ProtectionSettingsToBrowsingSecuritySettingsMapper().Map(security).IsAnonymousStatisticEnabled);
             Assert.IsTrue(new ProtectionSettingsToExtensionsSettingsMapper().Map(extensions).IsExtensionsEnabled);
         }
+
+        [Test]
+        public void GeneralSettingsRoundTripWithThePeriodInSecondsAndTheChannel()
+        {
+            var mapper = new GeneralSettingsToApplicationSettingsMapper();
+            var stored = new GeneralSettings { ApplicationLanguage = "de", FiltersUpdatePeriod = 10800, UpdateChannel = Sollenix.Commons.Model.Enums.UpdateChannel.Nightly, DebugMode = true };
+
+            var service = mapper.Map(stored);
+            var back = mapper.Map(service);
+
+            Assert.AreEqual(ServiceModels.FilterUpdateInterval.Hour3, service.FilterUpdateInterval);
+            Assert.AreEqual(ServiceModels.UpdateChannel.Nightly, service.UpdateChannel);
+            Assert.AreEqual(ServiceModels.LogLevel.Debug, service.LogLevel);
+            Assert.AreEqual(10800, back.FiltersUpdatePeriod);
+            Assert.AreEqual(Sollenix.Commons.Model.Enums.UpdateChannel.Nightly, back.UpdateChannel);
+            Assert.AreEqual("de", back.ApplicationLanguage);
+            // -1 is the launch-only marker; a period with no interval (2 hours) becomes Disabled.
+            Assert.AreEqual(-1, mapper.Map(mapper.Map(new GeneralSettings { FiltersUpdatePeriod = -1 })).FiltersUpdatePeriod);
+            Assert.AreEqual(ServiceModels.FilterUpdateInterval.Disabled, mapper.Map(new GeneralSettings { FiltersUpdatePeriod = 7200 }).FilterUpdateInterval);
+        }
+
+        [Test]
+        public void NetworkSettingsRoundTripWithAManualProxy()
+        {
+            var mapper = new NetworkSettingsToNetworkSettingsMapper(new ProxySettingsMapper());
+            var stored = new NetworkSettings
+            {
+                FilteringMode = Sollenix.Global.Model.Enums.FilteringMode.Proxy,
+                DriverType = SolleNix.Utils.Base.DriverInstaller.DriverType.Kernel,
+                SollenixProxyPort = 3129,
+                IsFilterHttpsEnabled = true,
+                CertificateValidDateTime = new System.DateTime(2030, 1, 2, 3, 4, 5, System.DateTimeKind.Utc),
+                ProxySettings = new ProxySettings { ProxySettingsType = Sollenix.Global.Model.Enums.ProxySettingsType.Manual, ProxyHost = "proxy.example", ProxyPort = 3128, ProxyType = ServiceModels.ProxyType.Socks5 }
+            };
+
+            var service = mapper.Map(stored);
+            var back = mapper.Map(service);
+
+            Assert.IsTrue(service.UseAsProxy);
+            Assert.AreEqual(ServiceModels.DriverType.Kernel, service.DriverType);
+            Assert.AreEqual("3128", service.ProxySettings.ManualProxyConfiguration.Port);
+            Assert.AreEqual("", service.ProxySettings.ManualProxyConfiguration.Username);
+            Assert.AreEqual(Sollenix.Global.Model.Enums.FilteringMode.Proxy, back.FilteringMode);
+            Assert.AreEqual(SolleNix.Utils.Base.DriverInstaller.DriverType.Kernel, back.DriverType);
+            Assert.AreEqual(3129, back.SollenixProxyPort);
+            Assert.AreEqual(stored.CertificateValidDateTime, back.CertificateValidDateTime);
+            Assert.AreEqual("proxy.example", back.ProxySettings.ProxyHost);
+            Assert.AreEqual(3128, back.ProxySettings.ProxyPort);
+            Assert.AreEqual(ServiceModels.ProxyType.Socks5, back.ProxySettings.ProxyType);
+        }
     }
 }

@@ -66,5 +66,41 @@ namespace Sollenix.Tests.Models
             CollectionAssert.AreEqual(new[] { "a" }, target.Value);
             Assert.IsTrue(target.Enabled);
         }
+
+        [Test]
+        public void AntiDpiConfigurationRoundTripKeepsADisabledClientHelloSplitOff()
+        {
+            var mapper = new AntiDpiConfigurationServiceMapper();
+            var ui = new UiModels.AntiDpiConfiguration
+            {
+                Enabled = true,
+                ClientHelloSplitSettings = new UiModels.ClientHelloSplitSettings { Enabled = false, FragmentSize = 7, Strategy = UiModels.ClientHelloSplitStrategy.SplitTlsRecordAtEndOfSni },
+                HttpSplitSettings = new UiModels.HttpSplitSettings { Enabled = true, FragmentSize = 40 }
+            };
+
+            var service = mapper.Map(ui);
+            var back = mapper.Map(service);
+
+            // Off goes to the service as size zero with the preset's default strategy.
+            Assert.AreEqual(0u, service.ClientHelloSplitFragmentSize);
+            Assert.AreEqual(ServiceModels.ClientHelloSplitStrategy.SplitPacketAtSpecifiedOffset, service.ClientHelloSplitStrategy);
+            Assert.IsFalse(back.ClientHelloSplitSettings.Enabled);
+            Assert.IsTrue(back.Enabled && back.HttpSplitSettings.Enabled);
+            Assert.AreEqual(40u, back.HttpSplitSettings.FragmentSize);
+            // A strategy that needs no offset is on without a size; an unknown one shows the default.
+            var sni = mapper.Map(new ServiceModels.AntiDpiConfiguration { ClientHelloSplitStrategy = ServiceModels.ClientHelloSplitStrategy.SplitTlsRecordAtStartOfSni });
+            Assert.IsTrue(sni.ClientHelloSplitSettings.Enabled);
+            Assert.AreEqual(UiModels.ClientHelloSplitStrategy.SplitPacketAtSpecifiedOffset, mapper.Map(new ServiceModels.AntiDpiConfiguration()).ClientHelloSplitSettings.Strategy);
+        }
+
+        [Test]
+        public void HttpsSettingsEvCertificateFlagBecomesTheModeAndBack()
+        {
+            var mapper = new HttpsSettingsServiceMapper();
+
+            Assert.AreEqual(UiModels.FilterEvCertificateMode.All, mapper.Map(new ServiceModels.HttpsSettings { FilterEVCertificate = true }).FilterEVCertificateMode);
+            Assert.IsTrue(mapper.Map(new UiModels.HttpsSettings { FilterEVCertificateMode = UiModels.FilterEvCertificateMode.All }).FilterEVCertificate);
+            Assert.IsFalse(mapper.Map(new UiModels.HttpsSettings { FilterEVCertificateMode = UiModels.FilterEvCertificateMode.Selected }).FilterEVCertificate);
+        }
     }
 }

@@ -54,7 +54,7 @@ namespace Sollenix.UI.Mappers.ServiceMapping
 
         private static UISettingsModelsName.ClientHelloSplitStrategy ToUIModel(ServiceModelsName.ClientHelloSplitStrategy strategy)
         {
-            if (strategy == ServiceModelsName.ClientHelloSplitStrategy.Unspecified)
+            if (strategy == ServiceModelsName.ClientHelloSplitStrategy.Unknown)
                 return (UISettingsModelsName.ClientHelloSplitStrategy)TrackingProtectionSettingsPreset.DefaultClientHelloSplitStrategy;
 
             // The cast relies on both enums sharing the same numeric values for each strategy.
@@ -65,7 +65,7 @@ namespace Sollenix.UI.Mappers.ServiceMapping
         {
             if (settings == null ||
                 !settings.Enabled ||
-                settings.Strategy == UISettingsModelsName.ClientHelloSplitStrategy.Unspecified)
+                settings.Strategy == UISettingsModelsName.ClientHelloSplitStrategy.Unknown)
                 return (ServiceModelsName.ClientHelloSplitStrategy)TrackingProtectionSettingsPreset.DefaultClientHelloSplitStrategy;
 
             return (ServiceModelsName.ClientHelloSplitStrategy)settings.Strategy;
@@ -81,8 +81,8 @@ namespace Sollenix.UI.Mappers.ServiceMapping
             if (fragmentSize != 0u)
                 return true;
 
-            return strategy != UISettingsModelsName.ClientHelloSplitStrategy.Unspecified &&
-                   strategy != UISettingsModelsName.ClientHelloSplitStrategy.Split;
+            return strategy != UISettingsModelsName.ClientHelloSplitStrategy.Unknown &&
+                   strategy != UISettingsModelsName.ClientHelloSplitStrategy.SplitPacketAtSpecifiedOffset;
         }
     }
 }

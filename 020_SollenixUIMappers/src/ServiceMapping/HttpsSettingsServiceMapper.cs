@@ -14,13 +14,13 @@ namespace Sollenix.UI.Mappers.ServiceMapping
 	{
         protected override void MapInternal(ServiceModelsName.HttpsSettings source, HttpsSettings target)
         {
-            target.FilterEVCertificateMode = source.FilterEVCertificate ? FilterEvCertificateMode.Enabled : FilterEvCertificateMode.Disabled;
+            target.FilterEVCertificateMode = source.FilterEVCertificate ? FilterEvCertificateMode.All : FilterEvCertificateMode.None;
         }
 
         protected override void MapInternal(HttpsSettings source, ServiceModelsName.HttpsSettings target)
         {
-            // Only the Enabled mode maps to true; every other mode value becomes false.
-            target.FilterEVCertificate = source.FilterEVCertificateMode == FilterEvCertificateMode.Enabled;
+            // Only the All mode maps to true; every other mode value becomes false.
+            target.FilterEVCertificate = source.FilterEVCertificateMode == FilterEvCertificateMode.All;
         }
     }
 }

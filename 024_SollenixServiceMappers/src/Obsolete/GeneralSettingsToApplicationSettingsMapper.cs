@@ -19,24 +19,24 @@ namespace Sollenix.Service.Mappers.Obsolete
         private static readonly Dictionary<int, FilterUpdateInterval> IntToFilterUpdateIntervalMap = new()
         {
             { 0, FilterUpdateInterval.Disabled },
-            { 1, FilterUpdateInterval.Interval1hr },
-            { 3, FilterUpdateInterval.Interval3hrs },
-            { 6, FilterUpdateInterval.Interval6hrs },
-            { 12, FilterUpdateInterval.Interval12hrs },
-            { 24, FilterUpdateInterval.Interval24hrs },
-            { 48, FilterUpdateInterval.Interval48hrs },
+            { 1, FilterUpdateInterval.Hour1 },
+            { 3, FilterUpdateInterval.Hour3 },
+            { 6, FilterUpdateInterval.Hour6 },
+            { 12, FilterUpdateInterval.Hour12 },
+            { 24, FilterUpdateInterval.Hour24 },
+            { 48, FilterUpdateInterval.Hour48 },
             { -1, FilterUpdateInterval.OnlyWhenAppLaunches },
         };
 
         private static readonly Dictionary<FilterUpdateInterval, int> FilterUpdateIntervalToIntMap = new()
         {
             { FilterUpdateInterval.Disabled, 0 },
-            { FilterUpdateInterval.Interval1hr, 1 },
-            { FilterUpdateInterval.Interval3hrs, 3 },
-            { FilterUpdateInterval.Interval6hrs, 6 },
-            { FilterUpdateInterval.Interval12hrs, 12 },
-            { FilterUpdateInterval.Interval24hrs, 24 },
-            { FilterUpdateInterval.Interval48hrs, 48 },
+            { FilterUpdateInterval.Hour1, 1 },
+            { FilterUpdateInterval.Hour3, 3 },
+            { FilterUpdateInterval.Hour6, 6 },
+            { FilterUpdateInterval.Hour12, 12 },
+            { FilterUpdateInterval.Hour24, 24 },
+            { FilterUpdateInterval.Hour48, 48 },
             { FilterUpdateInterval.OnlyWhenAppLaunches, -1 },
         };
 
@@ -92,8 +92,8 @@ namespace Sollenix.Service.Mappers.Obsolete
             => value switch
             {
                 Commons.Model.Enums.UpdateChannel.Release => UpdateChannel.Release,
-                Commons.Model.Enums.UpdateChannel.Staging => UpdateChannel.Prerelease,
-                Commons.Model.Enums.UpdateChannel.Debug => UpdateChannel.Unstable,
+                Commons.Model.Enums.UpdateChannel.Beta => UpdateChannel.Beta,
+                Commons.Model.Enums.UpdateChannel.Nightly => UpdateChannel.Nightly,
                 _ => default,
             };
 
@@ -105,8 +105,8 @@ namespace Sollenix.Service.Mappers.Obsolete
             => channel switch
             {
                 UpdateChannel.Release => Commons.Model.Enums.UpdateChannel.Release,
-                UpdateChannel.Prerelease => Commons.Model.Enums.UpdateChannel.Staging,
-                UpdateChannel.Unstable => Commons.Model.Enums.UpdateChannel.Debug,
+                UpdateChannel.Beta => Commons.Model.Enums.UpdateChannel.Beta,
+                UpdateChannel.Nightly => Commons.Model.Enums.UpdateChannel.Nightly,
                 _ => Commons.Model.Enums.UpdateChannel.Release,
             };
 

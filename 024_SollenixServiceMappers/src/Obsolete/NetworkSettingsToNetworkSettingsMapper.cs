@@ -21,9 +21,9 @@ namespace Sollenix.Service.Mappers.Obsolete
         protected override void MapInternal(Global.Model.Settings.NetworkSettings source, Models.NetworkSettings target)
         {
             target.DriverType = Map(source.DriverType);
-            // Any filtering mode other than Sollenix is reported as not using the proxy, and comes
-            // back as System.
-            target.UseAsProxy = source.FilteringMode == FilteringMode.Sollenix;
+            // Any filtering mode other than Proxy is reported as not using the proxy, and comes
+            // back as Driver.
+            target.UseAsProxy = source.FilteringMode == FilteringMode.Proxy;
             target.ProxyPort = source.SollenixProxyPort;
 
             // init If not inited
@@ -48,7 +48,7 @@ namespace Sollenix.Service.Mappers.Obsolete
         protected override void MapInternal(Models.NetworkSettings source, Global.Model.Settings.NetworkSettings target)
         {
             target.DriverType = Map(source.DriverType);
-            target.FilteringMode = source.UseAsProxy ? FilteringMode.Sollenix : FilteringMode.System;
+            target.FilteringMode = source.UseAsProxy ? FilteringMode.Proxy : FilteringMode.Driver;
             target.SollenixProxyPort = source.ProxyPort;
 
             var httpsSettings = source.HttpsSettings;
@@ -72,7 +72,7 @@ namespace Sollenix.Service.Mappers.Obsolete
         }
 
         /// <summary>
-        /// Any driver type other than User or Kernel is reported as None.
+        /// Any driver type other than User or Kernel is reported as Unknown.
         /// </summary>
         private static Models.DriverType Map(DriverType type)
         {
@@ -80,12 +80,12 @@ namespace Sollenix.Service.Mappers.Obsolete
             {
                 DriverType.User => Models.DriverType.TransparentMode,
                 DriverType.Kernel => Models.DriverType.Kernel,
-                _ => Models.DriverType.None,
+                _ => Models.DriverType.Unknown,
             };
         }
 
         /// <summary>
-        /// Every service value other than Kernel, including None, is stored as User, so None does
+        /// Every service value other than Kernel, including Unknown, is stored as User, so Unknown does
         /// not round-trip.
         /// </summary>
         private static DriverType Map(Models.DriverType type)

@@ -62,13 +62,13 @@ namespace Sollenix.Service.Mappers.Obsolete
 			{
 				case ProxySettingsType.UserDefined:
 					return Models.ProxySettingsType.UserDefined;
-				case ProxySettingsType.SystemDefined:
-					return Models.ProxySettingsType.SystemDefined;
+				case ProxySettingsType.SystemDefault:
+					return Models.ProxySettingsType.SystemDefault;
 				case ProxySettingsType.Manual:
 					return Models.ProxySettingsType.Manual;
 				// Any settings type not matched above maps to Disabled on the service side.
 				default:
-					return Models.ProxySettingsType.Disabled;
+					return Models.ProxySettingsType.NoProxy;
 			}
 		}
 
@@ -78,11 +78,11 @@ namespace Sollenix.Service.Mappers.Obsolete
 			{
 				case Models.ProxySettingsType.UserDefined:
 					return ProxySettingsType.UserDefined;
-				case Models.ProxySettingsType.SystemDefined:
-					return ProxySettingsType.SystemDefined;
+				case Models.ProxySettingsType.SystemDefault:
+					return ProxySettingsType.SystemDefault;
 				case Models.ProxySettingsType.Manual:
 					return ProxySettingsType.Manual;
-				// Any service value not matched above, Disabled included, comes back as
+				// Any service value not matched above, NoProxy included, comes back as
 				// UserDefined.
 				default:
 					return ProxySettingsType.UserDefined;
