@@ -15,7 +15,6 @@ using System;
 using System.Linq;
 using Sollenix.UI.Properties;
 using SolleNix.Utils.Workaround;
-using Sollenix.Commons.Culture;
 using StringUtils = SolleNix.Utils.Common.StringUtils;
 
 namespace Sollenix.UI.Model
