@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using Sollenix.Commons.Utils;
+using SolleNix.Utils.Windows;
 
 namespace Sollenix.Commons.Windows
 {
@@ -36,9 +37,12 @@ namespace Sollenix.Commons.Windows
         /// Checks the shortcut properties. Returns true if shorcut properties are correct
         /// </summary>
         /// <param name="applicationId">The application id.</param>
+        /// <param name="shortcutPath">The shortcut, if not the Start menu's Sollenix.lnk.</param>
+        /// <param name="toastActivatorClsid">The toast activator CLSID the service passes; it is not checked.</param>
         /// <returns></returns>
-        public static bool CheckShortcutProperties(string applicationId)
+        public static bool CheckShortcutProperties(string applicationId, string shortcutPath = null, Guid? toastActivatorClsid = null)
         {
+            m_ShortcutPath = shortcutPath ?? m_ShortcutPath;
             try
             {
                 Logger.Verbose("Checking if Sollenix property contains correct application ID.");
@@ -72,9 +76,12 @@ namespace Sollenix.Commons.Windows
         /// Sets the shortcut properties.
         /// </summary>
         /// <param name="applicationId">The application id.</param>
+        /// <param name="shortcutPath">The shortcut, if not the Start menu's Sollenix.lnk.</param>
+        /// <param name="toastActivatorClsid">The toast activator CLSID, if not NotificationActivator's.</param>
         /// <returns>True if shorcut properties are set correctly</returns>
-        public static bool SetShortcutProperties(string applicationId)
+        public static bool SetShortcutProperties(string applicationId, string shortcutPath = null, Guid? toastActivatorClsid = null)
         {
+            m_ShortcutPath = shortcutPath ?? m_ShortcutPath;
             try
             {
                 IShellLinkW linkInterface = new CShellLink();
@@ -93,8 +100,8 @@ namespace Sollenix.Commons.Windows
                 ErrorHelper.VerifySucceeded(propertyStore.SetValue(ref appIdKey, ref appIdValue));
 
                 var toastActivatorId = new PropVariantHelper { VarType = System.Runtime.InteropServices.VarEnum.VT_CLSID };
-                // The activator CLSID is the GUID declared on NotificationActivator.
-                toastActivatorId.SetValue(typeof(NotificationActivator).GUID);
+                // The activator CLSID is the one given, else the GUID declared on NotificationActivator.
+                toastActivatorId.SetValue(toastActivatorClsid ?? typeof(NotificationActivator).GUID);
 
                 PROPERTYKEY toastActivatorKey = PROPERTYKEY.AppUserModel_ToastActivatorCLSID;
                 PROPVARIANT toastActivatorValue = toastActivatorId.Propvariant;
