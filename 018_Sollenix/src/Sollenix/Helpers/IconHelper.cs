@@ -13,6 +13,7 @@ using Sollenix.Commons.Network;
 using Sollenix.Commons.Utils;
 using Sollenix.Global;
 using Size = System.Drawing.Size;
+using Settings = Sollenix.Commons.Settings;
 
 #endregion
 

@@ -1,6 +1,7 @@
 namespace Sollenix.UI.Converters
 {
     using Sollenix.Global.Localization;
+    using Localization = Sollenix.Commons.Culture.Localization;
     using System;
     using System.Globalization;
     using System.Windows.Data;

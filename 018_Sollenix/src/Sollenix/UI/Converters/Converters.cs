@@ -11,6 +11,7 @@ namespace Sollenix.UI.Converters
     using SolleNix.Utils.Rules;
 
     using Sollenix.Global;
+    using Sollenix.Helpers;
 
     public class ValidUrlToVisibilityConverter : IValueConverter
     {
@@ -128,7 +129,7 @@ namespace Sollenix.UI.Converters
                 }
                 else
                 {
-                    result = IconUtils.GetIconFromStore(value.ToString(), Settings.Locations.ApplicationIconsDirectory);
+                    result = IconHelper.GetIconFromStore(value.ToString());
                 }
             }
             catch

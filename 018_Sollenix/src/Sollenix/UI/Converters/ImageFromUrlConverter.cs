@@ -3,6 +3,7 @@ using Sollenix.Global.Settings;
 using System;
 using System.Globalization;
 using System.Windows.Data;
+using Sollenix.Helpers;
 
 namespace Sollenix.UI.Converters
 {
@@ -12,7 +13,7 @@ namespace Sollenix.UI.Converters
         {
             // The cast accepts only a string or null, so binding any other type throws
             // InvalidCastException here.
-            return IconUtils.GetIcon((string)value, null, Locations.ApplicationIconsDirectory);
+            return IconHelper.GetIcon((string)value, null);
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
