@@ -3,7 +3,7 @@ using System;
 
 namespace Sollenix.Global.Jobs
 {
-	public class SimpleJobTrigger : IJobTrigger
+	public class SimpleJobTrigger : IJobTrigger, SolleNix.Utils.Jobs.IJobTrigger
 	{
 		public DateTime GetNext(bool isLastTrySuccess) 
 		{
