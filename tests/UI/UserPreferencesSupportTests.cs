@@ -17,7 +17,10 @@ namespace Sollenix.Tests.UI
             string encrypted = AesCrypt.Encrypt("user@example.org", "one");
             Assert.That(AesCrypt.Encrypt("user@example.org", "one"), Is.Not.EqualTo(encrypted));
             Assert.That(AesCrypt.Decrypt(encrypted, "one"), Is.EqualTo("user@example.org"));
-            Assert.That(() => AesCrypt.Decrypt(encrypted, "two"), Throws.InstanceOf<System.Security.Cryptography.CryptographicException>());
+            // A wrong key mostly fails on the padding; now and then the padding happens to fit and garbage comes out.
+            string opened = null;
+            try { opened = AesCrypt.Decrypt(encrypted, "two"); } catch (System.Security.Cryptography.CryptographicException) { }
+            Assert.That(opened, Is.Not.EqualTo("user@example.org"));
             Assert.That(AesCrypt.Decrypt(string.Empty, "one"), Is.Empty);
         }
     }
