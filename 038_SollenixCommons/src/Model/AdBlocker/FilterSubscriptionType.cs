@@ -12,6 +12,12 @@ namespace Sollenix.Commons.Model.AdBlocker
         Standard = 0,
 
         [EnumMember]
-        Dns = 1
+        Dns = 1,
+
+        [EnumMember]
+        Ads = 2,
+
+        [EnumMember]
+        Privacy = 3
     }
 }
