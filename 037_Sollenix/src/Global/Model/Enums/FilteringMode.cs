@@ -16,6 +16,10 @@ namespace Sollenix.Global.Model.Enums
         /// <summary>
         /// Filtering Mode is "Driver" (TDI)
         /// </summary>
-        Driver = 2
+        Driver = 2,
+
+        FilterWithDriver = 4,
+
+        FilterWithDriverV2 = 8
     }
 }

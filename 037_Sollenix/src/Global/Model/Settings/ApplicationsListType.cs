@@ -47,6 +47,12 @@ namespace Sollenix.Global.Model.Settings
         RoutingProblem,
 
         [EnumMember]
-        FilteringProblem
+        FilteringProblem,
+
+        [EnumMember]
+        Known,
+
+        [EnumMember]
+        UserAdded
     }
 }
