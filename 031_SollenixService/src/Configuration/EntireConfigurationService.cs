@@ -599,13 +599,13 @@ public class EntireConfigurationService : IEntireConfigurationService
         // Only enabled subscriptions are exported. Built-in ones are listed by id, custom ones by
         // URL, each split by regular and DNS type.
         entireConfiguration.RegularFilterList = entireConfiguration.FilterSubscriptions
-            .Where(f => f.FilterType == FilterSubscriptionType.Regular &&
+            .Where(f => f.FilterType == FilterSubscriptionType.Standard &&
                         f.IsEnabled && !f.IsCustom)
             .Select(f => f.FilterId)
             .ToArray();
 
         entireConfiguration.CustomFilterList = entireConfiguration.FilterSubscriptions
-            .Where(f => f.FilterType == FilterSubscriptionType.Regular &&
+            .Where(f => f.FilterType == FilterSubscriptionType.Standard &&
                         f.IsEnabled && f.IsCustom)
             .Select(f => f.SubscriptionUrl)
             .ToList();
@@ -665,8 +665,8 @@ public class EntireConfigurationService : IEntireConfigurationService
     {
         Logger.InfoBeforeCall();
 
-        this.ApplyRegularFilterSettings(e.RegularFilterList, FilterSubscriptionType.Regular);
-        this.ApplyRegularFilterSettings(e.CustomFilterList, FilterSubscriptionType.Regular);
+        this.ApplyRegularFilterSettings(e.RegularFilterList, FilterSubscriptionType.Standard);
+        this.ApplyRegularFilterSettings(e.CustomFilterList, FilterSubscriptionType.Standard);
 
         Logger.InfoAfterCall();
     }

@@ -24,6 +24,7 @@ using Sollenix.Service.Helper;
 using Sollenix.Service.Settings;
 using Sollenix.Service.Statistic.StatisticsCollectors;
 using FilterListManager;
+using LicenseStatus = Sollenix.Global.Model.License.LicenseStatus;
 using TinyMessenger;
 
 namespace Sollenix.Service.License

@@ -50,8 +50,8 @@ namespace Sollenix.Service.Upgrade.Migration
 
             // Route and filter problems are looked up in separate known-app lists, so a URL is
             // taken only from the list that matches the problem kind.
-            var routeApps = UpgradeHelper.GetKnownApplicationsList(knownApplicationsLists, ApplicationsListType.Route);
-            var filterApps = UpgradeHelper.GetKnownApplicationsList(knownApplicationsLists, ApplicationsListType.Filter);
+            var routeApps = UpgradeHelper.GetKnownApplicationsList(knownApplicationsLists, ApplicationsListType.RoutingProblem);
+            var filterApps = UpgradeHelper.GetKnownApplicationsList(knownApplicationsLists, ApplicationsListType.FilteringProblem);
 
             // Update applications with missing PublicIssueUrl
             foreach (var application in currentApplications)

@@ -95,7 +95,7 @@ public class SettingsUrlSchema2Generator : SettingsUrlGeneratorBase
 
     private void AddRegularFilterListIdsConfiguration(SettingsConfiguration settingsConfiguration, Dictionary<string, string> dictionary)
     {
-        AddFilterIdsConfigurations(dictionary, settingsConfiguration, FilterSubscriptionType.REGULAR, SettingsKey.FILTER_IDS, SettingsKey.USER_FILTER);
+        AddFilterIdsConfigurations(dictionary, settingsConfiguration, FilterSubscriptionType.Standard, SettingsKey.FILTER_IDS, SettingsKey.USER_FILTER);
     }
 
     /// <summary>
@@ -279,7 +279,7 @@ public class SettingsUrlSchema2Generator : SettingsUrlGeneratorBase
 
     private void AddEnabledCustomFilters(Dictionary<string, string> dictionary, SettingsConfiguration settingsConfiguration)
     {
-        AddFilterIdsConfigurations(dictionary, settingsConfiguration, FilterSubscriptionType.CUSTOM, SettingsKey.DNS_FILTER_IDS, SettingsKey.DNS_USER_FILTER);
+        AddFilterIdsConfigurations(dictionary, settingsConfiguration, FilterSubscriptionType.Dns, SettingsKey.DNS_FILTER_IDS, SettingsKey.DNS_USER_FILTER);
     }
 
     /// <summary>

@@ -123,14 +123,14 @@ public class SettingsUrlSchema2Parser : SettingsUrlParserBase
         userConfiguration.DnsRegularFilterList = ParseIdsList(settingsUrl, SettingsKey.DNS_FILTER_IDS);
 
         // Parse enabled custom filters for DNS 
-        userConfiguration.DnsCustomFilterList = ParseIdsList(settingsUrl, FilterSubscriptionType.CUSTOM, SettingsKey.DNS_USER_FILTER);
+        userConfiguration.DnsCustomFilterList = ParseIdsList(settingsUrl, FilterSubscriptionType.Dns, SettingsKey.DNS_USER_FILTER);
 
         // If custom filters not found, then try to get them from DNS_FILTER_IDS key
         if (userConfiguration.DnsCustomFilterList.Count == 0)
         {
             // This falls back for links that put custom DNS filters under the regular DNS filter
             // ids key. An empty result leaves the list as it was.
-            var customFiltersId = ParseIdsList(settingsUrl, FilterSubscriptionType.CUSTOM, SettingsKey.DNS_FILTER_IDS);
+            var customFiltersId = ParseIdsList(settingsUrl, FilterSubscriptionType.Dns, SettingsKey.DNS_FILTER_IDS);
             if (customFiltersId.Count > 0)
             {
                 userConfiguration.DnsCustomFilterList = customFiltersId;
@@ -153,7 +153,7 @@ public class SettingsUrlSchema2Parser : SettingsUrlParserBase
         userConfiguration.RegularFilterList = ParseIdsList(settingsUrl, SettingsKey.FILTER_IDS);
 
         // Parse enabled custom filters (USER_FILTER)
-        userConfiguration.CustomFilterList = ParseIdsList(settingsUrl, FilterSubscriptionType.REGULAR,
+        userConfiguration.CustomFilterList = ParseIdsList(settingsUrl, FilterSubscriptionType.Standard,
             SettingsKey.USER_FILTER);
 
         Logger.InfoAfterCall();

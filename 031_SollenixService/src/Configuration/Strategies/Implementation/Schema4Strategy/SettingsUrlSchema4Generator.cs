@@ -143,7 +143,7 @@ namespace Sollenix.Service.Configuration.Strategies.Implementation.Schema4Strate
 
         private void SetCustomFilters(SettingsConfiguration settings, Dictionary<string, string> configuration)
         {
-            SetFiltersSubscriptions(settings, configuration, FilterSubscriptionType.ADBLOCKER, SettingsKey.ADBLOCKER_REGULAR_FILTERS, SettingsKey.FILTER_CUSTOM_FILTERS);
+            SetFiltersSubscriptions(settings, configuration, FilterSubscriptionType.Standard, SettingsKey.ADBLOCKER_REGULAR_FILTERS, SettingsKey.FILTER_CUSTOM_FILTERS);
         }
 
         private void SetProtectionSettings(Dictionary<string, string> configuration, SettingsConfiguration settingsConfiguration,
@@ -287,7 +287,7 @@ namespace Sollenix.Service.Configuration.Strategies.Implementation.Schema4Strate
 
         private void SetDnsCustomFilters(Dictionary<string, string> configuration, SettingsConfiguration settingsConfiguration)
         {
-            SetFiltersSubscriptions(settingsConfiguration, configuration, FilterSubscriptionType.DNS_LEVEL, SettingsKey.DNS_REGULAR_FILTERS, SettingsKey.DNS_CUSTOM_FILTERS);
+            SetFiltersSubscriptions(settingsConfiguration, configuration, FilterSubscriptionType.Dns, SettingsKey.DNS_REGULAR_FILTERS, SettingsKey.DNS_CUSTOM_FILTERS);
         }
 
         private void SetBrowsingSecurityOptions(Dictionary<string, string> configuration, SettingsConfiguration settingsConfiguration, bool includeDisabledSettings)

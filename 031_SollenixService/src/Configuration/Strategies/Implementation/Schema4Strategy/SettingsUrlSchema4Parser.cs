@@ -354,7 +354,7 @@ namespace Sollenix.Service.Configuration.Strategies.Implementation.Schema4Strate
             entireConfiguration.RegularFilterList = ParseList(settingsUrl, SettingsKey.ADBLOCKER_REGULAR_FILTERS);
 
             // Load custom adblocker filters
-            entireConfiguration.CustomFilterList = ParseCustomFilter(settingsUrl, FilterSubscriptionType.ADBLOCKER, SettingsKey.FILTER_CUSTOM_FILTERS);
+            entireConfiguration.CustomFilterList = ParseCustomFilter(settingsUrl, FilterSubscriptionType.Standard, SettingsKey.FILTER_CUSTOM_FILTERS);
         }
 
         private void CopyTrackingProtectionSettingsPreset(EntireConfiguration entireConfiguration)
@@ -398,12 +398,12 @@ namespace Sollenix.Service.Configuration.Strategies.Implementation.Schema4Strate
             entireConfiguration.DnsRegularFilterList = ParseList(settingsUrl, SettingsKey.DNS_REGULAR_FILTERS);
 
             // Load custom dns-level filters
-            entireConfiguration.DnsCustomFilterList = ParseCustomFilter(settingsUrl, FilterSubscriptionType.DNS_LEVEL, SettingsKey.DNS_CUSTOM_FILTERS);
+            entireConfiguration.DnsCustomFilterList = ParseCustomFilter(settingsUrl, FilterSubscriptionType.Dns, SettingsKey.DNS_CUSTOM_FILTERS);
 
             // Backward compat
             if (entireConfiguration.DnsCustomFilterList.Count == 0)
             {
-                List<string> customFilters = ParseCustomFilter(settingsUrl, FilterSubscriptionType.DNS_LEVEL, SettingsKey.DNS_REGULAR_FILTERS);
+                List<string> customFilters = ParseCustomFilter(settingsUrl, FilterSubscriptionType.Dns, SettingsKey.DNS_REGULAR_FILTERS);
                 if (customFilters.Count > 0)
                 {
                     entireConfiguration.DnsCustomFilterList = customFilters;
