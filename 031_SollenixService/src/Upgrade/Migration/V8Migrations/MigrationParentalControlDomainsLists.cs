@@ -23,10 +23,10 @@ namespace Sollenix.Service.Upgrade.Migration.V8Migrations
             var parentalControlSettings = currentSettingsConfiguration.ProtectionSettings?.ParentalControlSettings;
             // The lists are replaced even when the old parental settings are null, so both always
             // end up empty or freshly filled.
-            updatedSettingsConfiguration.DomainsLists[DomainsListType.UserFilterBlocklist] = new DomainsList();
-            MigrateParentalControlExclusions(parentalControlSettings?.Blacklist, updatedSettingsConfiguration.DomainsLists[DomainsListType.UserFilterBlocklist]);
-            updatedSettingsConfiguration.DomainsLists[DomainsListType.UserFilterAllowlist] = new DomainsList();
-            MigrateParentalControlExclusions(parentalControlSettings?.Whitelist, updatedSettingsConfiguration.DomainsLists[DomainsListType.UserFilterAllowlist]);
+            updatedSettingsConfiguration.DomainsLists[DomainsListType.ParentalControlBlockList] = new DomainsList();
+            MigrateParentalControlExclusions(parentalControlSettings?.Blacklist, updatedSettingsConfiguration.DomainsLists[DomainsListType.ParentalControlBlockList]);
+            updatedSettingsConfiguration.DomainsLists[DomainsListType.ParentalControlAllowList] = new DomainsList();
+            MigrateParentalControlExclusions(parentalControlSettings?.Whitelist, updatedSettingsConfiguration.DomainsLists[DomainsListType.ParentalControlAllowList]);
             if (parentalControlSettings == null)
             {
                 Logger.Warn("Parental control settings can't be migrated from 7.* because they are empty/null!");
@@ -65,7 +65,7 @@ namespace Sollenix.Service.Upgrade.Migration.V8Migrations
 
             // Duplicate names are copied as they stand; for example, 2 identical entries become 2
             // domains.
-            var convertedParentalExclusions = source.Select((b, _) => new Domain
+            var convertedParentalExclusions = source.Select((b, _) => new Global.Model.Protobuf.Domain
             {
                 Name = b,
                 Enabled = true, // By default all parental control excluded domains are enabled, because before we don't have such info.
