@@ -42,6 +42,8 @@ namespace SolleNix.Sciter.Types
         [OriginalName("ApplicationUpdateStatus_downloaded")] Downloaded = 3,
         [OriginalName("ApplicationUpdateStatus_failed_to_update")] FailedToUpdate = 4,
         [OriginalName("ApplicationUpdateStatus_failed_to_check")] FailedToCheck = 5,
+        PolicyError = 6,
+        ServiceError = 7,
     }
 
     /// <summary>
@@ -180,6 +182,9 @@ namespace SolleNix.Sciter.Types
         [OriginalName("EntityUpdateStatus_failed_to_update")] FailedToUpdate = 3,
         [OriginalName("EntityUpdateStatus_unknown")] Unknown = 4,
         [OriginalName("EntityUpdateStatus_disabled")] Disabled = 5,
+        NotSupported = 6,
+        ServiceError = 7,
+        Error = 8,
     }
 
     /// <summary>
@@ -213,6 +218,7 @@ namespace SolleNix.Sciter.Types
         [OriginalName("ErrorCode_object_with_this_name_already_exists")] ObjectWithThisNameAlreadyExists = 18,
         [OriginalName("ErrorCode_unsupported_feature")] UnsupportedFeature = 19,
         [OriginalName("ErrorCode_parse_error")] ParseError = 20,
+        ExtensionUpdateErrorNotify = 21,
     }
 
     public enum ExtensionType
