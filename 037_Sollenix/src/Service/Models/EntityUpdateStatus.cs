@@ -49,5 +49,14 @@ namespace Sollenix.Service.Models
         [global::Google.Protobuf.Reflection.OriginalName("EntityUpdateStatus_failed_to_check")]
         [global::System.Runtime.Serialization.EnumMember]
         FailedToCheck = 5,
+
+        [global::System.Runtime.Serialization.EnumMember]
+        PolicyError = 6,
+
+        [global::System.Runtime.Serialization.EnumMember]
+        ServiceError = 7,
+
+        [global::System.Runtime.Serialization.EnumMember]
+        Deleted = 8,
     }
 }
