@@ -81,9 +81,9 @@ namespace SolleNix.Sciter
             // earlier; only the consent records are limited to new ids.
             var filterIds = annoyancesFiltersConsentSettings.Filters.Filters.Select(filter => (int)filter.FilterId).ToList();
             m_ClientFilterSubscriptionService.SetFilterUserConsents(filterConsents);
-            m_ClientFilterSubscriptionService.UpdateFilterSubscriptionState(filterIds, true, isManualInstall: true);
+            m_ClientFilterSubscriptionService.UpdateFilterSubscriptionState(filterIds, true, null, installIfMissing: true, FilterSubscriptionType.Standard);
             // The editor opens only after consents are stored and the filters are enabled.
-            m_ClientUiWindowsService.ShowFilterEditor(FilterSubscriptionType.Annoyances);
+            m_ClientUiWindowsService.ShowFilterEditor(FilterSubscriptionType.Standard);
         }
 
         /// <summary>
@@ -238,7 +238,7 @@ namespace SolleNix.Sciter
             {
                 FilterId = filterId,
                 IsUserAgreed = true,
-                FilterSubscriptionType = FilterSubscriptionType.Annoyances
+                FilterSubscriptionType = FilterSubscriptionType.Standard
             };
         }
 
@@ -313,7 +313,7 @@ namespace SolleNix.Sciter
         {
             // Installed annoyance filters in group 4, minus the default annoyance filters; the
             // result is empty when nothing matches.
-            return m_ClientFilterSubscriptionService.GetInstalledFilterSubscriptionsFromService(new[] { FilterSubscriptionType.Annoyances })
+            return m_ClientFilterSubscriptionService.GetInstalledFilterSubscriptionsFromService(new[] { FilterSubscriptionType.Standard })
                 .Where(x => x.FilterSubscriptionGroup.GroupId == 4)
                 .Where(x => !Constants.DEFAULT_ANNOYANCES_FILTER_IDS.Contains(x.FilterId))
                 .Select(x => x.FilterId)
@@ -340,8 +340,9 @@ namespace SolleNix.Sciter
             m_ClientFilterSubscriptionService.UpdateFilterSubscriptionState(
                 filterIds,
                 enabled,
-                isManualInstall: true,
-                type: FilterSubscriptionType.Annoyances);
+                null,
+                installIfMissing: true,
+                type: FilterSubscriptionType.Standard);
         }
 
         private void SetAnnoyancesBlockingSettingsInternal(AnnoyancesBlockingSettings annoyancesBlockingSettings)

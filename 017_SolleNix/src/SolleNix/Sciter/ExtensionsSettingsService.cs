@@ -12,6 +12,8 @@ using Sollenix.UI.SciterMapping.SciterModelMappingServices;
 using Sollenix.UI.Sciter;
 using Sollenix.UI.Service;
 using Sollenix.UI.Utils;
+using EntityUpdateStatus = Sollenix.Service.Models.EntityUpdateStatus;
+using Exception = System.Exception;
 
 namespace SolleNix.Sciter
 {
@@ -102,7 +104,7 @@ namespace SolleNix.Sciter
         private static void AddOrEditExtensionMeta(ExtensionsSettings settings, ExtensionMeta extensionMeta)
         {
 	        // Replaces the entry whose Uid matches, or appends it when none matches.
-	        settings.Extensions.Extensions_.AddOrReplace(extensionMeta, 
+	        ListHelper.AddOrReplace(settings.Extensions.Extensions_, extensionMeta, 
 				it => it.Uid == extensionMeta.Uid);
         }
 
@@ -112,7 +114,7 @@ namespace SolleNix.Sciter
             {
                 // Deleting an unknown Uid is not treated as an error by this method.
                 m_ExtensionsSettingsMappingService.ApplyChanges(settings =>
-                    settings.Extensions.Extensions_.RemoveExistingItems(it => it.Uid == uid.Value));
+                    ListHelper.RemoveExistingItems(settings.Extensions.Extensions_, it => it.Uid == uid.Value));
             });
         }
 
@@ -205,8 +207,8 @@ namespace SolleNix.Sciter
 	        {
 		        // Only changed or failed extensions are reported; unchanged ones are dropped from
 		        // the result.
-		        if (updateResult.EntityUpdateStatus != EntityUpdateStatus.Changed &&
-		            updateResult.EntityUpdateStatus != EntityUpdateStatus.FailedToUpdate)
+		        if (updateResult.EntityUpdateStatus != EntityUpdateStatus.SuccessfullyUpdated &&
+		            updateResult.EntityUpdateStatus != EntityUpdateStatus.Failed)
 		        {
 			        Logger.Verbose("Skipped result for {0}, because status is {1}.", updateResult.ResultItem.Meta.Name,
 				        updateResult.EntityUpdateStatus);
@@ -214,10 +216,10 @@ namespace SolleNix.Sciter
 		        }
 
 		        var extensionMeta = SciterConversionHelper.ToSciter<UserscriptMeta, ExtensionMeta>(updateResult.ResultItem.Meta);
-		        // FailedToUpdate maps to ExtensionUpdateErrorNotify; Changed maps to Success.
-		        var errorCode = updateResult.EntityUpdateStatus == EntityUpdateStatus.FailedToUpdate
+		        // Failed maps to ExtensionUpdateErrorNotify; SuccessfullyUpdated maps to Ok.
+		        var errorCode = updateResult.EntityUpdateStatus == EntityUpdateStatus.Failed
 			        ? ErrorCode.ExtensionUpdateErrorNotify
-			        : ErrorCode.Success;
+			        : ErrorCode.Ok;
 		        var extensionUpdateResult = new ExtensionMetaOperationResult(new OperationResult(errorCode), extensionMeta);
 		        extensionsUpdateResult.UpdateResults.Add(extensionUpdateResult);
 		        Logger.Verbose("Result data for {0}: version: {1}, last time updated: {2}, is enabled: {3}, update status: {4}, error code: {5}", updateResult.ResultItem.Meta.Name, 

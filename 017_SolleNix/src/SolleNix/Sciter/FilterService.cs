@@ -11,6 +11,7 @@ using SolleNix.Sciter.Types;
 using SolleNix.Utils.Workaround;
 using Sollenix.Commons;
 using Sollenix.Commons.Model.AdBlocker;
+using EntityUpdateStatus = Sollenix.Service.Models.EntityUpdateStatus;
 
 
 namespace SolleNix.Sciter
@@ -124,11 +125,11 @@ namespace SolleNix.Sciter
 
         public FiltersList CheckForFilterUpdates(EmptyValue obj)
         {
-            // Drops deleted subscriptions and ones reported as not updated, so only changed or new
+            // Drops deleted subscriptions and ones reported as up to date, so only changed or new
             // filters reach the interface.
             var result = m_ClientFilterSubscriptionService.CheckForUpdates()
                 .Where(it => it.EntityUpdateStatus != EntityUpdateStatus.Deleted &&
-                             it.EntityUpdateStatus != EntityUpdateStatus.NotUpdated)
+                             it.EntityUpdateStatus != EntityUpdateStatus.UpToDate)
                 .Select(it =>
                     //we are using meaning of UI object right now
                     //but it can affect last updated filters sequence

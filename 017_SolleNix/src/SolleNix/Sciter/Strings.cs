@@ -15,5 +15,15 @@ namespace SolleNix.Sciter
         public static string TrackingProtectionSettingsService_SetCustomTrackingProtectionSettings_Text => nameof(TrackingProtectionSettingsService_SetCustomTrackingProtectionSettings_Text);
         public static string TrackingProtectionSettingsService_ResetCustomTrackingProtectionSettingsToLevel_Text => nameof(TrackingProtectionSettingsService_ResetCustomTrackingProtectionSettingsToLevel_Text);
         public static string TrackingProtectionSettingsService_SetGeneralTrackingProtectionSettings_Text => nameof(TrackingProtectionSettingsService_SetGeneralTrackingProtectionSettings_Text);
+        public static string UpdateService_CheckForApplicationUpdates_IAppUpdateServiceDotGetUpdateReturnedNUL => nameof(UpdateService_CheckForApplicationUpdates_IAppUpdateServiceDotGetUpdateReturnedNUL);
+        public static string UpdateService_CheckForApplicationUpdates_FailedToDoCloneUpdatePlease => nameof(UpdateService_CheckForApplicationUpdates_FailedToDoCloneUpdatePlease);
+        public static string UpdateService_CheckForEntityUpdates_UnknownEntityType => nameof(UpdateService_CheckForEntityUpdates_UnknownEntityType);
+        public static string UpdateService_UpdateApplication_FailedToStartUpdate => nameof(UpdateService_UpdateApplication_FailedToStartUpdate);
+        public static string UpdateService_UpdateFilter_FailedToUpdateEntitiesInEntitiType => nameof(UpdateService_UpdateFilter_FailedToUpdateEntitiesInEntitiType);
+        public static string UpdateService_UpdateFilters_FiltersUpdateTimedOut => nameof(UpdateService_UpdateFilters_FiltersUpdateTimedOut);
+        public static string UpdateService_UpdateExtensions_ExtensionsAreDisabled => nameof(UpdateService_UpdateExtensions_ExtensionsAreDisabled);
+        public static string UpdateService_UpdateExtensions_UpdateExtensionsReturnedNull => nameof(UpdateService_UpdateExtensions_UpdateExtensionsReturnedNull);
+        public static string UpdateService_UpdateBrowsingSecurityDatabase_CrliteUpdateStatus => nameof(UpdateService_UpdateBrowsingSecurityDatabase_CrliteUpdateStatus);
+        public static string UpdateService_UpdateBrowsingSecurityDatabase_SafebrowsingUpdateStatus => nameof(UpdateService_UpdateBrowsingSecurityDatabase_SafebrowsingUpdateStatus);
     }
 }

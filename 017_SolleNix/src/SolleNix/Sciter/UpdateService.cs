@@ -12,6 +12,7 @@ using Sollenix.UI.Service;
 using SolleNix.Sciter.Types;
 using SolleNix.Updater;
 using SolleNix.Utils.Base.Logging;
+using Exception = System.Exception;
 
 namespace SolleNix.Sciter
 {
@@ -34,14 +35,14 @@ namespace SolleNix.Sciter
 				// Policy and service errors are checked before the result item because those
 				// statuses may arrive without one.
 				UpdateResult<UpdateInfo> updateResult = m_ClientUpdateServiceLocal.GetUpdateWithStatus();
-				Sollenix.Global.Model.Protobuf.EntityUpdateStatus updateStatus = updateResult.EntityUpdateStatus;
-				if (updateStatus == Sollenix.Global.Model.Protobuf.EntityUpdateStatus.PolicyError)
+				Sollenix.Service.Models.EntityUpdateStatus updateStatus = updateResult.EntityUpdateStatus;
+				if (updateStatus == Sollenix.Service.Models.EntityUpdateStatus.PolicyError)
 				{
 					result = CreateFailedApplicationUpdateResult(ApplicationUpdateStatus.PolicyError);
 				}
 				else
 				{
-					if (updateStatus == Sollenix.Global.Model.Protobuf.EntityUpdateStatus.ServiceError)
+					if (updateStatus == Sollenix.Service.Models.EntityUpdateStatus.ServiceError)
 					{
 						result = CreateFailedApplicationUpdateResult(ApplicationUpdateStatus.ServiceError);
 					}
@@ -89,7 +90,7 @@ namespace SolleNix.Sciter
 			// A failure to start is only logged. The UI gets the empty value either way.
 			try
 			{
-				((IClientUpdateService)m_ClientUpdateServiceLocal).StartUpdate();
+				((IClientUpdateService)m_ClientUpdateServiceLocal).StartUpdate(m_ClientUpdateServiceLocal.AvailableUpdate);
 			}
 			catch (Exception exception)
 			{
@@ -118,7 +119,7 @@ namespace SolleNix.Sciter
 				UpdateFilters
 			},
 			{
-				EntityType.Userscript,
+				EntityType.Extension,
 				UpdateExtensions
 			},
 			{
@@ -204,17 +205,17 @@ namespace SolleNix.Sciter
 				Logger.Verbose(Strings.UpdateService_UpdateExtensions_ExtensionsAreDisabled);
 				return new EntitiesUpdateResult
 				{
-					Type = EntityType.Userscript,
+					Type = EntityType.Extension,
 					UpdateStatus = EntityUpdateStatus.Disabled
 				};
 			}
-			EntitiesUpdateResult extensionsUpdateResult = ExecuteEntityUpdate(EntityType.Userscript, delegate
+			EntitiesUpdateResult extensionsUpdateResult = ExecuteEntityUpdate(EntityType.Extension, delegate
 			{
 				List<UpdateResult<UserscriptInfo>> updateResults = m_ClientExtensionsService.UpdateExtensions();
 				if (updateResults == null)
 				{
 					Logger.Warn(Strings.UpdateService_UpdateExtensions_UpdateExtensionsReturnedNull);
-					EntitiesUpdateResult failedResult = CreateFailedEntitiesUpdateResult(EntityType.Userscript);
+					EntitiesUpdateResult failedResult = CreateFailedEntitiesUpdateResult(EntityType.Extension);
 					// Lists every installed extension with the failed status so the UI can show
 					// each one.
 					SetFailedExtensionsUpdateResult(failedResult, extensionsSettings);
