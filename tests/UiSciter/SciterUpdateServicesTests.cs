@@ -130,5 +130,24 @@ namespace Sollenix.Tests.UiSciter
             Assert.That(disabled.UpdateStatus, Is.EqualTo(EntityUpdateStatus.Disabled));
             Assert.That(extensions.Calls, Is.Empty);
         }
+
+        [Test]
+        public void FilterUpdateCheck_ListsTheUpdatedAndFailedFilters_NotTheUpToDateOnes()
+        {
+            Settings(new AdblockingSettings());
+            Settings(new DnsProtectionSettings());
+            new Recorder<IClientFilterRuleService>();
+            new Recorder<IMapper<Sollenix.UI.Model.FilterSubscriptionUI, SolleNix.Sciter.Types.Filter>>().Answers["Map"] = args => new SolleNix.Sciter.Types.Filter { FilterId = ((Sollenix.UI.Model.FilterSubscriptionUI)args[0]).FilterId };
+            Func<int, ServiceStatus, UpdateResult<Sollenix.UI.Model.FilterSubscriptionUI>> result = (id, status) =>
+                new UpdateResult<Sollenix.UI.Model.FilterSubscriptionUI>(new Sollenix.UI.Model.FilterSubscriptionUI { FilterId = id }, status);
+            new Recorder<IClientFilterSubscriptionService>().Answers["CheckForUpdates"] = _ => new List<UpdateResult<Sollenix.UI.Model.FilterSubscriptionUI>>
+            {
+                result(1, ServiceStatus.SuccessfullyUpdated), result(2, ServiceStatus.UpToDate), result(3, ServiceStatus.Failed)
+            };
+
+            var filters = new FilterService().CheckForFilterUpdates(EmptyValue.Instance).Filters;
+
+            Assert.That(filters.Select(f => f.FilterId), Is.EqualTo(new[] { 1, 3 }));
+        }
     }
 }
