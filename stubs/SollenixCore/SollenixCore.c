@@ -5,6 +5,7 @@
  * Built into libSollenixCore.so by tests/run.sh.
  */
 #include <stdint.h>
+#include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
 #include <unistd.h>
@@ -431,3 +432,118 @@ void cyvinix_proxy_handle_dns_message(cyvinix_proxy *proxy, uint64_t id, uint16_
     (void)proxy; (void)id; (void)request_id; (void)reply;
     log_message(4, "dns message for a session the stand-in proxy does not have");
 }
+
+/* Filtering log: rule templates for a processed request. The stand-in offers one plain template per
+ * request, the host rule that undoes (blocked request) or makes (any other) the request's outcome;
+ * a template generates its own text. Cookie and HTML element events get no templates. */
+typedef struct {
+    uint64_t session_id, request_id;
+    const char *app_path;
+    uint64_t process_id;
+    int32_t protocol, main_request_status, request_status, modified_content_reason, modified_meta_reason,
+        request_blocked_reason, request_failed_reason, filter_action;
+    uint8_t third_party;
+    int32_t resource_type;
+    const char *request_url, *host;
+} ag_request_processed_event;
+
+typedef struct { char *text; } ag_rule_template;
+
+typedef struct {
+    ag_rule_template **templates;
+    uint32_t num_templates, allowed_options, required_options, suggested_options;
+    int32_t code;
+} ag_filtering_log_action;
+
+enum { AG_FLA_NONE, AG_FLA_BLOCK, AG_FLA_UNBLOCK };
+#define AG_REQ_ST_BLOCKED (1 << 1)
+
+static ag_filtering_log_action *action_with_template(char *text, int32_t code)
+{
+    ag_filtering_log_action *action = calloc(1, sizeof(*action));
+    action->code = code;
+    if (text != NULL) {
+        action->templates = calloc(1, sizeof(ag_rule_template *));
+        action->templates[0] = calloc(1, sizeof(ag_rule_template));
+        action->templates[0]->text = text;
+        action->num_templates = 1;
+    }
+    return action;
+}
+
+ag_filtering_log_action *agc_get_filtering_log_action(const ag_request_processed_event *event)
+{
+    if (event == NULL || event->host == NULL) {
+        return NULL;
+    }
+    int blocked = (event->request_status & AG_REQ_ST_BLOCKED) != 0;
+    size_t length = strlen(event->host) + 6;
+    char *text = malloc(length);
+    snprintf(text, length, "%s||%s^", blocked ? "@@" : "", event->host);
+    return action_with_template(text, blocked ? AG_FLA_UNBLOCK : AG_FLA_BLOCK);
+}
+
+ag_filtering_log_action *agc_get_filtering_log_action_for_rule(const ag_request_processed_event *event, const char *rule)
+{
+    (void)event;
+    if (rule == NULL) {
+        return action_with_template(NULL, AG_FLA_NONE);
+    }
+    return action_with_template(strdup(rule), strncmp(rule, "@@", 2) == 0 ? AG_FLA_UNBLOCK : AG_FLA_BLOCK);
+}
+
+ag_filtering_log_action *agc_get_filtering_log_action_for_modified_cookie(const void *event, const void *cookie)
+{
+    (void)event; (void)cookie;
+    return action_with_template(NULL, AG_FLA_NONE);
+}
+
+ag_filtering_log_action *agc_get_filtering_log_action_on_html_element_removed(const void *event, const void *html)
+{
+    (void)event; (void)html;
+    return action_with_template(NULL, AG_FLA_NONE);
+}
+
+void agc_free_rule_template(ag_rule_template *rule_template)
+{
+    if (rule_template != NULL) {
+        free(rule_template->text);
+        free(rule_template);
+    }
+}
+
+void agc_free_filtering_log_action(ag_filtering_log_action *action)
+{
+    if (action == NULL) {
+        return;
+    }
+    for (uint32_t i = 0; i < action->num_templates; i++) {
+        agc_free_rule_template(action->templates[i]);
+    }
+    free(action->templates);
+    free(action);
+}
+
+ag_rule_template *agc_copy_rule_template(const ag_rule_template *rule_template)
+{
+    if (rule_template == NULL) {
+        return NULL;
+    }
+    ag_rule_template *copy = calloc(1, sizeof(*copy));
+    copy->text = strdup(rule_template->text);
+    return copy;
+}
+
+char *agc_rule_template_to_string(const ag_rule_template *rule_template)
+{
+    return rule_template == NULL ? NULL : strdup(rule_template->text);
+}
+
+/* Options: AGRuleGenerationOptions declares none, so the rule is the template's text. */
+char *agc_generate_rule_with_options(const ag_rule_template *rule_template, const void *event, uint32_t options)
+{
+    (void)event; (void)options;
+    return agc_rule_template_to_string(rule_template);
+}
+
+void agc_free_string(char *str) { free(str); }

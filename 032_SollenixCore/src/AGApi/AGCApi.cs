@@ -326,6 +326,115 @@ namespace Sollenix.Core.AGApi
 
         #endregion
 
+        #region Filtering log rule generation
+
+        /// <summary>A processed request as the filtering-log calls take it (FilteringLogRuleGenerator).</summary>
+        [StructLayout(LayoutKind.Sequential)]
+        public struct AGRequestProcessedEvent
+        {
+            public UInt64 SessionId;
+            public UInt64 RequestId;
+            public IntPtr AppPath;
+            public UInt64 ProcessId;
+            public ag_protocol_t Protocol;
+            public AGRequestStatus MainRequestStatus;
+            public AGRequestStatus RequestStatus;
+            public AGModifiedContentReason ModifiedContentReason;
+            public AGModifiedMetaReason ModifiedMetaReason;
+            public AGRequestBlockedReason RequestBlockedReason;
+            public AGRequestFailedReason RequestFailedReason;
+            public AGFilterAction FilterAction;
+            [MarshalAs(UnmanagedType.I1)] public bool ThirdParty;
+            public urlfilter.RequestType ResourceType;
+            public IntPtr RequestUrl;
+            public IntPtr Host;
+            public IntPtr ReferrerUrl;
+            [MarshalAs(UnmanagedType.I1)] public bool SafebrowsingHit;
+            public UInt64 Elapsed;
+            public UInt64 BytesSent;
+            public UInt64 BytesReceived;
+            public AppliedStealthmodeOption AppliedStealthmodeOptions;
+            public AGExecutedParentalControlActions ExecutedParentalControlActions;
+            public IntPtr Language;
+            [MarshalAs(UnmanagedType.I1)] public bool OutboundProxyUsed;
+        }
+
+        /// <summary>A cookie change of a request; ppRules holds NumRules rule texts.</summary>
+        [StructLayout(LayoutKind.Sequential)]
+        public struct AGCookieModifiedEvent
+        {
+            public UInt64 SessionId;
+            public UInt64 RequestId;
+            public AGCookieModifierSource Source;
+            public IntPtr ppRules;
+            public UInt32 NumRules;
+            public IntPtr OriginalName;
+            public IntPtr OriginalValue;
+            public IntPtr ModifiedName;
+            public IntPtr ModifiedValue;
+        }
+
+        /// <summary>An HTML element removed from a page; ppContentRules holds NumContentRules rule texts.</summary>
+        [StructLayout(LayoutKind.Sequential)]
+        public struct AGHtmlElementRemovedEvent
+        {
+            public UInt64 SessionId;
+            public UInt64 RequestId;
+            public IntPtr ppContentRules;
+            public UInt32 NumContentRules;
+            public IntPtr BlockedUrl;
+            public IntPtr HtmlElementName;
+            public IntPtr HtmlElement;
+            public urlfilter.RequestType ResourceType;
+        }
+
+        /// <summary>The rule templates offered for an event, their option sets and the action code.</summary>
+        [StructLayout(LayoutKind.Sequential)]
+        public struct AGFilteringLogAction
+        {
+            public IntPtr ppTemplates;
+            public UInt32 NumTemplates;
+            public AGRuleGenerationOptions AllowedOptions;
+            public AGRuleGenerationOptions RequiredOptions;
+            public AGRuleGenerationOptions SuggestedOptions;
+            public AGFilteringLogActionCode Code;
+        }
+
+        /// <summary>The filtering-log action for a processed request (AGRequestProcessedEvent*); null when none.</summary>
+        [DllImport(CoreDllName, CallingConvention = CallingConvention.Cdecl)]
+        internal static extern IntPtr agc_get_filtering_log_action(IntPtr /* AGRequestProcessedEvent* */ requestEvent);
+
+        [DllImport(CoreDllName, CallingConvention = CallingConvention.Cdecl)]
+        internal static extern IntPtr agc_get_filtering_log_action_for_modified_cookie(IntPtr /* AGRequestProcessedEvent* */ requestEvent, IntPtr /* AGCookieModifiedEvent* */ cookieEvent);
+
+        [DllImport(CoreDllName, CallingConvention = CallingConvention.Cdecl)]
+        internal static extern IntPtr agc_get_filtering_log_action_on_html_element_removed(IntPtr /* AGRequestProcessedEvent* */ requestEvent, IntPtr /* AGHtmlElementRemovedEvent* */ htmlEvent);
+
+        [DllImport(CoreDllName, CallingConvention = CallingConvention.Cdecl)]
+        internal static extern IntPtr agc_get_filtering_log_action_for_rule(IntPtr /* AGRequestProcessedEvent* */ requestEvent, [MarshalAs(UnmanagedType.LPUTF8Str)] string rule);
+
+        [DllImport(CoreDllName, CallingConvention = CallingConvention.Cdecl)]
+        internal static extern void agc_free_filtering_log_action(IntPtr /* AGFilteringLogAction* */ action);
+
+        [DllImport(CoreDllName, CallingConvention = CallingConvention.Cdecl)]
+        internal static extern IntPtr agc_copy_rule_template(IntPtr ruleTemplate);
+
+        [DllImport(CoreDllName, CallingConvention = CallingConvention.Cdecl)]
+        internal static extern void agc_free_rule_template(IntPtr ruleTemplate);
+
+        /// <summary>The template's text; freed with agc_free_string.</summary>
+        [DllImport(CoreDllName, CallingConvention = CallingConvention.Cdecl)]
+        internal static extern IntPtr agc_rule_template_to_string(IntPtr ruleTemplate);
+
+        /// <summary>The rule text generated from the template for the request; freed with agc_free_string.</summary>
+        [DllImport(CoreDllName, CallingConvention = CallingConvention.Cdecl)]
+        internal static extern IntPtr agc_generate_rule_with_options(IntPtr ruleTemplate, IntPtr /* AGRequestProcessedEvent* */ requestEvent, UInt32 options);
+
+        [DllImport(CoreDllName, CallingConvention = CallingConvention.Cdecl)]
+        internal static extern void agc_free_string(IntPtr str);
+
+        #endregion
+
         /// <summary>
         /// Checks that the core library exports every function declared here; throws
         /// <see cref="InvalidOperationException"/> naming the first one it lacks.
