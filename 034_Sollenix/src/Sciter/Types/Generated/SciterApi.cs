@@ -88,90 +88,90 @@ namespace SolleNix.Sciter.Types {
             "X2Vycm9yX2lkGAQgASgJEh4KFnBsYXRmb3JtX2Vycm9yX21lc3NhZ2UYBSAB",
             "KAkiewocRXh0ZW5zaW9uTWV0YU9wZXJhdGlvblJlc3VsdBIxChBvcGVyYXRp",
             "b25fcmVzdWx0GAEgASgLMhcuc2NpdGVyLk9wZXJhdGlvblJlc3VsdBIoCgll",
-            "eHRlbnNpb24YAiABKAsyFS5zY2l0ZXIuRXh0ZW5zaW9uTWV0YSJMChZFeHRl",
-            "bnNpb25zVXBkYXRlUmVzdWx0EjIKDnVwZGF0ZV9yZXN1bHRzGAEgAygLMhou",
-            "c2NpdGVyLkVudGl0eVVwZGF0ZVJlc3VsdCJyCghGZWVkYmFjaxINCgVlbWFp",
-            "bBgBIAEoCRIPCgdtZXNzYWdlGAIgASgJEhkKEWFsbG93X2F0dGFjaF9sb2dz",
-            "GAMgASgIEisKDWZlZWRiYWNrX3R5cGUYBCABKA4yFC5zY2l0ZXIuRmVlZGJh",
-            "Y2tUeXBlIpQCCgZGaWx0ZXISCwoDdWlkGAEgASgJEhEKCWZpbHRlcl9pZBgC",
-            "IAEoBRIPCgdlbmFibGVkGAMgASgIEgwKBG5hbWUYBCABKAkSEwoLZGVzY3Jp",
-            "cHRpb24YBSABKAkSEAoIaG9tZXBhZ2UYBiABKAkSGAoQc3Vic2NyaXB0aW9u",
-            "X3VybBgHIAEoCRIPCgd2ZXJzaW9uGAggASgJEg8KB2V4cGlyZXMYCSABKAMS",
-            "KwoQbGFzdF91cGRhdGVfdGltZRgKIAEoCzIRLnNjaXRlci5UaW1lc3RhbXAS",
-            "EgoKaXNfdHJ1c3RlZBgLIAEoCBInCgtmaWx0ZXJfdHlwZRgMIAEoDjISLnNj",
-            "aXRlci5GaWx0ZXJUeXBlIkkKCkZpbHRlckluZm8SEgoKZmlsdGVyX3VpZBgB",
-            "IAEoCRInCgtmaWx0ZXJfdHlwZRgCIAEoDjISLnNjaXRlci5GaWx0ZXJUeXBl",
-            "InEKC0ZpbHRlclJ1bGVzEhIKCmZpbHRlcl91aWQYASABKAkSJwoLZmlsdGVy",
-            "X3R5cGUYAiABKA4yEi5zY2l0ZXIuRmlsdGVyVHlwZRINCgVydWxlcxgDIAMo",
-            "CRIWCg5kaXNhYmxlZF9ydWxlcxgEIAMoCSJdCg9GaWx0ZXJSdWxlc0luZm8S",
-            "EgoKZmlsdGVyX3VpZBgBIAEoCRInCgtmaWx0ZXJfdHlwZRgCIAEoDjISLnNj",
-            "aXRlci5GaWx0ZXJUeXBlEg0KBXJ1bGVzGAMgAygJInoKGkZpbHRlclJ1bGVz",
-            "T3BlcmF0aW9uUmVzdWx0EjEKEG9wZXJhdGlvbl9yZXN1bHQYASABKAsyFy5z",
-            "Y2l0ZXIuT3BlcmF0aW9uUmVzdWx0EikKDGZpbHRlcl9ydWxlcxgCIAEoCzIT",
-            "LnNjaXRlci5GaWx0ZXJSdWxlcyI/CgtGaWx0ZXJzTGlzdBIPCgdlbmFibGVk",
-            "GAEgASgIEh8KB2ZpbHRlcnMYAiADKAsyDi5zY2l0ZXIuRmlsdGVyIkQKGEdl",
-            "bmVyYWxTdGF0aXN0aWNzUmVxdWVzdBIoCgZwZXJpb2QYASABKA4yGC5zY2l0",
-            "ZXIuU3RhdGlzdGljc1BlcmlvZCK/AgoZR2VuZXJhbFN0YXRpc3RpY3NSZXNw",
-            "b25zZRI2ChNhZGJsb2NraW5nX3JlcXVlc3RzGAEgASgLMhkuc2NpdGVyLlN0",
-            "YXRpc3RpY3NUcmFmZmljEkwKHW11bHRpX2FwcGxpY2F0aW9uc19zdGF0aXN0",
-            "aWNzGAIgAygLMiUuc2NpdGVyLlN0YXRpc3RpY3NGb3JNdWx0aUFwcGxpY2F0",
-            "aW9uEi8KDGRuc19yZXF1ZXN0cxgDIAEoCzIZLnNjaXRlci5TdGF0aXN0aWNz",
-            "VHJhZmZpYxI6ChRjb21wYW5pZXNfc3RhdGlzdGljcxgEIAMoCzIcLnNjaXRl",
-            "ci5TdGF0aXN0aWNzRm9yQ29tcGFueRIvCgpkYXRhX3VzYWdlGAUgASgLMhsu",
-            "c2NpdGVyLlN0YXRpc3RpY3NEYXRhVXNhZ2UiVgoaR2V0RG9tYWluc1ZpZXdT",
-            "dGF0ZVJlcXVlc3QSDAoEcGFnZRgBIAEoBRIZCgxzZWFyY2hfcXVlcnkYAiAB",
-            "KAlIAIgBAUIPCg1fc2VhcmNoX3F1ZXJ5Ip4BCiFNdWx0aUFwcGxpY2F0aW9u",
-            "U3RhdGlzdGljc1JlcXVlc3QSHQoVbXVsdGlfYXBwbGljYXRpb25fdWlkGAEg",
-            "ASgJEhwKD2FwcGxpY2F0aW9uX3VpZBgCIAEoCUgAiAEBEigKBnBlcmlvZBgD",
-            "IAEoDjIYLnNjaXRlci5TdGF0aXN0aWNzUGVyaW9kQhIKEF9hcHBsaWNhdGlv",
-            "bl91aWQi4AIKIk11bHRpQXBwbGljYXRpb25TdGF0aXN0aWNzUmVzcG9uc2US",
-            "MwoRbXVsdGlfYXBwbGljYXRpb24YASABKAsyGC5zY2l0ZXIuTXVsdGlBcHBs",
-            "aWNhdGlvbhIoCgthcHBsaWNhdGlvbhgCIAEoCzITLnNjaXRlci5BcHBsaWNh",
-            "dGlvbhIrCghyZXF1ZXN0cxgDIAEoCzIZLnNjaXRlci5TdGF0aXN0aWNzVHJh",
-            "ZmZpYxJBChdhcHBsaWNhdGlvbnNfc3RhdGlzdGljcxgEIAMoCzIgLnNjaXRl",
-            "ci5TdGF0aXN0aWNzRm9yQXBwbGljYXRpb24SOgoUY29tcGFuaWVzX3N0YXRp",
-            "c3RpY3MYBSADKAsyHC5zY2l0ZXIuU3RhdGlzdGljc0ZvckNvbXBhbnkSLwoK",
-            "ZGF0YV91c2FnZRgGIAEoCzIbLnNjaXRlci5TdGF0aXN0aWNzRGF0YVVzYWdl",
-            "IjwKC05vdGlmeVNob3duEgsKA3ZwbhgBIAEoCBIRCglhc3Npc3RhbnQYAiAB",
-            "KAgSDQoFdHJpYWwYAyABKAgiKgoIUGFnZVZpZXcSDAoEbmFtZRgBIAEoCRIQ",
-            "CghyZWZfbmFtZRgCIAEoCSIsCg1QbGF0Zm9ybUVycm9yEgoKAmlkGAEgASgJ",
-            "Eg8KB21lc3NhZ2UYAiABKAkikQEKFVByb3RlY3Rpb25TdGF0ZVJlc3VsdBIx",
-            "ChBwcm90ZWN0aW9uX3N0YXRlGAEgASgOMhcuc2NpdGVyLlByb3RlY3Rpb25T",
-            "dGF0ZRIyCg5yZXN0YXJ0X3JlYXNvbhgCIAEoDjIVLnNjaXRlci5SZXN0YXJ0",
-            "UmVhc29uSACIAQFCEQoPX3Jlc3RhcnRfcmVhc29uIkkKElJhdGVVc0RpYWxv",
-            "Z1Jlc3VsdBIzCgt1c2VyX2Nob2ljZRgBIAEoDjIeLnNjaXRlci5SYXRlVXNE",
-            "aWFsb2dVc2VyQ2hvaWNlIisKCVJvdXRlSXRlbRIeCgN0YWIYASABKA4yES5z",
-            "Y2l0ZXIuUm91dGVOYW1lIj4KFVNldE5vdGlmeVNob3duUmVxdWVzdBIlCgR0",
-            "eXBlGAEgASgOMhcuc2NpdGVyLk5vdGlmeVNob3duVHlwZSKPAgoVU2V0dGlu",
-            "Z3NGcm9tSW1wb3J0VXJsEhUKDWZpbHRlcnNfbmFtZXMYASADKAkSHAoUY3Vz",
-            "dG9tX2ZpbHRlcnNfbmFtZXMYAiADKAkSEgoKYXBwc19jb3VudBgDIAEoBRIX",
-            "Cg9kbnNfc2VydmVyX25hbWUYBCABKAkSEwoLZG5zX2ZpbHRlcnMYBSADKAkS",
-            "TwocdHJhY2tpbmdfcHJvdGVjdGlvbl9zZXR0aW5ncxgGIAEoCzIpLnNjaXRl",
-            "ci5HZW5lcmFsVHJhY2tpbmdQcm90ZWN0aW9uU2V0dGluZ3MSGgoSdXNlcl9z",
-            "Y3JpcHRzX25hbWVzGAcgAygJEhIKCmltcG9ydF91cmwYCCABKAkiOQoTU29s",
-            "bGVuaXhWcG5TZXR0aW5ncxIRCglpbnN0YWxsZWQYASABKAgSDwoHZW5hYmxl",
-            "ZBgCIAEoCCJcChNTdGF0aXN0aWNzRGF0YVVzYWdlEhMKC3NhdmVkX2J5dGVz",
-            "GAEgASgEEhgKEGRvd25sb2FkZWRfYnl0ZXMYAiABKAQSFgoOdXBsb2FkZWRf",
-            "Ynl0ZXMYAyABKAQiawoYU3RhdGlzdGljc0ZvckFwcGxpY2F0aW9uEiMKBmVu",
-            "dGl0eRgBIAEoCzITLnNjaXRlci5BcHBsaWNhdGlvbhIqCgd0cmFmZmljGAIg",
-            "ASgLMhkuc2NpdGVyLlN0YXRpc3RpY3NUcmFmZmljInIKFFN0YXRpc3RpY3NG",
-            "b3JDb21wYW55Eh8KBmVudGl0eRgBIAEoCzIPLnNjaXRlci5Db21wYW55EioK",
-            "B3RyYWZmaWMYAiABKAsyGS5zY2l0ZXIuU3RhdGlzdGljc1RyYWZmaWMSDQoF",
-            "Y291bnQYAyABKAUiYQoTU3RhdGlzdGljc0ZvckRvbWFpbhIeCgZlbnRpdHkY",
-            "ASABKAsyDi5zY2l0ZXIuRG9tYWluEioKB3RyYWZmaWMYAiABKAsyGS5zY2l0",
-            "ZXIuU3RhdGlzdGljc1RyYWZmaWMihAEKHVN0YXRpc3RpY3NGb3JNdWx0aUFw",
-            "cGxpY2F0aW9uEigKBmVudGl0eRgBIAEoCzIYLnNjaXRlci5NdWx0aUFwcGxp",
-            "Y2F0aW9uEioKB3RyYWZmaWMYAiABKAsyGS5zY2l0ZXIuU3RhdGlzdGljc1Ry",
-            "YWZmaWMSDQoFY291bnQYAyABKAUiMAoSU3RhdGlzdGljc1NldHRpbmdzEhoK",
-            "EnN0YXRpc3RpY3NfZW5hYmxlZBgBIAEoCCJEChFTdGF0aXN0aWNzVHJhZmZp",
-            "YxILCgNhZHMYASABKAMSEAoIdHJhY2tlcnMYAiABKAMSEAoIcmVxdWVzdHMY",
-            "AyABKAMiaQoOVGVsZW1ldHJ5RXZlbnQSIwoJcGFnZV92aWV3GAEgASgLMhAu",
-            "c2NpdGVyLlBhZ2VWaWV3EjIKDGN1c3RvbV9ldmVudBgCIAEoCzIcLnNjaXRl",
-            "ci5DdXN0b21UZWxlbWV0cnlFdmVudCIqCg5XaXphcmRTZXR0aW5ncxIYChBp",
-            "c193aXphcmRfbmVlZGVkGAEgASgIImEKEUxpYnJhcmllc1ZlcnNpb25zEhgK",
-            "EGNvcmVsaWJzX3ZlcnNpb24YASABKAkSFwoPZG5zbGlic192ZXJzaW9uGAIg",
-            "ASgJEhkKEXNjcmlwbGV0c192ZXJzaW9uGAMgASgJQhiqAhVTb2xsZU5peC5T",
-            "Y2l0ZXIuVHlwZXNiBnByb3RvMw=="));
+            "eHRlbnNpb24YAiABKAsyFS5zY2l0ZXIuRXh0ZW5zaW9uTWV0YSJWChZFeHRl",
+            "bnNpb25zVXBkYXRlUmVzdWx0EjwKDnVwZGF0ZV9yZXN1bHRzGAEgAygLMiQu",
+            "c2NpdGVyLkV4dGVuc2lvbk1ldGFPcGVyYXRpb25SZXN1bHQicgoIRmVlZGJh",
+            "Y2sSDQoFZW1haWwYASABKAkSDwoHbWVzc2FnZRgCIAEoCRIZChFhbGxvd19h",
+            "dHRhY2hfbG9ncxgDIAEoCBIrCg1mZWVkYmFja190eXBlGAQgASgOMhQuc2Np",
+            "dGVyLkZlZWRiYWNrVHlwZSKUAgoGRmlsdGVyEgsKA3VpZBgBIAEoCRIRCglm",
+            "aWx0ZXJfaWQYAiABKAUSDwoHZW5hYmxlZBgDIAEoCBIMCgRuYW1lGAQgASgJ",
+            "EhMKC2Rlc2NyaXB0aW9uGAUgASgJEhAKCGhvbWVwYWdlGAYgASgJEhgKEHN1",
+            "YnNjcmlwdGlvbl91cmwYByABKAkSDwoHdmVyc2lvbhgIIAEoCRIPCgdleHBp",
+            "cmVzGAkgASgDEisKEGxhc3RfdXBkYXRlX3RpbWUYCiABKAsyES5zY2l0ZXIu",
+            "VGltZXN0YW1wEhIKCmlzX3RydXN0ZWQYCyABKAgSJwoLZmlsdGVyX3R5cGUY",
+            "DCABKA4yEi5zY2l0ZXIuRmlsdGVyVHlwZSJJCgpGaWx0ZXJJbmZvEhIKCmZp",
+            "bHRlcl91aWQYASABKAkSJwoLZmlsdGVyX3R5cGUYAiABKA4yEi5zY2l0ZXIu",
+            "RmlsdGVyVHlwZSJxCgtGaWx0ZXJSdWxlcxISCgpmaWx0ZXJfdWlkGAEgASgJ",
+            "EicKC2ZpbHRlcl90eXBlGAIgASgOMhIuc2NpdGVyLkZpbHRlclR5cGUSDQoF",
+            "cnVsZXMYAyADKAkSFgoOZGlzYWJsZWRfcnVsZXMYBCADKAkiXQoPRmlsdGVy",
+            "UnVsZXNJbmZvEhIKCmZpbHRlcl91aWQYASABKAkSJwoLZmlsdGVyX3R5cGUY",
+            "AiABKA4yEi5zY2l0ZXIuRmlsdGVyVHlwZRINCgVydWxlcxgDIAMoCSJ6ChpG",
+            "aWx0ZXJSdWxlc09wZXJhdGlvblJlc3VsdBIxChBvcGVyYXRpb25fcmVzdWx0",
+            "GAEgASgLMhcuc2NpdGVyLk9wZXJhdGlvblJlc3VsdBIpCgxmaWx0ZXJfcnVs",
+            "ZXMYAiABKAsyEy5zY2l0ZXIuRmlsdGVyUnVsZXMiPwoLRmlsdGVyc0xpc3QS",
+            "DwoHZW5hYmxlZBgBIAEoCBIfCgdmaWx0ZXJzGAIgAygLMg4uc2NpdGVyLkZp",
+            "bHRlciJEChhHZW5lcmFsU3RhdGlzdGljc1JlcXVlc3QSKAoGcGVyaW9kGAEg",
+            "ASgOMhguc2NpdGVyLlN0YXRpc3RpY3NQZXJpb2QivwIKGUdlbmVyYWxTdGF0",
+            "aXN0aWNzUmVzcG9uc2USNgoTYWRibG9ja2luZ19yZXF1ZXN0cxgBIAEoCzIZ",
+            "LnNjaXRlci5TdGF0aXN0aWNzVHJhZmZpYxJMCh1tdWx0aV9hcHBsaWNhdGlv",
+            "bnNfc3RhdGlzdGljcxgCIAMoCzIlLnNjaXRlci5TdGF0aXN0aWNzRm9yTXVs",
+            "dGlBcHBsaWNhdGlvbhIvCgxkbnNfcmVxdWVzdHMYAyABKAsyGS5zY2l0ZXIu",
+            "U3RhdGlzdGljc1RyYWZmaWMSOgoUY29tcGFuaWVzX3N0YXRpc3RpY3MYBCAD",
+            "KAsyHC5zY2l0ZXIuU3RhdGlzdGljc0ZvckNvbXBhbnkSLwoKZGF0YV91c2Fn",
+            "ZRgFIAEoCzIbLnNjaXRlci5TdGF0aXN0aWNzRGF0YVVzYWdlIlYKGkdldERv",
+            "bWFpbnNWaWV3U3RhdGVSZXF1ZXN0EgwKBHBhZ2UYASABKAUSGQoMc2VhcmNo",
+            "X3F1ZXJ5GAIgASgJSACIAQFCDwoNX3NlYXJjaF9xdWVyeSKeAQohTXVsdGlB",
+            "cHBsaWNhdGlvblN0YXRpc3RpY3NSZXF1ZXN0Eh0KFW11bHRpX2FwcGxpY2F0",
+            "aW9uX3VpZBgBIAEoCRIcCg9hcHBsaWNhdGlvbl91aWQYAiABKAlIAIgBARIo",
+            "CgZwZXJpb2QYAyABKA4yGC5zY2l0ZXIuU3RhdGlzdGljc1BlcmlvZEISChBf",
+            "YXBwbGljYXRpb25fdWlkIuACCiJNdWx0aUFwcGxpY2F0aW9uU3RhdGlzdGlj",
+            "c1Jlc3BvbnNlEjMKEW11bHRpX2FwcGxpY2F0aW9uGAEgASgLMhguc2NpdGVy",
+            "Lk11bHRpQXBwbGljYXRpb24SKAoLYXBwbGljYXRpb24YAiABKAsyEy5zY2l0",
+            "ZXIuQXBwbGljYXRpb24SKwoIcmVxdWVzdHMYAyABKAsyGS5zY2l0ZXIuU3Rh",
+            "dGlzdGljc1RyYWZmaWMSQQoXYXBwbGljYXRpb25zX3N0YXRpc3RpY3MYBCAD",
+            "KAsyIC5zY2l0ZXIuU3RhdGlzdGljc0ZvckFwcGxpY2F0aW9uEjoKFGNvbXBh",
+            "bmllc19zdGF0aXN0aWNzGAUgAygLMhwuc2NpdGVyLlN0YXRpc3RpY3NGb3JD",
+            "b21wYW55Ei8KCmRhdGFfdXNhZ2UYBiABKAsyGy5zY2l0ZXIuU3RhdGlzdGlj",
+            "c0RhdGFVc2FnZSI8CgtOb3RpZnlTaG93bhILCgN2cG4YASABKAgSEQoJYXNz",
+            "aXN0YW50GAIgASgIEg0KBXRyaWFsGAMgASgIIioKCFBhZ2VWaWV3EgwKBG5h",
+            "bWUYASABKAkSEAoIcmVmX25hbWUYAiABKAkiLAoNUGxhdGZvcm1FcnJvchIK",
+            "CgJpZBgBIAEoCRIPCgdtZXNzYWdlGAIgASgJIpEBChVQcm90ZWN0aW9uU3Rh",
+            "dGVSZXN1bHQSMQoQcHJvdGVjdGlvbl9zdGF0ZRgBIAEoDjIXLnNjaXRlci5Q",
+            "cm90ZWN0aW9uU3RhdGUSMgoOcmVzdGFydF9yZWFzb24YAiABKA4yFS5zY2l0",
+            "ZXIuUmVzdGFydFJlYXNvbkgAiAEBQhEKD19yZXN0YXJ0X3JlYXNvbiJJChJS",
+            "YXRlVXNEaWFsb2dSZXN1bHQSMwoLdXNlcl9jaG9pY2UYASABKA4yHi5zY2l0",
+            "ZXIuUmF0ZVVzRGlhbG9nVXNlckNob2ljZSIrCglSb3V0ZUl0ZW0SHgoDdGFi",
+            "GAEgASgOMhEuc2NpdGVyLlJvdXRlTmFtZSI+ChVTZXROb3RpZnlTaG93blJl",
+            "cXVlc3QSJQoEdHlwZRgBIAEoDjIXLnNjaXRlci5Ob3RpZnlTaG93blR5cGUi",
+            "jwIKFVNldHRpbmdzRnJvbUltcG9ydFVybBIVCg1maWx0ZXJzX25hbWVzGAEg",
+            "AygJEhwKFGN1c3RvbV9maWx0ZXJzX25hbWVzGAIgAygJEhIKCmFwcHNfY291",
+            "bnQYAyABKAUSFwoPZG5zX3NlcnZlcl9uYW1lGAQgASgJEhMKC2Ruc19maWx0",
+            "ZXJzGAUgAygJEk8KHHRyYWNraW5nX3Byb3RlY3Rpb25fc2V0dGluZ3MYBiAB",
+            "KAsyKS5zY2l0ZXIuR2VuZXJhbFRyYWNraW5nUHJvdGVjdGlvblNldHRpbmdz",
+            "EhoKEnVzZXJfc2NyaXB0c19uYW1lcxgHIAMoCRISCgppbXBvcnRfdXJsGAgg",
+            "ASgJIjkKE1NvbGxlbml4VnBuU2V0dGluZ3MSEQoJaW5zdGFsbGVkGAEgASgI",
+            "Eg8KB2VuYWJsZWQYAiABKAgiXAoTU3RhdGlzdGljc0RhdGFVc2FnZRITCgtz",
+            "YXZlZF9ieXRlcxgBIAEoBBIYChBkb3dubG9hZGVkX2J5dGVzGAIgASgEEhYK",
+            "DnVwbG9hZGVkX2J5dGVzGAMgASgEImsKGFN0YXRpc3RpY3NGb3JBcHBsaWNh",
+            "dGlvbhIjCgZlbnRpdHkYASABKAsyEy5zY2l0ZXIuQXBwbGljYXRpb24SKgoH",
+            "dHJhZmZpYxgCIAEoCzIZLnNjaXRlci5TdGF0aXN0aWNzVHJhZmZpYyJyChRT",
+            "dGF0aXN0aWNzRm9yQ29tcGFueRIfCgZlbnRpdHkYASABKAsyDy5zY2l0ZXIu",
+            "Q29tcGFueRIqCgd0cmFmZmljGAIgASgLMhkuc2NpdGVyLlN0YXRpc3RpY3NU",
+            "cmFmZmljEg0KBWNvdW50GAMgASgFImEKE1N0YXRpc3RpY3NGb3JEb21haW4S",
+            "HgoGZW50aXR5GAEgASgLMg4uc2NpdGVyLkRvbWFpbhIqCgd0cmFmZmljGAIg",
+            "ASgLMhkuc2NpdGVyLlN0YXRpc3RpY3NUcmFmZmljIoQBCh1TdGF0aXN0aWNz",
+            "Rm9yTXVsdGlBcHBsaWNhdGlvbhIoCgZlbnRpdHkYASABKAsyGC5zY2l0ZXIu",
+            "TXVsdGlBcHBsaWNhdGlvbhIqCgd0cmFmZmljGAIgASgLMhkuc2NpdGVyLlN0",
+            "YXRpc3RpY3NUcmFmZmljEg0KBWNvdW50GAMgASgFIjAKElN0YXRpc3RpY3NT",
+            "ZXR0aW5ncxIaChJzdGF0aXN0aWNzX2VuYWJsZWQYASABKAgiRAoRU3RhdGlz",
+            "dGljc1RyYWZmaWMSCwoDYWRzGAEgASgDEhAKCHRyYWNrZXJzGAIgASgDEhAK",
+            "CHJlcXVlc3RzGAMgASgDImkKDlRlbGVtZXRyeUV2ZW50EiMKCXBhZ2Vfdmll",
+            "dxgBIAEoCzIQLnNjaXRlci5QYWdlVmlldxIyCgxjdXN0b21fZXZlbnQYAiAB",
+            "KAsyHC5zY2l0ZXIuQ3VzdG9tVGVsZW1ldHJ5RXZlbnQiKgoOV2l6YXJkU2V0",
+            "dGluZ3MSGAoQaXNfd2l6YXJkX25lZWRlZBgBIAEoCCJhChFMaWJyYXJpZXNW",
+            "ZXJzaW9ucxIYChBjb3JlbGlic192ZXJzaW9uGAEgASgJEhcKD2Ruc2xpYnNf",
+            "dmVyc2lvbhgCIAEoCRIZChFzY3JpcGxldHNfdmVyc2lvbhgDIAEoCUIYqgIV",
+            "U29sbGVOaXguU2NpdGVyLlR5cGVzYgZwcm90bzM="));
       descriptor = pbr::FileDescriptor.FromGeneratedCode(descriptorData,
           new pbr::FileDescriptor[] { global::SolleNix.Sciter.Types.EnumsReflection.Descriptor, global::SolleNix.Sciter.Types.OperationResultReflection.Descriptor, global::SolleNix.Sciter.Types.TimestampReflection.Descriptor, global::SolleNix.Sciter.Types.DomainReflection.Descriptor, global::SolleNix.Sciter.Types.ApplicationReflection.Descriptor, global::SolleNix.Sciter.Types.EntireSettingsReflection.Descriptor, global::SolleNix.Sciter.Types.TrackingProtectionSettingsReflection.Descriptor, },
           new pbr::GeneratedClrTypeInfo(null, null, new pbr::GeneratedClrTypeInfo[] {
@@ -5484,250 +5484,6 @@ namespace SolleNix.Sciter.Types {
 
   }
 
-  public sealed partial class ExtensionMetaOperationResult : pb::IMessage<ExtensionMetaOperationResult>
-  #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
-      , pb::IBufferMessage
-  #endif
-  {
-    private static readonly pb::MessageParser<ExtensionMetaOperationResult> _parser = new pb::MessageParser<ExtensionMetaOperationResult>(() => new ExtensionMetaOperationResult());
-    private pb::UnknownFieldSet _unknownFields;
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    public static pb::MessageParser<ExtensionMetaOperationResult> Parser { get { return _parser; } }
-
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    public static pbr::MessageDescriptor Descriptor {
-      get { return global::SolleNix.Sciter.Types.SciterApiReflection.Descriptor.MessageTypes[19]; }
-    }
-
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    pbr::MessageDescriptor pb::IMessage.Descriptor {
-      get { return Descriptor; }
-    }
-
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    public ExtensionMetaOperationResult() {
-      OnConstruction();
-    }
-
-    partial void OnConstruction();
-
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    public ExtensionMetaOperationResult(ExtensionMetaOperationResult other) : this() {
-      operationResult_ = other.operationResult_ != null ? other.operationResult_.Clone() : null;
-      extension_ = other.extension_ != null ? other.extension_.Clone() : null;
-      _unknownFields = pb::UnknownFieldSet.Clone(other._unknownFields);
-    }
-
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    public ExtensionMetaOperationResult Clone() {
-      return new ExtensionMetaOperationResult(this);
-    }
-
-    /// <summary>Field number for the "operation_result" field.</summary>
-    public const int OperationResultFieldNumber = 1;
-    private global::SolleNix.Sciter.Types.OperationResult operationResult_;
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    public global::SolleNix.Sciter.Types.OperationResult OperationResult {
-      get { return operationResult_; }
-      set {
-        operationResult_ = value;
-      }
-    }
-
-    /// <summary>Field number for the "extension" field.</summary>
-    public const int ExtensionFieldNumber = 2;
-    private global::SolleNix.Sciter.Types.ExtensionMeta extension_;
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    public global::SolleNix.Sciter.Types.ExtensionMeta Extension {
-      get { return extension_; }
-      set {
-        extension_ = value;
-      }
-    }
-
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    public override bool Equals(object other) {
-      return Equals(other as ExtensionMetaOperationResult);
-    }
-
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    public bool Equals(ExtensionMetaOperationResult other) {
-      if (ReferenceEquals(other, null)) {
-        return false;
-      }
-      if (ReferenceEquals(other, this)) {
-        return true;
-      }
-      if (!object.Equals(OperationResult, other.OperationResult)) return false;
-      if (!object.Equals(Extension, other.Extension)) return false;
-      return Equals(_unknownFields, other._unknownFields);
-    }
-
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    public override int GetHashCode() {
-      int hash = 1;
-      if (operationResult_ != null) hash ^= OperationResult.GetHashCode();
-      if (extension_ != null) hash ^= Extension.GetHashCode();
-      if (_unknownFields != null) {
-        hash ^= _unknownFields.GetHashCode();
-      }
-      return hash;
-    }
-
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    public override string ToString() {
-      return pb::JsonFormatter.ToDiagnosticString(this);
-    }
-
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    public void WriteTo(pb::CodedOutputStream output) {
-    #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
-      output.WriteRawMessage(this);
-    #else
-      if (operationResult_ != null) {
-        output.WriteRawTag(10);
-        output.WriteMessage(OperationResult);
-      }
-      if (extension_ != null) {
-        output.WriteRawTag(18);
-        output.WriteMessage(Extension);
-      }
-      if (_unknownFields != null) {
-        _unknownFields.WriteTo(output);
-      }
-    #endif
-    }
-
-    #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    void pb::IBufferMessage.InternalWriteTo(ref pb::WriteContext output) {
-      if (operationResult_ != null) {
-        output.WriteRawTag(10);
-        output.WriteMessage(OperationResult);
-      }
-      if (extension_ != null) {
-        output.WriteRawTag(18);
-        output.WriteMessage(Extension);
-      }
-      if (_unknownFields != null) {
-        _unknownFields.WriteTo(ref output);
-      }
-    }
-    #endif
-
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    public int CalculateSize() {
-      int size = 0;
-      if (operationResult_ != null) {
-        size += 1 + pb::CodedOutputStream.ComputeMessageSize(OperationResult);
-      }
-      if (extension_ != null) {
-        size += 1 + pb::CodedOutputStream.ComputeMessageSize(Extension);
-      }
-      if (_unknownFields != null) {
-        size += _unknownFields.CalculateSize();
-      }
-      return size;
-    }
-
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    public void MergeFrom(ExtensionMetaOperationResult other) {
-      if (other == null) {
-        return;
-      }
-      if (other.operationResult_ != null) {
-        if (operationResult_ == null) {
-          OperationResult = new global::SolleNix.Sciter.Types.OperationResult();
-        }
-        OperationResult.MergeFrom(other.OperationResult);
-      }
-      if (other.extension_ != null) {
-        if (extension_ == null) {
-          Extension = new global::SolleNix.Sciter.Types.ExtensionMeta();
-        }
-        Extension.MergeFrom(other.Extension);
-      }
-      _unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);
-    }
-
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    public void MergeFrom(pb::CodedInputStream input) {
-    #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
-      input.ReadRawMessage(this);
-    #else
-      uint tag;
-      while ((tag = input.ReadTag()) != 0) {
-        switch(tag) {
-          default:
-            _unknownFields = pb::UnknownFieldSet.MergeFieldFrom(_unknownFields, input);
-            break;
-          case 10: {
-            if (operationResult_ == null) {
-              OperationResult = new global::SolleNix.Sciter.Types.OperationResult();
-            }
-            input.ReadMessage(OperationResult);
-            break;
-          }
-          case 18: {
-            if (extension_ == null) {
-              Extension = new global::SolleNix.Sciter.Types.ExtensionMeta();
-            }
-            input.ReadMessage(Extension);
-            break;
-          }
-        }
-      }
-    #endif
-    }
-
-    #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    void pb::IBufferMessage.InternalMergeFrom(ref pb::ParseContext input) {
-      uint tag;
-      while ((tag = input.ReadTag()) != 0) {
-        switch(tag) {
-          default:
-            _unknownFields = pb::UnknownFieldSet.MergeFieldFrom(_unknownFields, ref input);
-            break;
-          case 10: {
-            if (operationResult_ == null) {
-              OperationResult = new global::SolleNix.Sciter.Types.OperationResult();
-            }
-            input.ReadMessage(OperationResult);
-            break;
-          }
-          case 18: {
-            if (extension_ == null) {
-              Extension = new global::SolleNix.Sciter.Types.ExtensionMeta();
-            }
-            input.ReadMessage(Extension);
-            break;
-          }
-        }
-      }
-    }
-    #endif
-
-  }
-
   public sealed partial class ExtensionsUpdateResult : pb::IMessage<ExtensionsUpdateResult>
   #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
       , pb::IBufferMessage
@@ -5774,12 +5530,12 @@ namespace SolleNix.Sciter.Types {
 
     /// <summary>Field number for the "update_results" field.</summary>
     public const int UpdateResultsFieldNumber = 1;
-    private static readonly pb::FieldCodec<global::SolleNix.Sciter.Types.EntityUpdateResult> _repeated_updateResults_codec
-        = pb::FieldCodec.ForMessage(10, global::SolleNix.Sciter.Types.EntityUpdateResult.Parser);
-    private readonly pbc::RepeatedField<global::SolleNix.Sciter.Types.EntityUpdateResult> updateResults_ = new pbc::RepeatedField<global::SolleNix.Sciter.Types.EntityUpdateResult>();
+    private static readonly pb::FieldCodec<global::SolleNix.Sciter.Types.ExtensionMetaOperationResult> _repeated_updateResults_codec
+        = pb::FieldCodec.ForMessage(10, global::SolleNix.Sciter.Types.ExtensionMetaOperationResult.Parser);
+    private readonly pbc::RepeatedField<global::SolleNix.Sciter.Types.ExtensionMetaOperationResult> updateResults_ = new pbc::RepeatedField<global::SolleNix.Sciter.Types.ExtensionMetaOperationResult>();
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    public pbc::RepeatedField<global::SolleNix.Sciter.Types.EntityUpdateResult> UpdateResults {
+    public pbc::RepeatedField<global::SolleNix.Sciter.Types.ExtensionMetaOperationResult> UpdateResults {
       get { return updateResults_; }
     }
 
@@ -7558,250 +7314,6 @@ namespace SolleNix.Sciter.Types {
           }
           case 26: {
             rules_.AddEntriesFrom(ref input, _repeated_rules_codec);
-            break;
-          }
-        }
-      }
-    }
-    #endif
-
-  }
-
-  public sealed partial class FilterRulesOperationResult : pb::IMessage<FilterRulesOperationResult>
-  #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
-      , pb::IBufferMessage
-  #endif
-  {
-    private static readonly pb::MessageParser<FilterRulesOperationResult> _parser = new pb::MessageParser<FilterRulesOperationResult>(() => new FilterRulesOperationResult());
-    private pb::UnknownFieldSet _unknownFields;
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    public static pb::MessageParser<FilterRulesOperationResult> Parser { get { return _parser; } }
-
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    public static pbr::MessageDescriptor Descriptor {
-      get { return global::SolleNix.Sciter.Types.SciterApiReflection.Descriptor.MessageTypes[26]; }
-    }
-
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    pbr::MessageDescriptor pb::IMessage.Descriptor {
-      get { return Descriptor; }
-    }
-
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    public FilterRulesOperationResult() {
-      OnConstruction();
-    }
-
-    partial void OnConstruction();
-
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    public FilterRulesOperationResult(FilterRulesOperationResult other) : this() {
-      operationResult_ = other.operationResult_ != null ? other.operationResult_.Clone() : null;
-      filterRules_ = other.filterRules_ != null ? other.filterRules_.Clone() : null;
-      _unknownFields = pb::UnknownFieldSet.Clone(other._unknownFields);
-    }
-
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    public FilterRulesOperationResult Clone() {
-      return new FilterRulesOperationResult(this);
-    }
-
-    /// <summary>Field number for the "operation_result" field.</summary>
-    public const int OperationResultFieldNumber = 1;
-    private global::SolleNix.Sciter.Types.OperationResult operationResult_;
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    public global::SolleNix.Sciter.Types.OperationResult OperationResult {
-      get { return operationResult_; }
-      set {
-        operationResult_ = value;
-      }
-    }
-
-    /// <summary>Field number for the "filter_rules" field.</summary>
-    public const int FilterRulesFieldNumber = 2;
-    private global::SolleNix.Sciter.Types.FilterRules filterRules_;
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    public global::SolleNix.Sciter.Types.FilterRules FilterRules {
-      get { return filterRules_; }
-      set {
-        filterRules_ = value;
-      }
-    }
-
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    public override bool Equals(object other) {
-      return Equals(other as FilterRulesOperationResult);
-    }
-
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    public bool Equals(FilterRulesOperationResult other) {
-      if (ReferenceEquals(other, null)) {
-        return false;
-      }
-      if (ReferenceEquals(other, this)) {
-        return true;
-      }
-      if (!object.Equals(OperationResult, other.OperationResult)) return false;
-      if (!object.Equals(FilterRules, other.FilterRules)) return false;
-      return Equals(_unknownFields, other._unknownFields);
-    }
-
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    public override int GetHashCode() {
-      int hash = 1;
-      if (operationResult_ != null) hash ^= OperationResult.GetHashCode();
-      if (filterRules_ != null) hash ^= FilterRules.GetHashCode();
-      if (_unknownFields != null) {
-        hash ^= _unknownFields.GetHashCode();
-      }
-      return hash;
-    }
-
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    public override string ToString() {
-      return pb::JsonFormatter.ToDiagnosticString(this);
-    }
-
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    public void WriteTo(pb::CodedOutputStream output) {
-    #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
-      output.WriteRawMessage(this);
-    #else
-      if (operationResult_ != null) {
-        output.WriteRawTag(10);
-        output.WriteMessage(OperationResult);
-      }
-      if (filterRules_ != null) {
-        output.WriteRawTag(18);
-        output.WriteMessage(FilterRules);
-      }
-      if (_unknownFields != null) {
-        _unknownFields.WriteTo(output);
-      }
-    #endif
-    }
-
-    #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    void pb::IBufferMessage.InternalWriteTo(ref pb::WriteContext output) {
-      if (operationResult_ != null) {
-        output.WriteRawTag(10);
-        output.WriteMessage(OperationResult);
-      }
-      if (filterRules_ != null) {
-        output.WriteRawTag(18);
-        output.WriteMessage(FilterRules);
-      }
-      if (_unknownFields != null) {
-        _unknownFields.WriteTo(ref output);
-      }
-    }
-    #endif
-
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    public int CalculateSize() {
-      int size = 0;
-      if (operationResult_ != null) {
-        size += 1 + pb::CodedOutputStream.ComputeMessageSize(OperationResult);
-      }
-      if (filterRules_ != null) {
-        size += 1 + pb::CodedOutputStream.ComputeMessageSize(FilterRules);
-      }
-      if (_unknownFields != null) {
-        size += _unknownFields.CalculateSize();
-      }
-      return size;
-    }
-
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    public void MergeFrom(FilterRulesOperationResult other) {
-      if (other == null) {
-        return;
-      }
-      if (other.operationResult_ != null) {
-        if (operationResult_ == null) {
-          OperationResult = new global::SolleNix.Sciter.Types.OperationResult();
-        }
-        OperationResult.MergeFrom(other.OperationResult);
-      }
-      if (other.filterRules_ != null) {
-        if (filterRules_ == null) {
-          FilterRules = new global::SolleNix.Sciter.Types.FilterRules();
-        }
-        FilterRules.MergeFrom(other.FilterRules);
-      }
-      _unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);
-    }
-
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    public void MergeFrom(pb::CodedInputStream input) {
-    #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
-      input.ReadRawMessage(this);
-    #else
-      uint tag;
-      while ((tag = input.ReadTag()) != 0) {
-        switch(tag) {
-          default:
-            _unknownFields = pb::UnknownFieldSet.MergeFieldFrom(_unknownFields, input);
-            break;
-          case 10: {
-            if (operationResult_ == null) {
-              OperationResult = new global::SolleNix.Sciter.Types.OperationResult();
-            }
-            input.ReadMessage(OperationResult);
-            break;
-          }
-          case 18: {
-            if (filterRules_ == null) {
-              FilterRules = new global::SolleNix.Sciter.Types.FilterRules();
-            }
-            input.ReadMessage(FilterRules);
-            break;
-          }
-        }
-      }
-    #endif
-    }
-
-    #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    void pb::IBufferMessage.InternalMergeFrom(ref pb::ParseContext input) {
-      uint tag;
-      while ((tag = input.ReadTag()) != 0) {
-        switch(tag) {
-          default:
-            _unknownFields = pb::UnknownFieldSet.MergeFieldFrom(_unknownFields, ref input);
-            break;
-          case 10: {
-            if (operationResult_ == null) {
-              OperationResult = new global::SolleNix.Sciter.Types.OperationResult();
-            }
-            input.ReadMessage(OperationResult);
-            break;
-          }
-          case 18: {
-            if (filterRules_ == null) {
-              FilterRules = new global::SolleNix.Sciter.Types.FilterRules();
-            }
-            input.ReadMessage(FilterRules);
             break;
           }
         }
