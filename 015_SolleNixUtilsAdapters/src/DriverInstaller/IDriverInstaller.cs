@@ -31,6 +31,9 @@ namespace SolleNix.Utils.Base.DriverInstaller
         Kaspersky,
         WsSecure,
         // The service's TUN driver (031 NetworkFilteringService).
-        Tun
+        Tun,
+        // The stored settings' driver kinds (024 NetworkSettingsToNetworkSettingsMapper).
+        User,
+        Kernel
     }
 }

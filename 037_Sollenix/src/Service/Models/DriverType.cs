@@ -35,5 +35,19 @@ namespace Sollenix.Service.Models
         [global::Google.Protobuf.Reflection.OriginalName("DriverType_sockfilter")]
         [global::System.Runtime.Serialization.EnumMember]
         Sockfilter = 3,
+
+        /// <summary>
+        /// 4 - transparent mode
+        /// </summary>
+        [global::Google.Protobuf.Reflection.OriginalName("DriverType_transparent_mode")]
+        [global::System.Runtime.Serialization.EnumMember]
+        TransparentMode = 4,
+
+        /// <summary>
+        /// 5 - kernel
+        /// </summary>
+        [global::Google.Protobuf.Reflection.OriginalName("DriverType_kernel")]
+        [global::System.Runtime.Serialization.EnumMember]
+        Kernel = 5,
     }
 }

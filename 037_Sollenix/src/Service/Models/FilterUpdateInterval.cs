@@ -70,5 +70,12 @@ namespace Sollenix.Service.Models
         [global::Google.Protobuf.Reflection.OriginalName("FilterUpdateInterval_disabled")]
         [global::System.Runtime.Serialization.EnumMember]
         Disabled = 8,
+
+        /// <summary>
+        /// 9 - only when app launches
+        /// </summary>
+        [global::Google.Protobuf.Reflection.OriginalName("FilterUpdateInterval_only_when_app_launches")]
+        [global::System.Runtime.Serialization.EnumMember]
+        OnlyWhenAppLaunches = 9,
     }
 }

@@ -35,5 +35,12 @@ namespace Sollenix.Service.Models
         [global::Google.Protobuf.Reflection.OriginalName("ProxySettingsType_manual")]
         [global::System.Runtime.Serialization.EnumMember]
         Manual = 3,
+
+        /// <summary>
+        /// 4 - user defined
+        /// </summary>
+        [global::Google.Protobuf.Reflection.OriginalName("ProxySettingsType_user_defined")]
+        [global::System.Runtime.Serialization.EnumMember]
+        UserDefined = 4,
     }
 }

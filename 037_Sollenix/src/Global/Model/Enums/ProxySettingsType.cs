@@ -18,6 +18,11 @@ namespace Sollenix.Global.Model.Enums
         /// <summary>
         /// Proxy settings is configured manually
         /// </summary>
-        Manual = 3
+        Manual = 3,
+
+        /// <summary>
+        /// Proxy settings are defined by the user
+        /// </summary>
+        UserDefined
     }
 }

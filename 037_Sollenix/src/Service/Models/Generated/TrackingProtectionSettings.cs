@@ -68,7 +68,7 @@ namespace Sollenix.Service.Models {
             "X3hfY2xpZW50X2RhdGFfaGVhZGVyGAUgASgIItgBChRBbnRpRHBpQ29uZmln",
             "dXJhdGlvbhIPCgdlbmFibGVkGAEgASgIEhsKE2h0dHBfc3BhY2VfanVnZ2xp",
             "bmcYAiABKAgSKAogY2xpZW50X2hlbGxvX3NwbGl0X2ZyYWdtZW50X3NpemUY",
-            "AyABKAUSIAoYaHR0cF9zcGxpdF9mcmFnbWVudF9zaXplGAQgASgFEkYKG2Ns",
+            "AyABKA0SIAoYaHR0cF9zcGxpdF9mcmFnbWVudF9zaXplGAQgASgNEkYKG2Ns",
             "aWVudF9oZWxsb19zcGxpdF9zdHJhdGVneRgFIAEoDjIhLnNlcnZpY2UuQ2xp",
             "ZW50SGVsbG9TcGxpdFN0cmF0ZWd5In0KKlNlbGZEZXN0cnVjdGlvbk9mVGhp",
             "cmRQYXJ0eUNvb2tpZXNTZXR0aW5ncxIhChlibG9ja190aGlyZF9wYXJ0eV9j",
@@ -567,10 +567,10 @@ namespace Sollenix.Service.Models {
 
     /// <summary>Field number for the "client_hello_split_fragment_size" field.</summary>
     public const int ClientHelloSplitFragmentSizeFieldNumber = 3;
-    private int clientHelloSplitFragmentSize_;
+    private uint clientHelloSplitFragmentSize_;
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    public int ClientHelloSplitFragmentSize {
+    public uint ClientHelloSplitFragmentSize {
       get { return clientHelloSplitFragmentSize_; }
       set {
         clientHelloSplitFragmentSize_ = value;
@@ -579,10 +579,10 @@ namespace Sollenix.Service.Models {
 
     /// <summary>Field number for the "http_split_fragment_size" field.</summary>
     public const int HttpSplitFragmentSizeFieldNumber = 4;
-    private int httpSplitFragmentSize_;
+    private uint httpSplitFragmentSize_;
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    public int HttpSplitFragmentSize {
+    public uint HttpSplitFragmentSize {
       get { return httpSplitFragmentSize_; }
       set {
         httpSplitFragmentSize_ = value;
@@ -661,11 +661,11 @@ namespace Sollenix.Service.Models {
       }
       if (ClientHelloSplitFragmentSize != 0) {
         output.WriteRawTag(24);
-        output.WriteInt32(ClientHelloSplitFragmentSize);
+        output.WriteUInt32(ClientHelloSplitFragmentSize);
       }
       if (HttpSplitFragmentSize != 0) {
         output.WriteRawTag(32);
-        output.WriteInt32(HttpSplitFragmentSize);
+        output.WriteUInt32(HttpSplitFragmentSize);
       }
       if (ClientHelloSplitStrategy != global::Sollenix.Service.Models.ClientHelloSplitStrategy.Unknown) {
         output.WriteRawTag(40);
@@ -691,11 +691,11 @@ namespace Sollenix.Service.Models {
       }
       if (ClientHelloSplitFragmentSize != 0) {
         output.WriteRawTag(24);
-        output.WriteInt32(ClientHelloSplitFragmentSize);
+        output.WriteUInt32(ClientHelloSplitFragmentSize);
       }
       if (HttpSplitFragmentSize != 0) {
         output.WriteRawTag(32);
-        output.WriteInt32(HttpSplitFragmentSize);
+        output.WriteUInt32(HttpSplitFragmentSize);
       }
       if (ClientHelloSplitStrategy != global::Sollenix.Service.Models.ClientHelloSplitStrategy.Unknown) {
         output.WriteRawTag(40);
@@ -718,10 +718,10 @@ namespace Sollenix.Service.Models {
         size += 1 + 1;
       }
       if (ClientHelloSplitFragmentSize != 0) {
-        size += 1 + pb::CodedOutputStream.ComputeInt32Size(ClientHelloSplitFragmentSize);
+        size += 1 + pb::CodedOutputStream.ComputeUInt32Size(ClientHelloSplitFragmentSize);
       }
       if (HttpSplitFragmentSize != 0) {
-        size += 1 + pb::CodedOutputStream.ComputeInt32Size(HttpSplitFragmentSize);
+        size += 1 + pb::CodedOutputStream.ComputeUInt32Size(HttpSplitFragmentSize);
       }
       if (ClientHelloSplitStrategy != global::Sollenix.Service.Models.ClientHelloSplitStrategy.Unknown) {
         size += 1 + pb::CodedOutputStream.ComputeEnumSize((int) ClientHelloSplitStrategy);
@@ -777,11 +777,11 @@ namespace Sollenix.Service.Models {
             break;
           }
           case 24: {
-            ClientHelloSplitFragmentSize = input.ReadInt32();
+            ClientHelloSplitFragmentSize = input.ReadUInt32();
             break;
           }
           case 32: {
-            HttpSplitFragmentSize = input.ReadInt32();
+            HttpSplitFragmentSize = input.ReadUInt32();
             break;
           }
           case 40: {
@@ -812,11 +812,11 @@ namespace Sollenix.Service.Models {
             break;
           }
           case 24: {
-            ClientHelloSplitFragmentSize = input.ReadInt32();
+            ClientHelloSplitFragmentSize = input.ReadUInt32();
             break;
           }
           case 32: {
-            HttpSplitFragmentSize = input.ReadInt32();
+            HttpSplitFragmentSize = input.ReadUInt32();
             break;
           }
           case 40: {
