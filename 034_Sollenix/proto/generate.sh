@@ -8,7 +8,7 @@ tools=$(ls -d "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/google.protobuf.tools/3
 tmp=$(mktemp -d)
 for side in sciter:Sciter/Types ui:UI/Models; do
   dir=${side%%:*}; src=../src/${side#*:}
-  declared=$(grep -hoE '^\s*(public |internal )?(sealed |static )?(partial )?(class|enum) \w+' $src/*.cs | awk '{print $NF}' | sort -u)
+  declared=$(grep -hoE '^\s*(public |internal )?(sealed |static )?(partial )?(class|enum) \w+' $src/*.cs | grep -v partial | awk '{print $NF}' | sort -u)
   names=${*:-$(ls $dir/*.proto | xargs -n1 basename | sed 's/\.proto$//')}
   for n in $names; do
     "$tools/linux_x64/protoc" -I$dir -I"$tools" --csharp_out=$tmp $dir/$n.proto

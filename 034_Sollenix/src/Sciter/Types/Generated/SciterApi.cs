@@ -5484,6 +5484,250 @@ namespace SolleNix.Sciter.Types {
 
   }
 
+  public sealed partial class ExtensionMetaOperationResult : pb::IMessage<ExtensionMetaOperationResult>
+  #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+      , pb::IBufferMessage
+  #endif
+  {
+    private static readonly pb::MessageParser<ExtensionMetaOperationResult> _parser = new pb::MessageParser<ExtensionMetaOperationResult>(() => new ExtensionMetaOperationResult());
+    private pb::UnknownFieldSet _unknownFields;
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public static pb::MessageParser<ExtensionMetaOperationResult> Parser { get { return _parser; } }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public static pbr::MessageDescriptor Descriptor {
+      get { return global::SolleNix.Sciter.Types.SciterApiReflection.Descriptor.MessageTypes[19]; }
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    pbr::MessageDescriptor pb::IMessage.Descriptor {
+      get { return Descriptor; }
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public ExtensionMetaOperationResult() {
+      OnConstruction();
+    }
+
+    partial void OnConstruction();
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public ExtensionMetaOperationResult(ExtensionMetaOperationResult other) : this() {
+      operationResult_ = other.operationResult_ != null ? other.operationResult_.Clone() : null;
+      extension_ = other.extension_ != null ? other.extension_.Clone() : null;
+      _unknownFields = pb::UnknownFieldSet.Clone(other._unknownFields);
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public ExtensionMetaOperationResult Clone() {
+      return new ExtensionMetaOperationResult(this);
+    }
+
+    /// <summary>Field number for the "operation_result" field.</summary>
+    public const int OperationResultFieldNumber = 1;
+    private global::SolleNix.Sciter.Types.OperationResult operationResult_;
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public global::SolleNix.Sciter.Types.OperationResult OperationResult {
+      get { return operationResult_; }
+      set {
+        operationResult_ = value;
+      }
+    }
+
+    /// <summary>Field number for the "extension" field.</summary>
+    public const int ExtensionFieldNumber = 2;
+    private global::SolleNix.Sciter.Types.ExtensionMeta extension_;
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public global::SolleNix.Sciter.Types.ExtensionMeta Extension {
+      get { return extension_; }
+      set {
+        extension_ = value;
+      }
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public override bool Equals(object other) {
+      return Equals(other as ExtensionMetaOperationResult);
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public bool Equals(ExtensionMetaOperationResult other) {
+      if (ReferenceEquals(other, null)) {
+        return false;
+      }
+      if (ReferenceEquals(other, this)) {
+        return true;
+      }
+      if (!object.Equals(OperationResult, other.OperationResult)) return false;
+      if (!object.Equals(Extension, other.Extension)) return false;
+      return Equals(_unknownFields, other._unknownFields);
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public override int GetHashCode() {
+      int hash = 1;
+      if (operationResult_ != null) hash ^= OperationResult.GetHashCode();
+      if (extension_ != null) hash ^= Extension.GetHashCode();
+      if (_unknownFields != null) {
+        hash ^= _unknownFields.GetHashCode();
+      }
+      return hash;
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public override string ToString() {
+      return pb::JsonFormatter.ToDiagnosticString(this);
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public void WriteTo(pb::CodedOutputStream output) {
+    #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+      output.WriteRawMessage(this);
+    #else
+      if (operationResult_ != null) {
+        output.WriteRawTag(10);
+        output.WriteMessage(OperationResult);
+      }
+      if (extension_ != null) {
+        output.WriteRawTag(18);
+        output.WriteMessage(Extension);
+      }
+      if (_unknownFields != null) {
+        _unknownFields.WriteTo(output);
+      }
+    #endif
+    }
+
+    #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    void pb::IBufferMessage.InternalWriteTo(ref pb::WriteContext output) {
+      if (operationResult_ != null) {
+        output.WriteRawTag(10);
+        output.WriteMessage(OperationResult);
+      }
+      if (extension_ != null) {
+        output.WriteRawTag(18);
+        output.WriteMessage(Extension);
+      }
+      if (_unknownFields != null) {
+        _unknownFields.WriteTo(ref output);
+      }
+    }
+    #endif
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public int CalculateSize() {
+      int size = 0;
+      if (operationResult_ != null) {
+        size += 1 + pb::CodedOutputStream.ComputeMessageSize(OperationResult);
+      }
+      if (extension_ != null) {
+        size += 1 + pb::CodedOutputStream.ComputeMessageSize(Extension);
+      }
+      if (_unknownFields != null) {
+        size += _unknownFields.CalculateSize();
+      }
+      return size;
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public void MergeFrom(ExtensionMetaOperationResult other) {
+      if (other == null) {
+        return;
+      }
+      if (other.operationResult_ != null) {
+        if (operationResult_ == null) {
+          OperationResult = new global::SolleNix.Sciter.Types.OperationResult();
+        }
+        OperationResult.MergeFrom(other.OperationResult);
+      }
+      if (other.extension_ != null) {
+        if (extension_ == null) {
+          Extension = new global::SolleNix.Sciter.Types.ExtensionMeta();
+        }
+        Extension.MergeFrom(other.Extension);
+      }
+      _unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public void MergeFrom(pb::CodedInputStream input) {
+    #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+      input.ReadRawMessage(this);
+    #else
+      uint tag;
+      while ((tag = input.ReadTag()) != 0) {
+        switch(tag) {
+          default:
+            _unknownFields = pb::UnknownFieldSet.MergeFieldFrom(_unknownFields, input);
+            break;
+          case 10: {
+            if (operationResult_ == null) {
+              OperationResult = new global::SolleNix.Sciter.Types.OperationResult();
+            }
+            input.ReadMessage(OperationResult);
+            break;
+          }
+          case 18: {
+            if (extension_ == null) {
+              Extension = new global::SolleNix.Sciter.Types.ExtensionMeta();
+            }
+            input.ReadMessage(Extension);
+            break;
+          }
+        }
+      }
+    #endif
+    }
+
+    #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    void pb::IBufferMessage.InternalMergeFrom(ref pb::ParseContext input) {
+      uint tag;
+      while ((tag = input.ReadTag()) != 0) {
+        switch(tag) {
+          default:
+            _unknownFields = pb::UnknownFieldSet.MergeFieldFrom(_unknownFields, ref input);
+            break;
+          case 10: {
+            if (operationResult_ == null) {
+              OperationResult = new global::SolleNix.Sciter.Types.OperationResult();
+            }
+            input.ReadMessage(OperationResult);
+            break;
+          }
+          case 18: {
+            if (extension_ == null) {
+              Extension = new global::SolleNix.Sciter.Types.ExtensionMeta();
+            }
+            input.ReadMessage(Extension);
+            break;
+          }
+        }
+      }
+    }
+    #endif
+
+  }
+
   public sealed partial class ExtensionsUpdateResult : pb::IMessage<ExtensionsUpdateResult>
   #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
       , pb::IBufferMessage
@@ -7314,6 +7558,250 @@ namespace SolleNix.Sciter.Types {
           }
           case 26: {
             rules_.AddEntriesFrom(ref input, _repeated_rules_codec);
+            break;
+          }
+        }
+      }
+    }
+    #endif
+
+  }
+
+  public sealed partial class FilterRulesOperationResult : pb::IMessage<FilterRulesOperationResult>
+  #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+      , pb::IBufferMessage
+  #endif
+  {
+    private static readonly pb::MessageParser<FilterRulesOperationResult> _parser = new pb::MessageParser<FilterRulesOperationResult>(() => new FilterRulesOperationResult());
+    private pb::UnknownFieldSet _unknownFields;
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public static pb::MessageParser<FilterRulesOperationResult> Parser { get { return _parser; } }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public static pbr::MessageDescriptor Descriptor {
+      get { return global::SolleNix.Sciter.Types.SciterApiReflection.Descriptor.MessageTypes[26]; }
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    pbr::MessageDescriptor pb::IMessage.Descriptor {
+      get { return Descriptor; }
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public FilterRulesOperationResult() {
+      OnConstruction();
+    }
+
+    partial void OnConstruction();
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public FilterRulesOperationResult(FilterRulesOperationResult other) : this() {
+      operationResult_ = other.operationResult_ != null ? other.operationResult_.Clone() : null;
+      filterRules_ = other.filterRules_ != null ? other.filterRules_.Clone() : null;
+      _unknownFields = pb::UnknownFieldSet.Clone(other._unknownFields);
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public FilterRulesOperationResult Clone() {
+      return new FilterRulesOperationResult(this);
+    }
+
+    /// <summary>Field number for the "operation_result" field.</summary>
+    public const int OperationResultFieldNumber = 1;
+    private global::SolleNix.Sciter.Types.OperationResult operationResult_;
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public global::SolleNix.Sciter.Types.OperationResult OperationResult {
+      get { return operationResult_; }
+      set {
+        operationResult_ = value;
+      }
+    }
+
+    /// <summary>Field number for the "filter_rules" field.</summary>
+    public const int FilterRulesFieldNumber = 2;
+    private global::SolleNix.Sciter.Types.FilterRules filterRules_;
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public global::SolleNix.Sciter.Types.FilterRules FilterRules {
+      get { return filterRules_; }
+      set {
+        filterRules_ = value;
+      }
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public override bool Equals(object other) {
+      return Equals(other as FilterRulesOperationResult);
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public bool Equals(FilterRulesOperationResult other) {
+      if (ReferenceEquals(other, null)) {
+        return false;
+      }
+      if (ReferenceEquals(other, this)) {
+        return true;
+      }
+      if (!object.Equals(OperationResult, other.OperationResult)) return false;
+      if (!object.Equals(FilterRules, other.FilterRules)) return false;
+      return Equals(_unknownFields, other._unknownFields);
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public override int GetHashCode() {
+      int hash = 1;
+      if (operationResult_ != null) hash ^= OperationResult.GetHashCode();
+      if (filterRules_ != null) hash ^= FilterRules.GetHashCode();
+      if (_unknownFields != null) {
+        hash ^= _unknownFields.GetHashCode();
+      }
+      return hash;
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public override string ToString() {
+      return pb::JsonFormatter.ToDiagnosticString(this);
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public void WriteTo(pb::CodedOutputStream output) {
+    #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+      output.WriteRawMessage(this);
+    #else
+      if (operationResult_ != null) {
+        output.WriteRawTag(10);
+        output.WriteMessage(OperationResult);
+      }
+      if (filterRules_ != null) {
+        output.WriteRawTag(18);
+        output.WriteMessage(FilterRules);
+      }
+      if (_unknownFields != null) {
+        _unknownFields.WriteTo(output);
+      }
+    #endif
+    }
+
+    #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    void pb::IBufferMessage.InternalWriteTo(ref pb::WriteContext output) {
+      if (operationResult_ != null) {
+        output.WriteRawTag(10);
+        output.WriteMessage(OperationResult);
+      }
+      if (filterRules_ != null) {
+        output.WriteRawTag(18);
+        output.WriteMessage(FilterRules);
+      }
+      if (_unknownFields != null) {
+        _unknownFields.WriteTo(ref output);
+      }
+    }
+    #endif
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public int CalculateSize() {
+      int size = 0;
+      if (operationResult_ != null) {
+        size += 1 + pb::CodedOutputStream.ComputeMessageSize(OperationResult);
+      }
+      if (filterRules_ != null) {
+        size += 1 + pb::CodedOutputStream.ComputeMessageSize(FilterRules);
+      }
+      if (_unknownFields != null) {
+        size += _unknownFields.CalculateSize();
+      }
+      return size;
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public void MergeFrom(FilterRulesOperationResult other) {
+      if (other == null) {
+        return;
+      }
+      if (other.operationResult_ != null) {
+        if (operationResult_ == null) {
+          OperationResult = new global::SolleNix.Sciter.Types.OperationResult();
+        }
+        OperationResult.MergeFrom(other.OperationResult);
+      }
+      if (other.filterRules_ != null) {
+        if (filterRules_ == null) {
+          FilterRules = new global::SolleNix.Sciter.Types.FilterRules();
+        }
+        FilterRules.MergeFrom(other.FilterRules);
+      }
+      _unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public void MergeFrom(pb::CodedInputStream input) {
+    #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+      input.ReadRawMessage(this);
+    #else
+      uint tag;
+      while ((tag = input.ReadTag()) != 0) {
+        switch(tag) {
+          default:
+            _unknownFields = pb::UnknownFieldSet.MergeFieldFrom(_unknownFields, input);
+            break;
+          case 10: {
+            if (operationResult_ == null) {
+              OperationResult = new global::SolleNix.Sciter.Types.OperationResult();
+            }
+            input.ReadMessage(OperationResult);
+            break;
+          }
+          case 18: {
+            if (filterRules_ == null) {
+              FilterRules = new global::SolleNix.Sciter.Types.FilterRules();
+            }
+            input.ReadMessage(FilterRules);
+            break;
+          }
+        }
+      }
+    #endif
+    }
+
+    #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    void pb::IBufferMessage.InternalMergeFrom(ref pb::ParseContext input) {
+      uint tag;
+      while ((tag = input.ReadTag()) != 0) {
+        switch(tag) {
+          default:
+            _unknownFields = pb::UnknownFieldSet.MergeFieldFrom(_unknownFields, ref input);
+            break;
+          case 10: {
+            if (operationResult_ == null) {
+              OperationResult = new global::SolleNix.Sciter.Types.OperationResult();
+            }
+            input.ReadMessage(OperationResult);
+            break;
+          }
+          case 18: {
+            if (filterRules_ == null) {
+              FilterRules = new global::SolleNix.Sciter.Types.FilterRules();
+            }
+            input.ReadMessage(FilterRules);
             break;
           }
         }
