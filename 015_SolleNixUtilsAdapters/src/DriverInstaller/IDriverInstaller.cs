@@ -34,6 +34,8 @@ namespace SolleNix.Utils.Base.DriverInstaller
         Tun,
         // The stored settings' driver kinds (024 NetworkSettingsToNetworkSettingsMapper).
         User,
-        Kernel
+        Kernel,
+        Auto,
+        Ndis,
     }
 }

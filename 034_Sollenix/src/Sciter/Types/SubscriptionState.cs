@@ -18,6 +18,8 @@ namespace SolleNix.Sciter.Types {
     [pbr::OriginalName("SubscriptionState_past_due")] PastDue = 2,
     [pbr::OriginalName("SubscriptionState_paused")] Paused = 3,
     [pbr::OriginalName("SubscriptionState_deleted")] Deleted = 4,
+    [pbr::OriginalName("SubscriptionState_not_purchased")] NotPurchased = 5,
+    [pbr::OriginalName("SubscriptionState_expired")] Expired = 6,
   }
 
   #endregion

@@ -57,6 +57,10 @@ namespace SolleNix.Sciter.Types
         [OriginalName("BlockingMode_nxdomain")] Nxdomain = 2,
         [OriginalName("BlockingMode_address")] Address = 3,
         [OriginalName("BlockingMode_unspecified_address")] UnspecifiedAddress = 4,
+        [OriginalName("BlockingMode_ipv4_address")] Ipv4Address = 5,
+        [OriginalName("BlockingMode_unspecified_ip")] UnspecifiedIp = 6,
+        [OriginalName("BlockingMode_send_http403_error")] SendHttp403Error = 7,
+        [OriginalName("BlockingMode_ipv6_address")] Ipv6Address = 8,
     }
 
     public enum BrowserApplicationState
@@ -66,6 +70,8 @@ namespace SolleNix.Sciter.Types
         [OriginalName("BrowserApplicationState_installed")] Installed = 2,
         [OriginalName("BrowserApplicationState_not_supported")] NotSupported = 3,
         [OriginalName("BrowserApplicationState_enabled")] Enabled = 4,
+        [OriginalName("BrowserApplicationState_windows_store")] WindowsStore = 5,
+        [OriginalName("BrowserApplicationState_unknown_token")] UnknownToken = 6,
     }
 
     /// <summary>
@@ -97,6 +103,9 @@ namespace SolleNix.Sciter.Types
         [OriginalName("DnsFallbackMode_none")] None = 1,
         [OriginalName("DnsFallbackMode_system")] System = 2,
         [OriginalName("DnsFallbackMode_custom")] Custom = 3,
+        [OriginalName("DnsFallbackMode_enabled")] Enabled = 4,
+        [OriginalName("DnsFallbackMode_failsafe")] Failsafe = 5,
+        [OriginalName("DnsFallbackMode_disabled")] Disabled = 6,
     }
 
     /// <summary>
@@ -155,6 +164,9 @@ namespace SolleNix.Sciter.Types
         [OriginalName("DriverType_tdi")] Tdi = 1,
         [OriginalName("DriverType_wfp")] Wfp = 2,
         [OriginalName("DriverType_sockfilter")] Sockfilter = 3,
+        [OriginalName("DriverType_unspecified")] Unspecified = 4,
+        [OriginalName("DriverType_auto")] Auto = 5,
+        [OriginalName("DriverType_ndis")] Ndis = 6,
     }
 
     public enum EntityType
@@ -185,6 +197,11 @@ namespace SolleNix.Sciter.Types
         NotSupported = 6,
         ServiceError = 7,
         Error = 8,
+        Updated = 9,
+        InProgress = 10,
+        CheckingForUpdatesFailed = 11,
+        UpdateFailed = 12,
+        NoUpdates = 13,
     }
 
     /// <summary>
@@ -371,6 +388,11 @@ namespace SolleNix.Sciter.Types
         [OriginalName("ProtectionState_disabling")] Disabling = 4,
         [OriginalName("ProtectionState_error")] Error = 5,
         [OriginalName("ProtectionState_restarting")] Restarting = 6,
+        [OriginalName("ProtectionState_started")] Started = 7,
+        [OriginalName("ProtectionState_applying_settings")] ApplyingSettings = 8,
+        [OriginalName("ProtectionState_stop_protection_requested")] StopProtectionRequested = 9,
+        [OriginalName("ProtectionState_attempt_to_stop_protection")] AttemptToStopProtection = 10,
+        [OriginalName("ProtectionState_stopped")] Stopped = 11,
     }
 
     /// <summary>
@@ -393,6 +415,7 @@ namespace SolleNix.Sciter.Types
         [OriginalName("ProxyType_http")] Http = 0,
         [OriginalName("ProxyType_https")] Https = 1,
         [OriginalName("ProxyType_socks5")] Socks5 = 2,
+        [OriginalName("ProxyType_socks4")] Socks4 = 3,
     }
 
     /// <summary>
@@ -427,5 +450,13 @@ namespace SolleNix.Sciter.Types
         [OriginalName("RestartReason_adblockingDisabled")] AdblockingDisabled = 7,
         [OriginalName("RestartReason_trackingProtectionDisabled")] TrackingProtectionDisabled = 8,
         [OriginalName("RestartReason_annoyancesBlockingDisabled")] AnnoyancesBlockingDisabled = 9,
+        [OriginalName("RestartReason_something_went_wrong_after_applying_settings")] SomethingWentWrongAfterApplyingSettings = 10,
+        [OriginalName("RestartReason_adapter_name_was_not_found")] AdapterNameWasNotFound = 11,
+        [OriginalName("RestartReason_filtering_needs_to_be_restarted")] FilteringNeedsToBeRestarted = 12,
+        [OriginalName("RestartReason_filtering_was_stopped_automatically")] FilteringWasStoppedAutomatically = 13,
+        [OriginalName("RestartReason_filtering_didnt_start")] FilteringDidntStart = 14,
+        [OriginalName("RestartReason_filtering_didnt_stop")] FilteringDidntStop = 15,
+        [OriginalName("RestartReason_adapter_became_not_available")] AdapterBecameNotAvailable = 16,
+        [OriginalName("RestartReason_filtering_shutting_down")] FilteringShuttingDown = 17,
     }
 }

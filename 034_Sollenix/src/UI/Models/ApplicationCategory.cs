@@ -18,6 +18,9 @@ namespace Sollenix.UI.Models {
     [pbr::OriginalName("ApplicationCategory_browsers")] Browsers = 2,
     [pbr::OriginalName("ApplicationCategory_other")] Other = 3,
     [pbr::OriginalName("ApplicationCategory_system_apps")] SystemApps = 4,
+    [pbr::OriginalName("ApplicationCategory_email")] Email = 5,
+    [pbr::OriginalName("ApplicationCategory_messengers")] Messengers = 6,
+    [pbr::OriginalName("ApplicationCategory_gaming")] Gaming = 7,
   }
 
   #endregion

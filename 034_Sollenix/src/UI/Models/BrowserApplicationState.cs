@@ -18,6 +18,8 @@ namespace Sollenix.UI.Models {
     [pbr::OriginalName("BrowserApplicationState_installed")] Installed = 2,
     [pbr::OriginalName("BrowserApplicationState_not_supported")] NotSupported = 3,
     [pbr::OriginalName("BrowserApplicationState_enabled")] Enabled = 4,
+    [pbr::OriginalName("BrowserApplicationState_windows_store")] WindowsStore = 5,
+    [pbr::OriginalName("BrowserApplicationState_unknown_token")] UnknownToken = 6,
   }
 
   #endregion

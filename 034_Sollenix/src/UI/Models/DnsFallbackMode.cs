@@ -17,6 +17,9 @@ namespace Sollenix.UI.Models {
     [pbr::OriginalName("DnsFallbackMode_none")] None = 1,
     [pbr::OriginalName("DnsFallbackMode_system")] System = 2,
     [pbr::OriginalName("DnsFallbackMode_custom")] Custom = 3,
+    [pbr::OriginalName("DnsFallbackMode_enabled")] Enabled = 4,
+    [pbr::OriginalName("DnsFallbackMode_disabled")] Disabled = 5,
+    [pbr::OriginalName("DnsFallbackMode_failsafe")] Failsafe = 6,
   }
 
   #endregion

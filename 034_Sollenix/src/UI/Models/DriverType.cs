@@ -17,6 +17,8 @@ namespace Sollenix.UI.Models {
     [pbr::OriginalName("DriverType_tdi")] Tdi = 1,
     [pbr::OriginalName("DriverType_wfp")] Wfp = 2,
     [pbr::OriginalName("DriverType_sockfilter")] Sockfilter = 3,
+    [pbr::OriginalName("DriverType_auto")] Auto = 4,
+    [pbr::OriginalName("DriverType_ndis")] Ndis = 5,
   }
 
   #endregion

@@ -16,6 +16,8 @@ namespace Sollenix.UI.Models {
     [pbr::OriginalName("ExtensionType_unknown")] Unknown = 0,
     [pbr::OriginalName("ExtensionType_userscript")] Userscript = 1,
     [pbr::OriginalName("ExtensionType_userstyle")] Userstyle = 2,
+    [pbr::OriginalName("ExtensionType_sollenix_userscript")] SollenixUserscript = 3,
+    [pbr::OriginalName("ExtensionType_custom_userscript")] CustomUserscript = 4,
   }
 
   #endregion

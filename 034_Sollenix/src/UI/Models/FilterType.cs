@@ -9,5 +9,7 @@ namespace Sollenix.UI.Models
       [pbr::OriginalName("FilterType_unknown")] Unknown = 0,
       [pbr::OriginalName("FilterType_ad_blocker")] AdBlocker = 1,
       [pbr::OriginalName("FilterType_dns")] Dns = 2,
+      [pbr::OriginalName("FilterType_custom")] Custom = 3,
+      [pbr::OriginalName("FilterType_standard")] Standard = 4,
     }
 }

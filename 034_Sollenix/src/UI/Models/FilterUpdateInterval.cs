@@ -20,5 +20,13 @@ namespace Sollenix.UI.Models
       [pbr::OriginalName("FilterUpdateInterval_hour_24")] Hour24 = 6,
       [pbr::OriginalName("FilterUpdateInterval_hour_48")] Hour48 = 7,
       [pbr::OriginalName("FilterUpdateInterval_disabled")] Disabled = 8,
+      [pbr::OriginalName("FilterUpdateInterval_one_time_update")] OneTimeUpdate = 9,
+      [pbr::OriginalName("FilterUpdateInterval_one_hour")] OneHour = 10,
+      [pbr::OriginalName("FilterUpdateInterval_six_hours")] SixHours = 11,
+      [pbr::OriginalName("FilterUpdateInterval_twelve_hours")] TwelveHours = 12,
+      [pbr::OriginalName("FilterUpdateInterval_one_day")] OneDay = 13,
+      [pbr::OriginalName("FilterUpdateInterval_five_days")] FiveDays = 14,
+      [pbr::OriginalName("FilterUpdateInterval_ten_days")] TenDays = 15,
+      [pbr::OriginalName("FilterUpdateInterval_thirty_days")] ThirtyDays = 16,
     }
 }

@@ -15,5 +15,10 @@ namespace Sollenix.UI.Models
       [pbr::OriginalName("LicenseStatus_blocked")] Blocked = 6,
       [pbr::OriginalName("LicenseStatus_blockedAppId")] BlockedAppId = 7,
       [pbr::OriginalName("LicenseStatus_notExist")] NotExist = 8,
+      [pbr::OriginalName("LicenseStatus_free")] Free = 9,
+      [pbr::OriginalName("LicenseStatus_tampered")] Tampered = 10,
+      [pbr::OriginalName("LicenseStatus_verify_required")] VerifyRequired = 11,
+      [pbr::OriginalName("LicenseStatus_reset_required")] ResetRequired = 12,
+      [pbr::OriginalName("LicenseStatus_application_refresh_required")] ApplicationRefreshRequired = 13,
     }
 }

@@ -13,5 +13,7 @@ namespace Sollenix.UI.Models
       [pbr::OriginalName("LicenseType_bonus")] Bonus = 3,
       [pbr::OriginalName("LicenseType_beta")] Beta = 4,
       [pbr::OriginalName("LicenseType_family")] Family = 5,
+      [pbr::OriginalName("LicenseType_trial")] Trial = 6,
+      [pbr::OriginalName("LicenseType_premium")] Premium = 7,
     }
 }

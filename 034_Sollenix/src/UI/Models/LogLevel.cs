@@ -9,5 +9,7 @@ namespace Sollenix.UI.Models
       [pbr::OriginalName("LogLevel_unknown")] Unknown = 0,
       [pbr::OriginalName("LogLevel_debug")] Debug = 1,
       [pbr::OriginalName("LogLevel_info")] Info = 2,
+      [pbr::OriginalName("LogLevel_error")] Error = 3,
+      [pbr::OriginalName("LogLevel_trace")] Trace = 4,
     }
 }

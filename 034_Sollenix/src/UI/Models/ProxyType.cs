@@ -9,5 +9,6 @@ namespace Sollenix.UI.Models
       [pbr::OriginalName("ProxyType_http")] Http = 0,
       [pbr::OriginalName("ProxyType_https")] Https = 1,
       [pbr::OriginalName("ProxyType_socks5")] Socks5 = 2,
+      [pbr::OriginalName("ProxyType_socks4")] Socks4 = 3,
     }
 }

@@ -18,5 +18,13 @@ namespace Sollenix.UI.Models
       [pbr::OriginalName("RestartReason_adblockingDisabled")] AdblockingDisabled = 7,
       [pbr::OriginalName("RestartReason_trackingProtectionDisabled")] TrackingProtectionDisabled = 8,
       [pbr::OriginalName("RestartReason_annoyancesBlockingDisabled")] AnnoyancesBlockingDisabled = 9,
+      [pbr::OriginalName("RestartReason_something_went_wrong_after_applying_settings")] SomethingWentWrongAfterApplyingSettings = 10,
+      [pbr::OriginalName("RestartReason_adapter_name_was_not_found")] AdapterNameWasNotFound = 11,
+      [pbr::OriginalName("RestartReason_filtering_needs_to_be_restarted")] FilteringNeedsToBeRestarted = 12,
+      [pbr::OriginalName("RestartReason_filtering_was_stopped_automatically")] FilteringWasStoppedAutomatically = 13,
+      [pbr::OriginalName("RestartReason_filtering_didnt_start")] FilteringDidntStart = 14,
+      [pbr::OriginalName("RestartReason_filtering_didnt_stop")] FilteringDidntStop = 15,
+      [pbr::OriginalName("RestartReason_adapter_became_not_available")] AdapterBecameNotAvailable = 16,
+      [pbr::OriginalName("RestartReason_filtering_shutting_down")] FilteringShuttingDown = 17,
     }
 }

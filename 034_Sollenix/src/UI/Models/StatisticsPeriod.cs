@@ -12,5 +12,9 @@ namespace Sollenix.UI.Models
       [pbr::OriginalName("StatisticsPeriod_7_days")] _7Days = 2,
       [pbr::OriginalName("StatisticsPeriod_14_days")] _14Days = 3,
       [pbr::OriginalName("StatisticsPeriod_all_time")] AllTime = 4,
+      [pbr::OriginalName("StatisticsPeriod_today")] Today = 5,
+      [pbr::OriginalName("StatisticsPeriod_last_week")] LastWeek = 6,
+      [pbr::OriginalName("StatisticsPeriod_last_month")] LastMonth = 7,
+      [pbr::OriginalName("StatisticsPeriod_total")] Total = 8,
     }
 }

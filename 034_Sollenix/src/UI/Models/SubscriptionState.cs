@@ -11,5 +11,7 @@ namespace Sollenix.UI.Models
       [pbr::OriginalName("SubscriptionState_past_due")] PastDue = 2,
       [pbr::OriginalName("SubscriptionState_paused")] Paused = 3,
       [pbr::OriginalName("SubscriptionState_deleted")] Deleted = 4,
+      [pbr::OriginalName("SubscriptionState_not_purchased")] NotPurchased = 5,
+      [pbr::OriginalName("SubscriptionState_expired")] Expired = 6,
     }
 }

@@ -12,5 +12,8 @@ namespace Sollenix.UI.Models
       [pbr::OriginalName("TrackingSettingsLevel_high")] High = 2,
       [pbr::OriginalName("TrackingSettingsLevel_custom")] Custom = 3,
       [pbr::OriginalName("TrackingSettingsLevel_extreme")] Extreme = 4,
+      [pbr::OriginalName("TrackingSettingsLevel_basic")] Basic = 5,
+      [pbr::OriginalName("TrackingSettingsLevel_medium")] Medium = 6,
+      [pbr::OriginalName("TrackingSettingsLevel_strict")] Strict = 7,
     }
 }

@@ -9,5 +9,7 @@ namespace Sollenix.UI.Models
       [pbr::OriginalName("TrialType_unknown")] Unknown = 0,
       [pbr::OriginalName("TrialType_short")] Short = 1,
       [pbr::OriginalName("TrialType_long")] Long = 2,
+      [pbr::OriginalName("TrialType_not_used")] NotUsed = 3,
+      [pbr::OriginalName("TrialType_standard_trial")] StandardTrial = 4,
     }
 }

@@ -10,5 +10,6 @@ namespace Sollenix.UI.Models
       [pbr::OriginalName("UpdateChannel_release")] Release = 1,
       [pbr::OriginalName("UpdateChannel_beta")] Beta = 2,
       [pbr::OriginalName("UpdateChannel_nightly")] Nightly = 3,
+      [pbr::OriginalName("UpdateChannel_fast")] Fast = 4,
     }
 }

@@ -9,5 +9,7 @@ namespace Sollenix.UI.Models
       [pbr::OriginalName("UserRulesType_unknown")] Unknown = 0,
       [pbr::OriginalName("UserRulesType_adblocking")] Adblocking = 1,
       [pbr::OriginalName("UserRulesType_dns")] Dns = 2,
+      [pbr::OriginalName("UserRulesType_manual")] Manual = 3,
+      [pbr::OriginalName("UserRulesType_statistic")] Statistic = 4,
     }
 }

@@ -42,5 +42,17 @@ namespace Sollenix.Service.Models
         [global::Google.Protobuf.Reflection.OriginalName("ApplicationCategory_system_apps")]
         [global::System.Runtime.Serialization.EnumMember]
         SystemApps = 4,
+
+        [global::Google.Protobuf.Reflection.OriginalName("ApplicationCategory_email")]
+        [global::System.Runtime.Serialization.EnumMember]
+        Email = 5,
+
+        [global::Google.Protobuf.Reflection.OriginalName("ApplicationCategory_messengers")]
+        [global::System.Runtime.Serialization.EnumMember]
+        Messengers = 6,
+
+        [global::Google.Protobuf.Reflection.OriginalName("ApplicationCategory_gaming")]
+        [global::System.Runtime.Serialization.EnumMember]
+        Gaming = 7,
     }
 }

@@ -42,5 +42,21 @@ namespace Sollenix.Service.Models
         [global::Google.Protobuf.Reflection.OriginalName("BlockingMode_unspecified_address")]
         [global::System.Runtime.Serialization.EnumMember]
         UnspecifiedAddress = 4,
+
+        [global::Google.Protobuf.Reflection.OriginalName("BlockingMode_send_http403_error")]
+        [global::System.Runtime.Serialization.EnumMember]
+        SendHttp403Error = 5,
+
+        [global::Google.Protobuf.Reflection.OriginalName("BlockingMode_unspecified_ip")]
+        [global::System.Runtime.Serialization.EnumMember]
+        UnspecifiedIp = 6,
+
+        [global::Google.Protobuf.Reflection.OriginalName("BlockingMode_ipv4_address")]
+        [global::System.Runtime.Serialization.EnumMember]
+        Ipv4Address = 7,
+
+        [global::Google.Protobuf.Reflection.OriginalName("BlockingMode_ipv6_address")]
+        [global::System.Runtime.Serialization.EnumMember]
+        Ipv6Address = 8,
     }
 }

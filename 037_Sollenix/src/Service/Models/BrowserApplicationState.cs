@@ -42,5 +42,13 @@ namespace Sollenix.Service.Models
         [global::Google.Protobuf.Reflection.OriginalName("BrowserApplicationState_enabled")]
         [global::System.Runtime.Serialization.EnumMember]
         Enabled = 4,
+
+        [global::Google.Protobuf.Reflection.OriginalName("BrowserApplicationState_windows_store")]
+        [global::System.Runtime.Serialization.EnumMember]
+        WindowsStore = 5,
+
+        [global::Google.Protobuf.Reflection.OriginalName("BrowserApplicationState_unknown_token")]
+        [global::System.Runtime.Serialization.EnumMember]
+        UnknownToken = 6,
     }
 }

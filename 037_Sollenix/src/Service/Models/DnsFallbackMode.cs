@@ -35,5 +35,17 @@ namespace Sollenix.Service.Models
         [global::Google.Protobuf.Reflection.OriginalName("DnsFallbackMode_custom")]
         [global::System.Runtime.Serialization.EnumMember]
         Custom = 3,
+
+        [global::Google.Protobuf.Reflection.OriginalName("DnsFallbackMode_enabled")]
+        [global::System.Runtime.Serialization.EnumMember]
+        Enabled = 4,
+
+        [global::Google.Protobuf.Reflection.OriginalName("DnsFallbackMode_disabled")]
+        [global::System.Runtime.Serialization.EnumMember]
+        Disabled = 5,
+
+        [global::Google.Protobuf.Reflection.OriginalName("DnsFallbackMode_failsafe")]
+        [global::System.Runtime.Serialization.EnumMember]
+        Failsafe = 6,
     }
 }

@@ -49,5 +49,13 @@ namespace Sollenix.Service.Models
         [global::Google.Protobuf.Reflection.OriginalName("DriverType_kernel")]
         [global::System.Runtime.Serialization.EnumMember]
         Kernel = 5,
+
+        [global::Google.Protobuf.Reflection.OriginalName("DriverType_auto")]
+        [global::System.Runtime.Serialization.EnumMember]
+        Auto = 6,
+
+        [global::Google.Protobuf.Reflection.OriginalName("DriverType_ndis")]
+        [global::System.Runtime.Serialization.EnumMember]
+        Ndis = 7,
     }
 }

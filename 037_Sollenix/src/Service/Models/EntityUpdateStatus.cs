@@ -58,5 +58,20 @@ namespace Sollenix.Service.Models
 
         [global::System.Runtime.Serialization.EnumMember]
         Deleted = 8,
+
+        [global::System.Runtime.Serialization.EnumMember]
+        Updated = 9,
+
+        [global::System.Runtime.Serialization.EnumMember]
+        InProgress = 10,
+
+        [global::System.Runtime.Serialization.EnumMember]
+        CheckingForUpdatesFailed = 11,
+
+        [global::System.Runtime.Serialization.EnumMember]
+        UpdateFailed = 12,
+
+        [global::System.Runtime.Serialization.EnumMember]
+        NoUpdates = 13,
     }
 }

@@ -28,5 +28,13 @@ namespace Sollenix.Service.Models
         [global::Google.Protobuf.Reflection.OriginalName("ExtensionType_userstyle")]
         [global::System.Runtime.Serialization.EnumMember]
         Userstyle = 2,
+
+        [global::Google.Protobuf.Reflection.OriginalName("ExtensionType_sollenix_userscript")]
+        [global::System.Runtime.Serialization.EnumMember]
+        SollenixUserscript = 3,
+
+        [global::Google.Protobuf.Reflection.OriginalName("ExtensionType_custom_userscript")]
+        [global::System.Runtime.Serialization.EnumMember]
+        CustomUserscript = 4,
     }
 }

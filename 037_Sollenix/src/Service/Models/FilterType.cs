@@ -28,5 +28,13 @@ namespace Sollenix.Service.Models
         [global::Google.Protobuf.Reflection.OriginalName("FilterType_dns")]
         [global::System.Runtime.Serialization.EnumMember]
         Dns = 2,
+
+        [global::Google.Protobuf.Reflection.OriginalName("FilterType_custom")]
+        [global::System.Runtime.Serialization.EnumMember]
+        Custom = 3,
+
+        [global::Google.Protobuf.Reflection.OriginalName("FilterType_standard")]
+        [global::System.Runtime.Serialization.EnumMember]
+        Standard = 4,
     }
 }

@@ -77,5 +77,37 @@ namespace Sollenix.Service.Models
         [global::Google.Protobuf.Reflection.OriginalName("FilterUpdateInterval_only_when_app_launches")]
         [global::System.Runtime.Serialization.EnumMember]
         OnlyWhenAppLaunches = 9,
+
+        [global::Google.Protobuf.Reflection.OriginalName("FilterUpdateInterval_one_time_update")]
+        [global::System.Runtime.Serialization.EnumMember]
+        OneTimeUpdate = 10,
+
+        [global::Google.Protobuf.Reflection.OriginalName("FilterUpdateInterval_one_hour")]
+        [global::System.Runtime.Serialization.EnumMember]
+        OneHour = 11,
+
+        [global::Google.Protobuf.Reflection.OriginalName("FilterUpdateInterval_six_hours")]
+        [global::System.Runtime.Serialization.EnumMember]
+        SixHours = 12,
+
+        [global::Google.Protobuf.Reflection.OriginalName("FilterUpdateInterval_twelve_hours")]
+        [global::System.Runtime.Serialization.EnumMember]
+        TwelveHours = 13,
+
+        [global::Google.Protobuf.Reflection.OriginalName("FilterUpdateInterval_one_day")]
+        [global::System.Runtime.Serialization.EnumMember]
+        OneDay = 14,
+
+        [global::Google.Protobuf.Reflection.OriginalName("FilterUpdateInterval_five_days")]
+        [global::System.Runtime.Serialization.EnumMember]
+        FiveDays = 15,
+
+        [global::Google.Protobuf.Reflection.OriginalName("FilterUpdateInterval_ten_days")]
+        [global::System.Runtime.Serialization.EnumMember]
+        TenDays = 16,
+
+        [global::Google.Protobuf.Reflection.OriginalName("FilterUpdateInterval_thirty_days")]
+        [global::System.Runtime.Serialization.EnumMember]
+        ThirtyDays = 17,
     }
 }

@@ -63,5 +63,25 @@ namespace Sollenix.Service.Models
         [global::Google.Protobuf.Reflection.OriginalName("LicenseStatus_notExist")]
         [global::System.Runtime.Serialization.EnumMember]
         NotExist = 8,
+
+        [global::Google.Protobuf.Reflection.OriginalName("LicenseStatus_free")]
+        [global::System.Runtime.Serialization.EnumMember]
+        Free = 9,
+
+        [global::Google.Protobuf.Reflection.OriginalName("LicenseStatus_tampered")]
+        [global::System.Runtime.Serialization.EnumMember]
+        Tampered = 10,
+
+        [global::Google.Protobuf.Reflection.OriginalName("LicenseStatus_verify_required")]
+        [global::System.Runtime.Serialization.EnumMember]
+        VerifyRequired = 11,
+
+        [global::Google.Protobuf.Reflection.OriginalName("LicenseStatus_reset_required")]
+        [global::System.Runtime.Serialization.EnumMember]
+        ResetRequired = 12,
+
+        [global::Google.Protobuf.Reflection.OriginalName("LicenseStatus_application_refresh_required")]
+        [global::System.Runtime.Serialization.EnumMember]
+        ApplicationRefreshRequired = 13,
     }
 }

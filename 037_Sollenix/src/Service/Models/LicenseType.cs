@@ -49,5 +49,13 @@ namespace Sollenix.Service.Models
         [global::Google.Protobuf.Reflection.OriginalName("LicenseType_family")]
         [global::System.Runtime.Serialization.EnumMember]
         Family = 5,
+
+        [global::Google.Protobuf.Reflection.OriginalName("LicenseType_trial")]
+        [global::System.Runtime.Serialization.EnumMember]
+        Trial = 6,
+
+        [global::Google.Protobuf.Reflection.OriginalName("LicenseType_premium")]
+        [global::System.Runtime.Serialization.EnumMember]
+        Premium = 7,
     }
 }

@@ -28,5 +28,13 @@ namespace Sollenix.Service.Models
         [global::Google.Protobuf.Reflection.OriginalName("LogLevel_info")]
         [global::System.Runtime.Serialization.EnumMember]
         Info = 2,
+
+        [global::Google.Protobuf.Reflection.OriginalName("LogLevel_error")]
+        [global::System.Runtime.Serialization.EnumMember]
+        Error = 3,
+
+        [global::Google.Protobuf.Reflection.OriginalName("LogLevel_trace")]
+        [global::System.Runtime.Serialization.EnumMember]
+        Trace = 4,
     }
 }

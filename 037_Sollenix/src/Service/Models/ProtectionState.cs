@@ -56,5 +56,25 @@ namespace Sollenix.Service.Models
         [global::Google.Protobuf.Reflection.OriginalName("ProtectionState_restarting")]
         [global::System.Runtime.Serialization.EnumMember]
         Restarting = 6,
+
+        [global::Google.Protobuf.Reflection.OriginalName("ProtectionState_started")]
+        [global::System.Runtime.Serialization.EnumMember]
+        Started = 7,
+
+        [global::Google.Protobuf.Reflection.OriginalName("ProtectionState_applying_settings")]
+        [global::System.Runtime.Serialization.EnumMember]
+        ApplyingSettings = 8,
+
+        [global::Google.Protobuf.Reflection.OriginalName("ProtectionState_stop_protection_requested")]
+        [global::System.Runtime.Serialization.EnumMember]
+        StopProtectionRequested = 9,
+
+        [global::Google.Protobuf.Reflection.OriginalName("ProtectionState_attempt_to_stop_protection")]
+        [global::System.Runtime.Serialization.EnumMember]
+        AttemptToStopProtection = 10,
+
+        [global::Google.Protobuf.Reflection.OriginalName("ProtectionState_stopped")]
+        [global::System.Runtime.Serialization.EnumMember]
+        Stopped = 11,
     }
 }

@@ -28,5 +28,9 @@ namespace Sollenix.Service.Models
         [global::Google.Protobuf.Reflection.OriginalName("ProxyType_socks5")]
         [global::System.Runtime.Serialization.EnumMember]
         Socks5 = 2,
+
+        [global::Google.Protobuf.Reflection.OriginalName("ProxyType_socks4")]
+        [global::System.Runtime.Serialization.EnumMember]
+        Socks4 = 3,
     }
 }

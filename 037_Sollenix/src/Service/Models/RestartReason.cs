@@ -77,5 +77,37 @@ namespace Sollenix.Service.Models
         [global::Google.Protobuf.Reflection.OriginalName("RestartReason_annoyancesBlockingDisabled")]
         [global::System.Runtime.Serialization.EnumMember]
         AnnoyancesBlockingDisabled = 9,
+
+        [global::Google.Protobuf.Reflection.OriginalName("RestartReason_something_went_wrong_after_applying_settings")]
+        [global::System.Runtime.Serialization.EnumMember]
+        SomethingWentWrongAfterApplyingSettings = 10,
+
+        [global::Google.Protobuf.Reflection.OriginalName("RestartReason_adapter_name_was_not_found")]
+        [global::System.Runtime.Serialization.EnumMember]
+        AdapterNameWasNotFound = 11,
+
+        [global::Google.Protobuf.Reflection.OriginalName("RestartReason_filtering_needs_to_be_restarted")]
+        [global::System.Runtime.Serialization.EnumMember]
+        FilteringNeedsToBeRestarted = 12,
+
+        [global::Google.Protobuf.Reflection.OriginalName("RestartReason_filtering_was_stopped_automatically")]
+        [global::System.Runtime.Serialization.EnumMember]
+        FilteringWasStoppedAutomatically = 13,
+
+        [global::Google.Protobuf.Reflection.OriginalName("RestartReason_filtering_didnt_start")]
+        [global::System.Runtime.Serialization.EnumMember]
+        FilteringDidntStart = 14,
+
+        [global::Google.Protobuf.Reflection.OriginalName("RestartReason_filtering_didnt_stop")]
+        [global::System.Runtime.Serialization.EnumMember]
+        FilteringDidntStop = 15,
+
+        [global::Google.Protobuf.Reflection.OriginalName("RestartReason_adapter_became_not_available")]
+        [global::System.Runtime.Serialization.EnumMember]
+        AdapterBecameNotAvailable = 16,
+
+        [global::Google.Protobuf.Reflection.OriginalName("RestartReason_filtering_shutting_down")]
+        [global::System.Runtime.Serialization.EnumMember]
+        FilteringShuttingDown = 17,
     }
 }

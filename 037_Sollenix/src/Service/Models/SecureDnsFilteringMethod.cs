@@ -28,5 +28,17 @@ namespace Sollenix.Service.Models
         [global::Google.Protobuf.Reflection.OriginalName("SecureDnsFilteringMethod_redirect_to_chosen_dns_server")]
         [global::System.Runtime.Serialization.EnumMember]
         RedirectToChosenDnsServer = 2,
+
+        [global::Google.Protobuf.Reflection.OriginalName("SecureDnsFilteringMethod_do_h")]
+        [global::System.Runtime.Serialization.EnumMember]
+        DoH = 3,
+
+        [global::Google.Protobuf.Reflection.OriginalName("SecureDnsFilteringMethod_plain1")]
+        [global::System.Runtime.Serialization.EnumMember]
+        Plain1 = 4,
+
+        [global::Google.Protobuf.Reflection.OriginalName("SecureDnsFilteringMethod_plain2")]
+        [global::System.Runtime.Serialization.EnumMember]
+        Plain2 = 5,
     }
 }

@@ -42,5 +42,21 @@ namespace Sollenix.Service.Models
         [global::Google.Protobuf.Reflection.OriginalName("StatisticsPeriod_all_time")]
         [global::System.Runtime.Serialization.EnumMember]
         AllTime = 4,
+
+        [global::Google.Protobuf.Reflection.OriginalName("StatisticsPeriod_today")]
+        [global::System.Runtime.Serialization.EnumMember]
+        Today = 5,
+
+        [global::Google.Protobuf.Reflection.OriginalName("StatisticsPeriod_last_week")]
+        [global::System.Runtime.Serialization.EnumMember]
+        LastWeek = 6,
+
+        [global::Google.Protobuf.Reflection.OriginalName("StatisticsPeriod_last_month")]
+        [global::System.Runtime.Serialization.EnumMember]
+        LastMonth = 7,
+
+        [global::Google.Protobuf.Reflection.OriginalName("StatisticsPeriod_total")]
+        [global::System.Runtime.Serialization.EnumMember]
+        Total = 8,
     }
 }

@@ -42,5 +42,13 @@ namespace Sollenix.Service.Models
         [global::Google.Protobuf.Reflection.OriginalName("SubscriptionState_deleted")]
         [global::System.Runtime.Serialization.EnumMember]
         Deleted = 4,
+
+        [global::Google.Protobuf.Reflection.OriginalName("SubscriptionState_not_purchased")]
+        [global::System.Runtime.Serialization.EnumMember]
+        NotPurchased = 5,
+
+        [global::Google.Protobuf.Reflection.OriginalName("SubscriptionState_expired")]
+        [global::System.Runtime.Serialization.EnumMember]
+        Expired = 6,
     }
 }

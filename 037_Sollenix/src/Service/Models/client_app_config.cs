@@ -26,6 +26,9 @@ namespace Sollenix.Service.Models
         [EnumMember]
         [Google.Protobuf.Reflection.OriginalName("UpdateChannel_nightly")]
         Nightly = 3,
+        [EnumMember]
+        [Google.Protobuf.Reflection.OriginalName("UpdateChannel_fast")]
+        Fast = 4,
     }
 
     /// <summary>
@@ -85,6 +88,15 @@ namespace Sollenix.Service.Models
         [EnumMember]
         [Google.Protobuf.Reflection.OriginalName("TrackingSettingsLevel_extreme")]
         Extreme = 4,
+        [EnumMember]
+        [Google.Protobuf.Reflection.OriginalName("TrackingSettingsLevel_basic")]
+        Basic = 5,
+        [EnumMember]
+        [Google.Protobuf.Reflection.OriginalName("TrackingSettingsLevel_medium")]
+        Medium = 6,
+        [EnumMember]
+        [Google.Protobuf.Reflection.OriginalName("TrackingSettingsLevel_strict")]
+        Strict = 7,
     }
 
     /// <summary>
@@ -102,6 +114,12 @@ namespace Sollenix.Service.Models
         [EnumMember]
         [Google.Protobuf.Reflection.OriginalName("UserRulesType_dns")]
         Dns = 2,
+        [EnumMember]
+        [Google.Protobuf.Reflection.OriginalName("UserRulesType_manual")]
+        Manual = 3,
+        [EnumMember]
+        [Google.Protobuf.Reflection.OriginalName("UserRulesType_statistic")]
+        Statistic = 4,
     }
 
     /// <summary>
@@ -119,6 +137,12 @@ namespace Sollenix.Service.Models
         [EnumMember]
         [Google.Protobuf.Reflection.OriginalName("TrialStatus_expired")]
         Expired = 2,
+        [EnumMember]
+        [Google.Protobuf.Reflection.OriginalName("TrialStatus_not_started")]
+        NotStarted = 3,
+        [EnumMember]
+        [Google.Protobuf.Reflection.OriginalName("TrialStatus_finished")]
+        Finished = 4,
     }
 
     /// <summary>
@@ -137,6 +161,12 @@ namespace Sollenix.Service.Models
         [EnumMember]
         [Google.Protobuf.Reflection.OriginalName("TrialType_long")]
         Long = 2,
+        [EnumMember]
+        [Google.Protobuf.Reflection.OriginalName("TrialType_not_used")]
+        NotUsed = 3,
+        [EnumMember]
+        [Google.Protobuf.Reflection.OriginalName("TrialType_standard_trial")]
+        StandardTrial = 4,
     }
 
 

@@ -32,5 +32,23 @@ namespace Sollenix.Commons.Model.Application
         /// </summary>
         [EnumMember]
         Undefined = 6,
+
+        [EnumMember]
+        Unknown = 7,
+
+        [EnumMember]
+        Started = 8,
+
+        [EnumMember]
+        ApplyingSettings = 9,
+
+        [EnumMember]
+        StopProtectionRequested = 10,
+
+        [EnumMember]
+        AttemptToStopProtection = 11,
+
+        [EnumMember]
+        Stopped = 12,
     }
 }

@@ -35,6 +35,33 @@ namespace Sollenix.Commons.Model.Application
         TrackingProtectionDisabled,
 
         [EnumMember]
-        AnnoyancesBlockingDisabled
+        AnnoyancesBlockingDisabled,
+
+        [EnumMember]
+        Unknown,
+
+        [EnumMember]
+        SomethingWentWrongAfterApplyingSettings,
+
+        [EnumMember]
+        AdapterNameWasNotFound,
+
+        [EnumMember]
+        FilteringNeedsToBeRestarted,
+
+        [EnumMember]
+        FilteringWasStoppedAutomatically,
+
+        [EnumMember]
+        FilteringDidntStart,
+
+        [EnumMember]
+        FilteringDidntStop,
+
+        [EnumMember]
+        AdapterBecameNotAvailable,
+
+        [EnumMember]
+        FilteringShuttingDown,
     }
 }

@@ -23,6 +23,14 @@ namespace Sollenix.Commons.Model.License
 
         [XmlEnum("4")]
         [EnumMember]
-        Deleted = 4
+        Deleted = 4,
+
+        [XmlEnum("5")]
+        [EnumMember]
+        NotPurchased = 5,
+
+        [XmlEnum("6")]
+        [EnumMember]
+        Expired = 6,
     }
 }

@@ -40,5 +40,21 @@ namespace Sollenix.Global.Model.Protobuf
         [global::Google.Protobuf.Reflection.OriginalName("DnsBlockingMode_unspecifiedAddress")]
         [global::System.Runtime.Serialization.EnumMember]
         UnspecifiedAddress = 4,
+
+        [global::Google.Protobuf.Reflection.OriginalName("DnsBlockingMode_ipv4_address")]
+        [global::System.Runtime.Serialization.EnumMember]
+        Ipv4Address = 5,
+
+        [global::Google.Protobuf.Reflection.OriginalName("DnsBlockingMode_unspecified_ip")]
+        [global::System.Runtime.Serialization.EnumMember]
+        UnspecifiedIp = 6,
+
+        [global::Google.Protobuf.Reflection.OriginalName("DnsBlockingMode_send_http403_error")]
+        [global::System.Runtime.Serialization.EnumMember]
+        SendHttp403Error = 7,
+
+        [global::Google.Protobuf.Reflection.OriginalName("DnsBlockingMode_ipv6_address")]
+        [global::System.Runtime.Serialization.EnumMember]
+        Ipv6Address = 8,
     }
 }

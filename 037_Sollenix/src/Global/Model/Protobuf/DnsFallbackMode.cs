@@ -33,5 +33,17 @@ namespace Sollenix.Global.Model.Protobuf
         [global::Google.Protobuf.Reflection.OriginalName("DnsFallbackMode_custom")]
         [global::System.Runtime.Serialization.EnumMember]
         Custom = 3,
+
+        [global::Google.Protobuf.Reflection.OriginalName("DnsFallbackMode_enabled")]
+        [global::System.Runtime.Serialization.EnumMember]
+        Enabled = 4,
+
+        [global::Google.Protobuf.Reflection.OriginalName("DnsFallbackMode_failsafe")]
+        [global::System.Runtime.Serialization.EnumMember]
+        Failsafe = 5,
+
+        [global::Google.Protobuf.Reflection.OriginalName("DnsFallbackMode_disabled")]
+        [global::System.Runtime.Serialization.EnumMember]
+        Disabled = 6,
     }
 }

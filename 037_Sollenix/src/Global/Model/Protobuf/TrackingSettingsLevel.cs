@@ -40,5 +40,17 @@ namespace Sollenix.Global.Model.Protobuf
         [global::Google.Protobuf.Reflection.OriginalName("TrackingSettingsLevel_extreme")]
         [global::System.Runtime.Serialization.EnumMember]
         Extreme = 4,
+
+        [global::Google.Protobuf.Reflection.OriginalName("TrackingSettingsLevel_basic")]
+        [global::System.Runtime.Serialization.EnumMember]
+        Basic = 5,
+
+        [global::Google.Protobuf.Reflection.OriginalName("TrackingSettingsLevel_medium")]
+        [global::System.Runtime.Serialization.EnumMember]
+        Medium = 6,
+
+        [global::Google.Protobuf.Reflection.OriginalName("TrackingSettingsLevel_strict")]
+        [global::System.Runtime.Serialization.EnumMember]
+        Strict = 7,
     }
 }

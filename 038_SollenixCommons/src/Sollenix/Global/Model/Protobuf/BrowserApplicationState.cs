@@ -33,6 +33,8 @@ namespace Sollenix.Global.Model.Protobuf {
     /// Enabled state.
     /// </summary>
     [pbr::OriginalNameAttribute("BrowserApplicationState_enabled")] [global::System.Runtime.Serialization.EnumMember] Enabled = 4,
+    [pbr::OriginalNameAttribute("BrowserApplicationState_windows_store")] [global::System.Runtime.Serialization.EnumMember] WindowsStore = 5,
+    [pbr::OriginalNameAttribute("BrowserApplicationState_unknown_token")] [global::System.Runtime.Serialization.EnumMember] UnknownToken = 6,
   }
 
   #endregion

@@ -39,6 +39,11 @@ namespace Sollenix.Global.Model.Protobuf {
     /// Failed to check entity for updates.
     /// </summary>
     [pbr::OriginalNameAttribute("EntityUpdateStatus_failed_to_check")] [global::System.Runtime.Serialization.EnumMember] FailedToCheck = 5,
+    [pbr::OriginalNameAttribute("EntityUpdateStatus_updated")] [global::System.Runtime.Serialization.EnumMember] Updated = 6,
+    [pbr::OriginalNameAttribute("EntityUpdateStatus_in_progress")] [global::System.Runtime.Serialization.EnumMember] InProgress = 7,
+    [pbr::OriginalNameAttribute("EntityUpdateStatus_checking_for_updates_failed")] [global::System.Runtime.Serialization.EnumMember] CheckingForUpdatesFailed = 8,
+    [pbr::OriginalNameAttribute("EntityUpdateStatus_update_failed")] [global::System.Runtime.Serialization.EnumMember] UpdateFailed = 9,
+    [pbr::OriginalNameAttribute("EntityUpdateStatus_no_updates")] [global::System.Runtime.Serialization.EnumMember] NoUpdates = 10,
   }
 
   #endregion
