@@ -40,7 +40,7 @@ namespace Sollenix.Service.Upgrade.Migration.V8Migrations
 
             // The matches are copied into a list first, so the count logged below is still the
             // number of servers given a new uid.
-            var reservedUidServers = customServers.Where(s => s.Uid == SystemDnsService.SystemUid).ToList();
+            var reservedUidServers = customServers.Where(s => s.Uid == Sollenix.Commons.Constants.SYSTEM_DNS_SERVER_UID).ToList();
             if (reservedUidServers.Count == 0)
             {
                 return;
@@ -50,7 +50,7 @@ namespace Sollenix.Service.Upgrade.Migration.V8Migrations
             // system uid.
             var selectedServerWasRepaired =
                 updatedSettingsConfiguration.DnsSettings.SelectedDnsServer is {} selectedServer
-                && selectedServer.Uid == SystemDnsService.SystemUid;
+                && selectedServer.Uid == Sollenix.Commons.Constants.SYSTEM_DNS_SERVER_UID;
 
             foreach (var server in reservedUidServers)
             {

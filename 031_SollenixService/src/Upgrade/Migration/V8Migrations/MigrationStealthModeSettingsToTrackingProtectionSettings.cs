@@ -78,7 +78,7 @@ namespace Sollenix.Service.Upgrade.Migration.V8Migrations
             // The level is derived from the preset after both overrides above, so those values
             // affect whether it counts as Basic.
             var trackingProtectionSettingsLevel = GetTrackingSettingsLevelFromPreset(updatedSettingsConfiguration.TrackingProtectionSettingsPreset);
-            updatedSettingsConfiguration.GeneralTrackingProtectionSettings = new GeneralTrackingProtectionSettings(isGeneralTrackingProtectionEnabled, trackingProtectionSettingsLevel);
+            updatedSettingsConfiguration.GeneralTrackingProtectionSettings = new GeneralTrackingProtectionSettings { Enabled = isGeneralTrackingProtectionEnabled, Level = trackingProtectionSettingsLevel };
             Logger.Info($"{nameof(MigrationStealthModeSettingsToTrackingProtectionSettings)}: Migration of tracking protection is completed successfully with level={trackingProtectionSettingsLevel}, isEnabled={isGeneralTrackingProtectionEnabled}");
         }
 
