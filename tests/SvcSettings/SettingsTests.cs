@@ -103,6 +103,24 @@ namespace Sollenix.Tests.SvcSettings
             Assert.AreEqual(32, selected.Uid.Length);
         }
 
+        [Test]
+        public void MigrationGivesCustomDnsServersWithTheSystemUidTheirOwn()
+        {
+            var reserved = new Sollenix.Global.Model.Protobuf.DnsServerExt { Uid = Sollenix.Commons.Constants.SYSTEM_DNS_SERVER_UID, Name = "Mine" };
+            var own = new Sollenix.Global.Model.Protobuf.DnsServerExt { Uid = "abc", Name = "Other" };
+            var updated = new SettingsConfiguration
+            {
+                DnsSettings = new DnsSettings { CustomDnsServers = new List<Sollenix.Global.Model.Protobuf.DnsServerExt> { reserved, own }, SelectedDnsServer = own }
+            };
+
+            new MigrationRepairCustomDnsServerUids(null).Apply(null, updated);
+
+            Assert.AreNotEqual(Sollenix.Commons.Constants.SYSTEM_DNS_SERVER_UID, reserved.Uid);
+            Assert.AreEqual(32, reserved.Uid.Length);
+            Assert.AreEqual("abc", own.Uid);
+            Assert.AreSame(own, updated.DnsSettings.SelectedDnsServer);
+        }
+
         /// <summary>The licence the push-notification job filters by (the service's own comes from the backend).</summary>
         private class Licence : ILicenseService
         {
