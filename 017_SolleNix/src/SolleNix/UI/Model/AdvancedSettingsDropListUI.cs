@@ -36,7 +36,7 @@ namespace Sollenix.UI.Model
             SourceList = sourceEnumItems;
             // Matches by the member's integer value, not by position; if no member has that value,
             // SelectedItem stays null and SelectedIndex reports -1.
-            SelectedItem = SourceList.FirstOrDefault(it => Convert.ToInt32(it.Value) == selectedIndex);
+            SelectedItem = SourceList.FirstOrDefault(it => Convert.ToInt32(it.Item) == selectedIndex);
         }
 
         /// <summary>

@@ -1,4 +1,5 @@
 using Sollenix.Global.Localization;
+using Sollenix.Commons.Localization;
 using System;
 using System.Globalization;
 using System.Windows.Data;
