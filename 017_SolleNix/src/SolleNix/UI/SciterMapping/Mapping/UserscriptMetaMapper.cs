@@ -37,7 +37,7 @@ namespace Sollenix.UI.SciterMapping.Mapping
             target.UnsafeCspRequired = source.UnsafeCspRequired;
 
             // Styles and userscripts share one entry type, told apart by ExtensionType.
-            var extensionType = source.IsStyle ? ExtensionType.Style : ExtensionType.Userscript;
+            var extensionType = source.IsStyle ? ExtensionType.Userstyle : ExtensionType.Userscript;
             target.ExtensionType = extensionType;
         }
 

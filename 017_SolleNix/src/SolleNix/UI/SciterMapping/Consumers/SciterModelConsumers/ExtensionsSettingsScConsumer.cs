@@ -13,6 +13,7 @@ using Sollenix.UI.Service;
 namespace Sollenix.UI.SciterMapping.Consumers.SciterModelConsumers
 {
     using Extensions = SolleNix.Sciter.Types.Extensions;
+    using Exception = System.Exception;
     /// <summary>
     /// Applies extension settings from the interface model to the installed extensions, then passes
     /// the same value on to the userscript and protection settings storages.
@@ -135,7 +136,7 @@ namespace Sollenix.UI.SciterMapping.Consumers.SciterModelConsumers
                 Content = extensionMeta.Content,
                 HomepageUrl = extensionMeta.Homepage,
                 UnsafeCspRequired = extensionMeta.UnsafeCspRequired,
-                IsStyle = extensionMeta.ExtensionType == ExtensionType.Style,
+                IsStyle = extensionMeta.ExtensionType == ExtensionType.Userstyle,
                 DownloadUrl = extensionMeta.DownloadUrl
             };
         }
