@@ -29,5 +29,16 @@ namespace SolleNix.Utils.Common
         /// With the hive name, as 028's Sollenix.Global.Constants.SOLLENIX_REG_KEY: Sollenix.Commons.Constants.SOLLENIX_REGISTRY_KEY.
         /// </summary>
         public const string SOLLENIX_REG_KEY = @"HKEY_LOCAL_MACHINE\Software\Sollenix";
+
+        /// <summary>
+        /// The VPN product's registry key (038 VpnUtils reads its InstallDir); its value is not in the first commit,
+        /// so it stands under its own name (no such key exists: VpnUtils reads "not installed").
+        /// </summary>
+        public const string SOLLENIX_VPN_KEY = "SOLLENIX_VPN_KEY";
+
+        /// <summary>
+        /// The VPN product's earlier registry key, read when SOLLENIX_VPN_KEY is missing; value not in the first commit, as above.
+        /// </summary>
+        public const string OLD_SOLLENIX_VPN_KEY = "OLD_SOLLENIX_VPN_KEY";
     }
 }
