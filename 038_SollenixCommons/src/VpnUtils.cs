@@ -6,6 +6,8 @@ using SolleNix.Utils.Base.Threading;
 using SolleNix.Utils.Base.Utils;
 using SolleNix.Utils.Common;
 using SolleNix.Utils.Windows;
+using ProcessUtils = SolleNix.Utils.Windows.ProcessUtils;
+using RegistryUtils = SolleNix.Utils.Windows.RegistryUtils;
 using SolleNix.Utils.Workaround;
 using System.IO;
 
