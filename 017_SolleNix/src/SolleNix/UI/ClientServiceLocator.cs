@@ -55,6 +55,8 @@ using IClientUserRuleService = Sollenix.UI.Service.IClientUserRuleService;
 using IClientWindowsManagementService = Sollenix.UI.Service.IClientWindowsManagementService;
 using IClientWindowsService = Sollenix.UI.Service.IClientWindowsService;
 using IErrorHandlerService = Sollenix.UI.Service.IErrorHandlerService;
+using IUpdateService = SolleNix.Sciter.IUpdateService;
+using UpdateService = SolleNix.Sciter.UpdateService;
 using IMappingProvider = Sollenix.UI.SciterMapping.Helpers.MappingProvider.IMappingProvider<Sollenix.UI.Model.FilterSubscriptionRuleUI, string>;
 using MappingProvider = Sollenix.UI.SciterMapping.Helpers.MappingProvider.MappingProvider<Sollenix.UI.Model.FilterSubscriptionRuleUI, string>;
 
@@ -518,7 +520,7 @@ namespace Sollenix.UI
 
         private static void RegisterDomainsMappers()
         {
-            AutoMap<Domain, Types.Domain>();
+            AutoMap<Sollenix.Global.Model.Protobuf.Domain, Types.Domain>();
             IoC.Register<IMapper<DomainsList, Types.DomainsList>, SciterMapping.Mapping.DomainsListMapper>();
             IoC.Register<IMapper<Sollenix.Global.Model.Domains.DomainsState, Types.DomainsViewState>, Mapper.DomainsStateToDomainsViewStateMapper>();
         }
@@ -579,7 +581,7 @@ namespace Sollenix.UI
             AutoMap<BooleanAdvancedSetting, Types.BooleanAdvancedSetting>();
             IoC.Register<IMapper<RepeatedStringAdvancedSetting, Types.RepeatedStringAdvancedSetting>, SciterMapping.Mapping.RepeatedStringAdvancedSettingMapper>();
             AutoMap<Uint32AdvancedSetting, Types.Uint32AdvancedSetting>();
-            AutoMap<DnsBlockingModeAdvancedSetting, Types.BlockingModeAdvancedSetting>();
+            AutoMap<BlockingModeAdvancedSetting, Types.BlockingModeAdvancedSetting>();
             AutoMap<DnsFallbackModeAdvancedSetting, Types.DnsFallbackModeAdvancedSetting>();
             AutoMap<SecureDnsFilteringMethodAdvancedSetting, Types.SecureDnsFilteringMethodAdvancedSetting>();
             IoC.Register<IMapper<WindowsAdvancedSettings, Types.ExcludeAppsFromFiltering>, SciterMapping.Mapping.ExcludeAppsFromFilteringMapper>();
@@ -1036,7 +1038,7 @@ namespace Sollenix.UI
                             // A waitTimeout of zero means this call does not block. Whether the
                             // forced stop has taken effect is re-read from the flag file and the
                             // process right after.
-                            windowsSvc.StopWindowsService(force: true, waitTimeout: TimeSpan.Zero);
+                            windowsSvc.StopWindowsService(isWaitForRun: true, waitTimeout: TimeSpan.Zero);
                             servicePreviousSucceeded = IsServiceStopping();
                         }
                     }
@@ -1058,7 +1060,7 @@ namespace Sollenix.UI
                 timeoutForWaitingMutex = GetTimeoutForWaitingMutex();
                 // The process is not running, so a forced start is issued without blocking.
                 // Readiness is detected only through the singleton mutex wait below.
-                windowsSvc.StartWindowsService(force: true, waitTimeout: TimeSpan.Zero);
+                windowsSvc.StartWindowsService(isWaitForRun: true, waitTimeout: TimeSpan.Zero);
             }
 
             // Whichever branch ran, the caller returns only once the service's singleton mutex
@@ -1119,7 +1121,7 @@ namespace Sollenix.UI
                 var windowsSvc = IoC.Resolve<ClientWindowsService>();
                 // force is false here, unlike the cold-start path, because the old process has
                 // already exited by this point.
-                windowsSvc.StartWindowsService(force: false, waitTimeout: TimeSpan.Zero);
+                windowsSvc.StartWindowsService(isWaitForRun: false, waitTimeout: TimeSpan.Zero);
             }
 
             FastThreadPool.SubmitTask(startNewOrFollowExsistingService);

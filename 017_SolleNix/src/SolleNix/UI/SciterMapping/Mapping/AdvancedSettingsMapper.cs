@@ -226,10 +226,10 @@ namespace Sollenix.UI.SciterMapping.Mapping
 	{
 		private readonly IMapper<Proto.StringAdvancedSetting, Advanced.StringAdvancedSetting> m_StringAdvancedSettingMapper;
 
-		private readonly IMapper<Proto.DnsBlockingModeAdvancedSetting, Advanced.BlockingModeAdvancedSetting>
+		private readonly IMapper<Proto.BlockingModeAdvancedSetting, Advanced.BlockingModeAdvancedSetting>
 			m_DnsBlockingModeAdvancedSettingMapper;
 
-		public BlockingModeForDnsRulesMapper(IMapper<Proto.StringAdvancedSetting, Advanced.StringAdvancedSetting> stringAdvancedSettingMapper, IMapper<Proto.DnsBlockingModeAdvancedSetting, Advanced.BlockingModeAdvancedSetting> dnsBlockingModeAdvancedSettingMapper)
+		public BlockingModeForDnsRulesMapper(IMapper<Proto.StringAdvancedSetting, Advanced.StringAdvancedSetting> stringAdvancedSettingMapper, IMapper<Proto.BlockingModeAdvancedSetting, Advanced.BlockingModeAdvancedSetting> dnsBlockingModeAdvancedSettingMapper)
 		{
 			m_StringAdvancedSettingMapper = stringAdvancedSettingMapper;
 			m_DnsBlockingModeAdvancedSettingMapper = dnsBlockingModeAdvancedSettingMapper;

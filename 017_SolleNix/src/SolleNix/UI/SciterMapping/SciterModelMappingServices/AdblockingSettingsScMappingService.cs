@@ -8,7 +8,6 @@ using Sollenix.Global.Model.Settings;
 using Sollenix.UI.Model;
 using Sollenix.UI.Service;
 using Sollenix.UI.Service.Impl;
-using Sollenix.UI.Service.Model;
 using Sollenix.UI.SciterMapping.Consumers;
 using Sollenix.UI.SciterMapping.SourceModelStorage;
 using SolleNix.Sciter.Types;
@@ -77,7 +76,7 @@ namespace Sollenix.UI.SciterMapping.SciterModelMappingServices
         /// </summary>
         private int GetOtherAdblockingFiltersCount()
         {
-            return m_ClientFilterSubscriptionService.GetInstalledFilterSubscriptionsFromService(FilterSubscriptionType.Regular)
+            return m_ClientFilterSubscriptionService.GetInstalledFilterSubscriptionsFromService(FilterSubscriptionType.Standard)
                 .Count(IsOtherFilter);
         }
 
@@ -86,7 +85,7 @@ namespace Sollenix.UI.SciterMapping.SciterModelMappingServices
         {
             if (!filterSubscription.IsEnabled) return false;
 
-            if (filterSubscription.Type != FilterSubscriptionType.Regular) return false;
+            if (filterSubscription.Type != FilterSubscriptionType.Standard) return false;
 
             if (DISPLAYED_ON_UI_ADBLOCKING_SETTINGS_FILTERS.Contains(filterSubscription.FilterId)) return false;
 

@@ -56,7 +56,7 @@ namespace Sollenix.UI.SciterMapping.SciterModelMappingServices
 
         private int GetOtherAnnoyancesFiltersCount()
         {
-            return m_ClientFilterSubscriptionService.GetInstalledFilterSubscriptionsFromService(FilterSubscriptionType.Regular)
+            return m_ClientFilterSubscriptionService.GetInstalledFilterSubscriptionsFromService(FilterSubscriptionType.Standard)
                 .Count(IsFilterEnabledOtherAnnoyance);
         }
 
@@ -72,7 +72,7 @@ namespace Sollenix.UI.SciterMapping.SciterModelMappingServices
 
             if (Constants.DEFAULT_ANNOYANCES_FILTER_IDS.Contains(filter.FilterId))
             {
-                Logger.Trace($"AnnoyancesBlockingSettingsMappingService.IsFilterEnabledOtherAnnoyance(): Excluded annoyancesFilter = '{filter.FilterSubscriptionSource.Id}'");
+                Logger.Trace($"AnnoyancesBlockingSettingsMappingService.IsFilterEnabledOtherAnnoyance(): Excluded annoyancesFilter = '{filter.FilterId}'");
 
                 return false;
             }

@@ -11,8 +11,6 @@ using Sollenix.UI.SciterMapping.Consumers;
 using Sollenix.UI.SciterMapping.SourceModelStorage;
 using Sollenix.UI.StateService;
 using SolleNix.Sciter.Types;
-using SolleNix.Utils.Base.Event;
-using Sollenix.Commons.Services;
 using TinyMessenger;
 
 namespace Sollenix.UI.SciterMapping.SciterModelMappingServices
@@ -35,7 +33,7 @@ namespace Sollenix.UI.SciterMapping.SciterModelMappingServices
             
             // Falls back to English when no application language is set or the code has no Sciter
             // mapping.
-            Value.LanguageCode = SciterLanguageCodeMapper.ToSciterCode(Localization.ApplicationLanguage?.Name) ?? Constants.ENGLISH_LANG_TAG;
+            Value.LanguageCode = SciterLanguageCodeMapper.ToSciterCode(Localization.ApplicationLanguage?.Name) ?? Constants.FALLBACK_LANGUAGE;
 
             this.UseReloadableStorage(generalSettingsStorage);
             
@@ -102,7 +100,7 @@ namespace Sollenix.UI.SciterMapping.SciterModelMappingServices
                     });
                     OnReloaded();
                 }
-                catch (Exception ex)
+                catch (System.Exception ex)
                 {
                     Logger.Error("{0}.OnThemeChanged(): Exception occured '{1}'.", nameof(ApplicationSettings), ex);
                 }

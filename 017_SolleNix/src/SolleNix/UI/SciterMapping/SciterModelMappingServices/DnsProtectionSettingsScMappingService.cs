@@ -35,7 +35,7 @@ namespace Sollenix.UI.SciterMapping.SciterModelMappingServices
         {
             // Only changes to the security subscription list trigger a reload; other property
             // changes are ignored.
-            if (e.PropertyName != nameof(ClientFilterSubscriptionService.SecurityFilterSubscriptions)) return;
+            if (e.PropertyName != nameof(ClientFilterSubscriptionService.InstalledFilterSubscriptions)) return;
 
             ReloadInner();
         }
@@ -44,7 +44,7 @@ namespace Sollenix.UI.SciterMapping.SciterModelMappingServices
         {
             // If no custom-rules subscription with the user filter id is installed, user rules
             // show as disabled.
-            var userRulesSubscription = m_ClientFilterSubscriptionService.InstalledFilterSubscriptions.FirstOrDefault(it => it.FilterId == RustConstants.UserFilterId && it.Type == FilterSubscriptionType.CustomRules);
+            var userRulesSubscription = m_ClientFilterSubscriptionService.InstalledFilterSubscriptions.FirstOrDefault(it => it.FilterId == RustConstants.UserFilterId && it.Type == FilterSubscriptionType.Dns);
             var isUserRulesEnabled = userRulesSubscription?.IsEnabled ?? false;
 
             ReplaceValue(nextValue =>

@@ -29,7 +29,7 @@ namespace Sollenix.UI.SciterMapping.SciterModelMappingServices
             m_DomainsListObserver = domainsListObserver;
             // The observer calls back with the list for this type; the handler must tolerate null,
             // which means the list is not known yet.
-            m_DomainsListObserver.Observe(DomainsListType.HttpsApplicationFilter, UpdateDomainExclusions);
+            m_DomainsListObserver.Observe(DomainsListType.HttpsExclusions, UpdateDomainExclusions);
         }
 
         private void UpdateDomainExclusions(Global.Model.Protobuf.DomainsList httpsExclusions)

@@ -35,8 +35,8 @@ namespace Sollenix.UI.SciterMapping.SciterModelMappingServices
             m_DomainsListObserver = domainsListObserver;
             // Each list type has its own handler, so an update to one list never overwrites the
             // other.
-            m_DomainsListObserver.Observe(DomainsListType.ParentalControlAllow, UpdateAllowList);
-            m_DomainsListObserver.Observe(DomainsListType.ParentalControlBlock, UpdateBlockList);
+            m_DomainsListObserver.Observe(DomainsListType.ParentalControlAllowList, UpdateAllowList);
+            m_DomainsListObserver.Observe(DomainsListType.ParentalControlBlockList, UpdateBlockList);
         }
 
         private void UpdateAllowList(DomainsList allowList)
