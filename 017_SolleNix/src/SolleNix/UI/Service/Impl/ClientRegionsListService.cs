@@ -102,7 +102,7 @@ namespace Sollenix.UI.Service.Impl
                                 // The join itself copies FilterIds into the incoming items, so
                                 // after this check the new list keeps the filter ids of the old
                                 // one.
-                                right.FilterIds = left.FilterIds; // List of allowed filter ids isn't synced from UI side, so we need to copy it before comparing
+                                right.FilterIds.Clear(); right.FilterIds.Add(left.FilterIds); // List of allowed filter ids isn't synced from UI side, so we need to copy it before comparing
                                 return right.Uid;
                             }).Count() != m_RegionsList.RegionalFilter.Count)
                     {
@@ -123,7 +123,7 @@ namespace Sollenix.UI.Service.Impl
                 var filterLanguageGroups = m_ApiClient.GetFiltersLanguageGroups();
                 UpdateRegionsListInner(filterLanguageGroups);
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 SolleNix.Utils.Base.Logging.Logger.Error("Error while rebuilding list of regions from service: {0}", ex);
             }
@@ -176,7 +176,7 @@ namespace Sollenix.UI.Service.Impl
                     }
                     m_Hub.PublishAsync(new ClientRegionsListChangedMessage());
                 }
-                catch (Exception ex)
+                catch (System.Exception ex)
                 {
                     SolleNix.Utils.Base.Logging.Logger.Error("Error while updating regions list properties: {0}", ex);
                 }
@@ -233,7 +233,7 @@ namespace Sollenix.UI.Service.Impl
 
                         var regionalFilterId = LanguageCodesToIdString(languageGroup.LanguageCodes);
                         var regionalFilterLanguages = LanguageCodesToRegionString(languageGroup.LanguageCodes);
-                        var regionalFilter = new RegionalFilter(enabled, regionalFilterId, regionalFilterLanguages, filterIds);
+                        var regionalFilter = new RegionalFilter { Enabled = enabled, Uid = regionalFilterId, Region = regionalFilterLanguages, FilterIds = { filterIds } };
 
                         newList.RegionalFilter.Add(regionalFilter);
                     }
@@ -243,7 +243,7 @@ namespace Sollenix.UI.Service.Impl
                     // without a second service call.
                     UpdateRegionsListInner(filterLanguageGroups);
                 }
-                catch (Exception ex)
+                catch (System.Exception ex)
                 {
                     SolleNix.Utils.Base.Logging.Logger.Error("Error while rebuilding list of regions: {0}", ex);
                     // A previously built list is kept on error. Only the very first failure sets
