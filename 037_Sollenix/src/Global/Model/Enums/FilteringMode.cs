@@ -20,6 +20,8 @@ namespace Sollenix.Global.Model.Enums
 
         FilterWithDriver = 4,
 
-        FilterWithDriverV2 = 8
+        FilterWithDriverV2 = 8,
+
+        MonitorTraffic = 16
     }
 }
