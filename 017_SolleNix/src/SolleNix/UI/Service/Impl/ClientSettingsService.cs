@@ -18,6 +18,8 @@ using Sollenix.Commons.Settings;
 using Sollenix.Ipc.Client;
 using Sollenix.UI.Sciter;
 using TinyMessenger;
+using Exception = System.Exception;
+using LogLevel = SolleNix.Utils.Base.Logging.LogLevel;
 
 namespace Sollenix.UI.Service.Impl
 {
@@ -91,12 +93,12 @@ namespace Sollenix.UI.Service.Impl
 
         private void OnTrackingFilterCounterUpdateRequired(TrackingProtectionFiltersCounterUpdateRequiredMessage obj)
         {
-            // This counts only native, enabled subscriptions in the tracking group, leaving out
+            // This counts only standard, enabled subscriptions in the tracking group, leaving out
             // the main tracking filter and the stealth-mode filter. For example, five enabled
-            // native filters in group 2 that include filters 3 and 17 give a count of 3.
+            // standard filters in group 2 that include filters 3 and 17 give a count of 3.
             // GetOtherPrivacyFiltersEnabledCountInternal applies the same rule, and the two must
             // stay in step.
-            var count = m_FilterSubscriptionService.InstalledFilterSubscriptions.Count(it => it.Type == FilterSubscriptionType.Native
+            var count = m_FilterSubscriptionService.InstalledFilterSubscriptions.Count(it => it.Type == FilterSubscriptionType.Standard
                                                                                          && it.FilterSubscriptionGroup.GroupId == TrackingFilterGroupId
                                                                                          && it.IsEnabled
                                                                                          && it.FilterId != TrackingFilterId
@@ -279,11 +281,11 @@ namespace Sollenix.UI.Service.Impl
             // save, whatever the level.
             m_Hub.Publish(new ClientTrackingProtectionFiltersSettingsUpdateRequiredMessage());
 
-            // The protection settings storage is reloaded only when the active level is CUSTOM,
+            // The protection settings storage is reloaded only when the active level is Custom,
             // because only then does the saved custom preset change the effective protection
             // settings. Reading GeneralTrackingProtectionSettings here may first fetch it from the
             // service.
-            if (GeneralTrackingProtectionSettings.Level != TrackingSettingsLevel.CUSTOM)
+            if (GeneralTrackingProtectionSettings.Level != TrackingSettingsLevel.Custom)
             {
                 return;
             }
@@ -407,7 +409,7 @@ namespace Sollenix.UI.Service.Impl
         /// </summary>
         public void ResetTrackingProtectionSettingsCustomPresetToLevel(TrackingSettingsLevel trackingSettingsLevel)
         {
-            var convertedLevel = trackingSettingsLevel.Convert<TrackingSettingsLevel, Global.Model.Protobuf.TrackingSettingsLevel>();
+            var convertedLevel = BidirectionalMappingHelper.Convert<TrackingSettingsLevel, Global.Model.Protobuf.TrackingSettingsLevel>(trackingSettingsLevel);
             m_ApiClient.ResetTrackingProtectionSettingsCustomPresetToLevel(convertedLevel);
             // The preset is reloaded silently after the reset, so no PropertyChanged is raised for
             // it. The protection settings storage reload is what brings the visible settings up to
@@ -677,7 +679,7 @@ namespace Sollenix.UI.Service.Impl
 
         private int GetOtherPrivacyFiltersEnabledCountInternal()
         {
-            return m_FilterSubscriptionService.InstalledFilterSubscriptions.Count(it => it.Type == FilterSubscriptionType.Native 
+            return m_FilterSubscriptionService.InstalledFilterSubscriptions.Count(it => it.Type == FilterSubscriptionType.Standard 
                                                                                    && it.FilterSubscriptionGroup.GroupId == TrackingFilterGroupId
                                                                                    && it.IsEnabled
                                                                                    && it.FilterId != TrackingFilterId
