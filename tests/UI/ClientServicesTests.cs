@@ -21,7 +21,7 @@ namespace Sollenix.Tests.UI
     public class ClientServicesTests
     {
         /// <summary>The service side of IUiApplicationApiClient: answers by method name and records the calls.</summary>
-        private sealed class ServiceSide : RealProxy
+        internal sealed class ServiceSide : RealProxy
         {
             public readonly Dictionary<string, object> Answers = new Dictionary<string, object>();
             public readonly List<IMethodCallMessage> Calls = new List<IMethodCallMessage>();

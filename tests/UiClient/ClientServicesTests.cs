@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Runtime.Remoting.Messaging;
-using System.Runtime.Remoting.Proxies;
 using System.Threading;
 using NUnit.Framework;
 using Sollenix.Commons.Mapping;
@@ -19,6 +17,7 @@ using TinyMessenger;
 using ServiceTelemetry = SolleNix.Utils.Telemetry;
 using ServiceUserAuthState = Sollenix.Service.Models.UserAuthState;
 using UserAuthState = SolleNix.Sciter.Types.UserAuthState;
+using ServiceSide = Sollenix.Tests.UI.ClientServicesTests.ServiceSide;
 
 namespace Sollenix.Tests.UiClient
 {
@@ -28,27 +27,6 @@ namespace Sollenix.Tests.UiClient
     [TestFixture]
     public class ClientServicesTests
     {
-        /// <summary>The service side of IUiApplicationApiClient: answers by method name and records the calls.</summary>
-        private sealed class ServiceSide : RealProxy
-        {
-            public readonly Dictionary<string, object> Answers = new Dictionary<string, object>();
-            public readonly List<IMethodCallMessage> Calls = new List<IMethodCallMessage>();
-
-            public ServiceSide() : base(typeof(IUiApplicationApiClient))
-            {
-            }
-
-            public IUiApplicationApiClient Client => (IUiApplicationApiClient)GetTransparentProxy();
-
-            public override IMessage Invoke(IMessage msg)
-            {
-                var call = (IMethodCallMessage)msg;
-                Calls.Add(call);
-                Answers.TryGetValue(call.MethodName, out var result);
-                return new ReturnMessage(result, null, 0, call.LogicalCallContext, call);
-            }
-        }
-
         [Test]
         public void AuthState_IsReadAgainWhenTheServiceReportsAChange_AndTheUiIsTold()
         {
