@@ -2,8 +2,6 @@ namespace Sollenix.Global.Settings
 {
     using System;
 
-    using SolleNix.Utils.Base.Environment;
-
     using Extensions;
 
     /// <summary>
