@@ -20,6 +20,14 @@ namespace SolleNix.Utils.DriverInstaller
         public const string SOLLENIX_WFP_DRIVER_FILE_NAME = SOLLENIX_WFP_DRIVER_NAME + ".sys";
 
         /// <summary>
+        /// The VPN product's driver services (033 DriverWorkaroundUtils looks them up); their names are not in the
+        /// first commit, so each stands under its own name (no such service exists: the VPN reads as not installed).
+        /// </summary>
+        public const string SOLLENIX_VPN_WFP_DRIVER_NAME = "SOLLENIX_VPN_WFP_DRIVER_NAME";
+
+        public const string SOLLENIX_VPN_TDI_DRIVER_NAME = "SOLLENIX_VPN_TDI_DRIVER_NAME";
+
+        /// <summary>
         /// True when the product's installed driver of the type is a debug build (its file's version resource has
         /// the debug flag); false when the type's file name is not known or the driver is not installed.
         /// </summary>
