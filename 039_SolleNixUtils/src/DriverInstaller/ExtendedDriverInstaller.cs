@@ -89,7 +89,10 @@ namespace SolleNix.Utils.Base.DriverInstaller
         {
             if (driverProductType != productType)
             {
-                return null;
+                // Of another product's drivers only the standalone VPN's WFP driver is named (026 DriverManagementService
+                // looks it up as a conflicting driver); a null name would be read as the services key itself.
+                return driverProductType == ProductType.Standalone && driverType == DriverType.VPN
+                    ? DriverUtils.SOLLENIX_VPN_WFP_DRIVER_NAME : null;
             }
 
             return DRIVER_NAMES.TryGetValue(driverType, out var name) ? name : null;

@@ -8,6 +8,12 @@ namespace SolleNix.Utils.Base.Collections
     /// </summary>
     public static class CollectionUtils
     {
+        /// <summary>
+        /// SolleNix.Utils.Collections' ContainsString, for the files that import this namespace (026 DriverManagementService).
+        /// </summary>
+        public static bool ContainsString(this IEnumerable<string> collection, string element, bool caseSensitive) =>
+            SolleNix.Utils.Collections.CollectionUtils.ContainsString(collection, element, caseSensitive);
+
         public static bool IsNullOrEmpty<T>(IEnumerable<T> collection)
         {
             return collection == null || !collection.Any();
