@@ -25,25 +25,18 @@ namespace Sollenix.Tests.Core
 {
     /// <summary>
     /// The core API's filtering start / reload / stop as the service calls it, over the native proxy stand-in
-    /// (libSollenixCore.so) and the IP helper stand-in. The driver stays disabled; the native driver API
-    /// (Sollenix.Core.Driver.IDriverApi, which has no implementation in the tree and to which DriverManagementService
-    /// hands its driver calls) and the driver management service over it are the test's own.
+    /// (libSollenixCore.so) and the IP helper stand-in. The driver stays disabled; the native driver API under
+    /// DriverManagementService (Sollenix.Core.Driver.IDriverApi, which has no implementation in the tree) is the test's own.
     /// </summary>
     [TestFixture, NonParallelizable]
     public class CoreApiFilteringTests
     {
-        private class DriverServices : IDriverManagementService, Sollenix.Core.Driver.IDriverApi
+        private class DriverServices : Sollenix.Core.Driver.IDriverApi
         {
             public int HandlerOptionsSet;
-            public InstalledDriver InstalledDriver => InstalledDriver.None;
-            public event EventHandler<InstalledDriver> DriverInstalled { add { } remove { } }
             public void Stop() { }
             public NF_STATUS Init(DriverType driverType) => throw new InvalidOperationException("the driver is disabled");
             public void InitNfHandlerOptions(INfHandlerConfiguration configuration) => HandlerOptionsSet++;
-            public bool IsTorBrowser(FilteredApplication application) => false;
-            public bool IsTorBrowser(string appPath) => false;
-            public void StartDriverInstalledMonitor() { }
-            public void StopDriverInstalledMonitor() { }
             public uint SetTcpTimeout(uint timeout) => 0;
             public NF_STATUS DeleteRules() => default(NF_STATUS);
             public NF_RULE_EX CreateNfRule(NF_FILTERING_FLAG flag, ProtocolType protocol, NF_DIRECTION direction, ushort remotePort = 0,
@@ -51,7 +44,6 @@ namespace Sollenix.Tests.Core
                 IpAddressWithNetworkMask remoteIpAddressWithNetworkMask = null, IpAddressWithNetworkMask localIpAddressWithNetworkMask = null,
                 byte[] redirectTo = null, ushort localPort = 0) => default(NF_RULE_EX);
             public NF_STATUS AddNfRules(List<NF_RULE_EX> rules) => default(NF_STATUS);
-            public void Dispose() { }
         }
 
         private class Callbacks : IProxyServerCallbackConfiguration
@@ -89,7 +81,8 @@ namespace Sollenix.Tests.Core
         private static CoreApi.Api.CoreApi CreateCoreApi(DriverServices driverServices, ITinyMessengerHub hub)
         {
             CoreEqualsHelper.RegisterEqualityComparers();
-            var driverApi = new Sollenix.CoreApi.Driver.DriverApi(driverServices, new NfRulesApi(driverServices, driverServices));
+            var driverManagementService = new DriverManagementService(driverServices, new SolleNixDriverInstaller());
+            var driverApi = new Sollenix.CoreApi.Driver.DriverApi(driverManagementService, new NfRulesApi(driverServices, driverManagementService));
             return new CoreApi.Api.CoreApi(driverApi, new SolleNixDriverInstaller(), (CoreLibsDllProvider)CoreLibsDllProvider.Instance, hub,
                 TinyIoCContainer.Current.Resolve<IEqualityComparer<FilteredApplication>>(),
                 (ProxyServerConfigurationEqualityComparer)TinyIoCContainer.Current.Resolve<IEqualityComparer<ProxyServerConfiguration>>());
