@@ -804,5 +804,17 @@ namespace Sollenix.Commons
         {
             public const string SolleNixExtensionHostExeName = Sollenix.Global.ToolsConstants.BROWSER_EXTENSION_HOST_EXECUTABLE_NAME;
         }
+
+        // Keys of the 7.* advanced settings entries that 031's V8 migrations read; their stored
+        // values are not in the first commit, so each key stands as its own name.
+        public static class Settings
+        {
+            public static class AdvancedSettings
+            {
+                public const string AntiDpiClientHelloFragmentSize = nameof(AntiDpiClientHelloFragmentSize);
+                public const string AntiDpiHttpFragmentSize = nameof(AntiDpiHttpFragmentSize);
+                public const string AntiDpiHttpSpaceJuggling = nameof(AntiDpiHttpSpaceJuggling);
+            }
+        }
     }
 }
