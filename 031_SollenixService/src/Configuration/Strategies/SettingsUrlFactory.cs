@@ -105,7 +105,7 @@ namespace Sollenix.Service.Configuration.Strategies
                 return SettingsSchema.V3;
             }
 
-            var schema = UrlUtils.GetQueryFragmentParameter(url, SettingsSchema.SCHEMA_VERSION_KEY);
+            var schema = UrlUtils.GetQueryFragmentParameter(url, Implementation.SettingsKeyBase.VERSION_CODE);
             if (!string.IsNullOrEmpty(schema))
             {
                 Logger.Verbose("Schema found in url: {0}", schema);

@@ -119,7 +119,7 @@ namespace Sollenix.Service.Configuration.Strategies.Implementation
             {
                 // The system default name is checked first, so it is never matched against or
                 // added as a custom server.
-                if (StringUtils.Equals(SystemDnsService.SYSTEM_DEFAULT_DNS_SERVER_NAME, dnsServerString))
+                if (SolleNix.Utils.Common.StringUtils.Equals(Commons.Constants.SYSTEM_DNS_SERVER_NAME, dnsServerString))
                 {
                     return _systemDnsService.SystemDnsServer;
                 }
@@ -157,10 +157,10 @@ namespace Sollenix.Service.Configuration.Strategies.Implementation
 
         private string RestoreNormalizedIPAddresses(string ipAddresses)
         {
-            // Imported server strings carry the assistant separator in place of line breaks;
+            // Imported server strings carry the comma the generators join upstreams with in place of line breaks;
             // swapping it back restores one address per line, all stored as a single upstream
             // entry.
-            return ipAddresses.Replace(Constants.ASSISTANT_NEW_LINE_SEPARATOR, Environment.NewLine);
+            return ipAddresses.Replace(SEPARATOR_COMMA, Environment.NewLine);
         }
     }
 }

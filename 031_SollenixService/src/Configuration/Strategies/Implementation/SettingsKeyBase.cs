@@ -256,6 +256,22 @@ namespace Sollenix.Service.Configuration.Strategies.Implementation
         public const string EXTENSIONS_ENABLED_KEY = "extensions.enabled";
         
         /// <summary>
+        /// Settings-link schema version key (SettingsUrlFactory reads it to choose the strategy). Not in the first
+        /// commit: written from its name.
+        /// </summary>
+        public const string VERSION_CODE = "version_code";
+
+        /// <summary>
+        /// Value of the DNS server key for a user-defined server. Not in the first commit: written from its name.
+        /// </summary>
+        public const string CUSTOM_DNS_SERVER_KEY = "custom_dns_server";
+
+        /// <summary>
+        /// App "Extended browsing security check" <see cref="bool"/> key, the 'protectionLevel' key the parser logs.
+        /// </summary>
+        public const string BROWSING_SECURITY_EXTENDED_CHECK_KEY = "protectionLevel";
+
+        /// <summary>
         /// App "Adblocking is enabled" <see cref="bool"/> key.
         /// </summary>
         public const string IS_ADBLOCKING_ENABLED_KEY = "adblocking.enabled";

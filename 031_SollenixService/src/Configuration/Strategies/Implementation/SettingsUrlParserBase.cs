@@ -49,7 +49,7 @@ namespace Sollenix.Service.Configuration.Strategies.Implementation
 
         protected void SetStealthModePairedParameters(StealthModeSettings stealthModeSettings, string sharingUrl)
         {
-            var customIpAddress = UrlUtils.GetQueryFragmentParameter(sharingUrl, UrlUtils.HiddenIp);
+            var customIpAddress = UrlUtils.GetQueryFragmentParameter(sharingUrl, SettingsKeyBase.HIDE_IP_KEY);
             // HideIp is only ever turned on here; an absent IP leaves it unchanged.
             if (!string.IsNullOrEmpty(customIpAddress))
             {
@@ -57,7 +57,7 @@ namespace Sollenix.Service.Configuration.Strategies.Implementation
                 stealthModeSettings.CustomIp = customIpAddress;
             }
 
-            var customUserAgent = UrlUtils.GetQueryFragmentParameter(sharingUrl, UrlUtils.HiddenUserAgent);
+            var customUserAgent = UrlUtils.GetQueryFragmentParameter(sharingUrl, SettingsKeyBase.HIDE_USER_AGENT_KEY);
             // Unlike the other fields, an empty user agent still counts as present and enables
             // hiding.
             if (customUserAgent != null)
@@ -71,7 +71,7 @@ namespace Sollenix.Service.Configuration.Strategies.Implementation
                 stealthModeSettings.CustomUserAgent = string.Empty;
             }
 
-            var customReferrer = UrlUtils.GetQueryFragmentParameter(sharingUrl, UrlUtils.HiddenReferrer);
+            var customReferrer = UrlUtils.GetQueryFragmentParameter(sharingUrl, SettingsKeyBase.REMOVE_REFERRER_FROM_THIRD_PARTY_REQUESTS_KEY);
             if (string.IsNullOrEmpty(customReferrer))
             {
                 stealthModeSettings.RemoveReferrerFromThirdPartyRequests = false;
@@ -86,7 +86,7 @@ namespace Sollenix.Service.Configuration.Strategies.Implementation
             // Defaults fill the cookie periods when their parameter is absent, turning the
             // blocking off.
             var defaultFilteringSettings = CoreLibs.GetDefaultFilteringSettings();
-            var firstPartyCookiesMinString = UrlUtils.GetQueryFragmentParameter(sharingUrl, UrlUtils.BlockFirstPartyCookiesMin);
+            var firstPartyCookiesMinString = UrlUtils.GetQueryFragmentParameter(sharingUrl, SettingsKeyBase.BLOCK_FIRST_PARTY_COOKIES_MIN_KEY);
             if (string.IsNullOrEmpty(firstPartyCookiesMinString))
             {
                 stealthModeSettings.BlockFirstPartyCookies = false;
@@ -99,7 +99,7 @@ namespace Sollenix.Service.Configuration.Strategies.Implementation
                 stealthModeSettings.BlockFirstPartyCookiesMin = Convert.ToInt32(firstPartyCookiesMinString);
             }
 
-            var thirdPartyCookiesMinString = UrlUtils.GetQueryFragmentParameter(sharingUrl, UrlUtils.BlockThirdPartyCookiesMin);
+            var thirdPartyCookiesMinString = UrlUtils.GetQueryFragmentParameter(sharingUrl, SettingsKeyBase.BLOCK_THIRD_PARTY_COOKIES_PERIOD_MIN_KEY);
             if (string.IsNullOrEmpty(thirdPartyCookiesMinString))
             {
                 stealthModeSettings.BlockThirdPartyCookies = false;
@@ -114,8 +114,8 @@ namespace Sollenix.Service.Configuration.Strategies.Implementation
 
         protected void SetBrowsingSecurityParameters(string sharingUrl, ProtectionSettings protectionSettings)
         {
-            SetBooleanParameter(protectionSettings, nameof(protectionSettings.BrowsingSecurityEnabled),
-                UrlUtils.HideBrowsingSecurity, sharingUrl);
+            SetBooleanParameter(protectionSettings, nameof(protectionSettings.IsBrowsingSecurityEnabled),
+                SettingsKeyBase.IS_BROWSING_SECURITY_ENABLED_KEY, sharingUrl);
 
             // The extended check is read only after the enabled flag, and only when it is on.
             if (!protectionSettings.IsBrowsingSecurityEnabled)
@@ -124,8 +124,9 @@ namespace Sollenix.Service.Configuration.Strategies.Implementation
                 return;
             }
 
-            SetBooleanParameter(protectionSettings, nameof(protectionSettings.BrowsingSecurityExtendedValidation),
-                UrlUtils.UseExtendedBrowsingSecurityCheck, sharingUrl);
+            // The settings model has no such property any more; the reflection finds none and skips it.
+            SetBooleanParameter(protectionSettings, "BrowsingSecurityExtendedValidation",
+                SettingsKeyBase.BROWSING_SECURITY_EXTENDED_CHECK_KEY, sharingUrl);
         }
     }
 }

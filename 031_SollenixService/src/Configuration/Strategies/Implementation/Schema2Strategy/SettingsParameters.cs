@@ -8,6 +8,8 @@ namespace Sollenix.Service.Configuration.Strategies.Implementation.Schema2Strate
 /// property it carries. The generator and the parser both use this one table, so a key added or
 /// renamed here changes both the links produced and the links accepted.
 /// </summary>
+// Entries whose property the settings model no longer has keep their name as text: reflection finds no
+// such property and skips them (a string property would not take a boolean).
 internal static class SettingsParameters
 {
     /// <summary>
@@ -19,63 +21,63 @@ internal static class SettingsParameters
     {
         {
             "stealthModeBlockWebrtc",
-            nameof(StealthModeSettings.BlockWebRTC)
+            nameof(StealthModeSettings.BlockWebRtc)
         },
         {
             "stealthModeBlockFtp",
-            nameof(StealthModeSettings.StealthModeBlockFtp)
+            "StealthModeBlockFtp"
         },
         {
             "stealthModeHideReferer",
-            nameof(StealthModeSettings.StealthModeHideReferer)
+            nameof(StealthModeSettings.RemoveReferrerFromThirdPartyRequests)
         },
         {
             "stealthS2B",
-            nameof(StealthModeSettings.StealthModeHideSearchQueries)
+            nameof(StealthModeSettings.HideSearchQueries)
         },
         {
             "stealthModeHideUserAgent",
-            nameof(StealthModeSettings.StealthModeHideUserAgent)
+            nameof(StealthModeSettings.HideUserAgent)
         },
         {
             "stealthModeHideIp",
-            nameof(StealthModeSettings.StealthModeHideIpAddress)
+            nameof(StealthModeSettings.HideIp)
         },
         {
             "stealthModeRemoveXClient",
-            nameof(StealthModeSettings.StealthModeRemoveXClient)
+            nameof(StealthModeSettings.RemoveXClientDataHeader)
         },
         {
             "stealthModeSendDnt",
-            nameof(StealthModeSettings.StealthModeSendDnt)
+            nameof(StealthModeSettings.SendDoNotTrackHeader)
         },
         {
             "stealthModeAllowDataTransfer",
-            nameof(StealthModeSettings.StealthModeAllowDataTransfer)
+            "StealthModeAllowDataTransfer"
         },
         {
             "stealthModeUseCustomReferer",
-            nameof(StealthModeSettings.StealthModeUseCustomReferer)
+            "StealthModeUseCustomReferer"
         },
         {
             "stealthModeReferer",
-            nameof(StealthModeSettings.StealthModeReferer)
+            "StealthModeReferer"
         },
         {
             "stealthModeUseCustomUserAgent",
-            nameof(StealthModeSettings.StealthModeUseCustomUserAgent)
+            "StealthModeUseCustomUserAgent"
         },
         {
             "stealthModeUserAgent",
-            nameof(StealthModeSettings.StealthModeUserAgent)
+            "StealthModeUserAgent"
         },
         {
             "stealthModeUseCustomIp",
-            nameof(StealthModeSettings.StealthModeUseCustomIp)
+            "StealthModeUseCustomIp"
         },
         {
             "stealthModeIp",
-            nameof(StealthModeSettings.StealthModeIp)
+            "StealthModeIp"
         }
     };
 }

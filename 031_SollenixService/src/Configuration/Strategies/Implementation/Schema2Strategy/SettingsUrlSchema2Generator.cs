@@ -26,7 +26,7 @@ public class SettingsUrlSchema2Generator : SettingsUrlGeneratorBase
     private const string DeprecatedProtectionTypeWfp = "win.wfp";
 
     /// <inheritdoc />
-    public override string SchemaVersion => Settings.UrlSchema2;
+    public override string SchemaVersion => SettingsSchema.V2;
 
     /// <summary>
     /// Ctor
@@ -80,7 +80,7 @@ public class SettingsUrlSchema2Generator : SettingsUrlGeneratorBase
     /// <param name="dictionary">Target dictionary</param>
     private void AddSchemaVersion(Dictionary<string, string> dictionary)
     {
-        SetParameter(dictionary, SettingsKey.SCHEMA_VERSION, Settings.UrlSchema2);
+        SetParameter(dictionary, SettingsKey.VERSION_CODE, SettingsSchema.V2);
     }
 
     /// <summary>
@@ -90,12 +90,12 @@ public class SettingsUrlSchema2Generator : SettingsUrlGeneratorBase
     /// <param name="settingsConfiguration">Settings configuration</param>
     private void AddUseSolleNixDnsFilterConfiguration(Dictionary<string, string> dictionary, SettingsConfiguration settingsConfiguration)
     {
-        SetBooleanParameter(dictionary, SettingsKey.USE_AG_DNS_FILTER, settingsConfiguration.ProtectionSettings.IsAdBlockerEnabled);
+        SetBooleanParameter(dictionary, SettingsKey.IS_ADBLOCKING_ENABLED_KEY, settingsConfiguration.ProtectionSettings.IsAdBlockerEnabled);
     }
 
     private void AddRegularFilterListIdsConfiguration(SettingsConfiguration settingsConfiguration, Dictionary<string, string> dictionary)
     {
-        AddFilterIdsConfigurations(dictionary, settingsConfiguration, FilterSubscriptionType.Standard, SettingsKey.FILTER_IDS, SettingsKey.USER_FILTER);
+        AddFilterIdsConfigurations(dictionary, settingsConfiguration, FilterSubscriptionType.Standard, SettingsKey.REGULAR_FILTERS_KEY, SettingsKey.CUSTOM_FILTERS_KEY);
     }
 
     /// <summary>
@@ -111,7 +111,7 @@ public class SettingsUrlSchema2Generator : SettingsUrlGeneratorBase
         var windowsAdvancedSettings = settingsConfiguration.WindowsAdvancedSettings;
 
         var isStealthModeEnabled = settingsConfiguration.ProtectionSettings.IsStealthModeEnabled;
-        SetBooleanParameter(dictionary, SettingsKey.STEALTH_MODE_ENABLED, isStealthModeEnabled);
+        SetBooleanParameter(dictionary, SettingsKey.STEALTH_MODE_KEY, isStealthModeEnabled);
 
         // When stealth mode is off, only its flag is exported, unless includeDisabledSettings asks
         // for every value.
@@ -122,24 +122,24 @@ public class SettingsUrlSchema2Generator : SettingsUrlGeneratorBase
 
         SetBooleanParameters(SettingsParameters.Users, dictionary, stealthSettings);
 
-        SetBooleanParameter(dictionary, SettingsKey.ADVANCED_STEALTH_IPV6_ENABLED, stealthSettings.AntiDpiConfiguration.Enabled);
+        SetBooleanParameter(dictionary, SettingsKey.ANTI_DPI_ENABLED_KEY, stealthSettings.AntiDpiConfiguration.Enabled);
 
         // Block first-party cookies
         if (stealthSettings.BlockFirstPartyCookies)
         {
             // Cookie parameters carry a period in minutes and appear only when their blocking is
             // on. When a key is absent, that blocking is off.
-            SetParameter(dictionary, SettingsKey.STEALTH_MODE_BLOCK_COOKIES_FIRST, stealthSettings.BlockFirstPartyCookiesMin.ToString());
+            SetParameter(dictionary, SettingsKey.BLOCK_FIRST_PARTY_COOKIES_MIN_KEY, stealthSettings.BlockFirstPartyCookiesMin.ToString());
         }
 
         // Block third-party cookies
         if (stealthSettings.BlockThirdPartyCookies)
         {
-            SetParameter(dictionary, SettingsKey.STEALTH_MODE_BLOCK_COOKIES_THIRD_PARTY, stealthSettings.BlockThirdPartyCookiesPeriodMin.ToString());
+            SetParameter(dictionary, SettingsKey.BLOCK_THIRD_PARTY_COOKIES_PERIOD_MIN_KEY, stealthSettings.BlockThirdPartyCookiesPeriodMin.ToString());
         }
 
         var isBlockTrackersEnabled = IsBlockTrackersEnabled(settingsConfiguration);
-        SetBooleanParameter(dictionary, SettingsKey.BLOCK_3RD_PARTY_REQUESTS_STATE, isBlockTrackersEnabled);
+        SetBooleanParameter(dictionary, SettingsKey.BLOCK_TRACKERS_KEY, isBlockTrackersEnabled);
 
         // Stealth mode - Remove Referrer from 3rd-party requests
         if (stealthSettings.RemoveReferrerFromThirdPartyRequests)
@@ -149,23 +149,23 @@ public class SettingsUrlSchema2Generator : SettingsUrlGeneratorBase
                 ? UrlUtils.GetHost(reportPage)
                 : stealthSettings.CustomReferrer;
 
-            SetParameterWithEncode(dictionary, SettingsKey.STEALTH_MODE_SET_CUSTOM_REFERRER, referer, false);
+            SetParameterWithEncode(dictionary, SettingsKey.REMOVE_REFERRER_FROM_THIRD_PARTY_REQUESTS_KEY, referer, false);
         }
 
         // Stealth mode - Hide User-Agent header
         if (stealthSettings.HideUserAgent)
         {
-            SetParameterWithEncode(dictionary, SettingsKey.STEALTH_MODE_SET_CUSTOM_USERAGENT, stealthSettings.CustomUserAgent, false);
+            SetParameterWithEncode(dictionary, SettingsKey.HIDE_USER_AGENT_KEY, stealthSettings.CustomUserAgent, false);
         }
 
         // Stealth mode - Remove IP address from HTTP header
         if (stealthSettings.HideIp)
         {
-            SetParameterWithEncode(dictionary, SettingsKey.STEALTH_MODE_SET_CUSTOM_XFF, stealthSettings.CustomIp, false);
+            SetParameterWithEncode(dictionary, SettingsKey.HIDE_IP_KEY, stealthSettings.CustomIp, false);
         }
 
-        SetBooleanParameter(dictionary, SettingsKey.BLOCK_FLASH, windowsAdvancedSettings.BlockBrowserFlash.Value);
-        SetBooleanParameter(dictionary, SettingsKey.BLOCK_JAVA, windowsAdvancedSettings.BlockJava.Value);
+        SetBooleanParameter(dictionary, SettingsKey.BLOCK_BROWSER_FLASH_KEY, windowsAdvancedSettings.BlockBrowserFlash.Value);
+        SetBooleanParameter(dictionary, SettingsKey.BLOCK_BROWSER_JAVA_KEY, windowsAdvancedSettings.BlockJava.Value);
     }
 
     /// <summary>
@@ -178,7 +178,7 @@ public class SettingsUrlSchema2Generator : SettingsUrlGeneratorBase
     {
         Logger.InfoBeforeCall();
 
-        SetBooleanParameter(dictionary, SettingsKey.EXTENSIONS_ENABLED, settingsConfiguration.ProtectionSettings.IsExtensionsEnabled);
+        SetBooleanParameter(dictionary, SettingsKey.EXTENSIONS_ENABLED_KEY, settingsConfiguration.ProtectionSettings.IsExtensionsEnabled);
 
         // The enabled flag is always written, even when the extension list is left out.
         if (!settingsConfiguration.ProtectionSettings.IsExtensionsEnabled && !includeDisabledSettings)
@@ -188,7 +188,7 @@ public class SettingsUrlSchema2Generator : SettingsUrlGeneratorBase
         }
 
         var extensionsConfigurationString = GetExtensionsConfigurationString(settingsConfiguration.Userscripts);
-        SetParameterWithEncode(dictionary, SettingsKey.USER_SCRIPTS, extensionsConfigurationString, true);
+        SetParameterWithEncode(dictionary, SettingsKey.USERSCRIPTS_KEY, extensionsConfigurationString, true);
 
         Logger.InfoAfterCall();
     }
@@ -201,7 +201,7 @@ public class SettingsUrlSchema2Generator : SettingsUrlGeneratorBase
     private void AddReportConfiguration(Dictionary<string, string> dictionary, SettingsConfiguration settingsConfiguration)
     {
         // The value is true for any driver type other than WfpCallOut.
-        var useOnlyNativeApiForFiltering = settingsConfiguration.NetworkSettings.DriverType != DriverType.WfpCallOut;
+        var useOnlyNativeApiForFiltering = settingsConfiguration.NetworkSettings.DriverType != DriverType.Wfp;
         SetBooleanParameter(dictionary, SettingsKey.USE_ONLY_NATIVE_API_FILTERING, useOnlyNativeApiForFiltering);
     }
 
@@ -216,11 +216,11 @@ public class SettingsUrlSchema2Generator : SettingsUrlGeneratorBase
 
         // Dns on/off
         var customProtectionEnabled = dnsConfiguration.IsEnabled;
-        SetBooleanParameter(dictionary, SettingsKey.CUSTOM_PROTECTION_ENABLED, customProtectionEnabled);
+        SetBooleanParameter(dictionary, SettingsKey.IS_DNS_ENABLED_KEY, customProtectionEnabled);
 
         // Use dns filters
         var useDnsFilter = dnsConfiguration.DnsFiltersEnabled;
-        SetBooleanParameter(dictionary, SettingsKey.USE_DNS_FILTER, useDnsFilter);
+        SetBooleanParameter(dictionary, SettingsKey.DNS_FILTERS_ENABLED_KEY, useDnsFilter);
 
 
         // DNS parameters
@@ -228,23 +228,23 @@ public class SettingsUrlSchema2Generator : SettingsUrlGeneratorBase
 
         // Timeout DNS
         var timeoutDnsRequestMs = m_DnsApiConfigurationService.GetUpstreamTimeoutMs();
-        SetParameterWithEncode(dictionary, SettingsKey.TIMEOUT_DNS_REQUEST_MS, timeoutDnsRequestMs.ToString(), false);
+        SetParameterWithEncode(dictionary, SettingsKey.DNS_TIMEOUT_KEY, timeoutDnsRequestMs.ToString(), false);
 
         // Fallback strategy
-        var dnsFallbackStrategy = windowsAdvancedSettings.DnsFallbackMode.Value;
+        var dnsFallbackStrategy = windowsAdvancedSettings.DnsFallback.Mode.Value;
 
-        SetParameterWithEncode(dictionary, SettingsKey.DNS_FALLBACK_STRATEGY, dnsFallbackStrategy.ToString(), false);
+        SetParameterWithEncode(dictionary, SettingsKey.FALLBACK_MODE_KEY, dnsFallbackStrategy.ToString(), false);
 
         // Set custom fallbacks
-        if (windowsAdvancedSettings.DnsCustomFallbacks.Value is { } customFallbackServers)
+        if (windowsAdvancedSettings.DnsFallback.CustomFallbacks.Value is { } customFallbackServers)
         {
-            SetParameterWithEncode(dictionary, SettingsKey.CUSTOM_FALLBACK_SERVERS, string.Join(SettingsStrategy.Delimiter, customFallbackServers), false);
+            SetParameterWithEncode(dictionary, SettingsKey.CUSTOM_FALLBACK_KEY, string.Join(GenericStrategyService.SEPARATOR_COMMA, customFallbackServers), false);
         }
 
         // Set custom bootstraps
         if (windowsAdvancedSettings.DnsCustomBootstraps.Value is { } customBootstrapsServers)
         {
-            SetParameterWithEncode(dictionary, SettingsKey.CUSTOM_BOOTSTRAPS, string.Join(SettingsStrategy.Delimiter, customBootstrapsServers), false);
+            SetParameterWithEncode(dictionary, SettingsKey.CUSTOM_BOOTSTRAP_KEY, string.Join(GenericStrategyService.SEPARATOR_COMMA, customBootstrapsServers), false);
         }
     }
 
@@ -268,18 +268,18 @@ public class SettingsUrlSchema2Generator : SettingsUrlGeneratorBase
         // through GetDnsServer.
         if (dnsServer.Id == 0)
         {
-            SetParameterWithEncode(dictionary, SettingsKey.SELECTED_PROTECTION_ID, SettingsKey.CUSTOM_DNS_SERVER_ID, false);
+            SetParameterWithEncode(dictionary, SettingsKey.DNS_SERVERS_KEY, SettingsKey.CUSTOM_DNS_SERVER_KEY, false);
         }
         else
         {
-            var parsedCustomDnsUpstreams = StringUtils.Join(SettingsStrategy.Delimiter, dnsServer.Upstreams);
-            SetParameterWithEncode(dictionary, SettingsKey.SELECTED_PROTECTION_ID, parsedCustomDnsUpstreams, false);
+            var parsedCustomDnsUpstreams = StringUtils.Join(GenericStrategyService.SEPARATOR_COMMA, dnsServer.Upstreams);
+            SetParameterWithEncode(dictionary, SettingsKey.DNS_SERVERS_KEY, parsedCustomDnsUpstreams, false);
         }
     }
 
     private void AddEnabledCustomFilters(Dictionary<string, string> dictionary, SettingsConfiguration settingsConfiguration)
     {
-        AddFilterIdsConfigurations(dictionary, settingsConfiguration, FilterSubscriptionType.Dns, SettingsKey.DNS_FILTER_IDS, SettingsKey.DNS_USER_FILTER);
+        AddFilterIdsConfigurations(dictionary, settingsConfiguration, FilterSubscriptionType.Dns, SettingsKey.DNS_REGULAR_FILTERS_KEY, SettingsKey.DNS_CUSTOM_FILTERS_KEY);
     }
 
     /// <summary>
@@ -293,7 +293,7 @@ public class SettingsUrlSchema2Generator : SettingsUrlGeneratorBase
         var protectionSettings = settingsConfiguration.ProtectionSettings;
 
         var isBrowsingSecurityEnabled = protectionSettings.IsBrowsingSecurityEnabled;
-        SetBooleanParameter(dictionary, SettingsKey.BROWSING_SECURITY_STATE, isBrowsingSecurityEnabled);
+        SetBooleanParameter(dictionary, SettingsKey.IS_BROWSING_SECURITY_ENABLED_KEY, isBrowsingSecurityEnabled);
 
         // Set only if safebrowsing enabled
         if (!isBrowsingSecurityEnabled && !includeDisabledSettings)
@@ -302,7 +302,7 @@ public class SettingsUrlSchema2Generator : SettingsUrlGeneratorBase
             return;
         }
 
-        SetBooleanParameter(dictionary, SettingsKey.ANONYMOUS_STATISTICS_STATE, protectionSettings.IsAnonymousStatisticEnabled);
+        SetBooleanParameter(dictionary, SettingsKey.IS_ANONYMOUS_STATISTIC_ENABLED_KEY, protectionSettings.IsAnonymousStatisticEnabled);
     }
 
     /// <summary>

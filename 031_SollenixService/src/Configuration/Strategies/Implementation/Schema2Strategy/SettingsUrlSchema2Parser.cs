@@ -36,7 +36,7 @@ public class SettingsUrlSchema2Parser : SettingsUrlParserBase
     }
 
     /// <inheritdoc />
-    public override string SchemaVersion => Settings.UrlSchema2;
+    public override string SchemaVersion => SettingsSchema.V2;
 
     /// <summary>
     /// The order of the steps matters. The tracking preset mapping runs last because it reads
@@ -94,7 +94,7 @@ public class SettingsUrlSchema2Parser : SettingsUrlParserBase
         // A missing or empty value turns the ad blocker off. Any other value that is not "true" or
         // "false" makes Convert.ToBoolean throw a FormatException, and nothing in this method
         // catches it.
-        var param1 = UrlUtils.GetQueryFragmentParameter(settingsUrl, SettingsKey.USE_AG_DNS_FILTER);
+        var param1 = UrlUtils.GetQueryFragmentParameter(settingsUrl, SettingsKey.IS_ADBLOCKING_ENABLED_KEY);
         if (string.IsNullOrEmpty(param1))
         {
             settingsConfiguration.ProtectionSettings.IsAdBlockerEnabled = false;
@@ -117,20 +117,20 @@ public class SettingsUrlSchema2Parser : SettingsUrlParserBase
         Logger.InfoBeforeCall();
 
         // Set DNS filters on/off
-        SetBooleanParameter(userConfiguration.DnsSettings, nameof(DnsSettings.DnsFiltersEnabled), SettingsKey.USE_DNS_FILTER, settingsUrl);
+        SetBooleanParameter(userConfiguration.DnsSettings, nameof(DnsSettings.DnsFiltersEnabled), SettingsKey.DNS_FILTERS_ENABLED_KEY, settingsUrl);
 
         // Parse enabled DNS filters
-        userConfiguration.DnsRegularFilterList = ParseIdsList(settingsUrl, SettingsKey.DNS_FILTER_IDS);
+        userConfiguration.DnsRegularFilterList = ParseIdsList(settingsUrl, SettingsKey.DNS_REGULAR_FILTERS_KEY);
 
         // Parse enabled custom filters for DNS 
-        userConfiguration.DnsCustomFilterList = ParseIdsList(settingsUrl, FilterSubscriptionType.Dns, SettingsKey.DNS_USER_FILTER);
+        userConfiguration.DnsCustomFilterList = ParseIdsList(settingsUrl, FilterSubscriptionType.Dns, SettingsKey.DNS_CUSTOM_FILTERS_KEY);
 
         // If custom filters not found, then try to get them from DNS_FILTER_IDS key
         if (userConfiguration.DnsCustomFilterList.Count == 0)
         {
             // This falls back for links that put custom DNS filters under the regular DNS filter
             // ids key. An empty result leaves the list as it was.
-            var customFiltersId = ParseIdsList(settingsUrl, FilterSubscriptionType.Dns, SettingsKey.DNS_FILTER_IDS);
+            var customFiltersId = ParseIdsList(settingsUrl, FilterSubscriptionType.Dns, SettingsKey.DNS_REGULAR_FILTERS_KEY);
             if (customFiltersId.Count > 0)
             {
                 userConfiguration.DnsCustomFilterList = customFiltersId;
@@ -150,11 +150,11 @@ public class SettingsUrlSchema2Parser : SettingsUrlParserBase
         Logger.InfoBeforeCall();
 
         // Parse enabled filters (FILTER_IDS)
-        userConfiguration.RegularFilterList = ParseIdsList(settingsUrl, SettingsKey.FILTER_IDS);
+        userConfiguration.RegularFilterList = ParseIdsList(settingsUrl, SettingsKey.REGULAR_FILTERS_KEY);
 
         // Parse enabled custom filters (USER_FILTER)
         userConfiguration.CustomFilterList = ParseIdsList(settingsUrl, FilterSubscriptionType.Standard,
-            SettingsKey.USER_FILTER);
+            SettingsKey.CUSTOM_FILTERS_KEY);
 
         Logger.InfoAfterCall();
     }
@@ -254,7 +254,7 @@ public class SettingsUrlSchema2Parser : SettingsUrlParserBase
             // try scripts URL extension only if there is no userfilter
             if (string.IsNullOrEmpty(extensionUrls))
             {
-                extensionUrls = UrlUtils.GetQueryFragmentParameter(settingsUrl, SettingsKey.USER_SCRIPTS);
+                extensionUrls = UrlUtils.GetQueryFragmentParameter(settingsUrl, SettingsKey.USERSCRIPTS_KEY);
                 // Update regex
                 regex = GenericStrategyService.CustomUserscriptConfigurationRegex;
             }
@@ -267,7 +267,7 @@ public class SettingsUrlSchema2Parser : SettingsUrlParserBase
 
             userConfiguration.UserscriptsMeta = extensionsMetadata;
 
-            var extensionsEnabledParam = UrlUtils.GetQueryFragmentParameter(settingsUrl, SettingsKey.EXTENSIONS_ENABLED);
+            var extensionsEnabledParam = UrlUtils.GetQueryFragmentParameter(settingsUrl, SettingsKey.EXTENSIONS_ENABLED_KEY);
 
             // for compatability with old links, we are using old logic if extension param is missing
             userConfiguration.ProtectionSettings.IsExtensionsEnabled = string.IsNullOrEmpty(extensionsEnabledParam)
@@ -327,7 +327,7 @@ public class SettingsUrlSchema2Parser : SettingsUrlParserBase
             Logger.Verbose("Found match group '{0}' from full match '{1}'", result, match.Value);
             // A capture equal to the ABP URL prefix on its own carries no filter, so it is
             // dropped.
-            if (StringUtils.EqualsIgnoreCase(result, FiltersConstants.ABP_URL_PREFIX))
+            if (StringUtils.EqualsIgnoreCase(result, "abp:subscribe"))
             {
                 Logger.Verbose("Matched group is equal to abpUrlPrefix: '{0}'. It will be ignored", match.Value);
                 continue;
@@ -349,7 +349,7 @@ public class SettingsUrlSchema2Parser : SettingsUrlParserBase
     {
         var protectionSettings = userConfiguration.ProtectionSettings;
 
-        SetBooleanParameter(protectionSettings, nameof(ProtectionSettings.IsStealthModeEnabled), SettingsKey.STEALTH_MODE_ENABLED, settingsUrl);
+        SetBooleanParameter(protectionSettings, nameof(ProtectionSettings.IsStealthModeEnabled), SettingsKey.STEALTH_MODE_KEY, settingsUrl);
 
         // When stealth mode is off, no stealth, anti-DPI, Flash or Java parameters are read at
         // all, even if the link carries them.
@@ -365,17 +365,18 @@ public class SettingsUrlSchema2Parser : SettingsUrlParserBase
 
         var antiDpiConfiguration = stealthModeSettings.AntiDpiConfiguration;
 
-        SetBooleanParameter(antiDpiConfiguration, nameof(AntiDpiConfiguration.Enabled), SettingsKey.ADVANCED_STEALTH_IPV6_ENABLED, settingsUrl);
+        SetBooleanParameter(antiDpiConfiguration, nameof(AntiDpiConfiguration.Enabled), SettingsKey.ANTI_DPI_ENABLED_KEY, settingsUrl);
 
         SetStealthModePairedParameters(stealthModeSettings, settingsUrl);
 
-        var baseBlockFlash = UrlUtils.GetQueryFragmentParameter(settingsUrl, SettingsKey.BLOCK_FLASH);
-        var baseBlockJava = UrlUtils.GetQueryFragmentParameter(settingsUrl, SettingsKey.BLOCK_JAVA);
+        var baseBlockFlash = UrlUtils.GetQueryFragmentParameter(settingsUrl, SettingsKey.BLOCK_BROWSER_FLASH_KEY);
+        var baseBlockJava = UrlUtils.GetQueryFragmentParameter(settingsUrl, SettingsKey.BLOCK_BROWSER_JAVA_KEY);
 
         if (!string.IsNullOrEmpty(baseBlockFlash) || !string.IsNullOrEmpty(baseBlockJava))
         {
             // The Windows advanced settings are created only when Flash or Java is present.
-            // Otherwise they stay null on the parsed configuration.
+            // Otherwise they stay null on the parsed configuration. A new message has no setting
+            // messages yet, so the one written is created here.
             if (userConfiguration.WindowsAdvancedSettings == null)
             {
                 userConfiguration.WindowsAdvancedSettings = new WindowsAdvancedSettings();
@@ -385,12 +386,12 @@ public class SettingsUrlSchema2Parser : SettingsUrlParserBase
 
             if (!string.IsNullOrEmpty(baseBlockFlash))
             {
-                windowsSettings.BlockBrowserFlash.Value = Convert.ToBoolean(baseBlockFlash);
+                (windowsSettings.BlockBrowserFlash ??= new BooleanAdvancedSetting()).Value = Convert.ToBoolean(baseBlockFlash);
             }
 
             if (!string.IsNullOrEmpty(baseBlockJava))
             {
-                windowsSettings.BlockJava.Value = Convert.ToBoolean(baseBlockJava);
+                (windowsSettings.BlockJava ??= new BooleanAdvancedSetting()).Value = Convert.ToBoolean(baseBlockJava);
             }
         }
     }
@@ -404,7 +405,7 @@ public class SettingsUrlSchema2Parser : SettingsUrlParserBase
     {
         Logger.InfoBeforeCall();
 
-        var param1 = UrlUtils.GetQueryFragmentParameter(settingsUrl, SettingsKey.CUSTOM_PROTECTION_ENABLED);
+        var param1 = UrlUtils.GetQueryFragmentParameter(settingsUrl, SettingsKey.IS_DNS_ENABLED_KEY);
         // Without the custom protection flag, DNS stays disabled and the selected server is never
         // read.
         if (string.IsNullOrEmpty(param1))
@@ -415,7 +416,7 @@ public class SettingsUrlSchema2Parser : SettingsUrlParserBase
         {
             dnsSettings.IsEnabled = Convert.ToBoolean(param1);
 
-            var param2 = UrlUtils.GetQueryFragmentParameter(settingsUrl, SettingsKey.SELECTED_PROTECTION_ID);
+            var param2 = UrlUtils.GetQueryFragmentParameter(settingsUrl, SettingsKey.DNS_SERVERS_KEY);
             if (string.IsNullOrEmpty(param2))
             {
                 return;

@@ -18,7 +18,7 @@ public class SettingsUrlSchema2Strategy : SettingsUrlStrategyBase
     }
 
     /// <inheritdoc />
-    public override string SchemaVersion => Settings.UrlSchema2;
+    public override string SchemaVersion => SettingsSchema.V2;
 
     /// <summary>
     /// List of import parameters.
