@@ -55,6 +55,14 @@ public static class FileUtils
     public static void DeleteQuietly(string path) => SolleNix.Utils.Files.FileUtils.DeleteQuietly(path);
 
     /// <summary>
+    /// SolleNix.Utils.Files.FileUtils.IsFileCanBeRead and CreateValidPath under the name the settings import and
+    /// export import.
+    /// </summary>
+    public static bool IsFileCanBeRead(string path) => SolleNix.Utils.Files.FileUtils.IsFileCanBeRead(path);
+
+    public static string CreateValidPath(string folderPath, string fileName) => SolleNix.Utils.Files.FileUtils.CreateValidPath(folderPath, fileName);
+
+    /// <summary>
     /// Writes the text to the file, replacing it; errors are logged and ignored.
     /// </summary>
     public static void WriteQuietly(string path, string text)
