@@ -806,14 +806,15 @@ namespace Sollenix.Commons
         }
 
         // Keys of the 7.* advanced settings entries that 031's V8 migrations read; their stored
-        // values are not in the first commit, so each key stands as its own name.
+        // values are not in the first commit. They follow the form of the keys 031's UpgradeActions
+        // names ("AdvancedSettingsDnsBlockingMode", "AdvancedSettingsUseTls13"): "AdvancedSettings" and the name.
         public static class Settings
         {
             public static class AdvancedSettings
             {
-                public const string AntiDpiClientHelloFragmentSize = nameof(AntiDpiClientHelloFragmentSize);
-                public const string AntiDpiHttpFragmentSize = nameof(AntiDpiHttpFragmentSize);
-                public const string AntiDpiHttpSpaceJuggling = nameof(AntiDpiHttpSpaceJuggling);
+                public const string AntiDpiClientHelloFragmentSize = "AdvancedSettings" + nameof(AntiDpiClientHelloFragmentSize);
+                public const string AntiDpiHttpFragmentSize = "AdvancedSettings" + nameof(AntiDpiHttpFragmentSize);
+                public const string AntiDpiHttpSpaceJuggling = "AdvancedSettings" + nameof(AntiDpiHttpSpaceJuggling);
             }
         }
     }
