@@ -42,4 +42,11 @@ namespace Sollenix.Service.Configuration.Strategies.Implementation
     internal static class SerTxtManualCodejtestasortedt { public static string SerBytes => null; }
     internal static class SerTxtManualCodejtestasrved { public static string SerBytes => null; }
     internal static class SerTxtManualCodejtestgt { public static string SerBytes => null; }
+
+    // RuleFilterText: the same kind of hidden accessor, for the log texts around the file strategy's filter import.
+    internal static class RuleFilterText
+    {
+        public static string SerLongcleanedtextGauntlet => null;
+        public static string SerLongcleanedtextAltar => null;
+    }
 }

@@ -217,7 +217,7 @@ namespace Sollenix.Service.Configuration.Strategies.Implementation.SchemaFileStr
             }
 
             Logger.Info(SerTxtManualCodejtestapeigt.SerBytes, userscriptsDir);
-            SettingConfigurationParseHelper.ParseUserscripts(configuration, this._userScriptStateService, userscriptsDir, ConfigurationSettings.ProtocolVersion);
+            SettingConfigurationParseHelper.ParseUserscripts(configuration, this._userScriptStateService, userscriptsDir, Sollenix.Commons.Constants.USERSCRIPT_CONFIG_PROTOCOL_VERSION);
         }
 
         /// <summary>
@@ -227,7 +227,7 @@ namespace Sollenix.Service.Configuration.Strategies.Implementation.SchemaFileStr
         private void ImportUserPreferences(string settingsFolder) {
             // A missing preferences file is a normal case, because export skips it when no
             // readable preferences exist. Import therefore skips it quietly.
-            var preferencesFile = Path.Combine(settingsFolder, ConfigurationSettings.UserPreferencesFileName);
+            var preferencesFile = Path.Combine(settingsFolder, Sollenix.Commons.Constants.USER_CONFIG_FILE_NAME);
             if (!File.Exists(preferencesFile)) {
                 Logger.Verbose(SerTxtManualCodejtestaArrrlt.SerBytes);
                 return;
@@ -268,7 +268,7 @@ namespace Sollenix.Service.Configuration.Strategies.Implementation.SchemaFileStr
                 throw new ZlibException(SerTxtManualCodejtestAct.SerBytes + settingsUrl + SerTxtManualCodejtestAn.SerBytes);
             }
 
-            var settingsFile = Path.Combine(unzippedSettingsFolder, ConfigurationSettings.SettingsFileName);
+            var settingsFile = Path.Combine(unzippedSettingsFolder, Sollenix.Commons.Constants.SETTINGS_FILE_NAME);
             if (!File.Exists(settingsFile)) {
                 throw new IOException(SerTxtManualCodejtestAvegalt.SerBytes + settingsUrl);
             }
@@ -288,7 +288,7 @@ namespace Sollenix.Service.Configuration.Strategies.Implementation.SchemaFileStr
         /// <param name="settingsFolder">Settings folder.</param>
         private void ImportFilters(string settingsFolder) {
             Logger.InfoBeforeCall(null, RuleFilterText.SerLongcleanedtextGauntlet, RuleFilterText.SerLongcleanedtextAltar);
-            var filtersFolderPath = Path.Combine(settingsFolder, ConfigurationSettings.FiltersFolderName);
+            var filtersFolderPath = Path.Combine(settingsFolder, Sollenix.Commons.Constants.FILTERS_DIR);
             if (!Directory.Exists(filtersFolderPath)) {
                 Logger.Warn(SerTxtManualCodejtestarsed.SerBytes, filtersFolderPath);
                 return;
@@ -363,7 +363,7 @@ namespace Sollenix.Service.Configuration.Strategies.Implementation.SchemaFileStr
                 throw new InvalidOperationException(SerTxtManualCodejtestAgt.SerBytes);
             }
 
-            FileUtils.WriteQuietly(Path.Combine(directoryPath, ConfigurationSettings.SettingsFileName), entireConfigAsString);
+            FileUtils.WriteQuietly(Path.Combine(directoryPath, Sollenix.Commons.Constants.SETTINGS_FILE_NAME), entireConfigAsString);
             Logger.Info(SerTxtManualCodejtestaDaesorted.SerBytes);
         }
 
@@ -381,7 +381,7 @@ namespace Sollenix.Service.Configuration.Strategies.Implementation.SchemaFileStr
                 return;
             }
 
-            var filtersFolder = Path.Combine(folderPath, ConfigurationSettings.FiltersFolderName);
+            var filtersFolder = Path.Combine(folderPath, Sollenix.Commons.Constants.FILTERS_DIR);
             Directory.CreateDirectory(filtersFolder);
             var filesList = Directory.GetFiles(filterManagerDirPath);
             foreach (var filterFile in filesList) {
@@ -405,7 +405,7 @@ namespace Sollenix.Service.Configuration.Strategies.Implementation.SchemaFileStr
                 return;
             }
 
-            var expectedFilePath = Path.Combine(directoryPath, ConfigurationSettings.UserPreferencesFileName);
+            var expectedFilePath = Path.Combine(directoryPath, Sollenix.Commons.Constants.USER_CONFIG_FILE_NAME);
             FileUtils.CopyQuietly(preferencesPath, expectedFilePath);
             Logger.Info(SerTxtManualCodejtestAtCtrlt.SerBytes);
         }
@@ -457,7 +457,7 @@ namespace Sollenix.Service.Configuration.Strategies.Implementation.SchemaFileStr
 
                 var gmProps = JsonUtilsExt.Deserialize<Dictionary<string, string>>(this._userScriptStateService.GetUserscriptGmProperties(meta.Name));
                 var serializableUserScript = new UserscriptConfiguration {
-                    ProtocolVersion = ConfigurationSettings.ProtocolVersion,
+                    ProtocolVersion = Sollenix.Commons.Constants.USERSCRIPT_CONFIG_PROTOCOL_VERSION,
                     Name = meta.Name,
                     Content = meta.Content,
                     DownloadUrl = meta.DownloadUrl,
