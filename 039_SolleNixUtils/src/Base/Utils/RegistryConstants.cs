@@ -26,6 +26,12 @@ namespace SolleNix.Utils.Common
         public const string HKLM_SOFTWARE_KEY = @"HKEY_LOCAL_MACHINE\SOFTWARE";
 
         /// <summary>
+        /// Under HKLM: the 32-bit (WOW64) software hive on x64, where 031's upgrade finds the obsolete product keys;
+        /// the path as 022's LocalConstants give the WOW6432Node keys.
+        /// </summary>
+        public const string SOFTWARE_64_KEY = @"SOFTWARE\WOW6432Node\";
+
+        /// <summary>
         /// With the hive name, as 028's Sollenix.Global.Constants.SOLLENIX_REG_KEY: Sollenix.Commons.Constants.SOLLENIX_REGISTRY_KEY.
         /// </summary>
         public const string SOLLENIX_REG_KEY = @"HKEY_LOCAL_MACHINE\Software\Sollenix";
