@@ -1,3 +1,8 @@
+using SolleNix.Utils.Base.Files;
+using SolleNix.Utils.Base.Logging;
+using SolleNix.Utils.Base.Utils;
+using System.ServiceModel;
+
 namespace Sollenix.Service.Settings;
 
 /// <inheritdoc />
@@ -55,8 +60,8 @@ public class SettingService : ISettingService
     {
         Logger.Info("Request for import settings received from path: {0}", importPath);
 
-        using var sourceTempFolderContainer = Utils.Files.TempDirectory.Create();
-        using var destinationTempFolderContainer = Utils.Files.TempDirectory.Create();
+        using var sourceTempFolderContainer = SolleNix.Utils.Files.TempDirectory.Create();
+        using var destinationTempFolderContainer = SolleNix.Utils.Files.TempDirectory.Create();
         {
             // Backup paths sit in a temp folder that is deleted when the method ends, so a
             // rollback is possible only inside the catch below.
@@ -79,14 +84,14 @@ public class SettingService : ISettingService
 
                 //if we want to reset settings to defaults
                 //remove the localizations file
-                if (Utils.Base.Utils.StringUtils.EqualsIgnoreCase(importPath, Commons.Settings.Locations.DefaultSettingsPath))
+                if (SolleNix.Utils.Base.Utils.StringUtils.EqualsIgnoreCase(importPath, Commons.Settings.Locations.DefaultSettingsPath))
                 {
                     FileUtils.DeleteQuietly(Commons.Settings.Locations.LocaleFile);
                 }
                 
                 if (!ZipUtils.UnZip(importPath, destinationTempFolderContainer.Path))
                 {
-                    throw new Utils.IO.ZLib.ZlibException("Can't import settings file " + importPath + "! Check data format.");
+                    throw new SolleNix.Utils.IO.ZLib.ZlibException("Can't import settings file " + importPath + "! Check data format.");
                 }
 
                 string dataFilePath = Path.Combine(destinationTempFolderContainer.Path, SETTINGS_FILE_NAME);
@@ -144,7 +149,7 @@ public class SettingService : ISettingService
 
             ResetLanguageToDefault();
 
-            _applicationsManagementService.ResetAllToDefaults();
+            _applicationsManagementService.ResetAllToDefaults(null);
 
             // Reset clears the cached values first, so the tracking reset and the later default
             // import work from the database and do not keep stale in-memory state.
@@ -267,6 +272,6 @@ public class SettingService : ISettingService
         Commons.Localization.Localization.ApplicationLanguage = null;
         // Assigning null makes Localization choose the language again; DefaultLanguage is used
         // only if that still gives null.
-        _generalSettingsService.GeneralSettings.ApplicationLanguage = Commons.Localization.Localization.ApplicationLanguage?.Name ?? Commons.DefaultValues.DefaultLanguage;
+        _generalSettingsService.GeneralSettings.ApplicationLanguage = Commons.Localization.Localization.ApplicationLanguage?.Name ?? Commons.Constants.FALLBACK_LANGUAGE;
     }
 }

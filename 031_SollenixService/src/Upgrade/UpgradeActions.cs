@@ -57,6 +57,20 @@ namespace Sollenix.Service.Upgrade
         private const string UPGRADE_MOVE_FLAG_FILES_TO_DIRECTORY = "7.21.5023.0";
         private const string UPGRADE_MOVE_BACKUPS_TO_SUBDIRECTORIES = "8.1.5679.0";
 
+        // Names these steps read that the first commit does not define: the update-check registry values are
+        // Commons' AllowCheckUpdates/ForbidCheckUpdates (the same AG-28200 change); the product folder, registry
+        // key and startup value are "Sollenix" (the step's own text, RegistryConstants.SOLLENIX_REG_KEY,
+        // Global.Constants.STARTUP_KEY); the two update-check values and the new KT DPI key are written from
+        // their names, the key in the form of the keys above.
+        private const string ELEVATION_COMMAND = Sollenix.Commons.Constants.ALLOW_CHECK_UPDATES;
+        private const string NEW_UPDATE_FORBIDDEN = Sollenix.Commons.Constants.FORBID_CHECK_UPDATES;
+        private const string AG_CHECK_UPDATE_COMMAND = "AG_CHECK_UPDATE_COMMAND";
+        private const string NO_CHECK_UPDATE_COMMAND = "NO_CHECK_UPDATE_COMMAND";
+        private const string UPGRADE_PRODUCT_INSTALL_COMMON_DIR = "Sollenix";
+        private const string UPGRADE_REGISTRY_PRODUCT_NAME = "Sollenix";
+        private const string UPGRADE_STARTUP_KEY_NAME = Global.Constants.STARTUP_KEY;
+        private const string ADVANCED_SETTINGS_HANDLE_KT_DPI_FORCE = "AdvancedSettingsHandleKtDpiForce";
+
         #endregion
 
         #region Private members
@@ -250,7 +264,7 @@ namespace Sollenix.Service.Upgrade
 
             // The startup value is only removed from this hive when present, and re-added below
             // through the normal startup helper so its arguments follow current settings.
-            var startupRegistryKey = RegistryUtils.GetRegistryKey(RegistryConstants.SOFTWARE_64_KEY + RegistryConstants.CURRENT_VERSION_RUN_KEY, true, true);
+            var startupRegistryKey = RegistryUtils.GetRegistryKey(RegistryConstants.SOFTWARE_64_KEY + RegistryConstants.CURRENT_VERSION_RUN_KEY, true);
             if (startupRegistryKey == null)
             {
                 Logger.Info($"[UpgradeMoveStartupKeyToCorrectHive] Cannot open startup registry key, error occured");
@@ -326,7 +340,7 @@ namespace Sollenix.Service.Upgrade
             // saves its own copy; the value set on this earlier copy is not saved here.
             var advancedSettings = _preferencesService.GetAdvancedSettings();
             var v = RemoveSettingByKey(ADVANCED_SETTINGS_HANDLE_KT_DPI);
-            var setting = advancedSettings?.AdvancedSettingsEntries?.FirstOrDefault(s => s.Key == AdvancedSettingsNames.AM_HANDLE_KT_DPI_FORCE);
+            var setting = advancedSettings?.AdvancedSettingsEntries?.FirstOrDefault(s => s.Key == ADVANCED_SETTINGS_HANDLE_KT_DPI_FORCE);
 
             // Without the new entry or the old value there is nothing to carry over.
             if (setting == null || v == null)

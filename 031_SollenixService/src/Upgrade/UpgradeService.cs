@@ -26,6 +26,11 @@ using Sollenix.Service.FilterListManager;
 using Sollenix.Service.Settings;
 using Sollenix.Service.Settings.SettingsTransfer;
 
+using FileUtils = Sollenix.Commons.Files.FileUtils;
+using Logger = SolleNix.Utils.Base.Logging.Logger;
+using StringUtils = SolleNix.Utils.Common.StringUtils;
+using VersionUtils = SolleNix.Utils.Application.VersionUtils;
+
 namespace Sollenix.Service.Upgrade
 {
     /// <summary>
@@ -263,7 +268,7 @@ namespace Sollenix.Service.Upgrade
                 {
                     // The mutex stays held until ReleaseUpgradeMutex is called or the five-minute
                     // timeout passes.
-                    _upgradeMutex = new TimeoutReleasingMutex(ServiceConfiguration.UpgradeMutexName, MutexTimeout);
+                    _upgradeMutex = new TimeoutReleasingMutex(Sollenix.Commons.Constants.SERVICE_UPGRADE_IN_PROGRESS_MUTEX_ID, MutexTimeout);
                 }
 
                 Logger.Verbose(CommonStrings.Upgrade_UpgradeMutexSet);
@@ -483,8 +488,8 @@ namespace Sollenix.Service.Upgrade
 
                 var rebootRequired = File.Exists(Locations.RebootRequiredFlagFile);
 
-                // The third argument is true when the driver is anything other than WinpkFilter.
-                var message = new ServiceUpdateSuccessMessage(updateInfoUrl, upgradeToCurrentCoreVersion, _networkConfigurationService.NetworkSettings.DriverType != DriverType.WinpkFilter, oldVersionString, rebootRequired);
+                // The third argument is true when the driver is anything other than the NDIS (WinpkFilter) one.
+                var message = new ServiceUpdateSuccessMessage(updateInfoUrl, upgradeToCurrentCoreVersion, _networkConfigurationService.NetworkSettings.DriverType != DriverType.Ndis, oldVersionString, rebootRequired);
 
                 _communicationService.Schedule(message);
             }
