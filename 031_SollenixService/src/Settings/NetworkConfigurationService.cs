@@ -10,6 +10,7 @@ using SolleNix.Utils.Base.Logging;
 using SolleNix.Utils.Base.DriverInstaller;
 using SolleNix.Utils.Client;
 using SolleNix.Utils.Network;
+using Sollenix.Commons.Network;
 using FilterListManager;
 using SolleNix.Utils.Ipc.Events;
 using SolleNix.Utils.Network.SocksProxy;
@@ -100,7 +101,7 @@ namespace Sollenix.Service.Settings
             // Changes the cached object, then assigns it back so the setter persists it and
             // applies the proxy again.
             var networkSettings = NetworkSettings;
-            networkSettings.DriverType = DriverType.WinDivert;
+            networkSettings.DriverType = DriverType.Wfp; // WinDivert, a WFP callout driver
             NetworkSettings = networkSettings;
             
             Logger.Info(Resources.Sollenix_Service_Messages_SettingsMessages.Setting_NetworkConfigurationServiceSetDefaultNetworkDriverDone_LogInfo);

@@ -25,6 +25,11 @@ namespace Sollenix.Service.Upgrade.Migration
         private const string RegistryValueSnapshotIdFormat = "{0}-{1}";
 
         /// <summary>
+        /// The Windows Defender value under the Spynet key; the product's constant for it is not in the first commit.
+        /// </summary>
+        private const string DISABLE_BLOCK_AT_FIRST_SIGHT = "DisableBlockAtFirstSight";
+
+        /// <summary>
         /// Based on the version formatter: release_number.build_number.0.0
         /// </summary>
         private const string MigrationVersion = "8.0.5311.0";
@@ -49,17 +54,17 @@ namespace Sollenix.Service.Upgrade.Migration
                 {
                     GetRegistrySnapshot(
                         Constants.WINDOWS_TRACKING_DATA_COLLECTION,
-                        Constants.ALLOW_TELEMETRY,
+                        Constants.WINDOWS_TRACKING_ALLOW_TELEMETRY,
                         RegistryValueEnabled
                     ),
                     GetRegistrySnapshot(
                         Constants.WINDOWS_TRACKING_DATA_COLLECTION_CURRENT_VERSION,
-                        Constants.ALLOW_TELEMETRY,
+                        Constants.WINDOWS_TRACKING_ALLOW_TELEMETRY,
                         null
                     ),
                     GetRegistrySnapshot(
                         Constants.WINDOWS_TRACKING_DIAG_TRACK,
-                        Constants.DIAGTRACK_START_TYPE,
+                        Constants.WINDOWS_TRACKING_START,
                         ServiceStartTypeAutomatic
                     )
                 }
@@ -71,7 +76,7 @@ namespace Sollenix.Service.Upgrade.Migration
                 {
                     GetRegistrySnapshot(
                         Constants.WINDOWS_TRACKING_ADVERTISING_INFO,
-                        Constants.DISABLED_BY_GROUP_POLICY,
+                        Constants.WINDOWS_TRACKING_DISABLED_BY_GROUP_POLICY,
                         RegistryValueDisabled
                     )
                 }
@@ -83,7 +88,7 @@ namespace Sollenix.Service.Upgrade.Migration
                 {
                     GetRegistrySnapshot(
                         Constants.WINDOWS_TRACKING_WINDOWS_DEFENDER_SPYNET,
-                        Constants.DISABLE_BLOCK_AT_FIRST_SIGHT,
+                        DISABLE_BLOCK_AT_FIRST_SIGHT,
                         RegistryValueEnabled
                     )
                 }
@@ -95,12 +100,12 @@ namespace Sollenix.Service.Upgrade.Migration
                 {
                     GetRegistrySnapshot(
                         Constants.WINDOWS_TRACKING_PUSH_SVC,
-                        Constants.DIAGTRACK_START_TYPE,
+                        Constants.WINDOWS_TRACKING_START,
                         3
                     ),
                     GetRegistrySnapshot(
                         Constants.WINDOWS_TRACKING_PUSH_SVC_ALTERNATIVE,
-                        Constants.DIAGTRACK_START_TYPE,
+                        Constants.WINDOWS_TRACKING_START,
                         null
                     )
                 }
@@ -112,7 +117,7 @@ namespace Sollenix.Service.Upgrade.Migration
                 {
                     GetRegistrySnapshot(
                         Constants.WINDOWS_TRACKING_WINDOWS_RECALL,
-                        Constants.RECALL_DISABLE,
+                        Constants.WINDOWS_TRACKING_RECALL_VALUE_NAME,
                         null
                     )
                 }

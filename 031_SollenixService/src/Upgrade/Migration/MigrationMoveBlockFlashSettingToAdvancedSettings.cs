@@ -20,7 +20,7 @@ public class MigrationMoveBlockFlashSettingToAdvancedSettings : IMigration<Setti
             return;
         }
 
-        var advancedEntry = updatedSettingsConfiguration.AdvancedSettings.AdvancedSettingsEntries.Find(b => b.Key == AdvancedSettingsKey.AllowAdobeFlashPlayer);
+        var advancedEntry = updatedSettingsConfiguration.AdvancedSettings.AdvancedSettingsEntries.Find(b => b.Key == Commons.Constants.Settings.AdvancedSettings.AllowAdobeFlashPlayer);
         if (advancedEntry == null)
         {
             Logger.Verbose("SettingsMigration: advancedEntry for AllowAdobeFlashPlayer is null, ignore");
