@@ -152,10 +152,10 @@ namespace Sollenix.Service.Configuration
             }
             
             // The null-conditional keeps a null subscription list null instead of throwing; only
-            // language subscriptions in group 7 are dropped, all other types stay.
+            // language subscriptions (the ad-blocking filters of group 7) are dropped, all other types stay.
             entireConfiguration.FilterSubscriptions = entireConfiguration.FilterSubscriptions?
                 .Where(subscription =>
-                    subscription.FilterType != FilterSubscriptionType.Language || subscription.GroupId != 7)
+                    subscription.FilterType != FilterSubscriptionType.Standard || subscription.GroupId != 7)
                 .ToList();
         }
 
@@ -189,7 +189,7 @@ namespace Sollenix.Service.Configuration
         private static void AddParametersFromReport(Dictionary<string, string> parameters,
             BrowserApiSendWebsiteReportMessage browserApiSendWebsiteReportMessage)
         {
-            AddParam(parameters, CommonHelpers.PAGE_URI_PARAM_KEY, browserApiSendWebsiteReportMessage.PageUrl, false);
+            AddParam(parameters, Sollenix.Commons.Constants.URL, browserApiSendWebsiteReportMessage.PageUrl, false);
             AddParam(parameters, PAGE_REFERRER_PARAM_KEY, browserApiSendWebsiteReportMessage.Referrer, false);
             AddParam(parameters, USER_AGENT_PARAM_KEY, browserApiSendWebsiteReportMessage.UserAgent, false);
         }
