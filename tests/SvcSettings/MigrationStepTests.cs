@@ -8,7 +8,6 @@ using Sollenix.Commons.Model.Settings;
 using Sollenix.Global.Model.Settings;
 using Sollenix.Global.Settings;
 using Sollenix.Service.Upgrade.Migration.V8Migrations;
-using AdvancedSettingKeys = Sollenix.Commons.Constants.Settings.AdvancedSettings;
 using AntiDpiConfiguration = Sollenix.Global.Model.Protobuf.AntiDpiConfiguration;
 
 namespace Sollenix.Tests.SvcSettings
@@ -25,8 +24,8 @@ namespace Sollenix.Tests.SvcSettings
         public void OldAdvancedEntriesBecomeTheAntiDpiConfiguration()
         {
             var oldAdvanced = new AdvancedSettings();
-            oldAdvanced.Set(new AdvancedSettingsEntry(AdvancedSettingKeys.AntiDpiClientHelloFragmentSize, "3"));
-            oldAdvanced.Set(new AdvancedSettingsEntry(AdvancedSettingKeys.AntiDpiHttpSpaceJuggling, true));
+            oldAdvanced.Set(new AdvancedSettingsEntry(Sollenix.Commons.Constants.ADVANCED_SETTINGS_CLIENT_HELLO_SPLIT_FRAGMENT_SIZE, "3"));
+            oldAdvanced.Set(new AdvancedSettingsEntry(Sollenix.Commons.Constants.ADVANCED_SETTINGS_HTTP_SPACE_JUGGING, true));
             var current = new SettingsConfiguration
             {
                 AdvancedSettings = oldAdvanced,

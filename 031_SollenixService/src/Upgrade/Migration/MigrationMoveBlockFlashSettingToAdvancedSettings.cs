@@ -20,7 +20,7 @@ public class MigrationMoveBlockFlashSettingToAdvancedSettings : IMigration<Setti
             return;
         }
 
-        var advancedEntry = updatedSettingsConfiguration.AdvancedSettings.AdvancedSettingsEntries.Find(b => b.Key == Commons.Constants.Settings.AdvancedSettings.AllowAdobeFlashPlayer);
+        var advancedEntry = updatedSettingsConfiguration.AdvancedSettings.AdvancedSettingsEntries.Find(b => b.Key == Commons.Constants.ADVANCED_SETTINGS_BLOCK_BROWSER_FLASH);
         if (advancedEntry == null)
         {
             Logger.Verbose("SettingsMigration: advancedEntry for AllowAdobeFlashPlayer is null, ignore");

@@ -20,11 +20,11 @@ namespace Sollenix.Service.Upgrade.Migration.V8Migrations
             Logger.Info("[MigrationAntiDpiConfigurationToStealthModeSettings][Apply]: the migration has been started");
 
             // get old configurations from advanced settings
-            var clientHelloSplitFragmentSize = currentSettingsConfiguration.AdvancedSettings?.GetUint(Commons.Constants.Settings.AdvancedSettings.AntiDpiClientHelloFragmentSize);
+            var clientHelloSplitFragmentSize = currentSettingsConfiguration.AdvancedSettings?.GetUint(Commons.Constants.ADVANCED_SETTINGS_CLIENT_HELLO_SPLIT_FRAGMENT_SIZE);
             // Each value is null when the legacy advanced settings are missing, and then the
             // matching field keeps its existing value.
-            var httpSplitFragmentSize = currentSettingsConfiguration.AdvancedSettings?.GetUint(Commons.Constants.Settings.AdvancedSettings.AntiDpiHttpFragmentSize);
-            var isHttpSpaceJuggling = currentSettingsConfiguration.AdvancedSettings?.GetNullableBool(Commons.Constants.Settings.AdvancedSettings.AntiDpiHttpSpaceJuggling, false);
+            var httpSplitFragmentSize = currentSettingsConfiguration.AdvancedSettings?.GetUint(Commons.Constants.ADVANCED_SETTINGS_HTTP_SPLIT_FRAGMENT_SIZE);
+            var isHttpSpaceJuggling = currentSettingsConfiguration.AdvancedSettings?.GetNullableBool(Commons.Constants.ADVANCED_SETTINGS_HTTP_SPACE_JUGGING, false);
 
             // defines, should we enable anti-dpi configuration or not
             var antiDpiEnabled = currentSettingsConfiguration.ProtectionSettings?.StealthModeSettings?.AntiDpiEnabled ?? false;
