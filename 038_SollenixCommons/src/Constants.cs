@@ -804,19 +804,5 @@ namespace Sollenix.Commons
         {
             public const string SolleNixExtensionHostExeName = Sollenix.Global.ToolsConstants.BROWSER_EXTENSION_HOST_EXECUTABLE_NAME;
         }
-
-        // Keys of the 7.* advanced settings entries that 031's migrations read (AdvancedSettingsKey names the last); their stored
-        // values are not in the first commit. They follow the form of the keys 031's UpgradeActions
-        // names ("AdvancedSettingsDnsBlockingMode", "AdvancedSettingsUseTls13"): "AdvancedSettings" and the name.
-        public static class Settings
-        {
-            public static class AdvancedSettings
-            {
-                public const string AntiDpiClientHelloFragmentSize = "AdvancedSettings" + nameof(AntiDpiClientHelloFragmentSize);
-                public const string AntiDpiHttpFragmentSize = "AdvancedSettings" + nameof(AntiDpiHttpFragmentSize);
-                public const string AntiDpiHttpSpaceJuggling = "AdvancedSettings" + nameof(AntiDpiHttpSpaceJuggling);
-                public const string AllowAdobeFlashPlayer = "AdvancedSettings" + nameof(AllowAdobeFlashPlayer);
-            }
-        }
     }
 }
