@@ -73,5 +73,16 @@ namespace Sollenix.Service.Models
 
         [global::System.Runtime.Serialization.EnumMember]
         NoUpdates = 13,
+
+        // The outcomes of the UI's update check (017 ClientUpdateServiceLocal.GetUpdateWithStatus): no internet,
+        // checked, failed (values unknown, appended)
+        [global::System.Runtime.Serialization.EnumMember]
+        NoOnlineConnection = 14,
+
+        [global::System.Runtime.Serialization.EnumMember]
+        Success = 15,
+
+        [global::System.Runtime.Serialization.EnumMember]
+        Error = 16,
     }
 }
