@@ -393,6 +393,7 @@ namespace SolleNix.Sciter.Types
         [OriginalName("ProtectionState_stop_protection_requested")] StopProtectionRequested = 9,
         [OriginalName("ProtectionState_attempt_to_stop_protection")] AttemptToStopProtection = 10,
         [OriginalName("ProtectionState_stopped")] Stopped = 11,
+        NoConnection = 12,
     }
 
     /// <summary>
