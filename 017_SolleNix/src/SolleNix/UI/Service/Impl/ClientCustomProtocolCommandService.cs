@@ -11,11 +11,11 @@ using Sollenix.Commons.Model.License;
 using Sollenix.Service.Models.Model.AdBlocker;
 using Sollenix.UI.Events;
 using Sollenix.UI.Sciter;
-using Sollenix.UI.SciterModels;
 using TinyMessenger;
 using SolleNix.Utils.Base;
 using Sollenix.Global.Model.Userscripts;
 using static Sollenix.UI.Service.ClientCommonResourcesProvider;
+using Exception = System.Exception;
 
 namespace Sollenix.UI.Service.Impl
 {
