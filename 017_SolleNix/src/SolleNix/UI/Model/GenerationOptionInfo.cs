@@ -13,17 +13,17 @@ namespace Sollenix.UI.Model
     public class GenerationOptionInfo : AbstractNotifyPropertyChanged
     {
         /// <summary>
-        /// ApplicationName is not in this map; Title handles it with its own format. Any other
+        /// Appname is not in this map; Title handles it with its own format. Any other
         /// value missing here throws KeyNotFoundException in Title.
         /// </summary>
         private static readonly Dictionary<RuleGenerationOptions, string> OPTIONS_NAMING = new Dictionary
             <RuleGenerationOptions, string>
         {
-            { RuleGenerationOptions.AllWebsites, Resources.AddRuleDialogOptionAllWebsites },
+            { RuleGenerationOptions.AllDomains, Resources.AddRuleDialogOptionAllWebsites },
             { RuleGenerationOptions.Important, Resources.AddRuleDialogOptionImportant },
-            { RuleGenerationOptions.ThirdParty, Resources.AddRuleDialogOptionThirdParty },
-            { RuleGenerationOptions.RemoveParam, Resources.AddRuleDialogOptionRemoveparam },
-            { RuleGenerationOptions.DnsTypeOption, Resources.AddRuleDialogOptionDnsTypeOption },
+            { RuleGenerationOptions.Thirdparty, Resources.AddRuleDialogOptionThirdParty },
+            { RuleGenerationOptions.Removeparam, Resources.AddRuleDialogOptionRemoveparam },
+            { RuleGenerationOptions.DnsType, Resources.AddRuleDialogOptionDnsTypeOption },
         };
 
         private readonly string m_AppExecutableTitle;
@@ -53,7 +53,7 @@ namespace Sollenix.UI.Model
         {
             get
             {
-                if (Value == RuleGenerationOptions.ApplicationName)
+                if (Value == RuleGenerationOptions.Appname)
                 {
                     return m_AppExecutableTitle;
                 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Sollenix.Commons.Model.Enums;
 using Sollenix.Commons.Model.FilteringLog;
+using Sollenix.Service.Models.Model.AdBlocker;
 using Sollenix.Service.Models.Model.FilteringLog;
 using SolleNix.Utils.Network;
 using SolleNix.Utils.Wpf;
@@ -83,6 +84,21 @@ namespace Sollenix.UI.Model
         public string OriginalCookie { get; set; }
         public string ModifiedCookie { get; set; }
         public bool IsCookieBased { get; set; }
+
+        /// <summary>
+        /// The rule templates the service generated for this record (set when a rule is to be added from it)
+        /// </summary>
+        public GeneratedRuleTemplates RuleTemplates { get; set; }
+
+        /// <summary>
+        /// The file name of the application that made the request
+        /// </summary>
+        public string AppExecutable => string.IsNullOrEmpty(AppPath) ? AppPath : System.IO.Path.GetFileName(AppPath);
+
+        /// <summary>
+        /// A DNS request's record
+        /// </summary>
+        public bool IsDnsBased => Type == ContentType.Dns;
 
         public LogRecordType PostAppliedLogRecordType
         {
