@@ -11,6 +11,7 @@ using Sollenix.Service.Models.Model.AdBlocker;
 using Sollenix.UI.Events;
 using Sollenix.UI.Model;
 using Sollenix.UI.Service;
+using Sollenix.ViewModel.Dialogs;
 using Sollenix.ViewModel.FilteringLog;
 using TinyMessenger;
 
@@ -18,8 +19,8 @@ namespace Sollenix.Tests.UiViewModels
 {
     /// <summary>
     /// The filtering log window's view model: records the client's filtering log service publishes
-    /// fill the log, the details tabs follow the selected record, and a rule added from a record
-    /// goes to the user rules and is checked against the shown records.
+    /// fill the log, the details tabs follow the selected record, and adding a rule from a record
+    /// opens the rule dialog over the templates the service generates for it.
     /// </summary>
     [TestFixture]
     public class FilteringLogTests
@@ -54,7 +55,7 @@ namespace Sollenix.Tests.UiViewModels
         public void DropDispatcher() => WpfUtils.SetDispatcher(null);
 
         [Test]
-        public void PublishedRecordsFillTheLogAndARuleAddedFromTheSelectedOneIsCheckedAgainstThem()
+        public void PublishedRecordsFillTheLogAndTheSelectedOneOpensTheRuleDialogWithItsGeneratedRule()
         {
             var side = new FilteringLogServiceSide();
             var hub = new TinyMessengerHub();
@@ -78,12 +79,11 @@ namespace Sollenix.Tests.UiViewModels
             side.Answers["GetGeneratedRule"] = "||ads.example.org^$important,third-party";
             general.BlockRequestCommand.Execute(null);
 
+            var addRule = (AddRuleDialogViewModel)log.InnerDialogViewModel;
+            Assert.That(addRule.Record, Is.SameAs(record));
             Assert.That(side.Call("GetGeneratedRule").Args,
                 Is.EqualTo(new object[] { "||ads.example.org^", RuleGenerationOptions.Important | RuleGenerationOptions.Thirdparty }));
-            Assert.That(side.Call("AddUserFilterRule").Args[0], Is.EqualTo("||ads.example.org^$important,third-party"));
-            var postApply = side.Call("UpdatePostApplyRules");
-            Assert.That(postApply.Args[0], Is.EqualTo(new[] { record }));
-            Assert.That(postApply.Args[1], Is.EqualTo("||ads.example.org^$important,third-party"));
+            Assert.That(addRule.GeneratedRule, Is.EqualTo("||ads.example.org^$important,third-party"));
 
             log.Dispose();
             Assert.That(side.Calls.Last().MethodName, Is.EqualTo("SetFilteringLogStatus"));
@@ -91,7 +91,7 @@ namespace Sollenix.Tests.UiViewModels
         }
 
         [Test]
-        public void ARecordWithoutRuleTemplatesAddsNoRule()
+        public void ARecordWithoutRuleTemplatesOpensNoRuleDialog()
         {
             var side = new FilteringLogServiceSide();
             var log = new FilteringLogViewModel(side.Service, new TinyMessengerHub());
@@ -99,7 +99,7 @@ namespace Sollenix.Tests.UiViewModels
 
             log.DetailsViewModels.OfType<GeneralFilteringLogDetailsViewModel>().Single().UnblockRequestCommand.Execute(null);
 
-            Assert.That(side.Calls.Select(call => call.MethodName), Has.None.EqualTo("AddUserFilterRule"));
+            Assert.That(log.InnerDialogViewModel, Is.Null);
         }
     }
 }

@@ -264,10 +264,10 @@ namespace Sollenix.ViewModel.Dialogs
             }
 
             int filterId = Commons.RustConstants.UserFilterId;
-            // DNS-based records are added as an application filter and all others as a user
-            // filter. Both use the same filter id.
+            // DNS-based records are added to the DNS user rules and all others to the ad-blocking
+            // user rules. Both use the same filter id.
             FilterSubscriptionType filterSubscriptionType =
-                Record.IsDnsBased ? FilterSubscriptionType.ApplicationFilter : FilterSubscriptionType.UserFilter;
+                Record.IsDnsBased ? FilterSubscriptionType.Dns : FilterSubscriptionType.Standard;
             m_ClientFilteringLogService.AddUserFilterRule(m_GeneratedRule, filterId,
                 filterSubscriptionType);
 

@@ -6,14 +6,12 @@ using System.Security.Cryptography.X509Certificates;
 using System.Windows.Input;
 using Microsoft.Win32;
 using SolleNix.Utils.Base.Logging;
-using SolleNix.Utils.Network;
 using SolleNix.Utils.UI.Wpf;
-using Sollenix.Commons;
-using Sollenix.Commons.Model.AdBlocker;
 using Sollenix.UI.Command;
 using Sollenix.UI.Events;
 using Sollenix.UI.Model;
 using Sollenix.UI.Service;
+using Sollenix.ViewModel.Dialogs;
 using TinyMessenger;
 
 namespace Sollenix.ViewModel.FilteringLog
@@ -189,9 +187,9 @@ namespace Sollenix.ViewModel.FilteringLog
         }
 
         /// <summary>
-        /// Adds the rule the service generates for the selected record (its first template with
-        /// the required and suggested options) to the user rules; the service's templates already
-        /// tell blocking from unblocking by the record's state.
+        /// Opens the dialog that builds a rule from the selected record's templates, which the
+        /// service generates for it (they already tell blocking from unblocking by the record's
+        /// state); the rule the dialog adds is then checked against the shown records.
         /// </summary>
         private void ShowAddingRuleDialog(bool isBlocking)
         {
@@ -201,16 +199,18 @@ namespace Sollenix.ViewModel.FilteringLog
                 return;
             }
 
-            var templates = m_FilteringLogService.GetGeneratedRuleTemplates(record.RequestId, record.RequestArgId, record.Type);
-            if (templates?.Templates == null || templates.Templates.Count == 0)
+            record.RuleTemplates = m_FilteringLogService.GetGeneratedRuleTemplates(record.RequestId, record.RequestArgId, record.Type);
+            if (record.RuleTemplates?.Templates == null || record.RuleTemplates.Templates.Count == 0)
             {
                 Logger.Info("No rule templates for request {0} (blocking: {1})", record.RequestId, isBlocking);
                 return;
             }
 
-            var rule = m_FilteringLogService.GetGeneratedRule(templates.Templates[0], templates.RequiredOptions | templates.SuggestedOptions);
-            var filterType = record.Type == ContentType.Dns ? FilterSubscriptionType.Dns : FilterSubscriptionType.Standard;
-            m_FilteringLogService.AddUserFilterRule(rule, RustConstants.UserFilterId, filterType);
+            ShowDialog(new AddRuleDialogViewModel(this, m_FilteringLogService, record, ShowDialog, OnRuleApplied));
+        }
+
+        private void OnRuleApplied(string rule)
+        {
             m_PostApplyRule = rule;
             UpdatePostAppliedRecords();
         }
