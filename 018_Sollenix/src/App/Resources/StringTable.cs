@@ -6,6 +6,8 @@ namespace App.Resources
     /// </summary>
     internal static class StringTable
     {
+        public static string GetString9() => null;
+
         public static string GetText843() => null;
 
         public static string GetText861() => null;
@@ -19,5 +21,7 @@ namespace App.Resources
         public static string GetText895() => null;
 
         public static string GetPropertyText() => null;
+
+        public static string GetString102() => null;
     }
 }

@@ -13,7 +13,7 @@ namespace Sollenix.UI.Model
     public class GenerationOptionInfo : AbstractNotifyPropertyChanged
     {
         /// <summary>
-        /// ApplicationName is not in this map; Title handles it with its own format. Any other
+        /// Appname is not in this map; Title handles it with its own format. Any other
         /// value missing here throws KeyNotFoundException in Title.
         /// </summary>
         private static readonly Dictionary<RuleGenerationOptions, string> OPTIONS_NAMING = new Dictionary
