@@ -51,41 +51,5 @@ namespace Sollenix.UI.Properties {
                 return ResourceManager.GetString("CodeEditorWindowTitle", resourceCulture);
             }
         }
-            
-        public static string AddRuleDialogOptionAllWebsites {
-            get {
-                return ResourceManager.GetString("AddRuleDialogOptionAllWebsites", resourceCulture);
-            }
-        }
-        
-        public static string AddRuleDialogOptionApp {
-            get {
-                return ResourceManager.GetString("AddRuleDialogOptionApp", resourceCulture);
-            }
-        }
-        
-        public static string AddRuleDialogOptionImportant {
-            get {
-                return ResourceManager.GetString("AddRuleDialogOptionImportant", resourceCulture);
-            }
-        }
-        
-        public static string AddRuleDialogOptionThirdParty {
-            get {
-                return ResourceManager.GetString("AddRuleDialogOptionThirdParty", resourceCulture);
-            }
-        }
-        
-        public static string AddRuleDialogOptionRemoveparam {
-            get {
-                return ResourceManager.GetString("AddRuleDialogOptionRemoveparam", resourceCulture);
-            }
-        }
-        
-        public static string AddRuleDialogOptionDnsTypeOption {
-            get {
-                return ResourceManager.GetString("AddRuleDialogOptionDnsTypeOption", resourceCulture);
-            }
-        }
     }
 }
