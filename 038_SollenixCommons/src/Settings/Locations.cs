@@ -287,6 +287,12 @@ namespace Sollenix.Commons.Settings
 		public static string AdditionalSettingsFile => null;
 
 		/// <summary>
+		/// The local path of the service's named pipe, which the service makes accessible once its endpoint
+		/// has started; it is not in the first commit, so it is null.
+		/// </summary>
+		public static string NpipeLocalPath => null;
+
+		/// <summary>
 		/// Gets the location of icons for both the black and the white Windows theme.
 		/// </summary>
 		public static string ApplicationIconsDirectory

@@ -31,9 +31,10 @@ namespace Sollenix.Commons.Windows
         }
 
         /// <summary>
-        /// Runs a program built for any CPU (the tools executable) as ExecuteCommand does.
+        /// Runs a program built for any CPU (the tools executable) as ExecuteCommand does. The service
+        /// passes two more arguments (false, null) whose meaning no caller or sibling shows; they are unread.
         /// </summary>
-        public static string ExecuteCommandAnyCpu(string fileName, string arguments, bool waitForExit, int timeoutMs, bool isWindowHidden)
+        public static string ExecuteCommandAnyCpu(string fileName, string arguments, bool waitForExit, int timeoutMs, bool isWindowHidden, bool flag = false, object option = null)
         {
             return ExecuteCommand(fileName, arguments, waitForExit, timeoutMs, isWindowHidden);
         }
