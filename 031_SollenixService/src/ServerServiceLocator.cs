@@ -9,6 +9,7 @@ using Sollenix.Commons.Network;
 using Sollenix.Commons.Settings;
 using Sollenix.Commons.Utils;
 using Sollenix.Commons.Utils.ApplicationMeta;
+using WindowsShortcutHelper = Sollenix.Commons.Windows.WindowsShortcutHelper;
 using Sollenix.CoreApi;
 using Sollenix.CoreApi.Api;
 using Sollenix.CoreApi.Driver;
@@ -56,6 +57,7 @@ using Sollenix.Service.Configuration.Strategies.Interfaces;
 using Sollenix.Service.Core;
 using Sollenix.Service.CrashReport;
 using Sollenix.Service.Crlite;
+using Sollenix.Service.DataServices;
 using Sollenix.Service.Database;
 using Sollenix.Service.Dns;
 using Sollenix.Service.DomainModels;
@@ -140,6 +142,7 @@ using HideRefererSettings = Sollenix.Global.Model.Protobuf.HideRefererSettings;
 using HideUserAgentSettings = Sollenix.Global.Model.Protobuf.HideUserAgentSettings;
 using MaskIpAddressSettings = Sollenix.Global.Model.Protobuf.MaskIpAddressSettings;
 using VersionUtils = SolleNix.Utils.Application.VersionUtils;
+using WindowsTools = Sollenix.Commons.Windows.WindowsTools;
 
 namespace Sollenix.Service
 {
@@ -464,7 +467,7 @@ namespace Sollenix.Service
 
             IoC.Register<IDnsSettingsService, DnsSettingsService>();
 
-            IoC.Register<IUserscriptParser, UserscriptParser>();
+            IoC.Register<IUserscriptParser, Sollenix.Core.Userscripts.UserscriptParser>();
 
             // An existing instance is registered, so every resolve returns that same object.
             IoC.Register<IDnsApiUtils>(DnsApiUtils.Instance);

@@ -1615,7 +1615,7 @@ namespace Sollenix.Service.Facade
 
         public string GetCoreVersions()
         {
-            return Network.Core.CoreUtils.GetVersions();
+            return Sollenix.Core.CoreLibs.GetVersions().ToString();
         }
 
         public LibrariesVersions GetLibsVersions()
