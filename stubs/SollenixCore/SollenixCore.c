@@ -547,3 +547,225 @@ char *agc_generate_rule_with_options(const ag_rule_template *rule_template, cons
 }
 
 void agc_free_string(char *str) { free(str); }
+
+/* ---- Userscript parser (USCR_*): reads the "// ==UserScript==" block into the meta JSON the managed
+ * UserscriptMeta reads; with USCR_FDLRES the @require/@resource bodies come through the download callback. */
+
+enum { USCR_EOK = 0, USCR_EMETA, USCR_EPARAM, USCR_EREQ, USCR_ERESOURSE };
+typedef int (*cbd_http_download_t)(void *arg, const char *url, void *result);
+typedef struct { cbd_http_download_t cb; void *arg; } cbd_http_download;
+typedef struct { char *text; size_t length, capacity; } text_builder;
+
+void USCR_init(void) {}
+cbd_http_download *USCR_alloc_cbd_http_download_t(void) { return calloc(1, sizeof(cbd_http_download)); }
+void USCR_free_cbd_http_download_t(cbd_http_download *handler) { free(handler); }
+
+void USCR_assign_cbd_http_download_t(cbd_http_download *handler, cbd_http_download_t cb, void *arg)
+{
+    handler->cb = cb;
+    handler->arg = arg;
+}
+
+/* The callback hands the downloaded data back here; result is the ag_buffer the download fills. */
+int userscript_http_download_result(ag_buffer *result, const ag_buffer *data)
+{
+    result->data = (const uint8_t *)copy_string((const char *)data->data, data->size);
+    result->size = data->size;
+    return 0;
+}
+
+static int download(const cbd_http_download *handler, const char *url, ag_buffer *out)
+{
+    out->data = NULL;
+    out->size = 0;
+    if (handler == NULL || handler->cb == NULL || handler->cb(handler->arg, url, out) != 0 || out->data == NULL) {
+        free((void *)out->data);
+        return -1;
+    }
+    return 0;
+}
+
+static void append(text_builder *b, const char *text, size_t length)
+{
+    if (b->length + length + 1 > b->capacity) {
+        b->capacity = (b->length + length + 1) * 2;
+        b->text = realloc(b->text, b->capacity);
+    }
+    memcpy(b->text + b->length, text, length);
+    b->length += length;
+    b->text[b->length] = '\0';
+}
+
+static void append_json_string(text_builder *b, const char *text, size_t length)
+{
+    char escaped[8];
+    append(b, "\"", 1);
+    for (size_t i = 0; i < length; i++) {
+        unsigned char c = (unsigned char)text[i];
+        if (c == '"' || c == '\\') {
+            escaped[0] = '\\';
+            escaped[1] = (char)c;
+            append(b, escaped, 2);
+        } else if (c < 0x20) {
+            snprintf(escaped, sizeof(escaped), "\\u%04x", c);
+            append(b, escaped, 6);
+        } else {
+            append(b, (const char *)&text[i], 1);
+        }
+    }
+    append(b, "\"", 1);
+}
+
+static const char *skip_spaces(const char *p, const char *end)
+{
+    while (p < end && (*p == ' ' || *p == '\t')) p++;
+    return p;
+}
+
+static const char *const ARRAY_KEYS[] = {"include", "exclude", "match", "connect", "grant", "require", "resource"};
+enum { ARRAY_KEY_COUNT = 7, REQUIRE = 5, RESOURCE = 6 };
+
+/* Reads the meta block of script into JSON; returns USCR_EOK or an error code. */
+static int make_meta_json(const cbd_http_download *handler, const char *script, size_t size, uint32_t flags,
+                          text_builder *json)
+{
+    static const char START[] = "==UserScript==", END[] = "==/UserScript==";
+    text_builder arrays[ARRAY_KEY_COUNT] = {{0}};
+    const char *p = script, *end = script + size;
+    int in_block = 0, has_name = 0, noframes = 0, result = USCR_EOK;
+    append(json, "{", 1);
+    while (p < end && result == USCR_EOK) {
+        const char *eol = memchr(p, '\n', (size_t)(end - p));
+        const char *line_end = eol == NULL ? end : eol, *q = skip_spaces(p, line_end);
+        while (line_end > q && (line_end[-1] == '\r' || line_end[-1] == ' ' || line_end[-1] == '\t')) line_end--;
+        p = eol == NULL ? end : eol + 1;
+        if (line_end - q < 2 || q[0] != '/' || q[1] != '/') continue;
+        q = skip_spaces(q + 2, line_end);
+        if ((size_t)(line_end - q) == strlen(START) && memcmp(q, START, strlen(START)) == 0) { in_block = 1; continue; }
+        if ((size_t)(line_end - q) == strlen(END) && memcmp(q, END, strlen(END)) == 0) { in_block = 2; break; }
+        if (in_block != 1 || q >= line_end || *q != '@') continue;
+        const char *key = ++q;
+        while (q < line_end && *q != ' ' && *q != '\t') q++;
+        size_t key_length = (size_t)(q - key);
+        const char *value = skip_spaces(q, line_end);
+        size_t value_length = (size_t)(line_end - value);
+        int array = -1;
+        for (int i = 0; i < ARRAY_KEY_COUNT; i++) {
+            if (strlen(ARRAY_KEYS[i]) == key_length && memcmp(ARRAY_KEYS[i], key, key_length) == 0) array = i;
+        }
+        if (key_length == 8 && memcmp(key, "noframes", 8) == 0) { noframes = 1; continue; }
+        if (array < 0) {
+            has_name |= key_length == 4 && memcmp(key, "name", 4) == 0 && value_length > 0;
+            if (json->length > 1) append(json, ",", 1);
+            append_json_string(json, key, key_length);
+            append(json, ":", 1);
+            append_json_string(json, value, value_length);
+            continue;
+        }
+        text_builder *list = &arrays[array];
+        append(list, list->length == 0 ? "[" : ",", 1);
+        if (array != REQUIRE && array != RESOURCE) { append_json_string(list, value, value_length); continue; }
+        const char *url = value;
+        append(list, "{", 1);
+        if (array == RESOURCE) {
+            while (url < line_end && *url != ' ' && *url != '\t') url++;
+            append(list, "\"name\":", 7);
+            append_json_string(list, value, (size_t)(url - value));
+            append(list, ",", 1);
+            url = skip_spaces(url, line_end);
+        }
+        append(list, "\"url\":", 6);
+        append_json_string(list, url, (size_t)(line_end - url));
+        if (flags & 1) {
+            char *url_text = copy_string(url, (size_t)(line_end - url));
+            ag_buffer body;
+            if (download(handler, url_text, &body) != 0) {
+                result = array == REQUIRE ? USCR_EREQ : USCR_ERESOURSE;
+            } else {
+                append(list, ",\"content\":", 11);
+                append_json_string(list, (const char *)body.data, body.size);
+                free((void *)body.data);
+            }
+            free(url_text);
+        }
+        append(list, "}", 1);
+    }
+    if (result == USCR_EOK && (in_block != 2 || !has_name)) result = USCR_EMETA;
+    append(json, json->length > 1 ? ",\"noframes\":" : "\"noframes\":", json->length > 1 ? 12 : 11);
+    append(json, noframes ? "true" : "false", noframes ? 4 : 5);
+    for (int i = 0; i < ARRAY_KEY_COUNT; i++) {
+        if (arrays[i].length == 0) continue;
+        append(json, ",", 1);
+        append_json_string(json, ARRAY_KEYS[i], strlen(ARRAY_KEYS[i]));
+        append(json, ":", 1);
+        append(json, arrays[i].text, arrays[i].length);
+        append(json, "]", 1);
+        free(arrays[i].text);
+    }
+    append(json, "}", 1);
+    return result;
+}
+
+int USCR_parse(const cbd_http_download *handler, const char *path, const ag_buffer *script, const ag_buffer *old_meta,
+               ag_buffer *out_meta, uint32_t flags)
+{
+    (void)old_meta;
+    if (path == NULL || script == NULL || script->data == NULL || out_meta == NULL) return USCR_EPARAM;
+    text_builder json = {0};
+    int result = make_meta_json(handler, (const char *)script->data, script->size, flags, &json);
+    if (result != USCR_EOK) { free(json.text); return result; }
+    out_meta->data = (const uint8_t *)json.text;
+    out_meta->size = (uint32_t)json.length;
+    return USCR_EOK;
+}
+
+/* The @version of the script at update_url, compared with version part by part. */
+static int compare_versions(const char *a, const char *b)
+{
+    while (*a != '\0' || *b != '\0') {
+        char *next_a, *next_b;
+        long x = strtol(a, &next_a, 10), y = strtol(b, &next_b, 10);
+        if (x != y) return x < y ? -1 : 1;
+        a = next_a + strcspn(next_a, ".");
+        b = next_b + strcspn(next_b, ".");
+        a += *a == '.';
+        b += *b == '.';
+    }
+    return 0;
+}
+
+/* 0: a newer version is at update_url; 1: none; negative: an error. */
+int USCR_is_update_avail(const cbd_http_download *handler, const char *version, const char *update_url)
+{
+    ag_buffer body;
+    if (version == NULL || update_url == NULL) return -USCR_EPARAM;
+    if (download(handler, update_url, &body) != 0) return -USCR_EREQ;
+    text_builder json = {0};
+    int result = make_meta_json(NULL, (const char *)body.data, body.size, 0, &json);
+    free((void *)body.data);
+    const char *found = result == USCR_EOK ? strstr(json.text, "\"version\":\"") : NULL;
+    int answer = -USCR_EMETA;
+    if (found != NULL) {
+        char *remote = copy_string(found + 11, strcspn(found + 11, "\""));
+        answer = compare_versions(remote, version) > 0 ? 0 : 1;
+        free(remote);
+    }
+    free(json.text);
+    return answer;
+}
+
+/* The script's and its meta's file names, from the last path segment of download_url. */
+int AG_save_userscript(const char *download_url, char **script_file, char **meta_file)
+{
+    if (download_url == NULL || script_file == NULL || meta_file == NULL) return USCR_EPARAM;
+    size_t length = strcspn(download_url, "?#");
+    const char *name = download_url + length;
+    while (name > download_url && name[-1] != '/' && name[-1] != '\\' && name[-1] != ':') name--;
+    length = (size_t)(download_url + strcspn(download_url, "?#") - name);
+    if (length == 0) return USCR_EPARAM;
+    *script_file = copy_string(name, length);
+    *meta_file = malloc(length + 6);
+    memcpy(*meta_file, name, length);
+    memcpy(*meta_file + length, ".meta", 6);
+    return USCR_EOK;
+}

@@ -18,6 +18,8 @@ using Sollenix.Service.Settings;
 using Sollenix.Service.Settings.SettingsTransfer.Impl;
 using Sollenix.Ipc.Events;
 using ServiceResources;
+using EntityUpdateStatus = Sollenix.Service.Models.EntityUpdateStatus;
+using InternetUtils = Sollenix.Commons.Network.InternetUtils;
 
 namespace Sollenix.Service.Userscripts
 {
@@ -306,7 +308,7 @@ namespace Sollenix.Service.Userscripts
 
                 foreach (var userscript in userscriptsForCheckUpdates)
                 {
-                    var updateResult = new UpdateResult<UserscriptInfo>(userscript, EntityUpdateStatus.UnknownResult);
+                    var updateResult = new UpdateResult<UserscriptInfo>(userscript, EntityUpdateStatus.FailedToCheck);
                     updateResults.Add(updateResult);
                 }
                 return updateResults;
@@ -332,7 +334,7 @@ namespace Sollenix.Service.Userscripts
                     {
                         Logger.Info(ServiceResources.WorkTmplMsgs.UserscriptServiceUpdateUserscriptsForcedNameAlreadyUpdated, userscript.Meta.Name);
 
-                        updateResults.Add(new UpdateResult<UserscriptInfo>(updatedFilter, EntityUpdateStatus.AlreadyUpdated));
+                        updateResults.Add(new UpdateResult<UserscriptInfo>(updatedFilter, EntityUpdateStatus.UpToDate));
                     }
                 }
                 catch (Exception ex)
@@ -448,7 +450,7 @@ namespace Sollenix.Service.Userscripts
             }
 
             //Here we go to the internet, let's check it
-            if (!InternetCheckingHelper.CheckInternetAvailability())
+            if (!InternetUtils.CheckInternetAvailability())
             {
                 Logger.Warn(ServiceResources.WorkTmplMsgs.UserscriptServiceIsUpdateAvailableNotInternetConnection, SuppressAds.Resources.Userscripts.UserscriptNotifications.error_no_internet_connection);
 

@@ -112,7 +112,7 @@ namespace Sollenix.Service.Userscripts
                 {
                    // Require content is passed on Base64-encoded, while resource content below is
                    // copied unchanged.
-                   var content = EncodingUtils.GetBase64String(requireItem.RequiresContent);
+                   var content = StringUtils.GetBase64String(requireItem.RequiresContent);
 
                    coreUserscriptMeta.Require.Add(new UserscriptRequire {Url = requireItem.RequiresUrl, Content = content});
                 }
@@ -198,16 +198,16 @@ namespace Sollenix.Service.Userscripts
         {
             Dictionary<string, string> parameters;
 
-            if (!StringUtils.StartsWith(rawPath, UserscriptUrlFilter.UserscriptInstallScheme))
+            if (!StringUtils.StartsWith(rawPath, Sollenix.Commons.Constants.CUSTOM_PROTOCOL_USERSCRIPT))
             {
-                parameters = UrlUtils.GetParametersFromPath(rawPath, Constants.UserscriptUrlParamName);
+                parameters = UrlUtils.GetParametersFromPath(rawPath, Sollenix.Commons.Constants.CUSTOM_PROTOCOL_LOCATION_PARAMETER);
             }
             else
             {
                 parameters = UrlUtils.GetQueryParameters(rawPath);
             }
 
-            if (!parameters.TryGetValue(Constants.UserscriptUrlParamName, out var userscriptPath))
+            if (!parameters.TryGetValue(Sollenix.Commons.Constants.CUSTOM_PROTOCOL_LOCATION_PARAMETER, out var userscriptPath))
             {
                 return null;
             }

@@ -191,5 +191,50 @@ namespace Sollenix.Core.AGApi
         internal static extern int uscr_check_update(IntPtr userscript, 
             [MarshalAs(UnmanagedType.CustomMarshaler, MarshalTypeRef = typeof(ManualStringToPtrMarshaler))] string version, 
             [MarshalAs(UnmanagedType.CustomMarshaler, MarshalTypeRef = typeof(ManualStringToPtrMarshaler))] string update_url);
+
+        /// <summary>
+        /// Initializes the USCR userscript parser
+        /// </summary>
+        [DllImport("SollenixCore", CallingConvention = CallingConvention.Cdecl)]
+        internal static extern void USCR_init();
+
+        /// <summary>
+        /// Allocates a download handler; freed with USCR_free_cbd_http_download_t
+        /// </summary>
+        [DllImport("SollenixCore", CallingConvention = CallingConvention.Cdecl)]
+        internal static extern IntPtr USCR_alloc_cbd_http_download_t();
+
+        /// <summary>
+        /// Sets the download callback and its argument on a handler
+        /// </summary>
+        [DllImport("SollenixCore", CallingConvention = CallingConvention.Cdecl)]
+        internal static extern void USCR_assign_cbd_http_download_t(IntPtr handler, [MarshalAs(UnmanagedType.FunctionPtr)] cbd_http_download_t cb, IntPtr args);
+
+        /// <summary>
+        /// Frees a download handler
+        /// </summary>
+        [DllImport("SollenixCore", CallingConvention = CallingConvention.Cdecl)]
+        internal static extern void USCR_free_cbd_http_download_t(IntPtr handler);
+
+        /// <summary>
+        /// Parses the script (ag_buffer*) and writes its meta JSON into outMeta (ag_buffer*)
+        /// </summary>
+        [DllImport("SollenixCore", CallingConvention = CallingConvention.Cdecl)]
+        [return: MarshalAs(UnmanagedType.I4)]
+        internal static extern USCR_E USCR_parse(IntPtr handler, [MarshalAs(UnmanagedType.LPUTF8Str)] string path, IntPtr script, IntPtr oldMeta, IntPtr outMeta, [MarshalAs(UnmanagedType.U4)] uint flags);
+
+        /// <summary>
+        /// Checks the update url for a newer version: 0 - available, positive - not, negative - error
+        /// </summary>
+        [DllImport("SollenixCore", CallingConvention = CallingConvention.Cdecl)]
+        [return: MarshalAs(UnmanagedType.I4)]
+        internal static extern int USCR_is_update_avail(IntPtr handler, [MarshalAs(UnmanagedType.LPUTF8Str)] string version, [MarshalAs(UnmanagedType.LPUTF8Str)] string updateUrl);
+
+        /// <summary>
+        /// Gives the file names (char**) of the script and of its meta for the download url
+        /// </summary>
+        [DllImport("SollenixCore", CallingConvention = CallingConvention.Cdecl)]
+        [return: MarshalAs(UnmanagedType.I4)]
+        internal static extern int AG_save_userscript([MarshalAs(UnmanagedType.LPUTF8Str)] string downloadUrl, IntPtr scriptFile, IntPtr metaFile);
     }
 }

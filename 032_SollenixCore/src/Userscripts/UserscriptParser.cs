@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Runtime.InteropServices;
 using Sollenix.Core.Api.Userscripts;
-using Sollenix.Core.Common.Userscripts;
+using Sollenix.Core.Internal;
 using SolleNix.Utils.Interop;
 using SolleNix.Utils.Base.Logging;
 
@@ -44,7 +44,7 @@ namespace Sollenix.Core.Userscripts
             Core.AGApi.userscript.USCR_init();
 
             // Setup callback
-            var callback = new Callback(_downloadCallback);
+            var callback = new UserscriptDownloadCallbackWrapper(_downloadCallback);
             // The delegate is kept in a readonly field so the garbage collector cannot reclaim it
             // while native code holds its function pointer, which would crash on the next
             // download.
@@ -126,7 +126,7 @@ namespace Sollenix.Core.Userscripts
 
                 var ret = Core.AGApi.userscript.USCR_parse(nativeDownloadHandler, userscriptPath, pScriptPrt, metaStrPtr, outMetaPtr, (uint)flags);
 
-                if (ret != Core.AGApi.userscript.USCR_E.USCR_E_OK)
+                if (ret != Core.AGApi.userscript.USCR_E.USCR_EOK)
                 {
                     var str = "USCR_parse('" + userscriptPath + "') returned error: " + ret.ToString() + ".";
                     throw new InvalidOperationException(str);
@@ -147,7 +147,7 @@ namespace Sollenix.Core.Userscripts
                 // The native parser fills the output buffer, so its contents are released with the
                 // native ag_buffer_free before the HGLOBAL that holds the struct itself is freed
                 // below.
-                Core.AGApi.AGCApi.ag_buffer_free(outMetaPtr);
+                Core.AGApi.AGCApi.agc_free_buffer(outMetaPtr);
                 // Every HGLOBAL queued above, including the buffers for the source and the old
                 // meta JSON, is released here in one place; allocations must keep going through
                 // hglobalsToFree or they leak.
@@ -262,8 +262,8 @@ namespace Sollenix.Core.Userscripts
             }
             finally
             {
-                Core.AGApi.AGCApi.ag_str_free(uscrAgm);
-                Core.AGApi.AGCApi.ag_str_free(uscrAgs);
+                Core.AGApi.AGCApi.agc_free(uscrAgm);
+                Core.AGApi.AGCApi.agc_free(uscrAgs);
                 MarshalUtils.SafeFreeHGlobal(pDir);
                 MarshalUtils.SafeFreeHGlobal(pFileName);
             }
