@@ -106,12 +106,12 @@ namespace Sollenix.Core.Filters
                     }
 
                     // Every unmanaged block allocated for the buffer and its struct is queued in
-                    // allocs and freed in finally, so SetFetchResult has to take its own copy
+                    // allocs and freed in finally, so AGFPPushDataChunk has to take its own copy
                     // before this method returns.
                     ag_buffer = MarshalUtils.BytesToAgBuffer(content, allocs);
                     IntPtr result = MarshalUtils.StructureToPtr(ag_buffer, allocs);
 
-                    bool success = AGApi.AGFilterlistProcessor.SetFetchResult(resultBuf, result);
+                    bool success = AGApi.AGFilterlistProcessor.AGFPPushDataChunk(resultBuf, result);
                     return success;
                 }
             }
@@ -146,7 +146,7 @@ namespace Sollenix.Core.Filters
                     // string, so it is wrapped in an ffstr to be decoded.
                     var variableKeyPtr = new MarshalUtils.ffstr()
                     {
-                        len = pname,
+                        len = (UIntPtr)pname,
                         pStr = name,
                     };
 
