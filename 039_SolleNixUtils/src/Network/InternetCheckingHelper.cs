@@ -12,5 +12,10 @@ namespace SolleNix.Utils.Network
         {
             return InternetUtils.CheckInternetAvailability() ? action() : fallback;
         }
+
+        public static bool CheckInternetAvailability()
+        {
+            return InternetUtils.CheckInternetAvailability();
+        }
     }
 }
