@@ -770,6 +770,14 @@ namespace Sollenix.Commons
 
         public static string SOLLENIX_REGISTRY_KEY => RegistryConstants.SOLLENIX_REG_KEY;
 
+        /// <summary>
+        /// The registry value under SOLLENIX_REGISTRY_KEY whose enabled setting turns update checks off, and that
+        /// setting (031 UpdateConfigurationService reads them); values not in the first commit, each stands as its
+        /// own name.
+        /// </summary>
+        public const string SAFESEARCH_REGISTRY_KEY = "SAFESEARCH_REGISTRY_KEY";
+        public const string SAFESEARCH_REGISTRY_ENABLED_VALUE = "SAFESEARCH_REGISTRY_ENABLED_VALUE";
+
         public static readonly int[] DEFAULT_ANNOYANCES_FILTER_IDS = { 18, 19, 20, 22, 21 };
 
         public static readonly FilterSubscriptionType[] FilterSubscriptionTypes = (FilterSubscriptionType[])Enum.GetValues(typeof(FilterSubscriptionType));
