@@ -331,7 +331,7 @@ namespace Sollenix.Service.Certificate
         {
             var validationStatus = ValidateCACertAndKey(certificate.RootCertificate, certificate.RootCertificateKey);
             Logger.Verbose("VALIDATE_CA_CERT_AND_KEY validation status: {0}", validationStatus);
-            return validationStatus == AGPUCAValidationStatus.AGCAVS_SUCCESS;
+            return validationStatus == AGPUCAValidationStatus.AGCAVS_OK;
         }
 
         /// <summary>
@@ -458,7 +458,7 @@ namespace Sollenix.Service.Certificate
                 var result = InstallCertificate(certificate, configuration);
 
                 Logger.Info("certificateInstaller.Install result={0}", result);
-                if (result != AGPC_RESULT.ADGPC_EXIT_OK)
+                if (result != AGPC_RESULT.AGPCR_SUCCESS)
                 {
                     Logger.Warn("Couldn't install service certificate");
                     return;

@@ -1,4 +1,5 @@
 using SolleNix.Updater;
+using SolleNix.Utils.Base.Logging;
 using SolleNix.Updater.Events;
 using SolleNix.Utils.Client;
 using SolleNix.Utils.Ipc.Events;
@@ -6,6 +7,7 @@ using Sollenix.Commons;
 using Sollenix.Commons.Application;
 using Sollenix.Commons.Backend;
 using Sollenix.Commons.Backend.Dto;
+using Sollenix.Global.Backend.Dto;
 using Sollenix.Commons.Localization;
 using Sollenix.Commons.Settings;
 using Sollenix.Service.Database;
@@ -65,7 +67,7 @@ internal class UpdateConfigurationService : IUpdateConfigurationService
         Logger.Info("-- CheckForUpdate(channel: {0}, version: '{1}', force = {2})", updateChannel, version, force);
         // The backend call is made only when internet is available; otherwise the result is null,
         // which gives a null result below.
-        var answer = Utils.Network.InternetCheckingHelper.TryIfInternetAvailableWrapper(()=> _backendClient.CheckForUpdate(ApplicationUtils.ApplicationId, updateChannel, version, Localization.ApplicationLanguage.ToString(), force), null);
+        var answer = SolleNix.Utils.Network.InternetCheckingHelper.TryIfInternetAvailableWrapper(()=> _backendClient.CheckForUpdate(ApplicationUtils.ApplicationId, updateChannel, version, Localization.ApplicationLanguage.ToString(), force), null);
         if (answer == null)
         {
             Logger.Warn("-- CheckForUpdate(channel: {0}, version: '{1}', force = {2}) -> null", updateChannel, version, force);
@@ -149,16 +151,16 @@ internal class UpdateConfigurationService : IUpdateConfigurationService
     /// <inheritdoc />
     public bool IsCheckUpdatesAllowed()
     {
-        if (!Utils.Network.InternetCheckingHelper.CheckInternetAvailability())
+        if (!SolleNix.Utils.Network.InternetCheckingHelper.CheckInternetAvailability())
         {
             Logger.Info("Updates check skipped due to no internet connection.");
             return false;
         }
             
-        var safesearchrule = Utils.Base.Utils.RegistryUtils.GetValue<string>(Constants.SOLLENIX_REGISTRY_KEY, Constants.SAFESEARCH_REGISTRY_KEY);
+        var safesearchrule = SolleNix.Utils.Base.Utils.RegistryUtils.GetValue<string>(Constants.SOLLENIX_REGISTRY_KEY, Constants.SAFESEARCH_REGISTRY_KEY, null);
         // A matching safe search registry value turns off update checks, even when internet is
         // available.
-        if (Utils.Base.Utils.StringUtils.EndsWithIgnoreCase(safesearchrule, Constants.SAFESEARCH_REGISTRY_ENABLED_VALUE))
+        if (SolleNix.Utils.Base.Utils.StringUtils.EndsWithIgnoreCase(safesearchrule, Constants.SAFESEARCH_REGISTRY_ENABLED_VALUE))
         {
             Logger.Info("Update disabled due to registry key {0} setted to enabled.", Constants.SAFESEARCH_REGISTRY_KEY);
             return false;
@@ -170,6 +172,6 @@ internal class UpdateConfigurationService : IUpdateConfigurationService
     /// <inheritdoc />
     public bool IsInternetAvailable()
     {
-        return Utils.Network.InternetCheckingHelper.CheckInternetAvailability();
+        return SolleNix.Utils.Network.InternetCheckingHelper.CheckInternetAvailability();
     }
 }

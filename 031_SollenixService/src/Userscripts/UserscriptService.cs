@@ -450,7 +450,7 @@ namespace Sollenix.Service.Userscripts
             }
 
             //Here we go to the internet, let's check it
-            if (!InternetUtils.CheckInternetAvailability())
+            if (!InternetCheckingHelper.CheckInternetAvailability())
             {
                 Logger.Warn(ServiceResources.WorkTmplMsgs.UserscriptServiceIsUpdateAvailableNotInternetConnection, SuppressAds.Resources.Userscripts.UserscriptNotifications.error_no_internet_connection);
 

@@ -38,7 +38,12 @@ namespace Sollenix.Core.AGApi
 
         public enum CYVINIX_PROXY_CERT_STORE
         {
-            SYSTEM, FIREFOX
+            SYSTEM, FIREFOX,
+            /// <summary>
+            /// All stores: 031 CertificateService skips it when it installs into each store; its native value is
+            /// not in the first commit (the next free one).
+            /// </summary>
+            CYVINIX_PCS_ANY
         }
 
         /// <summary>
