@@ -13,6 +13,14 @@ namespace Sollenix.Commons.Model.Enums
         /// <summary>
         /// Request was unblocked
         /// </summary>
-        Unblock
+        Unblock,
+
+        /// <summary>
+        /// A DNS request that was blocked, and one that was not (031's DnsRuleGenerationFacade); appended with the
+        /// next free values, which are not in the first commit.
+        /// </summary>
+        DnsBlockedRequest,
+
+        DnsAllowedRequest
     }
 }

@@ -13,6 +13,11 @@ namespace Sollenix.Commons.Model.Enums
         Thirdparty = 4,
         Appname = 8,
         Removeparam = 16,
-        DnsType = 32
+        DnsType = 32,
+
+        // The DNS rule options 031's DnsRuleGenerationFacade maps from the DNS library's; appended with the next
+        // free flags (their values are not in the first commit).
+        ClientIpAddress = 64,
+        SimilarOptions = 128
     }
 }

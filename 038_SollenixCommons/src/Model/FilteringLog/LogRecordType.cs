@@ -10,6 +10,11 @@ namespace Sollenix.Commons.Model.FilteringLog
         Processed,
         ProcessedMeta,
         Failed,
-        Bypassed
+        Bypassed,
+
+        // A rule that would apply CSS or a script to the request, as 031's FilteringLogService reads the core's
+        // speculative status; appended with the next free values, which are not in the first commit.
+        ApplyCssRecord,
+        ApplyJsRecord
     }
 }
