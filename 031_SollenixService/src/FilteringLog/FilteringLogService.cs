@@ -262,7 +262,7 @@ namespace Sollenix.Service.FilteringLog
 
             lock (_lockObject)
             {
-                _cache.TryGetValue(requestId, ref requestFilteredInfo);
+                requestFilteredInfo = _cache.TryGetValue(requestId);
 
                 return requestFilteredInfo;
             }

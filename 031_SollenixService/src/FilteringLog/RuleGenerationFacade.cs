@@ -175,10 +175,11 @@ namespace Sollenix.Service.FilteringLog
             return new GeneratedRuleTemplates
             {
                 Templates = filteringLogAction.RuleTemplates.Select(x => x.TemplateStr).ToList(),
-                AllowedOptions = filteringLogAction.AllowedOptions,
-                RequiredOptions = filteringLogAction.RequiredOptions,
-                SuggestedOptions = filteringLogAction.SuggestedOptions,
-                Code = filteringLogAction.Code
+                AllowedOptions = (RuleGenerationOptions)filteringLogAction.AllowedOptions,
+                RequiredOptions = (RuleGenerationOptions)filteringLogAction.RequiredOptions,
+                SuggestedOptions = (RuleGenerationOptions)filteringLogAction.SuggestedOptions,
+                // The core's codes count from AG_FLA_NONE, so they are matched by name, not cast.
+                Code = filteringLogAction.Code == AGCApi.AGFilteringLogActionCode.AG_FLA_UNBLOCK ? FilteringLogActionCode.Unblock : FilteringLogActionCode.Block
             };
         }
 
