@@ -1615,7 +1615,7 @@ namespace Sollenix.Service.Facade
 
         public string GetCoreVersions()
         {
-            return Sollenix.Core.CoreLibs.GetVersions().ToString();
+            return Network.Core.CoreUtils.GetVersions().ToString();
         }
 
         public LibrariesVersions GetLibsVersions()
