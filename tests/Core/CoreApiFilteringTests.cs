@@ -25,9 +25,9 @@ namespace Sollenix.Tests.Core
 {
     /// <summary>
     /// The core API's filtering start / reload / stop as the service calls it, over the native proxy stand-in
-    /// (libSollenixCore.so) and the IP helper stand-in. The driver stays disabled; the two driver services
-    /// (Sollenix.Core.Driver.IDriverApi has no implementation in the tree, and DriverManagementService needs
-    /// it) are the test's own.
+    /// (libSollenixCore.so) and the IP helper stand-in. The driver stays disabled; the two driver services that
+    /// have no implementation in the tree (DriverManagementService needs the third-party KnownServiceNames,
+    /// Sollenix.Core.Driver.IDriverApi has none) are the test's own.
     /// </summary>
     [TestFixture, NonParallelizable]
     public class CoreApiFilteringTests

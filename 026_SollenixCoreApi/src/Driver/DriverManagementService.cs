@@ -13,7 +13,6 @@ using SolleNix.Utils.Base.Logging;
 using SolleNix.Utils.Base.Product;
 using SolleNix.Utils.Base.Utils;
 using SolleNix.Utils.Windows;
-using RegistryUtils = SolleNix.Utils.Windows.RegistryUtils;
 
 #endregion
 
