@@ -14,13 +14,6 @@ namespace SolleNix.Utils.Base.Collections
         }
 
         /// <summary>
-        /// SolleNix.Utils.Collections.CollectionUtils.ContainsString under this namespace, which its
-        /// callers import.
-        /// </summary>
-        public static bool ContainsString(this IEnumerable<string> collection, string element, bool caseSensitive) =>
-            SolleNix.Utils.Collections.CollectionUtils.ContainsString(collection, element, caseSensitive);
-
-        /// <summary>
         /// True when both are null, or both hold equal items in the same order.
         /// </summary>
         public static bool CollectionsEquals<T>(this IEnumerable<T> first, IEnumerable<T> second, IEqualityComparer<T> comparer = null)
