@@ -89,6 +89,7 @@ using Sollenix.Service.Statistic.Implementations;
 using Sollenix.Service.Statistic.StatisticsCollectors.Implementations;
 using Sollenix.Service.Telemetry;
 using Sollenix.Service.Update;
+using Sollenix.Service.Updater;
 using Sollenix.Service.Upgrade;
 using Sollenix.Service.Upgrade.ObsoleteMigrations;
 using Sollenix.Service.Userscripts;
