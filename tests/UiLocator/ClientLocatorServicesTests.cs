@@ -2,6 +2,7 @@ using System;
 using NUnit.Framework;
 using Sollenix.Commons.Mapping;
 using Sollenix.UI.SciterMapping.Mapping;
+using Sollenix.UI.SciterMapping.SourceModelStorage;
 using Sollenix.UI.Service;
 using Sollenix.UI.Service.Impl;
 using TinyIoC;
@@ -11,8 +12,8 @@ using Proto = Sollenix.Global.Model.Protobuf;
 namespace Sollenix.Tests.UiLocator
 {
     /// <summary>
-    /// Client services ClientServiceLocator registers that had no file: the UI pipe's messages and the
-    /// advanced settings tab's mapping of the grouped WindowsAdvancedSettings.
+    /// Client services ClientServiceLocator registers that had no file: the UI pipe's messages, the VPN
+    /// settings page's promo state and the advanced settings tab's mapping of the grouped WindowsAdvancedSettings.
     /// </summary>
     [TestFixture]
     public class ClientLocatorServicesTests
@@ -29,6 +30,16 @@ namespace Sollenix.Tests.UiLocator
             public string Command;
             public void HandleCustomProtocolCommand(string message) => Command = message;
             public void StartHandling() { }
+            public void Dispose() { }
+        }
+
+        private sealed class AdvancedSettingsStorage : IReloadableStorage<Proto.WindowsAdvancedSettings>
+        {
+            public Proto.WindowsAdvancedSettings Value = new Proto.WindowsAdvancedSettings();
+            public event EventHandler<Proto.WindowsAdvancedSettings> Reloaded;
+            public Proto.WindowsAdvancedSettings GetValue() => Value;
+            public void SaveValue(Proto.WindowsAdvancedSettings value) => Value = value;
+            public void Reload() => Reloaded?.Invoke(this, Value);
             public void Dispose() { }
         }
 
@@ -102,6 +113,24 @@ namespace Sollenix.Tests.UiLocator
             Assert.AreEqual(@"D:\Tools", saved.ExcludeAppsFromFiltering.FilteringExcludePath.Value);
             Assert.AreEqual(60u, saved.TcpKeepaliveForOutgoingSockets.TcpKeepaliveIdleInterval.Value);
             Assert.IsTrue(saved.FilterLocalhost.Value, "a setting outside the groups stays");
+        }
+    
+        [Test]
+        public void VpnSettingsPage_ShowsTheAdvancedSettingAndIsToldWhenItChanges()
+        {
+            var storage = new AdvancedSettingsStorage();
+            var promo = new ClientVpnPromoService(storage);
+            TinyIoCContainer.Current.Register<IClientVpnPromoService>(promo);
+            var page = new SolleNix.Sciter.SollenixVpnSettingsService();
+            var changes = 0;
+            promo.PropertyChanged += (sender, args) => changes++;
+
+            Assert.IsFalse(page.GetSollenixVpnSettings(SolleNix.Sciter.Types.EmptyValue.Instance).Enabled);
+            storage.Value.ShowSollenixVpnInSettings = new Proto.BooleanAdvancedSetting { Value = true };
+            storage.Reload();
+
+            Assert.IsTrue(page.GetSollenixVpnSettings(SolleNix.Sciter.Types.EmptyValue.Instance).Enabled);
+            Assert.AreEqual(1, changes);
         }
     }
 }
