@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Reflection;
+using System.Runtime.Serialization;
 using NUnit.Framework;
 using SolleNix.Sciter;
 using SolleNix.Sciter.BaseApi.Helpers;
@@ -8,16 +10,19 @@ using SolleNix.Sciter.Types;
 using Sollenix.UI;
 using Sollenix.UI.Controllers.Interfaces;
 using Sollenix.UI.Service;
+using Sollenix.UI.Service.Impl;
 using Sollenix.UI.Events;
 using Sollenix.UI.Toast;
+using SolleNix.Utils.UI.Wpf;
 using TinyIoC;
 using TinyMessenger;
 
 namespace Sollenix.Tests.UiSciter
 {
     /// <summary>
-    /// The UI's start as 018's App runs it: its UI services first, then ClientServiceLocator's registrations;
-    /// the Sciter API and callback services then resolve from the locator's container.
+    /// The UI's start as 018's App runs it: its UI services first, then ClientServiceLocator.RegisterServices
+    /// (client services, storages, mappers, mediator types) and RegisterSciterEntities; the Sciter API and
+    /// callback services then resolve from the locator's container.
     /// </summary>
     [TestFixture]
     public class ClientServiceLocatorTests
@@ -49,13 +54,14 @@ namespace Sollenix.Tests.UiSciter
         }
 
         /// <summary>
-        /// RegisterServices itself can't run here: ClientFilterSubscriptionService, which it builds at once,
-        /// shares its collection with WPF bindings (PresentationFramework, absent under Mono). The Sciter
-        /// side is registered by the locator's own RegisterMediatorTypes and RegisterSciterEntities.
+        /// Under Mono, ClientFilterSubscriptionService's constructor can't run (it shares its collection with
+        /// WPF bindings, BindingOperations, which Mono lacks): the container is handed an instance built without
+        /// it, as RegisterServices would resolve it. The service client takes its mutex on this test's thread.
         /// </summary>
         [Test]
-        public void SciterEntities_ResolveFromTheLocatorsContainer_TheRouterTakesAnOpenedTabToTheUi()
+        public void RegisterServices_BuildsTheContainer_TheSciterServicesResolve_TheRouterTakesAnOpenedTabToTheUi()
         {
+            WpfUtils.SetDispatcher(System.Windows.Threading.Dispatcher.CurrentDispatcher);
             var ioc = ClientServiceLocator.IoC;
             var hub = new TinyMessengerHub();
             var mediator = new CallbackServiceMediator();
@@ -66,10 +72,14 @@ namespace Sollenix.Tests.UiSciter
             ioc.Register<ICallbackServiceMediator>(mediator);
             ioc.Register<IClientAppStateControlService>(new AppState());
             ioc.Register<IToastNotificationManager>(new Toasts());
+            ioc.Register((ClientFilterSubscriptionService)FormatterServices.GetUninitializedObject(typeof(ClientFilterSubscriptionService)));
 
-            ClientServiceLocator.RegisterMediatorTypes();
+            typeof(ClientServiceLocator).GetMethod("RegisterServices", BindingFlags.NonPublic | BindingFlags.Static)
+                .Invoke(null, new object[] { "session key" });
             ClientServiceLocator.RegisterSciterEntities();
 
+            Assert.IsInstanceOf<SollenixVpnSettingsService>(ioc.Resolve<ISollenixVpnSettingsService>());
+            Assert.IsInstanceOf<RateUsService>(ioc.Resolve<IRateUsService>());
             Assert.IsInstanceOf<RouterCallbackService>(ioc.Resolve<IRouterCallbackService>());
             Assert.AreSame(ioc.Resolve<SciterCallbacksProvider>(), ioc.Resolve<SciterCallbacksProvider>());
             hub.Publish(new ClientTabChangedMessage(RouteName.ProtectionAdBlocking));
