@@ -60,19 +60,7 @@ namespace Sollenix.Service.Models
         Deleted = 8,
 
         [global::System.Runtime.Serialization.EnumMember]
-        Updated = 9,
-
-        [global::System.Runtime.Serialization.EnumMember]
         InProgress = 10,
-
-        [global::System.Runtime.Serialization.EnumMember]
-        CheckingForUpdatesFailed = 11,
-
-        [global::System.Runtime.Serialization.EnumMember]
-        UpdateFailed = 12,
-
-        [global::System.Runtime.Serialization.EnumMember]
-        NoUpdates = 13,
 
         // The outcomes of the UI's update check (017 ClientUpdateServiceLocal.GetUpdateWithStatus): no internet,
         // checked, failed (values unknown, appended)
