@@ -1,5 +1,5 @@
 // Stand-in for ICSharpCode.AvalonEdit (not served): the search box installed over an editing area;
-// FindNext moves the caret to the next match of the search pattern.
+// FindNext moves the caret to the next match of the search pattern; SearchInputHandler installs it.
 using System;
 using System.Windows.Controls;
 using ICSharpCode.AvalonEdit.Editing;
@@ -48,6 +48,28 @@ namespace ICSharpCode.AvalonEdit.Search
             {
                 m_TextArea.Caret.Offset = found;
             }
+        }
+    }
+
+    /// <summary>
+    /// Installs a search panel over the editing area while it is attached.
+    /// </summary>
+    public class SearchInputHandler : TextAreaInputHandler
+    {
+        public SearchInputHandler(TextArea textArea) : base(textArea)
+        {
+        }
+
+        private SearchPanel m_Panel;
+
+        public override void Attach()
+        {
+            m_Panel = SearchPanel.Install(TextArea);
+        }
+
+        public override void Detach()
+        {
+            m_Panel = null;
         }
     }
 }
