@@ -1,14 +1,14 @@
-using Sollenix.Global;
+using Sollenix.Commons;
 
 namespace Sollenix.UI.Command
 {
     /// <summary>
-    /// Hands ToolsUtils.RunVpn over as the action, with no thread-pool wrapping.
+    /// Hands VpnUtils.RunVpn over as the action, with no thread-pool wrapping.
     /// </summary>
     public class OpenVpnCommand : DelegateCommand
     {
         public OpenVpnCommand()
-            : base(ToolsUtils.RunVpn)
+            : base(VpnUtils.RunVpn)
         {
 
         }

@@ -1,9 +1,7 @@
 using System.Windows.Controls;
 using Sollenix.Commons.Utils;
 using Sollenix.Core;
-using Sollenix.Core.ProductSettings;
 using Sollenix.UI.Controls;
-using Sollenix.UI.Extension;
 
 namespace Sollenix.View.Dialogs
 {

@@ -28,9 +28,6 @@ namespace Sollenix.View.InnerDialogs
         /// </summary>
         public ParentalControlSettingsDialog()
         {
-            // PrepareDialog runs before InitializeComponent, so named XAML elements are still null
-            // at this point.
-            PrepareDialog(this);
             this.InitializeComponent();
         }
     }

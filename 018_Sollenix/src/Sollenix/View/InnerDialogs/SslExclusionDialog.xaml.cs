@@ -29,7 +29,6 @@ namespace Sollenix.View.InnerDialogs
         /// </summary>
         public SslExclusionDialog()
         {
-            PrepareDialog(this);
             this.InitializeComponent();
         }
 

@@ -26,7 +26,6 @@ namespace Sollenix.View.InnerDialogs
         /// </summary>
         public UserscriptEditDialog()
         {
-            PrepareDialog(this);
             this.InitializeComponent();
             // This must follow InitializeComponent, because TextEditor is created by the XAML and
             // is null before it runs.

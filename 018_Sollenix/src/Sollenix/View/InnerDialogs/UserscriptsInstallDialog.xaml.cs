@@ -26,7 +26,6 @@ namespace Sollenix.View.InnerDialogs
         /// </summary>
         public UserscriptsInstallDialog()
         {
-            PrepareDialog(this);
             this.InitializeComponent();
         }
     }

@@ -13,7 +13,7 @@ namespace Sollenix.View.Settings
 
         private void OnLoad(object sender, RoutedEventArgs routedEventArgs)
         {
-            EventRouting.EventBinder.ForwardEvent(this, sender);
+            global::App.UiLoading.UiThreadLoader.LoadOnUiThread(this, sender);
 
             // A missing or different DataContext yields null here, so the manifest update is
             // skipped rather than throwing.

@@ -21,7 +21,7 @@ namespace Sollenix.View.Settings
 		{
 			// Sender is this control itself, because the handler is attached to its own Loaded
 			// event.
-			EventRouting.EventBinder.Localize(this, sender);
+			global::App.UiLoading.UiThreadLoader.LoadOnUiThread(this, sender);
 		}
 	}
 }

@@ -21,7 +21,7 @@ namespace Sollenix.View.Settings
 		/// </summary>
 		private void StealthView_OnLoaded(object sender, RoutedEventArgs e)
 		{
-			EventRouting.EventBinder.Localize(this, sender);
+			global::App.UiLoading.UiThreadLoader.LoadOnUiThread(this, sender);
 		}
 	}
 }

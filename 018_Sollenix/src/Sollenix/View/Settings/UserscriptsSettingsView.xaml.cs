@@ -20,7 +20,7 @@ namespace Sollenix.View.Settings
 		private void UserscriptsView_OnLoaded(object sender, RoutedEventArgs e)
 		{
 			// Both arguments refer to this same control.
-			EventRouting.EventBinder.Localize(this, sender);
+			global::App.UiLoading.UiThreadLoader.LoadOnUiThread(this, sender);
 		}
 	}
 }

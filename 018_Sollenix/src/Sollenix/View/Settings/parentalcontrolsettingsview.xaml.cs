@@ -10,7 +10,7 @@ namespace Sollenix.View.Settings
         /// </summary>
         private void OnLoaded(object sender, RoutedEventArgs e)
         {
-            EventRouting.EventBinder.Bind(this, sender);
+            global::App.UiLoading.UiThreadLoader.LoadOnUiThread(this, sender);
         }
     }
 }
