@@ -1,5 +1,4 @@
 using Sollenix.Command;
-using Sollenix.Resources;
 
 namespace Sollenix.AppCommands
 {
@@ -8,10 +7,15 @@ namespace Sollenix.AppCommands
     /// </summary>
     public class OpenAboutWindowCommand : DelegateCommand
     {
+        public OpenAboutWindowCommand()
+            : base(OpenAboutWindow)
+        {
+        }
+
         static void OpenAboutWindow()
         {
 // The resource string names the view that App.ShowView opens.
-ShowView(Strings.AboutControl);
+ShowView(Command.Strings.AboutControl);
 }
 internal static void ShowView(object e)
 {

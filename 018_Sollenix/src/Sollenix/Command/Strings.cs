@@ -9,5 +9,7 @@ namespace Sollenix.Command
     internal static class Strings
     {
         internal static string RetrievingYSlashNotork => null;
+
+        internal static string AboutControl => null;
     }
 }

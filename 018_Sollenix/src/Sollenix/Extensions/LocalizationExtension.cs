@@ -79,7 +79,7 @@ namespace Sollenix.Extensions
 				{
 					// shared property (template or style): the value is provided again for each instance
 					this.dependents = new List<WeakReference>();
-					LocalizationManager.RegisterWeakExtension(this);
+					LocalizationManager.AddExtension(this);
 					return this;
 				}
 
@@ -90,7 +90,7 @@ namespace Sollenix.Extensions
 				if (this.dependents == null)
 				{
 					this.attachedTo = weakReference;
-					LocalizationManager.RegisterWeakExtension(this);
+					LocalizationManager.AddExtension(this);
 				}
 				else
 				{
@@ -101,7 +101,7 @@ namespace Sollenix.Extensions
 			{
 				this.setter = target.TargetProperty;
 				this.attachedTo = new WeakReference(target.TargetObject);
-				LocalizationManager.RegisterWeakExtension(this);
+				LocalizationManager.AddExtension(this);
 			}
 
 			return FormatWithCurrentCulture(Key, Format);

@@ -83,13 +83,13 @@ namespace Sollenix.Extensions
                 if (extension == null)
                     throw new ArgumentNullException("extension");
                 // The list keeps every registered extension, so after more than 50 additions since
-                // the last sweep it is rebuilt with only those whose IsValid() holds; the counter
+                // the last sweep it is rebuilt with only those whose IsSetterAssigned holds; the counter
                 // then restarts, e.g. the 51st add prunes first and counts as 1.
                 if (extensionsCounter > 50)
                 {
                     // clear list
                     var newExtensions = new List<LocalizationExtension>(extensions.Count);
-                    newExtensions.AddRange(extensions.Where(e => e.IsValid()));
+                    newExtensions.AddRange(extensions.Where(e => e.IsSetterAssigned));
                     extensions = newExtensions;
                     extensionsCounter = 0;
                 }
@@ -166,7 +166,7 @@ namespace Sollenix.Extensions
         {
             foreach (LocalizationExtension item in extensions)
             {
-                item.UpdateValue();
+                item.UpdateTarget();
             }
         }
 
