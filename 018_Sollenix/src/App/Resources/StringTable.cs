@@ -6,6 +6,8 @@ namespace App.Resources
     /// </summary>
     internal static class StringTable
     {
+        public static string GetString9() => null;
+
         public static string GetText843() => null;
 
         public static string GetText861() => null;

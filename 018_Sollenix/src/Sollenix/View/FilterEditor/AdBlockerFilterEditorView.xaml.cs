@@ -5,6 +5,8 @@ using App.Resources;
 
 namespace Sollenix.View.FilterEditor
 {
+    using StringTable = global::App.Resources.StringTable;
+
     public class AdBlockerFilterEditorView : FilterEditorView
     {
         #region Constructors
