@@ -34,6 +34,19 @@ namespace ICSharpCode.AvalonEdit.Document
 
         public int TextLength => m_Text.Length;
 
+        /// <summary>
+        /// The document's undo history (callers only limit its size)
+        /// </summary>
+        public UndoStack UndoStack { get; } = new UndoStack();
+
         public event EventHandler TextChanged;
+    }
+
+    /// <summary>
+    /// Stand-in for AvalonEdit's undo history: this text buffer keeps none, so only its size limit stands.
+    /// </summary>
+    public sealed class UndoStack
+    {
+        public int SizeLimit { get; set; } = int.MaxValue;
     }
 }
