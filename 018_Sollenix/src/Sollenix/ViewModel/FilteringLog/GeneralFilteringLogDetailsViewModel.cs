@@ -7,6 +7,7 @@ using Sollenix.UI.Command;
 using Sollenix.UI.Model;
 using SolleNix.Utils.UI.Wpf;
 using ICSharpCode.AvalonEdit.Document;
+using UiResources = Sollenix.UI.Properties.Resources;
 
 namespace Sollenix.ViewModel.FilteringLog
 {

@@ -1,6 +1,7 @@
 using System.Windows.Input;
 using Sollenix.UI;
 using Sollenix.UI.Command;
+using UiResources = Sollenix.UI.Properties.Resources;
 
 namespace Sollenix.ViewModel.FilteringLog
 {
