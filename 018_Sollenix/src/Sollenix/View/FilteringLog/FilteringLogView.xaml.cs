@@ -13,7 +13,6 @@ using SolleNix.Utils.UI.Wpf;
 using Sollenix.CustomWindows.ChromeWindow;
 using Sollenix.Helpers;
 using Sollenix.Ipc.Client;
-using Sollenix.Update;
 using Sollenix.UI;
 using Sollenix.UI.Command;
 using Sollenix.UI.Controls;
