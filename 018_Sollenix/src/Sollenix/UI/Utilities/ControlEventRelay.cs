@@ -1,8 +1,6 @@
 using Sollenix.Service.Models;
 using Sollenix.Service.Models.Settings;
-using Sollenix.UI.Api;
 using Sollenix.UI.Controls;
-using Sollenix.UI.ViewModels;
 using System;
 using System.Windows;
 using System.Windows.Controls;

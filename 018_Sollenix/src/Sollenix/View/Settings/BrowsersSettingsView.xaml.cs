@@ -13,7 +13,7 @@ namespace Sollenix.View.Settings
 
         private void OnLoad(object sender, RoutedEventArgs routedEventArgs)
         {
-            global::App.UiLoading.UiThreadLoader.LoadOnUiThread(this, sender);
+            UI.Utilities.ControlEventRelay.RaiseEventOnGrandParentControl(this, sender);
 
             // A missing or different DataContext yields null here, so the manifest update is
             // skipped rather than throwing.

@@ -21,7 +21,7 @@ namespace Sollenix.View.Settings
 		{
 			// Sender is this control itself, because the handler is attached to its own Loaded
 			// event.
-			global::App.UiLoading.UiThreadLoader.LoadOnUiThread(this, sender);
+			UI.Utilities.ControlEventRelay.RaiseEventOnGrandParentControl(this, sender);
 		}
 	}
 }

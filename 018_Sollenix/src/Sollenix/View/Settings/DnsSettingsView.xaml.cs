@@ -11,11 +11,11 @@ namespace Sollenix.View.Settings
         }
 
         /// <summary>
-        /// Forwards this view and sender to the shared loader; nothing else runs on load.
+        /// Forwards this view and sender to ControlEventRelay; nothing else runs on load.
         /// </summary>
         private void OnLoad(object sender, RoutedEventArgs routedEventArgs)
         {
-            global::App.UiLoading.UiThreadLoader.LoadOnUiThread(this, sender);
+            UI.Utilities.ControlEventRelay.RaiseEventOnGrandParentControl(this, sender);
         }
     }
 }

@@ -23,7 +23,7 @@ namespace Sollenix.View.Settings
 		{
 			// Logged before binding, so the entry is written even if the binding call throws.
 			Logger.Info("{0} loaded.", this);
-			global::App.UiLoading.UiThreadLoader.LoadOnUiThread(this, sender);
+			UI.Utilities.ControlEventRelay.RaiseEventOnGrandParentControl(this, sender);
 		}
 	}
 }

@@ -15,7 +15,7 @@ namespace Sollenix.View.Settings
         {
             // Logs before forwarding, so the entry is written even if forwarding throws.
             Logger.Info("{0} loaded.", this);
-            global::App.UiLoading.UiThreadLoader.LoadOnUiThread(this, sender);
+            UI.Utilities.ControlEventRelay.RaiseEventOnGrandParentControl(this, sender);
         }
     }
 }

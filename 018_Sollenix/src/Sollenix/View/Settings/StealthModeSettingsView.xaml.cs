@@ -21,7 +21,7 @@ namespace Sollenix.View.Settings
 		/// </summary>
 		private void StealthView_OnLoaded(object sender, RoutedEventArgs e)
 		{
-			global::App.UiLoading.UiThreadLoader.LoadOnUiThread(this, sender);
+			UI.Utilities.ControlEventRelay.RaiseEventOnGrandParentControl(this, sender);
 		}
 	}
 }

@@ -20,7 +20,7 @@ namespace Sollenix.View.Settings
 		private void UserscriptsView_OnLoaded(object sender, RoutedEventArgs e)
 		{
 			// Both arguments refer to this same control.
-			global::App.UiLoading.UiThreadLoader.LoadOnUiThread(this, sender);
+			UI.Utilities.ControlEventRelay.RaiseEventOnGrandParentControl(this, sender);
 		}
 	}
 }

@@ -11,11 +11,11 @@ namespace Sollenix.View.Settings
         }
 
         /// <summary>
-        /// Passes both this view and the event sender on to the shared loader, which raises Loaded on the page host.
+        /// Passes both this view and the event sender on to ControlEventRelay, which raises Loaded on the page host.
         /// </summary>
         private void OnLoad(object sender, RoutedEventArgs routedEventArgs)
         {
-            global::App.UiLoading.UiThreadLoader.LoadOnUiThread(this, sender);
+            UI.Utilities.ControlEventRelay.RaiseEventOnGrandParentControl(this, sender);
         }
     }
 }

@@ -10,7 +10,7 @@ namespace Sollenix.View.Settings
         /// </summary>
         private void OnLoaded(object sender, RoutedEventArgs e)
         {
-            global::App.UiLoading.UiThreadLoader.LoadOnUiThread(this, sender);
+            UI.Utilities.ControlEventRelay.RaiseEventOnGrandParentControl(this, sender);
         }
     }
 }
