@@ -20,6 +20,9 @@ namespace Sollenix.Commons.Model.Enums
         Important,
         Popup,
         Removeparam,
-        Csp
+        Csp,
+
+        // A rule with no text (the filter editor skips it)
+        Empty
     }
 }

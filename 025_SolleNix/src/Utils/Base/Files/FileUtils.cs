@@ -229,4 +229,15 @@ public static class FileUtils
             return false;
         }
     }
+
+    /// <summary>
+    /// Whether the file holds binary data: a NUL byte among its first 8000 bytes, which text files have not.
+    /// </summary>
+    public static bool IsBinaryFile(string path)
+    {
+        using var stream = File.OpenRead(path);
+        var buffer = new byte[8000];
+        int read = stream.Read(buffer, 0, buffer.Length);
+        return Array.IndexOf(buffer, (byte)0, 0, read) >= 0;
+    }
 }
