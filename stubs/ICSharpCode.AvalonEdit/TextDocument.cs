@@ -1,5 +1,6 @@
 // Stand-in for ICSharpCode.AvalonEdit (not served): the editor's text buffer.
 using System;
+using System.Linq;
 
 namespace ICSharpCode.AvalonEdit.Document
 {
@@ -39,7 +40,33 @@ namespace ICSharpCode.AvalonEdit.Document
         /// </summary>
         public UndoStack UndoStack { get; } = new UndoStack();
 
+        /// <summary>
+        /// The line and column (both from 1) of a text offset
+        /// </summary>
+        public TextLocation GetLocation(int offset)
+        {
+            var before = m_Text.Substring(0, Math.Max(0, Math.Min(offset, m_Text.Length)));
+            var lineStart = before.LastIndexOf('\n') + 1;
+            return new TextLocation(before.Count(c => c == '\n') + 1, before.Length - lineStart + 1);
+        }
+
         public event EventHandler TextChanged;
+    }
+
+    /// <summary>
+    /// A position in a document: line and column, both from 1.
+    /// </summary>
+    public struct TextLocation
+    {
+        public TextLocation(int line, int column)
+        {
+            Line = line;
+            Column = column;
+        }
+
+        public int Line { get; }
+
+        public int Column { get; }
     }
 
     /// <summary>
