@@ -3,13 +3,12 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
-using SolleNix.Commons;
+using Sollenix.Commons;
 using SolleNix.Utils.Base.Logging;
 using SolleNix.Utils.Base.Threading;
 using SolleNix.Utils.Commands;
 using SolleNix.Utils.Files;
 using SolleNix.Utils.UI.Wpf;
-using SolleNix.Utils.UI.Wpf.Controls.AvalonEdit;
 using Sollenix.Global.Model.Userscripts;
 using Sollenix.Helpers;
 using Sollenix.UI.Command;
@@ -18,7 +17,6 @@ using Sollenix.UI.Properties;
 using Sollenix.UI.Service;
 using Sollenix.UI.Utilities;
 using ImportDialogsSecondAction;
-using ErrorCodes = Sollenix.UI.Core.Service.ErrorCodes;
 using Resources = Sollenix.UI.Properties.Resources;
 
 namespace Sollenix.ViewModel.Dialogs
@@ -67,7 +65,7 @@ namespace Sollenix.ViewModel.Dialogs
             base.SaveContent(newText);
             // The name comes from the metadata regex; with no match Value is empty and the name
             // becomes an empty string.
-            var extensionName = Regex.Match(newText, Constants.Userscripts.UserscriptsMeta.METADATA_NAME_REGEX_PATTERN).Value.Trim();
+            var extensionName = Regex.Match(newText, Constants.EXTENSION_NAME_PATTERN).Value.Trim();
             // The flag lets the same-name check be skipped; the first attempt passes false so a
             // name clash surfaces as an error the dialog can react to.
             var updatedExtension = new Func<bool, object>(ignoreSameExtensionNameError =>
@@ -107,7 +105,7 @@ namespace Sollenix.ViewModel.Dialogs
         {
             return new SecondActionButtonConfiguration
             {
-                ErrorList = new List<string> { SolleNix.Utils.Base.Constants.APP_NAME },
+                ErrorList = new List<string> { Constants.SAME_EXTENSION_NAME_ERROR },
                 IsHorizontalButtonOrientation = true,
                 ButtonText = Resources.ProgressDialogUserscriptsExtensionSameNameErrorFinishButton,
                 MainButtonCommand = new DelegateCommand(() =>
@@ -131,21 +129,21 @@ namespace Sollenix.ViewModel.Dialogs
             return new Dictionary<string, ErrorDisplayInfo>
             {
                 {
-                    ErrorCodes.USERSTYLE_IN_USERSCRIPTS_SOURCE_CODE_EDITOR, new ErrorDisplayInfo
+                    Constants.UNSUPPORTED_USERSTYLE_ERROR, new ErrorDisplayInfo
                     {
                         ErrorDescription = Resources.ProgressDialogUserscriptsUnsupportedUserstyle,
                         ErrorTitle = Resources.ProgressDialogUserscriptsFailed
                     }
                 },
                 {
-                    ErrorCodes.SOURCE_CODE_META, new ErrorDisplayInfo
+                    Constants.UNSUPORRTED_METADATA_ERROR, new ErrorDisplayInfo
                     {
                         ErrorDescription = Resources.ProgressDialogUserscriptsInvalidInputDescription,
                         ErrorTitle = Resources.ProgressDialogUserscriptsFailed
                     }
                 },
                 {
-                    SolleNix.Utils.Base.Constants.APP_NAME, new ErrorDisplayInfo
+                    Constants.SAME_EXTENSION_NAME_ERROR, new ErrorDisplayInfo
                     {
                         ErrorTitle = Resources.ProgressDialogUserscriptsInvalidInputTitle,
                         ErrorDescription = string.Format(Resources.ProgressDialogUserscriptsExtensionSameNameErrorDescription, extensionName)
@@ -186,7 +184,7 @@ namespace Sollenix.ViewModel.Dialogs
                 Logger.Verbose("Extension with name {!} already exist", extensionName);
                 // The message carries the marker that the error map and button configuration look
                 // for.
-                throw new ArgumentException(SolleNix.Utils.Base.Constants.APP_NAME);
+                throw new ArgumentException(Constants.SAME_EXTENSION_NAME_ERROR);
             }
 
             m_ExtensionService.InstallExtensionFromMeta(new UserscriptMeta

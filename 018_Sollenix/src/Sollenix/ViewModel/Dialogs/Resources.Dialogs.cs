@@ -45,5 +45,11 @@ namespace Sollenix.UI.Properties {
                 return ResourceManager.GetString("FilterFile", resourceCulture);
             }
         }
+            
+        public static string CodeEditorWindowTitle {
+            get {
+                return ResourceManager.GetString("CodeEditorWindowTitle", resourceCulture);
+            }
+        }
     }
 }

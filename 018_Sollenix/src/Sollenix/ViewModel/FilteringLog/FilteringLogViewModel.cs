@@ -49,7 +49,9 @@ namespace Sollenix.ViewModel.FilteringLog
             DetailsViewModels = new List<FilteringLogDetailsViewModelBase>
             {
                 new GeneralFilteringLogDetailsViewModel(ShowAddingRuleDialog, ExportRecords, ViewOriginalCertificate),
-                new NetworkFilteringLogDetailsViewModel()
+                new NetworkFilteringLogDetailsViewModel(),
+                new PreviewFilteringLogDetailsViewModel(),
+                new HtmlFilteringLogDetailsViewModel()
             };
             foreach (var details in DetailsViewModels)
             {

@@ -25,7 +25,10 @@ using SolleNix.Utils.Http;
 using SolleNix.Utils.IO;
 using SolleNix.Utils.UI.Wpf;
 using Sollenix.UI.Command;
-using Sollenix.Properties;
+using Sollenix.UI.Properties;
+using Sollenix.Commons.IO;
+using Sollenix.Commons.Model.FilteringLog;
+using SolleNix.Utils.Network;
 
 namespace Sollenix.ViewModel.FilteringLog
 {
@@ -60,7 +63,7 @@ namespace Sollenix.ViewModel.FilteringLog
         private ICommand m_BeautifyTextCommand;
         private ICommand m_FocusOnSearchPanelCommand;
 
-        private readonly Dictionary<ContentTypeUI, IHighlightingDefinition> m_TextPreviewHighLightingDefinitionByContentTypeUi;
+        private readonly Dictionary<ContentType, IHighlightingDefinition> m_TextPreviewHighLightingDefinitionByContentTypeUi;
 
         private bool m_IsContentAvailable;
         private string m_TextPreviewSource;
@@ -74,16 +77,16 @@ namespace Sollenix.ViewModel.FilteringLog
         /// <summary>
         /// Used only when the response has no Content-Type header.
         /// </summary>
-        private readonly Dictionary<ContentTypeUI, PreviewType> m_PreviewTypesByContentTypeUi =
-            new Dictionary<ContentTypeUI, PreviewType>
+        private readonly Dictionary<ContentType, PreviewType> m_PreviewTypesByContentTypeUi =
+            new Dictionary<ContentType, PreviewType>
         {
-            { ContentTypeUI.Document, PreviewType.Text},
-            { ContentTypeUI.Stylesheet, PreviewType.Text},
-            { ContentTypeUI.Script, PreviewType.Text},
-            { ContentTypeUI.Image, PreviewType.Image },
-            { ContentTypeUI.Media, PreviewType.None },
-            { ContentTypeUI.Xmlhttprequest, PreviewType.Text},
-            { ContentTypeUI.Other, PreviewType.None }
+            { ContentType.Document, PreviewType.Text},
+            { ContentType.Style, PreviewType.Text},
+            { ContentType.Script, PreviewType.Text},
+            { ContentType.Image, PreviewType.Image },
+            { ContentType.Media, PreviewType.None },
+            { ContentType.XmlHttpRequest, PreviewType.Text},
+            { ContentType.Other, PreviewType.None }
         };
 
         /// <summary>
@@ -130,13 +133,13 @@ namespace Sollenix.ViewModel.FilteringLog
         {
             // Built once per view model. Media has no entry, so it gets no highlighting; Other
             // reuses the HTML definition.
-            m_TextPreviewHighLightingDefinitionByContentTypeUi = new Dictionary<ContentTypeUI, IHighlightingDefinition>
+            m_TextPreviewHighLightingDefinitionByContentTypeUi = new Dictionary<ContentType, IHighlightingDefinition>
             {
-                { ContentTypeUI.Document,       GetHighlighting(Resources.HtmlFilteringLogSyntaxHighlight)},
-                { ContentTypeUI.Stylesheet,     GetHighlighting(Resources.CssFilteringLogSyntaxHighlight)},
-                { ContentTypeUI.Script,         GetHighlighting(Resources.JavaScriptFilteringLogSyntaxHighlight) },
-                { ContentTypeUI.Xmlhttprequest, GetHighlighting(Resources.XmlFilteringLogSyntaxHighlight)},
-                { ContentTypeUI.Other,          GetHighlighting(Resources.HtmlFilteringLogSyntaxHighlight)}
+                { ContentType.Document,       GetHighlighting(Resources.HtmlFilteringLogSyntaxHighlight)},
+                { ContentType.Style,     GetHighlighting(Resources.CssFilteringLogSyntaxHighlight)},
+                { ContentType.Script,         GetHighlighting(Resources.JavaScriptFilteringLogSyntaxHighlight) },
+                { ContentType.XmlHttpRequest, GetHighlighting(Resources.XmlFilteringLogSyntaxHighlight)},
+                { ContentType.Other,          GetHighlighting(Resources.HtmlFilteringLogSyntaxHighlight)}
             };
         }
 
@@ -260,8 +263,8 @@ namespace Sollenix.ViewModel.FilteringLog
             get
             {
                 IHighlightingDefinition highLighting;
-                // A TypeUI with no entry yields null, i.e. no highlighting.
-                m_TextPreviewHighLightingDefinitionByContentTypeUi.TryGetValue(SelectedRecord.TypeUI, out highLighting);
+                // A Type with no entry yields null, i.e. no highlighting.
+                m_TextPreviewHighLightingDefinitionByContentTypeUi.TryGetValue(SelectedRecord.Type, out highLighting);
                 return highLighting;
             }
         }
@@ -398,7 +401,7 @@ namespace Sollenix.ViewModel.FilteringLog
                 var contentLength = webResponse.ContentLength;
 
                 var contentTypeHeader = webResponse.ContentType;
-                // Without a Content-Type header, the type comes from the record's TypeUI.
+                // Without a Content-Type header, the type comes from the record's Type.
                 previewLoadContext.Type = string.IsNullOrEmpty(contentTypeHeader) 
                     ? GetTypeFromContentTypeUi(previewLoadContext) 
                     : GetTypeFromHeaderContentType(contentTypeHeader);
@@ -474,7 +477,7 @@ namespace Sollenix.ViewModel.FilteringLog
         {
             foreach (var previewTypeByContentTypeUiKeyValuePair in m_PreviewTypesByContentTypeUi)
             {
-                if (previewTypeByContentTypeUiKeyValuePair.Key == previewLoadContext.SelectedRecord.TypeUI)
+                if (previewTypeByContentTypeUiKeyValuePair.Key == previewLoadContext.SelectedRecord.Type)
                 {
                     return previewTypeByContentTypeUiKeyValuePair.Value;
                 }
@@ -571,7 +574,7 @@ namespace Sollenix.ViewModel.FilteringLog
                 // Only these records are cached. Everything else is fetched again on the next
                 // selection, as is any load that was restricted or failed.
                 var needToCache = previewLoadContext.SelectedRecord.StatusCode < 400
-                                || (previewLoadContext.SelectedRecord.IsBlockedOrHtmlRemoved &&
+                                || (previewLoadContext.SelectedRecord.LogRecordType == LogRecordType.Blocked &&
                                     (previewLoadContext.SelectedRecord.StatusCode == 500));
 
                 if (needToCache)
