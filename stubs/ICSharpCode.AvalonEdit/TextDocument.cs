@@ -75,5 +75,13 @@ namespace ICSharpCode.AvalonEdit.Document
     public sealed class UndoStack
     {
         public int SizeLimit { get; set; } = int.MaxValue;
+
+        /// <summary>
+        /// Nothing to redo: this text buffer keeps no history.
+        /// </summary>
+        public bool Redo()
+        {
+            return false;
+        }
     }
 }

@@ -6,5 +6,6 @@ namespace SolleNix.FilterListManager.RustInterface
         public int UserRulesId { get; set; }
         public int CustomGroupId { get; set; }
         public int SmallestFilterId { get; set; }
+        public string SingleCommentRuleMarker { get; set; }
     }
 }

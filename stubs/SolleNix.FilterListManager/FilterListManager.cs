@@ -31,10 +31,11 @@ namespace SolleNix.FilterListManager
         }
 
         /// <summary>The stand-in's own numbering (the library's values are not in the tree): the user rules list
-        /// is 0, custom lists (group 0) count down from -1 and no id is below <see cref="FLMConstants.SmallestFilterId"/>.</summary>
+        /// is 0, custom lists (group 0) count down from -1 and no id is below <see cref="FLMConstants.SmallestFilterId"/>;
+        /// a line starting with "!" is a comment, as in the filter lists' syntax.</summary>
         public static FLMConstants SpawnDefaultConstants()
         {
-            return new FLMConstants { UserRulesId = 0, CustomGroupId = 0, SmallestFilterId = int.MinValue + 1 };
+            return new FLMConstants { UserRulesId = 0, CustomGroupId = 0, SmallestFilterId = int.MinValue + 1, SingleCommentRuleMarker = "!" };
         }
 
         public Configuration SpawnDefaultConfiguration()
