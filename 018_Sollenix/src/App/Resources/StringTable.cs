@@ -21,5 +21,7 @@ namespace App.Resources
         public static string GetText895() => null;
 
         public static string GetPropertyText() => null;
+
+        public static string GetString102() => null;
     }
 }

@@ -1,29 +1,25 @@
 using Sollenix.UI.Model;
-using Sollenix.Ipc.Models;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows.Data;
 using Sollenix.Commons.Model.AdBlocker;
-using Sollenix.Utils.Windows;
-using FilterListManager.ProtoTypes.FilterList;
 using Sollenix.Utils;
 
 namespace Sollenix.Helpers
 {
-    using Sollenix.UI.Extension;
     using Sollenix.Commons;
     using System.Collections;
     using System.ComponentModel;
 
-    public class FilterSubscriptionsUIHelper
+    public static class FilterSubscriptionsUIHelper
     {
         /// <summary>
         /// Builds a grouped view of the subscriptions of the given type that are not yet installed,
         /// with every entry starting disabled.
         /// </summary>
-        public static ListCollectionView GetAvailableToInstallSubscriptions(List<FilterSubscriptionUI> filtersSourceList, FilterSubscriptionType type)
+        public static ListCollectionView GetAvailableToInstallSubscriptions(this List<FilterSubscriptionUI> filtersSourceList, FilterSubscriptionType type)
         {
             // Collects installed ids first, so an id is skipped for every entry that shares it,
             // not only the installed entry itself.
@@ -55,19 +51,19 @@ namespace Sollenix.Helpers
         }
 
         /// <summary>
-        /// Adds a grouping by GroupId when the view supports grouping. Each call adds another
+        /// Adds a grouping by the filter group's GroupId when the view supports grouping. Each call adds another
         /// description, so calling twice nests a duplicate grouping level.
         /// </summary>
-        public static ListCollectionView GroupBy(ListCollectionView collectionView)
+        public static ListCollectionView GroupBy(this ListCollectionView collectionView)
         {
             if (collectionView.GroupDescriptions != null)
             {
-                collectionView.GroupDescriptions.Add(new PropertyGroupDescription(nameof(FilterSubscriptionUI.GroupId)));
+                collectionView.GroupDescriptions.Add(new PropertyGroupDescription(nameof(FilterSubscriptionUI.FilterSubscriptionGroup) + "." + nameof(FilterSubscriptionGroupUI.GroupId)));
             }
             return collectionView;
         }
 
-        public static ObservableCollection<FilterSubscriptionUI> Sort(IEnumerable<FilterSubscriptionUI> filters)
+        public static ObservableCollection<FilterSubscriptionUI> Sort(this IEnumerable<FilterSubscriptionUI> filters)
         {
             // Orders by the group's display number, then the item's own. A null
             // FilterSubscriptionGroup throws here.

@@ -14,7 +14,7 @@ namespace Sollenix.Helpers
         /// <summary>
         /// This method avoids some "Cannot change Filter/Sorting during an AddNew of EditItem transaction" exceptions.
         /// </summary>
-        public static void SetFilterQuietly(ListCollectionView list, Predicate<object> filter)
+        public static void SetFilterQuietly(this ListCollectionView list, Predicate<object> filter)
         {
             try
             {

@@ -16,7 +16,7 @@ namespace Sollenix.ViewModel.FilterEditor
     {
         /// <summary>
         /// Passes every argument to the base editor unchanged and in the same order, adding only
-        /// the subscription type, which is always FilterSubscriptionType.Monitoring, so callers
+        /// the subscription type, which is always FilterSubscriptionType.Standard, so callers
         /// cannot choose it. The type goes between selectedFilterId and the user preferences
         /// service, so if the base constructor's parameters are reordered, this call must be
         /// updated to match. The constructor adds no state or checks of its own, so null services
@@ -40,7 +40,7 @@ namespace Sollenix.ViewModel.FilterEditor
                 clientAnnoyancesConsentDialogService,
                 clientFilterRuleService,
                 selectedFilterId,
-                FilterSubscriptionType.Monitoring,
+                FilterSubscriptionType.Standard,
                 clientUserPreferencesFilterSubscriptionService,
                 hub,
                 annoyancesBlockingSettingsMappingService,

@@ -11,6 +11,8 @@ using PropertyChanged;
 
 namespace Sollenix.ViewModel.FilterEditor
 {
+    using LocalizedStrings = global::App.Resources;
+
     /// <summary>
     /// View model for filters editor
     /// </summary>
@@ -43,7 +45,7 @@ namespace Sollenix.ViewModel.FilterEditor
                 clientAnnoyancesConsentDialogService,
                 clientFilterRuleService,
                 selectedFilterId,
-                FilterSubscriptionType.DnsBlocking,
+                FilterSubscriptionType.Dns,
                 clientUserPreferencesFilterSubscriptionService,
                 hub,
                 annoyancesBlockingSettingsMappingService,

@@ -33,6 +33,7 @@ using Sollenix.Network.Core;
 using Sollenix.Network.Dns;
 using SolleNix.Sciter.Types;
 using SolleNix.Utils.UI.Wpf;
+using SolleNix.Utils.UI.Helpers;
 using SolleNix.Utils.Base.Files;
 using Sollenix.Commons.Settings;
 using SolleNix.Utils.Collections;
@@ -48,6 +49,11 @@ using TinyMessenger;
 
 namespace Sollenix.ViewModel.FilterEditor
 {
+    using Application = System.Windows.Application;
+    using Exception = System.Exception;
+    using StringTable = global::App.Resources.StringTable;
+    using TrackingSettingsLevel = SolleNix.Sciter.Types.TrackingSettingsLevel;
+
     /// <summary>
     /// FilterEditorViewModel class
     /// Represents a dialog for Filter Editor
@@ -143,8 +149,8 @@ namespace Sollenix.ViewModel.FilterEditor
         // Provide rule validity check function map
         private readonly Dictionary<FilterSubscriptionType, Func<string, bool>> m_RuleValidationFuncsMap = new()
         {
-            { FilterSubscriptionType.Adblocker, CoreUtils.IsRuleValid },
-            { FilterSubscriptionType.Dns, DnsUtils.IsRuleValid }
+            { FilterSubscriptionType.Standard, Sollenix.Core.Utils.ProxyUtils.IsRuleValid },
+            { FilterSubscriptionType.Dns, Sollenix.Commons.Network.DnsUtils.IsRuleValid }
         };
 
         // Id of filter, which is selected after the first reload
@@ -171,12 +177,12 @@ namespace Sollenix.ViewModel.FilterEditor
 
         private static readonly Dictionary<int, Func<InactiveReason>> INACTIVE_REASON_FACTORIES = new()
         {
-            [1] = static () => new InactiveReason(Resources.InactiveReasonAdBlocking, RouteName.AdBlocking),
-            [2] = static () => new InactiveReason(Resources.InactiveReasonTrackingProtection, RouteName.TrackingProtection),
-            [4] = static () => new InactiveReason(Resources.InactiveReasonAnnoyanceBlocking, RouteName.AnnoyanceBlocking),
-            [3] = static () => new InactiveReason(Resources.InactiveReasonAnnoyanceBlocking, RouteName.AnnoyanceBlocking),
-            [6] = static () => new InactiveReason(Resources.InactiveReasonAdBlocking, RouteName.AdBlocking),
-            [RustConstants.FilterListManagerConstants.CustomGroupId] = static () => new InactiveReason(Resources.InactiveReasonAdBlocking, RouteName.AdBlocking),
+            [1] = static () => new InactiveReason(Resources.InactiveReasonAdBlocking, RouteName.ProtectionAdBlocking),
+            [2] = static () => new InactiveReason(Resources.InactiveReasonTrackingProtection, RouteName.ProtectionTrackingProtection),
+            [4] = static () => new InactiveReason(Resources.InactiveReasonAnnoyanceBlocking, RouteName.ProtectionAnnoyanceBlocking),
+            [3] = static () => new InactiveReason(Resources.InactiveReasonAnnoyanceBlocking, RouteName.ProtectionAnnoyanceBlocking),
+            [6] = static () => new InactiveReason(Resources.InactiveReasonAdBlocking, RouteName.ProtectionAdBlocking),
+            [RustConstants.FilterListManagerConstants.CustomGroupId] = static () => new InactiveReason(Resources.InactiveReasonAdBlocking, RouteName.ProtectionAdBlocking),
         };
 
         // map tracking filters to preset predicates for tracking filter state derivation
@@ -1167,15 +1173,15 @@ namespace Sollenix.ViewModel.FilterEditor
             }
 
             // Custom-rule changes are acted on only for the subscription type this editor shows.
-            if ((e.PropertyName == nameof(IClientFilterRuleService.AdblockerFilterCustomRules) && m_FilterSubscriptionType == FilterSubscriptionType.Adblocker) ||
-                (e.PropertyName == nameof(IClientFilterRuleService.DnsFilterCustomRules) && m_FilterSubscriptionType == FilterSubscriptionType.Dns))
+            if ((e.PropertyName == nameof(IClientFilterRuleService.FilterRules) && m_FilterSubscriptionType == FilterSubscriptionType.Standard) ||
+                (e.PropertyName == nameof(IClientFilterRuleService.DnsFilterRules) && m_FilterSubscriptionType == FilterSubscriptionType.Dns))
             {
                 Logger.Verbose("Property {0} changed for filter rules", e.PropertyName);
 
                 OnRulesChanged();
             }
 
-            if (e.PropertyName == nameof(IClientFilterSubscriptionService.FilterSubscriptions))
+            if (e.PropertyName == nameof(IClientFilterSubscriptionService.InstalledFilterSubscriptions))
             {
                 Logger.Verbose("Property {0} changed for filter subscriptions", e.PropertyName);
 
@@ -1271,12 +1277,12 @@ namespace Sollenix.ViewModel.FilterEditor
         // Represents `FilterSubscriptionEnableCommand` command handler
         public ICommand FilterSubscriptionEnableCommand =>
             m_FilterSubscriptionEnableCommand ??
-            (m_FilterSubscriptionEnableCommand = new DelegateCommand<FilterSubscriptionUI>(FilterSubscriptionEnable));
+            (m_FilterSubscriptionEnableCommand = new Command.DelegateCommand<FilterSubscriptionUI>(FilterSubscriptionEnable));
 
         // Represents `FilterSubscriptionDisableCommand` command handler
         public ICommand FilterSubscriptionDisableCommand =>
             m_FilterSubscriptionDisableCommand ??
-            (m_FilterSubscriptionDisableCommand = new DelegateCommand<FilterSubscriptionUI>(FilterSubscriptionDisable));
+            (m_FilterSubscriptionDisableCommand = new Command.DelegateCommand<FilterSubscriptionUI>(FilterSubscriptionDisable));
 
         // Represents `FilterSubscriptionShowEnabledCommand` command handler
         public ICommand FilterSubscriptionShowEnabledCommand =>
@@ -1296,12 +1302,12 @@ namespace Sollenix.ViewModel.FilterEditor
         // Represents `FilterSubscriptionTrustFilterCommand` command handler
         public ICommand FilterSubscriptionTrustFilterCommand =>
             m_FilterSubscriptionTrustFilterCommand ??
-            (m_FilterSubscriptionTrustFilterCommand = new DelegateCommand<FilterSubscriptionUI>(FilterSubscriptionTrustFilter));
+            (m_FilterSubscriptionTrustFilterCommand = new Command.DelegateCommand<FilterSubscriptionUI>(FilterSubscriptionTrustFilter));
 
         // Represents `NavigateToFeatureSettingsCommand` command handler
         public ICommand NavigateToFeatureSettingsCommand =>
             m_NavigateToFeatureSettingsCommand ??
-            (m_NavigateToFeatureSettingsCommand = new DelegateCommand<RouteName>(OnNavigateToFeatureSettings));
+            (m_NavigateToFeatureSettingsCommand = new Command.DelegateCommand<RouteName>(OnNavigateToFeatureSettings));
 
         // Represents `ShowDisabledRulesCommand` command in UI
         public ICommand ShowDisabledRulesCommand =>
@@ -1341,12 +1347,12 @@ namespace Sollenix.ViewModel.FilterEditor
         // Represents `FilterRuleSelectionChangedCommand` command in UI
         public ICommand FilterRuleSelectionChangedCommand =>
             m_FilterRuleSelectionChangedCommand ??
-            (m_FilterRuleSelectionChangedCommand = new DelegateCommand<object>(FilterRuleSelectionChanged));
+            (m_FilterRuleSelectionChangedCommand = new Command.DelegateCommand<object>(FilterRuleSelectionChanged));
 
         // Represents `FilterRulesEditorShowCommand` command handler
         public ICommand FilterRulesEditorShowCommand =>
             m_FilterRulesEditorShowCommand ??
-            (m_FilterRulesEditorShowCommand = new DelegateCommand<object>(FilterRulesEditorShow));
+            (m_FilterRulesEditorShowCommand = new Command.DelegateCommand<object>(FilterRulesEditorShow));
 
         // Represents `FilterRulesEditorCancelCommand` command handler
         public ICommand FilterRulesEditorCancelCommand =>
@@ -1775,7 +1781,7 @@ namespace Sollenix.ViewModel.FilterEditor
                 FilterRulesEditorSave(rulesText, userFilterId);
                 UpdateRulesNumber(userFilterId);
                 return null;
-            }, this, backToDefault: ShowDialog)
+            }, this, showViewCommand: ShowDialog)
             {
                 Title = Resources.FilterEditorSavingProgressTitle,
                 InvokeButtonText = Resources.FilterEditorSavingProgressButton,
@@ -2674,7 +2680,7 @@ namespace Sollenix.ViewModel.FilterEditor
             // Every DNS filter gets the same reason, whatever its group.
             if (filter.Type == FilterSubscriptionType.Dns)
             {
-                return new InactiveReason(Resources.InactiveReasonDnsProtection, RouteName.DnsFilterContent);
+                return new InactiveReason(Resources.InactiveReasonDnsProtection, RouteName.ProtectionDnsProtection);
             }
 
             if (filter.FilterSubscriptionGroup == null)
@@ -2695,10 +2701,10 @@ namespace Sollenix.ViewModel.FilterEditor
                 {
                     return new InactiveReason(
                         Resources.InactiveReasonLanguageSpecific,
-                        RouteName.LanguageFiltering);
+                        RouteName.ProtectionLanguageSpecificAdBlocking);
                 }
 
-                return new InactiveReason(Resources.InactiveReasonAdBlocking, RouteName.AdBlocking);
+                return new InactiveReason(Resources.InactiveReasonAdBlocking, RouteName.ProtectionAdBlocking);
             }
 
             if (INACTIVE_REASON_FACTORIES.TryGetValue(groupId, out var factory))
@@ -2717,7 +2723,7 @@ namespace Sollenix.ViewModel.FilterEditor
             // Only ad-blocking filters of group 2 that are listed in TRACKING_FILTER_PRESET_MAP
             // can be excluded. Every other path resets the flag to false, so a filter leaving that
             // state does not keep a stale true.
-            if (filter.Type != FilterSubscriptionType.Adblocker ||
+            if (filter.Type != FilterSubscriptionType.Standard ||
                 filter.FilterSubscriptionGroup?.GroupId != 2)
             {
                 filter.IsExcludedByTrackingLevel = false;
@@ -2752,7 +2758,7 @@ namespace Sollenix.ViewModel.FilterEditor
                 return;
             }
 
-            var preset = TrackingProtectionSettingsPreset.GetTrackingProtectionSettingsByLevel(level);
+            var preset = TrackingProtectionSettingsPreset.GetTrackingProtectionSettingsByLevel((Sollenix.Global.Model.Protobuf.TrackingSettingsLevel)level);
             if (preset == null)
             {
                 Logger.Warn("FilterEditorViewModel.UpdateFilterTrackingLevelExclusion: no preset found for tracking level {0}", level);
