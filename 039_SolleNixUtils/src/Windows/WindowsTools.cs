@@ -31,6 +31,14 @@ namespace SolleNix.Utils.Windows
         }
 
         /// <summary>
+        /// Opens the window in the middle of the screen.
+        /// </summary>
+        public static void CenterWindow(System.Windows.Window window)
+        {
+            window.WindowStartupLocation = System.Windows.WindowStartupLocation.CenterScreen;
+        }
+
+        /// <summary>
         /// Requests the system timer resolution, in 100-nanosecond units (156250 is the default
         /// 15.625 ms); returns the resolution now in force, 0 when it can't be set.
         /// </summary>
