@@ -46,12 +46,6 @@ namespace Sollenix
         /// </summary>
         public static void ShowSettingsTab(string tabName) => OpenTab(RouteName.Settings);
 
-        /// <summary>
-        /// Opens the user rules of the DNS or the ad-blocking filtering; the filter id has no
-        /// counterpart among the routes.
-        /// </summary>
-        public static void ShowRulesEditor(int filterId, bool isDns) =>
-            OpenTab(isDns ? RouteName.ProtectionDnsUserRules : RouteName.ProtectionAdBlockingUserRules);
 
         /// <summary>
         /// Opens the user rules of the filter subscription type's filtering

@@ -215,7 +215,7 @@ namespace Sollenix.Helpers
         /// </summary>
         /// <typeparam name="T">Required children type</typeparam>
         /// <param name="parent">Parent control</param>
-        public static IEnumerable<T> FindVisualChildrenByType<T>(DependencyObject parent) where T : DependencyObject
+        public static IEnumerable<T> FindVisualChildrenByType<T>(this DependencyObject parent) where T : DependencyObject
         {
             if (parent == null)
             {

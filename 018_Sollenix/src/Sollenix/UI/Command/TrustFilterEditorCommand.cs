@@ -7,6 +7,11 @@ namespace Sollenix.UI.Command
 {
     public class TrustFilterEditorCommand : ICommand<object>
     {
+        public TrustFilterEditorCommand()
+            : base(ExecuteCommand)
+        {
+        }
+
         public static void ExecuteCommand(object param)
         {
             // Any parameter that is not a FilterSubscriptionUI is ignored.

@@ -17,6 +17,7 @@ namespace Sollenix.UI.Services
     using Sollenix.UI.Events;
     using Sollenix.UI.Model;
     using Sollenix.UI.Utilities;
+    using Sollenix.UI.Extensions;
     using Sollenix.ViewModel.FilterEditor;
     using Sollenix.View.Dialogs;
     using Sollenix.View.FilterEditor;
@@ -240,7 +241,7 @@ namespace Sollenix.UI.Services
         {
             // Opening the editor comes first, because the existing-window lookup below finds only
             // a window that is already open.
-            ShowFilterEditor(FilterSubscriptionType.Adblocker);
+            ShowFilterEditor(FilterSubscriptionType.Standard);
             var filterEditorView = App.GetExistingWindow(typeof(AdBlockerFilterEditorView));
             var existingFilterEditorView = filterEditorView?.DataContext as AdblockerFilterEditorViewModel;
             // The dialog is hosted by the editor view model, so if the editor window or its
@@ -258,7 +259,7 @@ namespace Sollenix.UI.Services
             // The editor's ShowDialog is passed in as well, so the detected-filter dialog can open
             // further dialogs inside the same editor.
             var filterSubscriptionDetectedDialogViewModel = new FilterSubscriptionDetectedDialogViewModel(existingFilterEditorView, filterSubscriptionMetaSet,
-                m_FilterSubscriptionService, existingFilterEditorView.ShowDialog, FilterSubscriptionType.Adblocker);
+                m_FilterSubscriptionService, existingFilterEditorView.ShowDialog, FilterSubscriptionType.Standard);
             existingFilterEditorView.ShowDialog(filterSubscriptionDetectedDialogViewModel);
         }
         #endregion

@@ -9,6 +9,7 @@ using System.Windows.Data;
 using System.Windows.Input;
 using SolleNix.Utils.Base;
 using SolleNix.Utils.Base.Logging;
+using SolleNix.Utils.UI.Helpers;
 using SolleNix.Utils.UI.Wpf;
 using Sollenix.CustomWindows.ChromeWindow;
 using Sollenix.Helpers;
@@ -102,7 +103,7 @@ namespace Sollenix.View.FilteringLog
 
             // The token is kept so Closed can unsubscribe from the hub.
             m_DisconnectedToken = ClientServiceLocator.Hub.Subscribe<DisconnectedMessage>(OnClientDisconnected);
-            Utils.WindowsTools.CenterWindow(this);
+            SolleNix.Utils.Windows.WindowsTools.CenterWindow(this);
 
             // Recomputed on every size change, so the cap is refreshed whenever the window is
             // resized.
@@ -154,7 +155,7 @@ namespace Sollenix.View.FilteringLog
                 ClientServiceLocator.Hub.Unsubscribe<DisconnectedMessage>(m_DisconnectedToken);
                 m_DisconnectedToken.Dispose();
             }
-            Utils.WindowsTools.SetSystemTimerResolution(156250);
+            SolleNix.Utils.Windows.WindowsTools.SetSystemTimerResolution(156250);
         }
 
         private void OnClientDisconnected(DisconnectedMessage message)

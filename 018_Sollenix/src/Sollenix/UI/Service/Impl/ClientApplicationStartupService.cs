@@ -21,6 +21,10 @@ using TinyMessenger;
 
 namespace Sollenix.UI.Service.Impl
 {
+    using ClientHelloSplitStrategy = Sollenix.Global.Model.Protobuf.ClientHelloSplitStrategy;
+    using Exception = System.Exception;
+    using Logger = SolleNix.Utils.Base.Logging.Logger;
+
     /// <summary>
     /// Manages client application startup and initialization processes.
     /// </summary>
@@ -134,27 +138,27 @@ namespace Sollenix.UI.Service.Impl
             }
 
             InitializeInternal();
-            OnApplicationReady(ApplicationReadyStatus.Success);
+            OnApplicationReady(ApplicationReadyStatus.Started);
         }
 
         /// <inheritdoc />
         public void OnUpgradeSuccessful()
         {
-            HandleUpgradeCompletion(ApplicationReadyStatus.UpgradeSucceeded);
+            HandleUpgradeCompletion(ApplicationReadyStatus.UpgradeSuccessful);
         }
 
         /// <inheritdoc />
         public void OnApplicationUpgradeFailed()
         {
-            // A failed service upgrade still reports Success, so the UI starts normally on the
+            // A failed service upgrade still reports Started, so the UI starts normally on the
             // previous service.
-            HandleUpgradeCompletion(ApplicationReadyStatus.Success);
+            HandleUpgradeCompletion(ApplicationReadyStatus.Started);
         }
 
         /// <inheritdoc />
         public void OnSettingsUpgradeFailed()
         {
-            HandleUpgradeCompletion(ApplicationReadyStatus.SettingsUpgradeFailed);
+            HandleUpgradeCompletion(ApplicationReadyStatus.UpgradeFailed);
         }
 
         public void Dispose()
@@ -262,7 +266,7 @@ namespace Sollenix.UI.Service.Impl
                 return false;
             }
 
-            // No stored protection state yet counts as connected; only an explicit NullIpcChannel
+            // No stored protection state yet counts as connected; only an explicit NoConnection
             // state keeps the wait going.
             var lastResult = m_ProtectionStateResultStorage.GetValue();
             if (lastResult == null)
@@ -270,7 +274,7 @@ namespace Sollenix.UI.Service.Impl
                 return true;
             }
 
-            return lastResult.ProtectionState != ProtectionState.NullIpcChannel;
+            return lastResult.ProtectionState != ProtectionState.NoConnection;
         }
 
         /// <summary>
