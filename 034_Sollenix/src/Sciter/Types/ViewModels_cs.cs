@@ -58,7 +58,6 @@ namespace SolleNix.Sciter.Types
         [OriginalName("BlockingMode_address")] Address = 3,
         [OriginalName("BlockingMode_unspecified_address")] UnspecifiedAddress = 4,
         [OriginalName("BlockingMode_ipv4_address")] Ipv4Address = 5,
-        [OriginalName("BlockingMode_unspecified_ip")] UnspecifiedIp = 6,
         [OriginalName("BlockingMode_send_http403_error")] SendHttp403Error = 7,
         [OriginalName("BlockingMode_ipv6_address")] Ipv6Address = 8,
     }
@@ -388,11 +387,9 @@ namespace SolleNix.Sciter.Types
         [OriginalName("ProtectionState_disabling")] Disabling = 4,
         [OriginalName("ProtectionState_error")] Error = 5,
         [OriginalName("ProtectionState_restarting")] Restarting = 6,
-        [OriginalName("ProtectionState_started")] Started = 7,
         [OriginalName("ProtectionState_applying_settings")] ApplyingSettings = 8,
         [OriginalName("ProtectionState_stop_protection_requested")] StopProtectionRequested = 9,
         [OriginalName("ProtectionState_attempt_to_stop_protection")] AttemptToStopProtection = 10,
-        [OriginalName("ProtectionState_stopped")] Stopped = 11,
     }
 
     /// <summary>

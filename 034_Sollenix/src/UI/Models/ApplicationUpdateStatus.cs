@@ -19,8 +19,6 @@ namespace Sollenix.UI.Models {
     [pbr::OriginalName("ApplicationUpdateStatus_downloaded")] Downloaded = 3,
     [pbr::OriginalName("ApplicationUpdateStatus_failed_to_update")] FailedToUpdate = 4,
     [pbr::OriginalName("ApplicationUpdateStatus_failed_to_check")] FailedToCheck = 5,
-    [pbr::OriginalName("ApplicationUpdateStatus_update_is_available")] UpdateIsAvailable = 6,
-    [pbr::OriginalName("ApplicationUpdateStatus_app_is_actual")] AppIsActual = 7,
   }
 
   #endregion

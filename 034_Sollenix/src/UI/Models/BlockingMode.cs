@@ -19,7 +19,6 @@ namespace Sollenix.UI.Models {
     [pbr::OriginalName("BlockingMode_address")] Address = 3,
     [pbr::OriginalName("BlockingMode_unspecified_address")] UnspecifiedAddress = 4,
     [pbr::OriginalName("BlockingMode_send_http403_error")] SendHttp403Error = 5,
-    [pbr::OriginalName("BlockingMode_unspecified_ip")] UnspecifiedIp = 6,
     [pbr::OriginalName("BlockingMode_ipv4_address")] Ipv4Address = 7,
     [pbr::OriginalName("BlockingMode_ipv6_address")] Ipv6Address = 8,
   }

@@ -17,8 +17,6 @@ namespace Sollenix.UI.Models {
     [pbr::OriginalName("EntityType_filter")] Filter = 1,
     [pbr::OriginalName("EntityType_extension")] Extension = 2,
     [pbr::OriginalName("EntityType_browsing_security_database")] BrowsingSecurityDatabase = 3,
-    [pbr::OriginalName("EntityType_filters")] Filters = 4,
-    [pbr::OriginalName("EntityType_userscripts")] Userscripts = 5,
     [pbr::OriginalName("EntityType_application")] Application = 6,
   }
 

@@ -19,11 +19,7 @@ namespace Sollenix.UI.Models {
     [pbr::OriginalName("EntityUpdateStatus_failed_to_update")] FailedToUpdate = 3,
     [pbr::OriginalName("EntityUpdateStatus_unknown")] Unknown = 4,
     [pbr::OriginalName("EntityUpdateStatus_disabled")] Disabled = 5,
-    [pbr::OriginalName("EntityUpdateStatus_updated")] Updated = 6,
     [pbr::OriginalName("EntityUpdateStatus_in_progress")] InProgress = 7,
-    [pbr::OriginalName("EntityUpdateStatus_checking_for_updates_failed")] CheckingForUpdatesFailed = 8,
-    [pbr::OriginalName("EntityUpdateStatus_update_failed")] UpdateFailed = 9,
-    [pbr::OriginalName("EntityUpdateStatus_no_updates")] NoUpdates = 10,
   }
 
   #endregion

@@ -14,10 +14,8 @@ namespace Sollenix.UI.Models
       [pbr::OriginalName("ProtectionState_disabling")] Disabling = 4,
       [pbr::OriginalName("ProtectionState_error")] Error = 5,
       [pbr::OriginalName("ProtectionState_restarting")] Restarting = 6,
-      [pbr::OriginalName("ProtectionState_started")] Started = 7,
       [pbr::OriginalName("ProtectionState_applying_settings")] ApplyingSettings = 8,
       [pbr::OriginalName("ProtectionState_stop_protection_requested")] StopProtectionRequested = 9,
       [pbr::OriginalName("ProtectionState_attempt_to_stop_protection")] AttemptToStopProtection = 10,
-      [pbr::OriginalName("ProtectionState_stopped")] Stopped = 11,
     }
 }

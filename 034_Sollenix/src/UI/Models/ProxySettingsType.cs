@@ -10,7 +10,5 @@ namespace Sollenix.UI.Models
       [pbr::OriginalName("ProxySettingsType_no_proxy")] NoProxy = 1,
       [pbr::OriginalName("ProxySettingsType_system_default")] SystemDefault = 2,
       [pbr::OriginalName("ProxySettingsType_manual")] Manual = 3,
-      [pbr::OriginalName("ProxySettingsType_system_proxy")] SystemProxy = 4,
-      [pbr::OriginalName("ProxySettingsType_manual_proxy")] ManualProxy = 5,
     }
 }

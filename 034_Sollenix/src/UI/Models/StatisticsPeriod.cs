@@ -15,6 +15,5 @@ namespace Sollenix.UI.Models
       [pbr::OriginalName("StatisticsPeriod_today")] Today = 5,
       [pbr::OriginalName("StatisticsPeriod_last_week")] LastWeek = 6,
       [pbr::OriginalName("StatisticsPeriod_last_month")] LastMonth = 7,
-      [pbr::OriginalName("StatisticsPeriod_total")] Total = 8,
     }
 }

@@ -10,6 +10,5 @@ namespace Sollenix.UI.Models
       [pbr::OriginalName("TrialStatus_started")] Started = 1,
       [pbr::OriginalName("TrialStatus_expired")] Expired = 2,
       [pbr::OriginalName("TrialStatus_not_started")] NotStarted = 3,
-      [pbr::OriginalName("TrialStatus_finished")] Finished = 4,
     }
 }

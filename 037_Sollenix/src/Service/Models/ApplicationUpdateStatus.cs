@@ -35,13 +35,5 @@ namespace Sollenix.Service.Models
         [global::Google.Protobuf.Reflection.OriginalName("ApplicationUpdateStatus_downloaded")]
         [global::System.Runtime.Serialization.EnumMember]
         Downloaded = 3,
-
-        [global::Google.Protobuf.Reflection.OriginalName("ApplicationUpdateStatus_update_is_available")]
-        [global::System.Runtime.Serialization.EnumMember]
-        UpdateIsAvailable = 4,
-
-        [global::Google.Protobuf.Reflection.OriginalName("ApplicationUpdateStatus_app_is_actual")]
-        [global::System.Runtime.Serialization.EnumMember]
-        AppIsActual = 5,
     }
 }

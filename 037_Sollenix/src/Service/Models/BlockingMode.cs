@@ -47,10 +47,6 @@ namespace Sollenix.Service.Models
         [global::System.Runtime.Serialization.EnumMember]
         SendHttp403Error = 5,
 
-        [global::Google.Protobuf.Reflection.OriginalName("BlockingMode_unspecified_ip")]
-        [global::System.Runtime.Serialization.EnumMember]
-        UnspecifiedIp = 6,
-
         [global::Google.Protobuf.Reflection.OriginalName("BlockingMode_ipv4_address")]
         [global::System.Runtime.Serialization.EnumMember]
         Ipv4Address = 7,

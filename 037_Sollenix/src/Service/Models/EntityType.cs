@@ -36,14 +36,6 @@ namespace Sollenix.Service.Models
         [global::System.Runtime.Serialization.EnumMember]
         BrowsingSecurityDatabase = 3,
 
-        [global::Google.Protobuf.Reflection.OriginalName("EntityType_filters")]
-        [global::System.Runtime.Serialization.EnumMember]
-        Filters = 4,
-
-        [global::Google.Protobuf.Reflection.OriginalName("EntityType_userscripts")]
-        [global::System.Runtime.Serialization.EnumMember]
-        Userscripts = 5,
-
         [global::Google.Protobuf.Reflection.OriginalName("EntityType_application")]
         [global::System.Runtime.Serialization.EnumMember]
         Application = 6,

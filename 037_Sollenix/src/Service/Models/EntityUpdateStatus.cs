@@ -60,18 +60,12 @@ namespace Sollenix.Service.Models
         Deleted = 8,
 
         [global::System.Runtime.Serialization.EnumMember]
-        Updated = 9,
-
-        [global::System.Runtime.Serialization.EnumMember]
         InProgress = 10,
 
         [global::System.Runtime.Serialization.EnumMember]
-        CheckingForUpdatesFailed = 11,
+        NoOnlineConnection = 11,
 
         [global::System.Runtime.Serialization.EnumMember]
-        UpdateFailed = 12,
-
-        [global::System.Runtime.Serialization.EnumMember]
-        NoUpdates = 13,
+        Success = 12,
     }
 }

@@ -82,22 +82,6 @@ namespace Sollenix.Service.Models
         [global::System.Runtime.Serialization.EnumMember]
         OneTimeUpdate = 10,
 
-        [global::Google.Protobuf.Reflection.OriginalName("FilterUpdateInterval_one_hour")]
-        [global::System.Runtime.Serialization.EnumMember]
-        OneHour = 11,
-
-        [global::Google.Protobuf.Reflection.OriginalName("FilterUpdateInterval_six_hours")]
-        [global::System.Runtime.Serialization.EnumMember]
-        SixHours = 12,
-
-        [global::Google.Protobuf.Reflection.OriginalName("FilterUpdateInterval_twelve_hours")]
-        [global::System.Runtime.Serialization.EnumMember]
-        TwelveHours = 13,
-
-        [global::Google.Protobuf.Reflection.OriginalName("FilterUpdateInterval_one_day")]
-        [global::System.Runtime.Serialization.EnumMember]
-        OneDay = 14,
-
         [global::Google.Protobuf.Reflection.OriginalName("FilterUpdateInterval_five_days")]
         [global::System.Runtime.Serialization.EnumMember]
         FiveDays = 15,

@@ -57,10 +57,6 @@ namespace Sollenix.Service.Models
         [global::System.Runtime.Serialization.EnumMember]
         Restarting = 6,
 
-        [global::Google.Protobuf.Reflection.OriginalName("ProtectionState_started")]
-        [global::System.Runtime.Serialization.EnumMember]
-        Started = 7,
-
         [global::Google.Protobuf.Reflection.OriginalName("ProtectionState_applying_settings")]
         [global::System.Runtime.Serialization.EnumMember]
         ApplyingSettings = 8,
@@ -72,9 +68,5 @@ namespace Sollenix.Service.Models
         [global::Google.Protobuf.Reflection.OriginalName("ProtectionState_attempt_to_stop_protection")]
         [global::System.Runtime.Serialization.EnumMember]
         AttemptToStopProtection = 10,
-
-        [global::Google.Protobuf.Reflection.OriginalName("ProtectionState_stopped")]
-        [global::System.Runtime.Serialization.EnumMember]
-        Stopped = 11,
     }
 }

@@ -42,13 +42,5 @@ namespace Sollenix.Service.Models
         [global::Google.Protobuf.Reflection.OriginalName("ProxySettingsType_user_defined")]
         [global::System.Runtime.Serialization.EnumMember]
         UserDefined = 4,
-
-        [global::Google.Protobuf.Reflection.OriginalName("ProxySettingsType_system_proxy")]
-        [global::System.Runtime.Serialization.EnumMember]
-        SystemProxy = 5,
-
-        [global::Google.Protobuf.Reflection.OriginalName("ProxySettingsType_manual_proxy")]
-        [global::System.Runtime.Serialization.EnumMember]
-        ManualProxy = 6,
     }
 }

@@ -54,9 +54,5 @@ namespace Sollenix.Service.Models
         [global::Google.Protobuf.Reflection.OriginalName("StatisticsPeriod_last_month")]
         [global::System.Runtime.Serialization.EnumMember]
         LastMonth = 7,
-
-        [global::Google.Protobuf.Reflection.OriginalName("StatisticsPeriod_total")]
-        [global::System.Runtime.Serialization.EnumMember]
-        Total = 8,
     }
 }

@@ -140,9 +140,6 @@ namespace Sollenix.Service.Models
         [EnumMember]
         [Google.Protobuf.Reflection.OriginalName("TrialStatus_not_started")]
         NotStarted = 3,
-        [EnumMember]
-        [Google.Protobuf.Reflection.OriginalName("TrialStatus_finished")]
-        Finished = 4,
     }
 
     /// <summary>

@@ -45,10 +45,6 @@ namespace Sollenix.Global.Model.Protobuf
         [global::System.Runtime.Serialization.EnumMember]
         Ipv4Address = 5,
 
-        [global::Google.Protobuf.Reflection.OriginalName("DnsBlockingMode_unspecified_ip")]
-        [global::System.Runtime.Serialization.EnumMember]
-        UnspecifiedIp = 6,
-
         [global::Google.Protobuf.Reflection.OriginalName("DnsBlockingMode_send_http403_error")]
         [global::System.Runtime.Serialization.EnumMember]
         SendHttp403Error = 7,
