@@ -37,6 +37,14 @@ namespace SolleNix.Sciter.Types
         }
     }
 
+    public sealed partial class ProtectionStateResult
+    {
+        public ProtectionStateResult(ProtectionState protectionState) : this()
+        {
+            ProtectionState = protectionState;
+        }
+    }
+
     public sealed partial class UserRulesViewStateChangedType
     {
         /// <summary>

@@ -390,6 +390,7 @@ namespace SolleNix.Sciter.Types
         [OriginalName("ProtectionState_applying_settings")] ApplyingSettings = 8,
         [OriginalName("ProtectionState_stop_protection_requested")] StopProtectionRequested = 9,
         [OriginalName("ProtectionState_attempt_to_stop_protection")] AttemptToStopProtection = 10,
+        NoConnection = 12,
     }
 
     /// <summary>
