@@ -626,6 +626,11 @@ namespace Sollenix.Commons
         /// </summary>
         public const string COMMENT_CASE = "!";
 
+        /// <summary>
+        /// A tray menu row with this header is a separator
+        /// </summary>
+        public const string HYPHEN = "-";
+
         public const string DISABLED_RULE_PREFIX = "!#disable ";
 
         /// <summary>
