@@ -36,6 +36,8 @@ using Timer = System.Timers.Timer;
 
 namespace Sollenix.Helpers
 {
+    using Exception = System.Exception;
+
     public sealed class TaskbarMenu : TaskBarMenuBase
     {
         #region Menu builder constants and vars
@@ -71,7 +73,7 @@ namespace Sollenix.Helpers
             !ClientServiceLocator.IoC.Resolve<IClientExtensionService>().IsUpdateInProcess &&
             !ClientServiceLocator.IoC.Resolve<IClientFilterSubscriptionService>().IsUpdateInProcess;
 
-        private static readonly Func<bool> CHECK_ACCESS = () => ClientServiceLocator.IoC.CanResolve<IClientAccessService>() && ClientServiceLocator.IoC.Resolve<IClientAccessService>().CheckAccess();
+        private static readonly Func<bool> CHECK_ACCESS = () => ClientServiceLocator.IoC.CanResolve<IClientAccessService>() && ClientServiceLocator.IoC.Resolve<IClientAccessService>().CheckAccess(null);
 
         private static readonly Func<bool> CHECK_AVAILABLE_BOLD_STYLE_FOR_OPEN_SOLLENIX_MENU = () => !CheckIsAvailableUpdateExist();
         
@@ -294,7 +296,7 @@ namespace Sollenix.Helpers
 
             // Update icon can't be available simultaneously with protection is disabled or license is blocked
             // Update icon has more priority
-            if (protectionState == ProtectionState.ProtectorStartFailed)
+            if (protectionState == ProtectionState.Error)
             {
                 return ICON_WARNING_TASKBAR_NAME;
             }
@@ -305,7 +307,7 @@ namespace Sollenix.Helpers
                 return ICON_EXPIRED_TASKBAR_NAME;
             }
 
-            if (protectionState == ProtectionState.CompletelyDisabled)
+            if (protectionState == ProtectionState.Disabled)
             {
                 return ICON_PAUSE_TASKBAR_NAME;
             }
@@ -355,8 +357,8 @@ namespace Sollenix.Helpers
 
             // Currently, it's impossible to enable protection at the start of application, or on language change, because now Sollenix doesn't have any service at that time
             var protectionDisabled = m_ProtectionState != ProtectionState.Enabled
-                                  && m_ProtectionState != ProtectionState.ApiError
-                                  && m_ProtectionState != ProtectionState.NotConfigured;
+                                  && m_ProtectionState != ProtectionState.NoConnection
+                                  && m_ProtectionState != ProtectionState.Unknown;
             var licenseBlocked = IsLicenseBlocked(ClientServiceLocator.IoC.Resolve<IClientLicenseService>());
 
             return protectionDisabled && !licenseBlocked;
@@ -367,7 +369,7 @@ namespace Sollenix.Helpers
             if (!ClientServiceLocator.IsConnected ||
                 !ClientServiceLocator.IoC.CanResolve<IClientProtectionService>() ||
                 !ClientServiceLocator.IoC.CanResolve<IClientAccessService>() ||
-                !ClientServiceLocator.IoC.Resolve<IClientAccessService>().CheckAccess())
+                !ClientServiceLocator.IoC.Resolve<IClientAccessService>().CheckAccess(null))
                 return false;
 
             return true;
@@ -444,7 +446,7 @@ namespace Sollenix.Helpers
                         Header = Resources.TaskbarMenuAdvancedSettings,
                         Command = () =>
                         {
-                            App.OpenTab(RouteName.Advanced);
+                            App.OpenTab(RouteName.SettingsAdvanced);
                         }
                     },
                     new MenuRow
@@ -544,7 +546,7 @@ namespace Sollenix.Helpers
                                        Header = Resources.TaskbarMenuOpenFilterEditor,
                                        Command = () =>
                                        {
-                                           App.ShowRulesEditor(RustConstants.UserFilterId, FilterSubscriptionType.UserRules);
+                                           App.ShowRulesEditor(RustConstants.UserFilterId, FilterSubscriptionType.Standard);
                                        }
                                    },
                                    // Open "Your BlockList DNS Rules"
@@ -553,7 +555,7 @@ namespace Sollenix.Helpers
                                        Header = Resources.TaskbarMenuOpenDnsEditor,
                                        Command = () =>
                                        {
-                                           App.ShowRulesEditor(RustConstants.UserFilterId, FilterSubscriptionType.UserBlockListRules);
+                                           App.ShowRulesEditor(RustConstants.UserFilterId, FilterSubscriptionType.Dns);
                                        }
                                    }
                                }
@@ -591,13 +593,13 @@ namespace Sollenix.Helpers
                            new MenuRow
                            {
                                Header = Resources.TaskbarMenuSupport,
-                               Command = () => App.OpenTab(RouteName.Support)
+                               Command = () => App.OpenTab(RouteName.SettingsSupport)
                            },
                            // About
                            new MenuRow
                            {
                                Header = Resources.TaskbarMenuAbout,
-                               Command = () => App.OpenTab(RouteName.About)
+                               Command = () => App.OpenTab(RouteName.SettingsAbout)
                            },
                            // Exit
                            SEPARATOR,
@@ -607,7 +609,7 @@ namespace Sollenix.Helpers
                            {
                                IsEnabled = () => ClientServiceLocator.IsConnected,
                                Header = Resources.TaskbarMenuExitWithoutStop,
-                               Command = () => FastThreadPool.SubmitTask(() => m_ClientAppStateControlService.CloseApp(needToStopOrStartComponents: false, needFastShutdown: true))
+                               Command = () => FastThreadPool.SubmitTask(() => m_ClientAppStateControlService.CloseApp(false, true))
                            },
 
                            // Exit from application
@@ -667,13 +669,13 @@ namespace Sollenix.Helpers
             // show dialog
             if (MessageBoxEx.Show(Resources.TaskbarMenuResetStatisticsTitle,
                     Resources.TaskbarMenuResetStatisticsDescription,
-                    MessageBoxButton.OKCancel, System.Windows.Application.Current.MainWindow, null, true) == MessageBoxResult.OK)
+                    MessageBoxButton.OKCancel, System.Windows.Application.Current.MainWindow) == MessageBoxResult.OK)
             {
                 m_ClientStatisticService.ClearStatistics();
 
                 MessageBoxEx.Show(Resources.TaskbarMenuResetStatisticsSuccessTitle,
                 Resources.TaskbarMenuResetStatisticsSuccessDescription,
-                MessageBoxButton.OK, System.Windows.Application.Current.MainWindow, null, true);
+                MessageBoxButton.OK, System.Windows.Application.Current.MainWindow);
             }
         }
         #endregion
@@ -742,7 +744,7 @@ namespace Sollenix.Helpers
             base.SubscribeToEvents();
 
             NotifyIcon.MouseClick += ShowMainWindowHandler;
-            m_UpdateService.StateChanged += UpdateIcon;
+            m_UpdateService.PropertyChanged += UpdateIcon;
             m_ClientUserPreferencesService.OnThemeChanged += OnThemeChanged;
             m_SettingsService.PropertyChanged += UpdateStatus;
             m_ClientAccessService.PropertyChanged += UpdateStatus;
@@ -807,7 +809,7 @@ namespace Sollenix.Helpers
             base.UnsubscribeFromEvents();
 
             NotifyIcon.MouseClick -= ShowMainWindowHandler;
-            m_UpdateService.StateChanged -= UpdateIcon;
+            m_UpdateService.PropertyChanged -= UpdateIcon;
             m_ClientUserPreferencesService.OnThemeChanged -= OnThemeChanged;
             m_SettingsService.PropertyChanged -= UpdateStatus;
             m_ClientAccessService.PropertyChanged -= UpdateStatus;
@@ -835,7 +837,7 @@ namespace Sollenix.Helpers
             FastThreadPool.SubmitTask(delegate
             {
                 Thread.Sleep(100);
-                WpfUtils.RunOnUiThread(App.RestoreMainWindow, waitUntilFinished: true, allowNestedInvocationsOnDispatcher: true, priority: DispatcherPriority.Normal);
+                WpfUtils.RunOnUiThread(App.RestoreMainWindow, false, false, DispatcherPriority.Normal);
             });
 
             Logger.Info($"Finished - {nameof(ShowMainWindowHandler)}");
@@ -883,10 +885,10 @@ namespace Sollenix.Helpers
                         var protectionState = GetProtectionState();
 
                         // Initialize enablement status text
-                        var enableText = protectionState == ProtectionState.ProtectorStartFailed
-                                         || protectionState == ProtectionState.CompletelyDisabled
-                                         || protectionState == ProtectionState.NotConfigured
-                                         || protectionState == ProtectionState.ApiError 
+                        var enableText = protectionState == ProtectionState.Error
+                                         || protectionState == ProtectionState.Disabled
+                                         || protectionState == ProtectionState.Unknown
+                                         || protectionState == ProtectionState.NoConnection 
                             ? Resources.MainWindowProtectionDisabled : Resources.MainWindowProtectionEnabled;
 
                         // Initialize status update text
@@ -895,7 +897,7 @@ namespace Sollenix.Helpers
                         // then left empty.
                         if (m_SubscriptionService.LastFilterUpdateTime != DateTime.MinValue)
                         {
-                            var converter = new Sollenix.UI.Converters.TimeSpanConverter();
+                            var converter = new Sollenix.Formatters.TimeSpanConverter();
                             lastUpdateText = string.Format(Resources.MainWindowFiltersWereUpdated, converter.Convert(m_SubscriptionService.LastFilterUpdateTime, null, null, null));
                         }
 

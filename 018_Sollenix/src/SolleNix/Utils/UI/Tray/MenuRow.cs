@@ -29,6 +29,8 @@ namespace SolleNix.Utils.UI.Tray
         /// </summary>
         public Func<bool> IsChecked { get; set; }
 
+        public Func<bool> IsBold { get; set; }
+
         public List<MenuRow> Children { get; set; }
     }
 }

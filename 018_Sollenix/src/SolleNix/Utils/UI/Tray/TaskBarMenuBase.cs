@@ -12,7 +12,7 @@ namespace SolleNix.Utils.UI.Tray
 
     /// <summary>
     /// The tray icon and its right-click menu. A subclass fills <see cref="MenuRows"/>; this class
-    /// turns them into menu items and re-reads their visible, enabled and checked states when the
+    /// turns them into menu items and re-reads their visible, enabled, checked and bold states when the
     /// menu opens and, throttled, when the subclass reports a change.
     /// </summary>
     public abstract class TaskBarMenuBase
@@ -184,6 +184,15 @@ namespace SolleNix.Utils.UI.Tray
                 if (pair.Key is ToolStripMenuItem menuItem && row.IsChecked != null)
                 {
                     menuItem.Checked = row.IsChecked();
+                }
+
+                if (row.IsBold != null)
+                {
+                    bool isBold = row.IsBold();
+                    if (pair.Key.Font.Bold != isBold)
+                    {
+                        pair.Key.Font = new System.Drawing.Font(pair.Key.Font, isBold ? System.Drawing.FontStyle.Bold : System.Drawing.FontStyle.Regular);
+                    }
                 }
             }
         }
