@@ -1035,10 +1035,10 @@ namespace Sollenix.UI
                         else
                         {
                             Logger.Warn(va.vb.ao());
-                            // A waitTimeout of zero means this call does not block. Whether the
-                            // forced stop has taken effect is re-read from the flag file and the
+                            // isWaitForRun false means this call does not block. Whether the
+                            // stop has taken effect is re-read from the flag file and the
                             // process right after.
-                            windowsSvc.StopWindowsService(isWaitForRun: true, waitTimeout: TimeSpan.Zero);
+                            windowsSvc.StopWindowsService(isWaitForRun: false, waitTimeout: TimeSpan.Zero);
                             servicePreviousSucceeded = IsServiceStopping();
                         }
                     }
@@ -1058,9 +1058,9 @@ namespace Sollenix.UI
             else
             {
                 timeoutForWaitingMutex = GetTimeoutForWaitingMutex();
-                // The process is not running, so a forced start is issued without blocking.
+                // The process is not running, so a start is issued without blocking.
                 // Readiness is detected only through the singleton mutex wait below.
-                windowsSvc.StartWindowsService(isWaitForRun: true, waitTimeout: TimeSpan.Zero);
+                windowsSvc.StartWindowsService(isWaitForRun: false, waitTimeout: TimeSpan.Zero);
             }
 
             // Whichever branch ran, the caller returns only once the service's singleton mutex
@@ -1119,8 +1119,8 @@ namespace Sollenix.UI
                 Logger.Info(va.vb.qM());
 
                 var windowsSvc = IoC.Resolve<ClientWindowsService>();
-                // force is false here, unlike the cold-start path, because the old process has
-                // already exited by this point.
+                // The old process has already exited by this point; the start does not block,
+                // the caller waits for the singleton mutex.
                 windowsSvc.StartWindowsService(isWaitForRun: false, waitTimeout: TimeSpan.Zero);
             }
 

@@ -11,7 +11,7 @@ namespace Sollenix.UI.SciterMapping.Mapping
 
 
 	/// <summary>
-	/// Maps the exclude-apps slice of the flat WindowsAdvancedSettings message to its UI group and
+	/// Maps the exclude-apps group of the WindowsAdvancedSettings message to its UI group and
 	/// back. Each field goes through the typed per-setting mapper, so any metadata those wrapper
 	/// types carry travels with the value.
 	/// </summary>
@@ -35,8 +35,9 @@ namespace Sollenix.UI.SciterMapping.Mapping
 		/// </summary>
 		protected override void MapInternal(ProtoAS source, ExcludeAppsFromFiltering target)
 		{
-			target.FilteringExcludePath = m_StringAdvancedSettingMapper.Map(source.FilteringExcludePath);
-			target.ExcludeAppsFromFiltering_ = m_BooleanAdvancedSettingMapper.Map(source.ExcludeAppsFromFiltering);
+			var group = source.ExcludeAppsFromFiltering;
+			target.FilteringExcludePath = m_StringAdvancedSettingMapper.Map(group?.FilteringExcludePath);
+			target.ExcludeAppsFromFiltering_ = m_BooleanAdvancedSettingMapper.Map(group?.ExcludeAppsFromFiltering_);
 		}
 
 		/// <summary>
@@ -45,11 +46,11 @@ namespace Sollenix.UI.SciterMapping.Mapping
 		/// </summary>
 		protected override void MapInternal(ExcludeAppsFromFiltering source, ProtoAS target)
 		{
-			target.FilteringExcludePath = m_StringAdvancedSettingMapper.Map(source.FilteringExcludePath);
-			// The UI property ends in an underscore because the class shares the name
-			// ExcludeAppsFromFiltering. The proto field has no underscore, so swapping them here
-			// would not compile.
-			target.ExcludeAppsFromFiltering = m_BooleanAdvancedSettingMapper.Map(source.ExcludeAppsFromFiltering_);
+			var group = target.ExcludeAppsFromFiltering ?? (target.ExcludeAppsFromFiltering = new Proto.ExcludeAppsFromFiltering());
+			group.FilteringExcludePath = m_StringAdvancedSettingMapper.Map(source.FilteringExcludePath);
+			// Both properties end in an underscore because their classes share the name
+			// ExcludeAppsFromFiltering.
+			group.ExcludeAppsFromFiltering_ = m_BooleanAdvancedSettingMapper.Map(source.ExcludeAppsFromFiltering_);
 		}
 	}
 
@@ -76,16 +77,18 @@ namespace Sollenix.UI.SciterMapping.Mapping
 
 		protected override void MapInternal(ProtoAS source, ExcludeIpRangesFromFiltering target)
 		{
-			target.ExcludeIpRanges = m_BooleanAdvancedSettingMapper.Map(source.ExcludeIpRanges);
+			var group = source.ExcludeIpRangesFromFiltering;
+			target.ExcludeIpRanges = m_BooleanAdvancedSettingMapper.Map(group?.ExcludeIpRanges);
 			// The whole repeated list is mapped by the repeated-string mapper. An empty list stays
 			// empty rather than being skipped.
-			target.ExcludedIpRangesList = m_RepeatedStringAdvancedSettingMapper.Map(source.ExcludedIpRangesList);
+			target.ExcludedIpRangesList = m_RepeatedStringAdvancedSettingMapper.Map(group?.ExcludedIpRangesList);
 		}
 
 		protected override void MapInternal(ExcludeIpRangesFromFiltering source, ProtoAS target)
 		{
-			target.ExcludeIpRanges = m_BooleanAdvancedSettingMapper.Map(source.ExcludeIpRanges);
-			target.ExcludedIpRangesList = m_RepeatedStringAdvancedSettingMapper.Map(source.ExcludedIpRangesList);
+			var group = target.ExcludeIpRangesFromFiltering ?? (target.ExcludeIpRangesFromFiltering = new Proto.ExcludeIpRangesFromFiltering());
+			group.ExcludeIpRanges = m_BooleanAdvancedSettingMapper.Map(source.ExcludeIpRanges);
+			group.ExcludedIpRangesList = m_RepeatedStringAdvancedSettingMapper.Map(source.ExcludedIpRangesList);
 		}
 	}
 
@@ -111,24 +114,25 @@ namespace Sollenix.UI.SciterMapping.Mapping
 
 		protected override void MapInternal(ProtoAS source, TcpKeepaliveForOutgoingSockets target)
 		{
-			target.EnableTcpKeepalive = m_BooleanAdvancedSettingMapper.Map(source.EnableTcpKeepalive);
-			target.TcpKeepaliveIdleInterval = m_Uint32AdvancedSettingMapper.Map(source.TcpKeepaliveIdleInterval);
+			var group = source.TcpKeepaliveForOutgoingSockets;
+			target.EnableTcpKeepalive = m_BooleanAdvancedSettingMapper.Map(group?.EnableTcpKeepalive);
+			target.TcpKeepaliveIdleInterval = m_Uint32AdvancedSettingMapper.Map(group?.TcpKeepaliveIdleInterval);
 			// The idle interval and the timeout are separate fields. Swapping the source names
 			// here would silently swap the two timings.
-			target.TcpKeepaliveTimeoutSeconds = m_Uint32AdvancedSettingMapper.Map(source.TcpKeepaliveTimeoutSeconds);
+			target.TcpKeepaliveTimeoutSeconds = m_Uint32AdvancedSettingMapper.Map(group?.TcpKeepaliveTimeoutSeconds);
 		}
 
 		protected override void MapInternal(TcpKeepaliveForOutgoingSockets source, ProtoAS target)
 		{
-			target.EnableTcpKeepalive = m_BooleanAdvancedSettingMapper.Map(source.EnableTcpKeepalive);
-			target.TcpKeepaliveIdleInterval = m_Uint32AdvancedSettingMapper.Map(source.TcpKeepaliveIdleInterval);
-			target.TcpKeepaliveTimeoutSeconds = m_Uint32AdvancedSettingMapper.Map(source.TcpKeepaliveTimeoutSeconds);
+			var group = target.TcpKeepaliveForOutgoingSockets ?? (target.TcpKeepaliveForOutgoingSockets = new Proto.TcpKeepaliveForOutgoingSockets());
+			group.EnableTcpKeepalive = m_BooleanAdvancedSettingMapper.Map(source.EnableTcpKeepalive);
+			group.TcpKeepaliveIdleInterval = m_Uint32AdvancedSettingMapper.Map(source.TcpKeepaliveIdleInterval);
+			group.TcpKeepaliveTimeoutSeconds = m_Uint32AdvancedSettingMapper.Map(source.TcpKeepaliveTimeoutSeconds);
 		}
 	}
 
 	/// <summary>
-	/// Gathers the seven DNS fallback fields of the flat message into one UI group. The proto names
-	/// carry a Dns prefix that the UI names drop.
+	/// Maps the seven DNS fallback fields of the message's DNS fallback group to the UI group.
 	/// </summary>
 	[CreatesMappingFor(typeof(DnsFallbackSettings))]
 	[SolleNix.Utils.HashUtils.SupportedVersionHashAttribute(-661422143)]
@@ -156,15 +160,16 @@ namespace Sollenix.UI.SciterMapping.Mapping
 
 		protected override void MapInternal(ProtoAS source, DnsFallbackSettings target)
 		{
-			target.Mode = m_DnsFallbackModeAdvancedSettingMapper.Map(source.DnsFallbackMode);
+			var group = source.DnsFallback;
+			target.Mode = m_DnsFallbackModeAdvancedSettingMapper.Map(group?.Mode);
 			// CustomFallbacks and Exclusions share the same repeated-string mapper type but map
 			// different proto fields. Keep each pair matched by name.
-			target.CustomFallbacks = m_RepeatedStringAdvancedSettingMapper.Map(source.DnsCustomFallbacks);
-			target.CustomTimeout = m_Uint32AdvancedSettingMapper.Map(source.DnsCustomTimeout);
-			target.Exclusions = m_RepeatedStringAdvancedSettingMapper.Map(source.DnsExclusions);
-			target.EnableOnUpstreamsFailure = m_BooleanAdvancedSettingMapper.Map(source.DnsEnableOnUpstreamsFailure);
-			target.UseForExclusions = m_BooleanAdvancedSettingMapper.Map(source.DnsUseForExclusions);
-			target.UseOnTimeout = m_BooleanAdvancedSettingMapper.Map(source.DnsUseOnTimeout);
+			target.CustomFallbacks = m_RepeatedStringAdvancedSettingMapper.Map(group?.CustomFallbacks);
+			target.CustomTimeout = m_Uint32AdvancedSettingMapper.Map(group?.CustomTimeout);
+			target.Exclusions = m_RepeatedStringAdvancedSettingMapper.Map(group?.Exclusions);
+			target.EnableOnUpstreamsFailure = m_BooleanAdvancedSettingMapper.Map(group?.EnableOnUpstreamsFailure);
+			target.UseForExclusions = m_BooleanAdvancedSettingMapper.Map(group?.UseForExclusions);
+			target.UseOnTimeout = m_BooleanAdvancedSettingMapper.Map(group?.UseOnTimeout);
 		}
 
 		/// <summary>
@@ -173,13 +178,14 @@ namespace Sollenix.UI.SciterMapping.Mapping
 		/// </summary>
 		protected override void MapInternal(DnsFallbackSettings source, ProtoAS target)
 		{
-			target.DnsFallbackMode = m_DnsFallbackModeAdvancedSettingMapper.Map(source.Mode);
-			target.DnsCustomFallbacks = m_RepeatedStringAdvancedSettingMapper.Map(source.CustomFallbacks);
-			target.DnsCustomTimeout = m_Uint32AdvancedSettingMapper.Map(source.CustomTimeout);
-			target.DnsExclusions = m_RepeatedStringAdvancedSettingMapper.Map(source.Exclusions);
-			target.DnsEnableOnUpstreamsFailure = m_BooleanAdvancedSettingMapper.Map(source.EnableOnUpstreamsFailure);
-			target.DnsUseForExclusions = m_BooleanAdvancedSettingMapper.Map(source.UseForExclusions);
-			target.DnsUseOnTimeout = m_BooleanAdvancedSettingMapper.Map(source.UseOnTimeout);
+			var group = target.DnsFallback ?? (target.DnsFallback = new Proto.DnsFallbackSettings());
+			group.Mode = m_DnsFallbackModeAdvancedSettingMapper.Map(source.Mode);
+			group.CustomFallbacks = m_RepeatedStringAdvancedSettingMapper.Map(source.CustomFallbacks);
+			group.CustomTimeout = m_Uint32AdvancedSettingMapper.Map(source.CustomTimeout);
+			group.Exclusions = m_RepeatedStringAdvancedSettingMapper.Map(source.Exclusions);
+			group.EnableOnUpstreamsFailure = m_BooleanAdvancedSettingMapper.Map(source.EnableOnUpstreamsFailure);
+			group.UseForExclusions = m_BooleanAdvancedSettingMapper.Map(source.UseForExclusions);
+			group.UseOnTimeout = m_BooleanAdvancedSettingMapper.Map(source.UseOnTimeout);
 		}
 	}
 
@@ -203,16 +209,18 @@ namespace Sollenix.UI.SciterMapping.Mapping
 
 		protected override void MapInternal(ProtoAS source, FilterSecureDns target)
 		{
-			target.SecureDnsFilteringMethod = m_SecureDnsFilteringMethodAdvancedSettingMapper.Map(source.SecureDnsFilteringMethod);
-			target.FilterSecureDns_ = m_BooleanAdvancedSettingMapper.Map(source.FilterSecureDns);
+			var group = source.FilterSecureDns;
+			target.SecureDnsFilteringMethod = m_SecureDnsFilteringMethodAdvancedSettingMapper.Map(group?.SecureDnsFilteringMethod);
+			target.FilterSecureDns_ = m_BooleanAdvancedSettingMapper.Map(group?.FilterSecureDns_);
 		}
 
 		protected override void MapInternal(FilterSecureDns source, ProtoAS target)
 		{
 			// The assignment order differs from the forward method. Each assignment touches a
 			// separate field, so the order has no effect.
-			target.FilterSecureDns = m_BooleanAdvancedSettingMapper.Map(source.FilterSecureDns_);
-			target.SecureDnsFilteringMethod = m_SecureDnsFilteringMethodAdvancedSettingMapper.Map(source.SecureDnsFilteringMethod);
+			var group = target.FilterSecureDns ?? (target.FilterSecureDns = new Proto.FilterSecureDns());
+			group.FilterSecureDns_ = m_BooleanAdvancedSettingMapper.Map(source.FilterSecureDns_);
+			group.SecureDnsFilteringMethod = m_SecureDnsFilteringMethodAdvancedSettingMapper.Map(source.SecureDnsFilteringMethod);
 		}
 	}
 
@@ -237,25 +245,25 @@ namespace Sollenix.UI.SciterMapping.Mapping
 
 		protected override void MapInternal(ProtoAS source, BlockingModeForDnsRules target)
 		{
-			target.AdblockBlockingMode = m_DnsBlockingModeAdvancedSettingMapper.Map(source.AdblockBlockingMode);
-			target.DnsBlockingMode = m_DnsBlockingModeAdvancedSettingMapper.Map(source.DnsBlockingMode);
-			// The proto keeps the custom addresses under Dns-prefixed names, and the UI drops the
-			// prefix.
-			target.CustomIpv4Address = m_StringAdvancedSettingMapper.Map(source.DnsCustomIpv4Address);
-			target.CustomIpv6Address = m_StringAdvancedSettingMapper.Map(source.DnsCustomIpv6Address);
+			var group = source.BlockingModeForDnsRules;
+			target.AdblockBlockingMode = m_DnsBlockingModeAdvancedSettingMapper.Map(group?.AdblockBlockingMode);
+			target.DnsBlockingMode = m_DnsBlockingModeAdvancedSettingMapper.Map(group?.DnsBlockingMode);
+			target.CustomIpv4Address = m_StringAdvancedSettingMapper.Map(group?.CustomIpv4Address);
+			target.CustomIpv6Address = m_StringAdvancedSettingMapper.Map(group?.CustomIpv6Address);
 		}
 
 		protected override void MapInternal(BlockingModeForDnsRules source, ProtoAS target)
 		{
-			target.AdblockBlockingMode = m_DnsBlockingModeAdvancedSettingMapper.Map(source.AdblockBlockingMode);
-			target.DnsBlockingMode = m_DnsBlockingModeAdvancedSettingMapper.Map(source.DnsBlockingMode);
-			target.DnsCustomIpv4Address = m_StringAdvancedSettingMapper.Map(source.CustomIpv4Address);
-			target.DnsCustomIpv6Address = m_StringAdvancedSettingMapper.Map(source.CustomIpv6Address);
+			var group = target.BlockingModeForDnsRules ?? (target.BlockingModeForDnsRules = new Proto.BlockingModeForDnsRules());
+			group.AdblockBlockingMode = m_DnsBlockingModeAdvancedSettingMapper.Map(source.AdblockBlockingMode);
+			group.DnsBlockingMode = m_DnsBlockingModeAdvancedSettingMapper.Map(source.DnsBlockingMode);
+			group.CustomIpv4Address = m_StringAdvancedSettingMapper.Map(source.CustomIpv4Address);
+			group.CustomIpv6Address = m_StringAdvancedSettingMapper.Map(source.CustomIpv6Address);
 		}
 	}
 
 	/// <summary>
-	/// Composite mapper that builds the full UI advanced-settings tree from one flat proto message
+	/// Composite mapper that builds the full UI advanced-settings tree from one proto message
 	/// by handing the same source to each group mapper.
 	/// </summary>
 	[CreatesMappingFor(typeof(WindowsAdvancedSettings))]

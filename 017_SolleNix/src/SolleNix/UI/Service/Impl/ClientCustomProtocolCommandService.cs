@@ -11,7 +11,6 @@ using Sollenix.Commons.Model.License;
 using Sollenix.Service.Models.Model.AdBlocker;
 using Sollenix.UI.Events;
 using Sollenix.UI.Sciter;
-using Sollenix.UI.SciterModels;
 using TinyMessenger;
 using SolleNix.Utils.Base;
 using Sollenix.Global.Model.Userscripts;

@@ -174,6 +174,14 @@ namespace Sollenix.UI.Service.Impl
             m_ApiClient.CheckForUpdate();
         }
 
+        /// <summary>
+        /// The interface's check returns the info the service then holds
+        /// </summary>
+        UpdateInfo IClientUpdateService.CheckForUpdate()
+        {
+            return GetUpdate();
+        }
+
         public override void StartUpdate()
         {
             try
