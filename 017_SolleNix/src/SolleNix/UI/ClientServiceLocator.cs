@@ -343,16 +343,16 @@ namespace Sollenix.UI
             BidirectionalMappingHelper.Register(DnsFallbackMode.Disabled, Types.DnsFallbackMode.Disabled);
 
             BidirectionalMappingHelper.Register(DnsBlockingMode.Ipv4Address, Types.BlockingMode.Ipv4Address);
-            BidirectionalMappingHelper.Register(DnsBlockingMode.UnspecifiedIp, Types.BlockingMode.UnspecifiedIp);
+            BidirectionalMappingHelper.Register(DnsBlockingMode.UnspecifiedAddress, Types.BlockingMode.UnspecifiedAddress);
             BidirectionalMappingHelper.Register(DnsBlockingMode.SendHttp403Error, Types.BlockingMode.SendHttp403Error);
             BidirectionalMappingHelper.Register(DnsBlockingMode.Ipv6Address, Types.BlockingMode.Ipv6Address);
 
-            BidirectionalMappingHelper.Register(ProtectionState.Unknown, Types.ProtectionState.Unknown);
-            BidirectionalMappingHelper.Register(ProtectionState.Started, Types.ProtectionState.Started);
+            BidirectionalMappingHelper.Register(ProtectionState.Undefined, Types.ProtectionState.Unknown);
+            BidirectionalMappingHelper.Register(ProtectionState.Enabled, Types.ProtectionState.Enabled);
             BidirectionalMappingHelper.Register(ProtectionState.ApplyingSettings, Types.ProtectionState.ApplyingSettings);
             BidirectionalMappingHelper.Register(ProtectionState.StopProtectionRequested, Types.ProtectionState.StopProtectionRequested);
             BidirectionalMappingHelper.Register(ProtectionState.AttemptToStopProtection, Types.ProtectionState.AttemptToStopProtection);
-            BidirectionalMappingHelper.Register(ProtectionState.Stopped, Types.ProtectionState.Stopped);
+            BidirectionalMappingHelper.Register(ProtectionState.Disabled, Types.ProtectionState.Disabled);
 
             BidirectionalMappingHelper.Register(RestartReason.Unknown, Types.RestartReason.Unknown);
             BidirectionalMappingHelper.Register(RestartReason.SomethingWentWrongAfterApplyingSettings, Types.RestartReason.SomethingWentWrongAfterApplyingSettings);
@@ -607,7 +607,7 @@ namespace Sollenix.UI
         internal static void RegisterServiceUiEnumMappings()
         {
             BidirectionalMappingHelper.Register(ServiceModels.BlockingMode.SendHttp403Error, Models.BlockingMode.SendHttp403Error);
-            BidirectionalMappingHelper.Register(ServiceModels.BlockingMode.UnspecifiedIp, Models.BlockingMode.UnspecifiedIp);
+            BidirectionalMappingHelper.Register(ServiceModels.BlockingMode.UnspecifiedAddress, Models.BlockingMode.UnspecifiedAddress);
             BidirectionalMappingHelper.Register(ServiceModels.BlockingMode.Ipv4Address, Models.BlockingMode.Ipv4Address);
             BidirectionalMappingHelper.Register(ServiceModels.BlockingMode.Ipv6Address, Models.BlockingMode.Ipv6Address);
 
@@ -633,11 +633,11 @@ namespace Sollenix.UI
             BidirectionalMappingHelper.Register(ServiceModels.TrackingSettingsLevel.Strict, Models.TrackingSettingsLevel.Strict);
 
             BidirectionalMappingHelper.Register(ServiceModels.ProtectionState.Unknown, Models.ProtectionState.Unknown);
-            BidirectionalMappingHelper.Register(ServiceModels.ProtectionState.Started, Models.ProtectionState.Started);
+            BidirectionalMappingHelper.Register(ServiceModels.ProtectionState.Enabled, Models.ProtectionState.Enabled);
             BidirectionalMappingHelper.Register(ServiceModels.ProtectionState.ApplyingSettings, Models.ProtectionState.ApplyingSettings);
             BidirectionalMappingHelper.Register(ServiceModels.ProtectionState.StopProtectionRequested, Models.ProtectionState.StopProtectionRequested);
             BidirectionalMappingHelper.Register(ServiceModels.ProtectionState.AttemptToStopProtection, Models.ProtectionState.AttemptToStopProtection);
-            BidirectionalMappingHelper.Register(ServiceModels.ProtectionState.Stopped, Models.ProtectionState.Stopped);
+            BidirectionalMappingHelper.Register(ServiceModels.ProtectionState.Disabled, Models.ProtectionState.Disabled);
 
             BidirectionalMappingHelper.Register(ServiceModels.RestartReason.Unknown, Models.RestartReason.Unknown);
             BidirectionalMappingHelper.Register(ServiceModels.RestartReason.SomethingWentWrongAfterApplyingSettings, Models.RestartReason.SomethingWentWrongAfterApplyingSettings);
@@ -652,20 +652,20 @@ namespace Sollenix.UI
             BidirectionalMappingHelper.Register(ServiceModels.StatisticsPeriod.Today, Models.StatisticsPeriod.Today);
             BidirectionalMappingHelper.Register(ServiceModels.StatisticsPeriod.LastWeek, Models.StatisticsPeriod.LastWeek);
             BidirectionalMappingHelper.Register(ServiceModels.StatisticsPeriod.LastMonth, Models.StatisticsPeriod.LastMonth);
-            BidirectionalMappingHelper.Register(ServiceModels.StatisticsPeriod.Total, Models.StatisticsPeriod.Total);
+            BidirectionalMappingHelper.Register(ServiceModels.StatisticsPeriod.AllTime, Models.StatisticsPeriod.AllTime);
 
             BidirectionalMappingHelper.Register(ServiceModels.ApplicationUpdateStatus.Unknown, Models.ApplicationUpdateStatus.Unknown);
-            BidirectionalMappingHelper.Register(ServiceModels.ApplicationUpdateStatus.UpdateIsAvailable, Models.ApplicationUpdateStatus.UpdateIsAvailable);
-            BidirectionalMappingHelper.Register(ServiceModels.ApplicationUpdateStatus.AppIsActual, Models.ApplicationUpdateStatus.AppIsActual);
+            BidirectionalMappingHelper.Register(ServiceModels.ApplicationUpdateStatus.Available, Models.ApplicationUpdateStatus.Available);
+            BidirectionalMappingHelper.Register(ServiceModels.ApplicationUpdateStatus.UpToDate, Models.ApplicationUpdateStatus.UpToDate);
 
-            BidirectionalMappingHelper.Register(ServiceModels.EntityType.Filters, Models.EntityType.Filters);
-            BidirectionalMappingHelper.Register(ServiceModels.EntityType.Userscripts, Models.EntityType.Userscripts);
+            BidirectionalMappingHelper.Register(ServiceModels.EntityType.Filter, Models.EntityType.Filter);
+            BidirectionalMappingHelper.Register(ServiceModels.EntityType.Extension, Models.EntityType.Extension);
             BidirectionalMappingHelper.Register(ServiceModels.EntityType.Application, Models.EntityType.Application);
-            BidirectionalMappingHelper.Register(ServiceModels.EntityUpdateStatus.Updated, Models.EntityUpdateStatus.Updated);
+            BidirectionalMappingHelper.Register(ServiceModels.EntityUpdateStatus.SuccessfullyUpdated, Models.EntityUpdateStatus.SuccessfullyUpdated);
             BidirectionalMappingHelper.Register(ServiceModels.EntityUpdateStatus.InProgress, Models.EntityUpdateStatus.InProgress);
-            BidirectionalMappingHelper.Register(ServiceModels.EntityUpdateStatus.CheckingForUpdatesFailed, Models.EntityUpdateStatus.CheckingForUpdatesFailed);
-            BidirectionalMappingHelper.Register(ServiceModels.EntityUpdateStatus.UpdateFailed, Models.EntityUpdateStatus.UpdateFailed);
-            BidirectionalMappingHelper.Register(ServiceModels.EntityUpdateStatus.NoUpdates, Models.EntityUpdateStatus.NoUpdates);
+            BidirectionalMappingHelper.Register(ServiceModels.EntityUpdateStatus.FailedToCheck, Models.EntityUpdateStatus.FailedToCheck);
+            BidirectionalMappingHelper.Register(ServiceModels.EntityUpdateStatus.Failed, Models.EntityUpdateStatus.FailedToUpdate);
+            BidirectionalMappingHelper.Register(ServiceModels.EntityUpdateStatus.UpToDate, Models.EntityUpdateStatus.UpToDate);
 
             BidirectionalMappingHelper.Register(ServiceModels.LicenseType.Personal, Models.LicenseType.Personal);
             BidirectionalMappingHelper.Register(ServiceModels.LicenseType.Trial, Models.LicenseType.Trial);
@@ -682,7 +682,7 @@ namespace Sollenix.UI
             BidirectionalMappingHelper.Register(ServiceModels.LicenseStatus.ApplicationRefreshRequired, Models.LicenseStatus.ApplicationRefreshRequired);
 
             BidirectionalMappingHelper.Register(ServiceModels.TrialStatus.NotStarted, Models.TrialStatus.NotStarted);
-            BidirectionalMappingHelper.Register(ServiceModels.TrialStatus.Finished, Models.TrialStatus.Finished);
+            BidirectionalMappingHelper.Register(ServiceModels.TrialStatus.Expired, Models.TrialStatus.Expired);
 
             BidirectionalMappingHelper.Register(ServiceModels.TrialType.NotUsed, Models.TrialType.NotUsed);
             BidirectionalMappingHelper.Register(ServiceModels.TrialType.StandardTrial, Models.TrialType.StandardTrial);
@@ -696,9 +696,9 @@ namespace Sollenix.UI
             BidirectionalMappingHelper.Register(ServiceModels.DriverType.Tdi, Models.DriverType.Tdi);
             BidirectionalMappingHelper.Register(ServiceModels.DriverType.Ndis, Models.DriverType.Ndis);
 
-            BidirectionalMappingHelper.Register(ServiceModels.ProxySettingsType.SystemProxy, Models.ProxySettingsType.SystemProxy);
+            BidirectionalMappingHelper.Register(ServiceModels.ProxySettingsType.SystemDefault, Models.ProxySettingsType.SystemDefault);
             BidirectionalMappingHelper.Register(ServiceModels.ProxySettingsType.NoProxy, Models.ProxySettingsType.NoProxy);
-            BidirectionalMappingHelper.Register(ServiceModels.ProxySettingsType.ManualProxy, Models.ProxySettingsType.ManualProxy);
+            BidirectionalMappingHelper.Register(ServiceModels.ProxySettingsType.Manual, Models.ProxySettingsType.Manual);
 
             BidirectionalMappingHelper.Register(ServiceModels.ProxyType.Http, Models.ProxyType.Http);
             BidirectionalMappingHelper.Register(ServiceModels.ProxyType.Socks4, Models.ProxyType.Socks4);
@@ -719,10 +719,10 @@ namespace Sollenix.UI
             BidirectionalMappingHelper.Register(ServiceModels.LogLevel.Trace, Models.LogLevel.Trace);
 
             BidirectionalMappingHelper.Register(ServiceModels.FilterUpdateInterval.OneTimeUpdate, Models.FilterUpdateInterval.OneTimeUpdate);
-            BidirectionalMappingHelper.Register(ServiceModels.FilterUpdateInterval.OneHour, Models.FilterUpdateInterval.OneHour);
-            BidirectionalMappingHelper.Register(ServiceModels.FilterUpdateInterval.SixHours, Models.FilterUpdateInterval.SixHours);
-            BidirectionalMappingHelper.Register(ServiceModels.FilterUpdateInterval.TwelveHours, Models.FilterUpdateInterval.TwelveHours);
-            BidirectionalMappingHelper.Register(ServiceModels.FilterUpdateInterval.OneDay, Models.FilterUpdateInterval.OneDay);
+            BidirectionalMappingHelper.Register(ServiceModels.FilterUpdateInterval.Hour1, Models.FilterUpdateInterval.Hour1);
+            BidirectionalMappingHelper.Register(ServiceModels.FilterUpdateInterval.Hour6, Models.FilterUpdateInterval.Hour6);
+            BidirectionalMappingHelper.Register(ServiceModels.FilterUpdateInterval.Hour12, Models.FilterUpdateInterval.Hour12);
+            BidirectionalMappingHelper.Register(ServiceModels.FilterUpdateInterval.Hour24, Models.FilterUpdateInterval.Hour24);
             BidirectionalMappingHelper.Register(ServiceModels.FilterUpdateInterval.FiveDays, Models.FilterUpdateInterval.FiveDays);
             BidirectionalMappingHelper.Register(ServiceModels.FilterUpdateInterval.TenDays, Models.FilterUpdateInterval.TenDays);
             BidirectionalMappingHelper.Register(ServiceModels.FilterUpdateInterval.ThirtyDays, Models.FilterUpdateInterval.ThirtyDays);

@@ -1,5 +1,5 @@
 using System;
-using Sollenix.Commons.Model.License;
+using Sollenix.Global.Model.License;
 
 namespace Sollenix.UI.Service
 {

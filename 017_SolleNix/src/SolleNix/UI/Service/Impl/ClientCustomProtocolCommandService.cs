@@ -15,6 +15,7 @@ using TinyMessenger;
 using SolleNix.Utils.Base;
 using Sollenix.Global.Model.Userscripts;
 using static Sollenix.UI.Service.ClientCommonResourcesProvider;
+using Exception = System.Exception;
 
 namespace Sollenix.UI.Service.Impl
 {

@@ -14,6 +14,7 @@ using SolleNix.Utils.Base.Utils;
 using SolleNix.Utils.Client;
 using SolleNix.Utils.UI.Wpf;
 using Resources = SolleNix.Updater.Properties.Resources;
+using WindowsTools = SolleNix.Utils.Windows.WindowsTools;
 
 namespace Sollenix.UI.Service.Impl
 {
@@ -235,17 +236,17 @@ namespace Sollenix.UI.Service.Impl
             if (!InternetUtils.FullCheckInternetAvailability(true))
             {
                 Logger.Warn($"[{nameof(ClientUpdateServiceLocal)}.{nameof(GetUpdateWithStatus)}]: Could't check for updates without an internet connection");
-                return new UpdateResult<UpdateInfo>(null, Global.Model.Protobuf.EntityUpdateStatus.NoOnlineConnection);
+                return new UpdateResult<UpdateInfo>(null, Sollenix.Service.Models.EntityUpdateStatus.NoOnlineConnection);
             }
 
             try
             {
-                return new UpdateResult<UpdateInfo>(GetUpdate(), Global.Model.Protobuf.EntityUpdateStatus.Success);
+                return new UpdateResult<UpdateInfo>(GetUpdate(), Sollenix.Service.Models.EntityUpdateStatus.Success);
             }
             catch (Exception ex)
             {
                 Logger.QuietWarn(ex, $"[{nameof(ClientUpdateServiceLocal)}.{nameof(GetUpdateWithStatus)}]: Unable to check for updates");
-                return new UpdateResult<UpdateInfo>(null, Global.Model.Protobuf.EntityUpdateStatus.Error);
+                return new UpdateResult<UpdateInfo>(null, Sollenix.Service.Models.EntityUpdateStatus.ServiceError);
             }
         }
 
