@@ -9,6 +9,11 @@ namespace Sollenix.Commons
     public static class Constants
     {
         /// <summary>
+        /// "Not available": a support-info field that could not be read (written from its name)
+        /// </summary>
+        public const string NA = "N/A";
+
+        /// <summary>
         /// Release channel to get version info
         /// </summary>
         public const UpdateChannel UPDATE_CHANNEL = UpdateChannel.Release;

@@ -9,6 +9,15 @@ namespace Sollenix.Commons.Utils
     public static class StringBuilderUtils
     {
         /// <summary>
+        /// Two empty lines, set before a section of the support info.
+        /// </summary>
+        public static void AddTwoWhiteSpace(StringBuilder sb)
+        {
+            sb.AppendLine();
+            sb.AppendLine();
+        }
+
+        /// <summary>
         /// Appends "Name: value; " for each given property of <paramref name="obj"/>; indexers are skipped.
         /// </summary>
         public static void AddPropertiesInfo(this StringBuilder sb, PropertyInfo[] properties, object obj)

@@ -87,6 +87,19 @@ namespace SolleNix.Utils.Files
         }
 
         /// <summary>
+        /// Copies the files of one folder into another (made when missing) through the given copy, which takes the
+        /// source and the target path.
+        /// </summary>
+        public static void CopyFilesToDirectory(string sourceDirectory, string targetDirectory, Action<string, string> copyFile)
+        {
+            Directory.CreateDirectory(targetDirectory);
+            foreach (var file in GetFiles(sourceDirectory, false))
+            {
+                copyFile(file, Path.Combine(targetDirectory, Path.GetFileName(file)));
+            }
+        }
+
+        /// <summary>
         /// Shows the folder in the system's file manager.
         /// </summary>
         public static void OpenDirectory(string directoryPath)

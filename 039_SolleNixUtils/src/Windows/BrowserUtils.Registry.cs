@@ -9,6 +9,14 @@ namespace SolleNix.Utils.Windows
     /// </summary>
     public abstract partial class BrowserUtils
     {
+        /// <summary>
+        /// The registry key of the user's choice of browser for http links (its ProgId value), as GetSystemDefaultBrowser reads it.
+        /// </summary>
+        public static string GetDefaultHttpBrowserRegistryPath()
+        {
+            return @"HKEY_CURRENT_USER\Software\Microsoft\Windows\Shell\Associations\UrlAssociations\http\UserChoice";
+        }
+
         private const string MUI_CACHE_KEY = @"Software\Classes\Local Settings\Software\Microsoft\Windows\Shell\MuiCache";
 
         /// <summary>

@@ -18,6 +18,15 @@ namespace Sollenix.Commons.Model.AdBlocker
         Ads = 2,
 
         [EnumMember]
-        Privacy = 3
+        Privacy = 3,
+
+        /// <summary>
+        /// Local and Remote: the two kinds of filter 017's support info lists (values unknown, appended)
+        /// </summary>
+        [EnumMember]
+        Local = 4,
+
+        [EnumMember]
+        Remote = 5
     }
 }

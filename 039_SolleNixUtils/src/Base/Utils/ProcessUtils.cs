@@ -46,6 +46,41 @@ namespace SolleNix.Utils.Base.Utils
         }
 
         /// <summary>
+        /// Hands each running process to the action (see WithAllProcesses: they are disposed after it).
+        /// </summary>
+        public static void ForEachProcess(Action<Process> action)
+        {
+            WithAllProcesses(processes =>
+            {
+                foreach (Process process in processes)
+                {
+                    action(process);
+                }
+
+                return processes.Length;
+            });
+        }
+
+        /// <summary>
+        /// Hands the running processes of the name (without extension) to the function and disposes them after it.
+        /// </summary>
+        public static T WithProcessesByName<T>(string processName, Func<Process[], T> function)
+        {
+            Process[] processes = Process.GetProcessesByName(processName);
+            try
+            {
+                return function(processes);
+            }
+            finally
+            {
+                foreach (Process process in processes)
+                {
+                    process.Dispose();
+                }
+            }
+        }
+
+        /// <summary>
         /// Hands the process with the id to the function and disposes it after; throws when no such process runs.
         /// </summary>
         public static T WithProcessById<T>(int processId, Func<Process, T> function)

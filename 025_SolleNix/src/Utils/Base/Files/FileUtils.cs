@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Text.RegularExpressions;
 using SolleNix.Utils.Base.Logging;
 
 namespace SolleNix.Utils.Base.Files;
@@ -53,6 +54,34 @@ public static class FileUtils
     /// Deletes a file, or a directory with its content; errors are ignored.
     /// </summary>
     public static void DeleteQuietly(string path) => SolleNix.Utils.Files.FileUtils.DeleteQuietly(path);
+
+    /// <summary>
+    /// Joins a folder and a file name into a valid path (see SolleNix.Utils.Files.FileUtils).
+    /// </summary>
+    public static string CreateValidPath(string folderPath, string fileName) => SolleNix.Utils.Files.FileUtils.CreateValidPath(folderPath, fileName);
+
+    /// <summary>
+    /// Copies a text file (a log) with the users' folders masked: the pattern and the mask the service's
+    /// settings links strip (SettingsUrlGeneratorBase). Errors are logged and ignored.
+    /// </summary>
+    public static void StripSensitiveInfoInFile(string sourcePath, string targetPath)
+    {
+        try
+        {
+            string text;
+            using (var stream = new FileStream(sourcePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite | FileShare.Delete))
+            using (var reader = new StreamReader(stream))
+            {
+                text = reader.ReadToEnd();
+            }
+
+            File.WriteAllText(targetPath, Regex.Replace(text, @"[A-Z]:\\Users\\[^\\]+", "sensitive_data", RegexOptions.IgnoreCase));
+        }
+        catch (Exception e)
+        {
+            Logger.Warn("Cannot copy {0}: {1}", sourcePath, e.Message);
+        }
+    }
 
     /// <summary>
     /// Writes the text to the file, replacing it; errors are logged and ignored.
