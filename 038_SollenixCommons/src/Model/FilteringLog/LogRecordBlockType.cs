@@ -23,6 +23,11 @@ namespace Sollenix.Commons.Model.FilteringLog
         ReferrerPolicy,
         Extension,
         UrlTransform,
-        XmlPrune
+        XmlPrune,
+
+        // The block types the UI gives a fired cookie rule's entry: stealth mode's or another (017
+        // ClientFilteringLogService; values unknown, appended)
+        Default,
+        CookieRuleBased
     }
 }

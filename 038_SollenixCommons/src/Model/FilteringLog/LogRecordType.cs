@@ -10,6 +10,12 @@ namespace Sollenix.Commons.Model.FilteringLog
         Processed,
         ProcessedMeta,
         Failed,
-        Bypassed
+        Bypassed,
+
+        // The entries the UI derives from a request's fired element and cookie rules (017 ClientFilteringLogService;
+        // values unknown, appended)
+        Content,
+        ContentAllowlist,
+        Cookie
     }
 }
