@@ -62,10 +62,15 @@ namespace Sollenix.Service.Models
         [global::System.Runtime.Serialization.EnumMember]
         InProgress = 10,
 
+        // The outcomes of the UI's update check (017 ClientUpdateServiceLocal.GetUpdateWithStatus): no internet,
+        // checked, failed (values unknown, appended)
         [global::System.Runtime.Serialization.EnumMember]
-        NoOnlineConnection = 11,
+        NoOnlineConnection = 14,
 
         [global::System.Runtime.Serialization.EnumMember]
-        Success = 12,
+        Success = 15,
+
+        [global::System.Runtime.Serialization.EnumMember]
+        Error = 16,
     }
 }
