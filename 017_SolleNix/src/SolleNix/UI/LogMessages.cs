@@ -11,6 +11,14 @@ namespace Sollenix.UI
     }
 
     /// <summary>
+    /// Log texts of the licence service's calls, written from their names (not in the first commit)
+    /// </summary>
+    internal static class LoggerMessages
+    {
+        public const string FnShouldBeExecuted = "Function should be executed";
+    }
+
+    /// <summary>
     /// Log texts of the domain-list operations, written from their names (not in the first commit)
     /// </summary>
     internal static class DomainsConst

@@ -7,7 +7,6 @@ using Sollenix.Global;
 using Sollenix.Global.Model.Enums;
 using Sollenix.Global.Model.Settings;
 using Sollenix.UI.Annotations;
-using Sollenix.UI.GetFileDescriptionService.Model;
 
 namespace Sollenix.UI.Model
 {

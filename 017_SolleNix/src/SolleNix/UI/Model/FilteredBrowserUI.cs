@@ -1,4 +1,4 @@
-using Sollenix.Global.Model.Browser;
+using Sollenix.Commons.Model.Browsers;
 using Sollenix.Global.Model.Enums;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;

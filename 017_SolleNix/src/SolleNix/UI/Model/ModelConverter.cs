@@ -224,7 +224,7 @@ namespace Sollenix.UI.Model
         /// Copies the properties one by one by reflection. A new field works here only if the
         /// property names match on both types.
         /// </summary>
-        public static PushNotificationUI ToPushNotificationUI(PushNotification source)
+        public static PushNotificationUI ToPushNotificationUI(this PushNotification source)
         {
             try
             {

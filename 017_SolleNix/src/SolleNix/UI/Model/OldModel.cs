@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows;
 using Sollenix.Commons.Resources;
 using Sollenix.Global.Model.Enums;
-using SolleNix.Localization.Helpers;
 using SolleNix.Utils.Wpf;
 
 namespace Sollenix.UI.Model

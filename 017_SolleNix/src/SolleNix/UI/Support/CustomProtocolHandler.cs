@@ -2,6 +2,7 @@ using System;
 using Sollenix.Commons.Model.License;
 using SolleNix.Utils.Base.Logging;
 using Sollenix.UI;
+using LicenseStatus = Sollenix.Global.Model.License.LicenseStatus;
 
 namespace Sollenix.UI.Support
 {

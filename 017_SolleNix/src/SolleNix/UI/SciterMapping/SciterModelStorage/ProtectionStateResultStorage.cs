@@ -3,7 +3,6 @@ using Sollenix.Commons.Mapping;
 using SolleNix.Utils.Base.Logging;
 using Sollenix.Ipc.Client;
 using Sollenix.Ipc.Events.SciterMappingReferredEvents;
-using Sollenix.Resources;
 using Sollenix.Service.Models.Model.Application;
 using Sollenix.UI.Events;
 using Sollenix.UI.Service.Impl;

@@ -14,6 +14,7 @@ using Sollenix.Ipc.Client;
 using Sollenix.Ipc.Events;
 using Sollenix.Service.Models.Model.Update;
 using Sollenix.UI.Events;
+using FaultExceptionHelper = Sollenix.UI.Exceptions.FaultExceptionHelper;
 using Sollenix.UI.Exceptions;
 using Sollenix.UI.Model;
 using Sollenix.UI.Properties;

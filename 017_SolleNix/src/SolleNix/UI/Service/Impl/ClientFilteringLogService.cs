@@ -74,7 +74,7 @@ namespace Sollenix.UI.Service.Impl
             m_WindowsAdvancedSettingsStorage = windowsAdvancedSettingsStorage;
 
             //Add custom adlist
-            LocalizationHelper.RegisterFilter(ALLOWLIST_FILTER_ID, Resources.AdblockingAllowlistFilteringLogName, FilterSubscriptionType.Custom);
+            Commons.Localization.LocalizationHelper.RegisterFilter(ALLOWLIST_FILTER_ID, Resources.AdblockingAllowlistFilteringLogName, FilterSubscriptionType.Standard);
         }
 
         #endregion
@@ -270,7 +270,7 @@ namespace Sollenix.UI.Service.Impl
             Logger.Info("[User Action] ImportRecords from path {0}", importPath);
             try
             {
-                if (!FileUtils.IsFileCanBeRead(importPath))
+                if (!SolleNix.Utils.Files.FileUtils.IsFileCanBeRead(importPath))
                 {
                     Logger.Info("[User Action] ImportRecords. File can't be read from path {0}.", importPath);
                     throw new Exception("An error occured during deserialization imported file. For more details see the log files.");
@@ -466,7 +466,7 @@ namespace Sollenix.UI.Service.Impl
                 if (!string.IsNullOrEmpty(firedContentRule.HtmlElementUrl))
                 {
                     contentUrl = firedContentRule.HtmlElementUrl;
-                    isThirdParty = contentUrl.IsThirdPartyRequest(basicRecordUI.Url).GetValueOrDefault();
+                    isThirdParty = SolleNix.Utils.Network.UrlUtils.IsThirdPartyRequest(contentUrl, basicRecordUI.Url).GetValueOrDefault();
                 }
 
                 var contentRecordUI = new LogRecordUI

@@ -26,6 +26,9 @@ using SolleNix.Utils.Base.DateTimeProviders;
 using SolleNix.Utils.Workaround;
 using TinyMessenger;
 using Timer = System.Timers.Timer;
+using RegistryUtils = SolleNix.Utils.Windows.RegistryUtils;
+using ProcessUtils = SolleNix.Utils.Base.Utils.ProcessUtils;
+using LicenseStatus = Sollenix.Global.Model.License.LicenseStatus;
 
 namespace Sollenix.UI.Service.Impl
 {
@@ -549,7 +552,7 @@ namespace Sollenix.UI.Service.Impl
 
 			//check if was a trial and not expired -
 			//if(!subscription) => trial / life-time license
-			if (LicenseInfo.TrialStatus != TrialStatus.Expired)
+			if (LicenseInfo.TrialStatus != TrialStatus.UnregisteredTrialExpired && LicenseInfo.TrialStatus != TrialStatus.RegisteredTrialExpired)
 			{
 				if (IsInExpirationReminding(m_LicenseExpiringReminderTime1) 
 				    || IsInExpirationReminding(m_LicenseExpiringReminderTime2)
@@ -582,7 +585,7 @@ namespace Sollenix.UI.Service.Impl
 		private bool IsInTrialStarted()
 		{
 			LicenseInfo licenseInfo = LicenseInfo;
-			if (licenseInfo == null || licenseInfo.Status != LicenseStatus.NotActivated)
+			if (licenseInfo == null || licenseInfo.Status != LicenseStatus.Trial)
 				return false;
 
 			if (m_LicenseParamsProxy.TrialSeen)

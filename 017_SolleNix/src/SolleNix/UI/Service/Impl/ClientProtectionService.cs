@@ -8,6 +8,7 @@ using Sollenix.UI.Exceptions;
 using SolleNix.Utils.Base.Logging;
 using SolleNix.Utils.Ipc;
 using SolleNix.Utils.Threading;
+using Logger = SolleNix.Utils.Base.Logging.Logger;
 
 namespace Sollenix.UI.Service.Impl
 {
@@ -87,13 +88,13 @@ namespace Sollenix.UI.Service.Impl
                     if (m_ClientWindowsService.WindowsServiceStatus != ServiceControllerStatus.Stopped)
                     {
                         Logger.Warn($"[{nameof(ClientProtectionService)}.{nameof(FixConnection)}]: Sollenix service was running. Stopping service...");
-                        m_ClientWindowsService.StopWindowsService();
+                        m_ClientWindowsService.StopWindowsService(true, TimeSpan.Zero);
                     }
 
                     if (m_ClientWindowsService.WindowsServiceStatus != ServiceControllerStatus.Running)
                     {
                         Logger.Warn($"[{nameof(ClientProtectionService)}.{nameof(FixConnection)}]: Sollenix service was stopped. Starting service...");
-                        m_ClientWindowsService.StartWindowsService();
+                        m_ClientWindowsService.StartWindowsService(true, TimeSpan.Zero);
                     }
 
                     ClientServiceLocator.Connect();
@@ -182,7 +183,7 @@ namespace Sollenix.UI.Service.Impl
                     // Reconnect is skipped while exiting, when no app instance holds the singleton
                     // mutex, or when already connected.
                     if (ClientServiceLocator.IsExiting ||
-                        !IpcUtils.IsSingletonMutexExists(AppPreferences.GeneralIdentifier) ||
+                        !IpcUtils.IsSingletonMutexExists(Sollenix.Commons.Constants.SINGLETON_MUTEX_ID) ||
                         ClientServiceLocator.IsConnected)
                         return;
 

@@ -27,6 +27,9 @@ using SolleNix.Utils.Workaround;
 using Newtonsoft.Json;
 using Constants = Sollenix.Commons.Constants;
 using SystemUtils = Sollenix.Commons.SystemUtils;
+using FileUtils = SolleNix.Utils.Base.Files.FileUtils;
+using Logger = SolleNix.Utils.Base.Logging.Logger;
+using StringUtils = SolleNix.Utils.Base.Utils.StringUtils;
 
 namespace Sollenix.UI.Service.Impl
 {

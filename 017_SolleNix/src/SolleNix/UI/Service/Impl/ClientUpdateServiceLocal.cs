@@ -246,7 +246,7 @@ namespace Sollenix.UI.Service.Impl
             catch (Exception ex)
             {
                 Logger.QuietWarn(ex, $"[{nameof(ClientUpdateServiceLocal)}.{nameof(GetUpdateWithStatus)}]: Unable to check for updates");
-                return new UpdateResult<UpdateInfo>(null, Sollenix.Service.Models.EntityUpdateStatus.ServiceError);
+                return new UpdateResult<UpdateInfo>(null, Sollenix.Service.Models.EntityUpdateStatus.Error);
             }
         }
 

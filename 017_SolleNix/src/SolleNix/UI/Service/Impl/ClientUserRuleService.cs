@@ -13,6 +13,7 @@ using SolleNix.Sciter.Types;
 using SolleNix.Utils.Base.Logging;
 using TinyMessenger;
 using SolleNix.Utils.Base.Utils;
+using Sollenix.UI.Properties;
 
 namespace Sollenix.UI.Service.Impl
 {
@@ -32,8 +33,8 @@ namespace Sollenix.UI.Service.Impl
         // Mappings from SciterUI user rules types to corresponding FilterListManager types
         private readonly Dictionary<UserRulesType, FilterSubscriptionType> m_RuleTypeToSubscriptionTypeMapping = new Dictionary<UserRulesType, FilterSubscriptionType>
         {
-            { UserRulesType.UserFilter, FilterSubscriptionType.CustomUrlFilter },
-            { UserRulesType.AllowlistFilter, FilterSubscriptionType.AllowlistFilter }
+            { UserRulesType.Adblocking, FilterSubscriptionType.Standard },
+            { UserRulesType.Dns, FilterSubscriptionType.Dns }
         };
 
         /// <summary>
@@ -42,8 +43,8 @@ namespace Sollenix.UI.Service.Impl
         /// </summary>
         private readonly Dictionary<FilterSubscriptionType, UserRulesType> m_SubscriptionTypeToRuleTypeMapping = new Dictionary<FilterSubscriptionType, UserRulesType>
         {
-            { FilterSubscriptionType.CustomUrlFilter, UserRulesType.UserFilter },
-            { FilterSubscriptionType.AllowlistFilter, UserRulesType.AllowlistFilter }
+            { FilterSubscriptionType.Standard, UserRulesType.Adblocking },
+            { FilterSubscriptionType.Dns, UserRulesType.Dns }
         };
 
         // This flag is used to reevaluate the FLM before showing the first page.
@@ -352,8 +353,8 @@ namespace Sollenix.UI.Service.Impl
         {
             var state = new UserRulesViewState
             {
-                CurrentPage = currentPage,
-                TotalPageCount = totalPageCount
+                CurrentPage = (int)currentPage,
+                TotalPageCount = (int)totalPageCount
             };
             
             foreach (var userRule in pagedRules)
@@ -421,7 +422,7 @@ namespace Sollenix.UI.Service.Impl
                 var searchQueryText = request.SearchQuery ?? string.Empty;
 
                 UpdateRuleIdMapsOnDelete(ruleId);
-                UpdateUserRulesViewState(request.UserRulesType, page, searchQueryText);
+                UpdateUserRulesViewState(request.UserRulesType, (uint)page, searchQueryText);
 
                 return UserRulesViewState.Clone();
             });
@@ -465,7 +466,7 @@ namespace Sollenix.UI.Service.Impl
                 // handed out earlier no longer apply.
                 ClearRuleIdMaps();
 
-                UpdateUserRulesViewState(request.UserRulesType, request.Page, request.SearchQuery ?? string.Empty);
+                UpdateUserRulesViewState(request.UserRulesType, (uint)request.Page, request.SearchQuery ?? string.Empty);
 
                 return UserRulesViewState.Clone();
             });
@@ -503,11 +504,11 @@ namespace Sollenix.UI.Service.Impl
 
                     // A line made of just the comment prefix fails the length check and is stored
                     // as an ordinary enabled rule.
-                    if (StringUtils.StartsWith(rule, Commons.Constants.COMMENT_PREFIX) &&
-                        rule.Length > Commons.Constants.COMMENT_PREFIX.Length)
+                    if (StringUtils.StartsWith(rule, Commons.Constants.DISABLED_RULE_PREFIX) &&
+                        rule.Length > Commons.Constants.DISABLED_RULE_PREFIX.Length)
                     {
                         //disabled rule, add it to a disabled rules saving it without the prefix
-                        var commentRule = rule.SubstringAfter(Commons.Constants.COMMENT_PREFIX);
+                        var commentRule = StringUtils.SubstringAfter(rule, Commons.Constants.DISABLED_RULE_PREFIX);
                         userFilterRules.DisabledRules.Add(commentRule);
 
                         //anyway add it to a rules
@@ -620,7 +621,7 @@ namespace Sollenix.UI.Service.Impl
                     {
                         if (!rule.IsEnabled)
                         {
-                            builder.Append(Commons.Constants.COMMENT_PREFIX);
+                            builder.Append(Commons.Constants.DISABLED_RULE_PREFIX);
                         }
 
                         // AppendLine ends each line with Environment.NewLine. Disabled rules get
