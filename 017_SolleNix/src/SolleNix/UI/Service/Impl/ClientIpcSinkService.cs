@@ -110,7 +110,7 @@ namespace Sollenix.UI.Service.Impl
         /// <summary>
         /// Acts on one message of the pipe
         /// </summary>
-        internal void HandleMessage(string message)
+        public void HandleMessage(string message)
         {
             var payload = (message ?? string.Empty).Split(new[] { MESSAGE_PAYLOAD_SEPARATOR }, StringSplitOptions.RemoveEmptyEntries);
             if (payload.Length == 0)
