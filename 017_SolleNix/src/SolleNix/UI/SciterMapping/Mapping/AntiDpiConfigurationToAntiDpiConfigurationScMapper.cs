@@ -50,7 +50,7 @@ public class AntiDpiConfigurationToAntiDpiConfigurationScMapper : AutoMapper<Glo
 
     private static ClientHelloSplitStrategy MapClientHelloSplitStrategy(ClientHelloSplitStrategy strategy)
     {
-        return strategy == ClientHelloSplitStrategy.Unspecified
+        return strategy == ClientHelloSplitStrategy.Unknown
             ? TrackingProtectionSettingsPreset.DefaultClientHelloSplitStrategy
             : strategy;
     }
@@ -64,7 +64,7 @@ public class AntiDpiConfigurationToAntiDpiConfigurationScMapper : AutoMapper<Glo
         }
 
         var strategy = SciterConversionHelper.ConvertEnum<SolleNix.Sciter.Types.ClientHelloSplitStrategy, ClientHelloSplitStrategy>(settings.Strategy);
-        return strategy == ClientHelloSplitStrategy.Unspecified
+        return strategy == ClientHelloSplitStrategy.Unknown
             ? TrackingProtectionSettingsPreset.DefaultClientHelloSplitStrategy
             : strategy;
     }
@@ -81,8 +81,8 @@ public class AntiDpiConfigurationToAntiDpiConfigurationScMapper : AutoMapper<Glo
 
     private static bool IsClientHelloSplitEnabled(uint clientHelloSplitFragmentSize, ClientHelloSplitStrategy clientHelloSplitStrategy)
     {
-        // Split is enabled if the fragment size is non-zero or a strategy other than Off is specified
+        // Split is enabled if the fragment size is non-zero or a strategy is specified (Unknown: unspecified, off)
         return clientHelloSplitFragmentSize != 0 ||
-               (clientHelloSplitStrategy != ClientHelloSplitStrategy.Unspecified && clientHelloSplitStrategy != ClientHelloSplitStrategy.Off);
+               clientHelloSplitStrategy != ClientHelloSplitStrategy.Unknown;
     }
 }

@@ -39,9 +39,9 @@ public class EntireConfigurationToSettingsFromImportUrlMapper : MapperBase<Entir
     {
         if (source.RegularFilterList != null)
         {
-            // Regular filter IDs are looked up as Normal subscriptions; IDs with no matching
+            // Regular filter IDs are looked up as Standard (ad-blocking) subscriptions; IDs with no matching
             // subscription are dropped rather than shown as numbers.
-            var regularFilterNames = GetFilterNames(source.RegularFilterList, FilterSubscriptionType.Normal);
+            var regularFilterNames = GetFilterNames(source.RegularFilterList, FilterSubscriptionType.Standard);
             target.FiltersNames.AddRange(regularFilterNames);
         }
     
@@ -64,9 +64,9 @@ public class EntireConfigurationToSettingsFromImportUrlMapper : MapperBase<Entir
     
         if (source.DnsRegularFilterList != null)
         {
-            // DNS filter IDs are resolved against Application subscriptions, not Normal ones, so
+            // DNS filter IDs are resolved against Dns subscriptions, not Standard ones, so
             // the same ID can map to a different name here.
-            var dnsFilterNames = GetFilterNames(source.DnsRegularFilterList, FilterSubscriptionType.Application);
+            var dnsFilterNames = GetFilterNames(source.DnsRegularFilterList, FilterSubscriptionType.Dns);
             target.DnsFilters.AddRange(dnsFilterNames);
         }
     

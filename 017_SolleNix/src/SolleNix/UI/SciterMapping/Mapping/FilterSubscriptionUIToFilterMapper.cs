@@ -23,8 +23,8 @@ namespace Sollenix.UI.SciterMapping.Mapping
         /// </summary>
         private readonly Dictionary<FilterSubscriptionType, FilterType> m_FilterSubscriptionTypeMap = new()
         {
-            { FilterSubscriptionType.Ordinal, FilterType.Common },
-            { FilterSubscriptionType.Custom, FilterType.Custom }
+            { FilterSubscriptionType.Standard, FilterType.AdBlocker },
+            { FilterSubscriptionType.Dns, FilterType.Dns }
         };
 
         /// <summary>
@@ -33,8 +33,8 @@ namespace Sollenix.UI.SciterMapping.Mapping
         /// </summary>
         private readonly Dictionary<FilterType, FilterSubscriptionType> m_FilterSubscriptionTypeMapReversed = new()
         {
-            { FilterType.Common, FilterSubscriptionType.Ordinal },
-            { FilterType.Custom, FilterSubscriptionType.Custom }
+            { FilterType.AdBlocker, FilterSubscriptionType.Standard },
+            { FilterType.Dns, FilterSubscriptionType.Dns }
         };
 
         /// <inheritdoc />

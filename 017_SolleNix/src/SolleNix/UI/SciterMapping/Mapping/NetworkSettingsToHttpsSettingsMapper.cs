@@ -39,9 +39,9 @@ namespace Sollenix.UI.SciterMapping.Mapping
         protected override void MapInternal(HttpsSettings source, Global.Model.Settings.NetworkSettings target)
         {
             target.IsFilterHttpsEnabled = source.Enabled;
-            // Only ListedWebsitesOnly is stored; ExceptListedWebsites and Disabled both save as
-            // false.
-            target.FilterEvCertificates = source.FilterEVCertificateMode == FilterEvCertificateMode.ListedWebsitesOnly;
+            // Only Selected (listed websites only) is stored; All (except the listed websites) and None both
+            // save as false.
+            target.FilterEvCertificates = source.FilterEVCertificateMode == FilterEvCertificateMode.Selected;
             target.CertificateInstallUrl = source.CaCertificatePageUrl;
             target.CertificateValidDateTime = source.CertificateValidDate.FromSciter();
         }
@@ -54,13 +54,13 @@ namespace Sollenix.UI.SciterMapping.Mapping
         {
             if (source.FilterEvCertificates)
             {
-                return FilterEvCertificateMode.ListedWebsitesOnly;
+                return FilterEvCertificateMode.Selected;
             }
             
-            // A missing list or a disabled list gives Disabled.
-            return m_ApiClient.GetDomainsList(DomainsListType.FilterEVCertificate)?.Enabled ?? false 
-                ? FilterEvCertificateMode.ExceptListedWebsites 
-                : FilterEvCertificateMode.Disabled; 
+            // A missing list or a disabled list gives None; an enabled exclusions list gives All.
+            return m_ApiClient.GetDomainsList(DomainsListType.EvExclusions)?.Enabled ?? false 
+                ? FilterEvCertificateMode.All 
+                : FilterEvCertificateMode.None; 
         }
     }
 }

@@ -4,8 +4,8 @@ using Sollenix.Service.Models.Model.Application;
 using SolleNix.Sciter.Types;
 using SolleNix.Utils.Base.Logging;
 using SolleNix.Utils.HashUtils;
-using ProtectionState = Sollenix.Commons.Model.Application.ProtectionState;
-using RestartReason = Sollenix.Commons.Model.Application.RestartReason;
+using ProtectionState = Sollenix.Service.Models.ProtectionState;
+using RestartReason = Sollenix.Service.Models.RestartReason;
 
 namespace Sollenix.UI.SciterMapping.Mapping
 {

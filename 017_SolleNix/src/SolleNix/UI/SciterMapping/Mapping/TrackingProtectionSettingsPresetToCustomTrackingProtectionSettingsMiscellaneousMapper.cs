@@ -119,7 +119,7 @@ namespace Sollenix.UI.SciterMapping.Mapping
         {
             // Any strategy other than none passes through unchanged; none becomes the preset
             // default.
-            if (strategy != ClientHelloSplitStrategy.ClientHelloSplitNone)
+            if (strategy != ClientHelloSplitStrategy.Unknown)
             {
                 return strategy;
             }
@@ -139,7 +139,7 @@ namespace Sollenix.UI.SciterMapping.Mapping
             }
 
             var mappedStrategy = SciterConversionHelper.ConvertEnum<SolleNix.Sciter.Types.ClientHelloSplitStrategy, ClientHelloSplitStrategy>(settings.Strategy);
-            if (mappedStrategy != ClientHelloSplitStrategy.ClientHelloSplitNone)
+            if (mappedStrategy != ClientHelloSplitStrategy.Unknown)
             {
                 return mappedStrategy;
             }
@@ -148,9 +148,9 @@ namespace Sollenix.UI.SciterMapping.Mapping
         }
 
         /// <summary>
-        /// On when a fragment size is set, even with strategy none or no split; with size 0, on
-        /// only for a real strategy. For example, size 0 with NoSplit gives false, and size 40 with
-        /// NoSplit gives true.
+        /// On when a fragment size is set, even with strategy none (Unknown); with size 0, on
+        /// only for a real strategy. For example, size 0 with Unknown gives false, and size 40 with
+        /// Unknown gives true.
         /// </summary>
         private static bool IsClientHelloSplitEnabled(uint clientHelloSplitFragmentSize, ClientHelloSplitStrategy clientHelloSplitStrategy)
         {
@@ -159,8 +159,7 @@ namespace Sollenix.UI.SciterMapping.Mapping
                 return true;
             }
 
-            return clientHelloSplitStrategy != ClientHelloSplitStrategy.ClientHelloSplitNone
-                   && clientHelloSplitStrategy != ClientHelloSplitStrategy.NoSplit;
+            return clientHelloSplitStrategy != ClientHelloSplitStrategy.Unknown;
         }
     }
 }

@@ -40,7 +40,9 @@ namespace Sollenix.UI.SciterMapping.Consumers.SciterModelConsumers
             this.m_FilterSubscriptionService.UpdateFilterSubscriptionState(
                 RustConstants.UserFilterId,
                 value.UserRulesEnabled,
-                isInstalled: true);
+                null,
+                installIfMissing: true,
+                Commons.Model.AdBlocker.FilterSubscriptionType.Dns);
 
             // The filter state is updated before the DNS settings are saved.
             base.OnValueConsumed(value);

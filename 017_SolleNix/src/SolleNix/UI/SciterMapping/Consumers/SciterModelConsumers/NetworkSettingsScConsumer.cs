@@ -38,10 +38,10 @@ namespace Sollenix.UI.SciterMapping.Consumers.SciterModelConsumers
             var httpsExclusionsEnabled = value.HttpsSettings.HttpsExclusionsEnabled;
             this.UpdateDomainListState(httpsExclusionsEnabled, DomainsListType.HttpsExclusions);
 
-            // The strict mode list is enabled only in Strict certificate mode; every other mode
-            // disables it.
-            var httpsStrictModeEnabled = value.HttpsSettings.FilterEVCertificateMode == FilterEvCertificateMode.Strict;
-            this.UpdateDomainListState(httpsStrictModeEnabled, DomainsListType.HttpsStrictMode);
+            // The EV-certificate exclusions list is enabled only in the All (except listed) certificate mode;
+            // every other mode disables it.
+            var httpsStrictModeEnabled = value.HttpsSettings.FilterEVCertificateMode == FilterEvCertificateMode.All;
+            this.UpdateDomainListState(httpsStrictModeEnabled, DomainsListType.EvExclusions);
 
             // Domain lists are saved before the network settings.
             base.OnValueConsumed(value);

@@ -39,14 +39,14 @@ namespace Sollenix.UI.SciterMapping.Mapping.License
                 target.ExpirationDate = source.ExpirationDate.Value.ToSciter();
             }
 
-            // Only NotInTrial yields licence type and status details; every other trial status
+            // Only a licence with no trial status (Unknown) yields licence type and status details; every other trial status
             // returns a License with only TrialInfo filled.
-            if (source.TrialStatus == Global.Model.Protobuf.TrialStatus.NotInTrial)
+            if (source.TrialStatus == Global.Model.Protobuf.TrialStatus.Unknown)
             {
                 target.LicenseInfo = new SolleNix.Sciter.Types.LicenseInfo
                 {
-                    LicenseType = SciterConversionHelper.ConvertEnum<Commons.Model.License.LicenseType, SolleNix.Sciter.Types.LicenseType>(source.LicenseType),
-                    LicenseStatus = SciterConversionHelper.ConvertEnum<Commons.Model.License.LicenseStatus, SolleNix.Sciter.Types.LicenseStatus>(source.Status),
+                    LicenseType = SciterConversionHelper.ConvertEnum<Global.Model.License.LicenseType, SolleNix.Sciter.Types.LicenseType>(source.LicenseType),
+                    LicenseStatus = SciterConversionHelper.ConvertEnum<Global.Model.License.LicenseStatus, SolleNix.Sciter.Types.LicenseStatus>(source.Status),
                     LicenseEndDiscountPercent = source.LicenseEndDiscountPercent
                 };
 
@@ -66,7 +66,7 @@ namespace Sollenix.UI.SciterMapping.Mapping.License
         }
 
         /// <summary>
-        /// The reverse direction always sets the status to Valid and takes the trial state from
+        /// The reverse direction always sets the status to Active and takes the trial state from
         /// TrialInfo, ignoring LicenseInfo and SubscriptionInfo.
         /// </summary>
         protected override void MapInternal(SolleNix.Sciter.Types.License source, Global.Model.License.LicenseInfo target)
@@ -74,7 +74,7 @@ namespace Sollenix.UI.SciterMapping.Mapping.License
             target.ApplicationKey = source.LicenseKey;
             target.ComputersCount = source.ActiveDevices;
             target.MaxComputersCount = source.TotalDevices;
-            target.Status = Commons.Model.License.LicenseStatus.Valid;
+            target.Status = Global.Model.License.LicenseStatus.Active;
             // Fills the given target in place rather than returning a new licence.
             m_LicenseInfoToTrialInfoMapper.Map(source.TrialInfo, target);
             target.ExpirationDate = source.ExpirationDate.FromSciter();

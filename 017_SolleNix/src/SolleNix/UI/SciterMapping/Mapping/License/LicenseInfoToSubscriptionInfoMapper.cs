@@ -20,12 +20,12 @@ namespace Sollenix.UI.SciterMapping.Mapping.License
         {
             target.NextBillDate = source.NextBillDate?.ToSciter();
 
-            // A missing status is logged and shown as NotActivated instead of failing the
+            // A missing status is logged and shown as NotPurchased instead of failing the
             // conversion.
             if (source.SubscriptionStatus == null)
             {
                 Logger.Warn("SubscriptionStatus can not be 'null' if source license type is 'Subscription'");
-                target.SubscriptionState = SolleNix.Sciter.Types.SubscriptionState.NotActivated;
+                target.SubscriptionState = SolleNix.Sciter.Types.SubscriptionState.NotPurchased;
                 return;
             }
             target.SubscriptionState = BidirectionalMappingHelper.Convert<SubscriptionStatus, SubscriptionState>(source.SubscriptionStatus.Value);
@@ -34,11 +34,11 @@ namespace Sollenix.UI.SciterMapping.Mapping.License
         protected override void MapInternal(SubscriptionInfo source, Global.Model.License.LicenseInfo target)
         {
             target.NextBillDate = source.NextBillDate.FromSciter();
-            // NotActivated has no service counterpart, so SubscriptionStatus is left unchanged;
+            // NotPurchased has no service counterpart, so SubscriptionStatus is left unchanged;
             // the bill date above is still written.
-            if (source.SubscriptionState == SolleNix.Sciter.Types.SubscriptionState.NotActivated)
+            if (source.SubscriptionState == SolleNix.Sciter.Types.SubscriptionState.NotPurchased)
             {
-                Logger.Warn("SubscriptionStateStatus can not be 'NotActivated' if source is not 'null'");
+                Logger.Warn("SubscriptionStateStatus can not be 'NotPurchased' if source is not 'null'");
                 return;
             }
             target.SubscriptionStatus = BidirectionalMappingHelper.Convert<SubscriptionState, SubscriptionStatus>(source.SubscriptionState);

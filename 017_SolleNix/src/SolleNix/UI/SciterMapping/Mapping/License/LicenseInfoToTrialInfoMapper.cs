@@ -19,26 +19,26 @@ namespace Sollenix.UI.SciterMapping.Mapping.License
     {
         /// <summary>
         /// The service keeps a single status, while the screen splits it into status and type. This
-        /// table joins them back together, for example Ended with LimitedFeatureTrial gives
-        /// LimitedModeEnded.
+        /// table joins them back together, for example Expired with a Short trial gives
+        /// UnregisteredTrialExpired (registered trials are the long ones, as SciterConversionHelper maps them).
         /// </summary>
         private static readonly IReadOnlyDictionary<SolleNix.Sciter.Types.TrialStatus, Dictionary<TrialType, Global.Model.Protobuf.TrialStatus>> m_TrialStatusMap =
             new Dictionary<SolleNix.Sciter.Types.TrialStatus, Dictionary<TrialType, Global.Model.Protobuf.TrialStatus>>
             {
                 {
-                    SolleNix.Sciter.Types.TrialStatus.Ended,
+                    SolleNix.Sciter.Types.TrialStatus.Expired,
                     new Dictionary<TrialType, Global.Model.Protobuf.TrialStatus>
                     {
-                        { TrialType.FullAccessTrial, Global.Model.Protobuf.TrialStatus.TrialEnded },
-                        { TrialType.LimitedFeatureTrial, Global.Model.Protobuf.TrialStatus.LimitedModeEnded }
+                        { TrialType.Long, Global.Model.Protobuf.TrialStatus.RegisteredTrialExpired },
+                        { TrialType.Short, Global.Model.Protobuf.TrialStatus.UnregisteredTrialExpired }
                     }
                 },
                 {
-                    SolleNix.Sciter.Types.TrialStatus.InProgress,
+                    SolleNix.Sciter.Types.TrialStatus.Started,
                     new Dictionary<TrialType, Global.Model.Protobuf.TrialStatus>
                     {
-                        { TrialType.FullAccessTrial, Global.Model.Protobuf.TrialStatus.InTrial },
-                        { TrialType.LimitedFeatureTrial, Global.Model.Protobuf.TrialStatus.LimitedMode }
+                        { TrialType.Long, Global.Model.Protobuf.TrialStatus.RegisteredTrialStarted },
+                        { TrialType.Short, Global.Model.Protobuf.TrialStatus.UnregisteredTrialStarted }
                     }
                 }
             };
@@ -62,26 +62,26 @@ namespace Sollenix.UI.SciterMapping.Mapping.License
         /// </summary>
         private static SolleNix.Sciter.Types.TrialType GetTrialType(Global.Model.License.LicenseInfo source)
         {
-            var sourceTrialStatusIsTrialEnded = source.TrialStatus == Global.Model.Protobuf.TrialStatus.TrialEnded;
+            var sourceTrialStatusIsTrialEnded = source.TrialStatus == Global.Model.Protobuf.TrialStatus.RegisteredTrialExpired;
             var sourceTrialExtensionAvailabilityExists = source.TrialExtensionAvailability == TrialExtensionAvailability.Available;
             if (sourceTrialStatusIsTrialEnded && sourceTrialExtensionAvailabilityExists)
             {
                 Logger.Verbose("For UI fullAccessTrial is considered limitedTrial because trial can be extended");
-                return SolleNix.Sciter.Types.TrialType.LimitedFeatureTrial;
+                return SolleNix.Sciter.Types.TrialType.Short;
             }
 
             return source.TrialStatus.ConvertTrialStatusToTrialType();
         }
 
         /// <summary>
-        /// NotInTrial or type None always map to NotInTrial. Any pair missing from the table also
-        /// falls back to NotInTrial.
+        /// An Unknown status or type always maps to Unknown (no trial). Any pair missing from the table also
+        /// falls back to Unknown.
         /// </summary>
         private static Global.Model.Protobuf.TrialStatus GetTrialStatus(TrialInfo trialInfo)
         {
-            if (trialInfo.TrialStatus == SolleNix.Sciter.Types.TrialStatus.NotInTrial || trialInfo.TrialType == SolleNix.Sciter.Types.TrialType.None)
+            if (trialInfo.TrialStatus == SolleNix.Sciter.Types.TrialStatus.Unknown || trialInfo.TrialType == SolleNix.Sciter.Types.TrialType.Unknown)
             {
-                return Global.Model.Protobuf.TrialStatus.NotInTrial;
+                return Global.Model.Protobuf.TrialStatus.Unknown;
             }
 
             if (m_TrialStatusMap.TryGetValue(trialInfo.TrialStatus, out var mapByTrialType))
@@ -92,7 +92,7 @@ namespace Sollenix.UI.SciterMapping.Mapping.License
                 }
             }
 
-            return Global.Model.Protobuf.TrialStatus.NotInTrial;
+            return Global.Model.Protobuf.TrialStatus.Unknown;
         }
     }
 }

@@ -17,27 +17,27 @@ namespace Sollenix.UI.SciterMapping.Mapping.Updates
         /// </summary>
         private static readonly Dictionary<EntityUpdateStatus, int> STATUS_PRIORITY = new Dictionary<EntityUpdateStatus, int>
         {
-            { EntityUpdateStatus.EusNotUpdated, 0 },
-            { EntityUpdateStatus.EusUpToDate, 1 },
-            { EntityUpdateStatus.EusRestartRequired, 2 },
-            { EntityUpdateStatus.EusFailed, 3 }
+            { EntityUpdateStatus.NoUpdates, 0 },
+            { EntityUpdateStatus.UpToDate, 1 },
+            { EntityUpdateStatus.SuccessfullyUpdated, 2 },
+            { EntityUpdateStatus.FailedToUpdate, 3 }
         };
 
         /// <summary>
         /// Maps values of entities updates to general update status;
         /// General status depends on API and WebUI contexts;
-        /// If where are no updates; General update status <see cref="EusNotUpdated" /> will be reported;
-        /// If all entities are successfully up to date and nothing to restart; API Status will be <see cref="EusUpToDate"/>;
+        /// If where are no updates; General update status <see cref="EntityUpdateStatus.NoUpdates" /> will be reported;
+        /// If all entities are successfully up to date and nothing to restart; API Status will be <see cref="EntityUpdateStatus.UpToDate"/>;
         /// If we have restart required updates;
-        /// API Status will be <see cref="EusRestartRequired"/>;
-        /// If we have failed updates; API Status will be <see cref="EusFailed"/>;
+        /// API Status will be <see cref="EntityUpdateStatus.SuccessfullyUpdated"/>;
+        /// If we have failed updates; API Status will be <see cref="EntityUpdateStatus.FailedToUpdate"/>;
         /// The first restart required or failed result found is returned at once;
         /// </summary>
         /// <param name="source">Source to  map from</param>
         public static EntityUpdateStatus Map(RepeatedField<EntityUpdateResult> source)
         {
             // With an empty list the loop never runs and the result stays not updated.
-            EntityUpdateStatus result = EntityUpdateStatus.EusNotUpdated;
+            EntityUpdateStatus result = EntityUpdateStatus.NoUpdates;
             foreach (EntityUpdateResult entityUpdateResult in source)
             {
                 // A status missing from the priority table is skipped and cannot change the
@@ -53,7 +53,7 @@ namespace Sollenix.UI.SciterMapping.Mapping.Updates
                         // Restart required or failed stops the scan at once, so a later failure
                         // does not override an earlier restart required. For example, restart
                         // required followed by failed yields restart required.
-                        if (result == EntityUpdateStatus.EusRestartRequired || result == EntityUpdateStatus.EusFailed)
+                        if (result == EntityUpdateStatus.SuccessfullyUpdated || result == EntityUpdateStatus.FailedToUpdate)
                         {
                             Logger.Verbose(string.Format("Found {0} result; Other entities states does not affect on result application status",
                                 result));

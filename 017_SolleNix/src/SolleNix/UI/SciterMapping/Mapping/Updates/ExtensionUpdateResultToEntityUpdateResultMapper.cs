@@ -25,7 +25,7 @@ namespace Sollenix.UI.SciterMapping.Mapping.Updates
             target.Version = source.ResultItem.Meta.Version;
             // The status is converted between the service enum and the interface enum of the same
             // name.
-            target.UpdateStatus = BidirectionalMappingHelper.Convert<Global.Model.Protobuf.EntityUpdateStatus, SolleNix.Sciter.Types.EntityUpdateStatus>(
+            target.UpdateStatus = BidirectionalMappingHelper.Convert<Sollenix.Service.Models.EntityUpdateStatus, SolleNix.Sciter.Types.EntityUpdateStatus>(
                     source.EntityUpdateStatus);
         }
 
@@ -36,7 +36,7 @@ namespace Sollenix.UI.SciterMapping.Mapping.Updates
             // assignments write into existing nested objects.
             target.ResultItem.Meta.Name = source.Name;
             target.ResultItem.Meta.Version = source.Version;
-            target.EntityUpdateStatus = BidirectionalMappingHelper.Convert<SolleNix.Sciter.Types.EntityUpdateStatus, Global.Model.Protobuf.EntityUpdateStatus>(
+            target.EntityUpdateStatus = BidirectionalMappingHelper.Convert<SolleNix.Sciter.Types.EntityUpdateStatus, Sollenix.Service.Models.EntityUpdateStatus>(
                     source.UpdateStatus);
         }
     }

@@ -33,7 +33,7 @@ namespace Sollenix.UI.SciterMapping.Mapping.Updates
         protected override void MapInternal(List<UpdateResult<UserscriptInfo>> source, EntitiesUpdateResult target)
         {
             // The entity type tells the interface that these results belong to user scripts.
-            target.Type = EntityType.ScriptInfo;
+            target.Type = EntityType.Extension;
             // The element mapper converts the whole list in one call, keeping the source order.
             ICollection<EntityUpdateResult> results = m_ExtensionUpdateResultToEntityUpdateResultMapper.Map(source);
             // The per-entity results must be added before the overall status is computed, because

@@ -26,13 +26,13 @@ namespace Sollenix.UI.SciterMapping.Mapping.Updates
             // The status enum is converted through the conversion helper, while the extension
             // mapper uses the bidirectional helper instead.
             target.UpdateStatus =
-                SciterConversionHelper.ConvertEnum<Global.Model.Protobuf.EntityUpdateStatus, EntityUpdateStatus>(source.EntityUpdateStatus);
+                SciterConversionHelper.ConvertEnum<Sollenix.Service.Models.EntityUpdateStatus, EntityUpdateStatus>(source.EntityUpdateStatus);
         }
 
         /// <inheritdoc />
         protected override void MapInternal(EntityUpdateResult source, UpdateResult<FilterSubscriptionUI> target)
         {
-            target.EntityUpdateStatus = SciterConversionHelper.ConvertEnum<EntityUpdateStatus, Global.Model.Protobuf.EntityUpdateStatus>(source.UpdateStatus);
+            target.EntityUpdateStatus = SciterConversionHelper.ConvertEnum<EntityUpdateStatus, Sollenix.Service.Models.EntityUpdateStatus>(source.UpdateStatus);
             // The target must already hold a result item, because the name and version are written
             // into it.
             target.ResultItem.Name = source.Name;

@@ -33,7 +33,7 @@ namespace Sollenix.UI.SciterMapping.Mapping.Updates
         protected override void MapInternal(List<UpdateResult<FilterSubscriptionUI>> source, EntitiesUpdateResult target)
         {
             // The entity type tells the interface that these results belong to filters.
-            target.Type = EntityType.FilterInfo;
+            target.Type = EntityType.Filter;
             ICollection<EntityUpdateResult> results = m_FilterUpdateResultToEntityUpdateResultMapper.Map(source);
             // The results must be added before the overall status is computed, because that
             // computation reads the target list.
