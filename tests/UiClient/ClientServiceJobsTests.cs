@@ -18,6 +18,9 @@ using Sollenix.UI.Model;
 using Sollenix.UI.Service;
 using Sollenix.UI.Service.Impl;
 using SolleNix.Sciter.Types;
+using SolleNix.Updater;
+using SolleNix.Updater.Events;
+using Sollenix.Commons.Utils;
 using TinyMessenger;
 using ServiceSide = Sollenix.Tests.UI.ClientServicesTests.ServiceSide;
 using LicenseInfo = Sollenix.Global.Model.License.LicenseInfo;
@@ -209,6 +212,41 @@ namespace Sollenix.Tests.UiClient
             Assert.That(info.MainSettings, Is.EqualTo(Constants.NA));
             Assert.That(info.CoreVersions, Is.EqualTo(Constants.NA));
             Assert.That(info.Tasks, Is.Null);
+        }
+        [Test]
+        public void Browsers_TheServicesBrowsersJoinTheLocalOnes_AndTheUiIsToldOnceTheListIsRead()
+        {
+            var service = new ServiceSide();
+            var edge = new InstalledApplication { Name = "Edge", Path = "C:\\Edge\\msedge.exe", IsBrowser = true };
+            service.Answers["GetBrowsersApplications"] = new List<InstalledApplication> { edge };
+            var hub = new TinyMessengerHub();
+            var told = 0;
+            hub.Subscribe<ClientBrowsersChangedMessage>(m => told++);
+
+            IClientWindowsManagementService windows = new ClientWindowsManagementService(service.Client, hub);
+
+            Assert.That(told, Is.EqualTo(1));
+            Assert.That(windows.Browsers, Has.Member(edge));
+        }
+
+        [Test]
+        public void Update_AServiceUpdateStateReachesTheUiOnce_ARepeatedStateIsDropped()
+        {
+            var service = new ServiceSide();
+            var offered = new UpdateInfo { Version = "7.1" };
+            service.Answers["GetUpdateInfo"] = offered;
+            var hub = new TinyMessengerHub();
+            var updates = new ClientUpdateServiceLocal(service.Client, hub, new UpdateConfiguration());
+            var changes = 0;
+            updates.StateChanged += (sender, args) => changes++;
+
+            hub.Publish(new ServiceUpdateStateChangedMessage(UpdateState.Downloaded));
+            hub.Publish(new ServiceUpdateStateChangedMessage(UpdateState.Downloaded));
+            hub.Publish(new ServiceUpdateStateChangedMessage(UpdateState.UpdateDownloadFailed));
+
+            Assert.That(changes, Is.EqualTo(2));
+            Assert.That(updates.CurrentUpdateInfo, Is.SameAs(offered));
+            Assert.That(offered.State, Is.EqualTo(UpdateState.UpdateDownloadFailed));
         }
     }
 }
