@@ -1,13 +1,14 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using System.Reflection;
 using NUnit.Framework;
 using SolleNix.Sciter;
 using SolleNix.Sciter.BaseApi.Helpers;
+using SolleNix.Sciter.Types;
 using Sollenix.UI;
 using Sollenix.UI.Controllers.Interfaces;
 using Sollenix.UI.Service;
-using Sollenix.UI.Services;
+using Sollenix.UI.Events;
 using Sollenix.UI.Toast;
 using TinyIoC;
 using TinyMessenger;
@@ -15,14 +16,13 @@ using TinyMessenger;
 namespace Sollenix.Tests.UiSciter
 {
     /// <summary>
-    /// The UI's start as 018's App runs it: its UI services first, then ClientServiceLocator.RegisterServices
-    /// (the client services, mappers and mediator types) and RegisterSciterEntities; the Sciter API services
-    /// then resolve from the container.
+    /// The UI's start as 018's App runs it: its UI services first, then ClientServiceLocator's registrations;
+    /// the Sciter API and callback services then resolve from the locator's container.
     /// </summary>
     [TestFixture]
     public class ClientServiceLocatorTests
     {
-        private sealed class Dispatcher : IUiThreadDispatcher
+        private sealed class UiThread : IUiThreadDispatcher
         {
             public void BeginInvoke(Delegate method, params object[] parameters) => method.DynamicInvoke(parameters);
             public void Invoke(Delegate method, params object[] parameters) => method.DynamicInvoke(parameters);
@@ -48,28 +48,35 @@ namespace Sollenix.Tests.UiSciter
             TinyIoCContainer.Current.Dispose();
         }
 
+        /// <summary>
+        /// RegisterServices itself can't run here: ClientFilterSubscriptionService, which it builds at once,
+        /// shares its collection with WPF bindings (PresentationFramework, absent under Mono). The Sciter
+        /// side is registered by the locator's own RegisterMediatorTypes and RegisterSciterEntities.
+        /// </summary>
         [Test]
-        public void RegisterServices_BuildsTheContainer_TheSciterApiServicesResolveFromIt()
+        public void SciterEntities_ResolveFromTheLocatorsContainer_TheRouterTakesAnOpenedTabToTheUi()
         {
             var ioc = ClientServiceLocator.IoC;
-            ioc.Register<ITinyMessengerHub>(new TinyMessengerHub());
-            ioc.Register<IUiThreadDispatcher>(new Dispatcher());
-            ioc.Register<ICallbackServiceMediator>(new CallbackServiceMediator());
-            ioc.Register<Sollenix.UI.StateService.IClientUserPreferencesStateService, ClientUserPreferencesStateService>().AsSingleton();
-            ioc.Register<IClientUserPreferencesFilterSubscriptionService, ClientUserPreferencesFilterSubscriptionService>().AsSingleton();
-            ioc.Register<IClientUserPreferencesFilteringLogService, ClientUserPreferencesFilteringLogService>().AsSingleton();
-            ioc.Register<Sollenix.UI.StateService.IClientUserPreferencesSupportService, ClientUserPreferencesSupportService>().AsSingleton();
+            var hub = new TinyMessengerHub();
+            var mediator = new CallbackServiceMediator();
+            var calls = new List<Tuple<string, object>>();
+            mediator.Attach((method, arguments) => calls.Add(Tuple.Create(method, arguments[0])));
+            ioc.Register<ITinyMessengerHub>(hub);
+            ioc.Register<IUiThreadDispatcher>(new UiThread());
+            ioc.Register<ICallbackServiceMediator>(mediator);
             ioc.Register<IClientAppStateControlService>(new AppState());
             ioc.Register<IToastNotificationManager>(new Toasts());
 
-            typeof(ClientServiceLocator).GetMethod("RegisterServices", BindingFlags.NonPublic | BindingFlags.Static)
-                .Invoke(null, new object[] { "session key" });
+            ClientServiceLocator.RegisterMediatorTypes();
             ClientServiceLocator.RegisterSciterEntities();
 
-            Assert.IsFalse(ClientServiceLocator.IsConnected);
-            Assert.IsInstanceOf<AppInfoService>(ioc.Resolve<IAppInfoService>());
-            Assert.IsInstanceOf<SollenixVpnSettingsService>(ioc.Resolve<ISollenixVpnSettingsService>());
-            Assert.AreSame(ioc.Resolve<SciterServicesProvider>(), ioc.Resolve<SciterServicesProvider>());
+            Assert.IsInstanceOf<RouterCallbackService>(ioc.Resolve<IRouterCallbackService>());
+            Assert.AreSame(ioc.Resolve<SciterCallbacksProvider>(), ioc.Resolve<SciterCallbacksProvider>());
+            hub.Publish(new ClientTabChangedMessage(RouteName.ProtectionAdBlocking));
+
+            Assert.AreEqual(1, calls.Count);
+            Assert.That(calls[0].Item1, Does.EndWith("OnTabChanged"));
+            Assert.AreEqual(RouteName.ProtectionAdBlocking, ((RouteItem)calls[0].Item2).Tab);
         }
     }
 }

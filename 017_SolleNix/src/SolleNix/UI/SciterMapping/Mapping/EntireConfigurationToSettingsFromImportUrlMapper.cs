@@ -21,13 +21,13 @@ namespace Sollenix.UI.SciterMapping.Mapping;
 public class EntireConfigurationToSettingsFromImportUrlMapper : MapperBase<EntireConfiguration, SettingsFromImportUrl>
 {
     #region fields
-    private readonly IMapper<TrackingProtectionSettingsPreset, CustomTrackingProtectionSettings> m_TrackingProtectionMapper;
+    private readonly IMapper<Sollenix.Global.Model.Protobuf.GeneralTrackingProtectionSettings, SolleNix.Sciter.Types.GeneralTrackingProtectionSettings> m_TrackingProtectionMapper;
     private readonly IClientFilterSubscriptionService m_FilterSubscriptionService;
     #endregion
 
     #region .ctor
     public EntireConfigurationToSettingsFromImportUrlMapper(
-        IMapper<TrackingProtectionSettingsPreset, CustomTrackingProtectionSettings> trackingProtectionMapper,
+        IMapper<Sollenix.Global.Model.Protobuf.GeneralTrackingProtectionSettings, SolleNix.Sciter.Types.GeneralTrackingProtectionSettings> trackingProtectionMapper,
         IClientFilterSubscriptionService filterSubscriptionService)
     {
         m_TrackingProtectionMapper = trackingProtectionMapper;
@@ -77,9 +77,9 @@ public class EntireConfigurationToSettingsFromImportUrlMapper : MapperBase<Entir
             target.DnsFilters.AddRange(source.DnsCustomFilterList);
         }
     
-        if (source.TrackingProtectionSettingsPreset != null)
+        if (source.GeneralTrackingProtectionSettings != null)
         {
-            target.TrackingProtectionSettings = m_TrackingProtectionMapper.Map(source.TrackingProtectionSettingsPreset);
+            target.TrackingProtectionSettings = m_TrackingProtectionMapper.Map(source.GeneralTrackingProtectionSettings);
         }
     
         // User script names are listed only when extensions are enabled; unnamed scripts are
