@@ -21,13 +21,13 @@ namespace Sollenix.UI.SciterMapping.Mapping;
 public class EntireConfigurationToSettingsFromImportUrlMapper : MapperBase<EntireConfiguration, SettingsFromImportUrl>
 {
     #region fields
-    private readonly IMapper<Sollenix.Global.Model.Protobuf.GeneralTrackingProtectionSettings, SolleNix.Sciter.Types.GeneralTrackingProtectionSettings> m_TrackingProtectionMapper;
+    private readonly IMapper<TrackingProtectionSettingsPreset, CustomTrackingProtectionSettings> m_TrackingProtectionMapper;
     private readonly IClientFilterSubscriptionService m_FilterSubscriptionService;
     #endregion
 
     #region .ctor
     public EntireConfigurationToSettingsFromImportUrlMapper(
-        IMapper<Sollenix.Global.Model.Protobuf.GeneralTrackingProtectionSettings, SolleNix.Sciter.Types.GeneralTrackingProtectionSettings> trackingProtectionMapper,
+        IMapper<TrackingProtectionSettingsPreset, CustomTrackingProtectionSettings> trackingProtectionMapper,
         IClientFilterSubscriptionService filterSubscriptionService)
     {
         m_TrackingProtectionMapper = trackingProtectionMapper;
@@ -77,9 +77,9 @@ public class EntireConfigurationToSettingsFromImportUrlMapper : MapperBase<Entir
             target.DnsFilters.AddRange(source.DnsCustomFilterList);
         }
     
-        if (source.GeneralTrackingProtectionSettings != null)
+        if (source.TrackingProtectionSettingsPreset != null)
         {
-            target.TrackingProtectionSettings = m_TrackingProtectionMapper.Map(source.GeneralTrackingProtectionSettings);
+            target.TrackingProtectionSettings = m_TrackingProtectionMapper.Map(source.TrackingProtectionSettingsPreset);
         }
     
         // User script names are listed only when extensions are enabled; unnamed scripts are
