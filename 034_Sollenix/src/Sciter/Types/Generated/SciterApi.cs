@@ -143,35 +143,35 @@ namespace SolleNix.Sciter.Types {
             "ZXIuUmF0ZVVzRGlhbG9nVXNlckNob2ljZSIrCglSb3V0ZUl0ZW0SHgoDdGFi",
             "GAEgASgOMhEuc2NpdGVyLlJvdXRlTmFtZSI+ChVTZXROb3RpZnlTaG93blJl",
             "cXVlc3QSJQoEdHlwZRgBIAEoDjIXLnNjaXRlci5Ob3RpZnlTaG93blR5cGUi",
-            "jwIKFVNldHRpbmdzRnJvbUltcG9ydFVybBIVCg1maWx0ZXJzX25hbWVzGAEg",
+            "jgIKFVNldHRpbmdzRnJvbUltcG9ydFVybBIVCg1maWx0ZXJzX25hbWVzGAEg",
             "AygJEhwKFGN1c3RvbV9maWx0ZXJzX25hbWVzGAIgAygJEhIKCmFwcHNfY291",
             "bnQYAyABKAUSFwoPZG5zX3NlcnZlcl9uYW1lGAQgASgJEhMKC2Ruc19maWx0",
-            "ZXJzGAUgAygJEk8KHHRyYWNraW5nX3Byb3RlY3Rpb25fc2V0dGluZ3MYBiAB",
-            "KAsyKS5zY2l0ZXIuR2VuZXJhbFRyYWNraW5nUHJvdGVjdGlvblNldHRpbmdz",
-            "EhoKEnVzZXJfc2NyaXB0c19uYW1lcxgHIAMoCRISCgppbXBvcnRfdXJsGAgg",
-            "ASgJIjkKE1NvbGxlbml4VnBuU2V0dGluZ3MSEQoJaW5zdGFsbGVkGAEgASgI",
-            "Eg8KB2VuYWJsZWQYAiABKAgiXAoTU3RhdGlzdGljc0RhdGFVc2FnZRITCgtz",
-            "YXZlZF9ieXRlcxgBIAEoBBIYChBkb3dubG9hZGVkX2J5dGVzGAIgASgEEhYK",
-            "DnVwbG9hZGVkX2J5dGVzGAMgASgEImsKGFN0YXRpc3RpY3NGb3JBcHBsaWNh",
-            "dGlvbhIjCgZlbnRpdHkYASABKAsyEy5zY2l0ZXIuQXBwbGljYXRpb24SKgoH",
-            "dHJhZmZpYxgCIAEoCzIZLnNjaXRlci5TdGF0aXN0aWNzVHJhZmZpYyJyChRT",
-            "dGF0aXN0aWNzRm9yQ29tcGFueRIfCgZlbnRpdHkYASABKAsyDy5zY2l0ZXIu",
-            "Q29tcGFueRIqCgd0cmFmZmljGAIgASgLMhkuc2NpdGVyLlN0YXRpc3RpY3NU",
-            "cmFmZmljEg0KBWNvdW50GAMgASgFImEKE1N0YXRpc3RpY3NGb3JEb21haW4S",
-            "HgoGZW50aXR5GAEgASgLMg4uc2NpdGVyLkRvbWFpbhIqCgd0cmFmZmljGAIg",
-            "ASgLMhkuc2NpdGVyLlN0YXRpc3RpY3NUcmFmZmljIoQBCh1TdGF0aXN0aWNz",
-            "Rm9yTXVsdGlBcHBsaWNhdGlvbhIoCgZlbnRpdHkYASABKAsyGC5zY2l0ZXIu",
-            "TXVsdGlBcHBsaWNhdGlvbhIqCgd0cmFmZmljGAIgASgLMhkuc2NpdGVyLlN0",
-            "YXRpc3RpY3NUcmFmZmljEg0KBWNvdW50GAMgASgFIjAKElN0YXRpc3RpY3NT",
-            "ZXR0aW5ncxIaChJzdGF0aXN0aWNzX2VuYWJsZWQYASABKAgiRAoRU3RhdGlz",
-            "dGljc1RyYWZmaWMSCwoDYWRzGAEgASgDEhAKCHRyYWNrZXJzGAIgASgDEhAK",
-            "CHJlcXVlc3RzGAMgASgDImkKDlRlbGVtZXRyeUV2ZW50EiMKCXBhZ2Vfdmll",
-            "dxgBIAEoCzIQLnNjaXRlci5QYWdlVmlldxIyCgxjdXN0b21fZXZlbnQYAiAB",
-            "KAsyHC5zY2l0ZXIuQ3VzdG9tVGVsZW1ldHJ5RXZlbnQiKgoOV2l6YXJkU2V0",
-            "dGluZ3MSGAoQaXNfd2l6YXJkX25lZWRlZBgBIAEoCCJhChFMaWJyYXJpZXNW",
-            "ZXJzaW9ucxIYChBjb3JlbGlic192ZXJzaW9uGAEgASgJEhcKD2Ruc2xpYnNf",
-            "dmVyc2lvbhgCIAEoCRIZChFzY3JpcGxldHNfdmVyc2lvbhgDIAEoCUIYqgIV",
-            "U29sbGVOaXguU2NpdGVyLlR5cGVzYgZwcm90bzM="));
+            "ZXJzGAUgAygJEk4KHHRyYWNraW5nX3Byb3RlY3Rpb25fc2V0dGluZ3MYBiAB",
+            "KAsyKC5zY2l0ZXIuQ3VzdG9tVHJhY2tpbmdQcm90ZWN0aW9uU2V0dGluZ3MS",
+            "GgoSdXNlcl9zY3JpcHRzX25hbWVzGAcgAygJEhIKCmltcG9ydF91cmwYCCAB",
+            "KAkiOQoTU29sbGVuaXhWcG5TZXR0aW5ncxIRCglpbnN0YWxsZWQYASABKAgS",
+            "DwoHZW5hYmxlZBgCIAEoCCJcChNTdGF0aXN0aWNzRGF0YVVzYWdlEhMKC3Nh",
+            "dmVkX2J5dGVzGAEgASgEEhgKEGRvd25sb2FkZWRfYnl0ZXMYAiABKAQSFgoO",
+            "dXBsb2FkZWRfYnl0ZXMYAyABKAQiawoYU3RhdGlzdGljc0ZvckFwcGxpY2F0",
+            "aW9uEiMKBmVudGl0eRgBIAEoCzITLnNjaXRlci5BcHBsaWNhdGlvbhIqCgd0",
+            "cmFmZmljGAIgASgLMhkuc2NpdGVyLlN0YXRpc3RpY3NUcmFmZmljInIKFFN0",
+            "YXRpc3RpY3NGb3JDb21wYW55Eh8KBmVudGl0eRgBIAEoCzIPLnNjaXRlci5D",
+            "b21wYW55EioKB3RyYWZmaWMYAiABKAsyGS5zY2l0ZXIuU3RhdGlzdGljc1Ry",
+            "YWZmaWMSDQoFY291bnQYAyABKAUiYQoTU3RhdGlzdGljc0ZvckRvbWFpbhIe",
+            "CgZlbnRpdHkYASABKAsyDi5zY2l0ZXIuRG9tYWluEioKB3RyYWZmaWMYAiAB",
+            "KAsyGS5zY2l0ZXIuU3RhdGlzdGljc1RyYWZmaWMihAEKHVN0YXRpc3RpY3NG",
+            "b3JNdWx0aUFwcGxpY2F0aW9uEigKBmVudGl0eRgBIAEoCzIYLnNjaXRlci5N",
+            "dWx0aUFwcGxpY2F0aW9uEioKB3RyYWZmaWMYAiABKAsyGS5zY2l0ZXIuU3Rh",
+            "dGlzdGljc1RyYWZmaWMSDQoFY291bnQYAyABKAUiMAoSU3RhdGlzdGljc1Nl",
+            "dHRpbmdzEhoKEnN0YXRpc3RpY3NfZW5hYmxlZBgBIAEoCCJEChFTdGF0aXN0",
+            "aWNzVHJhZmZpYxILCgNhZHMYASABKAMSEAoIdHJhY2tlcnMYAiABKAMSEAoI",
+            "cmVxdWVzdHMYAyABKAMiaQoOVGVsZW1ldHJ5RXZlbnQSIwoJcGFnZV92aWV3",
+            "GAEgASgLMhAuc2NpdGVyLlBhZ2VWaWV3EjIKDGN1c3RvbV9ldmVudBgCIAEo",
+            "CzIcLnNjaXRlci5DdXN0b21UZWxlbWV0cnlFdmVudCIqCg5XaXphcmRTZXR0",
+            "aW5ncxIYChBpc193aXphcmRfbmVlZGVkGAEgASgIImEKEUxpYnJhcmllc1Zl",
+            "cnNpb25zEhgKEGNvcmVsaWJzX3ZlcnNpb24YASABKAkSFwoPZG5zbGlic192",
+            "ZXJzaW9uGAIgASgJEhkKEXNjcmlwbGV0c192ZXJzaW9uGAMgASgJQhiqAhVT",
+            "b2xsZU5peC5TY2l0ZXIuVHlwZXNiBnByb3RvMw=="));
       descriptor = pbr::FileDescriptor.FromGeneratedCode(descriptorData,
           new pbr::FileDescriptor[] { global::SolleNix.Sciter.Types.EnumsReflection.Descriptor, global::SolleNix.Sciter.Types.OperationResultReflection.Descriptor, global::SolleNix.Sciter.Types.TimestampReflection.Descriptor, global::SolleNix.Sciter.Types.DomainReflection.Descriptor, global::SolleNix.Sciter.Types.ApplicationReflection.Descriptor, global::SolleNix.Sciter.Types.EntireSettingsReflection.Descriptor, global::SolleNix.Sciter.Types.TrackingProtectionSettingsReflection.Descriptor, },
           new pbr::GeneratedClrTypeInfo(null, null, new pbr::GeneratedClrTypeInfo[] {
@@ -11097,10 +11097,10 @@ namespace SolleNix.Sciter.Types {
 
     /// <summary>Field number for the "tracking_protection_settings" field.</summary>
     public const int TrackingProtectionSettingsFieldNumber = 6;
-    private global::SolleNix.Sciter.Types.GeneralTrackingProtectionSettings trackingProtectionSettings_;
+    private global::SolleNix.Sciter.Types.CustomTrackingProtectionSettings trackingProtectionSettings_;
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    public global::SolleNix.Sciter.Types.GeneralTrackingProtectionSettings TrackingProtectionSettings {
+    public global::SolleNix.Sciter.Types.CustomTrackingProtectionSettings TrackingProtectionSettings {
       get { return trackingProtectionSettings_; }
       set {
         trackingProtectionSettings_ = value;
@@ -11285,7 +11285,7 @@ namespace SolleNix.Sciter.Types {
       dnsFilters_.Add(other.dnsFilters_);
       if (other.trackingProtectionSettings_ != null) {
         if (trackingProtectionSettings_ == null) {
-          TrackingProtectionSettings = new global::SolleNix.Sciter.Types.GeneralTrackingProtectionSettings();
+          TrackingProtectionSettings = new global::SolleNix.Sciter.Types.CustomTrackingProtectionSettings();
         }
         TrackingProtectionSettings.MergeFrom(other.TrackingProtectionSettings);
       }
@@ -11330,7 +11330,7 @@ namespace SolleNix.Sciter.Types {
           }
           case 50: {
             if (trackingProtectionSettings_ == null) {
-              TrackingProtectionSettings = new global::SolleNix.Sciter.Types.GeneralTrackingProtectionSettings();
+              TrackingProtectionSettings = new global::SolleNix.Sciter.Types.CustomTrackingProtectionSettings();
             }
             input.ReadMessage(TrackingProtectionSettings);
             break;
@@ -11380,7 +11380,7 @@ namespace SolleNix.Sciter.Types {
           }
           case 50: {
             if (trackingProtectionSettings_ == null) {
-              TrackingProtectionSettings = new global::SolleNix.Sciter.Types.GeneralTrackingProtectionSettings();
+              TrackingProtectionSettings = new global::SolleNix.Sciter.Types.CustomTrackingProtectionSettings();
             }
             input.ReadMessage(TrackingProtectionSettings);
             break;

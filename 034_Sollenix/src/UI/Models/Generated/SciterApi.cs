@@ -134,34 +134,34 @@ namespace Sollenix.UI.Models {
             "dWx0Ei8KC3VzZXJfY2hvaWNlGAEgASgOMhoudWkuUmF0ZVVzRGlhbG9nVXNl",
             "ckNob2ljZSInCglSb3V0ZUl0ZW0SGgoDdGFiGAEgASgOMg0udWkuUm91dGVO",
             "YW1lIjoKFVNldE5vdGlmeVNob3duUmVxdWVzdBIhCgR0eXBlGAEgASgOMhMu",
-            "dWkuTm90aWZ5U2hvd25UeXBlIosCChVTZXR0aW5nc0Zyb21JbXBvcnRVcmwS",
+            "dWkuTm90aWZ5U2hvd25UeXBlIooCChVTZXR0aW5nc0Zyb21JbXBvcnRVcmwS",
             "FQoNZmlsdGVyc19uYW1lcxgBIAMoCRIcChRjdXN0b21fZmlsdGVyc19uYW1l",
             "cxgCIAMoCRISCgphcHBzX2NvdW50GAMgASgFEhcKD2Ruc19zZXJ2ZXJfbmFt",
-            "ZRgEIAEoCRITCgtkbnNfZmlsdGVycxgFIAMoCRJLChx0cmFja2luZ19wcm90",
-            "ZWN0aW9uX3NldHRpbmdzGAYgASgLMiUudWkuR2VuZXJhbFRyYWNraW5nUHJv",
-            "dGVjdGlvblNldHRpbmdzEhoKEnVzZXJfc2NyaXB0c19uYW1lcxgHIAMoCRIS",
-            "CgppbXBvcnRfdXJsGAggASgJIjkKE1NvbGxlbml4VnBuU2V0dGluZ3MSEQoJ",
-            "aW5zdGFsbGVkGAEgASgIEg8KB2VuYWJsZWQYAiABKAgiXAoTU3RhdGlzdGlj",
-            "c0RhdGFVc2FnZRITCgtzYXZlZF9ieXRlcxgBIAEoBBIYChBkb3dubG9hZGVk",
-            "X2J5dGVzGAIgASgEEhYKDnVwbG9hZGVkX2J5dGVzGAMgASgEImMKGFN0YXRp",
-            "c3RpY3NGb3JBcHBsaWNhdGlvbhIfCgZlbnRpdHkYASABKAsyDy51aS5BcHBs",
-            "aWNhdGlvbhImCgd0cmFmZmljGAIgASgLMhUudWkuU3RhdGlzdGljc1RyYWZm",
-            "aWMiagoUU3RhdGlzdGljc0ZvckNvbXBhbnkSGwoGZW50aXR5GAEgASgLMgsu",
-            "dWkuQ29tcGFueRImCgd0cmFmZmljGAIgASgLMhUudWkuU3RhdGlzdGljc1Ry",
-            "YWZmaWMSDQoFY291bnQYAyABKAUiWQoTU3RhdGlzdGljc0ZvckRvbWFpbhIa",
-            "CgZlbnRpdHkYASABKAsyCi51aS5Eb21haW4SJgoHdHJhZmZpYxgCIAEoCzIV",
-            "LnVpLlN0YXRpc3RpY3NUcmFmZmljInwKHVN0YXRpc3RpY3NGb3JNdWx0aUFw",
-            "cGxpY2F0aW9uEiQKBmVudGl0eRgBIAEoCzIULnVpLk11bHRpQXBwbGljYXRp",
-            "b24SJgoHdHJhZmZpYxgCIAEoCzIVLnVpLlN0YXRpc3RpY3NUcmFmZmljEg0K",
-            "BWNvdW50GAMgASgFIjAKElN0YXRpc3RpY3NTZXR0aW5ncxIaChJzdGF0aXN0",
-            "aWNzX2VuYWJsZWQYASABKAgiRAoRU3RhdGlzdGljc1RyYWZmaWMSCwoDYWRz",
-            "GAEgASgDEhAKCHRyYWNrZXJzGAIgASgDEhAKCHJlcXVlc3RzGAMgASgDImEK",
-            "DlRlbGVtZXRyeUV2ZW50Eh8KCXBhZ2VfdmlldxgBIAEoCzIMLnVpLlBhZ2VW",
-            "aWV3Ei4KDGN1c3RvbV9ldmVudBgCIAEoCzIYLnVpLkN1c3RvbVRlbGVtZXRy",
-            "eUV2ZW50IioKDldpemFyZFNldHRpbmdzEhgKEGlzX3dpemFyZF9uZWVkZWQY",
-            "ASABKAgiYQoRTGlicmFyaWVzVmVyc2lvbnMSGAoQY29yZWxpYnNfdmVyc2lv",
-            "bhgBIAEoCRIXCg9kbnNsaWJzX3ZlcnNpb24YAiABKAkSGQoRc2NyaXBsZXRz",
-            "X3ZlcnNpb24YAyABKAlCFaoCElNvbGxlbml4LlVJLk1vZGVsc2IGcHJvdG8z"));
+            "ZRgEIAEoCRITCgtkbnNfZmlsdGVycxgFIAMoCRJKChx0cmFja2luZ19wcm90",
+            "ZWN0aW9uX3NldHRpbmdzGAYgASgLMiQudWkuQ3VzdG9tVHJhY2tpbmdQcm90",
+            "ZWN0aW9uU2V0dGluZ3MSGgoSdXNlcl9zY3JpcHRzX25hbWVzGAcgAygJEhIK",
+            "CmltcG9ydF91cmwYCCABKAkiOQoTU29sbGVuaXhWcG5TZXR0aW5ncxIRCglp",
+            "bnN0YWxsZWQYASABKAgSDwoHZW5hYmxlZBgCIAEoCCJcChNTdGF0aXN0aWNz",
+            "RGF0YVVzYWdlEhMKC3NhdmVkX2J5dGVzGAEgASgEEhgKEGRvd25sb2FkZWRf",
+            "Ynl0ZXMYAiABKAQSFgoOdXBsb2FkZWRfYnl0ZXMYAyABKAQiYwoYU3RhdGlz",
+            "dGljc0ZvckFwcGxpY2F0aW9uEh8KBmVudGl0eRgBIAEoCzIPLnVpLkFwcGxp",
+            "Y2F0aW9uEiYKB3RyYWZmaWMYAiABKAsyFS51aS5TdGF0aXN0aWNzVHJhZmZp",
+            "YyJqChRTdGF0aXN0aWNzRm9yQ29tcGFueRIbCgZlbnRpdHkYASABKAsyCy51",
+            "aS5Db21wYW55EiYKB3RyYWZmaWMYAiABKAsyFS51aS5TdGF0aXN0aWNzVHJh",
+            "ZmZpYxINCgVjb3VudBgDIAEoBSJZChNTdGF0aXN0aWNzRm9yRG9tYWluEhoK",
+            "BmVudGl0eRgBIAEoCzIKLnVpLkRvbWFpbhImCgd0cmFmZmljGAIgASgLMhUu",
+            "dWkuU3RhdGlzdGljc1RyYWZmaWMifAodU3RhdGlzdGljc0Zvck11bHRpQXBw",
+            "bGljYXRpb24SJAoGZW50aXR5GAEgASgLMhQudWkuTXVsdGlBcHBsaWNhdGlv",
+            "bhImCgd0cmFmZmljGAIgASgLMhUudWkuU3RhdGlzdGljc1RyYWZmaWMSDQoF",
+            "Y291bnQYAyABKAUiMAoSU3RhdGlzdGljc1NldHRpbmdzEhoKEnN0YXRpc3Rp",
+            "Y3NfZW5hYmxlZBgBIAEoCCJEChFTdGF0aXN0aWNzVHJhZmZpYxILCgNhZHMY",
+            "ASABKAMSEAoIdHJhY2tlcnMYAiABKAMSEAoIcmVxdWVzdHMYAyABKAMiYQoO",
+            "VGVsZW1ldHJ5RXZlbnQSHwoJcGFnZV92aWV3GAEgASgLMgwudWkuUGFnZVZp",
+            "ZXcSLgoMY3VzdG9tX2V2ZW50GAIgASgLMhgudWkuQ3VzdG9tVGVsZW1ldHJ5",
+            "RXZlbnQiKgoOV2l6YXJkU2V0dGluZ3MSGAoQaXNfd2l6YXJkX25lZWRlZBgB",
+            "IAEoCCJhChFMaWJyYXJpZXNWZXJzaW9ucxIYChBjb3JlbGlic192ZXJzaW9u",
+            "GAEgASgJEhcKD2Ruc2xpYnNfdmVyc2lvbhgCIAEoCRIZChFzY3JpcGxldHNf",
+            "dmVyc2lvbhgDIAEoCUIVqgISU29sbGVuaXguVUkuTW9kZWxzYgZwcm90bzM="));
       descriptor = pbr::FileDescriptor.FromGeneratedCode(descriptorData,
           new pbr::FileDescriptor[] { global::Sollenix.UI.Models.EnumsReflection.Descriptor, global::Sollenix.UI.Models.OperationResultReflection.Descriptor, global::Sollenix.UI.Models.TimestampReflection.Descriptor, global::Sollenix.UI.Models.DomainReflection.Descriptor, global::Sollenix.UI.Models.ApplicationReflection.Descriptor, global::Sollenix.UI.Models.EntireSettingsReflection.Descriptor, global::Sollenix.UI.Models.TrackingProtectionSettingsReflection.Descriptor, },
           new pbr::GeneratedClrTypeInfo(null, null, new pbr::GeneratedClrTypeInfo[] {
@@ -11000,10 +11000,10 @@ namespace Sollenix.UI.Models {
 
     /// <summary>Field number for the "tracking_protection_settings" field.</summary>
     public const int TrackingProtectionSettingsFieldNumber = 6;
-    private global::Sollenix.UI.Models.GeneralTrackingProtectionSettings trackingProtectionSettings_;
+    private global::Sollenix.UI.Models.CustomTrackingProtectionSettings trackingProtectionSettings_;
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    public global::Sollenix.UI.Models.GeneralTrackingProtectionSettings TrackingProtectionSettings {
+    public global::Sollenix.UI.Models.CustomTrackingProtectionSettings TrackingProtectionSettings {
       get { return trackingProtectionSettings_; }
       set {
         trackingProtectionSettings_ = value;
@@ -11188,7 +11188,7 @@ namespace Sollenix.UI.Models {
       dnsFilters_.Add(other.dnsFilters_);
       if (other.trackingProtectionSettings_ != null) {
         if (trackingProtectionSettings_ == null) {
-          TrackingProtectionSettings = new global::Sollenix.UI.Models.GeneralTrackingProtectionSettings();
+          TrackingProtectionSettings = new global::Sollenix.UI.Models.CustomTrackingProtectionSettings();
         }
         TrackingProtectionSettings.MergeFrom(other.TrackingProtectionSettings);
       }
@@ -11233,7 +11233,7 @@ namespace Sollenix.UI.Models {
           }
           case 50: {
             if (trackingProtectionSettings_ == null) {
-              TrackingProtectionSettings = new global::Sollenix.UI.Models.GeneralTrackingProtectionSettings();
+              TrackingProtectionSettings = new global::Sollenix.UI.Models.CustomTrackingProtectionSettings();
             }
             input.ReadMessage(TrackingProtectionSettings);
             break;
@@ -11283,7 +11283,7 @@ namespace Sollenix.UI.Models {
           }
           case 50: {
             if (trackingProtectionSettings_ == null) {
-              TrackingProtectionSettings = new global::Sollenix.UI.Models.GeneralTrackingProtectionSettings();
+              TrackingProtectionSettings = new global::Sollenix.UI.Models.CustomTrackingProtectionSettings();
             }
             input.ReadMessage(TrackingProtectionSettings);
             break;
