@@ -42,6 +42,7 @@ namespace Sollenix.Tests.UiClient
         private sealed class Recorder<T> : RealProxy where T : class
         {
             public readonly List<IMethodCallMessage> Calls = new List<IMethodCallMessage>();
+            public readonly Dictionary<string, object> Answers = new Dictionary<string, object>();
 
             public Recorder() : base(typeof(T))
             {
@@ -54,7 +55,8 @@ namespace Sollenix.Tests.UiClient
                 var call = (IMethodCallMessage)msg;
                 Calls.Add(call);
                 var type = ((MethodInfo)call.MethodBase).ReturnType;
-                var result = type.IsValueType && type != typeof(void) ? Activator.CreateInstance(type) : null;
+                var result = Answers.TryGetValue(call.MethodName, out var answer) ? answer
+                    : type.IsValueType && type != typeof(void) ? Activator.CreateInstance(type) : null;
                 return new ReturnMessage(result, null, 0, call.LogicalCallContext, call);
             }
         }
@@ -247,6 +249,28 @@ namespace Sollenix.Tests.UiClient
             Assert.That(changes, Is.EqualTo(2));
             Assert.That(updates.CurrentUpdateInfo, Is.SameAs(offered));
             Assert.That(offered.State, Is.EqualTo(UpdateState.UpdateDownloadFailed));
+        }
+        [Test]
+        public void SettingsImportLink_ThePreviewNamesTheLinksFiltersByKind_AndDropsUnknownIds()
+        {
+            var subscriptions = new Recorder<IClientFilterSubscriptionService>();
+            subscriptions.Answers["GetAllFilterSubscriptions"] = new List<FilterSubscriptionUI>
+            {
+                new FilterSubscriptionUI { FilterId = 2, Type = FilterSubscriptionType.Standard, Name = "Base filter" },
+                new FilterSubscriptionUI { FilterId = 2, Type = FilterSubscriptionType.Dns, Name = "DNS filter" }
+            };
+            var mapper = new Sollenix.UI.SciterMapping.Mapping.EntireConfigurationToSettingsFromImportUrlMapper(null, subscriptions.Service);
+
+            var preview = mapper.Map(new Sollenix.Commons.Model.Settings.EntireConfiguration
+            {
+                RegularFilterList = new[] { 2, 99 },
+                DnsRegularFilterList = new[] { 2 },
+                DnsCustomFilterList = new List<string> { "https://example.org/dns.txt" }
+            });
+
+            Assert.That(preview.FiltersNames, Is.EqualTo(new[] { "Base filter" }));
+            Assert.That(preview.DnsFilters, Is.EqualTo(new[] { "DNS filter", "https://example.org/dns.txt" }));
+            Assert.That(preview.ImportUrl, Is.Empty);
         }
     }
 }
