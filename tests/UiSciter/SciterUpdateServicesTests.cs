@@ -19,6 +19,9 @@ using ServiceStatus = Sollenix.Service.Models.EntityUpdateStatus;
 
 namespace Sollenix.Tests.UiSciter
 {
+    // 018's Sollenix.Extensions namespace would hide the Sciter type from here.
+    using Extensions = SolleNix.Sciter.Types.Extensions;
+
     /// <summary>
     /// The Sciter services for annoyance-filter consent, extension updates and entity updates, with
     /// their client services recorded through the program's container.
