@@ -123,6 +123,8 @@ namespace Sollenix
             IoC.Register<Sollenix.UI.StateService.IClientUserPreferencesSupportService, ClientUserPreferencesSupportService>().AsSingleton();
             IoC.Register<IClientAppStateControlService>(new ClientAppStateControlService(this));
             IoC.Register<IToastNotificationManager, ToastNotificationManager>().AsSingleton();
+            IoC.Register<IClientUiWindowsService, ClientUiWindowsService>().AsSingleton();
+            IoC.Register<IClientApplicationStartupService, Sollenix.UI.Service.Impl.ClientApplicationStartupService>().AsSingleton();
             RegisterLocationServices();
         }
 
