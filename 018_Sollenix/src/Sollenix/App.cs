@@ -12,6 +12,7 @@ using SolleNix.Sciter.Types;
 using SolleNix.Utils.Base.Logging;
 using SolleNix.Utils.Ipc;
 using SolleNix.Utils.Windows;
+using Sollenix.UI;
 using Sollenix.UI.Controllers.Interfaces;
 using Sollenix.UI.Events;
 using Sollenix.UI.Service;
@@ -42,6 +43,7 @@ namespace Sollenix
 
         private static Mutex s_SingletonMutex;
         private MemoryMappedFile m_WindowHandleFile;
+        private Sollenix.Helpers.TaskbarMenu m_TaskbarMenu;
 
         [StructLayout(LayoutKind.Sequential)]
         private struct COPYDATASTRUCT
@@ -95,6 +97,12 @@ namespace Sollenix
             // resolve them.
             RegisterUiServices();
 
+            // Then the client services (017); no file of the first commit produces the key the
+            // service client is started with.
+            ClientServiceLocator.RegisterServices(null);
+            ClientServiceLocator.RegisterClientWindowsService();
+            ClientServiceLocator.RegisterSciterEntities();
+
             MainWindow = new Window { Title = "SolleNix", Width = 1024, Height = 700, WindowStartupLocation = WindowStartupLocation.CenterScreen };
             MainWindow.SourceInitialized += OnMainWindowSourceInitialized;
             MainWindow.Closing += (sender, args) =>
@@ -107,6 +115,12 @@ namespace Sollenix
                 }
             };
             new WindowInteropHelper(MainWindow).EnsureHandle();
+
+            // The tray is the program's resident surface: its menu shows the icon once built.
+            IoC.Register<TrayPopupManager>().AsSingleton();
+            m_TaskbarMenu = IoC.Resolve<Sollenix.Helpers.TaskbarMenu>();
+
+            System.Threading.Tasks.Task.Run(() => ClientServiceLocator.Connect());
         }
 
         /// <summary>
