@@ -11,11 +11,11 @@ namespace Sollenix.View.Settings
         }
 
         /// <summary>
-        /// Passes both this view and the event sender on to the shared event binder.
+        /// Passes both this view and the event sender on to ControlEventRelay, which raises Loaded on the page host.
         /// </summary>
         private void OnLoad(object sender, RoutedEventArgs routedEventArgs)
         {
-            EventRouting.EventBinder.ForwardEvent(this, sender);
+            UI.Utilities.ControlEventRelay.RaiseEventOnGrandParentControl(this, sender);
         }
     }
 }
