@@ -16,7 +16,8 @@ namespace Sollenix.Core.AGApi.urlfilter
     [System.Flags]
     public enum RuleFlag
     {
-        NONE = 0
+        NONE = 0,
+        FR_FLAG_EXCEPTION = 1 << 0
     }
 
     public enum urlfilter_status_t
