@@ -567,7 +567,7 @@ namespace Sollenix.Service.FilteringLog
                 // must hold at least one entry.
                 var rule = removedElementArg.Value.ContentRules[0];
 
-                var isWhiteListRule = (rule.Flags & FilterRuleFlags.FR_FLAG_EXCEPTION) != 0;
+                var isWhiteListRule = (rule.Flags & RuleFlag.FR_FLAG_EXCEPTION) != 0;
                 // An element with no blocked URL is treated as removed by a content filter rule
                 // rather than by a URL block.
                 var isContentFilterRule = String.IsNullOrEmpty(removedElementArg.Value.BlockedUrl);
@@ -648,7 +648,7 @@ namespace Sollenix.Service.FilteringLog
             foreach (var modifiedCookieArgRule in modifiedCookieArg.Value.Rules)
             {
                 isWhiteListRule = true;
-                if ((modifiedCookieArgRule.Flags & FilterRuleFlags.FR_FLAG_EXCEPTION) == 0)
+                if ((modifiedCookieArgRule.Flags & RuleFlag.FR_FLAG_EXCEPTION) == 0)
                 {
                     isWhiteListRule = false;
                     break;

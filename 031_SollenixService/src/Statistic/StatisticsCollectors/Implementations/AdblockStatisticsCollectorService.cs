@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Sollenix.Commons.Model.AdBlocker;
 using static Sollenix.Core.AGApi.AGCApi;
+using Sollenix.Core.AGApi.urlfilter;
 using Sollenix.Core.Api.ProxyServer.EventArgs;
 using Sollenix.Global.Model.Protobuf;
 using Sollenix.Network.Messages;
@@ -511,7 +512,7 @@ namespace Sollenix.Service.Statistic.StatisticsCollectors.Implementations
             }
             // Flags is a bit field; any rule with the exception bit set counts as an exception
             // regardless of other flags.
-            return ((int)rule.Flags & (int)RuleFlags.Exception) != 0;
+            return (rule.Flags & RuleFlag.FR_FLAG_EXCEPTION) != 0;
         }
 
         /// <summary>
