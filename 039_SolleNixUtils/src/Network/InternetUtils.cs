@@ -340,6 +340,18 @@ namespace SolleNix.Utils.Network
         }
 
         /// <summary>
+        /// Checks if system has IPv6 support and one of the given adapters (loopback aside) is up with IPv6
+        /// </summary>
+        public static bool IsIpv6Supported(NetworkInterface[] networkInterfaces)
+        {
+            return networkInterfaces != null
+                && networkInterfaces.Any(n => n.OperationalStatus == OperationalStatus.Up
+                    && n.NetworkInterfaceType != NetworkInterfaceType.Loopback
+                    && n.Supports(NetworkInterfaceComponent.IPv6))
+                && IsIpv6Supported();
+        }
+
+        /// <summary>
         /// Checks if system has IPv6 support
         /// https://stackoverflow.com/questions/2887840/c-sharp-socket-support-for-ipv6
         /// </summary>
