@@ -41,6 +41,8 @@ using TinyIoC;
 
 namespace Sollenix.Service.Dns
 {
+    using DnsFallbackMode = Sollenix.Global.Model.Protobuf.DnsFallbackMode;
+
     /// <summary>
     /// Singleton class provides DNS proxy server configuration
     /// </summary>
@@ -86,6 +88,7 @@ namespace Sollenix.Service.Dns
         private const int InMemoryFilterMaxLength = 3000;
         private const string DnsFilterFileNameFormat = "dns_filter_{0}.txt";
         private const int BootstrapTestUpstreamId = 1000000000;
+        private const string ThrottleEventDnsUpdate = "DnsApiConfigurationService.UpdateDnsServerAddresses";
 
         private readonly object _lockCurrentDnsApiConfiguration = new object();
         private readonly object _lockHandler = new object();
@@ -97,7 +100,7 @@ namespace Sollenix.Service.Dns
             { DnsBlockingMode.Refused, ag_dnsproxy_blocking_mode.AGBM_REFUSED },
             { DnsBlockingMode.Nxdomain, ag_dnsproxy_blocking_mode.AGBM_NXDOMAIN },
             { DnsBlockingMode.UnspecifiedAddress, ag_dnsproxy_blocking_mode.AGBM_UNSPECIFIED_ADDRESS },
-            { DnsBlockingMode.CustomAddress, ag_dnsproxy_blocking_mode.AGBM_CUSTOM_ADDRESS }
+            { DnsBlockingMode.Address, ag_dnsproxy_blocking_mode.AGBM_CUSTOM_ADDRESS }
         };
 
         #endregion
@@ -380,7 +383,7 @@ namespace Sollenix.Service.Dns
                 if (string.IsNullOrEmpty(wifiNameToCompare))
                     return false;
 
-                var activeWifiNames = WindowsTools.ExecuteCommandWithinCmd(GetWifiNamesCommand, false, CmdTimeoutMs)
+                var activeWifiNames = SolleNix.Utils.Windows.WindowsTools.ExecuteCommandWithinCmd(GetWifiNamesCommand, false, CmdTimeoutMs)
                 .Split(new char[]
                     {
                         '\n'
@@ -465,7 +468,7 @@ namespace Sollenix.Service.Dns
         /// </summary>
         private static List<string> GetAllWiFiNames()
         {
-            return WindowsTools.ExecuteCommandWithinCmd(GetWifiNamesCommand, false, CmdTimeoutMs)
+            return SolleNix.Utils.Windows.WindowsTools.ExecuteCommandWithinCmd(GetWifiNamesCommand, false, CmdTimeoutMs)
               .Split(new[] { '\n' })
               .ToList();
         }
@@ -503,8 +506,8 @@ namespace Sollenix.Service.Dns
 
             // Hosts rules take the DNS blocking mode and adblock rules take the adblock mode. A
             // mode missing from the map throws KeyNotFoundException.
-            var AdBlockBlockingMode = _adBlockingModeTapiMap[wAdvSettings.DnsBlockingMode.Value];
-            var adlistBlockingMode = _adBlockingModeTapiMap[wAdvSettings.AdblockBlockingMode.Value];
+            var AdBlockBlockingMode = _adBlockingModeTapiMap[wAdvSettings.BlockingModeForDnsRules.DnsBlockingMode.Value];
+            var adlistBlockingMode = _adBlockingModeTapiMap[wAdvSettings.BlockingModeForDnsRules.AdblockBlockingMode.Value];
 
             config.AdblockRulesBlockingMode = adlistBlockingMode;
             config.HostsRulesBlockingMode = AdBlockBlockingMode;
@@ -515,14 +518,14 @@ namespace Sollenix.Service.Dns
 
             var upstreamTimeoutMs = GetUpstreamTimeoutMs();
 
-            var customBlockingIpv4  = wAdvSettings.DnsCustomIpv4Address.Value;
+            var customBlockingIpv4  = wAdvSettings.BlockingModeForDnsRules.CustomIpv4Address.Value;
             // An invalid custom address becomes an empty string rather than being passed on.
             if (!ValidationUtils.IsValidIpv4(customBlockingIpv4, false))
                 customBlockingIpv4 = string.Empty;
 
             config.CustomBlockingIpv4 = customBlockingIpv4;
 
-            var customBlockingIpv6 = wAdvSettings.DnsCustomIpv6Address.Value;
+            var customBlockingIpv6 = wAdvSettings.BlockingModeForDnsRules.CustomIpv6Address.Value;
             if (!ValidationUtils.IsValidIpv6(customBlockingIpv6, false))
                 customBlockingIpv6 = string.Empty;
 
@@ -530,7 +533,7 @@ namespace Sollenix.Service.Dns
             var blockH3Alpn = !wAdvSettings.EnableHttp3Filtering.Value;
             var parallelUpstreamQueries = wAdvSettings.EnableParallelUpstreamQueries.Value;
             var servfailOnUpstreamsFailure = wAdvSettings.EnableServfailOnUpstreamsFailure.Value;
-            var fallbackOnUpstreamsFailure = wAdvSettings.DnsFallbackOnUpstreamsFailureEnabled.Value;
+            var fallbackOnUpstreamsFailure = wAdvSettings.DnsFallback.EnableOnUpstreamsFailure.Value;
 
             var enableHttp3ForDns = wAdvSettings.EnableHttp3ForDns.Value;
 
@@ -634,13 +637,13 @@ namespace Sollenix.Service.Dns
 
         private ag_dnsproxy_blocking_mode GetAdblockRulesBlockingMode(WindowsAdvancedSettings windowsAdvancedSettings)
         {
-            var blockingMode = windowsAdvancedSettings.AdblockBlockingMode.Value;
+            var blockingMode = windowsAdvancedSettings.BlockingModeForDnsRules.AdblockBlockingMode.Value;
             return _adBlockingModeTapiMap[blockingMode];
         }
 
         private ag_dnsproxy_blocking_mode GetHostsRulesBlockingMode(WindowsAdvancedSettings windowsAdvancedSettings)
         {
-            var blockingMode = windowsAdvancedSettings.DnsBlockingMode.Value;
+            var blockingMode = windowsAdvancedSettings.BlockingModeForDnsRules.DnsBlockingMode.Value;
             return _adBlockingModeTapiMap[blockingMode];
         }
 
@@ -676,14 +679,14 @@ namespace Sollenix.Service.Dns
                 var fallbacks = new List<UpstreamOptions>();
                 windowsAdvancedSettings = _windowsAdvancedSettingsService.GetWindowsAdvancedSettings();
                 // A mode outside the three cases leaves the fallback list empty, the same as None.
-                switch (windowsAdvancedSettings.DnsFallbackMode.Value)
+                switch (windowsAdvancedSettings.DnsFallback.Mode.Value)
                 {
                     case(DnsFallbackMode.System):
                         var systemFallbacks = _systemDnsService.SystemDnsAddresses;
                         AddUpstreamOptions(systemFallbacks, fallbacks);
                         break;
                     case (DnsFallbackMode.Custom):
-                        var customFallbacks = DnsServerHelper.ExtractCustomDnsAddresses(windowsAdvancedSettings.DnsCustomFallbacks.Value);
+                        var customFallbacks = DnsServerHelper.ExtractCustomDnsAddresses(windowsAdvancedSettings.DnsFallback.CustomFallbacks.Value);
                         AddUpstreamOptions(customFallbacks, fallbacks);
                         break;
                     case (DnsFallbackMode.None):
@@ -727,7 +730,7 @@ namespace Sollenix.Service.Dns
         private void SetExclusionsSettings(DnsProxySettings config)
         {
             var windowsAdvancedSettings = _windowsAdvancedSettingsService.GetWindowsAdvancedSettings();
-            config.FallbackDomains = windowsAdvancedSettings.DnsExclusions.Value.ToList();
+            config.FallbackDomains = windowsAdvancedSettings.DnsFallback.Exclusions.Value.ToList();
         }
 
         /// <summary>
@@ -741,8 +744,8 @@ namespace Sollenix.Service.Dns
             // are built concurrently.
             lock (_upstreamIdsCache)
             {
-                if (_upstreamIdsCache.TryGetValue(upstreamAddress, ref id))
-                    return id;
+                if (_upstreamIdsCache.ContainsKey(upstreamAddress))
+                    return _upstreamIdsCache[upstreamAddress];
 
                 // Ids always fall in 100000..199999. The counter starts at 100000, so the first
                 // new address gets 100000 + (100001 % 100000) = 100001, the next 100002, and after
@@ -940,7 +943,7 @@ namespace Sollenix.Service.Dns
         {
             // Reads the service's current flags rather than the event argument, so the result is
             // the same whichever event fired.
-            var warpActice = _driverManagementService.InstalledDriver.HasFlag(InstalledDriver.WarpWfp);
+            var warpActice = _driverManagementService.InstalledDriver.HasFlag(InstalledDriver.Warp);
             Logger.Verbose("DNS server configuration. Warp workaround enabled: {0}", warpActice);
             ProxyUtils.SetWarpDnsWorkaround(warpActice);
         }
@@ -1020,7 +1023,7 @@ namespace Sollenix.Service.Dns
 
         public uint GetUpstreamTimeoutMs()
         {
-            return _windowsAdvancedSettingsService.GetWindowsAdvancedSettings().DnsCustomTimeout.Value;
+            return _windowsAdvancedSettingsService.GetWindowsAdvancedSettings().DnsFallback.CustomTimeout.Value;
         }
 
         /// <summary>
@@ -1093,7 +1096,7 @@ namespace Sollenix.Service.Dns
         private void UpdateDnsServerAddresses()
         {
             // At first, wait until network available
-            if (!ThreadingUtils.WaitFor(InternetUtils.CheckInternetAvailability,
+            if (!ThreadingUtils.WaitFor(() => InternetUtils.CheckInternetAvailability(),
                 TimeSpan.FromSeconds(InternetWaitTimeoutSec)))
             {
                 // A timeout is only logged, and the refresh below still runs without internet.
