@@ -40,53 +40,54 @@ namespace Sollenix.Global.Model.Protobuf {
             "ZHJlc3NTZXR0aW5ncxIPCgdoaWRlX2lwGAEgASgIEhEKCWN1c3RvbV9pcBgC",
             "IAEoCSI6CgxEbnNTZXJ2ZXJFeHQSCwoDdWlkGAEgASgJEgwKBG5hbWUYAiAB",
             "KAkSDwoHYWRkcmVzcxgDIAEoCSI0CgZEb21haW4SCwoDdWlkGAEgASgJEgwK",
-            "BG5hbWUYAiABKAkSDwoHZW5hYmxlZBgDIAEoCCJSCgtEb21haW5zTGlzdBIL",
+            "BG5hbWUYAiABKAkSDwoHZW5hYmxlZBgDIAEoCCJpCgtEb21haW5zTGlzdBIL",
             "CgN1aWQYASABKAkSDwoHZW5hYmxlZBgCIAEoCBIlCgdkb21haW5zGAMgAygL",
-            "MhQuZ2xvYmFsX21vZGVsLkRvbWFpbiK7AwoLQXBwbGljYXRpb24SCwoDdWlk",
-            "GAEgASgJEgwKBG5hbWUYAiABKAkSEwoLZGVzY3JpcHRpb24YAyABKAkSDAoE",
-            "aWNvbhgEIAEoCRIMCgRwYXRoGAUgASgJEg8KB3ZlcnNpb24YBiABKAkSMwoI",
-            "Y2F0ZWdvcnkYByABKA4yIS5nbG9iYWxfbW9kZWwuQXBwbGljYXRpb25DYXRl",
-            "Z29yeRIPCgdyZW1vdmVkGAggASgIEkIKEGZpbHRlcmluZ19zdGF0dXMYCSAB",
-            "KAsyKC5nbG9iYWxfbW9kZWwuQXBwbGljYXRpb25GaWx0ZXJpbmdTdGF0dXMS",
-            "UQoYZmlsdGVyaW5nX3Byb2JsZW1fc3RhdHVzGAogASgLMi8uZ2xvYmFsX21v",
-            "ZGVsLkFwcGxpY2F0aW9uRmlsdGVyaW5nUHJvYmxlbVN0YXR1cxIUCgx1c2Vy",
-            "X3JlbW92ZWQYCyABKAgSKAogdHJ1c3RlZF9yb290X2NlcnRpZmljYXRlX2Fs",
-            "aWFzZXMYDCADKAkSGAoQZXhlY3V0YWJsZV9uYW1lcxgNIAMoCRIYChBmaWxl",
-            "X2Rlc2NyaXB0aW9uGA4gASgJIogBCiFBcHBsaWNhdGlvbkZpbHRlcmluZ1By",
-            "b2JsZW1TdGF0dXMSMAoNcm91dGVfcHJvYmxlbRgBIAEoCzIZLmdsb2JhbF9t",
-            "b2RlbC5Qcm9ibGVtSW5mbxIxCg5maWx0ZXJfcHJvYmxlbRgCIAEoCzIZLmds",
-            "b2JhbF9tb2RlbC5Qcm9ibGVtSW5mbyIzCgtQcm9ibGVtSW5mbxIWCglpc3N1",
-            "ZV91cmwYASABKAlIAIgBAUIMCgpfaXNzdWVfdXJsImEKGkFwcGxpY2F0aW9u",
-            "RmlsdGVyaW5nU3RhdHVzEhUKDXJvdXRlX3RyYWZmaWMYASABKAgSFgoOZmls",
-            "dGVyX3RyYWZmaWMYAiABKAgSFAoMZmlsdGVyX2h0dHBzGAMgASgIIpoBCgdC",
-            "cm93c2VyEgsKA3VpZBgBIAEoCRIMCgRuYW1lGAIgASgJEgwKBGljb24YAyAB",
-            "KAkSJAocYnJvd3Nlcl9leHRlbnNpb25fc3RvcmVfbGluaxgEIAEoCRJAChFh",
-            "cHBsaWNhdGlvbl9zdGF0ZRgFIAEoDjIlLmdsb2JhbF9tb2RlbC5Ccm93c2Vy",
-            "QXBwbGljYXRpb25TdGF0ZSI3CgxCcm93c2Vyc0xpc3QSJwoIYnJvd3NlcnMY",
-            "ASADKAsyFS5nbG9iYWxfbW9kZWwuQnJvd3NlciJhChFMaWJyYXJpZXNWZXJz",
-            "aW9ucxIYChBjb3JlbGlic192ZXJzaW9uGAEgASgJEhcKD2Ruc2xpYnNfdmVy",
-            "c2lvbhgCIAEoCRIZChFzY3JpcGxldHNfdmVyc2lvbhgDIAEoCSqoAgoVVHJh",
-            "Y2tpbmdTZXR0aW5nc0xldmVsEiEKHVRyYWNraW5nU2V0dGluZ3NMZXZlbF91",
-            "bmtub3duEAASIgoeVHJhY2tpbmdTZXR0aW5nc0xldmVsX3N0YW5kYXJkEAES",
-            "HgoaVHJhY2tpbmdTZXR0aW5nc0xldmVsX2hpZ2gQAhIgChxUcmFja2luZ1Nl",
-            "dHRpbmdzTGV2ZWxfY3VzdG9tEAMSIQodVHJhY2tpbmdTZXR0aW5nc0xldmVs",
-            "X2V4dHJlbWUQBBIfChtUcmFja2luZ1NldHRpbmdzTGV2ZWxfYmFzaWMQBRIg",
-            "ChxUcmFja2luZ1NldHRpbmdzTGV2ZWxfbWVkaXVtEAYSIAocVHJhY2tpbmdT",
-            "ZXR0aW5nc0xldmVsX3N0cmljdBAHKqYCChNBcHBsaWNhdGlvbkNhdGVnb3J5",
-            "Eh8KG0FwcGxpY2F0aW9uQ2F0ZWdvcnlfdW5rbm93bhAAEh8KG0FwcGxpY2F0",
-            "aW9uQ2F0ZWdvcnlfbXlfYXBwcxABEiAKHEFwcGxpY2F0aW9uQ2F0ZWdvcnlf",
-            "YnJvd3NlcnMQAhIdChlBcHBsaWNhdGlvbkNhdGVnb3J5X290aGVyEAMSIwof",
-            "QXBwbGljYXRpb25DYXRlZ29yeV9zeXN0ZW1fYXBwcxAEEiYKIkFwcGxpY2F0",
-            "aW9uQ2F0ZWdvcnlfbWFudWFsbHlfYWRkZWQQBRIeChpBcHBsaWNhdGlvbkNh",
-            "dGVnb3J5X3N5c3RlbRAGEh8KG0FwcGxpY2F0aW9uQ2F0ZWdvcnlfYnJvd3Nl",
-            "chAHKrYCChdCcm93c2VyQXBwbGljYXRpb25TdGF0ZRIjCh9Ccm93c2VyQXBw",
-            "bGljYXRpb25TdGF0ZV91bmtub3duEAASKQolQnJvd3NlckFwcGxpY2F0aW9u",
-            "U3RhdGVfbm90X2luc3RhbGxlZBABEiUKIUJyb3dzZXJBcHBsaWNhdGlvblN0",
-            "YXRlX2luc3RhbGxlZBACEikKJUJyb3dzZXJBcHBsaWNhdGlvblN0YXRlX25v",
-            "dF9zdXBwb3J0ZWQQAxIjCh9Ccm93c2VyQXBwbGljYXRpb25TdGF0ZV9lbmFi",
-            "bGVkEAQSKQolQnJvd3NlckFwcGxpY2F0aW9uU3RhdGVfd2luZG93c19zdG9y",
-            "ZRAFEikKJUJyb3dzZXJBcHBsaWNhdGlvblN0YXRlX3Vua25vd25fdG9rZW4Q",
-            "BkIhqgIeU29sbGVuaXguR2xvYmFsLk1vZGVsLlByb3RvYnVmYgZwcm90bzM="));
+            "MhQuZ2xvYmFsX21vZGVsLkRvbWFpbhIVCg1kb21haW5zX3Byb3h5GAQgASgJ",
+            "IrsDCgtBcHBsaWNhdGlvbhILCgN1aWQYASABKAkSDAoEbmFtZRgCIAEoCRIT",
+            "CgtkZXNjcmlwdGlvbhgDIAEoCRIMCgRpY29uGAQgASgJEgwKBHBhdGgYBSAB",
+            "KAkSDwoHdmVyc2lvbhgGIAEoCRIzCghjYXRlZ29yeRgHIAEoDjIhLmdsb2Jh",
+            "bF9tb2RlbC5BcHBsaWNhdGlvbkNhdGVnb3J5Eg8KB3JlbW92ZWQYCCABKAgS",
+            "QgoQZmlsdGVyaW5nX3N0YXR1cxgJIAEoCzIoLmdsb2JhbF9tb2RlbC5BcHBs",
+            "aWNhdGlvbkZpbHRlcmluZ1N0YXR1cxJRChhmaWx0ZXJpbmdfcHJvYmxlbV9z",
+            "dGF0dXMYCiABKAsyLy5nbG9iYWxfbW9kZWwuQXBwbGljYXRpb25GaWx0ZXJp",
+            "bmdQcm9ibGVtU3RhdHVzEhQKDHVzZXJfcmVtb3ZlZBgLIAEoCBIoCiB0cnVz",
+            "dGVkX3Jvb3RfY2VydGlmaWNhdGVfYWxpYXNlcxgMIAMoCRIYChBleGVjdXRh",
+            "YmxlX25hbWVzGA0gAygJEhgKEGZpbGVfZGVzY3JpcHRpb24YDiABKAkiiAEK",
+            "IUFwcGxpY2F0aW9uRmlsdGVyaW5nUHJvYmxlbVN0YXR1cxIwCg1yb3V0ZV9w",
+            "cm9ibGVtGAEgASgLMhkuZ2xvYmFsX21vZGVsLlByb2JsZW1JbmZvEjEKDmZp",
+            "bHRlcl9wcm9ibGVtGAIgASgLMhkuZ2xvYmFsX21vZGVsLlByb2JsZW1JbmZv",
+            "IjMKC1Byb2JsZW1JbmZvEhYKCWlzc3VlX3VybBgBIAEoCUgAiAEBQgwKCl9p",
+            "c3N1ZV91cmwiYQoaQXBwbGljYXRpb25GaWx0ZXJpbmdTdGF0dXMSFQoNcm91",
+            "dGVfdHJhZmZpYxgBIAEoCBIWCg5maWx0ZXJfdHJhZmZpYxgCIAEoCBIUCgxm",
+            "aWx0ZXJfaHR0cHMYAyABKAgimgEKB0Jyb3dzZXISCwoDdWlkGAEgASgJEgwK",
+            "BG5hbWUYAiABKAkSDAoEaWNvbhgDIAEoCRIkChxicm93c2VyX2V4dGVuc2lv",
+            "bl9zdG9yZV9saW5rGAQgASgJEkAKEWFwcGxpY2F0aW9uX3N0YXRlGAUgASgO",
+            "MiUuZ2xvYmFsX21vZGVsLkJyb3dzZXJBcHBsaWNhdGlvblN0YXRlIjcKDEJy",
+            "b3dzZXJzTGlzdBInCghicm93c2VycxgBIAMoCzIVLmdsb2JhbF9tb2RlbC5C",
+            "cm93c2VyImEKEUxpYnJhcmllc1ZlcnNpb25zEhgKEGNvcmVsaWJzX3ZlcnNp",
+            "b24YASABKAkSFwoPZG5zbGlic192ZXJzaW9uGAIgASgJEhkKEXNjcmlwbGV0",
+            "c192ZXJzaW9uGAMgASgJKqgCChVUcmFja2luZ1NldHRpbmdzTGV2ZWwSIQod",
+            "VHJhY2tpbmdTZXR0aW5nc0xldmVsX3Vua25vd24QABIiCh5UcmFja2luZ1Nl",
+            "dHRpbmdzTGV2ZWxfc3RhbmRhcmQQARIeChpUcmFja2luZ1NldHRpbmdzTGV2",
+            "ZWxfaGlnaBACEiAKHFRyYWNraW5nU2V0dGluZ3NMZXZlbF9jdXN0b20QAxIh",
+            "Ch1UcmFja2luZ1NldHRpbmdzTGV2ZWxfZXh0cmVtZRAEEh8KG1RyYWNraW5n",
+            "U2V0dGluZ3NMZXZlbF9iYXNpYxAFEiAKHFRyYWNraW5nU2V0dGluZ3NMZXZl",
+            "bF9tZWRpdW0QBhIgChxUcmFja2luZ1NldHRpbmdzTGV2ZWxfc3RyaWN0EAcq",
+            "pgIKE0FwcGxpY2F0aW9uQ2F0ZWdvcnkSHwobQXBwbGljYXRpb25DYXRlZ29y",
+            "eV91bmtub3duEAASHwobQXBwbGljYXRpb25DYXRlZ29yeV9teV9hcHBzEAES",
+            "IAocQXBwbGljYXRpb25DYXRlZ29yeV9icm93c2VycxACEh0KGUFwcGxpY2F0",
+            "aW9uQ2F0ZWdvcnlfb3RoZXIQAxIjCh9BcHBsaWNhdGlvbkNhdGVnb3J5X3N5",
+            "c3RlbV9hcHBzEAQSJgoiQXBwbGljYXRpb25DYXRlZ29yeV9tYW51YWxseV9h",
+            "ZGRlZBAFEh4KGkFwcGxpY2F0aW9uQ2F0ZWdvcnlfc3lzdGVtEAYSHwobQXBw",
+            "bGljYXRpb25DYXRlZ29yeV9icm93c2VyEAcqtgIKF0Jyb3dzZXJBcHBsaWNh",
+            "dGlvblN0YXRlEiMKH0Jyb3dzZXJBcHBsaWNhdGlvblN0YXRlX3Vua25vd24Q",
+            "ABIpCiVCcm93c2VyQXBwbGljYXRpb25TdGF0ZV9ub3RfaW5zdGFsbGVkEAES",
+            "JQohQnJvd3NlckFwcGxpY2F0aW9uU3RhdGVfaW5zdGFsbGVkEAISKQolQnJv",
+            "d3NlckFwcGxpY2F0aW9uU3RhdGVfbm90X3N1cHBvcnRlZBADEiMKH0Jyb3dz",
+            "ZXJBcHBsaWNhdGlvblN0YXRlX2VuYWJsZWQQBBIpCiVCcm93c2VyQXBwbGlj",
+            "YXRpb25TdGF0ZV93aW5kb3dzX3N0b3JlEAUSKQolQnJvd3NlckFwcGxpY2F0",
+            "aW9uU3RhdGVfdW5rbm93bl90b2tlbhAGQiGqAh5Tb2xsZW5peC5HbG9iYWwu",
+            "TW9kZWwuUHJvdG9idWZiBnByb3RvMw=="));
       descriptor = pbr::FileDescriptor.FromGeneratedCode(descriptorData,
           new pbr::FileDescriptor[] { },
           new pbr::GeneratedClrTypeInfo(new[] {typeof(global::Sollenix.Global.Model.Protobuf.TrackingSettingsLevel), typeof(global::Sollenix.Global.Model.Protobuf.ApplicationCategory), typeof(global::Sollenix.Global.Model.Protobuf.BrowserApplicationState), }, null, new pbr::GeneratedClrTypeInfo[] {
@@ -98,7 +99,7 @@ namespace Sollenix.Global.Model.Protobuf {
             new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.Global.Model.Protobuf.MaskIpAddressSettings), global::Sollenix.Global.Model.Protobuf.MaskIpAddressSettings.Parser, new[]{ "HideIp", "CustomIp" }, null, null, null, null),
             new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.Global.Model.Protobuf.DnsServerExt), global::Sollenix.Global.Model.Protobuf.DnsServerExt.Parser, new[]{ "Uid", "Name", "Address" }, null, null, null, null),
             new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.Global.Model.Protobuf.Domain), global::Sollenix.Global.Model.Protobuf.Domain.Parser, new[]{ "Uid", "Name", "Enabled" }, null, null, null, null),
-            new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.Global.Model.Protobuf.DomainsList), global::Sollenix.Global.Model.Protobuf.DomainsList.Parser, new[]{ "Uid", "Enabled", "Domains" }, null, null, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.Global.Model.Protobuf.DomainsList), global::Sollenix.Global.Model.Protobuf.DomainsList.Parser, new[]{ "Uid", "Enabled", "Domains", "DomainsProxy" }, null, null, null, null),
             new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.Global.Model.Protobuf.Application), global::Sollenix.Global.Model.Protobuf.Application.Parser, new[]{ "Uid", "Name", "Description", "Icon", "Path", "Version", "Category", "Removed", "FilteringStatus", "FilteringProblemStatus", "UserRemoved", "TrustedRootCertificateAliases", "ExecutableNames", "FileDescription" }, null, null, null, null),
             new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.Global.Model.Protobuf.ApplicationFilteringProblemStatus), global::Sollenix.Global.Model.Protobuf.ApplicationFilteringProblemStatus.Parser, new[]{ "RouteProblem", "FilterProblem" }, null, null, null, null),
             new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.Global.Model.Protobuf.ProblemInfo), global::Sollenix.Global.Model.Protobuf.ProblemInfo.Parser, new[]{ "IssueUrl" }, new[]{ "IssueUrl" }, null, null, null),
@@ -1775,6 +1776,7 @@ namespace Sollenix.Global.Model.Protobuf {
       uid_ = other.uid_;
       enabled_ = other.enabled_;
       domains_ = other.domains_.Clone();
+      domainsProxy_ = other.domainsProxy_;
       _unknownFields = pb::UnknownFieldSet.Clone(other._unknownFields);
     }
 
@@ -1819,6 +1821,18 @@ namespace Sollenix.Global.Model.Protobuf {
       get { return domains_; }
     }
 
+    /// <summary>Field number for the "domains_proxy" field.</summary>
+    public const int DomainsProxyFieldNumber = 4;
+    private string domainsProxy_ = "";
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public string DomainsProxy {
+      get { return domainsProxy_; }
+      set {
+        domainsProxy_ = pb::ProtoPreconditions.CheckNotNull(value, "value");
+      }
+    }
+
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     public override bool Equals(object other) {
@@ -1837,6 +1851,7 @@ namespace Sollenix.Global.Model.Protobuf {
       if (Uid != other.Uid) return false;
       if (Enabled != other.Enabled) return false;
       if(!domains_.Equals(other.domains_)) return false;
+      if (DomainsProxy != other.DomainsProxy) return false;
       return Equals(_unknownFields, other._unknownFields);
     }
 
@@ -1847,6 +1862,7 @@ namespace Sollenix.Global.Model.Protobuf {
       if (Uid.Length != 0) hash ^= Uid.GetHashCode();
       if (Enabled != false) hash ^= Enabled.GetHashCode();
       hash ^= domains_.GetHashCode();
+      if (DomainsProxy.Length != 0) hash ^= DomainsProxy.GetHashCode();
       if (_unknownFields != null) {
         hash ^= _unknownFields.GetHashCode();
       }
@@ -1874,6 +1890,10 @@ namespace Sollenix.Global.Model.Protobuf {
         output.WriteBool(Enabled);
       }
       domains_.WriteTo(output, _repeated_domains_codec);
+      if (DomainsProxy.Length != 0) {
+        output.WriteRawTag(34);
+        output.WriteString(DomainsProxy);
+      }
       if (_unknownFields != null) {
         _unknownFields.WriteTo(output);
       }
@@ -1893,6 +1913,10 @@ namespace Sollenix.Global.Model.Protobuf {
         output.WriteBool(Enabled);
       }
       domains_.WriteTo(ref output, _repeated_domains_codec);
+      if (DomainsProxy.Length != 0) {
+        output.WriteRawTag(34);
+        output.WriteString(DomainsProxy);
+      }
       if (_unknownFields != null) {
         _unknownFields.WriteTo(ref output);
       }
@@ -1910,6 +1934,9 @@ namespace Sollenix.Global.Model.Protobuf {
         size += 1 + 1;
       }
       size += domains_.CalculateSize(_repeated_domains_codec);
+      if (DomainsProxy.Length != 0) {
+        size += 1 + pb::CodedOutputStream.ComputeStringSize(DomainsProxy);
+      }
       if (_unknownFields != null) {
         size += _unknownFields.CalculateSize();
       }
@@ -1929,6 +1956,9 @@ namespace Sollenix.Global.Model.Protobuf {
         Enabled = other.Enabled;
       }
       domains_.Add(other.domains_);
+      if (other.DomainsProxy.Length != 0) {
+        DomainsProxy = other.DomainsProxy;
+      }
       _unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);
     }
 
@@ -1956,6 +1986,10 @@ namespace Sollenix.Global.Model.Protobuf {
             domains_.AddEntriesFrom(input, _repeated_domains_codec);
             break;
           }
+          case 34: {
+            DomainsProxy = input.ReadString();
+            break;
+          }
         }
       }
     #endif
@@ -1981,6 +2015,10 @@ namespace Sollenix.Global.Model.Protobuf {
           }
           case 26: {
             domains_.AddEntriesFrom(ref input, _repeated_domains_codec);
+            break;
+          }
+          case 34: {
+            DomainsProxy = input.ReadString();
             break;
           }
         }
