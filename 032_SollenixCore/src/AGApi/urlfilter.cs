@@ -3,9 +3,23 @@
 namespace Sollenix.Core.AGApi.urlfilter
 {
     /// <summary>Types of the native URL filter (rule kinds, flags, request types).</summary>
+    /// <remarks>Callers test it as flags (one bit per type; the bit values are not in the first commit).</remarks>
+    [System.Flags]
     public enum RequestType
     {
-        ALL, DOCUMENT, SUBDOCUMENT, SCRIPT, STYLESHEET, OBJECT, IMAGE, XMLHTTPREQUEST, MEDIA, FONT, WEBSOCKET, PING, OTHER
+        ALL = 0,
+        DOCUMENT = 1 << 0,
+        SUBDOCUMENT = 1 << 1,
+        SCRIPT = 1 << 2,
+        STYLESHEET = 1 << 3,
+        OBJECT = 1 << 4,
+        IMAGE = 1 << 5,
+        XMLHTTPREQUEST = 1 << 6,
+        MEDIA = 1 << 7,
+        FONT = 1 << 8,
+        WEBSOCKET = 1 << 9,
+        PING = 1 << 10,
+        OTHER = 1 << 11
     }
 
     public enum RuleType
