@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Sollenix.Commons;
 using Sollenix.Commons.Model.AdBlocker;
+using Sollenix.Core.AGApi.urlfilter;
 using Sollenix.Core.Api.ProxyServer.EventArgs;
 using Sollenix.Global.Model.Settings;
 using Sollenix.Ipc.Events;
@@ -206,7 +207,7 @@ namespace Sollenix.Service.AdBlocker
             m_IsEnabled = IsLanguageSpecificDetectionEnabled(protectionSettings);
 
             var filter = new PreferenceChangedMessageFilter(
-                new List<PreferenceChangeType> { PreferenceChangeType.Update, PreferenceChangeType.Insert, PreferenceChangeType.Delete },
+                new List<PreferenceChangeType> { PreferenceChangeType.Updated, PreferenceChangeType.Added, PreferenceChangeType.Removed },
                 new List<Type>
                 {
                     typeof(GeneralSettings),
@@ -383,7 +384,7 @@ namespace Sollenix.Service.AdBlocker
 
             // code below is equivalent to: requestProcessedEventArgs.ResourceType != ResourceType.Document &&
             //                              requestProcessedEventArgs.ResourceType != ResourceType.SubDocument
-            if ((requestProcessedEventArgs.ResourceType & (ResourceType.MainFrame | ResourceType.SubFrame)) == 0)
+            if ((requestProcessedEventArgs.ResourceType & (RequestType.DOCUMENT | RequestType.SUBDOCUMENT)) == 0)
             {
                 Logger.Trace("LanguageFilterDetectorService.OnRequestFiltered not document or sub-document");
                 return;

@@ -89,12 +89,12 @@ namespace Sollenix.Service.BrowserApi
             _communicationService = communicationService;
             _gmStorage = gmStorage;
 
-            _handlers.Add(BrowserApiRequestType.ChangeFilteringRulesStatus, OnChangeFilteringRulesStatus);
-            _handlers.Add(BrowserApiRequestType.ChangeUserProtectionStatus, OnChangeUserProtectionStatus);
-            _handlers.Add(BrowserApiRequestType.ChangeFilteringRuleDisableForCurrentSite, OnChangeFilteringRuleDisableForCurrentSite);
-            _handlers.Add(BrowserApiRequestType.UpdateUserscriptSetting, OnUpdateUserscriptSetting);
-            _handlers.Add(BrowserApiRequestType.DeleteUserscriptSetting, OnDeleteUserscriptSetting);
-            _handlers.Add(BrowserApiRequestType.SendWebsiteReport, OnSendWebsiteReport);
+            _handlers.Add(BrowserApiRequestType.AddRule, OnChangeFilteringRulesStatus);
+            _handlers.Add(BrowserApiRequestType.RemoveRule, OnChangeUserProtectionStatus);
+            _handlers.Add(BrowserApiRequestType.ChangeFilteringState, OnChangeFilteringRuleDisableForCurrentSite);
+            _handlers.Add(BrowserApiRequestType.SetGmValue, OnUpdateUserscriptSetting);
+            _handlers.Add(BrowserApiRequestType.DeleteGmValue, OnDeleteUserscriptSetting);
+            _handlers.Add(BrowserApiRequestType.SendAbuse, OnSendWebsiteReport);
 
             Logger.InfoCompleteCreating(this);
         }
@@ -126,7 +126,7 @@ namespace Sollenix.Service.BrowserApi
 
             Logger.Verbose(@"Service.UserApi.HandleBrowserApiRequestProcessedMessage, user: {0}", user);
 
-            if (string.IsNullOrEmpty(user) || _accessService.CheckUserAccess(user))
+            if (string.IsNullOrEmpty(user) || _accessService.CheckUserAccess(user, null))
                 return true;
 
             _communicationService.Publish(new ServiceBrowserApiNotAuthorizedMessage());
