@@ -102,6 +102,12 @@ namespace SolleNix.Utils.Collections
             return default(TValue);
         }
 
+        [MethodImpl(MethodImplOptions.NoInlining | MethodImplOptions.Synchronized)]
+        public bool TryGetValue(TKey k, out TValue value)
+        {
+            return valuesDictionary.TryGetValue(k, out value);
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         private TValue GetValue(TKey k)
         {

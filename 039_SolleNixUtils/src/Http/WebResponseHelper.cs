@@ -11,5 +11,13 @@ namespace SolleNix.Utils.Http
         {
             return (int)response.StatusCode;
         }
+
+        /// <summary>
+        /// A response that is not HTTP has no status code: 0.
+        /// </summary>
+        public static int GetStatusCode(WebResponse response)
+        {
+            return response is HttpWebResponse httpResponse ? GetStatusCode(httpResponse) : 0;
+        }
     }
 }
