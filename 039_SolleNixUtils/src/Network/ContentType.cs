@@ -26,6 +26,10 @@ namespace SolleNix.Utils.Network
         Connection = 1 << 11,
         Cookie = 1 << 12,
         Dns = 1 << 13,
+
+        // Appended: 031's filtering-log constructor names them; their values are not in the first commit.
+        Ping = 1 << 14,
+        LightHouse = 1 << 15,
         
         /// <summary>
         /// WebSocket, Subdocument and Dns are kept out of this set, so testing against it excludes
