@@ -23,6 +23,12 @@ namespace Sollenix.Commons.Model.FilteringLog
         ReferrerPolicy,
         Extension,
         UrlTransform,
-        XmlPrune
+        XmlPrune,
+
+        // No block reason found, and content filtered by a CSP header (enforced or report-only), as 031's log
+        // constructor names them; appended with the next free values, not in the first commit.
+        Unknown,
+        ContentFilteringByCspHeader,
+        ContentFilteringByCspReportOnlyHeader
     }
 }

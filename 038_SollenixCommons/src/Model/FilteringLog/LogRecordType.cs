@@ -15,6 +15,11 @@ namespace Sollenix.Commons.Model.FilteringLog
         // A rule that would apply CSS or a script to the request, as 031's FilteringLogService reads the core's
         // speculative status; appended with the next free values, which are not in the first commit.
         ApplyCssRecord,
-        ApplyJsRecord
+        ApplyJsRecord,
+
+        // A request that matched a user rule, and one whose content or meta was modified, as 031's log
+        // constructor reads the core's status; appended with the next free values, not in the first commit.
+        MatchesUserFilter,
+        Modified
     }
 }
