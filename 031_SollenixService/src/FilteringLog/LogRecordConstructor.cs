@@ -54,12 +54,12 @@ namespace Sollenix.Service.FilteringLog
         /// </summary>
         private static readonly Dictionary<AGModifiedContentReason, LogRecordBlockType> MODIFIED_CONTENT_REASONS = new Dictionary<AGModifiedContentReason, LogRecordBlockType>
         {
-            { AGModifiedContentReason.MODIFIED_BY_CSP_RULE, LogRecordBlockType.ContentFilteringByCsp },
-            { AGModifiedContentReason.MODIFIED_BY_JSON_PRUNE_RULE, LogRecordBlockType.JsonPruneFiltering },
-            { AGModifiedContentReason.MODIFIED_BY_REPLACE_RULE, LogRecordBlockType.ReplaceFiltering },
-            { AGModifiedContentReason.MODIFIED_BY_REMOVE_HEADER_RULE, LogRecordBlockType.RemoveHeaderFiltering },
-            { AGModifiedContentReason.MODIFIED_BY_HLS_RULE, LogRecordBlockType.HlsFiltering },
-            { AGModifiedContentReason.MODIFIED_BY_REFERRER_POLICY_RULE, LogRecordBlockType.ReferrerPolicyFiltering },
+            { AGModifiedContentReason.MODIFIED_BY_CSP_RULE, LogRecordBlockType.Csp },
+            { AGModifiedContentReason.MODIFIED_BY_JSON_PRUNE_RULE, LogRecordBlockType.JsonPrune },
+            { AGModifiedContentReason.MODIFIED_BY_REPLACE_RULE, LogRecordBlockType.Replace },
+            { AGModifiedContentReason.MODIFIED_BY_REMOVE_HEADER_RULE, LogRecordBlockType.Header },
+            { AGModifiedContentReason.MODIFIED_BY_HLS_RULE, LogRecordBlockType.Hls },
+            { AGModifiedContentReason.MODIFIED_BY_REFERRER_POLICY_RULE, LogRecordBlockType.ReferrerPolicy },
         };
 
         /// <summary>
@@ -69,13 +69,13 @@ namespace Sollenix.Service.FilteringLog
         {
             { AGModifiedMetaReason.CSP_HEADER, LogRecordBlockType.ContentFilteringByCspHeader },
             { AGModifiedMetaReason.CSP_HEADER_REPORT_ONLY, LogRecordBlockType.ContentFilteringByCspReportOnlyHeader },
-            { AGModifiedMetaReason.COOKIE, LogRecordBlockType.ModifiedByCookieRule },
-            { AGModifiedMetaReason.BAD_FILTER, LogRecordBlockType.ParentalControlFiltering },
-            { AGModifiedMetaReason.STEALTH, LogRecordBlockType.ModifiedByStealthModeRule },
-            { AGModifiedMetaReason.REMOVE_PARAM, LogRecordBlockType.ModifiedByRemoveParamRule },
-            { AGModifiedMetaReason.PERMISSIONS, LogRecordBlockType.PermissionsFiltering },
-            { AGModifiedMetaReason.URL_TRANSFORM, LogRecordBlockType.UrlTransformFiltering },
-            { AGModifiedMetaReason.XML_PRUNE, LogRecordBlockType.XmlPruneFiltering },
+            { AGModifiedMetaReason.COOKIE, LogRecordBlockType.Cookie },
+            { AGModifiedMetaReason.BAD_FILTER, LogRecordBlockType.ParentalControl },
+            { AGModifiedMetaReason.STEALTH, LogRecordBlockType.StealthMode },
+            { AGModifiedMetaReason.REMOVE_PARAM, LogRecordBlockType.RemoveParam },
+            { AGModifiedMetaReason.PERMISSIONS, LogRecordBlockType.Permissions },
+            { AGModifiedMetaReason.URL_TRANSFORM, LogRecordBlockType.UrlTransform },
+            { AGModifiedMetaReason.XML_PRUNE, LogRecordBlockType.XmlPrune },
         };
 
         /// <summary>
@@ -83,18 +83,18 @@ namespace Sollenix.Service.FilteringLog
         /// </summary>
         private static readonly Dictionary<RequestType, ContentType> CONTENT_TYPES = new Dictionary<RequestType, ContentType>
         {
-            { RequestType.ALL, ContentType.ALL },
-            { RequestType.DOCUMENT, ContentType.DOCUMENT }, // the main HTML resource
-            { RequestType.FONT, ContentType.FONT },
-            { RequestType.IMAGE, ContentType.IMAGE },
-            { RequestType.MEDIA, ContentType.MEDIA },
-            { RequestType.OBJECT, ContentType.OBJECT },
-            { RequestType.PING, ContentType.PING },
-            { RequestType.STYLESHEET, ContentType.STYLESHEET },
-            { RequestType.SUBDOCUMENT, ContentType.WEBDOCUMENT },
-            { RequestType.XMLHTTPREQUEST, ContentType.XMLHTTPREQUEST },
-            { RequestType.WEBSOCKET, ContentType.WEBSOCKET },
-            { RequestType.OTHER, ContentType.OTHER },
+            { RequestType.ALL, ContentType.Any },
+            { RequestType.DOCUMENT, ContentType.Document }, // the main HTML resource
+            { RequestType.FONT, ContentType.Font },
+            { RequestType.IMAGE, ContentType.Image },
+            { RequestType.MEDIA, ContentType.Media },
+            { RequestType.OBJECT, ContentType.Object },
+            { RequestType.PING, ContentType.Ping },
+            { RequestType.STYLESHEET, ContentType.Style },
+            { RequestType.SUBDOCUMENT, ContentType.Subdocument },
+            { RequestType.XMLHTTPREQUEST, ContentType.XmlHttpRequest },
+            { RequestType.WEBSOCKET, ContentType.WebSocket },
+            { RequestType.OTHER, ContentType.Other },
         };
 
         /// <summary>
@@ -216,7 +216,7 @@ namespace Sollenix.Service.FilteringLog
                 ResponseSizeBytes = (int)args.BytesReceived,
                 RequestSizeBytes = (int)args.BytesSent,
                 BlockType = blockInfo.GetLogRecordBlockType(),
-                AppliedStealthModeOptions = args.AppliedStealthmodeOptions,
+                AppliedStealthModeOptions = (Sollenix.Commons.Model.Enums.StealthModeOption)args.AppliedStealthmodeOptions,
                 IsProxyClientPath = args.AppPath == mDefaultFilteringSettings.ManualProxyAppName,
                 IsHttpsFilteringEnabled = isSecure,
                 Language = args.Language,
@@ -254,11 +254,11 @@ namespace Sollenix.Service.FilteringLog
             // original answer is used untrimmed.
             var dnsAnswer = dnsArgs.Answer == null ? dnsArgs.OriginalAnswer : dnsArgs.Answer.TrimEnd(Environment.NewLine.ToCharArray());
 
-            var logRecordType = LogRecordType.Logged;
+            var logRecordType = LogRecordType.Processed;
             // Rules must not be null here. Any matched rule marks the request as blocked.
             if (dnsArgs.Rules.Any()) // If dnsRequestProcessedEventArgs.Rules not empty
             {
-                logRecordType = LogRecordType.BlockedByRule;
+                logRecordType = LogRecordType.Blocked;
             }
 
             // Checked after the rule check, so a whitelisted request is logged as Whitelisted even
@@ -277,7 +277,7 @@ namespace Sollenix.Service.FilteringLog
                 LogRecordType = logRecordType,
                 Rule = dnsArgs.Rules.FirstOrDefault(),
                 IsThirdParty = false,
-                Type = ContentType.DNS,
+                Type = ContentType.Dns,
                 FiredFilterId = dnsArgs.FilterListIds.FirstOrDefault(),
 
                 // Time = DateTime.Now in UTC, without UTC offset regardless of kind of time passing into
@@ -324,7 +324,7 @@ namespace Sollenix.Service.FilteringLog
         /// <returns><see cref="LogRecordType"/></returns>
         private LogRecordType GetLogRecordType(RequestProcessedEventArgs args)
         {
-            var logRecordType = LogRecordType.Logged;
+            var logRecordType = LogRecordType.Processed;
             var status = args.MainRequestStatus;
 
             // The branch order sets priority when several flags are set: blocked, then
@@ -332,7 +332,7 @@ namespace Sollenix.Service.FilteringLog
             // together with WHITELISTED gives BlockedByRule.
             if (status.HasFlag(AGRequestStatus.AG_REQ_ST_BLOCKED))
             {
-                logRecordType = LogRecordType.BlockedByRule;
+                logRecordType = LogRecordType.Blocked;
             }
             else if (status.HasFlag(AGRequestStatus.AG_REQ_ST_WHITELISTED))
             {
@@ -344,7 +344,7 @@ namespace Sollenix.Service.FilteringLog
             }
             else if (status.HasFlag(AGRequestStatus.AG_REQ_ST_FAILED))
             {
-                logRecordType = LogRecordType.FilteringFailed;
+                logRecordType = LogRecordType.Failed;
             }
             else if (status.HasFlag(AGRequestStatus.AG_REQ_ST_MODIFIED))
             {
@@ -368,7 +368,7 @@ namespace Sollenix.Service.FilteringLog
                 return GetResourceType(args.ResourceType);
             }
 
-            return ContentType.CONNECTION;
+            return ContentType.Connection;
         }
 
         /// <summary>
@@ -435,7 +435,7 @@ namespace Sollenix.Service.FilteringLog
             };
 
             // Only a distinct basic content rule reclassifies the record as LIGHT_HOUSE.
-            logRecord.Type = ContentType.LIGHT_HOUSE;
+            logRecord.Type = ContentType.LightHouse;
         }
 
         /// <summary>
@@ -515,7 +515,7 @@ namespace Sollenix.Service.FilteringLog
             // Safebrowsing
             if (args.SafebrowsingHit)
             {
-                blockInfo.SetLogRecordBlockType(LogRecordBlockType.SafebrowsingFiltering);
+                blockInfo.SetLogRecordBlockType(LogRecordBlockType.Safebrowsing);
                 return blockInfo;
             }
 
@@ -526,7 +526,7 @@ namespace Sollenix.Service.FilteringLog
             // the block type untouched.
             if ((args.ExecutedParentalControlActions & parentalControlActions) != AGExecutedParentalControlActions.AG_EPCA_NO_ACTION)
             {
-                blockInfo.SetLogRecordBlockType(LogRecordBlockType.ParentalControlFiltering);
+                blockInfo.SetLogRecordBlockType(LogRecordBlockType.ParentalControl);
                 return blockInfo;
             }
 
@@ -814,7 +814,7 @@ namespace Sollenix.Service.FilteringLog
         /// <returns>Content type</returns>
         private static ContentType GetResourceType(RequestType requestType)
         {
-            var result = ContentType.NONE;
+            var result = ContentType.None;
 
             foreach (var type in CONTENT_TYPES)
             {
@@ -827,9 +827,9 @@ namespace Sollenix.Service.FilteringLog
             }
 
             // No matching flag falls back to OTHER rather than NONE.
-            if (result == ContentType.NONE)
+            if (result == ContentType.None)
             {
-                return ContentType.OTHER;
+                return ContentType.Other;
             }
 
             return result;
