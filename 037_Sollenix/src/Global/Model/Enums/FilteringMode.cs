@@ -22,6 +22,10 @@ namespace Sollenix.Global.Model.Enums
 
         FilterWithDriverV2 = 8,
 
-        MonitorTraffic = 16
+        MonitorTraffic = 16,
+
+        // Selective filtering through the product's own proxy client, as 031's ProxyServerCallbackHandler tests
+        // it; appended with the next free bit, not in the first commit.
+        Selective = 32
     }
 }
