@@ -25,7 +25,8 @@ using Sollenix.Service.Applications;
 using Sollenix.Service.Filtering;
 using Sollenix.Service.Helper;
 using Sollenix.Service.Statistic;
-using SolleNix.Utils.Extensions;
+using Logger = SolleNix.Utils.Base.Logging.Logger;
+using ProcessMetaHelper = SolleNix.Utils.Windows.ProcessMetaHelper;
 
 namespace Sollenix.Service.Core
 {
