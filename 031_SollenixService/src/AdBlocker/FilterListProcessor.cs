@@ -9,7 +9,7 @@ namespace Sollenix.Service.AdBlocker
     /// <summary>
     /// Filter list processor.
     /// </summary>
-    internal partial class FilterListProcessor : I, IFilterlistProcessorCallbacks
+    internal partial class FilterListProcessor : Antibanner.CoreFiltersProvider, IFilterlistProcessorCallbacks
     {
         private readonly HashSet<string> filterDefines;
 
@@ -29,7 +29,7 @@ namespace Sollenix.Service.AdBlocker
         /// <returns>filter as array of bytes</returns>
         public virtual byte[] OnFetchUrl(string url)
         {
-            return A(url);
+            return GetAntibannerFilterContent(url);
         }
 
         /// <summary>

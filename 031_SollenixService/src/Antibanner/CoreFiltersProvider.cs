@@ -34,7 +34,7 @@ namespace Sollenix.Service.Antibanner
                 }
                 else
                 {
-                    filterContent = filterUri.DownloadContentQuietly();
+                    filterContent = HttpUtils.DownloadContentQuietly(filterUri);
                 }
 
                 Logger.Info(
@@ -66,10 +66,10 @@ namespace Sollenix.Service.Antibanner
             // The file prefix is removed only when present, so plain paths are read as given.
             if (filterUri.Contains(AntiBannerConstants.UriFilePrefix))
             {
-                filterUri = filterUri.RemoveLeading(AntiBannerConstants.UriFilePrefix);
+                filterUri = StringUtils.RemoveLeading(filterUri, AntiBannerConstants.UriFilePrefix);
             }
 
-            var filterContent = filterUri.ReadQuietly();
+            var filterContent = FileUtils.ReadQuietly(filterUri);
             // An empty or unreadable file gives null rather than an empty array.
             if (string.IsNullOrEmpty(filterContent))
             {
