@@ -28,6 +28,12 @@ namespace Sollenix.Commons.Model.FilteringLog
         // The block types the UI gives a fired cookie rule's entry: stealth mode's or another (017
         // ClientFilteringLogService; values unknown, appended)
         Default,
-        CookieRuleBased
+        CookieRuleBased,
+
+        // No block reason found, and content filtered by a CSP header (enforced or report-only), as 031's log
+        // constructor names them; appended with the next free values, not in the first commit.
+        Unknown,
+        ContentFilteringByCspHeader,
+        ContentFilteringByCspReportOnlyHeader
     }
 }
