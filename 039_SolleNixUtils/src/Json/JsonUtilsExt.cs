@@ -57,6 +57,12 @@ namespace SolleNix.Utils.Json
 
         public static string I(byte[] data) => null;
 
+        public static string R(byte[] data, int key) => null;
+
+        public static string a(byte[] data, int key) => null;
+
+        public static string I(byte[] data, int key) => null;
+
         private static object ToPlain(JToken token)
         {
             switch (token)
