@@ -74,7 +74,7 @@ public class EntireConfigurationService : IEntireConfigurationService
     /// <inheritdoc/>
     public EntireConfiguration FromCurrentSettings()
     {
-        var currentSettings = this.createHelper.Create();
+        var currentSettings = this.createHelper.Create(Sollenix.Commons.Constants.SETTINGS_CONFIG_PROTOCOL_VERSION, false);
 
         var entireConfiguration = new EntireConfiguration();
 
@@ -92,7 +92,7 @@ public class EntireConfigurationService : IEntireConfigurationService
         Logger.InfoBeforeCall();
 
         // Actual settings configuration
-        var settingsConfiguration = this.createHelper.Create();
+        var settingsConfiguration = this.createHelper.Create(Sollenix.Commons.Constants.SETTINGS_CONFIG_PROTOCOL_VERSION, false);
 
         // [!] Note: settingConfiguration is synchronized later with internal object of SettingsServiceAgent
         var appliedSettingsConfiguration = new SettingsConfiguration();
@@ -133,9 +133,9 @@ public class EntireConfigurationService : IEntireConfigurationService
     {
         try
         {
-            // checkContent is false, so the applied object is saved as built here without a
-            // content check by this call.
-            this.saveHelper.SaveSettingsConfiguration(settingsConfiguration, checkContent: false);
+            // Not an upgrade: the applied object is saved as built here, and the upgrade-only data
+            // keep what they hold.
+            this.saveHelper.SaveSettingsConfiguration(settingsConfiguration, false);
         }
         catch (Exception ex)
         {
@@ -296,7 +296,7 @@ public class EntireConfigurationService : IEntireConfigurationService
 #pragma warning disable CS8604
         // The exported JSON wins over the current configuration JSON where both have a value. The
         // result is deserialized back into a full SettingsConfiguration.
-        var settingsJobject = JsonUtilsExt.Deserialize<SettingsConfiguration>(RawSettingsUpdateHelper.UpdateSettings(configurationJson, exportedJson, false, SettingsImportService.migrationFuncs));
+        var settingsJobject = JsonUtilsExt.Deserialize<SettingsConfiguration>(RawSettingsUpdateHelper.UpdateSettings(configurationJson, exportedJson, false, SettingsImportService._conflictingSettingsList));
 #pragma warning restore CS8604
 
         if (settingsJobject == null)
@@ -408,9 +408,9 @@ public class EntireConfigurationService : IEntireConfigurationService
             Enabled = stealthModeSettings.AntiDpiEnabled
         };
 
-        uint? clientHelloSplitFragmentSize = appliedConfiguration.AdvancedSettings?.GetUint(Constants.ClientHelloFragmentSizeName);
-        uint? httpSplitFragmentSize = appliedConfiguration.AdvancedSettings?.GetUint(Constants.HttpFragmentSizeName);
-        bool? httpSpaceJugglingEnabled = appliedConfiguration.AdvancedSettings?.GetNullableBool(Constants.HttpSpaceJugglingName, false);
+        uint? clientHelloSplitFragmentSize = appliedConfiguration.AdvancedSettings?.GetUint(Sollenix.Commons.Constants.Settings.AdvancedSettings.AntiDpiClientHelloFragmentSize);
+        uint? httpSplitFragmentSize = appliedConfiguration.AdvancedSettings?.GetUint(Sollenix.Commons.Constants.Settings.AdvancedSettings.AntiDpiHttpFragmentSize);
+        bool? httpSpaceJugglingEnabled = appliedConfiguration.AdvancedSettings?.GetNullableBool(Sollenix.Commons.Constants.Settings.AdvancedSettings.AntiDpiHttpSpaceJuggling, false);
 
         if (clientHelloSplitFragmentSize.HasValue)
         {
@@ -1125,7 +1125,7 @@ public class EntireConfigurationService : IEntireConfigurationService
                 continue;
             }
 
-            var oldFilterType = filterType.ToModelType();
+            var oldFilterType = filterType.ToFilterListType();
 
             if (detectedSubscription != null)
             {
@@ -1167,7 +1167,7 @@ public class EntireConfigurationService : IEntireConfigurationService
                 continue;
             }
 
-            var oldFilterType = filterType.ToModelType();
+            var oldFilterType = filterType.ToFilterListType();
             this.filterManagerService.SetFiltersState(filter.FilterId, oldFilterType, false);
         }
     }
@@ -1177,7 +1177,7 @@ public class EntireConfigurationService : IEntireConfigurationService
         FilterSubscriptionType filterType,
         int[] installedFilterIds)
     {
-        var filtersListType = filterType.ToModelType();
+        var filtersListType = filterType.ToFilterListType();
         var filtersForInstall = new List<int>();
 
         foreach (var filterId in installedFilterIds)
@@ -1248,7 +1248,7 @@ public class EntireConfigurationService : IEntireConfigurationService
                 continue;
             }
 
-            this.filterManagerService.SetFiltersState(filter.FilterId, filterType.ToModelType(), false);
+            this.filterManagerService.SetFiltersState(filter.FilterId, filterType.ToFilterListType(), false);
         }
     }
 
@@ -1283,7 +1283,7 @@ public class EntireConfigurationService : IEntireConfigurationService
                 continue;
             }
 
-            this.filterManagerService.SetFiltersState(filter.FilterId, filter.FilterType.ToModelType(), true);
+            this.filterManagerService.SetFiltersState(filter.FilterId, filter.FilterType.ToFilterListType(), true);
         }
     }
 
@@ -1321,7 +1321,7 @@ public class EntireConfigurationService : IEntireConfigurationService
     {
         try
         {
-            this.filterManagerService.UpdateFilters(force: false, andDownload: false);
+            this.filterManagerService.UpdateFilters(false, false, FilterSubscriptionType.Standard.ToFilterListType(), FilterSubscriptionType.Dns.ToFilterListType());
         }
         catch (Exception ex)
         {

@@ -38,6 +38,11 @@ using SolleNix.Utils.SettingsUpgrade;
 using SolleNix.Utils.SettingsUpgrade.Migration;
 using SolleNix.Utils.Workaround;
 using FilterListManager;
+using Locations = Sollenix.Commons.Settings.Locations;
+using ZipUtils = SolleNix.Utils.Common.ZipUtils;
+using StringUtils = SolleNix.Utils.Common.StringUtils;
+using FileUtils = SolleNix.Utils.Base.Files.FileUtils;
+using NumberUtils = Sollenix.Commons.Utils.NumberUtils;
 
 namespace Sollenix.Service.Settings.SettingsTransfer.Impl
 {
@@ -58,7 +63,7 @@ namespace Sollenix.Service.Settings.SettingsTransfer.Impl
             "",
             "",
             "",
-            Locations.UserscriptDirName,
+            Constants.USERSCRIPTS_DIR,
             "",
             "",
             "",
@@ -204,7 +209,7 @@ namespace Sollenix.Service.Settings.SettingsTransfer.Impl
                 }
 
                 // Get current settings, modify it through all the migrations and save to database
-                var currentSettings = _settingsConfigurationCreateHelper.Create(ApplicationUtils.ProtocolVersion, false);
+                var currentSettings = _settingsConfigurationCreateHelper.Create(Constants.SETTINGS_CONFIG_PROTOCOL_VERSION, false);
                 var newSettings = ImportAndApply(importPath, currentSettings, isUpgrade);
                 
                 // When ImportAndApply returns null because the imported settings were judged
@@ -310,14 +315,14 @@ namespace Sollenix.Service.Settings.SettingsTransfer.Impl
                 // Unzip single settings file to temp directory
                 if (!ZipUtils.UnZip(path, temp.Path))
                 {
-                    throw new ZlibException("Can't unzip settings file " + path + ", current version " + ApplicationUtils.Version);
+                    throw new ZlibException("Can't unzip settings file " + path + ", current version " + ApplicationUtils.ProductVersion);
                 }
 
                 // Read every JSON and apply deserialized values
                 var tempJsonString = ReadFromSettings(temp);
                 // The raw JSON is turned into a dictionary so it can be merged key by key with the
                 // current settings before any typed model is built.
-                var dictTempJsonString = tempJsonString.ToDictionary();
+                var dictTempJsonString = (Dictionary<string, object>)JsonUtilsExt.ToDictionary(tempJsonString);
 
                 // Upgrade new settings raw json presentation to support latest scheme, what will happen below
                 // We want to maintain the following policy: first, upgrade the settings to support latest scheme, and only after that try to deserialize it
@@ -326,7 +331,7 @@ namespace Sollenix.Service.Settings.SettingsTransfer.Impl
                 // We divide the settings upgrade process into two parts - with these routines and the actual migrations that works on deserialized settings objects
                 // We do this in order to preserve user settings as much as possible, without loss
                 var newSettingsJsonString =
-                    RawSettingsUpdateHelper.UpdateSettings(oldSettingsConfiguration.ToString().ToDictionary(),
+                    RawSettingsUpdateHelper.UpdateSettings((Dictionary<string, object>)JsonUtilsExt.ToDictionary(oldSettingsConfiguration.ToString()),
                                                            dictTempJsonString,
                                                            isUpgrade,
                                                            _conflictingSettingsList); // Parameters to preserve on upgrade
@@ -373,7 +378,7 @@ namespace Sollenix.Service.Settings.SettingsTransfer.Impl
                 // Apply migrations to old settings and update values from new settings
                 _protocolMigrationManagerService.ApplyMigration(oldSettingsConfiguration.ProtocolVersion, newSettingsConfiguration, temp);
                 // Parse Userscript
-                SettingConfigurationParseHelper.ParseUserscripts(newSettingsConfiguration, _userscriptStateService, Path.Combine(temp.Path, Locations.UserscriptDirName), Locations.LocalUserscriptsDir);
+                SettingConfigurationParseHelper.ParseUserscripts(newSettingsConfiguration, _userscriptStateService, Path.Combine(temp.Path, Constants.USERSCRIPTS_DIR), Constants.USERSCRIPT_CONFIG_PROTOCOL_VERSION);
 
                 // Some settings don't need to be replaced on import (for example userscripts).
                 if (!newSettingsConfiguration.Userscripts.Any())
@@ -408,10 +413,10 @@ namespace Sollenix.Service.Settings.SettingsTransfer.Impl
                 {
                     CopyUserFilterRuleOnUpgrade(newSettingsConfiguration,
                                                 oldSettingsConfiguration,
-                                                FilterSubscriptionType.FilterSubscriptionWhitelist);
+                                                FilterSubscriptionType.Dns);
                     CopyUserFilterRuleOnUpgrade(newSettingsConfiguration,
                                                 oldSettingsConfiguration,
-                                                FilterSubscriptionType.FilterSubscriptionCustom);
+                                                FilterSubscriptionType.Standard);
                 }
 
 
@@ -485,7 +490,7 @@ namespace Sollenix.Service.Settings.SettingsTransfer.Impl
             var settings = ReadUserscriptsWithSettings(importPath);
             // The current settings are built with the second flag set, as in
             // GetNonDefaultUserscripts, rather than as in Import.
-            var oldSettings = _settingsConfigurationCreateHelper.Create(ApplicationUtils.ProtocolVersion, true);
+            var oldSettings = _settingsConfigurationCreateHelper.Create(Constants.SETTINGS_CONFIG_PROTOCOL_VERSION, true);
 
             FillDefaultUserscripts(settings, oldSettings, false);
 
@@ -504,7 +509,7 @@ namespace Sollenix.Service.Settings.SettingsTransfer.Impl
             var settings = ReadUserscriptsWithSettings(defaultSettingsPath); // default userscript-assets file 
 
             // Here some userscripts maybe already created
-            var oldSettings = _settingsConfigurationCreateHelper.Create(ApplicationUtils.ProtocolVersion, true);
+            var oldSettings = _settingsConfigurationCreateHelper.Create(Constants.SETTINGS_CONFIG_PROTOCOL_VERSION, true);
 
             // Either list being null yields an empty result rather than treating every userscript
             // as non-default.
@@ -531,13 +536,13 @@ namespace Sollenix.Service.Settings.SettingsTransfer.Impl
                 // Unzip ZIP file to temp directory
                 if (!ZipUtils.UnZip(importPath, temp.Path))
                 {
-                    throw new ZlibException("Can't unzip default userscript file " + importPath + ", current version " + ApplicationUtils.Version);
+                    throw new ZlibException("Can't unzip default userscript file " + importPath + ", current version " + ApplicationUtils.ProductVersion);
                 }
 
                 // Read settings json and deserialize it
                 var tempJsonString = ReadFromSettings(temp);
                 var settings = Deserialize(tempJsonString);
-                SettingConfigurationParseHelper.ParseUserscripts(settings, _userscriptStateService, Path.Combine(temp.Path, Locations.UserscriptDirName), Locations.LocalUserscriptsDir);
+                SettingConfigurationParseHelper.ParseUserscripts(settings, _userscriptStateService, Path.Combine(temp.Path, Constants.USERSCRIPTS_DIR), Constants.USERSCRIPT_CONFIG_PROTOCOL_VERSION);
 
                 return settings;
             }
@@ -548,13 +553,13 @@ namespace Sollenix.Service.Settings.SettingsTransfer.Impl
             // Both versions must be plain integers; int.Parse throws FormatException on anything
             // else, including null or empty. Equal versions pass, e.g. "5" against "5".
             var settingsProtocolVersion = int.Parse(settingsProtocolVersionString);
-            var thisVersion = int.Parse(ApplicationUtils.ProtocolVersion);
+            var thisVersion = int.Parse(Constants.SETTINGS_CONFIG_PROTOCOL_VERSION);
             return thisVersion >= settingsProtocolVersion;
         }
 
         private static string ReadFromSettings(TempDirectory temp)
         {
-            var json = FileUtils.ReadQuietly(Path.Combine(temp.Path, Locations.SettingsFileName));
+            var json = FileUtils.ReadQuietly(Path.Combine(temp.Path, Constants.SETTINGS_FILE_NAME));
             if (!string.IsNullOrEmpty(json))
             {
                 return json;
@@ -578,7 +583,7 @@ namespace Sollenix.Service.Settings.SettingsTransfer.Impl
                 return;
             }
 
-            var from = Path.Combine(temp.Path, Locations.UserPreferencesFileName);
+            var from = Path.Combine(temp.Path, Constants.USER_CONFIG_FILE_NAME);
 
             try
             {
@@ -824,7 +829,7 @@ namespace Sollenix.Service.Settings.SettingsTransfer.Impl
                                                                  FilterId = RustConstants.UserFilterId,
                                                                  FilterType = filterSubscriptionType,
                                                                  Rules = new List<string>()
-                                                             }, filterSubscriptionType.AdBlockingModes());
+                                                             }, filterSubscriptionType.ToFilterListType());
         }
 
         /// <summary>
@@ -832,8 +837,8 @@ namespace Sollenix.Service.Settings.SettingsTransfer.Impl
         /// </summary>
         private void FillEntireExceptionsSettings()
         {
-            FillUserFilter(FilterSubscriptionType.FilterSubscriptionCustom);
-            FillUserFilter(FilterSubscriptionType.FilterSubscriptionWhitelist);
+            FillUserFilter(FilterSubscriptionType.Standard);
+            FillUserFilter(FilterSubscriptionType.Dns);
 
             Logger.Info("FilterListManager has been switched successfully");
         }
