@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using NUnit.Framework;
 using Sollenix.Commons.Model.AdBlocker;
@@ -14,6 +15,8 @@ using Sollenix.Service.Configuration.Strategies.Implementation;
 using Sollenix.Service.Configuration.Strategies.Implementation.Schema2Strategy;
 using Sollenix.Service.Configuration.Strategies.Interfaces;
 using Sollenix.Service.Dns;
+using Sollenix.Service.FilterListManager.Migrated;
+using Sollenix.Service.Settings.FilterSettingsSync;
 using Sollenix.Service.FilterListManager;
 using Sollenix.Service.License;
 using Sollenix.Service.Settings;
@@ -21,6 +24,7 @@ using Sollenix.Service.Settings.SettingConfigurationHelpers;
 using Sollenix.Service.Settings.SettingsTransfer.Impl;
 using Sollenix.Service.Userscripts;
 using Sollenix.Tests.SvcFilter;
+using SolleNix.Utils.Orm;
 using SolleNix.Utils.SettingsUpgrade.Migration;
 
 namespace Sollenix.Tests.SvcSettings
@@ -69,6 +73,55 @@ namespace Sollenix.Tests.SvcSettings
             Assert.IsTrue(saved.ProtectionSettings.IsAdBlockerEnabled);
             Assert.IsTrue(saved.DnsSettings.IsEnabled);
             Assert.IsFalse((bool)save.Calls.Single(c => c.MethodName == "SaveSettingsConfiguration").Args[1], "an import is no upgrade");
+        }
+
+        [Test]
+        public void AnUpgradeAppliesOnlyANewerSchemeAndKeepsWhatTheArchiveLacks()
+        {
+            var dir = Path.Combine(Path.GetTempPath(), "settings-upgrade-" + System.Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            try
+            {
+                // The archive: a newer scheme, no protection settings, the reserved proxy port.
+                var archived = new SettingsConfiguration
+                {
+                    ProtocolVersion = "2", SchemeVersion = "5", ApplicationVersion = "9.9",
+                    GeneralSettings = new GeneralSettings(),
+                    NetworkSettings = new NetworkSettings { SollenixProxyPort = 8090 }
+                };
+                var json = Path.Combine(dir, "settings.json");
+                File.WriteAllText(json, archived.ToString());
+                var archive = Path.Combine(dir, "upgrade.zip");
+                Assert.IsTrue(SolleNix.Utils.Common.ZipUtils.Zip(new List<string> { json }, archive));
+
+                var current = Settings(true);
+                current.ProtocolVersion = "2";
+                current.SchemeVersion = "4";
+                current.GeneralSettings = new GeneralSettings();
+                var create = new Fake<ISettingsConfigurationCreateHelper>();
+                create.Answers["Create"] = current;
+                var save = new Fake<ISettingsConfigurationSaveHelper>();
+                var import = new SettingsImportService(save.Object, new Fake<ISettingsConfigurationPullHelper>().Object, create.Object,
+                    new Fake<IUserscriptService>().Object, new Fake<IDataMapper>().Object, new Fake<IUserScriptStateService>().Object,
+                    new Fake<IMigrationManager<SettingsConfiguration>>().Object, null, null, new Fake<IFilterManagerService>().Object,
+                    new Fake<IFilterManagerStateService>().Object, new Fake<IProtocolMigrationManagerService>().Object,
+                    new Fake<IAdblockingSyncService>().Object, new Fake<IAnnoyancesSyncService>().Object, new Fake<ITrackingProtectionSyncService>().Object);
+
+                Assert.AreEqual("9.9", import.Import(archive, true));
+                var saved = (SettingsConfiguration)save.Calls.Single(c => c.MethodName == "SaveSettingsConfiguration").Args[0];
+                Assert.AreEqual("5", saved.SchemeVersion);
+                Assert.IsTrue(saved.ProtectionSettings.IsAdBlockerEnabled, "kept from the current settings");
+                Assert.AreEqual(49037, saved.NetworkSettings.SollenixProxyPort, "a reserved port is replaced");
+
+                // The same archive over settings of that scheme is obsolete: nothing is saved.
+                current.SchemeVersion = "5";
+                Assert.IsNull(import.Import(archive, true));
+                Assert.AreEqual(1, save.Calls.Count(c => c.MethodName == "SaveSettingsConfiguration"));
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
         }
 
         private static SettingsConfiguration Settings(bool adBlocking, params FilterSubscription[] filters)

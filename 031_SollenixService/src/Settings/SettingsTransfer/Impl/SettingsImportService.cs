@@ -224,7 +224,7 @@ namespace Sollenix.Service.Settings.SettingsTransfer.Impl
                 // Returns null when the imported settings already carry the running product
                 // version, otherwise the version they do carry; a skipped import also yields null
                 // through the null-conditional access.
-                return StringUtils.Equals(version, ApplicationUtils.ProductVersion) ? null : version;
+                return string.Equals(version, ApplicationUtils.ProductVersion) ? null : version;
             }
             finally
             {
