@@ -408,9 +408,9 @@ public class EntireConfigurationService : IEntireConfigurationService
             Enabled = stealthModeSettings.AntiDpiEnabled
         };
 
-        uint? clientHelloSplitFragmentSize = appliedConfiguration.AdvancedSettings?.GetUint(Sollenix.Commons.Constants.Settings.AdvancedSettings.AntiDpiClientHelloFragmentSize);
-        uint? httpSplitFragmentSize = appliedConfiguration.AdvancedSettings?.GetUint(Sollenix.Commons.Constants.Settings.AdvancedSettings.AntiDpiHttpFragmentSize);
-        bool? httpSpaceJugglingEnabled = appliedConfiguration.AdvancedSettings?.GetNullableBool(Sollenix.Commons.Constants.Settings.AdvancedSettings.AntiDpiHttpSpaceJuggling, false);
+        uint? clientHelloSplitFragmentSize = appliedConfiguration.AdvancedSettings?.GetUint(Sollenix.Commons.Constants.ADVANCED_SETTINGS_CLIENT_HELLO_SPLIT_FRAGMENT_SIZE);
+        uint? httpSplitFragmentSize = appliedConfiguration.AdvancedSettings?.GetUint(Sollenix.Commons.Constants.ADVANCED_SETTINGS_HTTP_SPLIT_FRAGMENT_SIZE);
+        bool? httpSpaceJugglingEnabled = appliedConfiguration.AdvancedSettings?.GetNullableBool(Sollenix.Commons.Constants.ADVANCED_SETTINGS_HTTP_SPACE_JUGGING, false);
 
         if (clientHelloSplitFragmentSize.HasValue)
         {
