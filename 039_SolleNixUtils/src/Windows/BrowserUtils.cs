@@ -24,6 +24,17 @@ namespace SolleNix.Utils.Windows
         public const string BRAVE = "Brave";
         public const string SIDEKICK = "Sidekick";
         public const string CENTBROWSER = "Cent Browser";
+        // Browsers that 031 BrowserService supports and no other file names: each stands under its own name.
+        public const string SEFE = "Sefe";
+        public const string FLOORP = "Floorp";
+        public const string ZEN = "Zen";
+        public const string CATSXP = "Catsxp";
+        public const string CHROMIUM = "Chromium";
+        public const string BRAVE_ORIGIN = "Brave Origin";
+        public const string COMODO_DRAGON = "Comodo Dragon";
+        public const string COMET = "Comet";
+        public const string THORIUM = "Thorium";
+        public const string HELIUM = "Helium";
 
         #endregion
 
