@@ -62,32 +62,33 @@ namespace Sollenix.Global.Model.Protobuf {
             "aWx0ZXJfaHR0cHMYAyABKAgimgEKB0Jyb3dzZXISCwoDdWlkGAEgASgJEgwK",
             "BG5hbWUYAiABKAkSDAoEaWNvbhgDIAEoCRIkChxicm93c2VyX2V4dGVuc2lv",
             "bl9zdG9yZV9saW5rGAQgASgJEkAKEWFwcGxpY2F0aW9uX3N0YXRlGAUgASgO",
-            "MiUuZ2xvYmFsX21vZGVsLkJyb3dzZXJBcHBsaWNhdGlvblN0YXRlIjcKDEJy",
+            "MiUuZ2xvYmFsX21vZGVsLkJyb3dzZXJBcHBsaWNhdGlvblN0YXRlIkQKDEJy",
             "b3dzZXJzTGlzdBInCghicm93c2VycxgBIAMoCzIVLmdsb2JhbF9tb2RlbC5C",
-            "cm93c2VyImEKEUxpYnJhcmllc1ZlcnNpb25zEhgKEGNvcmVsaWJzX3ZlcnNp",
-            "b24YASABKAkSFwoPZG5zbGlic192ZXJzaW9uGAIgASgJEhkKEXNjcmlwbGV0",
-            "c192ZXJzaW9uGAMgASgJKqgCChVUcmFja2luZ1NldHRpbmdzTGV2ZWwSIQod",
-            "VHJhY2tpbmdTZXR0aW5nc0xldmVsX3Vua25vd24QABIiCh5UcmFja2luZ1Nl",
-            "dHRpbmdzTGV2ZWxfc3RhbmRhcmQQARIeChpUcmFja2luZ1NldHRpbmdzTGV2",
-            "ZWxfaGlnaBACEiAKHFRyYWNraW5nU2V0dGluZ3NMZXZlbF9jdXN0b20QAxIh",
-            "Ch1UcmFja2luZ1NldHRpbmdzTGV2ZWxfZXh0cmVtZRAEEh8KG1RyYWNraW5n",
-            "U2V0dGluZ3NMZXZlbF9iYXNpYxAFEiAKHFRyYWNraW5nU2V0dGluZ3NMZXZl",
-            "bF9tZWRpdW0QBhIgChxUcmFja2luZ1NldHRpbmdzTGV2ZWxfc3RyaWN0EAcq",
-            "pgIKE0FwcGxpY2F0aW9uQ2F0ZWdvcnkSHwobQXBwbGljYXRpb25DYXRlZ29y",
-            "eV91bmtub3duEAASHwobQXBwbGljYXRpb25DYXRlZ29yeV9teV9hcHBzEAES",
-            "IAocQXBwbGljYXRpb25DYXRlZ29yeV9icm93c2VycxACEh0KGUFwcGxpY2F0",
-            "aW9uQ2F0ZWdvcnlfb3RoZXIQAxIjCh9BcHBsaWNhdGlvbkNhdGVnb3J5X3N5",
-            "c3RlbV9hcHBzEAQSJgoiQXBwbGljYXRpb25DYXRlZ29yeV9tYW51YWxseV9h",
-            "ZGRlZBAFEh4KGkFwcGxpY2F0aW9uQ2F0ZWdvcnlfc3lzdGVtEAYSHwobQXBw",
-            "bGljYXRpb25DYXRlZ29yeV9icm93c2VyEAcqtgIKF0Jyb3dzZXJBcHBsaWNh",
-            "dGlvblN0YXRlEiMKH0Jyb3dzZXJBcHBsaWNhdGlvblN0YXRlX3Vua25vd24Q",
-            "ABIpCiVCcm93c2VyQXBwbGljYXRpb25TdGF0ZV9ub3RfaW5zdGFsbGVkEAES",
-            "JQohQnJvd3NlckFwcGxpY2F0aW9uU3RhdGVfaW5zdGFsbGVkEAISKQolQnJv",
-            "d3NlckFwcGxpY2F0aW9uU3RhdGVfbm90X3N1cHBvcnRlZBADEiMKH0Jyb3dz",
-            "ZXJBcHBsaWNhdGlvblN0YXRlX2VuYWJsZWQQBBIpCiVCcm93c2VyQXBwbGlj",
-            "YXRpb25TdGF0ZV93aW5kb3dzX3N0b3JlEAUSKQolQnJvd3NlckFwcGxpY2F0",
-            "aW9uU3RhdGVfdW5rbm93bl90b2tlbhAGQiGqAh5Tb2xsZW5peC5HbG9iYWwu",
-            "TW9kZWwuUHJvdG9idWZiBnByb3RvMw=="));
+            "cm93c2VyEgsKA3VpZBgCIAEoCSJhChFMaWJyYXJpZXNWZXJzaW9ucxIYChBj",
+            "b3JlbGlic192ZXJzaW9uGAEgASgJEhcKD2Ruc2xpYnNfdmVyc2lvbhgCIAEo",
+            "CRIZChFzY3JpcGxldHNfdmVyc2lvbhgDIAEoCSqoAgoVVHJhY2tpbmdTZXR0",
+            "aW5nc0xldmVsEiEKHVRyYWNraW5nU2V0dGluZ3NMZXZlbF91bmtub3duEAAS",
+            "IgoeVHJhY2tpbmdTZXR0aW5nc0xldmVsX3N0YW5kYXJkEAESHgoaVHJhY2tp",
+            "bmdTZXR0aW5nc0xldmVsX2hpZ2gQAhIgChxUcmFja2luZ1NldHRpbmdzTGV2",
+            "ZWxfY3VzdG9tEAMSIQodVHJhY2tpbmdTZXR0aW5nc0xldmVsX2V4dHJlbWUQ",
+            "BBIfChtUcmFja2luZ1NldHRpbmdzTGV2ZWxfYmFzaWMQBRIgChxUcmFja2lu",
+            "Z1NldHRpbmdzTGV2ZWxfbWVkaXVtEAYSIAocVHJhY2tpbmdTZXR0aW5nc0xl",
+            "dmVsX3N0cmljdBAHKqYCChNBcHBsaWNhdGlvbkNhdGVnb3J5Eh8KG0FwcGxp",
+            "Y2F0aW9uQ2F0ZWdvcnlfdW5rbm93bhAAEh8KG0FwcGxpY2F0aW9uQ2F0ZWdv",
+            "cnlfbXlfYXBwcxABEiAKHEFwcGxpY2F0aW9uQ2F0ZWdvcnlfYnJvd3NlcnMQ",
+            "AhIdChlBcHBsaWNhdGlvbkNhdGVnb3J5X290aGVyEAMSIwofQXBwbGljYXRp",
+            "b25DYXRlZ29yeV9zeXN0ZW1fYXBwcxAEEiYKIkFwcGxpY2F0aW9uQ2F0ZWdv",
+            "cnlfbWFudWFsbHlfYWRkZWQQBRIeChpBcHBsaWNhdGlvbkNhdGVnb3J5X3N5",
+            "c3RlbRAGEh8KG0FwcGxpY2F0aW9uQ2F0ZWdvcnlfYnJvd3NlchAHKtwCChdC",
+            "cm93c2VyQXBwbGljYXRpb25TdGF0ZRIjCh9Ccm93c2VyQXBwbGljYXRpb25T",
+            "dGF0ZV91bmtub3duEAASKQolQnJvd3NlckFwcGxpY2F0aW9uU3RhdGVfbm90",
+            "X2luc3RhbGxlZBABEiUKIUJyb3dzZXJBcHBsaWNhdGlvblN0YXRlX2luc3Rh",
+            "bGxlZBACEikKJUJyb3dzZXJBcHBsaWNhdGlvblN0YXRlX25vdF9zdXBwb3J0",
+            "ZWQQAxIjCh9Ccm93c2VyQXBwbGljYXRpb25TdGF0ZV9lbmFibGVkEAQSKQol",
+            "QnJvd3NlckFwcGxpY2F0aW9uU3RhdGVfd2luZG93c19zdG9yZRAFEikKJUJy",
+            "b3dzZXJBcHBsaWNhdGlvblN0YXRlX3Vua25vd25fdG9rZW4QBhIkCiBCcm93",
+            "c2VyQXBwbGljYXRpb25TdGF0ZV9kaXNhYmxlZBAHQiGqAh5Tb2xsZW5peC5H",
+            "bG9iYWwuTW9kZWwuUHJvdG9idWZiBnByb3RvMw=="));
       descriptor = pbr::FileDescriptor.FromGeneratedCode(descriptorData,
           new pbr::FileDescriptor[] { },
           new pbr::GeneratedClrTypeInfo(new[] {typeof(global::Sollenix.Global.Model.Protobuf.TrackingSettingsLevel), typeof(global::Sollenix.Global.Model.Protobuf.ApplicationCategory), typeof(global::Sollenix.Global.Model.Protobuf.BrowserApplicationState), }, null, new pbr::GeneratedClrTypeInfo[] {
@@ -105,7 +106,7 @@ namespace Sollenix.Global.Model.Protobuf {
             new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.Global.Model.Protobuf.ProblemInfo), global::Sollenix.Global.Model.Protobuf.ProblemInfo.Parser, new[]{ "IssueUrl" }, new[]{ "IssueUrl" }, null, null, null),
             new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.Global.Model.Protobuf.ApplicationFilteringStatus), global::Sollenix.Global.Model.Protobuf.ApplicationFilteringStatus.Parser, new[]{ "RouteTraffic", "FilterTraffic", "FilterHttps" }, null, null, null, null),
             new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.Global.Model.Protobuf.Browser), global::Sollenix.Global.Model.Protobuf.Browser.Parser, new[]{ "Uid", "Name", "Icon", "BrowserExtensionStoreLink", "ApplicationState" }, null, null, null, null),
-            new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.Global.Model.Protobuf.BrowsersList), global::Sollenix.Global.Model.Protobuf.BrowsersList.Parser, new[]{ "Browsers" }, null, null, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.Global.Model.Protobuf.BrowsersList), global::Sollenix.Global.Model.Protobuf.BrowsersList.Parser, new[]{ "Browsers", "Uid" }, null, null, null, null),
             new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.Global.Model.Protobuf.LibrariesVersions), global::Sollenix.Global.Model.Protobuf.LibrariesVersions.Parser, new[]{ "CorelibsVersion", "DnslibsVersion", "ScripletsVersion" }, null, null, null, null)
           }));
     }
@@ -3784,6 +3785,7 @@ namespace Sollenix.Global.Model.Protobuf {
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     public BrowsersList(BrowsersList other) : this() {
       browsers_ = other.browsers_.Clone();
+      uid_ = other.uid_;
       _unknownFields = pb::UnknownFieldSet.Clone(other._unknownFields);
     }
 
@@ -3804,6 +3806,18 @@ namespace Sollenix.Global.Model.Protobuf {
       get { return browsers_; }
     }
 
+    /// <summary>Field number for the "uid" field.</summary>
+    public const int UidFieldNumber = 2;
+    private string uid_ = "";
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public string Uid {
+      get { return uid_; }
+      set {
+        uid_ = pb::ProtoPreconditions.CheckNotNull(value, "value");
+      }
+    }
+
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     public override bool Equals(object other) {
@@ -3820,6 +3834,7 @@ namespace Sollenix.Global.Model.Protobuf {
         return true;
       }
       if(!browsers_.Equals(other.browsers_)) return false;
+      if (Uid != other.Uid) return false;
       return Equals(_unknownFields, other._unknownFields);
     }
 
@@ -3828,6 +3843,7 @@ namespace Sollenix.Global.Model.Protobuf {
     public override int GetHashCode() {
       int hash = 1;
       hash ^= browsers_.GetHashCode();
+      if (Uid.Length != 0) hash ^= Uid.GetHashCode();
       if (_unknownFields != null) {
         hash ^= _unknownFields.GetHashCode();
       }
@@ -3847,6 +3863,10 @@ namespace Sollenix.Global.Model.Protobuf {
       output.WriteRawMessage(this);
     #else
       browsers_.WriteTo(output, _repeated_browsers_codec);
+      if (Uid.Length != 0) {
+        output.WriteRawTag(18);
+        output.WriteString(Uid);
+      }
       if (_unknownFields != null) {
         _unknownFields.WriteTo(output);
       }
@@ -3858,6 +3878,10 @@ namespace Sollenix.Global.Model.Protobuf {
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     void pb::IBufferMessage.InternalWriteTo(ref pb::WriteContext output) {
       browsers_.WriteTo(ref output, _repeated_browsers_codec);
+      if (Uid.Length != 0) {
+        output.WriteRawTag(18);
+        output.WriteString(Uid);
+      }
       if (_unknownFields != null) {
         _unknownFields.WriteTo(ref output);
       }
@@ -3869,6 +3893,9 @@ namespace Sollenix.Global.Model.Protobuf {
     public int CalculateSize() {
       int size = 0;
       size += browsers_.CalculateSize(_repeated_browsers_codec);
+      if (Uid.Length != 0) {
+        size += 1 + pb::CodedOutputStream.ComputeStringSize(Uid);
+      }
       if (_unknownFields != null) {
         size += _unknownFields.CalculateSize();
       }
@@ -3882,6 +3909,9 @@ namespace Sollenix.Global.Model.Protobuf {
         return;
       }
       browsers_.Add(other.browsers_);
+      if (other.Uid.Length != 0) {
+        Uid = other.Uid;
+      }
       _unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);
     }
 
@@ -3901,6 +3931,10 @@ namespace Sollenix.Global.Model.Protobuf {
             browsers_.AddEntriesFrom(input, _repeated_browsers_codec);
             break;
           }
+          case 18: {
+            Uid = input.ReadString();
+            break;
+          }
         }
       }
     #endif
@@ -3918,6 +3952,10 @@ namespace Sollenix.Global.Model.Protobuf {
             break;
           case 10: {
             browsers_.AddEntriesFrom(ref input, _repeated_browsers_codec);
+            break;
+          }
+          case 18: {
+            Uid = input.ReadString();
             break;
           }
         }

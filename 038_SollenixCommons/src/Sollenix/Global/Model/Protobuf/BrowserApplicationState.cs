@@ -35,6 +35,10 @@ namespace Sollenix.Global.Model.Protobuf {
     [pbr::OriginalNameAttribute("BrowserApplicationState_enabled")] [global::System.Runtime.Serialization.EnumMember] Enabled = 4,
     [pbr::OriginalNameAttribute("BrowserApplicationState_windows_store")] [global::System.Runtime.Serialization.EnumMember] WindowsStore = 5,
     [pbr::OriginalNameAttribute("BrowserApplicationState_unknown_token")] [global::System.Runtime.Serialization.EnumMember] UnknownToken = 6,
+    /// <summary>
+    /// Extension found but disabled (031 BrowserService).
+    /// </summary>
+    [pbr::OriginalNameAttribute("BrowserApplicationState_disabled")] [global::System.Runtime.Serialization.EnumMember] Disabled = 7,
   }
 
   #endregion
