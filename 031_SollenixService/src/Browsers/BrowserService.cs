@@ -19,6 +19,8 @@ using SolleNix.Utils.Threading;
 using SolleNix.Utils.Windows;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
+using Logger = SolleNix.Utils.Base.Logging.Logger;
+using CollectionUtils = SolleNix.Utils.Base.Collections.CollectionUtils;
 
 namespace Sollenix.Service.Browsers
 {
@@ -317,27 +319,27 @@ namespace Sollenix.Service.Browsers
 
             _supportedBrowsers = new Dictionary<string, Func<ClientIdentity, ExtensionManifest>>
             {
-                { BrowserUtils.Chrome, GetChromeExtension },
-                { BrowserUtils.MSEdge, GetMsEdgeExtension },
-                { BrowserUtils.Sefe, GetSefeExtension },
-                { BrowserUtils.Firefox, GetFirefoxExtension },
-                { BrowserUtils.Opera, GetOperaExtension },
-                { BrowserUtils.Yandex, GetYandexExtension },
-                { BrowserUtils.Vivaldi, GetVivaldiExtension },
-                { BrowserUtils.Waterfox, GetWaterfoxExtension },
-                { BrowserUtils.Floorp, GetFloorpExtension },
-                { BrowserUtils.Zen, GetZenExtension },
-                { BrowserUtils.Cliqz, GetCliqzExtension },
-                { BrowserUtils.Catsxp, GetCatsxpExtension },
-                { BrowserUtils.Chromium, GetChromiumExtension },
-                { BrowserUtils.Brave, GetBraveExtension },
-                { BrowserUtils.BraveOrigin, GetBraveOriginExtension },
-                { BrowserUtils.ComodoDragon, GetComodoDragonExtension },
-                { BrowserUtils.Comet, GetCometExtension },
-                { BrowserUtils.Thorium, GetThoriumExtension },
-                { BrowserUtils.Cent, GetCentExtension },
-                { BrowserUtils.Helium, GetHeliumExtension },
-                { BrowserUtils.Sidekick, GetSidekickExtension }
+                { BrowserUtils.GOOGLE_CHROME, GetChromeExtension },
+                { BrowserUtils.MICROSOFT_EDGE, GetMsEdgeExtension },
+                { BrowserUtils.SEFE, GetSefeExtension },
+                { BrowserUtils.MOZILLA_FIREFOX, GetFirefoxExtension },
+                { BrowserUtils.OPERA, GetOperaExtension },
+                { BrowserUtils.YANDEX_BROWSER, GetYandexExtension },
+                { BrowserUtils.VIVALDI, GetVivaldiExtension },
+                { BrowserUtils.WATERFOX, GetWaterfoxExtension },
+                { BrowserUtils.FLOORP, GetFloorpExtension },
+                { BrowserUtils.ZEN, GetZenExtension },
+                { BrowserUtils.CLIQZ, GetCliqzExtension },
+                { BrowserUtils.CATSXP, GetCatsxpExtension },
+                { BrowserUtils.CHROMIUM, GetChromiumExtension },
+                { BrowserUtils.BRAVE, GetBraveExtension },
+                { BrowserUtils.BRAVE_ORIGIN, GetBraveOriginExtension },
+                { BrowserUtils.COMODO_DRAGON, GetComodoDragonExtension },
+                { BrowserUtils.COMET, GetCometExtension },
+                { BrowserUtils.THORIUM, GetThoriumExtension },
+                { BrowserUtils.CENTBROWSER, GetCentExtension },
+                { BrowserUtils.HELIUM, GetHeliumExtension },
+                { BrowserUtils.SIDEKICK, GetSidekickExtension }
             };
 
             _browserFileSystemWatchers = new Dictionary<string, FileSystemWatcher>();
@@ -1154,7 +1156,7 @@ namespace Sollenix.Service.Browsers
                 Logger.Warn($"{nameof(GetFirefoxExtensionManifest)}: extension name not found");
             }
 
-            if (!TryGetValueAsStringFromJsonT(extension, ToolsConstants.VersionJsonPathSettings, out var version))
+            if (!TryGetValueAsStringFromJsonT(extension, ToolsConstants.VersionJsonPathSettings, out string version))
             {
                 version = string.Empty;
                 Logger.Warn($"{nameof(GetFirefoxExtensionManifest)}: extension version not found");
@@ -1236,8 +1238,8 @@ namespace Sollenix.Service.Browsers
         {
             var manifest = (jToken as JObject)?[ToolsConstants.ManifestJsonPathSettings];
 
-            var getName = TryGetValueFromJsonT(manifest, ToolsConstants.NameJsonPathSettings, out var name);
-            var getVersion = TryGetValueFromJsonT(manifest, ToolsConstants.VersionJsonPathSettings, out var version);
+            var getName = TryGetValueFromJsonT(manifest, ToolsConstants.NameJsonPathSettings, out string name);
+            var getVersion = TryGetValueFromJsonT(manifest, ToolsConstants.VersionJsonPathSettings, out string version);
             if (!getName || !getVersion)
             {
                 Logger.Verbose($"{nameof(GetExtensionManifest)}: Name or version of extensions {extId} was not found");
