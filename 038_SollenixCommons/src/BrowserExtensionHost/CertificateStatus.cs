@@ -23,6 +23,11 @@ namespace Sollenix.Commons.BrowserExtensionHost
         /// <summary>
         /// Certificate not found.
         /// </summary>
-        notFound
+        notFound,
+
+        /// <summary>
+        /// Not looked up yet (031 ExtensionHostService).
+        /// </summary>
+        Unknown
     }
 }

@@ -50,5 +50,15 @@ namespace Sollenix.Commons.Model.Application
 
         [EnumMember]
         Stopped = 12,
+
+        // States 031 ExtensionHostService tests for and no other member names.
+        [EnumMember]
+        FilteringPaused = 13,
+
+        [EnumMember]
+        ApplicationNotInitialized = 14,
+
+        [EnumMember]
+        ApplicationShuttingDown = 15,
     }
 }
