@@ -30,6 +30,23 @@ namespace SolleNix.Utils.Windows
                    && processMeta.Description.IndexOf(fileDescription, StringComparison.OrdinalIgnoreCase) >= 0;
         }
 
+        /// <summary>
+        /// Matches an application name against the process's product name, as the description
+        /// match does: strict, the names are equal; otherwise the product name need only contain it.
+        /// </summary>
+        public static bool IsAppProcessMetaNameMatch(ProcessMeta processMeta, string name, bool strict)
+        {
+            if (string.IsNullOrEmpty(name))
+            {
+                return true;
+            }
+
+            var productName = processMeta?.ProductName;
+            return productName != null && (strict
+                ? string.Equals(productName, name, StringComparison.OrdinalIgnoreCase)
+                : productName.IndexOf(name, StringComparison.OrdinalIgnoreCase) >= 0);
+        }
+
         public static bool IsAppProcessMetaPathMatch(ProcessMeta processMeta, string absolutePath)
         {
             if (string.IsNullOrEmpty(absolutePath))
