@@ -37,6 +37,10 @@ using System.Text.RegularExpressions;
 using System.Threading;
 using TinyMessenger;
 using ProtobufApplication = Sollenix.Global.Model.Protobuf.Application;
+using Logger = SolleNix.Utils.Base.Logging.Logger;
+using ProcessUtils = SolleNix.Utils.Windows.ProcessUtils;
+using StringUtils = SolleNix.Utils.Base.Utils.StringUtils;
+using WindowsTools = SolleNix.Utils.Windows.WindowsTools;
 
 namespace Sollenix.Service.ExtensionHost
 {
@@ -122,7 +126,7 @@ namespace Sollenix.Service.ExtensionHost
                     var isEnabled = coreFilteringState == AGCApi.AGPFIsFilteredResult.AGPF_OK ||
                                     coreFilteringState == AGCApi.AGPFIsFilteredResult.AGPF_BLOCK_RULE;
                     var hostForCheck = UrlUtils.GetHost(url);
-                    var domainsList = _domainsListService.GetDomainsList(DomainsListType.Http);
+                    var domainsList = _domainsListService.GetDomainsList(DomainsListType.HttpsExclusions);
                     // The is { } pattern yields false when the list or its Domains is null, so a
                     // missing list reports HTTPS filtering as off instead of throwing.
                     var isInHttpsFilteringDomain =
@@ -131,7 +135,7 @@ namespace Sollenix.Service.ExtensionHost
                         && DomainsBlocklist(httpsFilteringDomains);
                     // The == true comparison turns a null rule list into false.
                     var isPageFilteredByUserFilter = _filterSubscriptionStateService
-                        .GetFilterSubscriptionRules(RustConstants.UserFilterId, FilterSubscriptionType.Custom).Rules
+                        .GetFilterSubscriptionRules(RustConstants.UserFilterId, FilterSubscriptionType.Standard).Rules
                         ?.Any(rule => !string.IsNullOrEmpty(rule) && _coreApi.IsRuleApplied(url, rule)) == true;
 
                     var canChangeFilteringStatus = CanChangeFilteringStatus(coreFilteringState);
@@ -247,12 +251,12 @@ namespace Sollenix.Service.ExtensionHost
                     var appState = _applicationService.ApplicationState;
                     switch (appState)
                     {
-                        case ProtectionState.FilteringRunning:
+                        case ProtectionState.Enabled:
                             Logger.Verbose("GetProtectionStatus: Running");
                             return true;
                         
                         case ProtectionState.ApplicationNotInitialized:
-                        case ProtectionState.FilteringStopped:
+                        case ProtectionState.Stopped:
                         case ProtectionState.FilteringPaused:
                         case ProtectionState.ApplicationShuttingDown:
                             Logger.Verbose("GetProtectionStatus: Paused.");
@@ -322,7 +326,7 @@ namespace Sollenix.Service.ExtensionHost
                     var appState = _applicationService.ApplicationState;
                     switch (appState)
                     {
-                        case ProtectionState.FilteringRunning:
+                        case ProtectionState.Enabled:
                         // An uninitialized application is treated like a running one: enabling
                         // returns true at once and disabling needs authorization.
                         case ProtectionState.ApplicationNotInitialized:
@@ -340,9 +344,9 @@ namespace Sollenix.Service.ExtensionHost
                             _applicationService.Stop(true);
 
                             // The state is read again after Stop, so true means the service
-                            // actually reached FilteringStopped.
+                            // actually reached Stopped.
                             var stopped = _applicationService.ApplicationState;
-                            if (stopped == ProtectionState.FilteringStopped)
+                            if (stopped == ProtectionState.Stopped)
                             {
                                 return true;
                             }
@@ -352,7 +356,7 @@ namespace Sollenix.Service.ExtensionHost
 
                         // Turning on from stopped or paused needs no authorization; only turning
                         // off is checked.
-                        case ProtectionState.FilteringStopped:
+                        case ProtectionState.Stopped:
                         case ProtectionState.FilteringPaused:
                             {
                                 if (!isEnabled)
@@ -363,7 +367,7 @@ namespace Sollenix.Service.ExtensionHost
                                 _applicationService.Start();
 
                                 var running = _applicationService.ApplicationState;
-                                if (running == ProtectionState.FilteringRunning)
+                                if (running == ProtectionState.Enabled)
                                 {
                                     return true;
                                 }
@@ -433,7 +437,7 @@ namespace Sollenix.Service.ExtensionHost
             }
 
             var hostForCheck = UrlUtils.GetHost(url);
-            var domainsList = _domainsListService.GetDomainsList(DomainsListType.Http);
+            var domainsList = _domainsListService.GetDomainsList(DomainsListType.HttpsExclusions);
             var foundDomains = domainsList.Domains.Where(d => CompareUrls(d.Name, hostForCheck)).ToList();
             // Authorization is skipped when the host's current HTTPS state already equals the
             // wanted state.
@@ -449,7 +453,7 @@ namespace Sollenix.Service.ExtensionHost
 
         private bool CheckAppApiIsAuthorized(string clientId)
         {
-            if (_accessService.CheckAccess(clientId))
+            if (_accessService.CheckAccess(clientId, null))
             {
                 return true;
             }
@@ -511,7 +515,7 @@ namespace Sollenix.Service.ExtensionHost
 
                     // The added rule goes in the first text slot and the removed rule in the
                     // second; RemoveRule passes them the other way round.
-                    var message = new BrowserApiFilterRuleChangedMessage(this, ruleText, null);
+                    var message = new BrowserApiFilterRuleChangedMessage(this, ruleText, null, null);
                     _hub.PublishAsync(message);
 
                     Logger.Verbose("ExtensionHostService: AddRule: Success.");
@@ -541,7 +545,7 @@ namespace Sollenix.Service.ExtensionHost
                     Logger.Verbose("ExtensionHostService: RemoveRule: ruleText: {0}", ruleText);
                     _coreApi.RemoveRule(ruleText);
 
-                    var message = new BrowserApiFilterRuleChangedMessage(this, null, ruleText);
+                    var message = new BrowserApiFilterRuleChangedMessage(this, null, ruleText, null);
                     _hub.PublishAsync(message);
 
                     Logger.Verbose("ExtensionHostService: RemoveRule: Success.");
@@ -570,7 +574,7 @@ namespace Sollenix.Service.ExtensionHost
 
                     Logger.Verbose("ExtensionHostService: RemoveCustomRules: url: {0}", url);
 
-                    var userFilter = _filterSubscriptionStateService.GetFilterSubscriptionRules(RustConstants.UserFilterId, FilterSubscriptionType.Custom);
+                    var userFilter = _filterSubscriptionStateService.GetFilterSubscriptionRules(RustConstants.UserFilterId, FilterSubscriptionType.Standard);
                     var removedRules = new List<string>();
                     // Only user-filter rules that apply to this URL are removed; empty rules are
                     // skipped.
@@ -630,12 +634,12 @@ namespace Sollenix.Service.ExtensionHost
                         result = new CACertificate
                         {
                             Data = originalCaCertificate.RootCertificate,
-                            Status = originalCaCertificate.CertStatus,
+                            Status = (CertificateStatus)originalCaCertificate.CertStatus,
                         };
 
                         // Only certificates with status OK are cached, for three minutes; any
                         // other status is queried again on every call.
-                        if (result.Status == CertificateStatus.OK)
+                        if (result.Status == CertificateStatus.valid)
                         {
                             cacheValue = new ExpiringCacheValue<CACertificate>(result, _caCertificateCacheExpiringTime);
                             _caCertificateCache.Add(cacheKey, cacheValue);
@@ -898,7 +902,7 @@ namespace Sollenix.Service.ExtensionHost
 
             var hostForCheck = UrlUtils.GetHost(url);
             var networkSettings = _networkConfigurationService.NetworkSettings;
-            var domainsList = _domainsListService.GetDomainsList(DomainsListType.Http);
+            var domainsList = _domainsListService.GetDomainsList(DomainsListType.HttpsExclusions);
             var foundDomains = domainsList.Domains.Where(d =>
                 CompareUrls(d.Name, hostForCheck)).ToList();
 
@@ -933,7 +937,7 @@ namespace Sollenix.Service.ExtensionHost
 
                 //Add this domain to bl list in gui
                 domainsList.Domains.Add(wwwDomainObject);
-                _domainsListService.SaveDomainsList(domainsList, DomainsListType.Http);
+                _domainsListService.SaveDomainsList(domainsList, DomainsListType.HttpsExclusions);
 
                 //Add this domain to bl in engine
                 _communicationService.Publish(message);
@@ -957,7 +961,7 @@ namespace Sollenix.Service.ExtensionHost
                 }
 
 
-                _domainsListService.SaveDomainsList(domainsList, DomainsListType.Http);
+                _domainsListService.SaveDomainsList(domainsList, DomainsListType.HttpsExclusions);
                 // And return settings anywhere which it was
                 _networkConfigurationService.NetworkSettings = networkSettings;
 
