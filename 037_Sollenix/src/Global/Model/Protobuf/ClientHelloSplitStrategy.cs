@@ -54,5 +54,47 @@ namespace Sollenix.Global.Model.Protobuf
         [global::Google.Protobuf.Reflection.OriginalName("ClientHelloSplitStrategy_split_tls_record_at_random_place_of_sni")]
         [global::System.Runtime.Serialization.EnumMember]
         SplitTlsRecordAtRandomPlaceOfSni = 6,
+
+        /// <summary>
+        /// 7 - split all (the positions ObfuscationSettingsMapper maps from the core's AGSplitPosition; value unknown, appended)
+        /// </summary>
+        [global::Google.Protobuf.Reflection.OriginalName("ClientHelloSplitStrategy_split_all")]
+        [global::System.Runtime.Serialization.EnumMember]
+        SplitAll = 7,
+
+        /// <summary>
+        /// 8 - split server name (the positions ObfuscationSettingsMapper maps from the core's AGSplitPosition; value unknown, appended)
+        /// </summary>
+        [global::Google.Protobuf.Reflection.OriginalName("ClientHelloSplitStrategy_split_server_name")]
+        [global::System.Runtime.Serialization.EnumMember]
+        SplitServerName = 8,
+
+        /// <summary>
+        /// 9 - split server key (the positions ObfuscationSettingsMapper maps from the core's AGSplitPosition; value unknown, appended)
+        /// </summary>
+        [global::Google.Protobuf.Reflection.OriginalName("ClientHelloSplitStrategy_split_server_key")]
+        [global::System.Runtime.Serialization.EnumMember]
+        SplitServerKey = 9,
+
+        /// <summary>
+        /// 10 - split record (the positions ObfuscationSettingsMapper maps from the core's AGSplitPosition; value unknown, appended)
+        /// </summary>
+        [global::Google.Protobuf.Reflection.OriginalName("ClientHelloSplitStrategy_split_record")]
+        [global::System.Runtime.Serialization.EnumMember]
+        SplitRecord = 10,
+
+        /// <summary>
+        /// 11 - split randomly (the positions ObfuscationSettingsMapper maps from the core's AGSplitPosition; value unknown, appended)
+        /// </summary>
+        [global::Google.Protobuf.Reflection.OriginalName("ClientHelloSplitStrategy_split_randomly")]
+        [global::System.Runtime.Serialization.EnumMember]
+        SplitRandomly = 11,
+
+        /// <summary>
+        /// 12 - split dpi (the positions ObfuscationSettingsMapper maps from the core's AGSplitPosition; value unknown, appended)
+        /// </summary>
+        [global::Google.Protobuf.Reflection.OriginalName("ClientHelloSplitStrategy_split_dpi")]
+        [global::System.Runtime.Serialization.EnumMember]
+        SplitDpi = 12,
     }
 }
