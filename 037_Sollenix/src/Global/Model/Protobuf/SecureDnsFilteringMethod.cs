@@ -38,5 +38,10 @@ namespace Sollenix.Global.Model.Protobuf
         [global::Google.Protobuf.Reflection.OriginalName("SecureDnsFilteringMethod_plain2")]
         [global::System.Runtime.Serialization.EnumMember]
         Plain2 = 5,
+
+        /// <summary>Appended: the method the service's defaults and migrations name DropRequests (value unknown).</summary>
+        [global::Google.Protobuf.Reflection.OriginalName("SecureDnsFilteringMethod_drop_requests")]
+        [global::System.Runtime.Serialization.EnumMember]
+        DropRequests = 6,
     }
 }

@@ -24,7 +24,7 @@ namespace Sollenix.Global.Model.Protobuf {
     static AdvancedSettingsReflection() {
       byte[] descriptorData = global::System.Convert.FromBase64String(
           string.Concat(
-            "ChdhZHZhbmNlZF9zZXR0aW5ncy5wcm90bxIMZ2xvYmFsX21vZGVsIucRChdX",
+            "ChdhZHZhbmNlZF9zZXR0aW5ncy5wcm90bxIMZ2xvYmFsX21vZGVsIsATChdX",
             "aW5kb3dzQWR2YW5jZWRTZXR0aW5ncxJLChtleGNsdWRlX2FwcHNfZnJvbV9m",
             "aWx0ZXJpbmcYASABKAsyJi5nbG9iYWxfbW9kZWwuRXhjbHVkZUFwcHNGcm9t",
             "RmlsdGVyaW5nElQKIGV4Y2x1ZGVfaXBfcmFuZ2VzX2Zyb21fZmlsdGVyaW5n",
@@ -75,77 +75,83 @@ namespace Sollenix.Global.Model.Protobuf {
             "X21vZGVsLkJvb2xlYW5BZHZhbmNlZFNldHRpbmcSOwoNc2hvd19vbl9zdGFy",
             "dBgfIAEoCzIkLmdsb2JhbF9tb2RlbC5Cb29sZWFuQWR2YW5jZWRTZXR0aW5n",
             "EkUKF2ZpbHRlcl9vbl9zZXJ2aWNlX3N0YXJ0GCAgASgLMiQuZ2xvYmFsX21v",
-            "ZGVsLkJvb2xlYW5BZHZhbmNlZFNldHRpbmciqgEKGEV4Y2x1ZGVBcHBzRnJv",
-            "bUZpbHRlcmluZxJJChtleGNsdWRlX2FwcHNfZnJvbV9maWx0ZXJpbmcYASAB",
-            "KAsyJC5nbG9iYWxfbW9kZWwuQm9vbGVhbkFkdmFuY2VkU2V0dGluZxJDChZm",
-            "aWx0ZXJpbmdfZXhjbHVkZV9wYXRoGAIgASgLMiMuZ2xvYmFsX21vZGVsLlN0",
-            "cmluZ0FkdmFuY2VkU2V0dGluZyKtAQocRXhjbHVkZUlwUmFuZ2VzRnJvbUZp",
-            "bHRlcmluZxI/ChFleGNsdWRlX2lwX3JhbmdlcxgBIAEoCzIkLmdsb2JhbF9t",
-            "b2RlbC5Cb29sZWFuQWR2YW5jZWRTZXR0aW5nEkwKF2V4Y2x1ZGVkX2lwX3Jh",
-            "bmdlc19saXN0GAIgASgLMisuZ2xvYmFsX21vZGVsLlJlcGVhdGVkU3RyaW5n",
-            "QWR2YW5jZWRTZXR0aW5nIvoBCh5UY3BLZWVwYWxpdmVGb3JPdXRnb2luZ1Nv",
-            "Y2tldHMSQgoUZW5hYmxlX3RjcF9rZWVwYWxpdmUYASABKAsyJC5nbG9iYWxf",
-            "bW9kZWwuQm9vbGVhbkFkdmFuY2VkU2V0dGluZxJICht0Y3Bfa2VlcGFsaXZl",
-            "X2lkbGVfaW50ZXJ2YWwYAiABKAsyIy5nbG9iYWxfbW9kZWwuVWludDMyQWR2",
-            "YW5jZWRTZXR0aW5nEkoKHXRjcF9rZWVwYWxpdmVfdGltZW91dF9zZWNvbmRz",
-            "GAMgASgLMiMuZ2xvYmFsX21vZGVsLlVpbnQzMkFkdmFuY2VkU2V0dGluZyLh",
-            "AwoTRG5zRmFsbGJhY2tTZXR0aW5ncxJJChtlbmFibGVfb25fdXBzdHJlYW1z",
-            "X2ZhaWx1cmUYASABKAsyJC5nbG9iYWxfbW9kZWwuQm9vbGVhbkFkdmFuY2Vk",
-            "U2V0dGluZxI6CgRtb2RlGAIgASgLMiwuZ2xvYmFsX21vZGVsLkRuc0ZhbGxi",
-            "YWNrTW9kZUFkdmFuY2VkU2V0dGluZxJFChBjdXN0b21fZmFsbGJhY2tzGAMg",
-            "ASgLMisuZ2xvYmFsX21vZGVsLlJlcGVhdGVkU3RyaW5nQWR2YW5jZWRTZXR0",
-            "aW5nEjwKDnVzZV9vbl90aW1lb3V0GAQgASgLMiQuZ2xvYmFsX21vZGVsLkJv",
-            "b2xlYW5BZHZhbmNlZFNldHRpbmcSOwoOY3VzdG9tX3RpbWVvdXQYBSABKAsy",
-            "Iy5nbG9iYWxfbW9kZWwuVWludDMyQWR2YW5jZWRTZXR0aW5nEkAKEnVzZV9m",
-            "b3JfZXhjbHVzaW9ucxgGIAEoCzIkLmdsb2JhbF9tb2RlbC5Cb29sZWFuQWR2",
-            "YW5jZWRTZXR0aW5nEj8KCmV4Y2x1c2lvbnMYByABKAsyKy5nbG9iYWxfbW9k",
-            "ZWwuUmVwZWF0ZWRTdHJpbmdBZHZhbmNlZFNldHRpbmcirQIKF0Jsb2NraW5n",
-            "TW9kZUZvckRuc1J1bGVzEkgKFWFkYmxvY2tfYmxvY2tpbmdfbW9kZRgBIAEo",
-            "CzIpLmdsb2JhbF9tb2RlbC5CbG9ja2luZ01vZGVBZHZhbmNlZFNldHRpbmcS",
-            "RAoRZG5zX2Jsb2NraW5nX21vZGUYAiABKAsyKS5nbG9iYWxfbW9kZWwuQmxv",
-            "Y2tpbmdNb2RlQWR2YW5jZWRTZXR0aW5nEkAKE2N1c3RvbV9pcHY0X2FkZHJl",
-            "c3MYAyABKAsyIy5nbG9iYWxfbW9kZWwuU3RyaW5nQWR2YW5jZWRTZXR0aW5n",
-            "EkAKE2N1c3RvbV9pcHY2X2FkZHJlc3MYBCABKAsyIy5nbG9iYWxfbW9kZWwu",
-            "U3RyaW5nQWR2YW5jZWRTZXR0aW5nIq4BCg9GaWx0ZXJTZWN1cmVEbnMSPwoR",
-            "ZmlsdGVyX3NlY3VyZV9kbnMYASABKAsyJC5nbG9iYWxfbW9kZWwuQm9vbGVh",
-            "bkFkdmFuY2VkU2V0dGluZxJaChtzZWN1cmVfZG5zX2ZpbHRlcmluZ19tZXRo",
-            "b2QYAiABKAsyNS5nbG9iYWxfbW9kZWwuU2VjdXJlRG5zRmlsdGVyaW5nTWV0",
-            "aG9kQWR2YW5jZWRTZXR0aW5nIjgKFkJvb2xlYW5BZHZhbmNlZFNldHRpbmcS",
-            "DQoFdmFsdWUYASABKAgSDwoHZW5hYmxlZBgCIAEoCCI3ChVVaW50MzJBZHZh",
-            "bmNlZFNldHRpbmcSDQoFdmFsdWUYASABKA0SDwoHZW5hYmxlZBgCIAEoCCI3",
-            "ChVTdHJpbmdBZHZhbmNlZFNldHRpbmcSDQoFdmFsdWUYASABKAkSDwoHZW5h",
-            "YmxlZBgCIAEoCCI/Ch1SZXBlYXRlZFN0cmluZ0FkdmFuY2VkU2V0dGluZxIN",
-            "CgV2YWx1ZRgBIAMoCRIPCgdlbmFibGVkGAIgASgIIl8KHkRuc0ZhbGxiYWNr",
-            "TW9kZUFkdmFuY2VkU2V0dGluZxIsCgV2YWx1ZRgBIAEoDjIdLmdsb2JhbF9t",
-            "b2RlbC5EbnNGYWxsYmFja01vZGUSDwoHZW5hYmxlZBgCIAEoCCJcChtCbG9j",
-            "a2luZ01vZGVBZHZhbmNlZFNldHRpbmcSLAoFdmFsdWUYASABKA4yHS5nbG9i",
-            "YWxfbW9kZWwuRG5zQmxvY2tpbmdNb2RlEg8KB2VuYWJsZWQYAiABKAgicQon",
-            "U2VjdXJlRG5zRmlsdGVyaW5nTWV0aG9kQWR2YW5jZWRTZXR0aW5nEjUKBXZh",
-            "bHVlGAEgASgOMiYuZ2xvYmFsX21vZGVsLlNlY3VyZURuc0ZpbHRlcmluZ01l",
-            "dGhvZBIPCgdlbmFibGVkGAIgASgIKtkBCg9EbnNGYWxsYmFja01vZGUSGwoX",
-            "RG5zRmFsbGJhY2tNb2RlX3Vua25vd24QABIYChREbnNGYWxsYmFja01vZGVf",
-            "bm9uZRABEhoKFkRuc0ZhbGxiYWNrTW9kZV9zeXN0ZW0QAhIaChZEbnNGYWxs",
-            "YmFja01vZGVfY3VzdG9tEAMSGwoXRG5zRmFsbGJhY2tNb2RlX2VuYWJsZWQQ",
-            "BBIcChhEbnNGYWxsYmFja01vZGVfZmFpbHNhZmUQBRIcChhEbnNGYWxsYmFj",
-            "a01vZGVfZGlzYWJsZWQQBiq/AgoPRG5zQmxvY2tpbmdNb2RlEhsKF0Ruc0Js",
-            "b2NraW5nTW9kZV91bmtub3duEAASGwoXRG5zQmxvY2tpbmdNb2RlX3JlZnVz",
-            "ZWQQARIcChhEbnNCbG9ja2luZ01vZGVfbnhkb21haW4QAhIbChdEbnNCbG9j",
-            "a2luZ01vZGVfYWRkcmVzcxADEicKI0Ruc0Jsb2NraW5nTW9kZV91bnNwZWNp",
-            "ZmllZF9hZGRyZXNzEAQSIAocRG5zQmxvY2tpbmdNb2RlX2lwdjRfYWRkcmVz",
-            "cxAFEiIKHkRuc0Jsb2NraW5nTW9kZV91bnNwZWNpZmllZF9pcBAGEiYKIkRu",
-            "c0Jsb2NraW5nTW9kZV9zZW5kX2h0dHA0MDNfZXJyb3IQBxIgChxEbnNCbG9j",
-            "a2luZ01vZGVfaXB2Nl9hZGRyZXNzEAgqnAIKGFNlY3VyZURuc0ZpbHRlcmlu",
-            "Z01ldGhvZBIkCiBTZWN1cmVEbnNGaWx0ZXJpbmdNZXRob2RfdW5rbm93bhAA",
-            "EjEKLVNlY3VyZURuc0ZpbHRlcmluZ01ldGhvZF9maWx0ZXJfdHJhbnNwYXJl",
-            "bnRseRABEjoKNlNlY3VyZURuc0ZpbHRlcmluZ01ldGhvZF9yZWRpcmVjdF90",
-            "b19jaG9zZW5fZG5zX3NlcnZlchACEiEKHVNlY3VyZURuc0ZpbHRlcmluZ01l",
-            "dGhvZF9kb19oEAMSIwofU2VjdXJlRG5zRmlsdGVyaW5nTWV0aG9kX3BsYWlu",
-            "MRAEEiMKH1NlY3VyZURuc0ZpbHRlcmluZ01ldGhvZF9wbGFpbjIQBUIhqgIe",
-            "U29sbGVuaXguR2xvYmFsLk1vZGVsLlByb3RvYnVmYgZwcm90bzM="));
+            "ZGVsLkJvb2xlYW5BZHZhbmNlZFNldHRpbmcSTQogY2xpZW50X2hlbGxvX3Nw",
+            "bGl0X2ZyYWdtZW50X3NpemUYISABKAsyIy5nbG9iYWxfbW9kZWwuVWludDMy",
+            "QWR2YW5jZWRTZXR0aW5nEkUKGGh0dHBfc3BsaXRfZnJhZ21lbnRfc2l6ZRgi",
+            "IAEoCzIjLmdsb2JhbF9tb2RlbC5VaW50MzJBZHZhbmNlZFNldHRpbmcSQQoT",
+            "aHR0cF9zcGFjZV9qdWdnbGluZxgjIAEoCzIkLmdsb2JhbF9tb2RlbC5Cb29s",
+            "ZWFuQWR2YW5jZWRTZXR0aW5nIqoBChhFeGNsdWRlQXBwc0Zyb21GaWx0ZXJp",
+            "bmcSSQobZXhjbHVkZV9hcHBzX2Zyb21fZmlsdGVyaW5nGAEgASgLMiQuZ2xv",
+            "YmFsX21vZGVsLkJvb2xlYW5BZHZhbmNlZFNldHRpbmcSQwoWZmlsdGVyaW5n",
+            "X2V4Y2x1ZGVfcGF0aBgCIAEoCzIjLmdsb2JhbF9tb2RlbC5TdHJpbmdBZHZh",
+            "bmNlZFNldHRpbmcirQEKHEV4Y2x1ZGVJcFJhbmdlc0Zyb21GaWx0ZXJpbmcS",
+            "PwoRZXhjbHVkZV9pcF9yYW5nZXMYASABKAsyJC5nbG9iYWxfbW9kZWwuQm9v",
+            "bGVhbkFkdmFuY2VkU2V0dGluZxJMChdleGNsdWRlZF9pcF9yYW5nZXNfbGlz",
+            "dBgCIAEoCzIrLmdsb2JhbF9tb2RlbC5SZXBlYXRlZFN0cmluZ0FkdmFuY2Vk",
+            "U2V0dGluZyL6AQoeVGNwS2VlcGFsaXZlRm9yT3V0Z29pbmdTb2NrZXRzEkIK",
+            "FGVuYWJsZV90Y3Bfa2VlcGFsaXZlGAEgASgLMiQuZ2xvYmFsX21vZGVsLkJv",
+            "b2xlYW5BZHZhbmNlZFNldHRpbmcSSAobdGNwX2tlZXBhbGl2ZV9pZGxlX2lu",
+            "dGVydmFsGAIgASgLMiMuZ2xvYmFsX21vZGVsLlVpbnQzMkFkdmFuY2VkU2V0",
+            "dGluZxJKCh10Y3Bfa2VlcGFsaXZlX3RpbWVvdXRfc2Vjb25kcxgDIAEoCzIj",
+            "Lmdsb2JhbF9tb2RlbC5VaW50MzJBZHZhbmNlZFNldHRpbmci4QMKE0Ruc0Zh",
+            "bGxiYWNrU2V0dGluZ3MSSQobZW5hYmxlX29uX3Vwc3RyZWFtc19mYWlsdXJl",
+            "GAEgASgLMiQuZ2xvYmFsX21vZGVsLkJvb2xlYW5BZHZhbmNlZFNldHRpbmcS",
+            "OgoEbW9kZRgCIAEoCzIsLmdsb2JhbF9tb2RlbC5EbnNGYWxsYmFja01vZGVB",
+            "ZHZhbmNlZFNldHRpbmcSRQoQY3VzdG9tX2ZhbGxiYWNrcxgDIAEoCzIrLmds",
+            "b2JhbF9tb2RlbC5SZXBlYXRlZFN0cmluZ0FkdmFuY2VkU2V0dGluZxI8Cg51",
+            "c2Vfb25fdGltZW91dBgEIAEoCzIkLmdsb2JhbF9tb2RlbC5Cb29sZWFuQWR2",
+            "YW5jZWRTZXR0aW5nEjsKDmN1c3RvbV90aW1lb3V0GAUgASgLMiMuZ2xvYmFs",
+            "X21vZGVsLlVpbnQzMkFkdmFuY2VkU2V0dGluZxJAChJ1c2VfZm9yX2V4Y2x1",
+            "c2lvbnMYBiABKAsyJC5nbG9iYWxfbW9kZWwuQm9vbGVhbkFkdmFuY2VkU2V0",
+            "dGluZxI/CgpleGNsdXNpb25zGAcgASgLMisuZ2xvYmFsX21vZGVsLlJlcGVh",
+            "dGVkU3RyaW5nQWR2YW5jZWRTZXR0aW5nIq0CChdCbG9ja2luZ01vZGVGb3JE",
+            "bnNSdWxlcxJIChVhZGJsb2NrX2Jsb2NraW5nX21vZGUYASABKAsyKS5nbG9i",
+            "YWxfbW9kZWwuQmxvY2tpbmdNb2RlQWR2YW5jZWRTZXR0aW5nEkQKEWRuc19i",
+            "bG9ja2luZ19tb2RlGAIgASgLMikuZ2xvYmFsX21vZGVsLkJsb2NraW5nTW9k",
+            "ZUFkdmFuY2VkU2V0dGluZxJAChNjdXN0b21faXB2NF9hZGRyZXNzGAMgASgL",
+            "MiMuZ2xvYmFsX21vZGVsLlN0cmluZ0FkdmFuY2VkU2V0dGluZxJAChNjdXN0",
+            "b21faXB2Nl9hZGRyZXNzGAQgASgLMiMuZ2xvYmFsX21vZGVsLlN0cmluZ0Fk",
+            "dmFuY2VkU2V0dGluZyKuAQoPRmlsdGVyU2VjdXJlRG5zEj8KEWZpbHRlcl9z",
+            "ZWN1cmVfZG5zGAEgASgLMiQuZ2xvYmFsX21vZGVsLkJvb2xlYW5BZHZhbmNl",
+            "ZFNldHRpbmcSWgobc2VjdXJlX2Ruc19maWx0ZXJpbmdfbWV0aG9kGAIgASgL",
+            "MjUuZ2xvYmFsX21vZGVsLlNlY3VyZURuc0ZpbHRlcmluZ01ldGhvZEFkdmFu",
+            "Y2VkU2V0dGluZyI4ChZCb29sZWFuQWR2YW5jZWRTZXR0aW5nEg0KBXZhbHVl",
+            "GAEgASgIEg8KB2VuYWJsZWQYAiABKAgiNwoVVWludDMyQWR2YW5jZWRTZXR0",
+            "aW5nEg0KBXZhbHVlGAEgASgNEg8KB2VuYWJsZWQYAiABKAgiNwoVU3RyaW5n",
+            "QWR2YW5jZWRTZXR0aW5nEg0KBXZhbHVlGAEgASgJEg8KB2VuYWJsZWQYAiAB",
+            "KAgiPwodUmVwZWF0ZWRTdHJpbmdBZHZhbmNlZFNldHRpbmcSDQoFdmFsdWUY",
+            "ASADKAkSDwoHZW5hYmxlZBgCIAEoCCJfCh5EbnNGYWxsYmFja01vZGVBZHZh",
+            "bmNlZFNldHRpbmcSLAoFdmFsdWUYASABKA4yHS5nbG9iYWxfbW9kZWwuRG5z",
+            "RmFsbGJhY2tNb2RlEg8KB2VuYWJsZWQYAiABKAgiXAobQmxvY2tpbmdNb2Rl",
+            "QWR2YW5jZWRTZXR0aW5nEiwKBXZhbHVlGAEgASgOMh0uZ2xvYmFsX21vZGVs",
+            "LkRuc0Jsb2NraW5nTW9kZRIPCgdlbmFibGVkGAIgASgIInEKJ1NlY3VyZURu",
+            "c0ZpbHRlcmluZ01ldGhvZEFkdmFuY2VkU2V0dGluZxI1CgV2YWx1ZRgBIAEo",
+            "DjImLmdsb2JhbF9tb2RlbC5TZWN1cmVEbnNGaWx0ZXJpbmdNZXRob2QSDwoH",
+            "ZW5hYmxlZBgCIAEoCCrZAQoPRG5zRmFsbGJhY2tNb2RlEhsKF0Ruc0ZhbGxi",
+            "YWNrTW9kZV91bmtub3duEAASGAoURG5zRmFsbGJhY2tNb2RlX25vbmUQARIa",
+            "ChZEbnNGYWxsYmFja01vZGVfc3lzdGVtEAISGgoWRG5zRmFsbGJhY2tNb2Rl",
+            "X2N1c3RvbRADEhsKF0Ruc0ZhbGxiYWNrTW9kZV9lbmFibGVkEAQSHAoYRG5z",
+            "RmFsbGJhY2tNb2RlX2ZhaWxzYWZlEAUSHAoYRG5zRmFsbGJhY2tNb2RlX2Rp",
+            "c2FibGVkEAYqvwIKD0Ruc0Jsb2NraW5nTW9kZRIbChdEbnNCbG9ja2luZ01v",
+            "ZGVfdW5rbm93bhAAEhsKF0Ruc0Jsb2NraW5nTW9kZV9yZWZ1c2VkEAESHAoY",
+            "RG5zQmxvY2tpbmdNb2RlX254ZG9tYWluEAISGwoXRG5zQmxvY2tpbmdNb2Rl",
+            "X2FkZHJlc3MQAxInCiNEbnNCbG9ja2luZ01vZGVfdW5zcGVjaWZpZWRfYWRk",
+            "cmVzcxAEEiAKHERuc0Jsb2NraW5nTW9kZV9pcHY0X2FkZHJlc3MQBRIiCh5E",
+            "bnNCbG9ja2luZ01vZGVfdW5zcGVjaWZpZWRfaXAQBhImCiJEbnNCbG9ja2lu",
+            "Z01vZGVfc2VuZF9odHRwNDAzX2Vycm9yEAcSIAocRG5zQmxvY2tpbmdNb2Rl",
+            "X2lwdjZfYWRkcmVzcxAIKsgCChhTZWN1cmVEbnNGaWx0ZXJpbmdNZXRob2QS",
+            "JAogU2VjdXJlRG5zRmlsdGVyaW5nTWV0aG9kX3Vua25vd24QABIxCi1TZWN1",
+            "cmVEbnNGaWx0ZXJpbmdNZXRob2RfZmlsdGVyX3RyYW5zcGFyZW50bHkQARI6",
+            "CjZTZWN1cmVEbnNGaWx0ZXJpbmdNZXRob2RfcmVkaXJlY3RfdG9fY2hvc2Vu",
+            "X2Ruc19zZXJ2ZXIQAhIhCh1TZWN1cmVEbnNGaWx0ZXJpbmdNZXRob2RfZG9f",
+            "aBADEiMKH1NlY3VyZURuc0ZpbHRlcmluZ01ldGhvZF9wbGFpbjEQBBIjCh9T",
+            "ZWN1cmVEbnNGaWx0ZXJpbmdNZXRob2RfcGxhaW4yEAUSKgomU2VjdXJlRG5z",
+            "RmlsdGVyaW5nTWV0aG9kX2Ryb3BfcmVxdWVzdHMQBkIhqgIeU29sbGVuaXgu",
+            "R2xvYmFsLk1vZGVsLlByb3RvYnVmYgZwcm90bzM="));
       descriptor = pbr::FileDescriptor.FromGeneratedCode(descriptorData,
           new pbr::FileDescriptor[] { },
           new pbr::GeneratedClrTypeInfo(new[] {typeof(global::Sollenix.Global.Model.Protobuf.DnsFallbackMode), typeof(global::Sollenix.Global.Model.Protobuf.DnsBlockingMode), typeof(global::Sollenix.Global.Model.Protobuf.SecureDnsFilteringMethod), }, null, new pbr::GeneratedClrTypeInfo[] {
-            new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.Global.Model.Protobuf.WindowsAdvancedSettings), global::Sollenix.Global.Model.Protobuf.WindowsAdvancedSettings.Parser, new[]{ "ExcludeAppsFromFiltering", "ExcludeIpRangesFromFiltering", "TcpKeepaliveForOutgoingSockets", "UseRedirectDriver", "FilterLocalhost", "ShowQuic", "EnableHttp3Filtering", "CompressHttpBody", "BlockJava", "BlockBrowserFlash", "FragmentationDelay", "IncreaseFirstPacketSize", "EnforceCertificateTransparency", "EnableOcspCheck", "EnableEch", "DnsFallback", "EnableServfailOnUpstreamsFailure", "DnsCustomBootstraps", "BlockingModeForDnsRules", "WifiExclusionsDns", "FilterSecureDns", "EnableDnsTransparent", "BlockEch", "EnableHttp3ForDns", "EnableParallelUpstreamQueries", "EnablePopupNotifications", "EnableFiltersUpdateNotifications", "AbpFiltersDetectionEnabled", "EnableHarWriting", "ShowSollenixVpnInSettings", "ShowOnStart", "FilterOnServiceStart" }, null, null, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.Global.Model.Protobuf.WindowsAdvancedSettings), global::Sollenix.Global.Model.Protobuf.WindowsAdvancedSettings.Parser, new[]{ "ExcludeAppsFromFiltering", "ExcludeIpRangesFromFiltering", "TcpKeepaliveForOutgoingSockets", "UseRedirectDriver", "FilterLocalhost", "ShowQuic", "EnableHttp3Filtering", "CompressHttpBody", "BlockJava", "BlockBrowserFlash", "FragmentationDelay", "IncreaseFirstPacketSize", "EnforceCertificateTransparency", "EnableOcspCheck", "EnableEch", "DnsFallback", "EnableServfailOnUpstreamsFailure", "DnsCustomBootstraps", "BlockingModeForDnsRules", "WifiExclusionsDns", "FilterSecureDns", "EnableDnsTransparent", "BlockEch", "EnableHttp3ForDns", "EnableParallelUpstreamQueries", "EnablePopupNotifications", "EnableFiltersUpdateNotifications", "AbpFiltersDetectionEnabled", "EnableHarWriting", "ShowSollenixVpnInSettings", "ShowOnStart", "FilterOnServiceStart", "ClientHelloSplitFragmentSize", "HttpSplitFragmentSize", "HttpSpaceJuggling" }, null, null, null, null),
             new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.Global.Model.Protobuf.ExcludeAppsFromFiltering), global::Sollenix.Global.Model.Protobuf.ExcludeAppsFromFiltering.Parser, new[]{ "ExcludeAppsFromFiltering_", "FilteringExcludePath" }, null, null, null, null),
             new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.Global.Model.Protobuf.ExcludeIpRangesFromFiltering), global::Sollenix.Global.Model.Protobuf.ExcludeIpRangesFromFiltering.Parser, new[]{ "ExcludeIpRanges", "ExcludedIpRangesList" }, null, null, null, null),
             new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.Global.Model.Protobuf.TcpKeepaliveForOutgoingSockets), global::Sollenix.Global.Model.Protobuf.TcpKeepaliveForOutgoingSockets.Parser, new[]{ "EnableTcpKeepalive", "TcpKeepaliveIdleInterval", "TcpKeepaliveTimeoutSeconds" }, null, null, null, null),
@@ -164,12 +170,6 @@ namespace Sollenix.Global.Model.Protobuf {
     #endregion
 
   }
-  #region Enums
-
-
-
-  #endregion
-
   #region Messages
   public sealed partial class WindowsAdvancedSettings : pb::IMessage<WindowsAdvancedSettings>
   #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
@@ -237,6 +237,9 @@ namespace Sollenix.Global.Model.Protobuf {
       showSollenixVpnInSettings_ = other.showSollenixVpnInSettings_ != null ? other.showSollenixVpnInSettings_.Clone() : null;
       showOnStart_ = other.showOnStart_ != null ? other.showOnStart_.Clone() : null;
       filterOnServiceStart_ = other.filterOnServiceStart_ != null ? other.filterOnServiceStart_.Clone() : null;
+      clientHelloSplitFragmentSize_ = other.clientHelloSplitFragmentSize_ != null ? other.clientHelloSplitFragmentSize_.Clone() : null;
+      httpSplitFragmentSize_ = other.httpSplitFragmentSize_ != null ? other.httpSplitFragmentSize_.Clone() : null;
+      httpSpaceJuggling_ = other.httpSpaceJuggling_ != null ? other.httpSpaceJuggling_.Clone() : null;
       _unknownFields = pb::UnknownFieldSet.Clone(other._unknownFields);
     }
 
@@ -630,6 +633,45 @@ namespace Sollenix.Global.Model.Protobuf {
       }
     }
 
+    /// <summary>Field number for the "client_hello_split_fragment_size" field.</summary>
+    public const int ClientHelloSplitFragmentSizeFieldNumber = 33;
+    private global::Sollenix.Global.Model.Protobuf.Uint32AdvancedSetting clientHelloSplitFragmentSize_;
+    /// <summary>
+    /// Read by the service's validators, defaults and migrations; no group holds them.
+    /// </summary>
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public global::Sollenix.Global.Model.Protobuf.Uint32AdvancedSetting ClientHelloSplitFragmentSize {
+      get { return clientHelloSplitFragmentSize_; }
+      set {
+        clientHelloSplitFragmentSize_ = value;
+      }
+    }
+
+    /// <summary>Field number for the "http_split_fragment_size" field.</summary>
+    public const int HttpSplitFragmentSizeFieldNumber = 34;
+    private global::Sollenix.Global.Model.Protobuf.Uint32AdvancedSetting httpSplitFragmentSize_;
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public global::Sollenix.Global.Model.Protobuf.Uint32AdvancedSetting HttpSplitFragmentSize {
+      get { return httpSplitFragmentSize_; }
+      set {
+        httpSplitFragmentSize_ = value;
+      }
+    }
+
+    /// <summary>Field number for the "http_space_juggling" field.</summary>
+    public const int HttpSpaceJugglingFieldNumber = 35;
+    private global::Sollenix.Global.Model.Protobuf.BooleanAdvancedSetting httpSpaceJuggling_;
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public global::Sollenix.Global.Model.Protobuf.BooleanAdvancedSetting HttpSpaceJuggling {
+      get { return httpSpaceJuggling_; }
+      set {
+        httpSpaceJuggling_ = value;
+      }
+    }
+
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     public override bool Equals(object other) {
@@ -677,6 +719,9 @@ namespace Sollenix.Global.Model.Protobuf {
       if (!object.Equals(ShowSollenixVpnInSettings, other.ShowSollenixVpnInSettings)) return false;
       if (!object.Equals(ShowOnStart, other.ShowOnStart)) return false;
       if (!object.Equals(FilterOnServiceStart, other.FilterOnServiceStart)) return false;
+      if (!object.Equals(ClientHelloSplitFragmentSize, other.ClientHelloSplitFragmentSize)) return false;
+      if (!object.Equals(HttpSplitFragmentSize, other.HttpSplitFragmentSize)) return false;
+      if (!object.Equals(HttpSpaceJuggling, other.HttpSpaceJuggling)) return false;
       return Equals(_unknownFields, other._unknownFields);
     }
 
@@ -716,6 +761,9 @@ namespace Sollenix.Global.Model.Protobuf {
       if (showSollenixVpnInSettings_ != null) hash ^= ShowSollenixVpnInSettings.GetHashCode();
       if (showOnStart_ != null) hash ^= ShowOnStart.GetHashCode();
       if (filterOnServiceStart_ != null) hash ^= FilterOnServiceStart.GetHashCode();
+      if (clientHelloSplitFragmentSize_ != null) hash ^= ClientHelloSplitFragmentSize.GetHashCode();
+      if (httpSplitFragmentSize_ != null) hash ^= HttpSplitFragmentSize.GetHashCode();
+      if (httpSpaceJuggling_ != null) hash ^= HttpSpaceJuggling.GetHashCode();
       if (_unknownFields != null) {
         hash ^= _unknownFields.GetHashCode();
       }
@@ -862,6 +910,18 @@ namespace Sollenix.Global.Model.Protobuf {
         output.WriteRawTag(130, 2);
         output.WriteMessage(FilterOnServiceStart);
       }
+      if (clientHelloSplitFragmentSize_ != null) {
+        output.WriteRawTag(138, 2);
+        output.WriteMessage(ClientHelloSplitFragmentSize);
+      }
+      if (httpSplitFragmentSize_ != null) {
+        output.WriteRawTag(146, 2);
+        output.WriteMessage(HttpSplitFragmentSize);
+      }
+      if (httpSpaceJuggling_ != null) {
+        output.WriteRawTag(154, 2);
+        output.WriteMessage(HttpSpaceJuggling);
+      }
       if (_unknownFields != null) {
         _unknownFields.WriteTo(output);
       }
@@ -1000,6 +1060,18 @@ namespace Sollenix.Global.Model.Protobuf {
         output.WriteRawTag(130, 2);
         output.WriteMessage(FilterOnServiceStart);
       }
+      if (clientHelloSplitFragmentSize_ != null) {
+        output.WriteRawTag(138, 2);
+        output.WriteMessage(ClientHelloSplitFragmentSize);
+      }
+      if (httpSplitFragmentSize_ != null) {
+        output.WriteRawTag(146, 2);
+        output.WriteMessage(HttpSplitFragmentSize);
+      }
+      if (httpSpaceJuggling_ != null) {
+        output.WriteRawTag(154, 2);
+        output.WriteMessage(HttpSpaceJuggling);
+      }
       if (_unknownFields != null) {
         _unknownFields.WriteTo(ref output);
       }
@@ -1105,6 +1177,15 @@ namespace Sollenix.Global.Model.Protobuf {
       }
       if (filterOnServiceStart_ != null) {
         size += 2 + pb::CodedOutputStream.ComputeMessageSize(FilterOnServiceStart);
+      }
+      if (clientHelloSplitFragmentSize_ != null) {
+        size += 2 + pb::CodedOutputStream.ComputeMessageSize(ClientHelloSplitFragmentSize);
+      }
+      if (httpSplitFragmentSize_ != null) {
+        size += 2 + pb::CodedOutputStream.ComputeMessageSize(HttpSplitFragmentSize);
+      }
+      if (httpSpaceJuggling_ != null) {
+        size += 2 + pb::CodedOutputStream.ComputeMessageSize(HttpSpaceJuggling);
       }
       if (_unknownFields != null) {
         size += _unknownFields.CalculateSize();
@@ -1309,6 +1390,24 @@ namespace Sollenix.Global.Model.Protobuf {
           FilterOnServiceStart = new global::Sollenix.Global.Model.Protobuf.BooleanAdvancedSetting();
         }
         FilterOnServiceStart.MergeFrom(other.FilterOnServiceStart);
+      }
+      if (other.clientHelloSplitFragmentSize_ != null) {
+        if (clientHelloSplitFragmentSize_ == null) {
+          ClientHelloSplitFragmentSize = new global::Sollenix.Global.Model.Protobuf.Uint32AdvancedSetting();
+        }
+        ClientHelloSplitFragmentSize.MergeFrom(other.ClientHelloSplitFragmentSize);
+      }
+      if (other.httpSplitFragmentSize_ != null) {
+        if (httpSplitFragmentSize_ == null) {
+          HttpSplitFragmentSize = new global::Sollenix.Global.Model.Protobuf.Uint32AdvancedSetting();
+        }
+        HttpSplitFragmentSize.MergeFrom(other.HttpSplitFragmentSize);
+      }
+      if (other.httpSpaceJuggling_ != null) {
+        if (httpSpaceJuggling_ == null) {
+          HttpSpaceJuggling = new global::Sollenix.Global.Model.Protobuf.BooleanAdvancedSetting();
+        }
+        HttpSpaceJuggling.MergeFrom(other.HttpSpaceJuggling);
       }
       _unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);
     }
@@ -1549,6 +1648,27 @@ namespace Sollenix.Global.Model.Protobuf {
             input.ReadMessage(FilterOnServiceStart);
             break;
           }
+          case 266: {
+            if (clientHelloSplitFragmentSize_ == null) {
+              ClientHelloSplitFragmentSize = new global::Sollenix.Global.Model.Protobuf.Uint32AdvancedSetting();
+            }
+            input.ReadMessage(ClientHelloSplitFragmentSize);
+            break;
+          }
+          case 274: {
+            if (httpSplitFragmentSize_ == null) {
+              HttpSplitFragmentSize = new global::Sollenix.Global.Model.Protobuf.Uint32AdvancedSetting();
+            }
+            input.ReadMessage(HttpSplitFragmentSize);
+            break;
+          }
+          case 282: {
+            if (httpSpaceJuggling_ == null) {
+              HttpSpaceJuggling = new global::Sollenix.Global.Model.Protobuf.BooleanAdvancedSetting();
+            }
+            input.ReadMessage(HttpSpaceJuggling);
+            break;
+          }
         }
       }
     #endif
@@ -1786,6 +1906,27 @@ namespace Sollenix.Global.Model.Protobuf {
               FilterOnServiceStart = new global::Sollenix.Global.Model.Protobuf.BooleanAdvancedSetting();
             }
             input.ReadMessage(FilterOnServiceStart);
+            break;
+          }
+          case 266: {
+            if (clientHelloSplitFragmentSize_ == null) {
+              ClientHelloSplitFragmentSize = new global::Sollenix.Global.Model.Protobuf.Uint32AdvancedSetting();
+            }
+            input.ReadMessage(ClientHelloSplitFragmentSize);
+            break;
+          }
+          case 274: {
+            if (httpSplitFragmentSize_ == null) {
+              HttpSplitFragmentSize = new global::Sollenix.Global.Model.Protobuf.Uint32AdvancedSetting();
+            }
+            input.ReadMessage(HttpSplitFragmentSize);
+            break;
+          }
+          case 282: {
+            if (httpSpaceJuggling_ == null) {
+              HttpSpaceJuggling = new global::Sollenix.Global.Model.Protobuf.BooleanAdvancedSetting();
+            }
+            input.ReadMessage(HttpSpaceJuggling);
             break;
           }
         }
