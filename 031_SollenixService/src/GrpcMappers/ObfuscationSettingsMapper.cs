@@ -6,7 +6,6 @@ namespace Sollenix.Service.GrpcMappers
 	using Sollenix.Global.Model.Protobuf;
 	using Sollenix.Global.Model.Settings;
 	using SolleNix.Utils.Base.Logging;
-	using ObfuscationSettings = Sollenix.Global.Model.Protobuf.ObfuscationSettings;
 
 	/// <summary>
 	/// Helper class for <see cref="ObfuscationSettings"/>.

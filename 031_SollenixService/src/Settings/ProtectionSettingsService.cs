@@ -1,3 +1,5 @@
+using SolleNix.Utils.Base.Logging;
+
 namespace Sollenix.Service.Settings;
 
 /// <summary>
@@ -411,6 +413,6 @@ public class ProtectionSettingsService : IProtectionSettingsService
         Global.Model.Protobuf.TrackingProtectionSettingsPreset.DefaultClientHelloSplitFragmentSize = defaultFilteringSettings.ClientHelloSplitFragmentSize;
         Global.Model.Protobuf.TrackingProtectionSettingsPreset.DefaultHttpSplitFragmentSize = defaultFilteringSettings.HttpSplitFragmentSize;
         Global.Model.Protobuf.TrackingProtectionSettingsPreset.DefaultHttpSpaceJugglingEnabled = defaultFilteringSettings.HttpSpaceJugglingEnabled;
-        Global.Model.Protobuf.TrackingProtectionSettingsPreset.DefaultClientHelloSplitStrategy = Mappers.TrackingProtectionSettingsPresetMapper.GetClientHelloSplitStrategy(defaultFilteringSettings.ClientHelloSplitStrategy);
+        Global.Model.Protobuf.TrackingProtectionSettingsPreset.DefaultClientHelloSplitStrategy = GrpcMappers.ObfuscationSettingsMapper.ToGrpc(defaultFilteringSettings.ClientHelloSplitStrategy);
     }
 }

@@ -39,27 +39,28 @@ public class WindowsAdvancedSettingsDefaultsService : IWindowsAdvancedSettingsDe
     /// </summary>
     private static readonly Dictionary<string, Func<object>> DefaultValuesMapping = new()
     {
-        { nameof(WindowsAdvancedSettings.FilterDnsTransparently), () => new BooleanAdvancedSetting(CoreLibs.GetDefaultFilteringSettings().FilterDnsTransparently) },
-        { nameof(WindowsAdvancedSettings.IncreaseFirstPacketSizeEnabled), () => new BooleanAdvancedSetting(CoreLibs.GetDefaultFilteringSettings().IncreaseFirstPacketSizeEnabled) },
-        { nameof(WindowsAdvancedSettings.DnsBlockingMode), () => new DnsBlockingModeAdvancedSetting((DnsBlockingMode)DnsProxyServer.GetDefaultDnsProxySettings().AdblockRulesBlockingMode.ToInt()) },
-        { nameof(WindowsAdvancedSettings.KeepAliveEnabled), () => new BooleanAdvancedSetting(CoreLibs.GetDefaultFilteringSettings().KeepAliveEnabled) },
-        { nameof(WindowsAdvancedSettings.KeepAliveIntervalSecs), () => new Uint32AdvancedSetting((uint)CoreLibs.GetDefaultFilteringSettings().KeepAliveIntervalSecs) },
-        { nameof(WindowsAdvancedSettings.KeepAliveTimeoutSecs), () => new Uint32AdvancedSetting((uint)CoreLibs.GetDefaultFilteringSettings().KeepAliveTimeoutSecs) },
-        { nameof(WindowsAdvancedSettings.Http3FilteringEnabled), () => new BooleanAdvancedSetting(CoreLibs.GetDefaultFilteringSettings().Http3FilteringEnabled) },
+        { nameof(WindowsAdvancedSettings.EnableDnsTransparent), () => new BooleanAdvancedSetting(CoreLibs.GetDefaultFilteringSettings().FilterDnsTransparently) },
+        { nameof(WindowsAdvancedSettings.IncreaseFirstPacketSize), () => new BooleanAdvancedSetting(CoreLibs.GetDefaultFilteringSettings().IncreaseFirstPacketSizeEnabled) },
+        { nameof(WindowsAdvancedSettings.BlockingModeForDnsRules), () => new BlockingModeForDnsRules { DnsBlockingMode = new BlockingModeAdvancedSetting((DnsBlockingMode)DnsProxyServer.GetDefaultDnsProxySettings().AdblockRulesBlockingMode.ToInt()) } },
+        { nameof(WindowsAdvancedSettings.TcpKeepaliveForOutgoingSockets), () => new TcpKeepaliveForOutgoingSockets {
+            EnableTcpKeepalive = new BooleanAdvancedSetting(CoreLibs.GetDefaultFilteringSettings().KeepAliveEnabled),
+            TcpKeepaliveIdleInterval = new Uint32AdvancedSetting((uint)CoreLibs.GetDefaultFilteringSettings().KeepAliveIntervalSecs),
+            TcpKeepaliveTimeoutSeconds = new Uint32AdvancedSetting((uint)CoreLibs.GetDefaultFilteringSettings().KeepAliveTimeoutSecs) } },
+        { nameof(WindowsAdvancedSettings.EnableHttp3Filtering), () => new BooleanAdvancedSetting(CoreLibs.GetDefaultFilteringSettings().Http3FilteringEnabled) },
         { nameof(WindowsAdvancedSettings.ClientHelloSplitFragmentSize), () => new Uint32AdvancedSetting(CoreLibs.GetDefaultFilteringSettings().ClientHelloSplitFragmentSize) },
-        { nameof(WindowsAdvancedSettings.SplitDelayMs), () => new Uint32AdvancedSetting(CoreLibs.GetDefaultFilteringSettings().SplitDelayMs) },
+        { nameof(WindowsAdvancedSettings.FragmentationDelay), () => new Uint32AdvancedSetting(CoreLibs.GetDefaultFilteringSettings().SplitDelayMs) },
         { nameof(WindowsAdvancedSettings.EnforceCertificateTransparency), () => new BooleanAdvancedSetting(CoreLibs.GetDefaultFilteringSettings().EnforceCertificateTransparency) },
-        { nameof(WindowsAdvancedSettings.OcspCheckEnabled), () => new BooleanAdvancedSetting(CoreLibs.GetDefaultFilteringSettings().OcspCheckEnabled) },
+        { nameof(WindowsAdvancedSettings.EnableOcspCheck), () => new BooleanAdvancedSetting(CoreLibs.GetDefaultFilteringSettings().OcspCheckEnabled) },
         { nameof(WindowsAdvancedSettings.EnableEch), () => new BooleanAdvancedSetting(CoreLibs.GetDefaultFilteringSettings().EnableEch) },
         { nameof(WindowsAdvancedSettings.EnableServfailOnUpstreamsFailure), () => new BooleanAdvancedSetting(DnsProxyServer.GetDefaultDnsProxySettings().EnableServfailOnUpstreamsFailure) },
-        { nameof(WindowsAdvancedSettings.SecureDnsFilteringMethod), () => new SecureDnsFilteringMethodAdvancedSetting(CoreLibs.GetDefaultFilteringSettings().FilterSecureDnsTransparently ? SecureDnsFilteringMethod.Mitm : SecureDnsFilteringMethod.DropRequests) },
-        { nameof(WindowsAdvancedSettings.EnableHttp3), () => new BooleanAdvancedSetting(DnsProxyServer.GetDefaultDnsProxySettings().EnableHttp3) },
+        { nameof(WindowsAdvancedSettings.FilterSecureDns), () => new FilterSecureDns { SecureDnsFilteringMethod = new SecureDnsFilteringMethodAdvancedSetting(CoreLibs.GetDefaultFilteringSettings().FilterSecureDnsTransparently ? SecureDnsFilteringMethod.FilterTransparently : SecureDnsFilteringMethod.DropRequests) } },
+        { nameof(WindowsAdvancedSettings.EnableHttp3ForDns), () => new BooleanAdvancedSetting(DnsProxyServer.GetDefaultDnsProxySettings().EnableHttp3) },
         { nameof(WindowsAdvancedSettings.EnableParallelUpstreamQueries), () => new BooleanAdvancedSetting(DnsProxyServer.GetDefaultDnsProxySettings().EnableParallelUpstreamQueries) },
         { nameof(WindowsAdvancedSettings.CompressHttpBody), () => new BooleanAdvancedSetting(CoreLibs.GetDefaultFilteringSettings().CompressHttpBody) },
         { nameof(WindowsAdvancedSettings.HttpSplitFragmentSize), () => new Uint32AdvancedSetting(CoreLibs.GetDefaultFilteringSettings().HttpSplitFragmentSize) },
-        { nameof(WindowsAdvancedSettings.HttpSpaceJugglingEnabled), () => new BooleanAdvancedSetting(CoreLibs.GetDefaultFilteringSettings().HttpSpaceJugglingEnabled) },
+        { nameof(WindowsAdvancedSettings.HttpSpaceJuggling), () => new BooleanAdvancedSetting(CoreLibs.GetDefaultFilteringSettings().HttpSpaceJugglingEnabled) },
         { nameof(WindowsAdvancedSettings.FilterLocalhost), () => new BooleanAdvancedSetting(SetUpDefaultFilterLocalhostValue()) },
-        { nameof(WindowsAdvancedSettings.EnableFallbackOnUpstreamsFailure), () => new BooleanAdvancedSetting(DnsProxyServer.GetDefaultDnsProxySettings().EnableFallbackOnUpstreamsFailure) },
+        { nameof(WindowsAdvancedSettings.DnsFallback), () => new DnsFallbackSettings { EnableOnUpstreamsFailure = new BooleanAdvancedSetting(DnsProxyServer.GetDefaultDnsProxySettings().EnableFallbackOnUpstreamsFailure) } },
     };
 
     private static bool SetUpDefaultFilterLocalhostValue()
@@ -96,10 +97,10 @@ public class WindowsAdvancedSettingsDefaultsService : IWindowsAdvancedSettingsDe
 
         // Default fallback domains are added only when the exclusion list is empty, so a user's
         // list is never merged with them. The list itself is assumed to be non-null.
-        if (windowsAdvancedSettings.DnsExclusions.Value.Any())
+        if (windowsAdvancedSettings.DnsFallback.Exclusions.Value.Any())
             return;
 
-        windowsAdvancedSettings.DnsExclusions.Value.AddRange(_defaultFallbackDomains);
+        windowsAdvancedSettings.DnsFallback.Exclusions.Value.AddRange(_defaultFallbackDomains);
     }
 
     private static void FillMissedFields(WindowsAdvancedSettings instance)
