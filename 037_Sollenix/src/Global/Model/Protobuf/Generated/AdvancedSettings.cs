@@ -24,7 +24,7 @@ namespace Sollenix.Global.Model.Protobuf {
     static AdvancedSettingsReflection() {
       byte[] descriptorData = global::System.Convert.FromBase64String(
           string.Concat(
-            "ChdhZHZhbmNlZF9zZXR0aW5ncy5wcm90bxIMZ2xvYmFsX21vZGVsIsATChdX",
+            "ChdhZHZhbmNlZF9zZXR0aW5ncy5wcm90bxIMZ2xvYmFsX21vZGVsIoMUChdX",
             "aW5kb3dzQWR2YW5jZWRTZXR0aW5ncxJLChtleGNsdWRlX2FwcHNfZnJvbV9m",
             "aWx0ZXJpbmcYASABKAsyJi5nbG9iYWxfbW9kZWwuRXhjbHVkZUFwcHNGcm9t",
             "RmlsdGVyaW5nElQKIGV4Y2x1ZGVfaXBfcmFuZ2VzX2Zyb21fZmlsdGVyaW5n",
@@ -80,78 +80,80 @@ namespace Sollenix.Global.Model.Protobuf {
             "QWR2YW5jZWRTZXR0aW5nEkUKGGh0dHBfc3BsaXRfZnJhZ21lbnRfc2l6ZRgi",
             "IAEoCzIjLmdsb2JhbF9tb2RlbC5VaW50MzJBZHZhbmNlZFNldHRpbmcSQQoT",
             "aHR0cF9zcGFjZV9qdWdnbGluZxgjIAEoCzIkLmdsb2JhbF9tb2RlbC5Cb29s",
-            "ZWFuQWR2YW5jZWRTZXR0aW5nIqoBChhFeGNsdWRlQXBwc0Zyb21GaWx0ZXJp",
-            "bmcSSQobZXhjbHVkZV9hcHBzX2Zyb21fZmlsdGVyaW5nGAEgASgLMiQuZ2xv",
-            "YmFsX21vZGVsLkJvb2xlYW5BZHZhbmNlZFNldHRpbmcSQwoWZmlsdGVyaW5n",
-            "X2V4Y2x1ZGVfcGF0aBgCIAEoCzIjLmdsb2JhbF9tb2RlbC5TdHJpbmdBZHZh",
-            "bmNlZFNldHRpbmcirQEKHEV4Y2x1ZGVJcFJhbmdlc0Zyb21GaWx0ZXJpbmcS",
-            "PwoRZXhjbHVkZV9pcF9yYW5nZXMYASABKAsyJC5nbG9iYWxfbW9kZWwuQm9v",
-            "bGVhbkFkdmFuY2VkU2V0dGluZxJMChdleGNsdWRlZF9pcF9yYW5nZXNfbGlz",
-            "dBgCIAEoCzIrLmdsb2JhbF9tb2RlbC5SZXBlYXRlZFN0cmluZ0FkdmFuY2Vk",
-            "U2V0dGluZyL6AQoeVGNwS2VlcGFsaXZlRm9yT3V0Z29pbmdTb2NrZXRzEkIK",
-            "FGVuYWJsZV90Y3Bfa2VlcGFsaXZlGAEgASgLMiQuZ2xvYmFsX21vZGVsLkJv",
-            "b2xlYW5BZHZhbmNlZFNldHRpbmcSSAobdGNwX2tlZXBhbGl2ZV9pZGxlX2lu",
-            "dGVydmFsGAIgASgLMiMuZ2xvYmFsX21vZGVsLlVpbnQzMkFkdmFuY2VkU2V0",
-            "dGluZxJKCh10Y3Bfa2VlcGFsaXZlX3RpbWVvdXRfc2Vjb25kcxgDIAEoCzIj",
-            "Lmdsb2JhbF9tb2RlbC5VaW50MzJBZHZhbmNlZFNldHRpbmci4QMKE0Ruc0Zh",
-            "bGxiYWNrU2V0dGluZ3MSSQobZW5hYmxlX29uX3Vwc3RyZWFtc19mYWlsdXJl",
-            "GAEgASgLMiQuZ2xvYmFsX21vZGVsLkJvb2xlYW5BZHZhbmNlZFNldHRpbmcS",
-            "OgoEbW9kZRgCIAEoCzIsLmdsb2JhbF9tb2RlbC5EbnNGYWxsYmFja01vZGVB",
-            "ZHZhbmNlZFNldHRpbmcSRQoQY3VzdG9tX2ZhbGxiYWNrcxgDIAEoCzIrLmds",
-            "b2JhbF9tb2RlbC5SZXBlYXRlZFN0cmluZ0FkdmFuY2VkU2V0dGluZxI8Cg51",
-            "c2Vfb25fdGltZW91dBgEIAEoCzIkLmdsb2JhbF9tb2RlbC5Cb29sZWFuQWR2",
-            "YW5jZWRTZXR0aW5nEjsKDmN1c3RvbV90aW1lb3V0GAUgASgLMiMuZ2xvYmFs",
-            "X21vZGVsLlVpbnQzMkFkdmFuY2VkU2V0dGluZxJAChJ1c2VfZm9yX2V4Y2x1",
-            "c2lvbnMYBiABKAsyJC5nbG9iYWxfbW9kZWwuQm9vbGVhbkFkdmFuY2VkU2V0",
-            "dGluZxI/CgpleGNsdXNpb25zGAcgASgLMisuZ2xvYmFsX21vZGVsLlJlcGVh",
-            "dGVkU3RyaW5nQWR2YW5jZWRTZXR0aW5nIq0CChdCbG9ja2luZ01vZGVGb3JE",
-            "bnNSdWxlcxJIChVhZGJsb2NrX2Jsb2NraW5nX21vZGUYASABKAsyKS5nbG9i",
-            "YWxfbW9kZWwuQmxvY2tpbmdNb2RlQWR2YW5jZWRTZXR0aW5nEkQKEWRuc19i",
-            "bG9ja2luZ19tb2RlGAIgASgLMikuZ2xvYmFsX21vZGVsLkJsb2NraW5nTW9k",
-            "ZUFkdmFuY2VkU2V0dGluZxJAChNjdXN0b21faXB2NF9hZGRyZXNzGAMgASgL",
-            "MiMuZ2xvYmFsX21vZGVsLlN0cmluZ0FkdmFuY2VkU2V0dGluZxJAChNjdXN0",
-            "b21faXB2Nl9hZGRyZXNzGAQgASgLMiMuZ2xvYmFsX21vZGVsLlN0cmluZ0Fk",
-            "dmFuY2VkU2V0dGluZyKuAQoPRmlsdGVyU2VjdXJlRG5zEj8KEWZpbHRlcl9z",
-            "ZWN1cmVfZG5zGAEgASgLMiQuZ2xvYmFsX21vZGVsLkJvb2xlYW5BZHZhbmNl",
-            "ZFNldHRpbmcSWgobc2VjdXJlX2Ruc19maWx0ZXJpbmdfbWV0aG9kGAIgASgL",
-            "MjUuZ2xvYmFsX21vZGVsLlNlY3VyZURuc0ZpbHRlcmluZ01ldGhvZEFkdmFu",
-            "Y2VkU2V0dGluZyI4ChZCb29sZWFuQWR2YW5jZWRTZXR0aW5nEg0KBXZhbHVl",
-            "GAEgASgIEg8KB2VuYWJsZWQYAiABKAgiNwoVVWludDMyQWR2YW5jZWRTZXR0",
-            "aW5nEg0KBXZhbHVlGAEgASgNEg8KB2VuYWJsZWQYAiABKAgiNwoVU3RyaW5n",
-            "QWR2YW5jZWRTZXR0aW5nEg0KBXZhbHVlGAEgASgJEg8KB2VuYWJsZWQYAiAB",
-            "KAgiPwodUmVwZWF0ZWRTdHJpbmdBZHZhbmNlZFNldHRpbmcSDQoFdmFsdWUY",
-            "ASADKAkSDwoHZW5hYmxlZBgCIAEoCCJfCh5EbnNGYWxsYmFja01vZGVBZHZh",
-            "bmNlZFNldHRpbmcSLAoFdmFsdWUYASABKA4yHS5nbG9iYWxfbW9kZWwuRG5z",
-            "RmFsbGJhY2tNb2RlEg8KB2VuYWJsZWQYAiABKAgiXAobQmxvY2tpbmdNb2Rl",
-            "QWR2YW5jZWRTZXR0aW5nEiwKBXZhbHVlGAEgASgOMh0uZ2xvYmFsX21vZGVs",
-            "LkRuc0Jsb2NraW5nTW9kZRIPCgdlbmFibGVkGAIgASgIInEKJ1NlY3VyZURu",
-            "c0ZpbHRlcmluZ01ldGhvZEFkdmFuY2VkU2V0dGluZxI1CgV2YWx1ZRgBIAEo",
-            "DjImLmdsb2JhbF9tb2RlbC5TZWN1cmVEbnNGaWx0ZXJpbmdNZXRob2QSDwoH",
-            "ZW5hYmxlZBgCIAEoCCrZAQoPRG5zRmFsbGJhY2tNb2RlEhsKF0Ruc0ZhbGxi",
-            "YWNrTW9kZV91bmtub3duEAASGAoURG5zRmFsbGJhY2tNb2RlX25vbmUQARIa",
-            "ChZEbnNGYWxsYmFja01vZGVfc3lzdGVtEAISGgoWRG5zRmFsbGJhY2tNb2Rl",
-            "X2N1c3RvbRADEhsKF0Ruc0ZhbGxiYWNrTW9kZV9lbmFibGVkEAQSHAoYRG5z",
-            "RmFsbGJhY2tNb2RlX2ZhaWxzYWZlEAUSHAoYRG5zRmFsbGJhY2tNb2RlX2Rp",
-            "c2FibGVkEAYqvwIKD0Ruc0Jsb2NraW5nTW9kZRIbChdEbnNCbG9ja2luZ01v",
-            "ZGVfdW5rbm93bhAAEhsKF0Ruc0Jsb2NraW5nTW9kZV9yZWZ1c2VkEAESHAoY",
-            "RG5zQmxvY2tpbmdNb2RlX254ZG9tYWluEAISGwoXRG5zQmxvY2tpbmdNb2Rl",
-            "X2FkZHJlc3MQAxInCiNEbnNCbG9ja2luZ01vZGVfdW5zcGVjaWZpZWRfYWRk",
-            "cmVzcxAEEiAKHERuc0Jsb2NraW5nTW9kZV9pcHY0X2FkZHJlc3MQBRIiCh5E",
-            "bnNCbG9ja2luZ01vZGVfdW5zcGVjaWZpZWRfaXAQBhImCiJEbnNCbG9ja2lu",
-            "Z01vZGVfc2VuZF9odHRwNDAzX2Vycm9yEAcSIAocRG5zQmxvY2tpbmdNb2Rl",
-            "X2lwdjZfYWRkcmVzcxAIKsgCChhTZWN1cmVEbnNGaWx0ZXJpbmdNZXRob2QS",
-            "JAogU2VjdXJlRG5zRmlsdGVyaW5nTWV0aG9kX3Vua25vd24QABIxCi1TZWN1",
-            "cmVEbnNGaWx0ZXJpbmdNZXRob2RfZmlsdGVyX3RyYW5zcGFyZW50bHkQARI6",
-            "CjZTZWN1cmVEbnNGaWx0ZXJpbmdNZXRob2RfcmVkaXJlY3RfdG9fY2hvc2Vu",
-            "X2Ruc19zZXJ2ZXIQAhIhCh1TZWN1cmVEbnNGaWx0ZXJpbmdNZXRob2RfZG9f",
-            "aBADEiMKH1NlY3VyZURuc0ZpbHRlcmluZ01ldGhvZF9wbGFpbjEQBBIjCh9T",
-            "ZWN1cmVEbnNGaWx0ZXJpbmdNZXRob2RfcGxhaW4yEAUSKgomU2VjdXJlRG5z",
-            "RmlsdGVyaW5nTWV0aG9kX2Ryb3BfcmVxdWVzdHMQBkIhqgIeU29sbGVuaXgu",
-            "R2xvYmFsLk1vZGVsLlByb3RvYnVmYgZwcm90bzM="));
+            "ZWFuQWR2YW5jZWRTZXR0aW5nEkEKE3RjcF9mYXN0X29wZW5fYmxvY2sYJCAB",
+            "KAsyJC5nbG9iYWxfbW9kZWwuQm9vbGVhbkFkdmFuY2VkU2V0dGluZyKqAQoY",
+            "RXhjbHVkZUFwcHNGcm9tRmlsdGVyaW5nEkkKG2V4Y2x1ZGVfYXBwc19mcm9t",
+            "X2ZpbHRlcmluZxgBIAEoCzIkLmdsb2JhbF9tb2RlbC5Cb29sZWFuQWR2YW5j",
+            "ZWRTZXR0aW5nEkMKFmZpbHRlcmluZ19leGNsdWRlX3BhdGgYAiABKAsyIy5n",
+            "bG9iYWxfbW9kZWwuU3RyaW5nQWR2YW5jZWRTZXR0aW5nIq0BChxFeGNsdWRl",
+            "SXBSYW5nZXNGcm9tRmlsdGVyaW5nEj8KEWV4Y2x1ZGVfaXBfcmFuZ2VzGAEg",
+            "ASgLMiQuZ2xvYmFsX21vZGVsLkJvb2xlYW5BZHZhbmNlZFNldHRpbmcSTAoX",
+            "ZXhjbHVkZWRfaXBfcmFuZ2VzX2xpc3QYAiABKAsyKy5nbG9iYWxfbW9kZWwu",
+            "UmVwZWF0ZWRTdHJpbmdBZHZhbmNlZFNldHRpbmci+gEKHlRjcEtlZXBhbGl2",
+            "ZUZvck91dGdvaW5nU29ja2V0cxJCChRlbmFibGVfdGNwX2tlZXBhbGl2ZRgB",
+            "IAEoCzIkLmdsb2JhbF9tb2RlbC5Cb29sZWFuQWR2YW5jZWRTZXR0aW5nEkgK",
+            "G3RjcF9rZWVwYWxpdmVfaWRsZV9pbnRlcnZhbBgCIAEoCzIjLmdsb2JhbF9t",
+            "b2RlbC5VaW50MzJBZHZhbmNlZFNldHRpbmcSSgoddGNwX2tlZXBhbGl2ZV90",
+            "aW1lb3V0X3NlY29uZHMYAyABKAsyIy5nbG9iYWxfbW9kZWwuVWludDMyQWR2",
+            "YW5jZWRTZXR0aW5nIuEDChNEbnNGYWxsYmFja1NldHRpbmdzEkkKG2VuYWJs",
+            "ZV9vbl91cHN0cmVhbXNfZmFpbHVyZRgBIAEoCzIkLmdsb2JhbF9tb2RlbC5C",
+            "b29sZWFuQWR2YW5jZWRTZXR0aW5nEjoKBG1vZGUYAiABKAsyLC5nbG9iYWxf",
+            "bW9kZWwuRG5zRmFsbGJhY2tNb2RlQWR2YW5jZWRTZXR0aW5nEkUKEGN1c3Rv",
+            "bV9mYWxsYmFja3MYAyABKAsyKy5nbG9iYWxfbW9kZWwuUmVwZWF0ZWRTdHJp",
+            "bmdBZHZhbmNlZFNldHRpbmcSPAoOdXNlX29uX3RpbWVvdXQYBCABKAsyJC5n",
+            "bG9iYWxfbW9kZWwuQm9vbGVhbkFkdmFuY2VkU2V0dGluZxI7Cg5jdXN0b21f",
+            "dGltZW91dBgFIAEoCzIjLmdsb2JhbF9tb2RlbC5VaW50MzJBZHZhbmNlZFNl",
+            "dHRpbmcSQAoSdXNlX2Zvcl9leGNsdXNpb25zGAYgASgLMiQuZ2xvYmFsX21v",
+            "ZGVsLkJvb2xlYW5BZHZhbmNlZFNldHRpbmcSPwoKZXhjbHVzaW9ucxgHIAEo",
+            "CzIrLmdsb2JhbF9tb2RlbC5SZXBlYXRlZFN0cmluZ0FkdmFuY2VkU2V0dGlu",
+            "ZyKtAgoXQmxvY2tpbmdNb2RlRm9yRG5zUnVsZXMSSAoVYWRibG9ja19ibG9j",
+            "a2luZ19tb2RlGAEgASgLMikuZ2xvYmFsX21vZGVsLkJsb2NraW5nTW9kZUFk",
+            "dmFuY2VkU2V0dGluZxJEChFkbnNfYmxvY2tpbmdfbW9kZRgCIAEoCzIpLmds",
+            "b2JhbF9tb2RlbC5CbG9ja2luZ01vZGVBZHZhbmNlZFNldHRpbmcSQAoTY3Vz",
+            "dG9tX2lwdjRfYWRkcmVzcxgDIAEoCzIjLmdsb2JhbF9tb2RlbC5TdHJpbmdB",
+            "ZHZhbmNlZFNldHRpbmcSQAoTY3VzdG9tX2lwdjZfYWRkcmVzcxgEIAEoCzIj",
+            "Lmdsb2JhbF9tb2RlbC5TdHJpbmdBZHZhbmNlZFNldHRpbmcirgEKD0ZpbHRl",
+            "clNlY3VyZURucxI/ChFmaWx0ZXJfc2VjdXJlX2RucxgBIAEoCzIkLmdsb2Jh",
+            "bF9tb2RlbC5Cb29sZWFuQWR2YW5jZWRTZXR0aW5nEloKG3NlY3VyZV9kbnNf",
+            "ZmlsdGVyaW5nX21ldGhvZBgCIAEoCzI1Lmdsb2JhbF9tb2RlbC5TZWN1cmVE",
+            "bnNGaWx0ZXJpbmdNZXRob2RBZHZhbmNlZFNldHRpbmciOAoWQm9vbGVhbkFk",
+            "dmFuY2VkU2V0dGluZxINCgV2YWx1ZRgBIAEoCBIPCgdlbmFibGVkGAIgASgI",
+            "IjcKFVVpbnQzMkFkdmFuY2VkU2V0dGluZxINCgV2YWx1ZRgBIAEoDRIPCgdl",
+            "bmFibGVkGAIgASgIIjcKFVN0cmluZ0FkdmFuY2VkU2V0dGluZxINCgV2YWx1",
+            "ZRgBIAEoCRIPCgdlbmFibGVkGAIgASgIIj8KHVJlcGVhdGVkU3RyaW5nQWR2",
+            "YW5jZWRTZXR0aW5nEg0KBXZhbHVlGAEgAygJEg8KB2VuYWJsZWQYAiABKAgi",
+            "XwoeRG5zRmFsbGJhY2tNb2RlQWR2YW5jZWRTZXR0aW5nEiwKBXZhbHVlGAEg",
+            "ASgOMh0uZ2xvYmFsX21vZGVsLkRuc0ZhbGxiYWNrTW9kZRIPCgdlbmFibGVk",
+            "GAIgASgIIlwKG0Jsb2NraW5nTW9kZUFkdmFuY2VkU2V0dGluZxIsCgV2YWx1",
+            "ZRgBIAEoDjIdLmdsb2JhbF9tb2RlbC5EbnNCbG9ja2luZ01vZGUSDwoHZW5h",
+            "YmxlZBgCIAEoCCJxCidTZWN1cmVEbnNGaWx0ZXJpbmdNZXRob2RBZHZhbmNl",
+            "ZFNldHRpbmcSNQoFdmFsdWUYASABKA4yJi5nbG9iYWxfbW9kZWwuU2VjdXJl",
+            "RG5zRmlsdGVyaW5nTWV0aG9kEg8KB2VuYWJsZWQYAiABKAgq2QEKD0Ruc0Zh",
+            "bGxiYWNrTW9kZRIbChdEbnNGYWxsYmFja01vZGVfdW5rbm93bhAAEhgKFERu",
+            "c0ZhbGxiYWNrTW9kZV9ub25lEAESGgoWRG5zRmFsbGJhY2tNb2RlX3N5c3Rl",
+            "bRACEhoKFkRuc0ZhbGxiYWNrTW9kZV9jdXN0b20QAxIbChdEbnNGYWxsYmFj",
+            "a01vZGVfZW5hYmxlZBAEEhwKGERuc0ZhbGxiYWNrTW9kZV9mYWlsc2FmZRAF",
+            "EhwKGERuc0ZhbGxiYWNrTW9kZV9kaXNhYmxlZBAGKr8CCg9EbnNCbG9ja2lu",
+            "Z01vZGUSGwoXRG5zQmxvY2tpbmdNb2RlX3Vua25vd24QABIbChdEbnNCbG9j",
+            "a2luZ01vZGVfcmVmdXNlZBABEhwKGERuc0Jsb2NraW5nTW9kZV9ueGRvbWFp",
+            "bhACEhsKF0Ruc0Jsb2NraW5nTW9kZV9hZGRyZXNzEAMSJwojRG5zQmxvY2tp",
+            "bmdNb2RlX3Vuc3BlY2lmaWVkX2FkZHJlc3MQBBIgChxEbnNCbG9ja2luZ01v",
+            "ZGVfaXB2NF9hZGRyZXNzEAUSIgoeRG5zQmxvY2tpbmdNb2RlX3Vuc3BlY2lm",
+            "aWVkX2lwEAYSJgoiRG5zQmxvY2tpbmdNb2RlX3NlbmRfaHR0cDQwM19lcnJv",
+            "chAHEiAKHERuc0Jsb2NraW5nTW9kZV9pcHY2X2FkZHJlc3MQCCrIAgoYU2Vj",
+            "dXJlRG5zRmlsdGVyaW5nTWV0aG9kEiQKIFNlY3VyZURuc0ZpbHRlcmluZ01l",
+            "dGhvZF91bmtub3duEAASMQotU2VjdXJlRG5zRmlsdGVyaW5nTWV0aG9kX2Zp",
+            "bHRlcl90cmFuc3BhcmVudGx5EAESOgo2U2VjdXJlRG5zRmlsdGVyaW5nTWV0",
+            "aG9kX3JlZGlyZWN0X3RvX2Nob3Nlbl9kbnNfc2VydmVyEAISIQodU2VjdXJl",
+            "RG5zRmlsdGVyaW5nTWV0aG9kX2RvX2gQAxIjCh9TZWN1cmVEbnNGaWx0ZXJp",
+            "bmdNZXRob2RfcGxhaW4xEAQSIwofU2VjdXJlRG5zRmlsdGVyaW5nTWV0aG9k",
+            "X3BsYWluMhAFEioKJlNlY3VyZURuc0ZpbHRlcmluZ01ldGhvZF9kcm9wX3Jl",
+            "cXVlc3RzEAZCIaoCHlNvbGxlbml4Lkdsb2JhbC5Nb2RlbC5Qcm90b2J1ZmIG",
+            "cHJvdG8z"));
       descriptor = pbr::FileDescriptor.FromGeneratedCode(descriptorData,
           new pbr::FileDescriptor[] { },
           new pbr::GeneratedClrTypeInfo(new[] {typeof(global::Sollenix.Global.Model.Protobuf.DnsFallbackMode), typeof(global::Sollenix.Global.Model.Protobuf.DnsBlockingMode), typeof(global::Sollenix.Global.Model.Protobuf.SecureDnsFilteringMethod), }, null, new pbr::GeneratedClrTypeInfo[] {
-            new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.Global.Model.Protobuf.WindowsAdvancedSettings), global::Sollenix.Global.Model.Protobuf.WindowsAdvancedSettings.Parser, new[]{ "ExcludeAppsFromFiltering", "ExcludeIpRangesFromFiltering", "TcpKeepaliveForOutgoingSockets", "UseRedirectDriver", "FilterLocalhost", "ShowQuic", "EnableHttp3Filtering", "CompressHttpBody", "BlockJava", "BlockBrowserFlash", "FragmentationDelay", "IncreaseFirstPacketSize", "EnforceCertificateTransparency", "EnableOcspCheck", "EnableEch", "DnsFallback", "EnableServfailOnUpstreamsFailure", "DnsCustomBootstraps", "BlockingModeForDnsRules", "WifiExclusionsDns", "FilterSecureDns", "EnableDnsTransparent", "BlockEch", "EnableHttp3ForDns", "EnableParallelUpstreamQueries", "EnablePopupNotifications", "EnableFiltersUpdateNotifications", "AbpFiltersDetectionEnabled", "EnableHarWriting", "ShowSollenixVpnInSettings", "ShowOnStart", "FilterOnServiceStart", "ClientHelloSplitFragmentSize", "HttpSplitFragmentSize", "HttpSpaceJuggling" }, null, null, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.Global.Model.Protobuf.WindowsAdvancedSettings), global::Sollenix.Global.Model.Protobuf.WindowsAdvancedSettings.Parser, new[]{ "ExcludeAppsFromFiltering", "ExcludeIpRangesFromFiltering", "TcpKeepaliveForOutgoingSockets", "UseRedirectDriver", "FilterLocalhost", "ShowQuic", "EnableHttp3Filtering", "CompressHttpBody", "BlockJava", "BlockBrowserFlash", "FragmentationDelay", "IncreaseFirstPacketSize", "EnforceCertificateTransparency", "EnableOcspCheck", "EnableEch", "DnsFallback", "EnableServfailOnUpstreamsFailure", "DnsCustomBootstraps", "BlockingModeForDnsRules", "WifiExclusionsDns", "FilterSecureDns", "EnableDnsTransparent", "BlockEch", "EnableHttp3ForDns", "EnableParallelUpstreamQueries", "EnablePopupNotifications", "EnableFiltersUpdateNotifications", "AbpFiltersDetectionEnabled", "EnableHarWriting", "ShowSollenixVpnInSettings", "ShowOnStart", "FilterOnServiceStart", "ClientHelloSplitFragmentSize", "HttpSplitFragmentSize", "HttpSpaceJuggling", "TcpFastOpenBlock" }, null, null, null, null),
             new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.Global.Model.Protobuf.ExcludeAppsFromFiltering), global::Sollenix.Global.Model.Protobuf.ExcludeAppsFromFiltering.Parser, new[]{ "ExcludeAppsFromFiltering_", "FilteringExcludePath" }, null, null, null, null),
             new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.Global.Model.Protobuf.ExcludeIpRangesFromFiltering), global::Sollenix.Global.Model.Protobuf.ExcludeIpRangesFromFiltering.Parser, new[]{ "ExcludeIpRanges", "ExcludedIpRangesList" }, null, null, null, null),
             new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.Global.Model.Protobuf.TcpKeepaliveForOutgoingSockets), global::Sollenix.Global.Model.Protobuf.TcpKeepaliveForOutgoingSockets.Parser, new[]{ "EnableTcpKeepalive", "TcpKeepaliveIdleInterval", "TcpKeepaliveTimeoutSeconds" }, null, null, null, null),
@@ -170,6 +172,9 @@ namespace Sollenix.Global.Model.Protobuf {
     #endregion
 
   }
+  #region Enums
+  #endregion
+
   #region Messages
   public sealed partial class WindowsAdvancedSettings : pb::IMessage<WindowsAdvancedSettings>
   #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
@@ -240,6 +245,7 @@ namespace Sollenix.Global.Model.Protobuf {
       clientHelloSplitFragmentSize_ = other.clientHelloSplitFragmentSize_ != null ? other.clientHelloSplitFragmentSize_.Clone() : null;
       httpSplitFragmentSize_ = other.httpSplitFragmentSize_ != null ? other.httpSplitFragmentSize_.Clone() : null;
       httpSpaceJuggling_ = other.httpSpaceJuggling_ != null ? other.httpSpaceJuggling_.Clone() : null;
+      tcpFastOpenBlock_ = other.tcpFastOpenBlock_ != null ? other.tcpFastOpenBlock_.Clone() : null;
       _unknownFields = pb::UnknownFieldSet.Clone(other._unknownFields);
     }
 
@@ -672,6 +678,18 @@ namespace Sollenix.Global.Model.Protobuf {
       }
     }
 
+    /// <summary>Field number for the "tcp_fast_open_block" field.</summary>
+    public const int TcpFastOpenBlockFieldNumber = 36;
+    private global::Sollenix.Global.Model.Protobuf.BooleanAdvancedSetting tcpFastOpenBlock_;
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public global::Sollenix.Global.Model.Protobuf.BooleanAdvancedSetting TcpFastOpenBlock {
+      get { return tcpFastOpenBlock_; }
+      set {
+        tcpFastOpenBlock_ = value;
+      }
+    }
+
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     public override bool Equals(object other) {
@@ -722,6 +740,7 @@ namespace Sollenix.Global.Model.Protobuf {
       if (!object.Equals(ClientHelloSplitFragmentSize, other.ClientHelloSplitFragmentSize)) return false;
       if (!object.Equals(HttpSplitFragmentSize, other.HttpSplitFragmentSize)) return false;
       if (!object.Equals(HttpSpaceJuggling, other.HttpSpaceJuggling)) return false;
+      if (!object.Equals(TcpFastOpenBlock, other.TcpFastOpenBlock)) return false;
       return Equals(_unknownFields, other._unknownFields);
     }
 
@@ -764,6 +783,7 @@ namespace Sollenix.Global.Model.Protobuf {
       if (clientHelloSplitFragmentSize_ != null) hash ^= ClientHelloSplitFragmentSize.GetHashCode();
       if (httpSplitFragmentSize_ != null) hash ^= HttpSplitFragmentSize.GetHashCode();
       if (httpSpaceJuggling_ != null) hash ^= HttpSpaceJuggling.GetHashCode();
+      if (tcpFastOpenBlock_ != null) hash ^= TcpFastOpenBlock.GetHashCode();
       if (_unknownFields != null) {
         hash ^= _unknownFields.GetHashCode();
       }
@@ -922,6 +942,10 @@ namespace Sollenix.Global.Model.Protobuf {
         output.WriteRawTag(154, 2);
         output.WriteMessage(HttpSpaceJuggling);
       }
+      if (tcpFastOpenBlock_ != null) {
+        output.WriteRawTag(162, 2);
+        output.WriteMessage(TcpFastOpenBlock);
+      }
       if (_unknownFields != null) {
         _unknownFields.WriteTo(output);
       }
@@ -1072,6 +1096,10 @@ namespace Sollenix.Global.Model.Protobuf {
         output.WriteRawTag(154, 2);
         output.WriteMessage(HttpSpaceJuggling);
       }
+      if (tcpFastOpenBlock_ != null) {
+        output.WriteRawTag(162, 2);
+        output.WriteMessage(TcpFastOpenBlock);
+      }
       if (_unknownFields != null) {
         _unknownFields.WriteTo(ref output);
       }
@@ -1186,6 +1214,9 @@ namespace Sollenix.Global.Model.Protobuf {
       }
       if (httpSpaceJuggling_ != null) {
         size += 2 + pb::CodedOutputStream.ComputeMessageSize(HttpSpaceJuggling);
+      }
+      if (tcpFastOpenBlock_ != null) {
+        size += 2 + pb::CodedOutputStream.ComputeMessageSize(TcpFastOpenBlock);
       }
       if (_unknownFields != null) {
         size += _unknownFields.CalculateSize();
@@ -1408,6 +1439,12 @@ namespace Sollenix.Global.Model.Protobuf {
           HttpSpaceJuggling = new global::Sollenix.Global.Model.Protobuf.BooleanAdvancedSetting();
         }
         HttpSpaceJuggling.MergeFrom(other.HttpSpaceJuggling);
+      }
+      if (other.tcpFastOpenBlock_ != null) {
+        if (tcpFastOpenBlock_ == null) {
+          TcpFastOpenBlock = new global::Sollenix.Global.Model.Protobuf.BooleanAdvancedSetting();
+        }
+        TcpFastOpenBlock.MergeFrom(other.TcpFastOpenBlock);
       }
       _unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);
     }
@@ -1669,6 +1706,13 @@ namespace Sollenix.Global.Model.Protobuf {
             input.ReadMessage(HttpSpaceJuggling);
             break;
           }
+          case 290: {
+            if (tcpFastOpenBlock_ == null) {
+              TcpFastOpenBlock = new global::Sollenix.Global.Model.Protobuf.BooleanAdvancedSetting();
+            }
+            input.ReadMessage(TcpFastOpenBlock);
+            break;
+          }
         }
       }
     #endif
@@ -1927,6 +1971,13 @@ namespace Sollenix.Global.Model.Protobuf {
               HttpSpaceJuggling = new global::Sollenix.Global.Model.Protobuf.BooleanAdvancedSetting();
             }
             input.ReadMessage(HttpSpaceJuggling);
+            break;
+          }
+          case 290: {
+            if (tcpFastOpenBlock_ == null) {
+              TcpFastOpenBlock = new global::Sollenix.Global.Model.Protobuf.BooleanAdvancedSetting();
+            }
+            input.ReadMessage(TcpFastOpenBlock);
             break;
           }
         }
