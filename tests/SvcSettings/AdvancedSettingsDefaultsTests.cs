@@ -1,7 +1,9 @@
 using NUnit.Framework;
 using Sollenix.Core;
 using Sollenix.Global.Model.Protobuf;
+using Sollenix.Global.Settings;
 using Sollenix.Service.Settings;
+using Sollenix.Service.Upgrade.Migration;
 
 namespace Sollenix.Tests.SvcSettings
 {
@@ -38,6 +40,26 @@ namespace Sollenix.Tests.SvcSettings
             settings.DnsFallback.Exclusions.Value.Add("user.example");
             service.SetupInitialDefaults(settings);
             Assert.That(settings.DnsFallback.Exclusions.Value, Is.EqualTo(new[] { "user.example" }));
+        }
+
+        [Test]
+        public void UpgradeMigrationEnablesGroupedSettingsAndSkipsMissingOnes()
+        {
+            var windows = new WindowsAdvancedSettings
+            {
+                FilterLocalhost = new BooleanAdvancedSetting(true),
+                TcpKeepaliveForOutgoingSockets = new TcpKeepaliveForOutgoingSockets { TcpKeepaliveIdleInterval = new Uint32AdvancedSetting(30) },
+                FilterSecureDns = new FilterSecureDns { SecureDnsFilteringMethod = new SecureDnsFilteringMethodAdvancedSetting(SecureDnsFilteringMethod.DropRequests) }
+            };
+            var updated = new SettingsConfiguration { WindowsAdvancedSettings = windows };
+
+            new MigrationEnableAllAdvancedSettings().Apply(new SettingsConfiguration(), updated);
+
+            Assert.IsTrue(windows.FilterLocalhost.Enabled);
+            Assert.IsTrue(windows.TcpKeepaliveForOutgoingSockets.TcpKeepaliveIdleInterval.Enabled);
+            Assert.IsTrue(windows.FilterSecureDns.SecureDnsFilteringMethod.Enabled);
+            Assert.IsNull(windows.DnsFallback, "an absent group stays absent");
+            Assert.AreEqual(30u, windows.TcpKeepaliveForOutgoingSockets.TcpKeepaliveIdleInterval.Value);
         }
     }
 }

@@ -36,14 +36,14 @@ public class MigrationEnableAllAdvancedSettings : IMigration<SettingsConfigurati
         Enable(updatedWindowsAdvancedSettings.EnableHarWriting);
         Enable(updatedWindowsAdvancedSettings.ShowQuic);
         Enable(updatedWindowsAdvancedSettings.BlockJava);
-        Enable(updatedWindowsAdvancedSettings.FilterSecureDns);
+        Enable(updatedWindowsAdvancedSettings.FilterSecureDns?.FilterSecureDns_);
         Enable(updatedWindowsAdvancedSettings.BlockEch);
         Enable(updatedWindowsAdvancedSettings.EnableFiltersUpdateNotifications);
         Enable(updatedWindowsAdvancedSettings.FilterOnServiceStart);
         Enable(updatedWindowsAdvancedSettings.IncreaseFirstPacketSize);
-        Enable(updatedWindowsAdvancedSettings.ExcludeIpRanges);
+        Enable(updatedWindowsAdvancedSettings.ExcludeIpRangesFromFiltering?.ExcludeIpRanges);
         Enable(updatedWindowsAdvancedSettings.TcpFastOpenBlock);
-        Enable(updatedWindowsAdvancedSettings.EnableTcpKeepalive);
+        Enable(updatedWindowsAdvancedSettings.TcpKeepaliveForOutgoingSockets?.EnableTcpKeepalive);
         Enable(updatedWindowsAdvancedSettings.EnableHttp3Filtering);
         Enable(updatedWindowsAdvancedSettings.BlockBrowserFlash);
         Enable(updatedWindowsAdvancedSettings.HttpSpaceJuggling);
@@ -55,24 +55,24 @@ public class MigrationEnableAllAdvancedSettings : IMigration<SettingsConfigurati
         Enable(updatedWindowsAdvancedSettings.EnableHttp3ForDns);
         Enable(updatedWindowsAdvancedSettings.EnableParallelUpstreamQueries);
         Enable(updatedWindowsAdvancedSettings.CompressHttpBody);
-        Enable(updatedWindowsAdvancedSettings.FilteringExcludePath);
-        Enable(updatedWindowsAdvancedSettings.DnsCustomIpv4Address);
-        Enable(updatedWindowsAdvancedSettings.DnsCustomIpv6Address);
-        Enable(updatedWindowsAdvancedSettings.DnsCustomTimeout);
-        Enable(updatedWindowsAdvancedSettings.TcpKeepaliveIdleInterval);
-        Enable(updatedWindowsAdvancedSettings.TcpKeepaliveTimeoutSeconds);
+        Enable(updatedWindowsAdvancedSettings.ExcludeAppsFromFiltering?.FilteringExcludePath);
+        Enable(updatedWindowsAdvancedSettings.BlockingModeForDnsRules?.CustomIpv4Address);
+        Enable(updatedWindowsAdvancedSettings.BlockingModeForDnsRules?.CustomIpv6Address);
+        Enable(updatedWindowsAdvancedSettings.DnsFallback?.CustomTimeout);
+        Enable(updatedWindowsAdvancedSettings.TcpKeepaliveForOutgoingSockets?.TcpKeepaliveIdleInterval);
+        Enable(updatedWindowsAdvancedSettings.TcpKeepaliveForOutgoingSockets?.TcpKeepaliveTimeoutSeconds);
         Enable(updatedWindowsAdvancedSettings.ClientHelloSplitFragmentSize);
         Enable(updatedWindowsAdvancedSettings.HttpSplitFragmentSize);
         Enable(updatedWindowsAdvancedSettings.FragmentationDelay);
-        Enable(updatedWindowsAdvancedSettings.DnsCustomFallbacks);
+        Enable(updatedWindowsAdvancedSettings.DnsFallback?.CustomFallbacks);
         Enable(updatedWindowsAdvancedSettings.DnsCustomBootstraps);
-        Enable(updatedWindowsAdvancedSettings.DnsExclusions);
-        Enable(updatedWindowsAdvancedSettings.ExcludedIpRangesList);
+        Enable(updatedWindowsAdvancedSettings.DnsFallback?.Exclusions);
+        Enable(updatedWindowsAdvancedSettings.ExcludeIpRangesFromFiltering?.ExcludedIpRangesList);
         Enable(updatedWindowsAdvancedSettings.WifiExclusionsDns);
-        Enable(updatedWindowsAdvancedSettings.DnsBlockingMode);
-        Enable(updatedWindowsAdvancedSettings.AdblockBlockingMode);
-        Enable(updatedWindowsAdvancedSettings.DnsFallbackMode);
-        Enable(updatedWindowsAdvancedSettings.SecureDnsFilteringMethod);
+        Enable(updatedWindowsAdvancedSettings.BlockingModeForDnsRules?.DnsBlockingMode);
+        Enable(updatedWindowsAdvancedSettings.BlockingModeForDnsRules?.AdblockBlockingMode);
+        Enable(updatedWindowsAdvancedSettings.DnsFallback?.Mode);
+        Enable(updatedWindowsAdvancedSettings.FilterSecureDns?.SecureDnsFilteringMethod);
 
         Logger.Info("All advanced settings now have Enable flag set to true and should be visible to the user");
     }
@@ -113,7 +113,7 @@ public class MigrationEnableAllAdvancedSettings : IMigration<SettingsConfigurati
         }
     }
 
-    private static void Enable(DnsBlockingModeAdvancedSetting setting)
+    private static void Enable(BlockingModeAdvancedSetting setting)
     {
         if (setting != null)
         {
