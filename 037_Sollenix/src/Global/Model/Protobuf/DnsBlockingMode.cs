@@ -56,5 +56,15 @@ namespace Sollenix.Global.Model.Protobuf
         [global::Google.Protobuf.Reflection.OriginalName("DnsBlockingMode_ipv6_address")]
         [global::System.Runtime.Serialization.EnumMember]
         Ipv6Address = 8,
+
+        /// <summary>Appended: named by MigrationFixSecureDnsFilteringMethod (value unknown).</summary>
+        [global::Google.Protobuf.Reflection.OriginalName("DnsBlockingMode_unspecified")]
+        [global::System.Runtime.Serialization.EnumMember]
+        Unspecified = 9,
+
+        /// <summary>Appended: named by MigrationFixSecureDnsFilteringMethod (value unknown).</summary>
+        [global::Google.Protobuf.Reflection.OriginalName("DnsBlockingMode_custom_ip")]
+        [global::System.Runtime.Serialization.EnumMember]
+        CustomIp = 10,
     }
 }

@@ -43,5 +43,20 @@ namespace Sollenix.Global.Model.Protobuf
         [global::Google.Protobuf.Reflection.OriginalName("SecureDnsFilteringMethod_drop_requests")]
         [global::System.Runtime.Serialization.EnumMember]
         DropRequests = 6,
+
+        /// <summary>Appended: named by MigrationFixSecureDnsFilteringMethod (value unknown).</summary>
+        [global::Google.Protobuf.Reflection.OriginalName("SecureDnsFilteringMethod_unspecified")]
+        [global::System.Runtime.Serialization.EnumMember]
+        Unspecified = 7,
+
+        /// <summary>Appended: named by MigrationFixSecureDnsFilteringMethod (value unknown).</summary>
+        [global::Google.Protobuf.Reflection.OriginalName("SecureDnsFilteringMethod_all_requests")]
+        [global::System.Runtime.Serialization.EnumMember]
+        AllRequests = 8,
+
+        /// <summary>Appended: named by MigrationFixSecureDnsFilteringMethod (value unknown).</summary>
+        [global::Google.Protobuf.Reflection.OriginalName("SecureDnsFilteringMethod_these_protocols")]
+        [global::System.Runtime.Serialization.EnumMember]
+        TheseProtocols = 9,
     }
 }
