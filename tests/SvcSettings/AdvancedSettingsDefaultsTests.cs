@@ -61,5 +61,28 @@ namespace Sollenix.Tests.SvcSettings
             Assert.IsNull(windows.DnsFallback, "an absent group stays absent");
             Assert.AreEqual(30u, windows.TcpKeepaliveForOutgoingSockets.TcpKeepaliveIdleInterval.Value);
         }
+
+        [Test]
+        public void UpgradeMigrationRepairsUnspecifiedModesOnly()
+        {
+            var windows = new WindowsAdvancedSettings
+            {
+                FilterSecureDns = new FilterSecureDns { SecureDnsFilteringMethod = new SecureDnsFilteringMethodAdvancedSetting(SecureDnsFilteringMethod.Unspecified) },
+                BlockingModeForDnsRules = new BlockingModeForDnsRules
+                {
+                    DnsBlockingMode = new BlockingModeAdvancedSetting(DnsBlockingMode.Unspecified),
+                    AdblockBlockingMode = new BlockingModeAdvancedSetting(DnsBlockingMode.Refused)
+                }
+            };
+
+            new MigrationFixSecureDnsFilteringMethod().Apply(null, new SettingsConfiguration { WindowsAdvancedSettings = windows });
+
+            var expected = CoreLibs.GetDefaultFilteringSettings().FilterSecureDnsTransparently
+                ? SecureDnsFilteringMethod.AllRequests
+                : SecureDnsFilteringMethod.TheseProtocols;
+            Assert.AreEqual(expected, windows.FilterSecureDns.SecureDnsFilteringMethod.Value);
+            Assert.AreEqual(DnsBlockingMode.CustomIp, windows.BlockingModeForDnsRules.DnsBlockingMode.Value);
+            Assert.AreEqual(DnsBlockingMode.Refused, windows.BlockingModeForDnsRules.AdblockBlockingMode.Value);
+        }
     }
 }

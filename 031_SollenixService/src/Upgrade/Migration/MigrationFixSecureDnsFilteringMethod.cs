@@ -33,8 +33,8 @@ public class MigrationFixSecureDnsFilteringMethod : IMigration<SettingsConfigura
     private static void FixSecureDnsFilteringMethod(WindowsAdvancedSettings updatedWindowsAdvancedSettings)
     {
         // Only an Unspecified value is repaired. A value the user chose is never overwritten.
-        if (updatedWindowsAdvancedSettings.SecureDnsFilteringMethod == null
-            || updatedWindowsAdvancedSettings.SecureDnsFilteringMethod.Value != SecureDnsFilteringMethod.Unspecified) 
+        if (updatedWindowsAdvancedSettings.FilterSecureDns?.SecureDnsFilteringMethod == null
+            || updatedWindowsAdvancedSettings.FilterSecureDns.SecureDnsFilteringMethod.Value != SecureDnsFilteringMethod.Unspecified) 
         {
             return;
         }
@@ -47,14 +47,14 @@ public class MigrationFixSecureDnsFilteringMethod : IMigration<SettingsConfigura
             : SecureDnsFilteringMethod.TheseProtocols;
         // A new setting object replaces the old one, so its Enabled flag is whatever that
         // constructor sets, not the earlier flag.
-        updatedWindowsAdvancedSettings.SecureDnsFilteringMethod = new SecureDnsFilteringMethodAdvancedSetting(fixedSecureDnsFilteringMethod);
+        updatedWindowsAdvancedSettings.FilterSecureDns.SecureDnsFilteringMethod = new SecureDnsFilteringMethodAdvancedSetting(fixedSecureDnsFilteringMethod);
         Logger.Info("Migration {0}: new SecureDnsFilteringMethod value is: {1}", nameof(MigrationFixSecureDnsFilteringMethod), fixedSecureDnsFilteringMethod);
     }
 
     private static void FixDnsBlockingMode(WindowsAdvancedSettings updatedWindowsAdvancedSettings)
     {
-        if (updatedWindowsAdvancedSettings.DnsBlockingMode == null
-            || updatedWindowsAdvancedSettings.DnsBlockingMode.Value != DnsBlockingMode.Unspecified)
+        if (updatedWindowsAdvancedSettings.BlockingModeForDnsRules?.DnsBlockingMode == null
+            || updatedWindowsAdvancedSettings.BlockingModeForDnsRules.DnsBlockingMode.Value != DnsBlockingMode.Unspecified)
         {
             return;
         }
@@ -62,14 +62,14 @@ public class MigrationFixSecureDnsFilteringMethod : IMigration<SettingsConfigura
         // An Unspecified blocking mode is replaced with CustomIp, and the object is replaced the
         // same way as the secure DNS method.
         var fixedDnsBlockingMode = DnsBlockingMode.CustomIp;
-        updatedWindowsAdvancedSettings.DnsBlockingMode = new DnsBlockingModeAdvancedSetting(fixedDnsBlockingMode);
+        updatedWindowsAdvancedSettings.BlockingModeForDnsRules.DnsBlockingMode = new BlockingModeAdvancedSetting(fixedDnsBlockingMode);
         Logger.Info("Migration {0}: new AdblockBlockingMode value is: {1}", nameof(MigrationFixSecureDnsFilteringMethod), fixedDnsBlockingMode);
     }
 
     private static void FixAdblockBlockingMode(WindowsAdvancedSettings updatedWindowsAdvancedSettings)
     {
-        if (updatedWindowsAdvancedSettings.AdblockBlockingMode == null
-            || updatedWindowsAdvancedSettings.AdblockBlockingMode.Value != DnsBlockingMode.Unspecified)
+        if (updatedWindowsAdvancedSettings.BlockingModeForDnsRules?.AdblockBlockingMode == null
+            || updatedWindowsAdvancedSettings.BlockingModeForDnsRules.AdblockBlockingMode.Value != DnsBlockingMode.Unspecified)
         {
             return;
         }
@@ -77,7 +77,7 @@ public class MigrationFixSecureDnsFilteringMethod : IMigration<SettingsConfigura
         // This has the same repair rule as DnsBlockingMode but applies to the ad-block blocking
         // mode field.
         var fixedAdblockBlockingMode = DnsBlockingMode.CustomIp;
-        updatedWindowsAdvancedSettings.AdblockBlockingMode = new DnsBlockingModeAdvancedSetting(fixedAdblockBlockingMode);
+        updatedWindowsAdvancedSettings.BlockingModeForDnsRules.AdblockBlockingMode = new BlockingModeAdvancedSetting(fixedAdblockBlockingMode);
         Logger.Info("Migration {0}: new AdblockBlockingMode value is: {1}", nameof(MigrationFixSecureDnsFilteringMethod), fixedAdblockBlockingMode);
     }
 }
