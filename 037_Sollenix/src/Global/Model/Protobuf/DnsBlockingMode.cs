@@ -58,13 +58,8 @@ namespace Sollenix.Global.Model.Protobuf
         Ipv6Address = 8,
 
         /// <summary>Appended: named by MigrationFixSecureDnsFilteringMethod (value unknown).</summary>
-        [global::Google.Protobuf.Reflection.OriginalName("DnsBlockingMode_unspecified")]
-        [global::System.Runtime.Serialization.EnumMember]
-        Unspecified = 9,
-
-        /// <summary>Appended: named by MigrationFixSecureDnsFilteringMethod (value unknown).</summary>
         [global::Google.Protobuf.Reflection.OriginalName("DnsBlockingMode_custom_ip")]
         [global::System.Runtime.Serialization.EnumMember]
-        CustomIp = 10,
+        CustomIp = 9,
     }
 }

@@ -45,18 +45,13 @@ namespace Sollenix.Global.Model.Protobuf
         DropRequests = 6,
 
         /// <summary>Appended: named by MigrationFixSecureDnsFilteringMethod (value unknown).</summary>
-        [global::Google.Protobuf.Reflection.OriginalName("SecureDnsFilteringMethod_unspecified")]
-        [global::System.Runtime.Serialization.EnumMember]
-        Unspecified = 7,
-
-        /// <summary>Appended: named by MigrationFixSecureDnsFilteringMethod (value unknown).</summary>
         [global::Google.Protobuf.Reflection.OriginalName("SecureDnsFilteringMethod_all_requests")]
         [global::System.Runtime.Serialization.EnumMember]
-        AllRequests = 8,
+        AllRequests = 7,
 
         /// <summary>Appended: named by MigrationFixSecureDnsFilteringMethod (value unknown).</summary>
         [global::Google.Protobuf.Reflection.OriginalName("SecureDnsFilteringMethod_these_protocols")]
         [global::System.Runtime.Serialization.EnumMember]
-        TheseProtocols = 9,
+        TheseProtocols = 8,
     }
 }
