@@ -67,10 +67,10 @@ namespace Sollenix.Tests.SvcSettings
         {
             var windows = new WindowsAdvancedSettings
             {
-                FilterSecureDns = new FilterSecureDns { SecureDnsFilteringMethod = new SecureDnsFilteringMethodAdvancedSetting(SecureDnsFilteringMethod.Unspecified) },
+                FilterSecureDns = new FilterSecureDns { SecureDnsFilteringMethod = new SecureDnsFilteringMethodAdvancedSetting(SecureDnsFilteringMethod.Unknown) },
                 BlockingModeForDnsRules = new BlockingModeForDnsRules
                 {
-                    DnsBlockingMode = new BlockingModeAdvancedSetting(DnsBlockingMode.Unspecified),
+                    DnsBlockingMode = new BlockingModeAdvancedSetting(DnsBlockingMode.Unknown),
                     AdblockBlockingMode = new BlockingModeAdvancedSetting(DnsBlockingMode.Refused)
                 }
             };

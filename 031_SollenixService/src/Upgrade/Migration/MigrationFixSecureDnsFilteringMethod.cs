@@ -32,9 +32,9 @@ public class MigrationFixSecureDnsFilteringMethod : IMigration<SettingsConfigura
 
     private static void FixSecureDnsFilteringMethod(WindowsAdvancedSettings updatedWindowsAdvancedSettings)
     {
-        // Only an Unspecified value is repaired. A value the user chose is never overwritten.
+        // Only an unspecified (Unknown, the zero) value is repaired. A value the user chose is never overwritten.
         if (updatedWindowsAdvancedSettings.FilterSecureDns?.SecureDnsFilteringMethod == null
-            || updatedWindowsAdvancedSettings.FilterSecureDns.SecureDnsFilteringMethod.Value != SecureDnsFilteringMethod.Unspecified) 
+            || updatedWindowsAdvancedSettings.FilterSecureDns.SecureDnsFilteringMethod.Value != SecureDnsFilteringMethod.Unknown) 
         {
             return;
         }
@@ -54,7 +54,7 @@ public class MigrationFixSecureDnsFilteringMethod : IMigration<SettingsConfigura
     private static void FixDnsBlockingMode(WindowsAdvancedSettings updatedWindowsAdvancedSettings)
     {
         if (updatedWindowsAdvancedSettings.BlockingModeForDnsRules?.DnsBlockingMode == null
-            || updatedWindowsAdvancedSettings.BlockingModeForDnsRules.DnsBlockingMode.Value != DnsBlockingMode.Unspecified)
+            || updatedWindowsAdvancedSettings.BlockingModeForDnsRules.DnsBlockingMode.Value != DnsBlockingMode.Unknown)
         {
             return;
         }
@@ -69,7 +69,7 @@ public class MigrationFixSecureDnsFilteringMethod : IMigration<SettingsConfigura
     private static void FixAdblockBlockingMode(WindowsAdvancedSettings updatedWindowsAdvancedSettings)
     {
         if (updatedWindowsAdvancedSettings.BlockingModeForDnsRules?.AdblockBlockingMode == null
-            || updatedWindowsAdvancedSettings.BlockingModeForDnsRules.AdblockBlockingMode.Value != DnsBlockingMode.Unspecified)
+            || updatedWindowsAdvancedSettings.BlockingModeForDnsRules.AdblockBlockingMode.Value != DnsBlockingMode.Unknown)
         {
             return;
         }
