@@ -24,6 +24,12 @@ namespace Sollenix.Commons.Model.Enums
         /// <summary>
         /// Unspecified address ::
         /// </summary>
-        UnspecifiedAddress
+        UnspecifiedAddress,
+
+        // Appended: the modes MigrationAdvancedSettingsToWindowsAdvancedSettings2 maps from (values unknown).
+        DnsTunnelingBlock,
+        Default,
+        Unspecified,
+        CustomIp
     }
 }

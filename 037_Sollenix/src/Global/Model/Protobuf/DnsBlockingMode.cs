@@ -61,5 +61,15 @@ namespace Sollenix.Global.Model.Protobuf
         [global::Google.Protobuf.Reflection.OriginalName("DnsBlockingMode_custom_ip")]
         [global::System.Runtime.Serialization.EnumMember]
         CustomIp = 9,
+
+        /// <summary>Appended: named by MigrationAdvancedSettingsToWindowsAdvancedSettings2 (value unknown).</summary>
+        [global::Google.Protobuf.Reflection.OriginalName("DnsBlockingMode_machine_name")]
+        [global::System.Runtime.Serialization.EnumMember]
+        MachineName = 10,
+
+        /// <summary>Appended: named by MigrationAdvancedSettingsToWindowsAdvancedSettings2 (value unknown).</summary>
+        [global::Google.Protobuf.Reflection.OriginalName("DnsBlockingMode_default_ip")]
+        [global::System.Runtime.Serialization.EnumMember]
+        DefaultIp = 11,
     }
 }
