@@ -12,6 +12,7 @@ using Sollenix.Service.Settings;
 using SolleNix.Utils.Base.Logging;
 using SolleNix.Utils.SettingsUpgrade.Migration;
 using SolleNix.Utils.Workaround;
+using AdvancedSettingKeys = Sollenix.Commons.Constants.Settings.AdvancedSettings;
 
 namespace Sollenix.Service.Upgrade.Migration
 {
@@ -55,23 +56,23 @@ namespace Sollenix.Service.Upgrade.Migration
 
             // Migrate all the values that have a default value
             updatedWindowsAdvancedSettings.IncreaseFirstPacketSize = GetBooleanAdvancedSetting(currentAdvancedSettings, AdvancedSettingKeys.IncreaseFirstPacketSize, currentWindowsAdvancedSettings.IncreaseFirstPacketSize);
-            updatedWindowsAdvancedSettings.ExcludeIpRanges = GetBooleanAdvancedSetting(currentAdvancedSettings, AdvancedSettingKeys.ExcludeIpRanges, currentWindowsAdvancedSettings.ExcludeIpRanges);
+            updatedWindowsAdvancedSettings.ExcludeIpRangesFromFiltering.ExcludeIpRanges = GetBooleanAdvancedSetting(currentAdvancedSettings, AdvancedSettingKeys.ExcludeIpRanges, currentWindowsAdvancedSettings.ExcludeIpRangesFromFiltering.ExcludeIpRanges);
             // An absent key yields an empty list, so nothing is added.
             var excludedIpRanges = currentAdvancedSettings.GetStringsList(AdvancedSettingKeys.ExcludedIpRangesList, []);
             // AddRange appends to whatever the list already holds and does not replace it, so
             // running this step on a list that is already filled produces duplicate entries.
-            updatedWindowsAdvancedSettings.ExcludedIpRangesList.Value.AddRange(excludedIpRanges);
-            updatedWindowsAdvancedSettings.ExcludedIpRangesList.Enabled = GetBooleanAdvancedSetting(currentAdvancedSettings, AdvancedSettingKeys.ExcludedIpRangesList, currentWindowsAdvancedSettings.ExcludedIpRangesList.Enabled);
+            updatedWindowsAdvancedSettings.ExcludeIpRangesFromFiltering.ExcludedIpRangesList.Value.AddRange(excludedIpRanges);
+            updatedWindowsAdvancedSettings.ExcludeIpRangesFromFiltering.ExcludedIpRangesList.Enabled = GetBooleanAdvancedSetting(currentAdvancedSettings, AdvancedSettingKeys.ExcludedIpRangesList, currentWindowsAdvancedSettings.ExcludeIpRangesFromFiltering.ExcludedIpRangesList.Enabled);
             var exclusionsDns = currentAdvancedSettings.GetStringsList(AdvancedSettingKeys.WifiExclusionsDns, []);
             updatedWindowsAdvancedSettings.WifiExclusionsDns.Value.AddRange(exclusionsDns);
             updatedWindowsAdvancedSettings.WifiExclusionsDns.Enabled = GetBooleanAdvancedSetting(currentAdvancedSettings, AdvancedSettingKeys.WifiExclusionsDns, currentWindowsAdvancedSettings.WifiExclusionsDns.Enabled);
             // The old drop box index is cast to HostsRuleBlockingMode and then converted through
             // the mapping registered on line 44, so that registration must happen first.
-            updatedWindowsAdvancedSettings.AdblockBlockingMode.Value = GetEnumAdvancedSetting<HostsRuleBlockingMode, DnsBlockingMode>(currentAdvancedSettings, AdvancedSettingKeys.AdblockBlockingMode, currentWindowsAdvancedSettings.AdblockBlockingMode.Value);
-            updatedWindowsAdvancedSettings.AdblockBlockingMode.Enabled = GetBooleanAdvancedSetting(currentAdvancedSettings, AdvancedSettingKeys.AdblockBlockingMode, currentWindowsAdvancedSettings.AdblockBlockingMode.Enabled);
-            updatedWindowsAdvancedSettings.EnableTcpKeepalive = GetBooleanAdvancedSetting(currentAdvancedSettings, AdvancedSettingKeys.TcpKeepalive, currentWindowsAdvancedSettings.EnableTcpKeepalive);
-            updatedWindowsAdvancedSettings.TcpKeepaliveIdleInterval = GetUintAdvancedSetting(currentAdvancedSettings, AdvancedSettingKeys.TcpKeepaliveIdleInterval, currentWindowsAdvancedSettings.TcpKeepaliveIdleInterval);
-            updatedWindowsAdvancedSettings.TcpKeepaliveTimeoutSeconds = GetUintAdvancedSetting(currentAdvancedSettings, AdvancedSettingKeys.TcpKeepaliveTimeout, currentWindowsAdvancedSettings.TcpKeepaliveTimeoutSeconds);
+            updatedWindowsAdvancedSettings.BlockingModeForDnsRules.AdblockBlockingMode.Value = GetEnumAdvancedSetting<HostsRuleBlockingMode, DnsBlockingMode>(currentAdvancedSettings, AdvancedSettingKeys.AdblockBlockingMode, currentWindowsAdvancedSettings.BlockingModeForDnsRules.AdblockBlockingMode.Value);
+            updatedWindowsAdvancedSettings.BlockingModeForDnsRules.AdblockBlockingMode.Enabled = GetBooleanAdvancedSetting(currentAdvancedSettings, AdvancedSettingKeys.AdblockBlockingMode, currentWindowsAdvancedSettings.BlockingModeForDnsRules.AdblockBlockingMode.Enabled);
+            updatedWindowsAdvancedSettings.TcpKeepaliveForOutgoingSockets.EnableTcpKeepalive = GetBooleanAdvancedSetting(currentAdvancedSettings, AdvancedSettingKeys.TcpKeepalive, currentWindowsAdvancedSettings.TcpKeepaliveForOutgoingSockets.EnableTcpKeepalive);
+            updatedWindowsAdvancedSettings.TcpKeepaliveForOutgoingSockets.TcpKeepaliveIdleInterval = GetUintAdvancedSetting(currentAdvancedSettings, AdvancedSettingKeys.TcpKeepaliveIdleInterval, currentWindowsAdvancedSettings.TcpKeepaliveForOutgoingSockets.TcpKeepaliveIdleInterval);
+            updatedWindowsAdvancedSettings.TcpKeepaliveForOutgoingSockets.TcpKeepaliveTimeoutSeconds = GetUintAdvancedSetting(currentAdvancedSettings, AdvancedSettingKeys.TcpKeepaliveTimeout, currentWindowsAdvancedSettings.TcpKeepaliveForOutgoingSockets.TcpKeepaliveTimeoutSeconds);
             updatedWindowsAdvancedSettings.EnableHttp3Filtering = GetBooleanAdvancedSetting(currentAdvancedSettings, AdvancedSettingKeys.AllowQuic, currentWindowsAdvancedSettings.EnableHttp3Filtering);
             updatedWindowsAdvancedSettings.BlockBrowserFlash = GetBooleanAdvancedSetting(currentAdvancedSettings, AdvancedSettingKeys.FilterFlash, currentWindowsAdvancedSettings.BlockBrowserFlash);
             updatedWindowsAdvancedSettings.FragmentationDelay = GetUintAdvancedSetting(currentAdvancedSettings, AdvancedSettingKeys.FragmentationDelay, currentWindowsAdvancedSettings.FragmentationDelay);
@@ -81,10 +82,10 @@ namespace Sollenix.Service.Upgrade.Migration
             updatedWindowsAdvancedSettings.EnableServfailOnUpstreamsFailure = GetBooleanAdvancedSetting(currentAdvancedSettings, AdvancedSettingKeys.EnableServfailOnUpstreamsFailure, currentWindowsAdvancedSettings.EnableServfailOnUpstreamsFailure);
             
             // Secure Dns Filtering method
-            updatedWindowsAdvancedSettings.SecureDnsFilteringMethod.Value = GetSecureDnsFilteringMethodValue(currentAdvancedSettings, AdvancedSettingKeys.SecureDnsFilteringMethod, currentWindowsAdvancedSettings.SecureDnsFilteringMethod.Value);
+            updatedWindowsAdvancedSettings.FilterSecureDns.SecureDnsFilteringMethod.Value = GetSecureDnsFilteringMethodValue(currentAdvancedSettings, AdvancedSettingKeys.SecureDnsFilteringMethod, currentWindowsAdvancedSettings.FilterSecureDns.SecureDnsFilteringMethod.Value);
             // Value and Enabled are read separately: the value comes from the drop box index, and
             // the flag comes from the entry's IsEnabled under the same key.
-            updatedWindowsAdvancedSettings.SecureDnsFilteringMethod.Enabled = GetBooleanAdvancedSetting(currentAdvancedSettings, AdvancedSettingKeys.SecureDnsFilteringMethod, currentWindowsAdvancedSettings.SecureDnsFilteringMethod.Enabled);
+            updatedWindowsAdvancedSettings.FilterSecureDns.SecureDnsFilteringMethod.Enabled = GetBooleanAdvancedSetting(currentAdvancedSettings, AdvancedSettingKeys.SecureDnsFilteringMethod, currentWindowsAdvancedSettings.FilterSecureDns.SecureDnsFilteringMethod.Enabled);
             
             updatedWindowsAdvancedSettings.EnableDnsTransparent = GetBooleanAdvancedSetting(currentAdvancedSettings, AdvancedSettingKeys.TransparentDns, currentWindowsAdvancedSettings.EnableDnsTransparent);
             updatedWindowsAdvancedSettings.EnableHttp3ForDns = GetBooleanAdvancedSetting(currentAdvancedSettings, AdvancedSettingKeys.DnsAllowHTTP3, currentWindowsAdvancedSettings.EnableHttp3ForDns);
@@ -181,7 +182,7 @@ namespace Sollenix.Service.Upgrade.Migration
                 var result = (SecureDnsFilteringMethod)(advancedSetting.SelectedIndex + 1);
                 // Reached only when SelectedIndex is -1, which means no item was selected in the
                 // old drop box.
-                if (result == SecureDnsFilteringMethod.Unspecified)
+                if (result == SecureDnsFilteringMethod.Unknown)
                 {
                     Logger.Warn("Invalid secure dns filtering method value: {0}. Use default value = {1}", advancedSetting.SelectedIndex, defaultValue);
                     return defaultValue;
