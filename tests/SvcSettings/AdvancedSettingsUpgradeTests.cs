@@ -3,7 +3,6 @@ using Sollenix.Commons.Model.Settings;
 using Sollenix.Global.Model.Protobuf;
 using Sollenix.Global.Settings;
 using Sollenix.Service.Upgrade.Migration;
-using AdvancedSettingKeys = Sollenix.Commons.Constants.Settings.AdvancedSettings;
 
 namespace Sollenix.Tests.SvcSettings
 {

@@ -12,7 +12,6 @@ using Sollenix.Service.Settings;
 using SolleNix.Utils.Base.Logging;
 using SolleNix.Utils.SettingsUpgrade.Migration;
 using SolleNix.Utils.Workaround;
-using AdvancedSettingKeys = Sollenix.Commons.Constants.Settings.AdvancedSettings;
 
 namespace Sollenix.Service.Upgrade.Migration
 {
