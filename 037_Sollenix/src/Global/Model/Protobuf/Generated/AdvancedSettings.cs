@@ -24,7 +24,7 @@ namespace Sollenix.Global.Model.Protobuf {
     static AdvancedSettingsReflection() {
       byte[] descriptorData = global::System.Convert.FromBase64String(
           string.Concat(
-            "ChdhZHZhbmNlZF9zZXR0aW5ncy5wcm90bxIMZ2xvYmFsX21vZGVsIucRChdX",
+            "ChdhZHZhbmNlZF9zZXR0aW5ncy5wcm90bxIMZ2xvYmFsX21vZGVsIoMUChdX",
             "aW5kb3dzQWR2YW5jZWRTZXR0aW5ncxJLChtleGNsdWRlX2FwcHNfZnJvbV9m",
             "aWx0ZXJpbmcYASABKAsyJi5nbG9iYWxfbW9kZWwuRXhjbHVkZUFwcHNGcm9t",
             "RmlsdGVyaW5nElQKIGV4Y2x1ZGVfaXBfcmFuZ2VzX2Zyb21fZmlsdGVyaW5n",
@@ -75,77 +75,88 @@ namespace Sollenix.Global.Model.Protobuf {
             "X21vZGVsLkJvb2xlYW5BZHZhbmNlZFNldHRpbmcSOwoNc2hvd19vbl9zdGFy",
             "dBgfIAEoCzIkLmdsb2JhbF9tb2RlbC5Cb29sZWFuQWR2YW5jZWRTZXR0aW5n",
             "EkUKF2ZpbHRlcl9vbl9zZXJ2aWNlX3N0YXJ0GCAgASgLMiQuZ2xvYmFsX21v",
-            "ZGVsLkJvb2xlYW5BZHZhbmNlZFNldHRpbmciqgEKGEV4Y2x1ZGVBcHBzRnJv",
-            "bUZpbHRlcmluZxJJChtleGNsdWRlX2FwcHNfZnJvbV9maWx0ZXJpbmcYASAB",
-            "KAsyJC5nbG9iYWxfbW9kZWwuQm9vbGVhbkFkdmFuY2VkU2V0dGluZxJDChZm",
-            "aWx0ZXJpbmdfZXhjbHVkZV9wYXRoGAIgASgLMiMuZ2xvYmFsX21vZGVsLlN0",
-            "cmluZ0FkdmFuY2VkU2V0dGluZyKtAQocRXhjbHVkZUlwUmFuZ2VzRnJvbUZp",
-            "bHRlcmluZxI/ChFleGNsdWRlX2lwX3JhbmdlcxgBIAEoCzIkLmdsb2JhbF9t",
-            "b2RlbC5Cb29sZWFuQWR2YW5jZWRTZXR0aW5nEkwKF2V4Y2x1ZGVkX2lwX3Jh",
-            "bmdlc19saXN0GAIgASgLMisuZ2xvYmFsX21vZGVsLlJlcGVhdGVkU3RyaW5n",
-            "QWR2YW5jZWRTZXR0aW5nIvoBCh5UY3BLZWVwYWxpdmVGb3JPdXRnb2luZ1Nv",
-            "Y2tldHMSQgoUZW5hYmxlX3RjcF9rZWVwYWxpdmUYASABKAsyJC5nbG9iYWxf",
-            "bW9kZWwuQm9vbGVhbkFkdmFuY2VkU2V0dGluZxJICht0Y3Bfa2VlcGFsaXZl",
-            "X2lkbGVfaW50ZXJ2YWwYAiABKAsyIy5nbG9iYWxfbW9kZWwuVWludDMyQWR2",
-            "YW5jZWRTZXR0aW5nEkoKHXRjcF9rZWVwYWxpdmVfdGltZW91dF9zZWNvbmRz",
-            "GAMgASgLMiMuZ2xvYmFsX21vZGVsLlVpbnQzMkFkdmFuY2VkU2V0dGluZyLh",
-            "AwoTRG5zRmFsbGJhY2tTZXR0aW5ncxJJChtlbmFibGVfb25fdXBzdHJlYW1z",
-            "X2ZhaWx1cmUYASABKAsyJC5nbG9iYWxfbW9kZWwuQm9vbGVhbkFkdmFuY2Vk",
-            "U2V0dGluZxI6CgRtb2RlGAIgASgLMiwuZ2xvYmFsX21vZGVsLkRuc0ZhbGxi",
-            "YWNrTW9kZUFkdmFuY2VkU2V0dGluZxJFChBjdXN0b21fZmFsbGJhY2tzGAMg",
-            "ASgLMisuZ2xvYmFsX21vZGVsLlJlcGVhdGVkU3RyaW5nQWR2YW5jZWRTZXR0",
-            "aW5nEjwKDnVzZV9vbl90aW1lb3V0GAQgASgLMiQuZ2xvYmFsX21vZGVsLkJv",
-            "b2xlYW5BZHZhbmNlZFNldHRpbmcSOwoOY3VzdG9tX3RpbWVvdXQYBSABKAsy",
-            "Iy5nbG9iYWxfbW9kZWwuVWludDMyQWR2YW5jZWRTZXR0aW5nEkAKEnVzZV9m",
-            "b3JfZXhjbHVzaW9ucxgGIAEoCzIkLmdsb2JhbF9tb2RlbC5Cb29sZWFuQWR2",
-            "YW5jZWRTZXR0aW5nEj8KCmV4Y2x1c2lvbnMYByABKAsyKy5nbG9iYWxfbW9k",
-            "ZWwuUmVwZWF0ZWRTdHJpbmdBZHZhbmNlZFNldHRpbmcirQIKF0Jsb2NraW5n",
-            "TW9kZUZvckRuc1J1bGVzEkgKFWFkYmxvY2tfYmxvY2tpbmdfbW9kZRgBIAEo",
-            "CzIpLmdsb2JhbF9tb2RlbC5CbG9ja2luZ01vZGVBZHZhbmNlZFNldHRpbmcS",
-            "RAoRZG5zX2Jsb2NraW5nX21vZGUYAiABKAsyKS5nbG9iYWxfbW9kZWwuQmxv",
-            "Y2tpbmdNb2RlQWR2YW5jZWRTZXR0aW5nEkAKE2N1c3RvbV9pcHY0X2FkZHJl",
-            "c3MYAyABKAsyIy5nbG9iYWxfbW9kZWwuU3RyaW5nQWR2YW5jZWRTZXR0aW5n",
-            "EkAKE2N1c3RvbV9pcHY2X2FkZHJlc3MYBCABKAsyIy5nbG9iYWxfbW9kZWwu",
-            "U3RyaW5nQWR2YW5jZWRTZXR0aW5nIq4BCg9GaWx0ZXJTZWN1cmVEbnMSPwoR",
-            "ZmlsdGVyX3NlY3VyZV9kbnMYASABKAsyJC5nbG9iYWxfbW9kZWwuQm9vbGVh",
-            "bkFkdmFuY2VkU2V0dGluZxJaChtzZWN1cmVfZG5zX2ZpbHRlcmluZ19tZXRo",
-            "b2QYAiABKAsyNS5nbG9iYWxfbW9kZWwuU2VjdXJlRG5zRmlsdGVyaW5nTWV0",
-            "aG9kQWR2YW5jZWRTZXR0aW5nIjgKFkJvb2xlYW5BZHZhbmNlZFNldHRpbmcS",
-            "DQoFdmFsdWUYASABKAgSDwoHZW5hYmxlZBgCIAEoCCI3ChVVaW50MzJBZHZh",
-            "bmNlZFNldHRpbmcSDQoFdmFsdWUYASABKA0SDwoHZW5hYmxlZBgCIAEoCCI3",
-            "ChVTdHJpbmdBZHZhbmNlZFNldHRpbmcSDQoFdmFsdWUYASABKAkSDwoHZW5h",
-            "YmxlZBgCIAEoCCI/Ch1SZXBlYXRlZFN0cmluZ0FkdmFuY2VkU2V0dGluZxIN",
-            "CgV2YWx1ZRgBIAMoCRIPCgdlbmFibGVkGAIgASgIIl8KHkRuc0ZhbGxiYWNr",
-            "TW9kZUFkdmFuY2VkU2V0dGluZxIsCgV2YWx1ZRgBIAEoDjIdLmdsb2JhbF9t",
-            "b2RlbC5EbnNGYWxsYmFja01vZGUSDwoHZW5hYmxlZBgCIAEoCCJcChtCbG9j",
-            "a2luZ01vZGVBZHZhbmNlZFNldHRpbmcSLAoFdmFsdWUYASABKA4yHS5nbG9i",
-            "YWxfbW9kZWwuRG5zQmxvY2tpbmdNb2RlEg8KB2VuYWJsZWQYAiABKAgicQon",
-            "U2VjdXJlRG5zRmlsdGVyaW5nTWV0aG9kQWR2YW5jZWRTZXR0aW5nEjUKBXZh",
-            "bHVlGAEgASgOMiYuZ2xvYmFsX21vZGVsLlNlY3VyZURuc0ZpbHRlcmluZ01l",
-            "dGhvZBIPCgdlbmFibGVkGAIgASgIKtkBCg9EbnNGYWxsYmFja01vZGUSGwoX",
-            "RG5zRmFsbGJhY2tNb2RlX3Vua25vd24QABIYChREbnNGYWxsYmFja01vZGVf",
-            "bm9uZRABEhoKFkRuc0ZhbGxiYWNrTW9kZV9zeXN0ZW0QAhIaChZEbnNGYWxs",
-            "YmFja01vZGVfY3VzdG9tEAMSGwoXRG5zRmFsbGJhY2tNb2RlX2VuYWJsZWQQ",
-            "BBIcChhEbnNGYWxsYmFja01vZGVfZmFpbHNhZmUQBRIcChhEbnNGYWxsYmFj",
-            "a01vZGVfZGlzYWJsZWQQBiqbAgoPRG5zQmxvY2tpbmdNb2RlEhsKF0Ruc0Js",
-            "b2NraW5nTW9kZV91bmtub3duEAASGwoXRG5zQmxvY2tpbmdNb2RlX3JlZnVz",
-            "ZWQQARIcChhEbnNCbG9ja2luZ01vZGVfbnhkb21haW4QAhIbChdEbnNCbG9j",
-            "a2luZ01vZGVfYWRkcmVzcxADEicKI0Ruc0Jsb2NraW5nTW9kZV91bnNwZWNp",
-            "ZmllZF9hZGRyZXNzEAQSIAocRG5zQmxvY2tpbmdNb2RlX2lwdjRfYWRkcmVz",
-            "cxAFEiYKIkRuc0Jsb2NraW5nTW9kZV9zZW5kX2h0dHA0MDNfZXJyb3IQBxIg",
-            "ChxEbnNCbG9ja2luZ01vZGVfaXB2Nl9hZGRyZXNzEAgqnAIKGFNlY3VyZURu",
-            "c0ZpbHRlcmluZ01ldGhvZBIkCiBTZWN1cmVEbnNGaWx0ZXJpbmdNZXRob2Rf",
-            "dW5rbm93bhAAEjEKLVNlY3VyZURuc0ZpbHRlcmluZ01ldGhvZF9maWx0ZXJf",
-            "dHJhbnNwYXJlbnRseRABEjoKNlNlY3VyZURuc0ZpbHRlcmluZ01ldGhvZF9y",
-            "ZWRpcmVjdF90b19jaG9zZW5fZG5zX3NlcnZlchACEiEKHVNlY3VyZURuc0Zp",
-            "bHRlcmluZ01ldGhvZF9kb19oEAMSIwofU2VjdXJlRG5zRmlsdGVyaW5nTWV0",
-            "aG9kX3BsYWluMRAEEiMKH1NlY3VyZURuc0ZpbHRlcmluZ01ldGhvZF9wbGFp",
-            "bjIQBUIhqgIeU29sbGVuaXguR2xvYmFsLk1vZGVsLlByb3RvYnVmYgZwcm90",
-            "bzM="));
+            "ZGVsLkJvb2xlYW5BZHZhbmNlZFNldHRpbmcSTQogY2xpZW50X2hlbGxvX3Nw",
+            "bGl0X2ZyYWdtZW50X3NpemUYISABKAsyIy5nbG9iYWxfbW9kZWwuVWludDMy",
+            "QWR2YW5jZWRTZXR0aW5nEkUKGGh0dHBfc3BsaXRfZnJhZ21lbnRfc2l6ZRgi",
+            "IAEoCzIjLmdsb2JhbF9tb2RlbC5VaW50MzJBZHZhbmNlZFNldHRpbmcSQQoT",
+            "aHR0cF9zcGFjZV9qdWdnbGluZxgjIAEoCzIkLmdsb2JhbF9tb2RlbC5Cb29s",
+            "ZWFuQWR2YW5jZWRTZXR0aW5nEkEKE3RjcF9mYXN0X29wZW5fYmxvY2sYJCAB",
+            "KAsyJC5nbG9iYWxfbW9kZWwuQm9vbGVhbkFkdmFuY2VkU2V0dGluZyKqAQoY",
+            "RXhjbHVkZUFwcHNGcm9tRmlsdGVyaW5nEkkKG2V4Y2x1ZGVfYXBwc19mcm9t",
+            "X2ZpbHRlcmluZxgBIAEoCzIkLmdsb2JhbF9tb2RlbC5Cb29sZWFuQWR2YW5j",
+            "ZWRTZXR0aW5nEkMKFmZpbHRlcmluZ19leGNsdWRlX3BhdGgYAiABKAsyIy5n",
+            "bG9iYWxfbW9kZWwuU3RyaW5nQWR2YW5jZWRTZXR0aW5nIq0BChxFeGNsdWRl",
+            "SXBSYW5nZXNGcm9tRmlsdGVyaW5nEj8KEWV4Y2x1ZGVfaXBfcmFuZ2VzGAEg",
+            "ASgLMiQuZ2xvYmFsX21vZGVsLkJvb2xlYW5BZHZhbmNlZFNldHRpbmcSTAoX",
+            "ZXhjbHVkZWRfaXBfcmFuZ2VzX2xpc3QYAiABKAsyKy5nbG9iYWxfbW9kZWwu",
+            "UmVwZWF0ZWRTdHJpbmdBZHZhbmNlZFNldHRpbmci+gEKHlRjcEtlZXBhbGl2",
+            "ZUZvck91dGdvaW5nU29ja2V0cxJCChRlbmFibGVfdGNwX2tlZXBhbGl2ZRgB",
+            "IAEoCzIkLmdsb2JhbF9tb2RlbC5Cb29sZWFuQWR2YW5jZWRTZXR0aW5nEkgK",
+            "G3RjcF9rZWVwYWxpdmVfaWRsZV9pbnRlcnZhbBgCIAEoCzIjLmdsb2JhbF9t",
+            "b2RlbC5VaW50MzJBZHZhbmNlZFNldHRpbmcSSgoddGNwX2tlZXBhbGl2ZV90",
+            "aW1lb3V0X3NlY29uZHMYAyABKAsyIy5nbG9iYWxfbW9kZWwuVWludDMyQWR2",
+            "YW5jZWRTZXR0aW5nIuEDChNEbnNGYWxsYmFja1NldHRpbmdzEkkKG2VuYWJs",
+            "ZV9vbl91cHN0cmVhbXNfZmFpbHVyZRgBIAEoCzIkLmdsb2JhbF9tb2RlbC5C",
+            "b29sZWFuQWR2YW5jZWRTZXR0aW5nEjoKBG1vZGUYAiABKAsyLC5nbG9iYWxf",
+            "bW9kZWwuRG5zRmFsbGJhY2tNb2RlQWR2YW5jZWRTZXR0aW5nEkUKEGN1c3Rv",
+            "bV9mYWxsYmFja3MYAyABKAsyKy5nbG9iYWxfbW9kZWwuUmVwZWF0ZWRTdHJp",
+            "bmdBZHZhbmNlZFNldHRpbmcSPAoOdXNlX29uX3RpbWVvdXQYBCABKAsyJC5n",
+            "bG9iYWxfbW9kZWwuQm9vbGVhbkFkdmFuY2VkU2V0dGluZxI7Cg5jdXN0b21f",
+            "dGltZW91dBgFIAEoCzIjLmdsb2JhbF9tb2RlbC5VaW50MzJBZHZhbmNlZFNl",
+            "dHRpbmcSQAoSdXNlX2Zvcl9leGNsdXNpb25zGAYgASgLMiQuZ2xvYmFsX21v",
+            "ZGVsLkJvb2xlYW5BZHZhbmNlZFNldHRpbmcSPwoKZXhjbHVzaW9ucxgHIAEo",
+            "CzIrLmdsb2JhbF9tb2RlbC5SZXBlYXRlZFN0cmluZ0FkdmFuY2VkU2V0dGlu",
+            "ZyKtAgoXQmxvY2tpbmdNb2RlRm9yRG5zUnVsZXMSSAoVYWRibG9ja19ibG9j",
+            "a2luZ19tb2RlGAEgASgLMikuZ2xvYmFsX21vZGVsLkJsb2NraW5nTW9kZUFk",
+            "dmFuY2VkU2V0dGluZxJEChFkbnNfYmxvY2tpbmdfbW9kZRgCIAEoCzIpLmds",
+            "b2JhbF9tb2RlbC5CbG9ja2luZ01vZGVBZHZhbmNlZFNldHRpbmcSQAoTY3Vz",
+            "dG9tX2lwdjRfYWRkcmVzcxgDIAEoCzIjLmdsb2JhbF9tb2RlbC5TdHJpbmdB",
+            "ZHZhbmNlZFNldHRpbmcSQAoTY3VzdG9tX2lwdjZfYWRkcmVzcxgEIAEoCzIj",
+            "Lmdsb2JhbF9tb2RlbC5TdHJpbmdBZHZhbmNlZFNldHRpbmcirgEKD0ZpbHRl",
+            "clNlY3VyZURucxI/ChFmaWx0ZXJfc2VjdXJlX2RucxgBIAEoCzIkLmdsb2Jh",
+            "bF9tb2RlbC5Cb29sZWFuQWR2YW5jZWRTZXR0aW5nEloKG3NlY3VyZV9kbnNf",
+            "ZmlsdGVyaW5nX21ldGhvZBgCIAEoCzI1Lmdsb2JhbF9tb2RlbC5TZWN1cmVE",
+            "bnNGaWx0ZXJpbmdNZXRob2RBZHZhbmNlZFNldHRpbmciOAoWQm9vbGVhbkFk",
+            "dmFuY2VkU2V0dGluZxINCgV2YWx1ZRgBIAEoCBIPCgdlbmFibGVkGAIgASgI",
+            "IjcKFVVpbnQzMkFkdmFuY2VkU2V0dGluZxINCgV2YWx1ZRgBIAEoDRIPCgdl",
+            "bmFibGVkGAIgASgIIjcKFVN0cmluZ0FkdmFuY2VkU2V0dGluZxINCgV2YWx1",
+            "ZRgBIAEoCRIPCgdlbmFibGVkGAIgASgIIj8KHVJlcGVhdGVkU3RyaW5nQWR2",
+            "YW5jZWRTZXR0aW5nEg0KBXZhbHVlGAEgAygJEg8KB2VuYWJsZWQYAiABKAgi",
+            "XwoeRG5zRmFsbGJhY2tNb2RlQWR2YW5jZWRTZXR0aW5nEiwKBXZhbHVlGAEg",
+            "ASgOMh0uZ2xvYmFsX21vZGVsLkRuc0ZhbGxiYWNrTW9kZRIPCgdlbmFibGVk",
+            "GAIgASgIIlwKG0Jsb2NraW5nTW9kZUFkdmFuY2VkU2V0dGluZxIsCgV2YWx1",
+            "ZRgBIAEoDjIdLmdsb2JhbF9tb2RlbC5EbnNCbG9ja2luZ01vZGUSDwoHZW5h",
+            "YmxlZBgCIAEoCCJxCidTZWN1cmVEbnNGaWx0ZXJpbmdNZXRob2RBZHZhbmNl",
+            "ZFNldHRpbmcSNQoFdmFsdWUYASABKA4yJi5nbG9iYWxfbW9kZWwuU2VjdXJl",
+            "RG5zRmlsdGVyaW5nTWV0aG9kEg8KB2VuYWJsZWQYAiABKAgq2QEKD0Ruc0Zh",
+            "bGxiYWNrTW9kZRIbChdEbnNGYWxsYmFja01vZGVfdW5rbm93bhAAEhgKFERu",
+            "c0ZhbGxiYWNrTW9kZV9ub25lEAESGgoWRG5zRmFsbGJhY2tNb2RlX3N5c3Rl",
+            "bRACEhoKFkRuc0ZhbGxiYWNrTW9kZV9jdXN0b20QAxIbChdEbnNGYWxsYmFj",
+            "a01vZGVfZW5hYmxlZBAEEhwKGERuc0ZhbGxiYWNrTW9kZV9mYWlsc2FmZRAF",
+            "EhwKGERuc0ZhbGxiYWNrTW9kZV9kaXNhYmxlZBAGKvwCCg9EbnNCbG9ja2lu",
+            "Z01vZGUSGwoXRG5zQmxvY2tpbmdNb2RlX3Vua25vd24QABIbChdEbnNCbG9j",
+            "a2luZ01vZGVfcmVmdXNlZBABEhwKGERuc0Jsb2NraW5nTW9kZV9ueGRvbWFp",
+            "bhACEhsKF0Ruc0Jsb2NraW5nTW9kZV9hZGRyZXNzEAMSJwojRG5zQmxvY2tp",
+            "bmdNb2RlX3Vuc3BlY2lmaWVkX2FkZHJlc3MQBBIgChxEbnNCbG9ja2luZ01v",
+            "ZGVfaXB2NF9hZGRyZXNzEAUSJgoiRG5zQmxvY2tpbmdNb2RlX3NlbmRfaHR0",
+            "cDQwM19lcnJvchAHEiAKHERuc0Jsb2NraW5nTW9kZV9pcHY2X2FkZHJlc3MQ",
+            "CBIdChlEbnNCbG9ja2luZ01vZGVfY3VzdG9tX2lwEAkSIAocRG5zQmxvY2tp",
+            "bmdNb2RlX21hY2hpbmVfbmFtZRAKEh4KGkRuc0Jsb2NraW5nTW9kZV9kZWZh",
+            "dWx0X2lwEAsqoQMKGFNlY3VyZURuc0ZpbHRlcmluZ01ldGhvZBIkCiBTZWN1",
+            "cmVEbnNGaWx0ZXJpbmdNZXRob2RfdW5rbm93bhAAEjEKLVNlY3VyZURuc0Zp",
+            "bHRlcmluZ01ldGhvZF9maWx0ZXJfdHJhbnNwYXJlbnRseRABEjoKNlNlY3Vy",
+            "ZURuc0ZpbHRlcmluZ01ldGhvZF9yZWRpcmVjdF90b19jaG9zZW5fZG5zX3Nl",
+            "cnZlchACEiEKHVNlY3VyZURuc0ZpbHRlcmluZ01ldGhvZF9kb19oEAMSIwof",
+            "U2VjdXJlRG5zRmlsdGVyaW5nTWV0aG9kX3BsYWluMRAEEiMKH1NlY3VyZURu",
+            "c0ZpbHRlcmluZ01ldGhvZF9wbGFpbjIQBRIqCiZTZWN1cmVEbnNGaWx0ZXJp",
+            "bmdNZXRob2RfZHJvcF9yZXF1ZXN0cxAGEikKJVNlY3VyZURuc0ZpbHRlcmlu",
+            "Z01ldGhvZF9hbGxfcmVxdWVzdHMQBxIsCihTZWN1cmVEbnNGaWx0ZXJpbmdN",
+            "ZXRob2RfdGhlc2VfcHJvdG9jb2xzEAhCIaoCHlNvbGxlbml4Lkdsb2JhbC5N",
+            "b2RlbC5Qcm90b2J1ZmIGcHJvdG8z"));
       descriptor = pbr::FileDescriptor.FromGeneratedCode(descriptorData,
           new pbr::FileDescriptor[] { },
           new pbr::GeneratedClrTypeInfo(new[] {typeof(global::Sollenix.Global.Model.Protobuf.DnsFallbackMode), typeof(global::Sollenix.Global.Model.Protobuf.DnsBlockingMode), typeof(global::Sollenix.Global.Model.Protobuf.SecureDnsFilteringMethod), }, null, new pbr::GeneratedClrTypeInfo[] {
-            new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.Global.Model.Protobuf.WindowsAdvancedSettings), global::Sollenix.Global.Model.Protobuf.WindowsAdvancedSettings.Parser, new[]{ "ExcludeAppsFromFiltering", "ExcludeIpRangesFromFiltering", "TcpKeepaliveForOutgoingSockets", "UseRedirectDriver", "FilterLocalhost", "ShowQuic", "EnableHttp3Filtering", "CompressHttpBody", "BlockJava", "BlockBrowserFlash", "FragmentationDelay", "IncreaseFirstPacketSize", "EnforceCertificateTransparency", "EnableOcspCheck", "EnableEch", "DnsFallback", "EnableServfailOnUpstreamsFailure", "DnsCustomBootstraps", "BlockingModeForDnsRules", "WifiExclusionsDns", "FilterSecureDns", "EnableDnsTransparent", "BlockEch", "EnableHttp3ForDns", "EnableParallelUpstreamQueries", "EnablePopupNotifications", "EnableFiltersUpdateNotifications", "AbpFiltersDetectionEnabled", "EnableHarWriting", "ShowSollenixVpnInSettings", "ShowOnStart", "FilterOnServiceStart" }, null, null, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.Global.Model.Protobuf.WindowsAdvancedSettings), global::Sollenix.Global.Model.Protobuf.WindowsAdvancedSettings.Parser, new[]{ "ExcludeAppsFromFiltering", "ExcludeIpRangesFromFiltering", "TcpKeepaliveForOutgoingSockets", "UseRedirectDriver", "FilterLocalhost", "ShowQuic", "EnableHttp3Filtering", "CompressHttpBody", "BlockJava", "BlockBrowserFlash", "FragmentationDelay", "IncreaseFirstPacketSize", "EnforceCertificateTransparency", "EnableOcspCheck", "EnableEch", "DnsFallback", "EnableServfailOnUpstreamsFailure", "DnsCustomBootstraps", "BlockingModeForDnsRules", "WifiExclusionsDns", "FilterSecureDns", "EnableDnsTransparent", "BlockEch", "EnableHttp3ForDns", "EnableParallelUpstreamQueries", "EnablePopupNotifications", "EnableFiltersUpdateNotifications", "AbpFiltersDetectionEnabled", "EnableHarWriting", "ShowSollenixVpnInSettings", "ShowOnStart", "FilterOnServiceStart", "ClientHelloSplitFragmentSize", "HttpSplitFragmentSize", "HttpSpaceJuggling", "TcpFastOpenBlock" }, null, null, null, null),
             new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.Global.Model.Protobuf.ExcludeAppsFromFiltering), global::Sollenix.Global.Model.Protobuf.ExcludeAppsFromFiltering.Parser, new[]{ "ExcludeAppsFromFiltering_", "FilteringExcludePath" }, null, null, null, null),
             new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.Global.Model.Protobuf.ExcludeIpRangesFromFiltering), global::Sollenix.Global.Model.Protobuf.ExcludeIpRangesFromFiltering.Parser, new[]{ "ExcludeIpRanges", "ExcludedIpRangesList" }, null, null, null, null),
             new pbr::GeneratedClrTypeInfo(typeof(global::Sollenix.Global.Model.Protobuf.TcpKeepaliveForOutgoingSockets), global::Sollenix.Global.Model.Protobuf.TcpKeepaliveForOutgoingSockets.Parser, new[]{ "EnableTcpKeepalive", "TcpKeepaliveIdleInterval", "TcpKeepaliveTimeoutSeconds" }, null, null, null, null),
@@ -237,6 +248,10 @@ namespace Sollenix.Global.Model.Protobuf {
       showSollenixVpnInSettings_ = other.showSollenixVpnInSettings_ != null ? other.showSollenixVpnInSettings_.Clone() : null;
       showOnStart_ = other.showOnStart_ != null ? other.showOnStart_.Clone() : null;
       filterOnServiceStart_ = other.filterOnServiceStart_ != null ? other.filterOnServiceStart_.Clone() : null;
+      clientHelloSplitFragmentSize_ = other.clientHelloSplitFragmentSize_ != null ? other.clientHelloSplitFragmentSize_.Clone() : null;
+      httpSplitFragmentSize_ = other.httpSplitFragmentSize_ != null ? other.httpSplitFragmentSize_.Clone() : null;
+      httpSpaceJuggling_ = other.httpSpaceJuggling_ != null ? other.httpSpaceJuggling_.Clone() : null;
+      tcpFastOpenBlock_ = other.tcpFastOpenBlock_ != null ? other.tcpFastOpenBlock_.Clone() : null;
       _unknownFields = pb::UnknownFieldSet.Clone(other._unknownFields);
     }
 
@@ -630,6 +645,57 @@ namespace Sollenix.Global.Model.Protobuf {
       }
     }
 
+    /// <summary>Field number for the "client_hello_split_fragment_size" field.</summary>
+    public const int ClientHelloSplitFragmentSizeFieldNumber = 33;
+    private global::Sollenix.Global.Model.Protobuf.Uint32AdvancedSetting clientHelloSplitFragmentSize_;
+    /// <summary>
+    /// Read by the service's validators, defaults and migrations; no group holds them.
+    /// </summary>
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public global::Sollenix.Global.Model.Protobuf.Uint32AdvancedSetting ClientHelloSplitFragmentSize {
+      get { return clientHelloSplitFragmentSize_; }
+      set {
+        clientHelloSplitFragmentSize_ = value;
+      }
+    }
+
+    /// <summary>Field number for the "http_split_fragment_size" field.</summary>
+    public const int HttpSplitFragmentSizeFieldNumber = 34;
+    private global::Sollenix.Global.Model.Protobuf.Uint32AdvancedSetting httpSplitFragmentSize_;
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public global::Sollenix.Global.Model.Protobuf.Uint32AdvancedSetting HttpSplitFragmentSize {
+      get { return httpSplitFragmentSize_; }
+      set {
+        httpSplitFragmentSize_ = value;
+      }
+    }
+
+    /// <summary>Field number for the "http_space_juggling" field.</summary>
+    public const int HttpSpaceJugglingFieldNumber = 35;
+    private global::Sollenix.Global.Model.Protobuf.BooleanAdvancedSetting httpSpaceJuggling_;
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public global::Sollenix.Global.Model.Protobuf.BooleanAdvancedSetting HttpSpaceJuggling {
+      get { return httpSpaceJuggling_; }
+      set {
+        httpSpaceJuggling_ = value;
+      }
+    }
+
+    /// <summary>Field number for the "tcp_fast_open_block" field.</summary>
+    public const int TcpFastOpenBlockFieldNumber = 36;
+    private global::Sollenix.Global.Model.Protobuf.BooleanAdvancedSetting tcpFastOpenBlock_;
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public global::Sollenix.Global.Model.Protobuf.BooleanAdvancedSetting TcpFastOpenBlock {
+      get { return tcpFastOpenBlock_; }
+      set {
+        tcpFastOpenBlock_ = value;
+      }
+    }
+
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     public override bool Equals(object other) {
@@ -677,6 +743,10 @@ namespace Sollenix.Global.Model.Protobuf {
       if (!object.Equals(ShowSollenixVpnInSettings, other.ShowSollenixVpnInSettings)) return false;
       if (!object.Equals(ShowOnStart, other.ShowOnStart)) return false;
       if (!object.Equals(FilterOnServiceStart, other.FilterOnServiceStart)) return false;
+      if (!object.Equals(ClientHelloSplitFragmentSize, other.ClientHelloSplitFragmentSize)) return false;
+      if (!object.Equals(HttpSplitFragmentSize, other.HttpSplitFragmentSize)) return false;
+      if (!object.Equals(HttpSpaceJuggling, other.HttpSpaceJuggling)) return false;
+      if (!object.Equals(TcpFastOpenBlock, other.TcpFastOpenBlock)) return false;
       return Equals(_unknownFields, other._unknownFields);
     }
 
@@ -716,6 +786,10 @@ namespace Sollenix.Global.Model.Protobuf {
       if (showSollenixVpnInSettings_ != null) hash ^= ShowSollenixVpnInSettings.GetHashCode();
       if (showOnStart_ != null) hash ^= ShowOnStart.GetHashCode();
       if (filterOnServiceStart_ != null) hash ^= FilterOnServiceStart.GetHashCode();
+      if (clientHelloSplitFragmentSize_ != null) hash ^= ClientHelloSplitFragmentSize.GetHashCode();
+      if (httpSplitFragmentSize_ != null) hash ^= HttpSplitFragmentSize.GetHashCode();
+      if (httpSpaceJuggling_ != null) hash ^= HttpSpaceJuggling.GetHashCode();
+      if (tcpFastOpenBlock_ != null) hash ^= TcpFastOpenBlock.GetHashCode();
       if (_unknownFields != null) {
         hash ^= _unknownFields.GetHashCode();
       }
@@ -862,6 +936,22 @@ namespace Sollenix.Global.Model.Protobuf {
         output.WriteRawTag(130, 2);
         output.WriteMessage(FilterOnServiceStart);
       }
+      if (clientHelloSplitFragmentSize_ != null) {
+        output.WriteRawTag(138, 2);
+        output.WriteMessage(ClientHelloSplitFragmentSize);
+      }
+      if (httpSplitFragmentSize_ != null) {
+        output.WriteRawTag(146, 2);
+        output.WriteMessage(HttpSplitFragmentSize);
+      }
+      if (httpSpaceJuggling_ != null) {
+        output.WriteRawTag(154, 2);
+        output.WriteMessage(HttpSpaceJuggling);
+      }
+      if (tcpFastOpenBlock_ != null) {
+        output.WriteRawTag(162, 2);
+        output.WriteMessage(TcpFastOpenBlock);
+      }
       if (_unknownFields != null) {
         _unknownFields.WriteTo(output);
       }
@@ -1000,6 +1090,22 @@ namespace Sollenix.Global.Model.Protobuf {
         output.WriteRawTag(130, 2);
         output.WriteMessage(FilterOnServiceStart);
       }
+      if (clientHelloSplitFragmentSize_ != null) {
+        output.WriteRawTag(138, 2);
+        output.WriteMessage(ClientHelloSplitFragmentSize);
+      }
+      if (httpSplitFragmentSize_ != null) {
+        output.WriteRawTag(146, 2);
+        output.WriteMessage(HttpSplitFragmentSize);
+      }
+      if (httpSpaceJuggling_ != null) {
+        output.WriteRawTag(154, 2);
+        output.WriteMessage(HttpSpaceJuggling);
+      }
+      if (tcpFastOpenBlock_ != null) {
+        output.WriteRawTag(162, 2);
+        output.WriteMessage(TcpFastOpenBlock);
+      }
       if (_unknownFields != null) {
         _unknownFields.WriteTo(ref output);
       }
@@ -1105,6 +1211,18 @@ namespace Sollenix.Global.Model.Protobuf {
       }
       if (filterOnServiceStart_ != null) {
         size += 2 + pb::CodedOutputStream.ComputeMessageSize(FilterOnServiceStart);
+      }
+      if (clientHelloSplitFragmentSize_ != null) {
+        size += 2 + pb::CodedOutputStream.ComputeMessageSize(ClientHelloSplitFragmentSize);
+      }
+      if (httpSplitFragmentSize_ != null) {
+        size += 2 + pb::CodedOutputStream.ComputeMessageSize(HttpSplitFragmentSize);
+      }
+      if (httpSpaceJuggling_ != null) {
+        size += 2 + pb::CodedOutputStream.ComputeMessageSize(HttpSpaceJuggling);
+      }
+      if (tcpFastOpenBlock_ != null) {
+        size += 2 + pb::CodedOutputStream.ComputeMessageSize(TcpFastOpenBlock);
       }
       if (_unknownFields != null) {
         size += _unknownFields.CalculateSize();
@@ -1309,6 +1427,30 @@ namespace Sollenix.Global.Model.Protobuf {
           FilterOnServiceStart = new global::Sollenix.Global.Model.Protobuf.BooleanAdvancedSetting();
         }
         FilterOnServiceStart.MergeFrom(other.FilterOnServiceStart);
+      }
+      if (other.clientHelloSplitFragmentSize_ != null) {
+        if (clientHelloSplitFragmentSize_ == null) {
+          ClientHelloSplitFragmentSize = new global::Sollenix.Global.Model.Protobuf.Uint32AdvancedSetting();
+        }
+        ClientHelloSplitFragmentSize.MergeFrom(other.ClientHelloSplitFragmentSize);
+      }
+      if (other.httpSplitFragmentSize_ != null) {
+        if (httpSplitFragmentSize_ == null) {
+          HttpSplitFragmentSize = new global::Sollenix.Global.Model.Protobuf.Uint32AdvancedSetting();
+        }
+        HttpSplitFragmentSize.MergeFrom(other.HttpSplitFragmentSize);
+      }
+      if (other.httpSpaceJuggling_ != null) {
+        if (httpSpaceJuggling_ == null) {
+          HttpSpaceJuggling = new global::Sollenix.Global.Model.Protobuf.BooleanAdvancedSetting();
+        }
+        HttpSpaceJuggling.MergeFrom(other.HttpSpaceJuggling);
+      }
+      if (other.tcpFastOpenBlock_ != null) {
+        if (tcpFastOpenBlock_ == null) {
+          TcpFastOpenBlock = new global::Sollenix.Global.Model.Protobuf.BooleanAdvancedSetting();
+        }
+        TcpFastOpenBlock.MergeFrom(other.TcpFastOpenBlock);
       }
       _unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);
     }
@@ -1549,6 +1691,34 @@ namespace Sollenix.Global.Model.Protobuf {
             input.ReadMessage(FilterOnServiceStart);
             break;
           }
+          case 266: {
+            if (clientHelloSplitFragmentSize_ == null) {
+              ClientHelloSplitFragmentSize = new global::Sollenix.Global.Model.Protobuf.Uint32AdvancedSetting();
+            }
+            input.ReadMessage(ClientHelloSplitFragmentSize);
+            break;
+          }
+          case 274: {
+            if (httpSplitFragmentSize_ == null) {
+              HttpSplitFragmentSize = new global::Sollenix.Global.Model.Protobuf.Uint32AdvancedSetting();
+            }
+            input.ReadMessage(HttpSplitFragmentSize);
+            break;
+          }
+          case 282: {
+            if (httpSpaceJuggling_ == null) {
+              HttpSpaceJuggling = new global::Sollenix.Global.Model.Protobuf.BooleanAdvancedSetting();
+            }
+            input.ReadMessage(HttpSpaceJuggling);
+            break;
+          }
+          case 290: {
+            if (tcpFastOpenBlock_ == null) {
+              TcpFastOpenBlock = new global::Sollenix.Global.Model.Protobuf.BooleanAdvancedSetting();
+            }
+            input.ReadMessage(TcpFastOpenBlock);
+            break;
+          }
         }
       }
     #endif
@@ -1786,6 +1956,34 @@ namespace Sollenix.Global.Model.Protobuf {
               FilterOnServiceStart = new global::Sollenix.Global.Model.Protobuf.BooleanAdvancedSetting();
             }
             input.ReadMessage(FilterOnServiceStart);
+            break;
+          }
+          case 266: {
+            if (clientHelloSplitFragmentSize_ == null) {
+              ClientHelloSplitFragmentSize = new global::Sollenix.Global.Model.Protobuf.Uint32AdvancedSetting();
+            }
+            input.ReadMessage(ClientHelloSplitFragmentSize);
+            break;
+          }
+          case 274: {
+            if (httpSplitFragmentSize_ == null) {
+              HttpSplitFragmentSize = new global::Sollenix.Global.Model.Protobuf.Uint32AdvancedSetting();
+            }
+            input.ReadMessage(HttpSplitFragmentSize);
+            break;
+          }
+          case 282: {
+            if (httpSpaceJuggling_ == null) {
+              HttpSpaceJuggling = new global::Sollenix.Global.Model.Protobuf.BooleanAdvancedSetting();
+            }
+            input.ReadMessage(HttpSpaceJuggling);
+            break;
+          }
+          case 290: {
+            if (tcpFastOpenBlock_ == null) {
+              TcpFastOpenBlock = new global::Sollenix.Global.Model.Protobuf.BooleanAdvancedSetting();
+            }
+            input.ReadMessage(TcpFastOpenBlock);
             break;
           }
         }
