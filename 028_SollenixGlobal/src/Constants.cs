@@ -456,6 +456,24 @@ namespace Sollenix.Global
         /// Custom protocol requires location parameter.
         /// </summary>
         public const string CUSTOM_PROTOCOL_REQUIRES_LOCATION_PARAMETER = "requiresLocation";
+
+        /// <summary>
+        /// URI schemes the service registers for the UI, each with its open command: a format whose {0} is the
+        /// launcher path, handing the link to the launcher's /customProtocol command.
+        /// </summary>
+        public static class ProtocolSchemes
+        {
+            public const string LAUNCHER = "sollenix-launcher";
+
+            public const string LAUNCHER_OPEN_COMMAND = "\"{0}\" /customProtocol \"%1\"";
+
+            public static class Mobile
+            {
+                public const string OAUTH = "sollenix-oauth";
+
+                public const string OAUTH_OPEN_COMMAND = "\"{0}\" /customProtocol \"%1\"";
+            }
+        }
         #endregion
 
         #region Experiments
