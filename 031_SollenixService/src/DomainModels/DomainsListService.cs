@@ -11,6 +11,7 @@ using Sollenix.Service.Mappers;
 using SolleNix.Utils.Client;
 using SolleNix.Utils.Ipc.Events;
 using Sollenix.Ipc.Events;
+using Sollenix.Service.Models.Models.SerializableMessages;
 
 namespace Sollenix.Service.DomainModels
 {
