@@ -50,5 +50,14 @@ namespace Sollenix.Commons.Model.Application
 
         [EnumMember]
         Stopped = 12,
+
+        /// <summary>
+        /// Appended for 031 ApplicationService's state table (filtering paused; filtering needs a restart).
+        /// </summary>
+        [EnumMember]
+        ApplicationIsPaused = 13,
+
+        [EnumMember]
+        NeedRestart = 14,
     }
 }

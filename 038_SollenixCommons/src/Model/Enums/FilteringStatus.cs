@@ -10,6 +10,11 @@ namespace Sollenix.Commons.Model.Enums
         Stopping,
         Stopped,
         Error,
-        Restarting
+        Restarting,
+
+        // Appended for 031 ApplicationService's state table; no existing member holds them.
+        Disabled,
+        Paused,
+        NeedRestart
     }
 }
