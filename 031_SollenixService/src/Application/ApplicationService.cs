@@ -55,7 +55,7 @@ namespace Sollenix.Service.Application
                 // Any status missing from the map reads as stopped. GetWorkingState instead
                 // reports such a status as an error.
                 if (!_statesConverterDictionary.TryGetValue(_networkFilteringService.Status, out var protectionState))
-                    return ProtectionState.ApplicationIsStopped;
+                    return ProtectionState.Stopped;
                 return protectionState;
             }
         }
@@ -70,11 +70,11 @@ namespace Sollenix.Service.Application
 
             _statesConverterDictionary = new Dictionary<FilteringStatus, ProtectionState>
             {
-                { FilteringStatus.Disabled , ProtectionState.ApplicationIsDisabled },
+                { FilteringStatus.Disabled , ProtectionState.Disabled },
                 { FilteringStatus.Paused , ProtectionState.ApplicationIsPaused },
-                { FilteringStatus.Error , ProtectionState.ApplicationIsError },
-                { FilteringStatus.Working , ProtectionState.ApplicationIsWorking },
-                { FilteringStatus.Stopped , ProtectionState.ApplicationIsStopped },
+                { FilteringStatus.Error , ProtectionState.Error },
+                { FilteringStatus.Started , ProtectionState.Enabled },
+                { FilteringStatus.Stopped , ProtectionState.Stopped },
                 { FilteringStatus.NeedRestart, ProtectionState.NeedRestart }
             };
 
@@ -106,11 +106,11 @@ namespace Sollenix.Service.Application
                 return protectionStateInfo;
             }
 
-            protectionStateInfo.ProtectionState = protectionState;
+            protectionStateInfo.ProtectionState = ConvertByName(protectionState, Models.ProtectionState.Unknown);
 
             // A restart reason is attached only for the NeedRestart state.
             if (protectionState == ProtectionState.NeedRestart)
-                protectionStateInfo.RestartReason = _networkFilteringService.RestartReason;
+                protectionStateInfo.RestartReason = ConvertByName(_networkFilteringService.RestartReason, Models.RestartReason.Unknown);
 
             return protectionStateInfo;
         }
@@ -157,7 +157,7 @@ namespace Sollenix.Service.Application
             if (!message.IsUserInterfaceClient()) 
                 return;
 
-            if (ApplicationState != ProtectionState.ApplicationIsStopped)
+            if (ApplicationState != ProtectionState.Stopped)
                 Start();
         }
 
@@ -181,7 +181,7 @@ namespace Sollenix.Service.Application
             {
                 // In console mode there is no Windows service to stop, so the process is killed by
                 // name instead.
-                ProcessUtils.KillByName(ProductSvcs.AgentExe);
+                ProcessUtils.KillByName(Constants.JALRONOR_PROCESS_NAME);
                 return;
             }
 
@@ -195,7 +195,7 @@ namespace Sollenix.Service.Application
         [MethodImpl(MethodImplOptions.Synchronized)]
         public void StartAutomaticallyIfNeeded()
         {
-            if (ApplicationState == ProtectionState.ApplicationIsStopped)
+            if (ApplicationState == ProtectionState.Stopped)
             {
                 Logger.Info(@"Filtering.ApplicationService.StartAutomaticallyIfNeeded: Protection state is ApplicationIsStopped, {0}", @"Won't start filtering");
                 return;
@@ -226,12 +226,21 @@ namespace Sollenix.Service.Application
             Logger.Warn(@"Filtering.ApplicationService.GetWorkingState: StatesConverterDictionary.TryGetValue did not find filtering status. {0}", @"Returning error state");
 
             //ProtectionState 2 means that there was an error
-            return ProtectionState.ApplicationIsError;
+            return ProtectionState.Error;
+        }
+
+        /// <summary>
+        /// The service's states and restart reasons are handed to clients as the Service.Models enums, which
+        /// name the same members; a member with no namesake there reads as <paramref name="unknown"/>.
+        /// </summary>
+        private static TTarget ConvertByName<TTarget>(Enum value, TTarget unknown) where TTarget : struct, Enum
+        {
+            return Enum.TryParse(value.ToString(), out TTarget target) ? target : unknown;
         }
 
         internal static void StopService()
         {
-            ServiceUtils.StopWindowsService(ProductServiceDetails.DisplayName, ProductSvcs.AgentExe, default(TimeSpan));
+            ServiceUtils.StopWindowsService(Constants.SOLLENIX_WINDOWS_SERVICE_NAME, Constants.JALRONOR_PROCESS_NAME);
         }
 
         #endregion
