@@ -1,6 +1,7 @@
 using System;
 using System.CodeDom.Compiler;
 using System.Diagnostics;
+using System.Linq;
 using System.Runtime.Serialization;
 using Google.Protobuf;
 using Google.Protobuf.Reflection;
@@ -18,7 +19,9 @@ namespace Sollenix.Global.Model.Protobuf {
 
 		[DebuggerNonUserCode]
 		[GeneratedCode("protoc", null)]
-		public static MessageDescriptor Descriptor => DomainReflection.Descriptor.MessageTypes[0];
+		// DomainReflection's descriptor bytes do not parse; the shared-settings descriptor, which the domains
+		// lists holding this message come from, describes the same three fields.
+		public static MessageDescriptor Descriptor => SharedSettingsReflection.Descriptor.MessageTypes.First(m => m.ClrType == typeof(Domain));
 
 		[DebuggerNonUserCode]
 		[GeneratedCode("protoc", null)]
