@@ -257,7 +257,7 @@ namespace Sollenix.Service.ExtensionHost
                         
                         case ProtectionState.ApplicationNotInitialized:
                         case ProtectionState.Stopped:
-                        case ProtectionState.FilteringPaused:
+                        case ProtectionState.ApplicationIsPaused:
                         case ProtectionState.ApplicationShuttingDown:
                             Logger.Verbose("GetProtectionStatus: Paused.");
                             return false;
@@ -357,7 +357,7 @@ namespace Sollenix.Service.ExtensionHost
                         // Turning on from stopped or paused needs no authorization; only turning
                         // off is checked.
                         case ProtectionState.Stopped:
-                        case ProtectionState.FilteringPaused:
+                        case ProtectionState.ApplicationIsPaused:
                             {
                                 if (!isEnabled)
                                 {

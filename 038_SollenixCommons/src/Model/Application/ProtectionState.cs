@@ -51,14 +51,20 @@ namespace Sollenix.Commons.Model.Application
         [EnumMember]
         Stopped = 12,
 
-        // States 031 ExtensionHostService tests for and no other member names.
+        /// <summary>
+        /// Appended for 031 ApplicationService's state table (filtering paused; filtering needs a restart)
+        /// and the states 031 ExtensionHostService tests for that no other member names.
+        /// </summary>
         [EnumMember]
-        FilteringPaused = 13,
+        ApplicationIsPaused = 13,
 
         [EnumMember]
-        ApplicationNotInitialized = 14,
+        NeedRestart = 14,
 
         [EnumMember]
-        ApplicationShuttingDown = 15,
+        ApplicationNotInitialized = 15,
+
+        [EnumMember]
+        ApplicationShuttingDown = 16,
     }
 }
