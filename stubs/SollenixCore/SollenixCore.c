@@ -769,3 +769,16 @@ int AG_save_userscript(const char *download_url, char **script_file, char **meta
     memcpy(*meta_file + length, ".meta", 6);
     return USCR_EOK;
 }
+
+/* Network filter handler (032 AGNFApi): no driver here; init succeeds and the options are kept. */
+static int g_nf_driver_mode, g_nf_local_api_redirected, g_nf_warp_dns_workaround;
+static uint16_t g_nf_dns_ports[3];
+int32_t nf_initAG(const void *driver_config, const uint16_t *rules_path, const uint16_t *truncated_hosts_rules_path) { return 0; }
+void AGNFHandlerSetOptions(int driver_mode, const void *original_servers, int original_servers_count,
+    uint16_t udp_dns_port, uint16_t tcp_dns_port, uint16_t tls_dns_port, uint64_t current_process_id)
+{
+    g_nf_driver_mode = driver_mode;
+    g_nf_dns_ports[0] = udp_dns_port; g_nf_dns_ports[1] = tcp_dns_port; g_nf_dns_ports[2] = tls_dns_port;
+}
+void AGNFHandlerSetLocalApiRedirected(uint8_t redirected) { g_nf_local_api_redirected = redirected; }
+void AGNFHandlerSetWarpDnsWorkaround(uint8_t enabled) { g_nf_warp_dns_workaround = enabled; }

@@ -138,3 +138,12 @@ int nf_udpPostReceive(uint64_t id, const void *address, const void *buf, int len
 int nf_udpSetConnectionState(uint64_t id, int suspended) { return NF_STATUS_INVALID_ENDPOINT_ID; }
 int nf_udpDisableFiltering(uint64_t id) { return NF_STATUS_INVALID_ENDPOINT_ID; }
 int nf_getUDPConnInfo(uint64_t id, void *info) { return NF_STATUS_INVALID_ENDPOINT_ID; }
+
+/* Driver rules (032 DriverApi): counted, with no driver to apply them; the TCP timeout is kept and
+ * the previous one returned. */
+static int g_rule_count;
+static unsigned int g_tcp_timeout;
+void nf_free(void) { g_rule_count = 0; }
+int nf_deleteRules(void) { g_rule_count = 0; return 0; }
+int nf_addRuleEx(const void *rule, int to_head) { if (rule == NULL) return -1; g_rule_count++; return 0; }
+unsigned int nf_setTCPTimeout(unsigned int timeout) { unsigned int previous = g_tcp_timeout; g_tcp_timeout = timeout; return previous; }

@@ -9,7 +9,7 @@ namespace Sollenix.Tests.Core
     /// <summary>
     /// The service's conflicting-driver monitor (DriverManagementService over the installer the service registers):
     /// each scan of the services registry key reports only the drivers that were not there at the scan before.
-    /// The native driver API it hands other calls to has no implementation in the tree and is not reached here.
+    /// The native driver API it hands other calls to (032 DriverApi) is not reached here; DriverStartTests goes through it.
     /// </summary>
     [TestFixture, NonParallelizable]
     public class DriverManagementServiceTests

@@ -57,6 +57,19 @@ namespace Sollenix.Core.AGApi
         /// </summary>
         [DllImport("SollenixCore", CallingConvention = CallingConvention.Cdecl)]
         internal static extern void AGNFHandlerSetWarpDnsWorkaround([MarshalAs(UnmanagedType.I1)] bool enabled);
+
+        // Driver calls of the network filter API library (SollenixNetApi) that DriverApi makes; not in the first commit.
+        [DllImport("SollenixNetApi", CallingConvention = CallingConvention.Cdecl)]
+        internal static extern void nf_free();
+
+        [DllImport("SollenixNetApi", CallingConvention = CallingConvention.Cdecl)]
+        internal static extern NF_STATUS nf_deleteRules();
+
+        [DllImport("SollenixNetApi", CallingConvention = CallingConvention.Cdecl)]
+        internal static extern NF_STATUS nf_addRuleEx(ref NF_RULE_EX pRule, int toHead);
+
+        [DllImport("SollenixNetApi", CallingConvention = CallingConvention.Cdecl)]
+        internal static extern uint nf_setTCPTimeout(uint timeout);
         #endregion
 
         #region Consts
