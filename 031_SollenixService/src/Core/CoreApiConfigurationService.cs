@@ -6,14 +6,12 @@ using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
-using SolleNix.CrashReporter.Abstractions;
 using Sollenix.CoreApi;
 using Sollenix.CoreApi.Api;
 using Sollenix.CoreApi.Certificate;
 using Sollenix.CoreApi.Driver;
 using Sollenix.Commons;
 using Sollenix.Commons.Model.AdBlocker;
-using Sollenix.Commons.Model.Userscripts;
 using Sollenix.Commons.Settings;
 using Sollenix.Commons.Utils;
 using Sollenix.Commons.Utils.ApplicationMeta;
@@ -21,18 +19,15 @@ using Sollenix.CoreApi.Driver.Configuration;
 using Sollenix.DnsApi.Api;
 using Sollenix.Network.Core;
 using Sollenix.Service.AdBlocker;
-using Sollenix.Service.Api;
 using Sollenix.Service.Applications;
 using Sollenix.Service.DomainModels;
 using Sollenix.Service.Models.Model.AdBlocker;
-using Sollenix.Service.Models.Model.ProtobufExtensions;
 using Sollenix.Service.Settings;
 using Sollenix.Service.Statistic;
 using Sollenix.Service.Userscripts;
 using SolleNix.Utils;
 using SolleNix.Utils.Workaround;
 using SolleNix.Utils.Base;
-using SolleNix.Utils.Base.Bindings;
 using SolleNix.Utils.Base.Collections;
 using SolleNix.Utils.Base.Files;
 using SolleNix.Utils.Base.Logging;
@@ -57,13 +52,17 @@ using Sollenix.Global.Model.Domains;
 using Sollenix.Global.Model.Enums;
 using Sollenix.Global.Model.Settings;
 using Sollenix.Service.Mappers;
-using SystemStoreName = Sollenix.CoreApi.Certificate.SystemStoreName;
 using AntiDpiConfiguration = Sollenix.Core.Api.ProxyServer.Configs.AntiDpiConfiguration;
 using CertificateConfiguration = Sollenix.CoreApi.Certificate.CertificateConfiguration;
 
 namespace Sollenix.Service.Core
 {
     using Application = Sollenix.Global.Model.Protobuf.Application;
+    using Domain = Sollenix.Global.Model.Protobuf.Domain;
+    using FilteredApplication = Sollenix.Core.Api.Driver.FilteredApplication;
+    using Logger = SolleNix.Utils.Base.Logging.Logger;
+    using CollectionUtils = SolleNix.Utils.Base.Collections.CollectionUtils;
+    using UserscriptConfiguration = Sollenix.Core.Api.ProxyServer.Configs.UserscriptConfiguration;
     /// <summary>
     /// CoreApiConfigurationService class
     /// </summary>
