@@ -62,6 +62,8 @@ namespace Sollenix.Service.Core
     using FilteredApplication = Sollenix.Core.Api.Driver.FilteredApplication;
     using Logger = SolleNix.Utils.Base.Logging.Logger;
     using CollectionUtils = SolleNix.Utils.Base.Collections.CollectionUtils;
+    using StringUtils = SolleNix.Utils.Common.StringUtils;
+    using ProcessMetaHelper = SolleNix.Utils.Windows.ProcessMetaHelper;
     using UserscriptConfiguration = Sollenix.Core.Api.ProxyServer.Configs.UserscriptConfiguration;
     /// <summary>
     /// CoreApiConfigurationService class
@@ -858,7 +860,7 @@ namespace Sollenix.Service.Core
         private static void DumpFilteredApplications(List<FilteredApplication> filteredApplications)
         {
             // Serialising every application is costly, so it runs only at Trace level and above.
-            if (Logger.Level < Logger.LogLevel.Trace)
+            if (Logger.Level < LogLevel.Trace)
             {
                 return;
             }
@@ -978,7 +980,7 @@ namespace Sollenix.Service.Core
 
             // For the HTTPS list, the built-in defaults are always included, even when the user's
             // list is disabled or missing.
-            if (listType == DomainsListType.HttpsFiltering)
+            if (listType == DomainsListType.HttpsExclusions)
             {
                 var defaultHttpsFilteringWhiteList = domainsListService.GetDefaultHttpsDomainList();
                 whiteListDomains.AddRange(defaultHttpsFilteringWhiteList);
@@ -1202,11 +1204,11 @@ namespace Sollenix.Service.Core
             // Each listed domain becomes an exception rule through AsUserListDomain. A null result
             // means no rules were produced, and then no extra filter is added.
             var domainsFilter =
-                    domainsListService.CreateFilterRules(DomainsListType.ListedDomains, AsUserListDomain);
+                    domainsListService.CreateFilterRules(DomainsListType.AdblockingAllowList, AsUserListDomain);
 
             if (domainsFilter != null)
             {
-                var filter = GetFilterConfiguration(DomainsListType.ListedDomains, domainsFilter);
+                var filter = GetFilterConfiguration(DomainsListType.AdblockingAllowList, domainsFilter);
                 filters.Add(filter);
             }
 
@@ -1229,7 +1231,7 @@ namespace Sollenix.Service.Core
             var count = string.Empty;
             // Rules are counted only when the log level is above Info, because counting scans the
             // whole rule text.
-            if (Logger.Level > Logger.LogLevel.Info)
+            if (Logger.Level > LogLevel.Info)
             {
                 count = CountRules(filterConfiguration.Rules).ToString();
             }
@@ -1349,10 +1351,10 @@ namespace Sollenix.Service.Core
 
             // This list always starts with the default HTTPS exclusions and adds user domains only
             // when the user list is enabled.
-            var whiteHostnames = GetDomainsListLines(DomainsListType.HttpsFiltering);
+            var whiteHostnames = GetDomainsListLines(DomainsListType.HttpsExclusions);
             hostnameWhiteList.AddRange(whiteHostnames);
 
-            var evWhiteListHostnames = GetDomainsListLines(DomainsListType.HttpsFilteringExcludeEv);
+            var evWhiteListHostnames = GetDomainsListLines(DomainsListType.EvExclusions);
             hostnameForEvWhiteList.AddRange(evWhiteListHostnames);
 
             Logger.Info("[DW.CreateFilteringConfiguration]HTTPS filtering setting has finished.");
@@ -1658,10 +1660,10 @@ namespace Sollenix.Service.Core
                 return;
             }
 
-            var whiteHostnames = GetDomainsListLines(DomainsListType.ParentalControlWhiteList);
+            var whiteHostnames = GetDomainsListLines(DomainsListType.ParentalControlAllowList);
             whiteList.AddRange(whiteHostnames);
 
-            var blackHostnames = GetDomainsListLines(DomainsListType.ParentalControlBlackList);
+            var blackHostnames = GetDomainsListLines(DomainsListType.ParentalControlBlockList);
             blackList.AddRange(blackHostnames);
 
             // A null user collection leaves IsEnabled as configured, even though no user is
