@@ -6,14 +6,12 @@ using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
-using SolleNix.CrashReporter.Abstractions;
 using Sollenix.CoreApi;
 using Sollenix.CoreApi.Api;
 using Sollenix.CoreApi.Certificate;
 using Sollenix.CoreApi.Driver;
 using Sollenix.Commons;
 using Sollenix.Commons.Model.AdBlocker;
-using Sollenix.Commons.Model.Userscripts;
 using Sollenix.Commons.Settings;
 using Sollenix.Commons.Utils;
 using Sollenix.Commons.Utils.ApplicationMeta;
@@ -21,18 +19,15 @@ using Sollenix.CoreApi.Driver.Configuration;
 using Sollenix.DnsApi.Api;
 using Sollenix.Network.Core;
 using Sollenix.Service.AdBlocker;
-using Sollenix.Service.Api;
 using Sollenix.Service.Applications;
 using Sollenix.Service.DomainModels;
 using Sollenix.Service.Models.Model.AdBlocker;
-using Sollenix.Service.Models.Model.ProtobufExtensions;
 using Sollenix.Service.Settings;
 using Sollenix.Service.Statistic;
 using Sollenix.Service.Userscripts;
 using SolleNix.Utils;
 using SolleNix.Utils.Workaround;
 using SolleNix.Utils.Base;
-using SolleNix.Utils.Base.Bindings;
 using SolleNix.Utils.Base.Collections;
 using SolleNix.Utils.Base.Files;
 using SolleNix.Utils.Base.Logging;
@@ -57,13 +52,19 @@ using Sollenix.Global.Model.Domains;
 using Sollenix.Global.Model.Enums;
 using Sollenix.Global.Model.Settings;
 using Sollenix.Service.Mappers;
-using SystemStoreName = Sollenix.CoreApi.Certificate.SystemStoreName;
 using AntiDpiConfiguration = Sollenix.Core.Api.ProxyServer.Configs.AntiDpiConfiguration;
 using CertificateConfiguration = Sollenix.CoreApi.Certificate.CertificateConfiguration;
 
 namespace Sollenix.Service.Core
 {
     using Application = Sollenix.Global.Model.Protobuf.Application;
+    using Domain = Sollenix.Global.Model.Protobuf.Domain;
+    using FilteredApplication = Sollenix.Core.Api.Driver.FilteredApplication;
+    using Logger = SolleNix.Utils.Base.Logging.Logger;
+    using CollectionUtils = SolleNix.Utils.Base.Collections.CollectionUtils;
+    using StringUtils = SolleNix.Utils.Common.StringUtils;
+    using ProcessMetaHelper = SolleNix.Utils.Windows.ProcessMetaHelper;
+    using UserscriptConfiguration = Sollenix.Core.Api.ProxyServer.Configs.UserscriptConfiguration;
     /// <summary>
     /// CoreApiConfigurationService class
     /// </summary>
@@ -859,7 +860,7 @@ namespace Sollenix.Service.Core
         private static void DumpFilteredApplications(List<FilteredApplication> filteredApplications)
         {
             // Serialising every application is costly, so it runs only at Trace level and above.
-            if (Logger.Level < Logger.LogLevel.Trace)
+            if (Logger.Level < LogLevel.Trace)
             {
                 return;
             }
@@ -979,7 +980,7 @@ namespace Sollenix.Service.Core
 
             // For the HTTPS list, the built-in defaults are always included, even when the user's
             // list is disabled or missing.
-            if (listType == DomainsListType.HttpsFiltering)
+            if (listType == DomainsListType.HttpsExclusions)
             {
                 var defaultHttpsFilteringWhiteList = domainsListService.GetDefaultHttpsDomainList();
                 whiteListDomains.AddRange(defaultHttpsFilteringWhiteList);
@@ -1203,11 +1204,11 @@ namespace Sollenix.Service.Core
             // Each listed domain becomes an exception rule through AsUserListDomain. A null result
             // means no rules were produced, and then no extra filter is added.
             var domainsFilter =
-                    domainsListService.CreateFilterRules(DomainsListType.ListedDomains, AsUserListDomain);
+                    domainsListService.CreateFilterRules(DomainsListType.AdblockingAllowList, AsUserListDomain);
 
             if (domainsFilter != null)
             {
-                var filter = GetFilterConfiguration(DomainsListType.ListedDomains, domainsFilter);
+                var filter = GetFilterConfiguration(DomainsListType.AdblockingAllowList, domainsFilter);
                 filters.Add(filter);
             }
 
@@ -1230,7 +1231,7 @@ namespace Sollenix.Service.Core
             var count = string.Empty;
             // Rules are counted only when the log level is above Info, because counting scans the
             // whole rule text.
-            if (Logger.Level > Logger.LogLevel.Info)
+            if (Logger.Level > LogLevel.Info)
             {
                 count = CountRules(filterConfiguration.Rules).ToString();
             }
@@ -1350,10 +1351,10 @@ namespace Sollenix.Service.Core
 
             // This list always starts with the default HTTPS exclusions and adds user domains only
             // when the user list is enabled.
-            var whiteHostnames = GetDomainsListLines(DomainsListType.HttpsFiltering);
+            var whiteHostnames = GetDomainsListLines(DomainsListType.HttpsExclusions);
             hostnameWhiteList.AddRange(whiteHostnames);
 
-            var evWhiteListHostnames = GetDomainsListLines(DomainsListType.HttpsFilteringExcludeEv);
+            var evWhiteListHostnames = GetDomainsListLines(DomainsListType.EvExclusions);
             hostnameForEvWhiteList.AddRange(evWhiteListHostnames);
 
             Logger.Info("[DW.CreateFilteringConfiguration]HTTPS filtering setting has finished.");
@@ -1659,10 +1660,10 @@ namespace Sollenix.Service.Core
                 return;
             }
 
-            var whiteHostnames = GetDomainsListLines(DomainsListType.ParentalControlWhiteList);
+            var whiteHostnames = GetDomainsListLines(DomainsListType.ParentalControlAllowList);
             whiteList.AddRange(whiteHostnames);
 
-            var blackHostnames = GetDomainsListLines(DomainsListType.ParentalControlBlackList);
+            var blackHostnames = GetDomainsListLines(DomainsListType.ParentalControlBlockList);
             blackList.AddRange(blackHostnames);
 
             // A null user collection leaves IsEnabled as configured, even though no user is
