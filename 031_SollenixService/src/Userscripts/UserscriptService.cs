@@ -328,7 +328,7 @@ namespace Sollenix.Service.Userscripts
                         _preferencesService.SaveUserscript(userscript, true);
                         Logger.Info(ServiceResources.WorkTmplMsgs.UserscriptServiceUpdateUserscriptsForcedNameSuccessfulUpdated, userscript.Meta.Name);
 
-                        updateResults.Add(new UpdateResult<UserscriptInfo>(userscript, EntityUpdateStatus.Updated));
+                        updateResults.Add(new UpdateResult<UserscriptInfo>(userscript, EntityUpdateStatus.SuccessfullyUpdated));
                     }
                     else
                     {
