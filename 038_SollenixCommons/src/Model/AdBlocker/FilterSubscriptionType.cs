@@ -27,6 +27,19 @@ namespace Sollenix.Commons.Model.AdBlocker
         Local = 4,
 
         [EnumMember]
-        Remote = 5
+        Remote = 5,
+
+        /// <summary>
+        /// Common, Custom and Experimental: the old-format filter settings' keys the settings pull and filter
+        /// migrations read (values unknown, appended; not aliases, since preferences are keyed by the member name)
+        /// </summary>
+        [EnumMember]
+        Common = 6,
+
+        [EnumMember]
+        Custom = 7,
+
+        [EnumMember]
+        Experimental = 8
     }
 }

@@ -4,6 +4,11 @@ namespace Sollenix.Commons.Model.Enums
 {
     public enum UpdateChannel
     {
+        /// <summary>
+        /// No channel chosen; below every channel, as the settings pull compares (value not in the first commit).
+        /// </summary>
+        NotSpecified = -1,
+
         [Description("Release")]
         Release = 0,
 
