@@ -17,5 +17,10 @@ namespace SolleNix.Utils.Application
         /// Compares two dotted versions: negative, zero or positive as the first is lower, equal or higher.
         /// </summary>
         public static int CompareVersions(string first, string second) => new Version(first).CompareTo(new Version(second));
+
+        /// <summary>
+        /// Whether the first dotted version is higher than the second.
+        /// </summary>
+        public static bool IsGreaterVersion(this string version, string other) => CompareVersions(version, other) > 0;
     }
 }
