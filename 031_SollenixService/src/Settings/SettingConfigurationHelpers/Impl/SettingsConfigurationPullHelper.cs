@@ -15,11 +15,15 @@ using Sollenix.Global.Settings;
 using Sollenix.Service.Database;
 using Sollenix.Service.FilterListManager.Migrated;
 using Sollenix.Service.Helper;
+using SolleNix.Utils.Application;
 using StringUtils = SolleNix.Utils.Common.StringUtils;
+using NumberUtils = Sollenix.Commons.Utils.NumberUtils;
+using Locations = Sollenix.Commons.Settings.Locations;
 
 namespace Sollenix.Service.Settings.SettingConfigurationHelpers.Impl
 {
     using Application = Sollenix.Global.Model.Protobuf.Application;
+    using Domain = Sollenix.Global.Model.Protobuf.Domain;
     /// <inheritdoc />
     public class SettingsConfigurationPullHelper : OldFiltersSettingsConfigurationPullHelper, ISettingsConfigurationPullHelper
     {
