@@ -118,6 +118,22 @@ public static class FileUtils
     }
 
     /// <summary>
+    /// The file's lines, or none when it can't be read; errors are logged and ignored.
+    /// </summary>
+    public static string[] ReadAllLinesQuietly(string path)
+    {
+        try
+        {
+            return File.ReadAllLines(path);
+        }
+        catch (Exception e)
+        {
+            Logger.Warn("Cannot read {0}: {1}", path, e.Message);
+            return new string[0];
+        }
+    }
+
+    /// <summary>
     /// Creates the file when it is missing, else sets its last write time to now.
     /// </summary>
     public static void Touch(string path)
