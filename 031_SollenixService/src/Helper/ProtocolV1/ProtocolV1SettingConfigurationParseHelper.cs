@@ -18,6 +18,9 @@ namespace Sollenix.Service.Helper.ProtocolV1
     using System.IO;
     using System.Linq;
 
+    using FileUtils = SolleNix.Utils.Base.Files.FileUtils;
+    using NumberUtils = Sollenix.Commons.Utils.NumberUtils;
+
     public static class ProtocolV1SettingConfigurationParseHelper
     {
         #region Old Methods
