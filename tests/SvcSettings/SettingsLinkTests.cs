@@ -8,6 +8,7 @@ using Sollenix.Global.Model.Settings;
 using Sollenix.Global.Model.Userscripts;
 using Sollenix.Service.Configuration.Strategies;
 using Sollenix.Service.Configuration.Strategies.Implementation;
+using Sollenix.Service.Configuration.Strategies.Implementation.Schema1Strategy;
 using Sollenix.Service.Configuration.Strategies.Implementation.Schema2Strategy;
 using Sollenix.Service.Configuration.Strategies.Interfaces;
 using Sollenix.Service.Dns;
@@ -75,6 +76,27 @@ namespace Sollenix.Tests.SvcSettings
             Assert.AreEqual("10.1.2.3", parsed.ProtectionSettings.StealthModeSettings.CustomIp);
             Assert.IsTrue(parsed.DnsSettings.IsEnabled);
             CollectionAssert.AreEqual(new[] { "94.140.14.15" }, parsed.DnsSettings.SelectedDnsServer.Upstreams);
+        }
+
+        [Test]
+        public void ASchema1LinkCarriesTheFilterListsBothWays()
+        {
+            var generic = new GenericStrategyService(new Fake<IUserScriptStateService>().Object, new Fake<ISystemDnsService>().Object);
+            var link = "https://reports.example/?" + new SettingsUrlSchema1Generator().GetUrl(new EntireConfiguration
+            {
+                ProtectionSettings = new ProtectionSettings { IsAdBlockerEnabled = true },
+                RegularFilterList = new[] { 2, 5 },
+                CustomFilterList = new List<string> { "https://f.example/list.txt" },
+                DnsRegularFilterList = new[] { 7 }
+            });
+
+            var parsed = new SettingsUrlSchema1Parser(generic).Parse(link);
+
+            Assert.IsTrue(parsed.ProtectionSettings.IsAdBlockerEnabled);
+            CollectionAssert.AreEqual(new[] { 2, 5 }, parsed.RegularFilterList);
+            CollectionAssert.AreEqual(new[] { "https://f.example/list.txt" }, parsed.CustomFilterList);
+            CollectionAssert.AreEqual(new[] { 7 }, parsed.DnsRegularFilterList);
+            Assert.IsFalse(parsed.DnsSettings.IsEnabled, "no DNS flag in the link");
         }
     }
 }
