@@ -792,6 +792,15 @@ namespace Sollenix.Commons
 
         public static readonly FilterSubscriptionType[] FilterSubscriptionTypes = (FilterSubscriptionType[])Enum.GetValues(typeof(FilterSubscriptionType));
 
+        /// <summary>
+        /// The settings archives' filter protocol versions that have a migration (031 ProtocolMigrationManagerService);
+        /// "220" as its comment reads the key.
+        /// </summary>
+        public static class Migration
+        {
+            public const string V220ProtocolVersion = "220";
+        }
+
         // File names Settings.Locations reads; each is the value other parts of the code already give.
         public static class Common
         {
