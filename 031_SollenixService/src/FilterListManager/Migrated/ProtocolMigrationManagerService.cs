@@ -8,6 +8,7 @@ using SolleNix.Utils.Base.Utils;
 using SolleNix.Utils.Common;
 using SolleNix.Utils.Files;
 using StringUtils = SolleNix.Utils.Common.StringUtils;
+using Constants = Sollenix.Commons.Constants;
 
 namespace Sollenix.Service.FilterListManager.Migrated
 {

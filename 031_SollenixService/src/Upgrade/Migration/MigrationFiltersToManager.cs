@@ -153,7 +153,7 @@ namespace Sollenix.Service.Upgrade.Migration
             filterManagerService.PullMetadata();
 
             // Update storing metadata in filter manager
-            filterManagerService.UpdateFilters();
+            filterManagerService.UpdateFilters(false, false);
 
             // Indexing throws KeyNotFoundException when either type is missing. This happens
             // outside the per-filter try, so it ends the migration.
@@ -291,7 +291,7 @@ namespace Sollenix.Service.Upgrade.Migration
         {
             // All ids are installed in one call, then rules and state are applied one id at a
             // time.
-            filterManagerService.InstallFilters(invalidFilters, type);
+            filterManagerService.InstallFilters(invalidFilters, type, false);
 
             foreach (var filterId in invalidFilters)
             {
@@ -328,7 +328,7 @@ namespace Sollenix.Service.Upgrade.Migration
             if ((filter.FilterId == CustomFiltersSubscriptionGroupV2) || (filter.FilterId == SubscriptionUrlsSubscriptionGroupV2))
             {
                 // In this case we can install simple user rules
-                filterManagerService.InstallFilters(new List<int> { RustConstants.UserFilterId }, type);
+                filterManagerService.InstallFilters(new List<int> { RustConstants.UserFilterId }, type, false);
                 installedFilterId = RustConstants.UserFilterId;
             }
             else
@@ -376,10 +376,10 @@ namespace Sollenix.Service.Upgrade.Migration
 
             // Local paths without the file prefix get it prepended. Paths that already have it
             // pass through unchanged.
-            if (!StringUtils.StartsWith(possibleUriOrFilePath, Constants.FILE_PROTOCOL))
+            if (!StringUtils.StartsWith(possibleUriOrFilePath, Constants.FileSchema))
             {
                 Logger.Verbose("The filter's local file with id: {0}, has non-correct path format (file:/// expected)", filterId);
-                possibleUriOrFilePath = Constants.FILE_PROTOCOL + possibleUriOrFilePath;
+                possibleUriOrFilePath = Constants.FileSchema + possibleUriOrFilePath;
             }
 
             return possibleUriOrFilePath;
