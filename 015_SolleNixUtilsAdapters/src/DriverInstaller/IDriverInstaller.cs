@@ -37,5 +37,7 @@ namespace SolleNix.Utils.Base.DriverInstaller
         Kernel,
         Auto,
         Ndis,
+        // No driver: the settings link's driver type (031 SettingsUrlSchema4Generator; value unknown, appended).
+        None,
     }
 }
