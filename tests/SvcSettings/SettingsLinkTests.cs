@@ -10,6 +10,7 @@ using Sollenix.Service.Configuration.Strategies;
 using Sollenix.Service.Configuration.Strategies.Implementation;
 using Sollenix.Service.Configuration.Strategies.Implementation.Schema1Strategy;
 using Sollenix.Service.Configuration.Strategies.Implementation.Schema2Strategy;
+using Sollenix.Service.Configuration.Strategies.Implementation.Schema4Strategy;
 using Sollenix.Service.Configuration.Strategies.Interfaces;
 using Sollenix.Service.Dns;
 using Sollenix.Service.License;
@@ -76,6 +77,48 @@ namespace Sollenix.Tests.SvcSettings
             Assert.AreEqual("10.1.2.3", parsed.ProtectionSettings.StealthModeSettings.CustomIp);
             Assert.IsTrue(parsed.DnsSettings.IsEnabled);
             CollectionAssert.AreEqual(new[] { "94.140.14.15" }, parsed.DnsSettings.SelectedDnsServer.Upstreams);
+        }
+
+        [Test]
+        public void ASchema4LinkParsesBackToTheSameSettings()
+        {
+            var dnsApi = new Fake<IDnsApiConfigurationService>();
+            var license = new Fake<ILicenseService>();
+            license.Answers["get_LicenseInfo"] = new LicenseInfo();
+            var presets = new Fake<Sollenix.Commons.Mapping.IMapper<ProtectionSettings, TrackingProtectionSettingsPreset>>();
+            presets.Answers["Map"] = new TrackingProtectionSettingsPreset();
+            var generic = new GenericStrategyService(new Fake<IUserScriptStateService>().Object, new Fake<ISystemDnsService>().Object);
+            var settings = new EntireConfiguration
+            {
+                ProtectionSettings = new ProtectionSettings
+                {
+                    IsAdBlockerEnabled = true,
+                    StealthModeSettings = new StealthModeSettings { AntiDpiConfiguration = new AntiDpiConfiguration() }
+                },
+                FilterSubscriptions = new List<FilterSubscription>
+                {
+                    new FilterSubscription { FilterId = 2, FilterType = FilterSubscriptionType.Standard, IsEnabled = true },
+                    new FilterSubscription { FilterId = 9, FilterType = FilterSubscriptionType.Standard, IsEnabled = false }
+                },
+                WindowsAdvancedSettings = new WindowsAdvancedSettings
+                {
+                    BlockBrowserFlash = new BooleanAdvancedSetting(),
+                    BlockJava = new BooleanAdvancedSetting(),
+                    DnsFallback = new DnsFallbackSettings { Mode = new DnsFallbackModeAdvancedSetting(), CustomFallbacks = new RepeatedStringAdvancedSetting() },
+                    DnsCustomBootstraps = new RepeatedStringAdvancedSetting()
+                },
+                Userscripts = new List<UserscriptInfo>(),
+                NetworkSettings = new NetworkSettings(),
+                DnsSettings = new DnsSettings { IsEnabled = true }
+            };
+
+            var link = "https://reports.example/?" + new SettingsUrlSchema4Generator(dnsApi.Object, license.Object).GetUrl(settings);
+            var parsed = new SettingsUrlSchema4Parser(generic, presets.Object).Parse(link);
+
+            Assert.IsTrue(parsed.ProtectionSettings.IsAdBlockerEnabled);
+            CollectionAssert.AreEqual(new[] { 2 }, parsed.RegularFilterList, "only the enabled filters travel");
+            Assert.IsFalse(parsed.ProtectionSettings.IsStealthModeEnabled);
+            Assert.IsTrue(parsed.DnsSettings.IsEnabled);
         }
 
         [Test]

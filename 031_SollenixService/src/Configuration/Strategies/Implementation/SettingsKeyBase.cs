@@ -272,6 +272,11 @@ namespace Sollenix.Service.Configuration.Strategies.Implementation
         public const string BROWSING_SECURITY_EXTENDED_CHECK_KEY = "protectionLevel";
 
         /// <summary>
+        /// The separator of a link value's list items (the settings links' comma).
+        /// </summary>
+        public const string SPLIT_URL_PARAMETERS = GenericStrategyService.SEPARATOR_COMMA;
+
+        /// <summary>
         /// App "Adblocking is enabled" <see cref="bool"/> key.
         /// </summary>
         public const string IS_ADBLOCKING_ENABLED_KEY = "adblocking.enabled";

@@ -34,6 +34,63 @@ namespace Sollenix.Service.Configuration.Strategies.Implementation.Schema4Strate
         public const string DNS_CUSTOM_FILTERS_KEY = "dns.custom_filters";
 
         /// <summary>
+        /// The names the schema-4 generator and parser use: each is the key above or the shared key of the same
+        /// meaning (SettingsKeyBase).
+        /// </summary>
+        public const string ADBLOCKER_ENABLED = IS_ADBLOCKING_ENABLED_KEY;
+        public const string ADBLOCKER_REGULAR_FILTERS = REGULAR_FILTERS_KEY;
+        public const string FILTER_CUSTOM_FILTERS = CUSTOM_FILTERS_KEY;
+        public const string ENABLE_STEALTH = STEALTH_MODE_KEY;
+        public const string ANTI_DPI_KEY = ANTI_DPI_ENABLED_KEY;
+        public const string FIRST_PARTY_COOKIES_TTL = BLOCK_FIRST_PARTY_COOKIES_MIN_KEY;
+        public const string THIRD_PARTY_COOKIES_TTL = BLOCK_THIRD_PARTY_COOKIES_PERIOD_MIN_KEY;
+        public const string CUSTOM_REFERER = REMOVE_REFERRER_FROM_THIRD_PARTY_REQUESTS_KEY;
+        public const string CUSTOM_USER_AGENT = HIDE_USER_AGENT_KEY;
+        public const string BLOCK_FLASH = BLOCK_BROWSER_FLASH_KEY;
+        public const string BLOCK_JAVA = BLOCK_BROWSER_JAVA_KEY;
+        public const string DRIVER_TYPE = DRIVER_TYPE_KEY;
+        public const string DISABLE_WINDOWS_TELEMETRY = DISABLE_WINDOWS_TELEMETRY_KEY;
+        public const string TURN_OFF_ADVERTISING_ID = TURN_OFF_ADVERTISING_ID_KEY;
+        public const string DISABLE_DEFENDER = DISABLE_WINDOWS_DEFENDER_KEY;
+        public const string DISABLE_WINDOWS_PUSH_MESSAGE_SERVICE = DISABLE_WAP_PUSH_MESSAGE_ROUTING_SERVICE_KEY;
+        public const string WINDOWS_RECALL = DISABLE_WINDOWS_RECALL_KEY;
+        public const string CUSTOM_IP = HIDE_IP_KEY;
+        public const string ENABLE_USERSCRIPTS = EXTENSIONS_ENABLED_KEY;
+        public const string USERSCRIPTS_KEY = EXTENSIONS_KEY;
+        public const string DNS_PROTECTION_ENABLED = IS_DNS_ENABLED_KEY;
+        public const string DNS_FILTERS_ENABLED = DNS_FILTERS_ENABLED_KEY;
+        public const string DNS_UPSTREAM_TIMEOUT_MS = DNS_TIMEOUT_KEY;
+        public const string DNS_FALLBACK_MODE = FALLBACK_MODE_KEY;
+        public const string DNS_CUSTOM_FALLBACKS = CUSTOM_FALLBACK_KEY;
+        public const string DNS_CUSTOM_BOOTSTRAPS = CUSTOM_BOOTSTRAP_KEY;
+        public const string UPSTREAM_ID = DNS_SERVERS_KEY;
+        public const string DNS_REGULAR_FILTERS = DNS_REGULAR_FILTERS_KEY;
+        public const string DNS_CUSTOM_FILTERS = DNS_CUSTOM_FILTERS_KEY;
+        public const string IS_BROWSING_SECURITY_ENABLED = IS_BROWSING_SECURITY_ENABLED_KEY;
+        public const string IS_SAFEBROWSING_ENABLED = IS_ANONYMOUS_STATISTIC_ENABLED_KEY;
+
+        /// <summary>
+        /// Userscript URLs of older links, which came in the custom filters key's "_ext" twin (as schema 2's).
+        /// </summary>
+        public const string USERSCRIPTS_URL_BACK_COMPAT = CUSTOM_FILTERS_KEY + "_ext";
+
+        /// <summary>
+        /// The stealth mode's boolean keys and the StealthModeSettings properties they carry.
+        /// </summary>
+        public static readonly Dictionary<string, string> ProxySettingsMap = new Dictionary<string, string>
+        {
+            { HIDE_SEARCH_QUERIES_KEY, nameof(Global.Model.Settings.StealthModeSettings.HideSearchQueries) },
+            { DO_NOT_TRACK_HEADER_KEY, nameof(Global.Model.Settings.StealthModeSettings.SendDoNotTrackHeader) },
+            { X_CLIENT_KEY, nameof(Global.Model.Settings.StealthModeSettings.RemoveXClientDataHeader) },
+            { DISABLE_THIRD_PARTY_CACHE_KEY, nameof(Global.Model.Settings.StealthModeSettings.DisableThirdPartyCache) },
+            { BLOCK_WEB_RTC_KEY, nameof(Global.Model.Settings.StealthModeSettings.BlockWebRtc) },
+            { BLOCK_BROWSER_PUSH_API_KEY, nameof(Global.Model.Settings.StealthModeSettings.BlockBrowserPushApi) },
+            { BLOCK_BROWSER_LOCATION_API_KEY, nameof(Global.Model.Settings.StealthModeSettings.BlockBrowserLocationApi) },
+            { STRIP_URL_KEY, nameof(Global.Model.Settings.StealthModeSettings.StripUrl) },
+            { BLOCK_THIRD_PARTY_AUTHORIZATION_KEY, nameof(Global.Model.Settings.StealthModeSettings.BlockThirdPartyAuthorization) }
+        };
+
+        /// <summary>
         /// This list holds the keys accepted on import under this scheme. A new key is ignored
         /// until it is added here, and the order follows the constants except that the custom DNS
         /// filters key comes earlier. REGULAR_FILTERS_KEY, EXTENSIONS_KEY, HIDE_IP_KEY and the

@@ -161,7 +161,7 @@ namespace Sollenix.Service.Configuration.Strategies.Implementation.Schema4Strate
                 return;
             }
 
-            SetBooleanParameters(ProxySettingsMap, configuration, stealthModeSettings);
+            SetBooleanParameters(SettingsKey.ProxySettingsMap, configuration, stealthModeSettings);
             SetBooleanParameter(configuration, SettingsKey.ANTI_DPI_KEY, stealthModeSettings.AntiDpiConfiguration.Enabled);
 
             if (stealthModeSettings.BlockFirstPartyCookies)
@@ -232,7 +232,7 @@ namespace Sollenix.Service.Configuration.Strategies.Implementation.Schema4Strate
             string customUserscriptUrls = GetExtensionsConfigurationString(settingsConfiguration.Userscripts);
             // Userscript lists can be long, so they may exceed the URL length limit and be stored
             // anyway.
-            SetParameterWithEncode(configuration, SettingsKey.USERSCRIPTS_KEY, customUserscriptUrls, urlOverLimitCanBeStored: true);
+            SetParameterWithEncode(configuration, SettingsKey.USERSCRIPTS_KEY, customUserscriptUrls);
         }
 
         private void SetDnsProtectionSettings(Dictionary<string, string> configuration, SettingsConfiguration settingsConfiguration)
@@ -247,10 +247,10 @@ namespace Sollenix.Service.Configuration.Strategies.Implementation.Schema4Strate
             var upstreamTimeoutMs = m_DnsApiConfigurationService.GetUpstreamTimeoutMs();
             SetParameterWithEncode(configuration, SettingsKey.DNS_UPSTREAM_TIMEOUT_MS, upstreamTimeoutMs.ToString());
 
-            var fallbackMode = was.DnsFallbackMode.Value;
+            var fallbackMode = was.DnsFallback.Mode.Value;
             SetParameterWithEncode(configuration, SettingsKey.DNS_FALLBACK_MODE, fallbackMode.ToString());
 
-            IEnumerable<string> customFallbacks = was.DnsCustomFallbacks.Value;
+            IEnumerable<string> customFallbacks = was.DnsFallback.CustomFallbacks.Value;
             if (customFallbacks != null)
             {
                 SetParameterWithEncode(configuration, SettingsKey.DNS_CUSTOM_FALLBACKS, string.Join(SettingsKeyBase.SPLIT_URL_PARAMETERS, customFallbacks));
@@ -323,7 +323,7 @@ namespace Sollenix.Service.Configuration.Strategies.Implementation.Schema4Strate
                 Logger.Verbose("There is no custom filters to set for filters subscription type {0}. Skipping", filterType);
                 return;
             }
-            SetParameterWithEncode(configuration, customListSettingKey, customFilters, urlOverLimitCanBeStored: true);
+            SetParameterWithEncode(configuration, customListSettingKey, customFilters);
         }
 
         private string GetDriverType(DriverType driverType)

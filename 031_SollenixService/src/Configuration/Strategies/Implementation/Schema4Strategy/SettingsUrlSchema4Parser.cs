@@ -26,6 +26,9 @@ namespace Sollenix.Service.Configuration.Strategies.Implementation.Schema4Strate
 
     using Exceptions;
 
+    using AntiDpiConfiguration = Global.Model.Protobuf.AntiDpiConfiguration;
+    using CoreLibs = Sollenix.Core.CoreLibs;
+
     /// <summary>
     /// Schema4 URL parser
     /// </summary>
@@ -178,7 +181,7 @@ namespace Sollenix.Service.Configuration.Strategies.Implementation.Schema4Strate
 
             Global.Model.Settings.StealthModeSettings stealthModeSettings = protectionSettings.StealthModeSettings;
 
-            SetBooleanParameters(ProxySettingsMap, settingsUrl, stealthModeSettings);
+            SetBooleanParameters(SettingsKey.ProxySettingsMap, settingsUrl, stealthModeSettings);
 
             AntiDpiConfiguration antiDpiConfigurationSettings = stealthModeSettings.AntiDpiConfiguration;
 
