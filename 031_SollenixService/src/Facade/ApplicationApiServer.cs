@@ -836,7 +836,7 @@ namespace Sollenix.Service.Facade
                 coreSettings.ClientHelloSplitFragmentSize,
                 coreSettings.HttpSplitFragmentSize,
                 coreSettings.HttpSpaceJugglingEnabled,
-                (int)coreSettings.ClientHelloSplitStrategy.ToClientHelloSplitStrategy());
+                (int)GrpcMappers.ObfuscationSettingsMapper.ToGrpc(coreSettings.ClientHelloSplitStrategy));
             Logger.InfoAfterCall();
             return trackingProtectionSettings;
         }

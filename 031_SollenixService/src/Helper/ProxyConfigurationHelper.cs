@@ -1,8 +1,11 @@
+using System;
 using System.Net;
 using FilterListManager;
 using Sollenix.Commons.Network;
 using Sollenix.Global.Model.Enums;
 using Sollenix.Global.Model.Settings;
+using SolleNix.Utils.Base.Logging;
+using Domains = Sollenix.Global.Settings.Domains;
 
 namespace Sollenix.Service.Helper
 {
@@ -44,6 +47,38 @@ namespace Sollenix.Service.Helper
                     };
                 default:
                     return null;
+            }
+        }
+
+        private const int BACKEND_CHECK_TIMEOUT_MS = 10000;
+
+        /// <summary>
+        /// Whether the backend answers through the global proxy (any HTTP answer counts); the locator drops the
+        /// proxy when it does not (ServerServiceLocator.SetProxy). The backend domain is the app setting's, else
+        /// this machine (Sollenix.Global.Settings.Domains).
+        /// </summary>
+        public static bool CheckIsSollenixBackendAvailable()
+        {
+            try
+            {
+                var request = (HttpWebRequest)WebRequest.Create(new UriBuilder(Domains.BackendDomain).Uri);
+                request.Method = "HEAD";
+                request.Timeout = BACKEND_CHECK_TIMEOUT_MS;
+                request.Proxy = GlobalProxy.Instance;
+                using (request.GetResponse())
+                {
+                    return true;
+                }
+            }
+            catch (WebException e) when (e.Response != null)
+            {
+                e.Response.Dispose();
+                return true;
+            }
+            catch (Exception e)
+            {
+                Logger.Info("The backend is not available through the proxy: {0}", e.Message);
+                return false;
             }
         }
     }
