@@ -37,5 +37,9 @@ namespace Sollenix.Global.Model.License
         /// </summary>
         [EnumMember, XmlEnum("8")]
         NotExist = 8,
+
+        // Appended with an unknown value: the older LicenseService's status of a licence the server has not settled.
+        [EnumMember, XmlEnum("9")]
+        Pending = 9,
     }
 }

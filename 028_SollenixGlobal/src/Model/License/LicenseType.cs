@@ -25,5 +25,8 @@ namespace Sollenix.Global.Model.License
         // The server's type string that LicenseInfo's type map reads as Premium.
         [EnumMember, XmlEnum("5")]
         UnknownEnterprise = 5,
+        // Appended with an unknown value: the type LicenseService gives a local trial licence.
+        [EnumMember, XmlEnum("6")]
+        TrialNew = 6,
     }
 }
