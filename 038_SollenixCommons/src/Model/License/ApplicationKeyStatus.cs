@@ -27,6 +27,16 @@ namespace Sollenix.Commons.Model.License
 
         [XmlEnum("5")]
         [EnumMember]
-        Valid = 5
+        Valid = 5,
+
+        // Appended with unknown values: LicenseService accepts a reset key (LicenseKeyResetted) and reports a
+        // missing key status as Undefined.
+        [XmlEnum("6")]
+        [EnumMember]
+        LicenseKeyResetted = 6,
+
+        [XmlEnum("7")]
+        [EnumMember]
+        Undefined = 7
     }
 }
