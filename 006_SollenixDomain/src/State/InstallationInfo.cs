@@ -7,7 +7,7 @@ namespace Sollenix.Domain.State
 {
     [RegistryKey(Key = "HKLM", Path = "Software\\Sollenix", ReadOnly = true)]
     [Serializable]
-    public class InstallationInfo : ISerializable
+    public partial class InstallationInfo : ISerializable
     {
         // ReSharper disable InconsistentNaming
 

@@ -25,6 +25,10 @@ using Sollenix.Service.Settings;
 using Sollenix.Service.Statistic.StatisticsCollectors;
 using FilterListManager;
 using LicenseStatus = Sollenix.Global.Model.License.LicenseStatus;
+using LicenseType = Sollenix.Global.Model.License.LicenseType;
+using InternetUtils = Sollenix.Commons.Network.InternetUtils;
+using EncodingUtils = SolleNix.Utils.Base.Utils.EncodingUtils;
+using InstallationInfo = Sollenix.Domain.State.InstallationInfo;
 using TinyMessenger;
 
 namespace Sollenix.Service.License
@@ -32,7 +36,7 @@ namespace Sollenix.Service.License
     /// <summary>
     /// ILicenseInfoService implementation
     /// </summary>
-    public class LicenseService : ILicenseService
+    public partial class LicenseService : ILicenseService
     {
         private readonly IBackendClient backendClient;
 
@@ -524,7 +528,7 @@ namespace Sollenix.Service.License
                 ApplicationId = InstallationInfo.Instance.ApplicationId,
                 Status = isExpired
                     ? LicenseStatus.Expired
-                    : LicenseStatus.TrialNew,
+                    : LicenseStatus.Trial,
                 ExpirationDate = isExpired
                     ? DateTimeUtils.Now
                     : DateTimeUtils.Now.AddDays(TRIAL_DAYS),
@@ -583,9 +587,9 @@ namespace Sollenix.Service.License
 
             var curStatus = licenseInfo.Status;
 
-            // Only Commercial and TrialNew licences can be moved to Expired here; other statuses
+            // Only Active and Trial licences can be moved to Expired here; other statuses
             // are kept as stored.
-            if (curStatus is not (LicenseStatus.Commercial or LicenseStatus.TrialNew))
+            if (curStatus is not (LicenseStatus.Active or LicenseStatus.Trial))
             {
                 return false;
             }
@@ -864,9 +868,9 @@ namespace Sollenix.Service.License
             var isBlocked = LicenseHelper.IsLicenseBlocked(this.PreviousStatus);
 
             // The `or` pattern applies only to PreviousStatus, so this means expired now and
-            // Commercial or TrialNew before.
+            // Active or Trial before.
             if (LicenseInfo.IsExpired &&
-                this.PreviousStatus is LicenseStatus.Commercial or LicenseStatus.TrialNew)
+                this.PreviousStatus is LicenseStatus.Active or LicenseStatus.Trial)
             {
                 Logger.Verbose("[LicenseService.OnLicenseInfoChange]: Going to freemium, post message");
                 // Just received an expire status.
@@ -876,11 +880,11 @@ namespace Sollenix.Service.License
             }
 
             // Define whether the trial has become active after a blocked status
-            var isTrialAfterBlock = isBlocked && LicenseInfo.Status == LicenseStatus.TrialNew;
-            // Filtering restarts only for Commercial after TrialNew, Commercial or a trial after a
+            var isTrialAfterBlock = isBlocked && LicenseInfo.Status == LicenseStatus.Trial;
+            // Filtering restarts only for Active after Trial, Active or a trial after a
             // blocked status; every other change leaves filtering as it is.
-            if ((LicenseInfo.Status != LicenseStatus.Commercial
-                 || (!isBlocked && this.PreviousStatus != LicenseStatus.TrialNew)) && !isTrialAfterBlock)
+            if ((LicenseInfo.Status != LicenseStatus.Active
+                 || (!isBlocked && this.PreviousStatus != LicenseStatus.Trial)) && !isTrialAfterBlock)
             {
                 return;
             }
