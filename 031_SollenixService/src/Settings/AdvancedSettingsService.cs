@@ -18,6 +18,7 @@ using SolleNix.Utils.Base.Collections;
 using SolleNix.Utils.Base.Logging;
 using SolleNix.Utils.Client;
 using SolleNix.Utils.Common;
+using SolleNix.Utils.Extensions;
 using SolleNix.Utils.Ipc.Events;
 using SolleNix.Utils.Lang;
 using SolleNix.Utils.Workaround;
@@ -114,8 +115,8 @@ namespace Sollenix.Service.Settings
             // The secure DNS filtering method default is derived from the filtering library's
             // transparent-filtering flag.
             var secureFilteringMethod = defaultFilteringSettings.FilterSecureDnsTransparently
-                ? SecureDnsFilteringMethod.SecureDnsFilteringMethodTransparent
-                : SecureDnsFilteringMethod.SecureDnsFilteringMethodAll;
+                ? SecureDnsFilteringMethod.FilterTransparently
+                : SecureDnsFilteringMethod.AllRequests;
 
             // Values are factories, so each call makes a fresh object and entries do not share
             // mutable lists or drop boxes, except the shared locale list and fallback domain list
@@ -153,7 +154,7 @@ namespace Sollenix.Service.Settings
                 {ADVANCED_SETTING_NAMES.FILTER_SECURE_DNS_METHOD, () => new AdvancedSettingDropBox(secureFilteringMethod.ToInt(), typeof(SecureDnsFilteringMethod))},
                 {ADVANCED_SETTING_NAMES.FILTER_DNS_OVER_HTTPS, () => defaultFilteringSettings.FilterDnsTransparently},
                 {ADVANCED_SETTING_NAMES.FILTER_SECURE_DNS, () => defaultFilteringSettings.FilterSecureDns},
-                {ADVANCED_SETTING_NAMES.SERVERS_FALLBACK, () => new AdvancedSettingDropBox(1, typeof(DnsFallbackMode))},
+                {ADVANCED_SETTING_NAMES.SERVERS_FALLBACK, () => new AdvancedSettingDropBox(1, typeof(Commons.Model.Enums.DnsFallbackMode))},
 
                 // DNS-level filtering
                 {ADVANCED_SETTING_NAMES.BLOCK_MEMORIZED_RESULTS, () => defaultFilteringSettings.KeepAliveEnabled},

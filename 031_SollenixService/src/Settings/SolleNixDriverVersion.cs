@@ -12,6 +12,6 @@ namespace Sollenix.Service.Settings
         /// <summary>
         /// The driver has applied the Anti-QUIC filter (the first bit after the InstalledDriver members).
         /// </summary>
-        public const InstalledDriver AntiQuicFilter = (InstalledDriver)(1 << 6);
+        public const InstalledDriver AntiQuicFilter = (InstalledDriver)(1 << 8);
     }
 }

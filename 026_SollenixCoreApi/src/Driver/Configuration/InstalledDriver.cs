@@ -41,6 +41,16 @@ namespace Sollenix.CoreApi.Driver.Configuration
         /// <summary>
         /// Kaspersky driver
         /// </summary>
-        Kaspersky = 1 << 5
+        Kaspersky = 1 << 5,
+
+        /// <summary>
+        /// Legacy driver (TLS 1.3 is not offered over it); no detection reports it here
+        /// </summary>
+        Legacy = 1 << 6,
+
+        /// <summary>
+        /// Driver that only reads data; no detection reports it here
+        /// </summary>
+        OnlyReadableData = 1 << 7
     }
 }
