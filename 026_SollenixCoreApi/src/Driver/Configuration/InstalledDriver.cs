@@ -41,6 +41,13 @@ namespace Sollenix.CoreApi.Driver.Configuration
         /// <summary>
         /// Kaspersky driver
         /// </summary>
-        Kaspersky = 1 << 5
+        Kaspersky = 1 << 5,
+
+        /// <summary>
+        /// ThirdParty and MicrosoftWinDivert: the driver ids 031's CoreApiConfigurationService tests (values unknown, appended)
+        /// </summary>
+        ThirdParty = 1 << 6,
+
+        MicrosoftWinDivert = 1 << 7
     }
 }
