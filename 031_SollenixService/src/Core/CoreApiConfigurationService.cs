@@ -52,8 +52,10 @@ using Sollenix.Global.Model.Domains;
 using Sollenix.Global.Model.Enums;
 using Sollenix.Global.Model.Settings;
 using Sollenix.Service.Mappers;
+using Sollenix.Service.GrpcMappers;
 using AntiDpiConfiguration = Sollenix.Core.Api.ProxyServer.Configs.AntiDpiConfiguration;
 using CertificateConfiguration = Sollenix.CoreApi.Certificate.CertificateConfiguration;
+using SystemStoreName = System.Security.Cryptography.X509Certificates.StoreName;
 
 namespace Sollenix.Service.Core
 {
@@ -455,9 +457,9 @@ namespace Sollenix.Service.Core
         /// </summary>
         private void SetKeepAliveSettings(ProxyServerConfiguration proxyServerConfiguration)
         {
-            var enableTcpKeepalive = windowsAdvancedSettings.EnableTcpKeepalive;
-            var tcpKeepaliveTimeoutSeconds = windowsAdvancedSettings.TcpKeepaliveTimeoutSeconds;
-            var tcpKeepaliveIdleInterval = windowsAdvancedSettings.TcpKeepaliveIdleInterval;
+            var enableTcpKeepalive = windowsAdvancedSettings.TcpKeepaliveForOutgoingSockets.EnableTcpKeepalive;
+            var tcpKeepaliveTimeoutSeconds = windowsAdvancedSettings.TcpKeepaliveForOutgoingSockets.TcpKeepaliveTimeoutSeconds;
+            var tcpKeepaliveIdleInterval = windowsAdvancedSettings.TcpKeepaliveForOutgoingSockets.TcpKeepaliveIdleInterval;
 
             proxyServerConfiguration.KeepAliveSettings = new KeepAliveSettings
             {
@@ -528,7 +530,7 @@ namespace Sollenix.Service.Core
             // The driver is switched on only when the Minimal flag is set. A conflicting proxy
             // port may have added that flag during CreateProxyServerConfiguration, which runs
             // earlier.
-            var isEnabled = (networkSettings.FilteringMode & FilteringMode.MinimalFiltering) == FilteringMode.MinimalFiltering;
+            var isEnabled = (networkSettings.FilteringMode & FilteringMode.Driver) == FilteringMode.Driver;
             var filteredApplications = GetFilteredApplications();
             var notFilteredApplications = GetNotFilteredApplications();
 
@@ -540,7 +542,7 @@ namespace Sollenix.Service.Core
             FillInNotSavedInDbApplications(filteredApplications);
 
             bool filterLocalhost = windowsAdvancedSettings.FilterLocalhost.Value;
-            bool excludeIpRanges = windowsAdvancedSettings.ExcludeIpRanges.Value;
+            bool excludeIpRanges = windowsAdvancedSettings.ExcludeIpRangesFromFiltering.ExcludeIpRanges.Value;
             var excludedIpRanges = GetExcludeIpRanges();
             var driverMode = GetDriverMode();
             var isLocalApiRedirected = IsLocalApiRedirected();
@@ -588,11 +590,11 @@ namespace Sollenix.Service.Core
             string exceptionPaths = string.Empty;
             // Paths from the advanced settings are used only when the exclusion toggle is on. The
             // VPN path and developer paths are added regardless.
-            if (windowsAdvancedSettings.ExcludeAppsFromFiltering.Value)
+            if (windowsAdvancedSettings.ExcludeAppsFromFiltering.ExcludeAppsFromFiltering_.Value)
             {
                 Logger.Verbose("[DW.FillInNotSavedInDbApplications]Applications from AdvSettings are not filtered.");
                 // Services which can have some sockets to 8080 port will still have access to the Internet.
-                exceptionPaths = windowsAdvancedSettings.FilteringExcludePath.Value;
+                exceptionPaths = windowsAdvancedSettings.ExcludeAppsFromFiltering.FilteringExcludePath.Value;
             }
             // The VPN install path is always appended. Its value decides whether the string below
             // is ever empty.
@@ -899,7 +901,7 @@ namespace Sollenix.Service.Core
         {
             try
             {
-                if (!FileUtils.IsPathLikeDirectory(path))
+                if (!FileUtils.IsDirectory(path))
                 {
                     Logger.Verbose("[DW.FixPath]Is not folder: '{0}'", path);
                     return path;
@@ -947,9 +949,9 @@ namespace Sollenix.Service.Core
         [TempWorkaround("Rework the method after https://tracker.example/browse/PRJ-19972")]
         private ushort CalculateSecureDnsLocalPortOrZero(ushort portNumber)
         {
-            var secureDnsFilteringMethod = windowsAdvancedSettings.SecureDnsFilteringMethod.Value;
+            var secureDnsFilteringMethod = windowsAdvancedSettings.FilterSecureDns.SecureDnsFilteringMethod.Value;
 
-            var isRedirect = secureDnsFilteringMethod == SecureDnsFilteringMethod.Redirect;
+            var isRedirect = secureDnsFilteringMethod == SecureDnsFilteringMethod.RedirectToChosenDnsServer;
 
             // With the Redirect method, the local port is reported as zero and the DNS traffic is
             // not sent to the local proxy port.
@@ -963,7 +965,7 @@ namespace Sollenix.Service.Core
         {
             // Line endings are removed first, then empty lines and comment lines are dropped. A
             // line such as "# office" or a blank line never reaches the driver.
-            return windowsAdvancedSettings.ExcludedIpRangesList.Value
+            return windowsAdvancedSettings.ExcludeIpRangesFromFiltering.ExcludedIpRangesList.Value
                 .Select(x => x.Replace(KeyValueUtils.ParsedLineEndRegex, String.Empty))
                 .Where(x =>
                     !String.IsNullOrEmpty(x) && !StringUtils.StartsWith(x, KeyValueUtils.ParsedCommentSymbol)).ToList();
@@ -1034,8 +1036,8 @@ namespace Sollenix.Service.Core
         private bool IsLocalApiRedirected()
         {
             // Both checks require all bits of the driver id to be present in the installed flags.
-            var hasThirdPartyDriver = (driverManagementService.InstalledDriver & KernelDriverId.ThirdParty) == KernelDriverId.ThirdParty;
-            var isOurDriver = (driverManagementService.InstalledDriver & KernelDriverId.AGWpf) == KernelDriverId.AGWpf;
+            var hasThirdPartyDriver = (driverManagementService.InstalledDriver & InstalledDriver.ThirdParty) == InstalledDriver.ThirdParty;
+            var isOurDriver = (driverManagementService.InstalledDriver & InstalledDriver.SolleNixVpnWfp) == InstalledDriver.SolleNixVpnWfp;
             // The local API is redirected only when neither driver is installed.
             return !hasThirdPartyDriver && !isOurDriver;
         }
@@ -1048,9 +1050,9 @@ namespace Sollenix.Service.Core
         {
             if (windowsAdvancedSettings.UseRedirectDriver.Value)
             {
-                return DriverMode.TransparentProxy;
+                return DriverMode.Redirect;
             }
-            return DriverMode.Tdi;
+            return DriverMode.OnTheFly;
         }
 
         /// <summary>
@@ -1067,7 +1069,7 @@ namespace Sollenix.Service.Core
             // the configured port could not be used.
             proxyServerConfiguration.ManualProxyPort = 0;
 
-            if ((networkSettings.FilteringMode & FilteringMode.StandardFiltering) == FilteringMode.StandardFiltering)
+            if ((networkSettings.FilteringMode & FilteringMode.Proxy) == FilteringMode.Proxy)
             {
                 // The port is accepted if it is free, or if the currently running configuration
                 // already holds it. In the second case a restart does not treat its own listener
@@ -1086,7 +1088,7 @@ namespace Sollenix.Service.Core
                     // the stored network settings, so the change persists beyond this build. The
                     // UI is then notified with the rejected port. The Minimal check below sees the
                     // new mode and opens the transparent listener.
-                    networkSettings.FilteringMode = FilteringMode.MinimalFiltering;
+                    networkSettings.FilteringMode = FilteringMode.Driver;
                     networkConfigurationService.NetworkSettings = networkSettings;
                     var wrongProxyPortEvent = new ServiceWrongProxyPortMessage { Port = networkSettings.SollenixProxyPort };
                     communicationService.Schedule(wrongProxyPortEvent);
@@ -1095,7 +1097,7 @@ namespace Sollenix.Service.Core
 
             // This runs after the Standard block on purpose, so that a fallback to Minimal made
             // above still enables the listener. Zero lets the engine choose the listen port.
-            if ((networkSettings.FilteringMode & FilteringMode.MinimalFiltering) == FilteringMode.MinimalFiltering)
+            if ((networkSettings.FilteringMode & FilteringMode.Driver) == FilteringMode.Driver)
             {
                 proxyServerConfiguration.ListenPort = 0;
             }
@@ -1166,14 +1168,14 @@ namespace Sollenix.Service.Core
 
             // The raw rules for all active subscriptions are read once here and shared read-only
             // by the parallel loop below. Each subscription looks up its own rules by id.
-            var filtersSubscriptionRuntime = filterSubscriptionStateService.GetActiveRulesRaw(FilterSubscriptionType.Sollenix);
+            var filtersSubscriptionRuntime = filterSubscriptionStateService.GetActiveRulesRaw(FilterSubscriptionType.Standard);
 
             // The loop runs in parallel, so a ConcurrentBag is needed for the adds. As a result
             // the filters reach the core in no fixed order, and nothing downstream here should
             // rely on the order of the subscriptions.
             var filters = new ConcurrentBag<FilterConfiguration>();
 
-            Parallel.ForEach(installedFilterSubscriptions.Where(x => x.FilterType == FilterSubscriptionType.Sollenix),
+            Parallel.ForEach(installedFilterSubscriptions.Where(x => x.FilterType == FilterSubscriptionType.Standard),
                 (filterSubscription) =>
                 {
                     if (!filterSubscription.IsEnabled)
@@ -1278,7 +1280,7 @@ namespace Sollenix.Service.Core
 
             var hostnameWhiteList = new List<string>();
             var hostnameForEvWhiteList = new List<string>();
-            var filterSecureDns = windowsAdvancedSettings.FilterSecureDns.Value;
+            var filterSecureDns = windowsAdvancedSettings.FilterSecureDns.FilterSecureDns_.Value;
             var enableEch = windowsAdvancedSettings.EnableEch.Value;
             var enableOcspCheck = windowsAdvancedSettings.EnableOcspCheck.Value;
             var enforceCertificateTransparency = windowsAdvancedSettings.EnforceCertificateTransparency.Value;
@@ -1288,7 +1290,7 @@ namespace Sollenix.Service.Core
             // driver. The flag test requires every bit of that id to be present.
             var useTls13 =
                 (driverManagementService.InstalledDriver &
-                 KernelDriverId.MicrosoftWinDivert) != KernelDriverId.MicrosoftWinDivert;
+                 InstalledDriver.MicrosoftWinDivert) != InstalledDriver.MicrosoftWinDivert;
 
             // The ECH client gets the dedicated ECH port when one is allocated and falls back to
             // the plain TCP4 DNS proxy port otherwise. For example, Tcp4ForEch = 0 and Tcp4 = 5353
@@ -1623,7 +1625,7 @@ namespace Sollenix.Service.Core
         {
             // A null conversion result selects the default split position from the defaults loaded
             // in the constructor.
-            return orig.ToAGSplitPosition() ?? defaultFilteringSettings.ClientHelloSplitStrategy;
+            return ObfuscationSettingsMapper.ToTls(orig) ?? defaultFilteringSettings.ClientHelloSplitStrategy;
         }
 
         /// <summary>
@@ -1753,7 +1755,7 @@ namespace Sollenix.Service.Core
         {
             // Only Sollenix subscriptions are requested, and the group filter is applied
             // afterwards.
-            var filterSubscriptions = filterSubscriptionStateService.GetInstalledFilterSubscriptions(true, FilterSubscriptionType.Sollenix);
+            var filterSubscriptions = filterSubscriptionStateService.GetInstalledFilterSubscriptions(true, FilterSubscriptionType.Standard);
             var result = filterSubscriptions
                 .Where(FilterAdBlockerSubscriptions)
                 .ToList();
