@@ -51,6 +51,14 @@ namespace Sollenix.CoreApi.Driver.Configuration
         /// <summary>
         /// Driver that only reads data; no detection reports it here
         /// </summary>
-        OnlyReadableData = 1 << 7
+        OnlyReadableData = 1 << 7,
+
+        /// <summary>
+        /// ThirdParty and MicrosoftWinDivert: the driver ids 031's CoreApiConfigurationService tests (values unknown,
+        /// appended after 031's SolleNixDriverVersion.AntiQuicFilter bit, 1 &lt;&lt; 8)
+        /// </summary>
+        ThirdParty = 1 << 9,
+
+        MicrosoftWinDivert = 1 << 10
     }
 }
