@@ -340,7 +340,7 @@ namespace Sollenix.Service
             IoC.Register<IGmStorage, CoreGmStorage>();
             IoC.Register<IErrorHandlerService, ErrorHandlerService>();
             IoC.Register<IUserScriptStateService, UserScriptStateService>();
-            IoC.Register<IUserscriptParserDownloadCallback, UserscriptParserDownloadCallback>();
+            IoC.Register<IUserscriptParserDownloadCallback, UserscriptDownloadCallback>();
             IoC.Register<IFilterlistProcessorCallbacks, FilterlistProcessorCallback>();
             IoC.Register<IMetaFilterlistProcessorCallbacks, MetaFilterlistProcessorCallbacks>();
 
